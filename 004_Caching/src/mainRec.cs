@@ -1,0 +1,354 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+using System.Security.Cryptography;
+using System.Windows.Threading;
+using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Collections;
+using TaggerLibCSharp;
+using static System.Math;
+using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
+using static Misc;
+using static Misc0;
+using static Tabbles_decl;
+using static Db;
+using static System.Net.Mime.MediaTypeNames;
+using static System.Windows.Visibility;
+
+[CompilationMapping(SourceConstructFlags.Module)]
+public static partial class mainRec
+{
+
+/// <summary>
+/// The function sits inside an option, so callers must handle None until something stores a
+/// function in it. The ref is fetched from Caching.GlobalFunctionRefs on every access.
+/// </summary>
+[CompilationMapping(SourceConstructFlags.Value)]
+public static FSharpRef<FSharpOption<FSharpFunc<userData, FSharpFunc<ItemsControl, FSharpFunc<FSharpList<AkaEntry>, FSharpFunc<tabble_menu_kind, FSharpFunc<FSharpOption<global::TaggerLibCSharp.wnd_file_panel>, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpAsync<Unit>>>>>>>>> gFillTabbleContextMenu2
+{
+  get
+  {
+    return Caching.GlobalFunctionRefs.FillTabbleContextMenu2 ;
+  }
+}
+
+
+
+/// <summary>
+/// Same pattern as gFillTabbleContextMenu2. The ref comes from Caching.GlobalFunctionRefs and may
+/// hold None.
+/// </summary>
+[CompilationMapping(SourceConstructFlags.Value)]
+public static FSharpRef<FSharpOption<FSharpFunc<ItemsControl, FSharpFunc<FSharpList<ctInDbFormat>, FSharpFunc<global::TaggerLibCSharp.wnd_file_panel, FSharpFunc<userData, FSharpAsync<Unit>>>>>>> gFillFileContextMenu
+{
+  get
+  {
+    return Caching.GlobalFunctionRefs.FillFileContextMenu ;
+  }
+}
+
+
+
+[CompilationMapping(SourceConstructFlags.Value)]
+public static FSharpRef<FSharpOption<FSharpFunc<global::TaggerLibCSharp.wnd_file_panel, FSharpFunc<userData, FSharpAsync<Unit>>>>> gFilePanelInit
+{
+  get
+  {
+    return Caching.GlobalFunctionRefs.FilePanelInit ;
+  }
+}
+
+
+
+[CompilationMapping(SourceConstructFlags.Value)]
+public static FSharpRef<FSharpOption<FSharpFunc<userData, FSharpFunc<FSharpList<ctInDbFormat>, FSharpFunc<FSharpList<phTag>, FSharpAsync<Unit>>>>>> gTagCtsMaybeRecursiveAndCreateRulesAndPopup
+{
+  get
+  {
+    return Caching.GlobalFunctionRefs.TagCtsMaybeRecursiveAndCreateRulesAndPopup ;
+  }
+}
+
+
+
+[CompilationMapping(SourceConstructFlags.Value)]
+public static FSharpRef<FSharpOption<FSharpFunc<appliedRuleGrouped, FSharpFunc<onlyShowAddedTags, FSharpFunc<bool, FSharpAsync<Unit>>>>>> gShowTaggingPopupAux
+{
+  get
+  {
+    return Caching.GlobalFunctionRefs.ShowTaggingPopupAux ;
+  }
+}
+
+
+
+/// <summary>
+/// Delay means no work starts here. The arguments are captured now, and the body runs only when the
+/// returned async is started. The public wrappers below follow the same rule.
+/// </summary>
+[CompilationArgumentCounts(new int[] { 1, 1, 1 })]
+public static FSharpAsync<Unit> updatePanelsAfterRenameTabble(AkaEntry aka, userData uid, string nome_des)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new CheckTabbleStateAndLock(aka, uid, nome_des));
+}
+
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1, 1 })]
+public static FSharpAsync<Unit> renameTagAndShowPopup(phTag ltOld, string nome_des, AkaEntry aka, userData uid)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new RenameTagAndShowPopupBody(ltOld, nome_des, aka, uid));
+}
+
+
+/// <summary>
+/// The window type is open to callers but must derive from Window.
+/// </summary>
+[CompilationArgumentCounts(new int[] { 1, 1, 1 })]
+public static FSharpAsync<Unit> uiRenameTabbleWithDialog<a>(AkaEntry aka, FSharpOption<a> mfp2, userData uid) where a : Window
+{
+  return DefaultAsyncBuilder.Delay(new RenameTabbleWithDialogBody<a>(aka, mfp2, uid));
+}
+
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1 })]
+public static FSharpAsync<Unit> go_to_parent_dir(wnd_file_panel fp, userData uid, FSharpFunc<phTabble, FSharpFunc<GroundFloorTabble, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new GoToParentDirBody(fp, uid, activateSearchFp));
+}
+
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1 })]
+public static FSharpAsync<Unit> onAksModifiedInDbUpdateDesktopAndFps(aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni primaRicalcolaTuttiITabbleELeLoroRelazioni, FSharpList<Tuple<phTabble, FSharpOption<phTabble>, bringIntoView>> aksActions, userData uid)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new AksModifiedInDbBody(primaRicalcolaTuttiITabbleELeLoroRelazioni, aksActions, uid));
+}
+
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 })]
+public static FSharpAsync<Unit> quickFillTreeBg(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, che_cosa_sto_digitando_da_tastiera ccsddt, suggestedTabblesComputationResult treeData, userData uid, DispatcherPriority dp, TreeView tv, Panel wp_tabbles, uc_quick_tabble_selector ts, bool ho_digitato_qualcosa, string pat, matching_criterion mc, Window dialog_win, arrange_mode_quick_dialog arm, Style tviStyle, QuickOpenDisableDropDownMenu disableDropdownMenu)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new QuickFillTreeBgBody(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, ccsddt, treeData, uid, dp, tv, wp_tabbles, ts, ho_digitato_qualcosa, pat, mc, dialog_win, arm, tviStyle, disableDropdownMenu));
+}
+
+
+[CompilationArgumentCounts(new int[] { 1, 1 })]
+public static FSharpAsync<Unit> on_ok_button_pressed_in_wnd_quick_link(bool secondaryButtonPressed, userData uid)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new QuickLinkOkButtonBody(secondaryButtonPressed, uid));
+}
+
+
+public static FSharpAsync<Unit> openNewWindow()
+{
+  return DefaultAsyncBuilder.Delay<Unit>(OpenNewWindowBody.Instance);
+}
+
+/// <summary>
+/// Each call returns the same shared instance, so there is no per-call allocation.
+/// </summary>
+internal static FSharpFunc<T, FSharpAsync<Unit>> IgnoreResultAsync<T>()
+{
+  return DelayedEmptyAsync<T>.Instance ;
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1, 1 })]
+public static FSharpAsync<MiscAfterDb2.increasedTabblesImmediately> tagSingleFolderOrScheduleForTagging(userData uid, MiscAfterDb2.dct.t dc, fileInDbFormat folder, FSharpList<phTag> akStrL)
+{
+  return DefaultAsyncBuilder.Delay(new TagSingleFolderBody(uid, dc, folder, akStrL));
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1 })]
+public static FSharpAsync<FSharpOption<MiscAfterDb2.folderCatResult>> maybeShowDialogThatAsksHowToTagThisFolder(userData uid, FSharpOption<MiscAfterDb2.dct.t> whatToDoForThisFolder, int howManyFoldersRemain, fileInDbFormat folder, FSharpList<phTag> akStrL)
+{
+  return DefaultAsyncBuilder.Delay<FSharpOption<MiscAfterDb2.folderCatResult>>(new AskHowToTagFolderBody(uid, whatToDoForThisFolder, howManyFoldersRemain, folder, akStrL));
+}
+
+internal static FSharpFunc<T, FSharpFunc<ProgressBar, FSharpAsync<Unit>>> CreateSaveProgressHandler<T>(Microsoft.Win32.SaveFileDialog dial1)
+{
+    return new SaveProgressHandler<T>(dial1);
+}
+
+/// <summary>
+/// Paths shorter than three characters get a trailing backslash before Misc0.firstLetterToUpper is
+/// applied. For example, "c:" (length 2) becomes "c:\", while "d:\x" (length 4) is left as is. An
+/// empty string becomes "\". A null path throws on pa.Length.
+/// </summary>
+internal static string FormatRootPath(string pa)
+{
+  string mut_pa = pa;
+  if (pa.Length < 3)
+  {
+    mut_pa = string.Concat(pa, "\\");
+  }
+  return Misc0.firstLetterToUpper(mut_pa);
+}
+
+internal static FSharpAsync<StringBuilder> BuildPathStringAsync(StringBuilder stringa_attuale, FSharpList<string> pathsRimasti)
+{
+  return DefaultAsyncBuilder.Delay<StringBuilder>(new BuildPathStringBody(stringa_attuale, pathsRimasti));
+}
+
+internal static FSharpAsync<StringBuilder> AppendRemainingPathsAsync(StringBuilder stringa_attuale, FSharpList<string> pathsRimasti)
+{
+  return DefaultAsyncBuilder.Delay<StringBuilder>(new RemainingPathsAppender(stringa_attuale, pathsRimasti));
+}
+
+internal static FSharpAsync<StringBuilder> ApplyPathChangesAsync(StringBuilder stringa_attuale, FSharpList<dbFunctionsWithTransactions.pathChanged> pairs_rem)
+{
+  return DefaultAsyncBuilder.Delay<StringBuilder>(new AppendPathChangesBody(stringa_attuale, pairs_rem));
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1 })]
+public static FSharpAsync<Unit> ui_riempi_tabble_da_clipboard(FSharpList<phTabble> aks, Window owner, userData uid)
+{
+  return DefaultAsyncBuilder.Delay(new FillTabblesFromClipboardBody(aks, uid));
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1, 1 })]
+public static FSharpAsync<Unit> uiQuickTagOrUntagCts(FSharpList<ctInDbFormat> cts2, whoCalledQuickCategorize whoCalledQuickCategorize, bool uncategorizing, userData uid)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new ResetDialogAsyncStep(cts2, whoCalledQuickCategorize, uncategorizing, uid));
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1 })]
+public static FSharpAsync<Unit> uiEditRuleWithDialog(logicalRule ru, userData uid)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new EditRuleWithDialogBody(ru, uid));
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1, 1 })]
+public static FSharpAsync<Unit> onAksDroppedOnAk(phTabble akParentDesired, FSharpList<akAndParent> aksChild, copyOrMove copyMove, userData uid)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new AksDroppedOnAkBody(akParentDesired, aksChild, copyMove, uid));
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1 })]
+public static FSharpAsync<Unit> uiOpenRulesDialog(FSharpOption<logicalRule> mRuleToEdit, userData uid)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new OpenRulesDialogBody(mRuleToEdit, uid));
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1, 1 })]
+public static FSharpAsync<Unit> uiCreateNewTabbleWithDialog(bool hideFileNamePattern, FSharpOption<string> prefillName, bool creating_tabble_in_quick_dialog, Window owner, userData uid, FSharpFunc<mainSplit1.resCreateTabble, FSharpAsync<Unit>> cont)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new CreateTabbleWindowAsync(hideFileNamePattern, prefillName, creating_tabble_in_quick_dialog, owner, uid, cont));
+}
+
+internal static FSharpAsync<Unit> CreateTabbleFromWindow(userData uid, win_create_tabble d, Unit unitVar0)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new CreateTabbleFromWindowBody(uid, d));
+}
+
+/// <summary>
+/// The selected tab decides the kind of tag. The folder shortcut tab is checked first, then the
+/// extension tab. If neither is selected, nothing is created.
+/// </summary>
+internal static FSharpAsync<Unit> SubmitNewTabbleDialog(userData uid, FSharpFunc<mainSplit1.resCreateTabble, FSharpAsync<Unit>> cont, win_create_tabble d, Unit unitVar)
+{
+    int num ;
+  string extensionDesired;
+  logicalFolderShortcut lsi;
+  FSharpAsync<Unit> continuation ;
+  if (d.ti_special.IsSelected)
+  {
+    // With no category chosen, the colour falls back to uid.udIdColorGeneric.
+    if (d.cmb_special_category.SelectedItem == null)
+    {
+      num = uid.udIdColorGeneric;
+    }
+    else
+    {
+      int gid=((cat_combo_item_color)d.cmb_special_category.SelectedItem).cat;
+      num = gid;
+    }
+    int colorDesired = num;
+    string text = d.txt_folder.Text.Trim();
+    // The shortcut is tied to Environment.MachineName and the current user id. The folder text and
+    // the name are trimmed first.
+    logicalFolderShortcut logicalFolderShortcut = new logicalFolderShortcut(Environment.MachineName, text, uid.udUid, d.txt_special_name.Text.Trim());
+    extensionDesired = text;
+    lsi = logicalFolderShortcut;
+    // Folder shortcut tags are always created under the workspace parent.
+    continuation = uiCreateNewTabbleWithDialogPart2ChecksFolder_2(lsi, colorDesired, uid, dbFunctionsWithTransactions.parent.ParWorkspace, cont);
+    // The continuation returned above is delayed, so the folder checks run only when this async is
+    // started.
+    return AsyncPrimitives.MakeAsync<Unit>(new FolderShortcutBind(continuation, FolderShortcutStep.Instance));
+  }
+  else if (d.ti_extension.IsSelected)
+  {
+    // The text is lowercased and trimmed before the leading dot is checked, so " PDF" becomes
+    // ".pdf" and " .Txt" becomes ".txt". Empty input becomes ".".
+    string extensionDesired2 = d.txt_extension.Text.ToLowerInvariant().Trim();
+    string extensionDesired3;
+    if (extensionDesired2.StartsWith("."))
+    {
+      extensionDesired3 = extensionDesired2;
+    }
+    else
+    {
+      extensionDesired3 = "." + extensionDesired2;
+    }
+    extensionDesired = extensionDesired3;
+    int num2;
+    // This uses the same colour fallback as the folder branch, but reads the extension colour
+    // combo.
+    if (d.cmb_color_extension.SelectedItem == null)
+    {
+      num2 = uid.udIdColorGeneric;
+    }
+    else
+    {
+      int gid2 = ((cat_combo_item_color)d.cmb_color_extension.SelectedItem).cat;
+      num2 = gid2;
+    }
+    num = num2;
+    continuation = uiCreateNewTabbleWithDialogPart2ChecksExt(extensionDesired, num, uid, cont);
+    return AsyncPrimitives.MakeAsync<Unit>(new ExtensionBind(continuation, ExtensionStep.Instance));
+  }
+  // Neither tab is selected. fail2 reports this with its code, and an empty async is returned in
+  // case fail2 returns.
+  fail2<Unit>("c9kqb((=");
+  return DefaultAsyncBuilder.Zero();
+}
+
+/// <summary>
+/// This returns a shared instance, separate from the one IgnoreResultAsync returns.
+/// </summary>
+internal static FSharpFunc<T, FSharpAsync<Unit>> IgnoreResultAsyncFunc<T>()
+{
+  return DelayUnitAsync<T>.Instance ;
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1 })]
+public static FSharpAsync<Unit> uiCreateNewTabbleInWorkspaceAndScrollTreeToShowIt(wnd_file_panel fp, userData uid)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new UiCreateTabbleAsync(fp, uid));
+}
+
+/// <summary>
+/// This only creates the tag and returns the creation result. The dialog steps that call it are
+/// built around it.
+/// </summary>
+[CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1 })]
+public static FSharpAsync<dbFunctionsWithTransactions.createTabbleRes> uiCreateNewTabbleWithDialogPart3_4(FSharpOption<string> fileNamePattern, logiTabble ak_des, int colorDesired, userData uid, dbFunctionsWithTransactions.parent parent)
+{
+  return DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.createTabbleRes>(new CreateTabbleThenHandleAsync(fileNamePattern, ak_des, colorDesired, uid, parent));
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1, 1, 1 })]
+public static FSharpAsync<Unit> uiCreateNewTabbleWithDialogPart2ChecksLabel2(string lab, win_create_tabble wndOwner, bool wndOwnerWasTopMost, int colorDesired, string textFileNamePattern, userData uid, FSharpFunc<mainSplit1.resCreateTabble, FSharpAsync<Unit>> cont)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new CreateTabbleWorkflow(lab, wndOwner, wndOwnerWasTopMost, colorDesired, textFileNamePattern, uid, cont));
+}
+
+[CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1 })]
+public static FSharpAsync<Unit> uiCreateNewTabbleWithDialogPart2ChecksFolder_2(logicalFolderShortcut lf, int colorDesired, userData uid, dbFunctionsWithTransactions.parent parent, FSharpFunc<mainSplit1.resCreateTabble, FSharpAsync<Unit>> cont)
+{
+  return DefaultAsyncBuilder.Delay<Unit>(new FolderTabbleCreation(lf, colorDesired, uid, parent, cont));
+}
+
+}
