@@ -6,7 +6,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 using TaggerLibCSharp;
 using TaggerLibCSharp.WebServActivation;
-using Misc;
+using static Misc;
 
 public static partial class activation
 {

@@ -2,7 +2,7 @@ using System;
 using System.Xml.Linq;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class configFile
 {

@@ -6,7 +6,7 @@ using System;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class MiscAfterDb
 {

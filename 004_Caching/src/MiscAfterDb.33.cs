@@ -5,7 +5,7 @@ using Db4;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TabblesLib;
 
 public static partial class MiscAfterDb

@@ -3,7 +3,7 @@ using System.Data;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
-using Tabbles_decl;
+using static Tabbles_decl;
 using static sqlServerInterop;
 
 public static partial class MiscAfterDb {

@@ -8,7 +8,7 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Microsoft.FSharp.Collections.ListModule;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 using Microsoft.FSharp.Control;
 

@@ -5,7 +5,7 @@ using PdfiumViewer;
 using System;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Tabbles_decl;
+using static Tabbles_decl;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Microsoft.FSharp.Core.Operators;
 using static myLib.misc;

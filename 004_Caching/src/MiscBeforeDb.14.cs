@@ -8,7 +8,7 @@ using System.Windows.Media.Imaging;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Unit = Microsoft.FSharp.Core.Unit;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 
 

@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 
 public static partial class MiscBeforeDb

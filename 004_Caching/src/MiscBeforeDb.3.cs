@@ -4,7 +4,7 @@ using Microsoft.FSharp.Core;
 using System;
 using System.Diagnostics;
 using System.IO;
-using Tabbles_decl;
+using static Tabbles_decl;
 using Unit = Microsoft.FSharp.Core.Unit;
 
 public static partial class MiscBeforeDb

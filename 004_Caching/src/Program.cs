@@ -3,7 +3,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using System;
 using System.Windows;
-using Tabbles_decl;
+using static Tabbles_decl;
 using File = Tabbles_decl.fileInDbFormat;
 using UntagOutcome = System.Tuple<
     Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.fileInDbFormat>,

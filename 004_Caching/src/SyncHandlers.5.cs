@@ -2,7 +2,7 @@ using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
 using System.Windows;
 using Microsoft.FSharp.Control;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class SyncHandlers
 {

@@ -1,6 +1,6 @@
 using Db;
 
-using Misc;
+using static Misc;
 
 using System;
 

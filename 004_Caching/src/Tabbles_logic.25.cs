@@ -5,7 +5,7 @@ using Utils;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using System.Windows.Threading;
-using MiscBeforeDb;
+using static MiscBeforeDb;
 using Db;
 using DbTags;
 using 架.Exts;

@@ -1,6 +1,6 @@
 using System;
 
-using Tabbles_decl;
+using static Tabbles_decl;
 using System.Windows.Controls;
 
 using System.Windows;

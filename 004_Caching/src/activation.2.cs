@@ -2,7 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 using TaggerLibCSharp.WebServActivation;
 using Microsoft.FSharp.Control;

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Xml;
 using System.Xml.Linq;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class configFile
 {

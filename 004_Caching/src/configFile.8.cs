@@ -11,7 +11,7 @@ using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 using System.Xml.XPath;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class configFile
 {

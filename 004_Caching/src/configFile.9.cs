@@ -2,7 +2,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using System;
 using System.Xml.Linq;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class configFile
 {

@@ -6,7 +6,7 @@ using System.Xml.Schema;
 using System.Xml.Linq;
 using Microsoft.FSharp.Collections;
 using Uc = Tabbles_decl.UTF8codes;
-using Tabbles_decl;
+using static Tabbles_decl;
 using Control = Microsoft.FSharp.Control;
 
 public static partial class configFile

@@ -3,7 +3,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using System;
 using System.Diagnostics;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class dbFunctionsWithTransactions
 {

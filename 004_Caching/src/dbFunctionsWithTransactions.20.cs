@@ -8,7 +8,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Reflection;
 using Microsoft.FSharp.Linq;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class dbFunctionsWithTransactions
     {

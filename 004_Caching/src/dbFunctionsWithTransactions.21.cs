@@ -3,7 +3,7 @@ using System.Diagnostics;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 
 public static partial class dbFunctionsWithTransactions

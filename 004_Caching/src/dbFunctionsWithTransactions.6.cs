@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Xml.Linq;
 using System.Data.SqlClient;
 using System.Data.Common;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerApi;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Controls;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class dbImportExport
 {

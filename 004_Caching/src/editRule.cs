@@ -8,7 +8,7 @@ using System.Windows.Controls.Primitives;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLogic;
 using TaggerLib.forFSharp;
 using TaggerLibCSharp;

@@ -6,7 +6,7 @@ using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 [CompilationMapping(SourceConstructFlags.Module)]
 public static class Licensing

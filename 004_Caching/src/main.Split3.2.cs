@@ -9,7 +9,7 @@ using Tabbles;
 using WebReference;
 using CodeItDb;
 using Microsoft.FSharp.Core;
-using Tabbles_decl;
+using static Tabbles_decl;
 using Microsoft.FSharp.Control;
 
 public static partial class mainSplit3

@@ -11,7 +11,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Reflection;
 using TaggerLibCSharp;
-using Tabbles_decl;
+using static Tabbles_decl;
 using Control = System.Windows.Controls.Control;
 using MessageBox = System.Windows.MessageBox;
 using RuntimeHelpers = Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers;

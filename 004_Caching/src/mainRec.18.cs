@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 using Db;
 

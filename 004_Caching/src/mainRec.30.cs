@@ -3,7 +3,7 @@ using Microsoft.FSharp.Core;
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 
 public static partial class mainRec {

@@ -6,8 +6,8 @@ using System.Windows.Threading;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
-using Tabbles_decl;
-using Misc;
+using static Tabbles_decl;
+using static Misc;
 using TaggerLibCSharp;
 
 public static partial class mainRec

@@ -12,7 +12,7 @@ using System.Windows.Shapes;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using TaggerLibCSharp;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class mainRec
 {

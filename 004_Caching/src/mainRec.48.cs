@@ -16,12 +16,12 @@ using ImageMagick;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Misc;
+using static Misc;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;
 using PdfiumViewer;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 using Path = System.IO.Path;
 

@@ -5,7 +5,7 @@ using Microsoft.FSharp.Core;
 using System;
 using System.Diagnostics;
 using System.Windows;
-using Tabbles_decl;
+using static Tabbles_decl;
 using static dbFunctionsWithTransactions;
 using static DocLink;
 using static DTOmod;

@@ -8,8 +8,8 @@ using System.Windows.Threading;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using Misc;
-using Tabbles_decl;
+using static Misc;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 
 public static partial class mainRec

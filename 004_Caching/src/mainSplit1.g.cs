@@ -17,7 +17,7 @@ using na_drop = System.Windows.DragEventArgs;
 using d = System.Collections.Generic.Dictionary<string, string>;
 using l = System.Collections.Generic.List<string>;
 using li = System.Collections.Generic.List<int>;
-using Tabbles_decl;
+using static Tabbles_decl;
 using static Staff;
 using static ptConstr;
 using static windowDragAndDrop;

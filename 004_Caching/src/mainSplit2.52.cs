@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using dbFunctionsWithTransactions;
+using static dbFunctionsWithTransactions;
 using TaggerLibCSharp;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;

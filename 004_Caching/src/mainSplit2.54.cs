@@ -1,7 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Diagnostics;
-using dbFunctionsWithTransactions;
+using static dbFunctionsWithTransactions;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;

@@ -15,7 +15,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Linq.RuntimeHelpers;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 using Xceed.Wpf.Toolkit.PropertyGrid;
 

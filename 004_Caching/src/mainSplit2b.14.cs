@@ -13,7 +13,7 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
-using Tabbles_decl;
+using static Tabbles_decl;
 using Tabbles_shared;
 using TaggerLibCSharp;
 using Unit = Microsoft.FSharp.Core.Unit;

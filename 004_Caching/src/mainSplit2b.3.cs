@@ -10,7 +10,7 @@ using System.Data.Common;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using TaggerLibCSharp;
-using Tabbles_decl;
+using static Tabbles_decl;
 using Microsoft.Win32;
 using System.Diagnostics;
 using System.Windows;

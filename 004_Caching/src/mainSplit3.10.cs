@@ -11,7 +11,7 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using TaggerLibCSharp;
-using Tabbles_decl;
+using static Tabbles_decl;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 
 public static partial class mainSplit3

@@ -2,7 +2,7 @@ using System;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 using SuggestedOption = Microsoft.FSharp.Core.FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>;
 using SuggestedActivation = Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>;

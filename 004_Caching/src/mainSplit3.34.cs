@@ -4,9 +4,9 @@ using System.Windows.Threading;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
-using Tabbles_decl;
+using static Tabbles_decl;
 using TaggerLibCSharp;
-using Misc;
+using static Misc;
 using Db;
 
 public static partial class mainSplit3

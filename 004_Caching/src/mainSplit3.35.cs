@@ -3,7 +3,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Linq;
 using Microsoft.Win32;
-using Misc;
+using static Misc;
 using System;
 using System.Diagnostics;
 using System.Windows;
@@ -11,7 +11,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using TaggerLibCSharp;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class mainSplit3
 {

@@ -4,7 +4,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class mainSplit3
 {

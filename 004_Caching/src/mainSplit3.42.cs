@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Tabbles_decl;
+using static Tabbles_decl;
 using System.Windows;
 using System.Windows.Controls;
 using System.Diagnostics;

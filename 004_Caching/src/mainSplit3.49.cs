@@ -6,7 +6,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
-using Tabbles_decl;
+using static Tabbles_decl;
 using System;
 
 public static partial class mainSplit3

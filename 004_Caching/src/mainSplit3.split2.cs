@@ -6,8 +6,8 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using TaggerLibCSharp;
-using Misc;
-using Tabbles_decl;
+using static Misc;
+using static Tabbles_decl;
 
 [CompilationMapping(SourceConstructFlags.Module)]
 public static partial class mainSplit3

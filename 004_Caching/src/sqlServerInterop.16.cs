@@ -4,7 +4,7 @@ using Microsoft.FSharp.Core;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Controls;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class sqlServerInterop
 {

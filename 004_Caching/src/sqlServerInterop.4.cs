@@ -10,7 +10,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class sqlServerInterop
 {

@@ -5,7 +5,7 @@ using TaggerLibCSharp;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media.Effects;
-using Tabbles_decl;
+using static Tabbles_decl;
 using static Misc;
 using System.Windows.Input;
 using System.Windows.Threading;

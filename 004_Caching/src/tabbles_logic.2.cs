@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class Tabbles_logic {
     

@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Controls;
 using TaggerLibCSharp;
-using sqlServerInterop;
+using static sqlServerInterop;
 using static dbFunctionsWithTransactions;
 using static Tabbles_decl;
 using Xceed.Wpf.Toolkit.Primitives;

@@ -6,7 +6,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using TaggerLibCSharp;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 /// <summary>
 /// Defines users dialogs .

@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Input;
 using TaggerLibCSharp;
-using Tabbles_decl;
+using static Tabbles_decl;
 
 public static partial class usersDialog{
 

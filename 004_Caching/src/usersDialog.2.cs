@@ -10,7 +10,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 using TaggerLibCSharp;
 using Xceed.Wpf.Toolkit;
-using Misc;
+using static Misc;
 
 public static partial class usersDialog
 {

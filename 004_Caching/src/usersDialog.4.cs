@@ -1,6 +1,6 @@
 using TaggerLibCSharp;
 using System.Windows;
-using Misc;
+using static Misc;
 using System.Windows.Controls;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;

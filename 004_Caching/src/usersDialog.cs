@@ -1,7 +1,7 @@
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Misc;
+using static Misc;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;

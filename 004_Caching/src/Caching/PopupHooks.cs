@@ -4,8 +4,8 @@ using System.Windows.Media;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Misc;
-using Tabbles_decl;
+using static Misc;
+using static Tabbles_decl;
 
 namespace Caching
 {

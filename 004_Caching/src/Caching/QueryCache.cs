@@ -1,6 +1,6 @@
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
-using Tabbles_decl;
+using static Tabbles_decl;
 using Microsoft.FSharp.Control;
 using System;
 

@@ -1,8 +1,8 @@
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using Misc;
-using Tabbles_decl;
+using static Misc;
+using static Tabbles_decl;
 using TaggerLibCSharp;
 
 namespace Caching
