@@ -4,14 +4,14 @@ using System.Diagnostics;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 
-public static partial class Sytador_decl
+public static partial class Tabbles_decl
 {
   public partial class resultAddTagsToPdf : IEquatable<resultAddTagsToPdf>, IStructuralEquatable
   {
     [Serializable]
-    [DebuggerTypeProxy(typeof(Sytador_decl.resultAddTagsToPdf.RatFailDocumentiInvalidDebugProxy))]
+    [DebuggerTypeProxy(typeof(Tabbles_decl.resultAddTagsToPdf.RatFailDocumentiInvalidDebugProxy))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
-    public class RatFailDocumentiInvalid : Sytador_decl.resultAddTagsToPdf
+    public class RatFailDocumentiInvalid : Tabbles_decl.resultAddTagsToPdf
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       internal readonly string _path;
@@ -32,9 +32,9 @@ public static partial class Sytador_decl
     }
 
     [Serializable]
-    [DebuggerTypeProxy(typeof(Sytador_decl.resultAddTagsToPdf.RatFailPackageInvalidProbablyJustCreatedAndStillSizeZeroDebugProxy))]
+    [DebuggerTypeProxy(typeof(Tabbles_decl.resultAddTagsToPdf.RatFailPackageInvalidProbablyJustCreatedAndStillSizeZeroDebugProxy))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
-    public class RatFailPackageInvalidProbablyJustCreatedAndStillSizeZero : Sytador_decl.resultAddTagsToPdf
+    public class RatFailPackageInvalidProbablyJustCreatedAndStillSizeZero : Tabbles_decl.resultAddTagsToPdf
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       internal readonly string _message;
@@ -55,9 +55,9 @@ public static partial class Sytador_decl
     }
 
     [Serializable]
-    [DebuggerTypeProxy(typeof(Sytador_decl.resultAddTagsToPdf.RatOtherUnknownErrorDebugProxy))]
+    [DebuggerTypeProxy(typeof(Tabbles_decl.resultAddTagsToPdf.RatOtherUnknownErrorDebugProxy))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
-    public class RatOtherUnknownError : Sytador_decl.resultAddTagsToPdf
+    public class RatOtherUnknownError : Tabbles_decl.resultAddTagsToPdf
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       internal readonly Exception item;
@@ -83,7 +83,7 @@ public static partial class Sytador_decl
       internal resultAddTagsToPdf.RatOk _obj;
 
       [DebuggerNonUserCode]
-      public RatOkDebugProxy(Sytador_decl.resultAddTagsToPdf.RatOk obj)
+      public RatOkDebugProxy(Tabbles_decl.resultAddTagsToPdf.RatOk obj)
       {
         _obj = obj;
       }
@@ -100,10 +100,10 @@ public static partial class Sytador_decl
     internal class RatFailFileDoesNotExistAnymoreDebugProxy
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal Sytador_decl.resultAddTagsToPdf.RatFailFileDoesNotExistAnymore _obj;
+      internal Tabbles_decl.resultAddTagsToPdf.RatFailFileDoesNotExistAnymore _obj;
 
       [DebuggerNonUserCode]
-      public RatFailFileDoesNotExistAnymoreDebugProxy(Sytador_decl.resultAddTagsToPdf.RatFailFileDoesNotExistAnymore obj)
+      public RatFailFileDoesNotExistAnymoreDebugProxy(Tabbles_decl.resultAddTagsToPdf.RatFailFileDoesNotExistAnymore obj)
       {
         _obj = obj;
       }
@@ -120,10 +120,10 @@ public static partial class Sytador_decl
     internal class RatFailPasswordDebugProxy
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal Sytador_decl.resultAddTagsToPdf.RatFailPassword _obj;
+      internal Tabbles_decl.resultAddTagsToPdf.RatFailPassword _obj;
 
       [DebuggerNonUserCode]
-      public RatFailPasswordDebugProxy(Sytador_decl.resultAddTagsToPdf.RatFailPassword obj)
+      public RatFailPasswordDebugProxy(Tabbles_decl.resultAddTagsToPdf.RatFailPassword obj)
       {
         _obj = obj;
       }
@@ -140,10 +140,10 @@ public static partial class Sytador_decl
     internal class RatFailDocumentOpenInAnotherApplicationDebugProxy
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal Sytador_decl.resultAddTagsToPdf.RatFailDocumentOpenInAnotherApplication _obj;
+      internal Tabbles_decl.resultAddTagsToPdf.RatFailDocumentOpenInAnotherApplication _obj;
 
       [DebuggerNonUserCode]
-      public RatFailDocumentOpenInAnotherApplicationDebugProxy(Sytador_decl.resultAddTagsToPdf.RatFailDocumentOpenInAnotherApplication obj)
+      public RatFailDocumentOpenInAnotherApplicationDebugProxy(Tabbles_decl.resultAddTagsToPdf.RatFailDocumentOpenInAnotherApplication obj)
       {
         _obj = obj;
       }
@@ -160,10 +160,10 @@ public static partial class Sytador_decl
     internal class RatFailVersionTooNewDebugProxy
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal Sytador_decl.resultAddTagsToPdf.RatFailVersionTooNew _obj;
+      internal Tabbles_decl.resultAddTagsToPdf.RatFailVersionTooNew _obj;
 
       [DebuggerNonUserCode]
-      public RatFailVersionTooNewDebugProxy(Sytador_decl.resultAddTagsToPdf.RatFailVersionTooNew obj)
+      public RatFailVersionTooNewDebugProxy(Tabbles_decl.resultAddTagsToPdf.RatFailVersionTooNew obj)
       {
         _obj = obj;
       }
@@ -188,10 +188,10 @@ public static partial class Sytador_decl
     internal class RatFailDocumentiInvalidDebugProxy
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal Sytador_decl.resultAddTagsToPdf.RatFailDocumentiInvalid _obj;
+      internal Tabbles_decl.resultAddTagsToPdf.RatFailDocumentiInvalid _obj;
 
       [DebuggerNonUserCode]
-      public RatFailDocumentiInvalidDebugProxy(Sytador_decl.resultAddTagsToPdf.RatFailDocumentiInvalid obj)
+      public RatFailDocumentiInvalidDebugProxy(Tabbles_decl.resultAddTagsToPdf.RatFailDocumentiInvalid obj)
       {
         _obj = obj;
       }
@@ -208,10 +208,10 @@ public static partial class Sytador_decl
     internal class RatFailPackageInvalidProbablyJustCreatedAndStillSizeZeroDebugProxy
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal Sytador_decl.resultAddTagsToPdf.RatFailPackageInvalidProbablyJustCreatedAndStillSizeZero _obj;
+      internal Tabbles_decl.resultAddTagsToPdf.RatFailPackageInvalidProbablyJustCreatedAndStillSizeZero _obj;
 
       [DebuggerNonUserCode]
-      public RatFailPackageInvalidProbablyJustCreatedAndStillSizeZeroDebugProxy(Sytador_decl.resultAddTagsToPdf.RatFailPackageInvalidProbablyJustCreatedAndStillSizeZero obj)
+      public RatFailPackageInvalidProbablyJustCreatedAndStillSizeZeroDebugProxy(Tabbles_decl.resultAddTagsToPdf.RatFailPackageInvalidProbablyJustCreatedAndStillSizeZero obj)
       {
         _obj = obj;
       }
@@ -228,10 +228,10 @@ public static partial class Sytador_decl
     internal class RatOtherUnknownErrorDebugProxy
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal Sytador_decl.resultAddTagsToPdf.RatOtherUnknownError _obj;
+      internal Tabbles_decl.resultAddTagsToPdf.RatOtherUnknownError _obj;
 
       [DebuggerNonUserCode]
-      public RatOtherUnknownErrorDebugProxy(Sytador_decl.resultAddTagsToPdf.RatOtherUnknownError obj)
+      public RatOtherUnknownErrorDebugProxy(Tabbles_decl.resultAddTagsToPdf.RatOtherUnknownError obj)
       {
         _obj = obj;
       }
@@ -589,7 +589,7 @@ public static partial class Sytador_decl
         return num1;
       if (num1 > 0)
         return num1;
-      return Sytador_decl.jd(this, obj, null);
+      return Tabbles_decl.jd(this, obj, null);
     }
 
     public int CompareTo(object obj)
@@ -618,7 +618,7 @@ public static partial class Sytador_decl
         return num1;
       if (num1 > 0)
         return num1;
-      return Sytador_decl.je(this, other, null);
+      return Tabbles_decl.je(this, other, null);
     }
   }
 }

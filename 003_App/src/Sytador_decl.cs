@@ -6,13 +6,13 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 
-public static partial class Sytador_decl
+public static partial class Tabbles_decl
 {
   #region resultAddTags
   [Serializable]
   [System.Diagnostics.DebuggerDisplay("{__DebugDisplay(),nq}")]
   [CompilationMapping(SourceConstructFlags.SumType)]
-  public partial class resultAddTagsToPdf : IEquatable<Sytador_decl.resultAddTagsToPdf>, System.Collections.IStructuralEquatable
+  public partial class resultAddTagsToPdf : IEquatable<Tabbles_decl.resultAddTagsToPdf>, System.Collections.IStructuralEquatable
   {
     /// <summary>
     /// Case number shared by every instance; 0 to 10 select the eleven cases in declaration order,
@@ -84,7 +84,7 @@ public static partial class Sytador_decl
       if (this == null)
         return 0;
       else
-        return Sytador_decl.hashResultAddTagsToPdf(comp, this, null);
+        return Tabbles_decl.hashResultAddTagsToPdf(comp, this, null);
     }
 
     public sealed override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
@@ -98,13 +98,13 @@ public static partial class Sytador_decl
       if (!(null != obj && this.GetType() == obj.GetType()))
         return false;
       
-      Sytador_decl.resultAddTagsToPdf other = obj as Sytador_decl.resultAddTagsToPdf;
+      Tabbles_decl.resultAddTagsToPdf other = obj as Tabbles_decl.resultAddTagsToPdf;
       if (other == null)
         return false;
       
       else
         if (_tag == other._tag)
-          return Sytador_decl.equalsResultAddTagsToPdfWithComparer(this, other, comp, null);
+          return Tabbles_decl.equalsResultAddTagsToPdfWithComparer(this, other, comp, null);
         else
           return false;
     }
@@ -121,7 +121,7 @@ public static partial class Sytador_decl
         return false;
       else
         if (_tag == obj._tag)
-          return Sytador_decl.equalsResultAddTagsToPdf(this, obj, null);
+          return Tabbles_decl.equalsResultAddTagsToPdf(this, obj, null);
         else
           return false;
     }
@@ -133,7 +133,7 @@ public static partial class Sytador_decl
     /// </summary>
     public sealed override bool Equals(Object obj)
     {
-      Sytador_decl.resultAddTagsToPdf other = obj as Sytador_decl.resultAddTagsToPdf;
+      Tabbles_decl.resultAddTagsToPdf other = obj as Tabbles_decl.resultAddTagsToPdf;
       if (other != null)
         return Equals(other);
       return false;

@@ -24,14 +24,14 @@ public static partial class Tabbles_decl
       {
         if ((Tabbles_decl.logicalTabbleWithInitData) obj != null)
         {
-          // oy is compared first, and oz only breaks a tie. Any change to this ordering should
+          // tabble is compared first, and initData only breaks a tie. Any change to this ordering should
           // stay in step with Equals and the hash.
-          int num = this.oy.CompareTo((object) logicalTabbleWithInitData.oy, comp);
+          int num = this.tabble.CompareTo((object) logicalTabbleWithInitData.tabble, comp);
           if (num < 0)
             return num;
           if (num > 0)
             return num;
-          return this.oz.CompareTo((object) logicalTabbleWithInitData.oz, comp);
+          return this.initData.CompareTo((object) logicalTabbleWithInitData.initData, comp);
         }
         return 1;
       }
@@ -45,12 +45,12 @@ public static partial class Tabbles_decl
       if (this != null)
       {
         int num = 0;
-        // The running value starts at 0. oz is mixed first, and that single result is used in both
-        // the <<6 and >>2 terms. Then oy is added and the constant is applied once more. For
-        // example, with both hashes equal to 0, the oz step gives h = -1640531527, and the result
-        // is -1640531527 + (h<<6) + (h>>2). Equal oy and oz always give equal hashes, as Equals
+        // The running value starts at 0. initData is mixed first, and that single result is used in both
+        // the <<6 and >>2 terms. Then tabble is added and the constant is applied once more. For
+        // example, with both hashes equal to 0, the initData step gives h = -1640531527, and the result
+        // is -1640531527 + (h<<6) + (h>>2). Equal tabble and initData always give equal hashes, as Equals
         // requires.
-        return -1640531527 + (((System.Collections.IStructuralEquatable) this.oy).GetHashCode(comp) + ((-1640531527 + (((System.Collections.IStructuralEquatable) this.oz).GetHashCode(comp) + (num << 6) + (num >> 2)) << 6) + (-1640531527 + (((System.Collections.IStructuralEquatable) this.oz).GetHashCode(comp) + (num << 6) + (num >> 2)) >> 2)));
+        return -1640531527 + (((System.Collections.IStructuralEquatable) this.tabble).GetHashCode(comp) + ((-1640531527 + (((System.Collections.IStructuralEquatable) this.initData).GetHashCode(comp) + (num << 6) + (num >> 2)) << 6) + (-1640531527 + (((System.Collections.IStructuralEquatable) this.initData).GetHashCode(comp) + (num << 6) + (num >> 2)) >> 2)));
       }
       return 0;
     }
@@ -65,8 +65,8 @@ public static partial class Tabbles_decl
       if (this != null)
       {
         Tabbles_decl.logicalTabbleWithInitData logicalTabbleWithInitData = obj as Tabbles_decl.logicalTabbleWithInitData;
-        if (logicalTabbleWithInitData != null && this.oy.Equals((object) logicalTabbleWithInitData.oy, comp))
-          return this.oz.Equals((object) logicalTabbleWithInitData.oz, comp);
+        if (logicalTabbleWithInitData != null && this.tabble.Equals((object) logicalTabbleWithInitData.tabble, comp))
+          return this.initData.Equals((object) logicalTabbleWithInitData.initData, comp);
         return false;
       }
       // This branch is reached only when this is null. In that case it is equal only to null.
@@ -79,8 +79,8 @@ public static partial class Tabbles_decl
       {
         if (obj != null)
         {
-          if (this.oy.Equals(obj.oy))
-            return this.oz.Equals(obj.oz);
+          if (this.tabble.Equals(obj.tabble))
+            return this.initData.Equals(obj.initData);
           return false;
         }
         return false;
@@ -683,6 +683,52 @@ public static partial class Tabbles_decl
       internal FkdCombo(FSharpList<Tabbles_decl.logicalTabbleWithInitData> item)
       {
         this.item = item;
+      }
+    }
+
+    [SpecialName]
+    internal class eb
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      internal Tabbles_decl.formulaWithData.FkdTabble _obj;
+
+      [DebuggerNonUserCode]
+      public eb(Tabbles_decl.formulaWithData.FkdTabble obj)
+      {
+        this._obj = obj;
+      }
+
+      [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
+      [DebuggerNonUserCode]
+      public Tabbles_decl.logicalTabbleWithInitData Item
+      {
+        [DebuggerNonUserCode] get
+        {
+          return this._obj.item;
+        }
+      }
+    }
+
+    [SpecialName]
+    internal class ec
+    {
+      [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+      internal Tabbles_decl.formulaWithData.FkdCombo _obj;
+
+      [DebuggerNonUserCode]
+      public ec(Tabbles_decl.formulaWithData.FkdCombo obj)
+      {
+        this._obj = obj;
+      }
+
+      [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
+      [DebuggerNonUserCode]
+      public FSharpList<Tabbles_decl.logicalTabbleWithInitData> Item
+      {
+        [DebuggerNonUserCode] get
+        {
+          return this._obj.item;
+        }
       }
     }
   }

@@ -10,7 +10,7 @@ public static partial class Tabbles_decl
     public sealed partial class ruPattern : IEquatable<ruPattern>, IStructuralEquatable, IComparable<ruPattern>, IComparable, IStructuralComparable
     {
         /// <summary>
-        /// Folds the four flags and then the terms into one value, using the same shift-and-add
+        /// Folds the four flags and then the patterns into one value, using the same shift-and-add
         /// step for each field. Each step is num = -1640531527 + (fieldHash + (num &lt;&lt; 6) +
         /// (num &gt;&gt; 2)). Overflow wraps in C#'s default unchecked context.
         /// </summary>
@@ -20,15 +20,15 @@ public static partial class Tabbles_decl
             if (ruPattern != null)
             {
                 int num = 0;
-                // With num = 0 and fourthFlag true, this gives -1640531527 + 1 = -1640531526. A
+                // With num = 0 and _rpnSearchInContent true, this gives -1640531527 + 1 = -1640531526. A
                 // false flag gives -1640531527. Each later step feeds this value back into the
                 // shifts.
-                num = -1640531527 + ((ruPattern.fourthFlag ? 1 : 0) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + ((ruPattern.thirdFlag ? 1 : 0) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + ((ruPattern.secondFlag ? 1 : 0) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + ((ruPattern.firstFlag ? 1 : 0) + ((num << 6) + (num >> 2)));
-                // terms must not be null, because its GetHashCode is called directly.
-                return -1640531527 + (ruPattern.terms.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + ((ruPattern._rpnSearchInContent ? 1 : 0) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + ((ruPattern._rpnSearchInName ? 1 : 0) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + ((ruPattern._rpnSearchInPath ? 1 : 0) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + ((ruPattern._rpnWholeWord ? 1 : 0) + ((num << 6) + (num >> 2)));
+                // _rpnPatterns must not be null, because its GetHashCode is called directly.
+                return -1640531527 + (ruPattern._rpnPatterns.GetHashCode(comp) + ((num << 6) + (num >> 2)));
             }
             return 0;
         }
@@ -49,7 +49,7 @@ public static partial class Tabbles_decl
                 ruPattern obj2 = obj as ruPattern;
                 // The null check comes first so that a value of another type, or null, gives false
                 // before any field is read. The list is compared first, and the flags after it.
-                result = (obj2 != null && ruPattern.terms.Equals(obj2.terms, comp) && ruPattern.firstFlag == obj2.firstFlag && ruPattern.secondFlag == obj2.secondFlag && ruPattern.thirdFlag == obj2.thirdFlag && ruPattern.fourthFlag == obj2.fourthFlag);
+                result = (obj2 != null && ruPattern._rpnPatterns.Equals(obj2._rpnPatterns, comp) && ruPattern._rpnWholeWord == obj2._rpnWholeWord && ruPattern._rpnSearchInPath == obj2._rpnSearchInPath && ruPattern._rpnSearchInName == obj2._rpnSearchInName && ruPattern._rpnSearchInContent == obj2._rpnSearchInContent);
             }
             else
             {
@@ -64,9 +64,9 @@ public static partial class Tabbles_decl
             ruPattern ruPattern = this;
             if (ruPattern != null)
             {
-                // GenericEqualityERIntrinsic compares the terms list element by element with F#
+                // GenericEqualityERIntrinsic compares the _rpnPatterns list element by element with F#
                 // equality, not by reference.
-                result = (obj != null && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>>(ruPattern.terms, obj.terms) && ruPattern.firstFlag == obj.firstFlag && ruPattern.secondFlag == obj.secondFlag && ruPattern.thirdFlag == obj.thirdFlag && ruPattern.fourthFlag == obj.fourthFlag);
+                result = (obj != null && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>>(ruPattern._rpnPatterns, obj._rpnPatterns) && ruPattern._rpnWholeWord == obj._rpnWholeWord && ruPattern._rpnSearchInPath == obj._rpnSearchInPath && ruPattern._rpnSearchInName == obj._rpnSearchInName && ruPattern._rpnSearchInContent == obj._rpnSearchInContent);
             }
             else
             {

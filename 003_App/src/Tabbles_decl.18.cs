@@ -8,13 +8,13 @@ using Microsoft.FSharp.Core;
 
 public static partial class Tabbles_decl
 {
-  public abstract partial class TabSource : IEquatable<TabSource>, IStructuralEquatable
+  public abstract partial class htwagf : IEquatable<htwagf>, IStructuralEquatable
   {
     public sealed override bool Equals(object obj)
     {
-      // This accepts only TabSource and its subclasses. Anything else, including null, compares
+      // This accepts only htwagf and its subclasses. Anything else, including null, compares
       // unequal.
-      var other = obj as TabSource;
+      var other = obj as htwagf;
       if (other != null) {
         return this.Equals(other);
       } else {
@@ -28,7 +28,7 @@ public static partial class Tabbles_decl
     [DebuggerTypeProxy(typeof(AbsentDebugView))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     [SpecialName]
-    internal class _Htwagf_none : TabSource
+    internal class _Htwagf_none : htwagf
     {
       [DebuggerNonUserCode]
       internal _Htwagf_none() { }
@@ -40,7 +40,7 @@ public static partial class Tabbles_decl
     [DebuggerTypeProxy(typeof(PresentDebugView))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     [SpecialName]
-    public class Htwagf_some : TabSource
+    public class Htwagf_some : htwagf
     {
       /// <summary>
       /// This tuple is exposed read-only through Item, and the reference itself is never
@@ -61,9 +61,9 @@ public static partial class Tabbles_decl
     internal class AbsentDebugView
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal TabSource._Htwagf_none _obj;
+      internal htwagf._Htwagf_none _obj;
       [DebuggerNonUserCode]
-      public AbsentDebugView(TabSource._Htwagf_none obj) { this._obj = obj; }
+      public AbsentDebugView(htwagf._Htwagf_none obj) { this._obj = obj; }
     }
     /// <summary>
     /// This is the debugger view of the position-carrying case. It reads the same tuple that Item
@@ -73,9 +73,9 @@ public static partial class Tabbles_decl
     internal class PresentDebugView
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal TabSource.Htwagf_some _obj;
+      internal htwagf.Htwagf_some _obj;
       [DebuggerNonUserCode]
-      public PresentDebugView(TabSource.Htwagf_some obj) { this._obj = obj; }
+      public PresentDebugView(htwagf.Htwagf_some obj) { this._obj = obj; }
       [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
       public Tuple<phTabble, Point> Item { [DebuggerNonUserCode] get { return this._obj.item; } }
     }
@@ -88,7 +88,7 @@ public static partial class Tabbles_decl
   public class TabOrigin : IEquatable<TabOrigin>, IStructuralEquatable
   {
     /// <summary>
-    /// This is the ground-floor origin. It records which TabSource, if any, the tag came from. Its
+    /// This is the ground-floor origin. It records which htwagf, if any, the tag came from. Its
     /// tag is 0.
     /// </summary>
     [Serializable]
@@ -98,11 +98,11 @@ public static partial class Tabbles_decl
     public class Htwa_from_ground_floor : TabOrigin
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal readonly TabSource item;
+      internal readonly htwagf item;
       [DebuggerNonUserCode]
-      internal Htwa_from_ground_floor(TabSource item) : base(0) { this.item = item; }
+      internal Htwa_from_ground_floor(htwagf item) : base(0) { this.item = item; }
       [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
-      public TabSource Item { [DebuggerNonUserCode] get { return this.item; } }
+      public htwagf Item { [DebuggerNonUserCode] get { return this.item; } }
     }
     /// <summary>
     /// This holds 0 to 3 and is set only by the constructor. Equality and hashing switch on it and
@@ -114,7 +114,7 @@ public static partial class Tabbles_decl
     internal TabOrigin(int _tag) { this._tag = _tag; }
     /// <summary>Creates a new value based on the Htwa_from_ground_floor case of the TabOrigin type.</summary>
     [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-    public static TabOrigin NewHtwa_from_ground_floor(TabSource item) { return new TabOrigin.Htwa_from_ground_floor(item); }
+    public static TabOrigin NewHtwa_from_ground_floor(htwagf item) { return new TabOrigin.Htwa_from_ground_floor(item); }
     /// <summary>Returns true if this value was created using the Htwa_from_ground_floor case of the TabOrigin type.</summary>
     public bool IsHtwa_from_ground_floor { [DebuggerNonUserCode] get { return this.Tag == 0; } }
     /// <summary>
@@ -129,7 +129,7 @@ public static partial class Tabbles_decl
     /// <summary>Returns true if this value was created using the Htwa_from_atb case of the TabOrigin type.</summary>
     public bool IsHtwa_from_atb { [DebuggerNonUserCode] get { return this.Tag == 1; } }
     /// <summary>
-    /// This is the file-panel origin, with tag 2. It carries a TabSource like the ground-floor
+    /// This is the file-panel origin, with tag 2. It carries a htwagf like the ground-floor
     /// case, and the two are told apart only by tag.
     /// </summary>
     [Serializable]
@@ -139,15 +139,15 @@ public static partial class Tabbles_decl
     public class Htwa_from_file_panel : TabOrigin
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-      internal readonly TabSource item;
+      internal readonly htwagf item;
       [DebuggerNonUserCode]
-      internal Htwa_from_file_panel(TabSource item) : base(2) { this.item = item; }
+      internal Htwa_from_file_panel(htwagf item) : base(2) { this.item = item; }
       [CompilationMapping(SourceConstructFlags.Field, 2, 0)]
-      public TabSource Item { [DebuggerNonUserCode] get { return this.item; } }
+      public htwagf Item { [DebuggerNonUserCode] get { return this.item; } }
     }
     /// <summary>Creates a new value based on the Htwa_from_file_panel case of the TabOrigin type.</summary>
     [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
-    public static TabOrigin NewHtwa_from_file_panel(TabSource item) { return new TabOrigin.Htwa_from_file_panel(item); }
+    public static TabOrigin NewHtwa_from_file_panel(htwagf item) { return new TabOrigin.Htwa_from_file_panel(item); }
     /// <summary>Returns true if this value was created using the Htwa_from_file_panel case of the TabOrigin type.</summary>
     public bool IsHtwa_from_file_panel { [DebuggerNonUserCode] get { return this.Tag == 2; } }
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -175,7 +175,7 @@ public static partial class Tabbles_decl
       if (this != null) {
         {
           int hashAccumulator = 0;
-          // Tag 0 and tag 2 carry a TabSource and mix its hash in. Tags 1 and 3 carry nothing, so
+          // Tag 0 and tag 2 carry a htwagf and mix its hash in. Tags 1 and 3 carry nothing, so
           // their hash is just the tag.
           switch (this.Tag) {
             case 0:
@@ -209,7 +209,7 @@ public static partial class Tabbles_decl
     }
     /// <summary>
     /// This goes through the structural comparer so that the hash agrees with Equals(object,
-    /// IEqualityComparer) for the TabSource payload.
+    /// IEqualityComparer) for the htwagf payload.
     /// </summary>
     public sealed override int GetHashCode()
     {
@@ -231,18 +231,18 @@ public static partial class Tabbles_decl
                   {
                     TabOrigin.Htwa_from_ground_floor self = (TabOrigin.Htwa_from_ground_floor)this;
                     TabOrigin.Htwa_from_ground_floor that = (TabOrigin.Htwa_from_ground_floor)other;
-                    TabSource thisItem = self.item;
-                    TabSource otherItem = that.item;
+                    htwagf thisItem = self.item;
+                    htwagf otherItem = that.item;
                     // The item is dereferenced without a null check, so an instance built with a
-                    // null TabSource throws here.
+                    // null htwagf throws here.
                     return thisItem.Equals(otherItem, comp);
                   }
                 case 2:
                   {
                     TabOrigin.Htwa_from_file_panel self = (TabOrigin.Htwa_from_file_panel)this;
                     TabOrigin.Htwa_from_file_panel that = (TabOrigin.Htwa_from_file_panel)other;
-                    TabSource thisItem = self.item;
-                    TabSource otherItem = that.item;
+                    htwagf thisItem = self.item;
+                    htwagf otherItem = that.item;
                     return thisItem.Equals(otherItem, comp);
                   }
                 default:
@@ -313,7 +313,7 @@ public static partial class Tabbles_decl
       [DebuggerNonUserCode]
       public GroundFloorDebugView(TabOrigin.Htwa_from_ground_floor obj) { this._obj = obj; }
       [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
-      public TabSource Item { [DebuggerNonUserCode] get { return this._obj.item; } }
+      public htwagf Item { [DebuggerNonUserCode] get { return this._obj.item; } }
     }
     [SpecialName]
     internal class FilePanelDebugView
@@ -323,7 +323,7 @@ public static partial class Tabbles_decl
       [DebuggerNonUserCode]
       public FilePanelDebugView(TabOrigin.Htwa_from_file_panel obj) { this._obj = obj; }
       [CompilationMapping(SourceConstructFlags.Field, 2, 0)]
-      public TabSource Item { [DebuggerNonUserCode] get { return this._obj.item; } }
+      public htwagf Item { [DebuggerNonUserCode] get { return this._obj.item; } }
     }
   }
 

@@ -48,7 +48,7 @@ public static partial class Tabbles_decl
       return -1640531527 + ((corporateV5.item != null ? corporateV5.item.GetHashCode() : 0) + ((a << 6) + (a >> 2)));
     }
     case 7: {
-      var proV5 = (tabbles_version_you_have_bought_partial.OwnedProV5Version)_this;
+      var proV5 = (tabbles_version_you_have_bought_partial.Tvp_pro_v5)_this;
       a = 7;
       return -1640531527 + ((proV5.item != null ? proV5.item.GetHashCode() : 0) + ((a << 6) + (a >> 2)));
     }
@@ -114,7 +114,7 @@ public static partial class Tabbles_decl
     case 6:
       return string.Equals(((tabbles_version_you_have_bought_partial.Tvp_corporate_v5)_this).item, ((tabbles_version_you_have_bought_partial.Tvp_corporate_v5)that).item);
     case 7:
-      return string.Equals(((tabbles_version_you_have_bought_partial.OwnedProV5Version)_this).item, ((tabbles_version_you_have_bought_partial.OwnedProV5Version)that).item);
+      return string.Equals(((tabbles_version_you_have_bought_partial.Tvp_pro_v5)_this).item, ((tabbles_version_you_have_bought_partial.Tvp_pro_v5)that).item);
     case 8:
       return string.Equals(((tabbles_version_you_have_bought_partial.Tvp_basic_v5)_this).item, ((tabbles_version_you_have_bought_partial.Tvp_basic_v5)that).item);
     case 9:
@@ -152,7 +152,7 @@ public static partial class Tabbles_decl
     case 6:
       return string.Equals(((tabbles_version_you_have_bought_partial.Tvp_corporate_v5)_this).item, ((tabbles_version_you_have_bought_partial.Tvp_corporate_v5)obj).item);
     case 7:
-      return string.Equals(((tabbles_version_you_have_bought_partial.OwnedProV5Version)_this).item, ((tabbles_version_you_have_bought_partial.OwnedProV5Version)obj).item);
+      return string.Equals(((tabbles_version_you_have_bought_partial.Tvp_pro_v5)_this).item, ((tabbles_version_you_have_bought_partial.Tvp_pro_v5)obj).item);
     case 8:
       return string.Equals(((tabbles_version_you_have_bought_partial.Tvp_basic_v5)_this).item, ((tabbles_version_you_have_bought_partial.Tvp_basic_v5)obj).item);
     case 9:
@@ -260,14 +260,14 @@ public static partial class Tabbles_decl
   /// </summary>
   internal static int GetSuggestedTabblesHashCode(IEqualityComparer comp, suggestedTabblesComputationResult _this, Unit unitVar) {
     int a = 0;
-    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<phTabble>>(comp, _this.si) + ((a << 6) + (a >> 2)));
-    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<phTabble, initTabbleElementData>>(comp, _this.sh) + ((a << 6) + (a >> 2)));
-    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<phTabble, HashSet<phTabble>>>(comp, _this.sg) + ((a << 6) + (a >> 2)));
-    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<phTabble>>(comp, _this.sf) + ((a << 6) + (a >> 2)));
-    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<phTabble, HashSet<logicalTabbleWithInitData>>>(comp, _this.se) + ((a << 6) + (a >> 2)));
-    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<logicalTabbleWithInitData>>(comp, _this.sc) + ((a << 6) + (a >> 2)));
-    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<logicalTabbleWithInitData, HashSet<logicalTabbleWithInitData>>>(comp, _this.sb) + ((a << 6) + (a >> 2)));
-    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<logicalTabbleWithInitData, HashSet<logicalTabbleWithInitData>>>(comp, _this.sa) + ((a << 6) + (a >> 2)));
+    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<phTabble>>(comp, _this._stcrTabblesInWs) + ((a << 6) + (a >> 2)));
+    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<phTabble, initTabbleElementData>>(comp, _this._stcrInitDataOfTabble) + ((a << 6) + (a >> 2)));
+    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<phTabble, HashSet<phTabble>>>(comp, _this._stcrChildrenOf2) + ((a << 6) + (a >> 2)));
+    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<phTabble>>(comp, _this._stcrAllSuggestedNodes2) + ((a << 6) + (a >> 2)));
+    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<phTabble, HashSet<logicalTabbleWithInitData>>>(comp, _this._stcrParentsOfIncludingWs2) + ((a << 6) + (a >> 2)));
+    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<logicalTabbleWithInitData>>(comp, _this._stcrAllSuggestedNodes) + ((a << 6) + (a >> 2)));
+    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<logicalTabbleWithInitData, HashSet<logicalTabbleWithInitData>>>(comp, _this._stcrParentsOfIncludingWs) + ((a << 6) + (a >> 2)));
+    a = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<logicalTabbleWithInitData, HashSet<logicalTabbleWithInitData>>>(comp, _this._stcrChildrenOf) + ((a << 6) + (a >> 2)));
     return a;
   }
 

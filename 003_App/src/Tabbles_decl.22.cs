@@ -13,7 +13,7 @@ using Microsoft.FSharp.Core;
 public static partial class Tabbles_decl
 {
     [Serializable]
-    internal sealed class co : FSharpFunc<object, UIElement>
+    internal sealed partial class co : FSharpFunc<object, UIElement>
     {
         [DebuggerNonUserCode]
         internal co()

@@ -7,7 +7,7 @@ using Microsoft.FSharp.Core;
 
 public static partial class Tabbles_decl
 {
-    public abstract partial class ItemColor : IEquatable<ItemColor>, IStructuralEquatable, IComparable<ItemColor>, IComparable, IStructuralComparable
+    public abstract partial class cn2 : IEquatable<cn2>, IStructuralEquatable, IComparable<cn2>, IComparable, IStructuralComparable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [DebuggerNonUserCode]
@@ -48,19 +48,19 @@ public static partial class Tabbles_decl
         [DebuggerNonUserCode]
         internal object __DebugDisplay()
         {
-            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<ItemColor, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<cn2, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
         }
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<ItemColor, string>, Unit, string, string, ItemColor>("%+A")).Invoke(this);
+            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<cn2, string>, Unit, string, string, cn2>("%+A")).Invoke(this);
         }
 
         /// <summary>
         /// Named colours sort first, then unnamed, then no colour. Named colours tie-break on item1
         /// by ordinal, then on item2 numerically. A null argument sorts before any instance.
         /// </summary>
-        public int CompareTo(ItemColor obj)
+        public int CompareTo(cn2 obj)
         {
             if (this != null)
             {
@@ -109,20 +109,20 @@ public static partial class Tabbles_decl
         }
 
         /// <summary>
-        /// Throws InvalidCastException for an argument that is not an ItemColor; null passes the
+        /// Throws InvalidCastException for an argument that is not an cn2; null passes the
         /// cast and compares as smaller.
         /// </summary>
         public int CompareTo(object obj)
         {
-            return CompareTo((ItemColor)obj);
+            return CompareTo((cn2)obj);
         }
 
         /// <summary>
-        /// The supplied comparer is not used, so the order is the same as CompareTo(ItemColor).
+        /// The supplied comparer is not used, so the order is the same as CompareTo(cn2).
         /// </summary>
         public int CompareTo(object obj, IComparer comp)
         {
-            return CompareTo((ItemColor)obj);
+            return CompareTo((cn2)obj);
         }
 
         /// <summary>
@@ -160,13 +160,13 @@ public static partial class Tabbles_decl
         }
 
         /// <summary>
-        /// The comparer is ignored. Anything that is not an ItemColor, including null, is unequal.
+        /// The comparer is ignored. Anything that is not an cn2, including null, is unequal.
         /// </summary>
         public bool Equals(object obj, IEqualityComparer comp)
         {
             if (this != null)
             {
-                var other = obj as ItemColor;
+                var other = obj as cn2;
                 if (other != null)
                 {
                     return Equals(other);
@@ -176,7 +176,7 @@ public static partial class Tabbles_decl
             return obj == null;
         }
 
-        public bool Equals(ItemColor obj)
+        public bool Equals(cn2 obj)
         {
             if (this != null)
             {
@@ -209,7 +209,7 @@ public static partial class Tabbles_decl
         /// </summary>
         public sealed override bool Equals(object obj)
         {
-            var other = obj as ItemColor;
+            var other = obj as cn2;
             if (other != null)
             {
                 return Equals(other);
@@ -224,7 +224,7 @@ public static partial class Tabbles_decl
         [SpecialName]
         [DebuggerDisplay("{__DebugDisplay(),nq}")]
         [DebuggerTypeProxy(typeof(NamedColorItemProxy))]
-        public class Cn2_items_whose_color_has_name_and_id : ItemColor
+        public class Cn2_items_whose_color_has_name_and_id : cn2
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly string item1;
@@ -265,7 +265,7 @@ public static partial class Tabbles_decl
         [SpecialName]
         [DebuggerDisplay("{__DebugDisplay(),nq}")]
         [DebuggerTypeProxy(typeof(ColorWithoutNameProxy))]
-        internal class _Cn2_items_whose_color_has_no_name : ItemColor
+        internal class _Cn2_items_whose_color_has_no_name : cn2
         {
             [DebuggerNonUserCode]
             internal _Cn2_items_whose_color_has_no_name()
@@ -276,7 +276,7 @@ public static partial class Tabbles_decl
         [SpecialName]
         [DebuggerDisplay("{__DebugDisplay(),nq}")]
         [DebuggerTypeProxy(typeof(WithoutColorProxy))]
-        internal class _Cn2_items_without_color : ItemColor
+        internal class _Cn2_items_without_color : cn2
         {
             [DebuggerNonUserCode]
             internal _Cn2_items_without_color()

@@ -149,8 +149,8 @@ public static partial class Tabbles_decl {
                 }
               }
               case 7: {
-                tabbles_version_you_have_bought.ProV5License This006 = ((tabbles_version_you_have_bought.ProV5License)(this));
-                tabbles_version_you_have_bought.ProV5License that006 = ((tabbles_version_you_have_bought.ProV5License)(obj));
+                tabbles_version_you_have_bought.Tv_pro_v5 This006 = ((tabbles_version_you_have_bought.Tv_pro_v5)(this));
+                tabbles_version_you_have_bought.Tv_pro_v5 that006 = ((tabbles_version_you_have_bought.Tv_pro_v5)(obj));
                 {
                   global::System.Collections.IComparer c006 = LanguagePrimitives.GenericComparer;
                   licenseData item012 = This006.item;
@@ -297,8 +297,8 @@ public static partial class Tabbles_decl {
                 }
               }
               case 7: {
-                tabbles_version_you_have_bought.ProV5License This006 = ((tabbles_version_you_have_bought.ProV5License)(this));
-                tabbles_version_you_have_bought.ProV5License that006 = ((tabbles_version_you_have_bought.ProV5License)(that));
+                tabbles_version_you_have_bought.Tv_pro_v5 This006 = ((tabbles_version_you_have_bought.Tv_pro_v5)(this));
+                tabbles_version_you_have_bought.Tv_pro_v5 that006 = ((tabbles_version_you_have_bought.Tv_pro_v5)(that));
                 {
                   licenseData item012 = This006.item;
                   licenseData item013 = that006.item;
@@ -414,7 +414,7 @@ public static partial class Tabbles_decl {
               return combinedHash;
             }
             case 7: {
-              tabbles_version_you_have_bought.ProV5License This006 = ((tabbles_version_you_have_bought.ProV5License)(this));
+              tabbles_version_you_have_bought.Tv_pro_v5 This006 = ((tabbles_version_you_have_bought.Tv_pro_v5)(this));
               // With a seed of 7: (7 << 6) + (7 >> 2) = 448 + 1 = 449, and the result is 449 +
               // (-1640531527 + item hash).
               combinedHash = 7;
@@ -483,7 +483,7 @@ public static partial class Tabbles_decl {
         tabbles_version_you_have_bought.Tv_home_v4 This003;
         tabbles_version_you_have_bought.Tv_basicNew_v4 This004;
         tabbles_version_you_have_bought.Tv_corporate_v5 This005;
-        tabbles_version_you_have_bought.ProV5License This006;
+        tabbles_version_you_have_bought.Tv_pro_v5 This006;
         tabbles_version_you_have_bought.Tv_basic_v5 This007;
         tabbles_version_you_have_bought.Tv_student_v5 This008;
         tabbles_version_you_have_bought.Cv_corporate This009;
@@ -541,8 +541,8 @@ public static partial class Tabbles_decl {
                   break;
                 }
                 case 7: {
-                  This006 = ((tabbles_version_you_have_bought.ProV5License)(this));
-                  tabbles_version_you_have_bought.ProV5License that006 = ((tabbles_version_you_have_bought.ProV5License)(that));
+                  This006 = ((tabbles_version_you_have_bought.Tv_pro_v5)(this));
+                  tabbles_version_you_have_bought.Tv_pro_v5 that006 = ((tabbles_version_you_have_bought.Tv_pro_v5)(that));
                   if (!This006.item.Equals((object)that006.item, (IEqualityComparer)comp)) return false;
                   break;
                 }

@@ -16,15 +16,15 @@ static public partial class Tabbles_decl
       int num = 0;
       // Each field is folded in as -1640531527 + fieldHash + (num << 6) + (num >> 2), and int
       // arithmetic wraps silently. Reordering or adding fields changes every hash value. num
-      // starts at 0, so the first step adds only the first field's hash and the constant.
-      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<phTabble>>(comp, @this.sq) + ((num << 6) + (num >> 2)));
-      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<phTabble, initTabbleElementData>>>(comp, @this.sp) + ((num << 6) + (num >> 2)));
-      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<phTabble, HashSet<phTabble>>>>(comp, @this.so) + ((num << 6) + (num >> 2)));
-      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<phTabble>>(comp, @this.sn) + ((num << 6) + (num >> 2)));
-      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<phTabble, HashSet<logicalTabbleWithInitData>>>>(comp, @this.sm) + ((num << 6) + (num >> 2)));
-      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<logicalTabbleWithInitData>>(comp, @this.sl) + ((num << 6) + (num >> 2)));
-      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<logicalTabbleWithInitData, HashSet<logicalTabbleWithInitData>>>>(comp, @this.sk) + ((num << 6) + (num >> 2)));
-      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<logicalTabbleWithInitData, HashSet<logicalTabbleWithInitData>>>>(comp, @this.sj) + ((num << 6) + (num >> 2)));
+      // starts at 0, childrenOf2 the first step adds only the first field's hash and the constant.
+      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<phTabble>>(comp, @this.tabblesInWs) + ((num << 6) + (num >> 2)));
+      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<phTabble, initTabbleElementData>>>(comp, @this.initDataOfTabble) + ((num << 6) + (num >> 2)));
+      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<phTabble, HashSet<phTabble>>>>(comp, @this.childrenOf2) + ((num << 6) + (num >> 2)));
+      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<phTabble>>(comp, @this.allSuggestedNodes2) + ((num << 6) + (num >> 2)));
+      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<phTabble, HashSet<logicalTabbleWithInitData>>>>(comp, @this.parentsOfIncludingWs2) + ((num << 6) + (num >> 2)));
+      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<logicalTabbleWithInitData>>(comp, @this.allSuggestedNodes) + ((num << 6) + (num >> 2)));
+      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<logicalTabbleWithInitData, HashSet<logicalTabbleWithInitData>>>>(comp, @this.parentsOfIncludingWs) + ((num << 6) + (num >> 2)));
+      num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<logicalTabbleWithInitData, HashSet<logicalTabbleWithInitData>>>>(comp, @this.childrenOf) + ((num << 6) + (num >> 2)));
       return num;
     }
     
@@ -80,9 +80,9 @@ static public partial class Tabbles_decl
     }
 
     public static FSharpAsync<FileStream> openFileBlocking(string filename) {
-      // Delay defers the body until the async is started. Each start runs OpenFileAsyncBody again
+      // Delay defers the body until the async is started. Each start runs openFileExclusively again
       // and yields a new stream.
-      return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FileStream>(new OpenFileAsyncBody(filename));
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FileStream>(new openFileExclusively(filename));
     }
 
 

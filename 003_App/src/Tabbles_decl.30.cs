@@ -17,9 +17,9 @@ public static partial class Tabbles_decl {
       [SpecialName]
       internal class ProVersionView {
           [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-          internal tabbles_version_you_have_bought.ProV5License _obj;
+          internal tabbles_version_you_have_bought.Tv_pro_v5 _obj;
           [DebuggerNonUserCode]
-          public ProVersionView(tabbles_version_you_have_bought.ProV5License obj) {
+          public ProVersionView(tabbles_version_you_have_bought.Tv_pro_v5 obj) {
             _obj = obj;
           }
 
@@ -270,12 +270,12 @@ public static partial class Tabbles_decl {
         }
 
       /// <summary>
-      /// This factory builds OwnedProV5Version, and IsProV5 reports it only if that class passes
+      /// This factory builds Tvp_pro_v5, and IsProV5 reports it only if that class passes
       /// tag 7 to the base.
       /// </summary>
       [CompilationMapping(SourceConstructFlags.UnionCase, 7)]
       public static tabbles_version_you_have_bought_partial NewTvp_pro_v5(string item) {
-        return new OwnedProV5Version(item);
+        return new Tvp_pro_v5(item);
         }
       [DebuggerNonUserCode]
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -407,7 +407,7 @@ public static partial class Tabbles_decl {
             if (tag == otherTag) {
               // Only same-tag pairs reach the per-field comparison, which therefore always
               // receives two instances of the same case.
-              return Tabbles_decl.VersionCompareDefault(this, obj, null);
+              return Tabbles_decl.jn(this, obj, null);
             }
             // Tags run from 0 to 13, so the difference can never overflow. For example,
             // Tvp_home_v4 (4) against Cvp_business (11) gives -7.
@@ -442,7 +442,7 @@ public static partial class Tabbles_decl {
             if (tag == otherTag) {
               // The caller's comparer is passed down so that nested field values are compared with
               // it rather than with the default.
-              return Tabbles_decl.VersionCompareWithComparer(comp, this, tabbles_version_you_have_bought_partial, null);
+              return Tabbles_decl.jo(comp, this, tabbles_version_you_have_bought_partial, null);
             }
             return tag - otherTag;
           }

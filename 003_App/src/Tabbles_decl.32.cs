@@ -151,12 +151,12 @@ public static partial class Tabbles_decl
     public int GetHashCode(IEqualityComparer comp)
     {
       // For an instance call, this can never be null, so this branch only matters for calls made
-      // through other paths. The real work is delegated to ka.
+      // through other paths. The real work is delegated to GetTaskRulesHashCode.
       if (this == null)
       {
         return 0;
       }
-      return Tabbles_decl.ka(comp, this, null);
+      return Tabbles_decl.GetTaskRulesHashCode(comp, this, null);
     }
 
     public sealed override int GetHashCode()
@@ -170,10 +170,10 @@ public static partial class Tabbles_decl
       {
         return obj == null;
       }
-      // Structural comparison with the supplied comparer is delegated to kb. This overload and
+      // Structural comparison with the supplied comparer is delegated to TaskRulesEquals. This overload and
       // Equals(taskRules) must stay consistent, or dictionary lookups will disagree with ==-style
       // checks.
-      return Tabbles_decl.kb(this, obj, comp, null);
+      return Tabbles_decl.TaskRulesEquals(this, obj, comp, null);
     }
 
     public bool Equals(Tabbles_decl.taskRules obj)

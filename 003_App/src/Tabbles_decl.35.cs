@@ -117,13 +117,13 @@ public static partial class Tabbles_decl {
 
 		/// <summary>
 		/// The `this is null` test cannot be true for an instance call in C#. The hash itself comes
-		/// from ke using the given comparer.
+		/// from HashSuggestedResult using the given comparer.
 		/// </summary>
 		public int
 			GetHashCode(IEqualityComparer comp) =>
 			this is null
 				? 0
-				: ke(comp, this, null);
+				: HashSuggestedResult(comp, this, null);
 
 		/// <summary>
 		/// Uses F#'s generic equality comparer so the result agrees with the comparer-based
@@ -269,7 +269,7 @@ public static partial class Tabbles_decl {
 
 		public override FSharpOption<FSharpAsync<Unit>>
 			Invoke(Exception edi) =>
-			FSharpOption<FSharpAsync<Unit>>.Some(kg(filename, edi));
+			FSharpOption<FSharpAsync<Unit>>.Some(OnFileMissingAsync(filename, edi));
 	}
 
 	[Serializable]

@@ -454,7 +454,7 @@ public static partial class Tabbles_decl
     }
 
     /// <summary>
-    /// pa must be Spr_good, because the cast throws on any other result. This returns the pg date
+    /// pa must be Spr_good, because the cast throws on any other result. This returns the ldExpiration date
     /// of whichever version was bought. Tag 0 and unknown tags give None.
     /// </summary>
     internal static FSharpOption<DateTime> ky(Tabbles_decl.serial_parse_result pa, Unit unitVar)
@@ -464,29 +464,29 @@ public static partial class Tabbles_decl
         switch (item.Tag)
         {
             case 1:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_corporate_v4) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_corporate_v4) item).item.ldExpiration;
             case 2:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_business_v4) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_business_v4) item).item.ldExpiration;
             case 3:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_student_v4) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_student_v4) item).item.ldExpiration;
             case 4:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_home_v4) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_home_v4) item).item.ldExpiration;
             case 5:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_basicNew_v4) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_basicNew_v4) item).item.ldExpiration;
             case 6:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_corporate_v5) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_corporate_v5) item).item.ldExpiration;
             case 7:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_pro_v5) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_pro_v5) item).item.ldExpiration;
             case 8:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_basic_v5) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_basic_v5) item).item.ldExpiration;
             case 9:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_student_v5) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Tv_student_v5) item).item.ldExpiration;
             case 10:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Cv_corporate) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Cv_corporate) item).item.ldExpiration;
             case 11:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Cv_business) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Cv_business) item).item.ldExpiration;
             case 12:
-                return ((Tabbles_decl.tabbles_version_you_have_bought.Cv_basic) item).item.pg;
+                return ((Tabbles_decl.tabbles_version_you_have_bought.Cv_basic) item).item.ldExpiration;
             default:
                 return null;
         }

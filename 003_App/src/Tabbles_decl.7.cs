@@ -92,9 +92,9 @@ public static partial class Tabbles_decl
     public int CompareTo(fileInDbFormat obj)
     {
       // Inside an instance method "this" is never null in C#, so only the first branch runs. The
-      // actual ordering logic lives in iw.
+      // actual ordering logic lives in compareFileInDbFormat.
       if ((object) this != null)
-        return Tabbles_decl.iw(this, obj, (IComparer) null);
+        return Tabbles_decl.compareFileInDbFormat(this, obj, null);
       else if ((object) obj != null)
         return -1;
       else
@@ -108,13 +108,13 @@ public static partial class Tabbles_decl
     
     /// <summary>
     /// The cast throws InvalidCastException when obj is not a fileInDbFormat. The comparer passed
-    /// in is ignored, and null is forwarded to ix instead.
+    /// in is ignored, and null is forwarded to compareFileInDbFormatObject instead.
     /// </summary>
     public int CompareTo(object obj, IComparer comp)
     {
       fileInDbFormat i = (fileInDbFormat) obj;
       if ((object) this != null)
-        return Tabbles_decl.ix(this, obj, i, (IComparer) null);
+        return Tabbles_decl.compareFileInDbFormatObject(this, obj, i, null);
       else if ((object) (fileInDbFormat) obj != null)
         return -1;
       else

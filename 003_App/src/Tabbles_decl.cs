@@ -30,12 +30,12 @@ public static partial class Tabbles_decl
     [CompilationMapping(SourceConstructFlags.Value)]
     get
     {
-      return g.it.tf;
+      return App.SharedState.PendingCount;
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     set
     {
-      g.it.tf = value;
+      App.SharedState.PendingCount = value;
     }
   }
   public static ConcurrentDictionary<Thread, bool> gThreadCanCallDispatcherInvoke
@@ -43,7 +43,7 @@ public static partial class Tabbles_decl
     [CompilationMapping(SourceConstructFlags.Value)]
     get
     {
-      return g.it.tg;
+      return App.SharedState.ThreadFlags;
     }
   }
   public static SynchronizationContext gContextOfDispatcher
@@ -51,12 +51,12 @@ public static partial class Tabbles_decl
     [CompilationMapping(SourceConstructFlags.Value)]
     get
     {
-      return g.it.th;
+      return App.SharedState.SyncContext;
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     set
     {
-      g.it.th = value;
+      App.SharedState.SyncContext = value;
     }
   }
   public static DateTime gTimeDispStarted
@@ -64,12 +64,12 @@ public static partial class Tabbles_decl
     [CompilationMapping(SourceConstructFlags.Value)]
     get
     {
-      return g.it.ti;
+      return App.SharedState.StartTime;
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     set
     {
-      g.it.ti = value;
+      App.SharedState.StartTime = value;
     }
   }
   public static string stackTraceDisp
@@ -77,12 +77,12 @@ public static partial class Tabbles_decl
     [CompilationMapping(SourceConstructFlags.Value)]
     get
     {
-      return g.it.tj;
+      return App.SharedState.CurrentSerial;
     }
     [CompilationMapping(SourceConstructFlags.Value)]
     set
     {
-      g.it.tj = value;
+      App.SharedState.CurrentSerial = value;
     }
   }
   public static FSharpAsync<Unit> disp()
@@ -110,14 +110,14 @@ public static partial class Tabbles_decl
     }
     // When the caller is already on the UI thread, there is no switch through
     // gContextOfDispatcher.
-    return (ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>)new de()));
+    return (ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>)new UnitToAsyncFactory()));
   }
   public static FSharpRef<FSharpOption<FSharpFunc<string, Unit>>> gLogPrint
   {
     [CompilationMapping(SourceConstructFlags.Value)]
     get
     {
-      return g.it.tk;
+      return App.SharedState.LogWriter;
     }
   }
   /// <summary>
@@ -133,7 +133,7 @@ public static partial class Tabbles_decl
       return FSharpAsync.SwitchToThreadPool();
     }
 
-    return (ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>)new dg()));
+    return (ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>)new UnitToAsyncFactoryAlt()));
   }
   /// <summary>
   /// Delay defers the work, so f is not run by this call itself; it waits until the returned async
@@ -141,7 +141,7 @@ public static partial class Tabbles_decl
   /// </summary>
   public static FSharpAsync<T> critSec<T>(FSharpFunc<Unit, T> f)
   {
-    return (ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<T>((FSharpFunc<Unit, FSharpAsync<T>>)new dz<T>(f)));
+    return (ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<T>((FSharpFunc<Unit, FSharpAsync<T>>)new DispatcherComputation<T>(f)));
   }
   /// <summary>
   /// This is a synchronous critical section: f runs inline on the UI thread and no thread switch
@@ -191,7 +191,7 @@ public static partial class Tabbles_decl
   }
   public static FSharpFunc<FSharpFunc<Unit, T>, FSharpAsync<T>> critSecDoNotReEnableGuiBecauseIAmInRunSynchronouslyAndWouldCauseDeadlock2<T>()
   {
-    return (new ea<T>());
+    return (new EmptyContinuation<T>());
   }
   public static formula_key formulaOfFormulaWithData(formulaWithData fkd)
   {
@@ -208,7 +208,7 @@ public static partial class Tabbles_decl
     }
     formulaWithData.FkdTabble fkdTabble = (formulaWithData.FkdTabble)fkd;
     logicalTabbleWithInitData item2 = fkdTabble.item;
-    return (formula_key.NewFkTabble(item2.oy));
+    return (formula_key.NewFkTabble(item2.tabble));
   }
   internal static int jn(tabbles_version_you_have_bought_partial @this, tabbles_version_you_have_bought_partial obj, Unit unitVar)
   {

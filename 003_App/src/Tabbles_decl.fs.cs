@@ -614,14 +614,14 @@ public static partial class Tabbles_decl
 		}
 
 		/// <summary>
-		/// The comparer passed in is handed to kc, so equal records must hash alike under that same
+		/// The comparer passed in is handed to GetSuggestedTabblesHashCode, so equal records must hash alike under that same
 		/// comparer.
 		/// </summary>
 		public int GetHashCode(IEqualityComparer comp)
 		{
 			if (this != null)
 			{
-				return Tabbles_decl.kc(comp, this, null);
+				return Tabbles_decl.GetSuggestedTabblesHashCode(comp, this, null);
 			}
 			return 0;
 		}

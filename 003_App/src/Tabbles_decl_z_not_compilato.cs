@@ -13,17 +13,16 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 
-[CompilationMapping(SourceConstructFlags.Module)]
 public static partial class Tabbles_decl
 {
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static Dictionary<Exception, string> gStacktraceOfExc => g.it.ta;
+    public static Dictionary<Exception, string> gStacktraceOfExc => App.SharedState.ExceptionMessages;
 
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static prodForm gProdForm => g.it.tb;
+    public static prodForm gProdForm => App.SharedState.DefaultProductForm;
 
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static bool gIsConfid => g.it.tc;
+    public static bool gIsConfid => App.SharedState.IsNotTabblesProduct;
 
     public static string sd(string s)
     {
@@ -74,7 +73,7 @@ public static partial class Tabbles_decl
     [CompilationArgumentCounts(new[] { 1, 1 })]
     public static FSharpAsync<T> tryFinally2<T>(FSharpAsync<Unit> finalize, FSharpAsync<T> body) =>
         ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<T>(
-            new ab<T>(finalize, body));
+            new TryFinallyAsync<T>(finalize, body));
 
     [CompilationArgumentCounts(new[] { 1, 1 })]
     public static T ifNull1<T>(T valueIfNull, Nullable<T> nullable) where T : struct
@@ -107,9 +106,9 @@ public static partial class Tabbles_decl
             // single line. A null stackt throws here and turns into an empty string below.
             string[] lines = stackt.Split(new[] { Environment.NewLine }, StringSplitOptions.None);
             ret = ListModule.Fold<string, string>(
-                new ac(),
+                new StringConcatFunc(),
                 "",
-                SeqModule.ToList<string>((IEnumerable<string>)new ad(nl, lines, null, 0, null)));
+                SeqModule.ToList<string>((IEnumerable<string>)new IndentedLinesSequence(nl, lines, null, 0, null)));
         }
         catch (NullReferenceException)
         {
@@ -281,10 +280,10 @@ public static partial class Tabbles_decl
     {
         if (obj != null)
         {
-            // The order goes ordinal key, then project, then editOrDoc, then isPasswordPlease with
+            // The order goes ordinal path, then machineName, then organization, then isDir with
             // false before true. Ordinal comparison keeps the order independent of culture. A null
             // obj always sorts after this one.
-            int num = string.CompareOrdinal(@this.key, obj.key);
+            int num = string.CompareOrdinal(@this.path, obj.path);
             if (num < 0)
             {
                 return num;
@@ -295,7 +294,7 @@ public static partial class Tabbles_decl
             }
             else
             {
-                int num2 = string.CompareOrdinal(@this.project, obj.project);
+                int num2 = string.CompareOrdinal(@this.machineName, obj.machineName);
                 if (num2 < 0)
                 {
                     return num2;
@@ -306,11 +305,11 @@ public static partial class Tabbles_decl
                 }
                 else
                 {
-                    int editOrDoc = @this.editOrDoc;
-                    int editOrDoc2 = obj.editOrDoc;
+                    int organization = @this.organization;
+                    int organization2 = obj.organization;
                     // This is an explicit three-way compare rather than subtraction, so large
-                    // editOrDoc values cannot overflow the result.
-                    int num3 = editOrDoc < editOrDoc2 ? -1 : (editOrDoc > editOrDoc2 ? 1 : 0);
+                    // organization values cannot overflow the result.
+                    int num3 = organization < organization2 ? -1 : (organization > organization2 ? 1 : 0);
                     if (num3 < 0)
                     {
                         return num3;
@@ -321,15 +320,15 @@ public static partial class Tabbles_decl
                     }
                     else
                     {
-                        bool isPasswordPlease = @this.isPasswordPlease;
-                        bool isPasswordPlease2 = obj.isPasswordPlease;
-                        if (!isPasswordPlease && isPasswordPlease2)
+                        bool isDir = @this.isDir;
+                        bool isDir2 = obj.isDir;
+                        if (!isDir && isDir2)
                         {
                             return -1;
                         }
                         else
                         {
-                            return (isPasswordPlease && !isPasswordPlease2) ? 1 : 0;
+                            return (isDir && !isDir2) ? 1 : 0;
                         }
                     }
                 }
@@ -347,7 +346,7 @@ public static partial class Tabbles_decl
         {
             // Only obj is checked for null, but the fields are read from objTemp. Callers must
             // pass the same instance as both, already cast.
-            int num = string.CompareOrdinal(@this.key, objTemp.key);
+            int num = string.CompareOrdinal(@this.path, objTemp.path);
             if (num < 0)
             {
                 return num;
@@ -358,7 +357,7 @@ public static partial class Tabbles_decl
             }
             else
             {
-                int num2 = string.CompareOrdinal(@this.project, objTemp.project);
+                int num2 = string.CompareOrdinal(@this.machineName, objTemp.machineName);
                 if (num2 < 0)
                 {
                     return num2;
@@ -369,9 +368,9 @@ public static partial class Tabbles_decl
                 }
                 else
                 {
-                    int editOrDoc = @this.editOrDoc;
-                    int editOrDoc2 = objTemp.editOrDoc;
-                    int num3 = editOrDoc < editOrDoc2 ? -1 : (editOrDoc > editOrDoc2 ? 1 : 0);
+                    int organization = @this.organization;
+                    int organization2 = objTemp.organization;
+                    int num3 = organization < organization2 ? -1 : (organization > organization2 ? 1 : 0);
                     if (num3 < 0)
                     {
                         return num3;
@@ -382,15 +381,15 @@ public static partial class Tabbles_decl
                     }
                     else
                     {
-                        bool isPasswordPlease = @this.isPasswordPlease;
-                        bool isPasswordPlease2 = objTemp.isPasswordPlease;
-                        if (!isPasswordPlease && isPasswordPlease2)
+                        bool isDir = @this.isDir;
+                        bool isDir2 = objTemp.isDir;
+                        if (!isDir && isDir2)
                         {
                             return -1;
                         }
                         else
                         {
-                            return (isPasswordPlease && !isPasswordPlease2) ? 1 : 0;
+                            return (isDir && !isDir2) ? 1 : 0;
                         }
                     }
                 }
@@ -403,7 +402,7 @@ public static partial class Tabbles_decl
     }
 
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static TimeSpan durata_anim_mouse_over => g.it.td;
+    public static TimeSpan durata_anim_mouse_over => App.SharedState.RetryDelay;
 
     [CompilationArgumentCounts(new[] { 1, 1 })]
     public static Color fondi_colori(Color c0, Color c1)
@@ -418,22 +417,22 @@ public static partial class Tabbles_decl
     }
 
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static Color mouse_over_color => g.it.te;
+    public static Color mouse_over_color => App.SharedState.AccentColor;
 
     public static void tabble2_ring_mouse_enter(RadialGradientBrush grad)
     {
         GradientStopCollection gradientStops = grad.GradientStops;
-        // Each stop is paired with a colour from ae before the animation starts. Seq.map is lazy,
-        // so ae runs while af iterates.
+        // Each stop is paired with a colour from stopToMouseOverColor before the animation starts.
+        // Seq.map is lazy, so stopToMouseOverColor runs while animateStopToColor iterates.
         var gradientStops2 = SeqModule.Map<GradientStop, Tuple<GradientStop, Color>>(
-            new ae(),
+            new stopToMouseOverColor(),
             ((IEnumerable<GradientStop>)gradientStops));
 
         // The hover animation and the leave animation both take their length from
         // durata_anim_mouse_over, so they stay symmetric.
         Duration dur = new Duration(durata_anim_mouse_over);
 
-        SeqModule.Iterate<Tuple<GradientStop, Color>>(new af(dur), gradientStops2);
+        SeqModule.Iterate<Tuple<GradientStop, Color>>(new animateStopToColor(dur), gradientStops2);
     }
 
 
@@ -446,7 +445,7 @@ public static partial class Tabbles_decl
         var da = new ColorAnimation();
         da.Duration = new Duration(durata_anim_mouse_over);
 
-        SeqModule.Iterate<GradientStop>(new ag(da), ((IEnumerable<GradientStop>)gradientStops));
+        SeqModule.Iterate<GradientStop>(new animateStop(da), ((IEnumerable<GradientStop>)gradientStops));
     }
 
     internal static int hashResultAddTagsToPdf(IEqualityComparer comp, resultAddTagsToPdf @this, Unit unitVar)
@@ -655,7 +654,7 @@ public static partial class Tabbles_decl
     {
         // This copies a non-generic sequence into an F# list of objects in one eager pass. The
         // whole input is enumerated once, right here.
-        return SeqModule.ToList<object>((IEnumerable<object>)new cm(il, null, 0, null));
+        return SeqModule.ToList<object>((IEnumerable<object>)new SequenceStateMachine(il, null, 0, null));
     }
 
     public static color colorOrWindowsColor(Color c)

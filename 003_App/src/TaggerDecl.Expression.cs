@@ -133,13 +133,13 @@ public static partial class Tabbles_decl
     [Serializable]
     [DebuggerTypeProxy(typeof (Tabbles_decl.tabbles_version_you_have_bought_partial.ProV5DebugView))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
-    public class OwnedProV5Version : Tabbles_decl.tabbles_version_you_have_bought_partial
+    public class Tvp_pro_v5 : Tabbles_decl.tabbles_version_you_have_bought_partial
     {
       [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
       internal readonly string item;
 
       [DebuggerNonUserCode]
-      internal OwnedProV5Version(string item)
+      internal Tvp_pro_v5(string item)
         : base(7)
       {
         this.item = item;
@@ -509,10 +509,10 @@ public static partial class Tabbles_decl
     internal class ProV5DebugView
     {
       [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-      internal Tabbles_decl.tabbles_version_you_have_bought_partial.OwnedProV5Version _obj;
+      internal Tabbles_decl.tabbles_version_you_have_bought_partial.Tvp_pro_v5 _obj;
 
       [DebuggerNonUserCode]
-      public ProV5DebugView(Tabbles_decl.tabbles_version_you_have_bought_partial.OwnedProV5Version obj)
+      public ProV5DebugView(Tabbles_decl.tabbles_version_you_have_bought_partial.Tvp_pro_v5 obj)
       {
         this._obj = obj;
       }
@@ -642,16 +642,6 @@ public static partial class Tabbles_decl
           return this._obj._serial;
         }
       }
-    }
-
-    internal partial class FreeDebugView
-    {
-      /// <summary>
-      /// Holds the Cvp_free being shown. It is hidden so only its optional date is listed, and that
-      /// date may be null for an empty option.
-      /// </summary>
-      [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-      internal Tabbles_decl.tabbles_version_you_have_bought_partial.Cvp_free _obj;
     }
   }
 }

@@ -7,7 +7,7 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 
-public static partial class Sytador_decl
+public static partial class Tabbles_decl
 {
   /// <summary>
   /// Immutable record pairing a tag with its display colour; both fields take part in equality and
@@ -15,7 +15,7 @@ public static partial class Sytador_decl
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.RecordType)]
-  public sealed class logicalTagWithColor : IEquatable<Sytador_decl.logicalTagWithColor>, System.Collections.IStructuralEquatable
+  public sealed class logicalTagWithColor : IEquatable<Tabbles_decl.logicalTagWithColor>, System.Collections.IStructuralEquatable
   {
     internal phTag _ltcLt;
     internal Color _ltcCol;
@@ -61,7 +61,7 @@ public static partial class Sytador_decl
       if (!(null != obj && this.GetType() == obj.GetType()))
         return false;
       
-      Sytador_decl.logicalTagWithColor other = obj as Sytador_decl.logicalTagWithColor;
+      Tabbles_decl.logicalTagWithColor other = obj as Tabbles_decl.logicalTagWithColor;
       if (other == null)
         return false;
       else
@@ -72,7 +72,7 @@ public static partial class Sytador_decl
     }
 
 
-    public bool Equals(Sytador_decl.logicalTagWithColor obj)
+    public bool Equals(Tabbles_decl.logicalTagWithColor obj)
     {
       if (this == null)
         return obj == null;
@@ -87,7 +87,7 @@ public static partial class Sytador_decl
 
     public sealed override bool Equals(Object obj)
     {
-      Sytador_decl.logicalTagWithColor other = obj as Sytador_decl.logicalTagWithColor;
+      Tabbles_decl.logicalTagWithColor other = obj as Tabbles_decl.logicalTagWithColor;
       if (other != null)
         return Equals(other);
       return false;

@@ -149,9 +149,9 @@ public static partial class Tabbles_decl
 
         public override FSharpAsync<Unit> Invoke(Unit _arg2)
         {
-            // The pause is 1000 ms. SleepContinuation runs only after it ends.
+            // The pause is 1000 ms. returnUnitDelayed runs only after it ends.
             var computation = FSharpAsync.Sleep(1000);
-            var binder = new SleepContinuation();
+            var binder = new returnUnitDelayed();
             return AsyncPrimitives.MakeAsync(
               new AsyncBindStep(computation, binder));
         }

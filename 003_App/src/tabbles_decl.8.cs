@@ -12,8 +12,8 @@ public static partial class Tabbles_decl
     public sealed partial class tagWithColor : IEquatable<tagWithColor>, IStructuralEquatable, IComparable<tagWithColor>, IComparable, IStructuralComparable
     {
         /// <summary>
-        /// Orders by TagValue, then Red, Green and Blue, and stops at the first difference. With
-        /// equal tags, Red 10 against Red 20 gives -1 whatever Green and Blue are.
+        /// Orders by tag, then colorR, colorG and colorB, and stops at the first difference. With
+        /// equal tags, colorR 10 against colorR 20 gives -1 whatever colorG and colorB are.
         /// </summary>
         public int CompareTo(tagWithColor obj)
         {
@@ -21,16 +21,16 @@ public static partial class Tabbles_decl
             {
                 if ((object)obj != null)
                 {
-                    int num = this.TagValue.CompareTo((object)obj.TagValue, LanguagePrimitives.GenericComparer);
+                    int num = this.tag.CompareTo((object)obj.tag, LanguagePrimitives.GenericComparer);
                     if (num != 0)
                         return num;
-                    num = this.Red < obj.Red ? -1 : (this.Red > obj.Red ? 1 : 0);
+                    num = this.colorR < obj.colorR ? -1 : (this.colorR > obj.colorR ? 1 : 0);
                     if (num != 0)
                         return num;
-                    num = this.Green < obj.Green ? -1 : (this.Green > obj.Green ? 1 : 0);
+                    num = this.colorG < obj.colorG ? -1 : (this.colorG > obj.colorG ? 1 : 0);
                     if (num != 0)
                         return num;
-                    return this.Blue < obj.Blue ? -1 : (this.Blue > obj.Blue ? 1 : 0);
+                    return this.colorB < obj.colorB ? -1 : (this.colorB > obj.colorB ? 1 : 0);
                 }
                 // Any instance sorts after null.
                 return 1;
@@ -47,7 +47,7 @@ public static partial class Tabbles_decl
         }
 
         /// <summary>
-        /// Same ordering as CompareTo(tagWithColor), but TagValue is compared with the supplied
+        /// Same ordering as CompareTo(tagWithColor), but tag is compared with the supplied
         /// comparer instead of the generic one.
         /// </summary>
         public int CompareTo(object obj, System.Collections.IComparer comp)
@@ -57,16 +57,16 @@ public static partial class Tabbles_decl
             {
                 if ((object)tagWithColor != null)
                 {
-                    int num = this.TagValue.CompareTo((object)tagWithColor.TagValue, comp);
+                    int num = this.tag.CompareTo((object)tagWithColor.tag, comp);
                     if (num != 0)
                         return num;
-                    num = this.Red < tagWithColor.Red ? -1 : (this.Red > tagWithColor.Red ? 1 : 0);
+                    num = this.colorR < tagWithColor.colorR ? -1 : (this.colorR > tagWithColor.colorR ? 1 : 0);
                     if (num != 0)
                         return num;
-                    num = this.Green < tagWithColor.Green ? -1 : (this.Green > tagWithColor.Green ? 1 : 0);
+                    num = this.colorG < tagWithColor.colorG ? -1 : (this.colorG > tagWithColor.colorG ? 1 : 0);
                     if (num != 0)
                         return num;
-                    return this.Blue < tagWithColor.Blue ? -1 : (this.Blue > tagWithColor.Blue ? 1 : 0);
+                    return this.colorB < tagWithColor.colorB ? -1 : (this.colorB > tagWithColor.colorB ? 1 : 0);
                 }
                 return 1;
             }
@@ -79,14 +79,14 @@ public static partial class Tabbles_decl
             {
                 int num = 0;
                 // Overflow in these sums is expected, so this hashing must stay in an unchecked
-                // context. Fields are mixed in the order Blue, Green, Red, TagValue. From num = 0
-                // with Blue = 5, the first step gives -1640531527 + 5 = -1640531522.
-                num = -1640531527 + (this.Blue + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (this.Green + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (this.Red + ((num << 6) + (num >> 2)));
-                // TagValue is hashed through comp, so hashes agree with Equals(object, comp) only
+                // context. Fields are mixed in the order colorB, colorG, colorR, tag. From num = 0
+                // with colorB = 5, the first step gives -1640531527 + 5 = -1640531522.
+                num = -1640531527 + (this.colorB + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (this.colorG + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (this.colorR + ((num << 6) + (num >> 2)));
+                // tag is hashed through comp, so hashes agree with Equals(object, comp) only
                 // when the same comparer is passed to both.
-                num = -1640531527 + (this.TagValue.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (this.tag.GetHashCode(comp) + ((num << 6) + (num >> 2)));
                 return num;
             }
             return 0;
@@ -104,7 +104,7 @@ public static partial class Tabbles_decl
                 tagWithColor tagWithColor = obj as tagWithColor;
                 // A null obj or one of another type gives false. Equality covers exactly the four
                 // fields that are hashed, which keeps equal values on equal hashes.
-                return (object)tagWithColor != null ? (this.TagValue.Equals((object)tagWithColor.TagValue, comp) && this.Red == tagWithColor.Red && this.Green == tagWithColor.Green && this.Blue == tagWithColor.Blue) : false;
+                return (object)tagWithColor != null ? (this.tag.Equals((object)tagWithColor.tag, comp) && this.colorR == tagWithColor.colorR && this.colorG == tagWithColor.colorG && this.colorB == tagWithColor.colorB) : false;
             }
             return (object)obj == null;
         }
@@ -113,9 +113,9 @@ public static partial class Tabbles_decl
         {
             if (((object)this) != null)
             {
-                // TagValue is compared with the default equality comparer for phTag here, not with
+                // tag is compared with the default equality comparer for phTag here, not with
                 // a supplied comparer.
-                return (object)obj != null ? (EqualityComparer<phTag>.Default.Equals(this.TagValue, obj.TagValue) && this.Red == obj.Red && this.Green == obj.Green && this.Blue == obj.Blue) : false;
+                return (object)obj != null ? (EqualityComparer<phTag>.Default.Equals(this.tag, obj.tag) && this.colorR == obj.colorR && this.colorG == obj.colorG && this.colorB == obj.colorB) : false;
             }
             return (object)obj == null;
         }

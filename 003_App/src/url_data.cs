@@ -6,14 +6,14 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 
-public static partial class Sytador_decl
+public static partial class Tabbles_decl
 {
   public sealed partial class url_data
   {
     
     /// <summary>
-    /// Fields are compared in order lr, ls, lt, lu, lv, lw, stopping at the first difference; all
-    /// six must match.
+    /// Fields are compared in declaration order, stopping at the first difference; all six must
+    /// match.
     /// </summary>
     public bool Equals(Object obj, System.Collections.IEqualityComparer comp)
     {
@@ -22,30 +22,30 @@ public static partial class Sytador_decl
       if (!(null != obj && this.GetType() == obj.GetType()))
         return false;
       
-      Sytador_decl.url_data other = obj as Sytador_decl.url_data;
+      Tabbles_decl.url_data other = obj as Tabbles_decl.url_data;
       if (other == null)
         return false;
       else
-        if (!string.Equals(this.lr, other.lr))
+        if (!string.Equals(this.description, other.description))
           return false;
         else
-          if (!(this.ls == other.ls))
+          if (!(this.usageCount == other.usageCount))
             return false;
           else
-            if (!LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<DateTime>>(comp, this.lt, other.lt))
+            if (!LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<DateTime>>(comp, this.lastUsageTime, other.lastUsageTime))
               return false;
             else
             {
-              var thisList = this.lu; var otherList = other.lu;
+              var thisList = this.tabbles; var otherList = other.tabbles;
               // Structural list comparison: same strings in the same order, so tag lists with
               // reordered or duplicate entries are unequal.
               if (!thisList.Equals(otherList, comp))
                 return false;
               else
-                if (!LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<DateTime>(comp, this.lv, other.lv))
+                if (!LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<DateTime>(comp, this.lastModificationDate, other.lastModificationDate))
                   return false;
                 else
-                  return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<DateTime>>(comp, this.lw, other.lw);
+                  return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<DateTime>>(comp, this.dateAddedLatestTabble, other.dateAddedLatestTabble);
             }
     }
 
@@ -53,29 +53,29 @@ public static partial class Sytador_decl
     /// Same field order as the comparer overload but with default ER equality, used by IEquatable
     /// and the object override.
     /// </summary>
-    public bool Equals(Sytador_decl.url_data obj)
+    public bool Equals(Tabbles_decl.url_data obj)
     {
       if (this == null)
         return obj == null;
       if (obj == null)
         return false;
       else
-        if (!string.Equals(this.lr, obj.lr))
+        if (!string.Equals(this.description, obj.description))
           return false;
         else
-          if (!(this.ls == obj.ls))
+          if (!(this.usageCount == obj.usageCount))
             return false;
           else
-            if (!LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<DateTime>>(this.lt, obj.lt))
+            if (!LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<DateTime>>(this.lastUsageTime, obj.lastUsageTime))
               return false;
             else
-              if (!LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>>(this.lu, obj.lu))
+              if (!LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>>(this.tabbles, obj.tabbles))
                 return false;
               else
-                if (!LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<DateTime>(this.lv, obj.lv))
+                if (!LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<DateTime>(this.lastModificationDate, obj.lastModificationDate))
                   return false;
                 else
-                  return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<DateTime>>(this.lw, obj.lw);
+                  return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<DateTime>>(this.dateAddedLatestTabble, obj.dateAddedLatestTabble);
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ public static partial class Sytador_decl
     /// </summary>
     public sealed override bool Equals(Object obj)
     {
-      Sytador_decl.url_data other = obj as Sytador_decl.url_data;
+      Tabbles_decl.url_data other = obj as Tabbles_decl.url_data;
       if (other != null)
         return Equals(other);
       return false;

@@ -74,7 +74,7 @@ public static partial class mainRec {
   /// </summary>
   internal sealed class CheckFolderShortcutExists : FSharpFunc<Unit, FSharpAsync<bool>> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal CheckFolderShortcutExists(Sytador_decl.logicalFolderShortcut Shortcut, Database.sytadorEntities Entities) { this.Shortcut = Shortcut; this.Entities = Entities; }
+    internal CheckFolderShortcutExists(Sytador_decl.logicalFolderShortcut Shortcut, Db.tabblesEntities Entities) { this.Shortcut = Shortcut; this.Entities = Entities; }
     public override FSharpAsync<bool> Invoke(Unit _arg172) {
       bool? match;
       match = new bool?();
@@ -97,7 +97,7 @@ public static partial class mainRec {
     }
 
     public Sytador_decl.logicalFolderShortcut Shortcut;
-    public Database.sytadorEntities Entities;
+    public Db.tabblesEntities Entities;
   }
 
   /// <summary>
@@ -121,7 +121,7 @@ public static partial class mainRec {
 
   internal sealed class DeferredShortcutExistsCheck : FSharpFunc<Unit, FSharpAsync<bool>> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal DeferredShortcutExistsCheck(Sytador_decl.logicalFolderShortcut Shortcut, Database.sytadorEntities Entities) { this.Shortcut = Shortcut; this.Entities = Entities; }
+    internal DeferredShortcutExistsCheck(Sytador_decl.logicalFolderShortcut Shortcut, Db.tabblesEntities Entities) { this.Shortcut = Shortcut; this.Entities = Entities; }
     public override FSharpAsync<bool> Invoke(Unit unitVar) {
       // The existence check is bound after Sytador_decl.Background(), so the query runs only once
       // that computation has completed.
@@ -132,13 +132,13 @@ public static partial class mainRec {
     }
 
     public Sytador_decl.logicalFolderShortcut Shortcut;
-    public Database.sytadorEntities Entities;
+    public Db.tabblesEntities Entities;
   }
 
-  internal sealed class ShortcutExistsCheckFactory : FSharpFunc<Database.sytadorEntities, FSharpAsync<bool>> {
+  internal sealed class ShortcutExistsCheckFactory : FSharpFunc<Db.tabblesEntities, FSharpAsync<bool>> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
     internal ShortcutExistsCheckFactory(Sytador_decl.logicalFolderShortcut Shortcut) { this.Shortcut = Shortcut; }
-    public override FSharpAsync<bool> Invoke(Database.sytadorEntities dd) {
+    public override FSharpAsync<bool> Invoke(Db.tabblesEntities dd) {
       // Delay defers building the query computation until the async is started. The entities
       // object used is the one handed in by sqlServerInterop.ccr_toDel for this call.
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(
@@ -155,7 +155,7 @@ public static partial class mainRec {
       // The database work is handed to ccr_toDel as a function of the entities object. This class
       // therefore never creates or disposes the entities object itself.
       return sqlServerInterop.ccr_toDel<bool>(
-        (FSharpFunc<Database.sytadorEntities, FSharpAsync<bool>>) new mainRec.ShortcutExistsCheckFactory(this.Shortcut));
+        (FSharpFunc<Db.tabblesEntities, FSharpAsync<bool>>) new mainRec.ShortcutExistsCheckFactory(this.Shortcut));
     }
 
     public Sytador_decl.logicalFolderShortcut Shortcut;

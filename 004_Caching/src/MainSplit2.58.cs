@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using CrashReport.TabblesServ;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;

@@ -222,7 +222,7 @@ public static partial class Misc{
     [global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Auto,CharSet = global::System.Runtime.InteropServices.CharSet.Auto)]
     [global::System.Diagnostics.DebuggerDisplay("{__DebugDisplay(),nq}")]
     [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.SumType)]
-    public sealed class activationResult:IEquatable<activationResult>,
+    public sealed partial class activationResult:IEquatable<activationResult>,
                      IStructuralEquatable,
                      IComparable<activationResult>, IComparable,
                      IStructuralComparable{

@@ -16,7 +16,7 @@ public static partial class Misc
             [DebuggerNonUserCode]
             get
             {
-                return aecy;
+                return filePanel;
             }
         }
         /// <summary>
@@ -33,7 +33,7 @@ public static partial class Misc
         }
 
         /// <summary>
-        /// drfRicalcFiles goes to recalcFiles, drfStampaPerc to printPercent and drfFpa to aecy. No
+        /// drfRicalcFiles goes to recalcFiles, drfStampaPerc to printPercent and drfFpa to filePanel. No
         /// argument is checked, so a null panel is stored as is.
         /// </summary>
         public dataRebuildFilePanel(int drfId, file_panel_rebuild_option drfRicalcFiles, bool drfStampaPerc, TaggerLibCSharp.wnd_file_panel drfFpa, Microsoft.FSharp.Core.FSharpOption<Tuple<Tabbles_decl.ctInDbFormat, bool>> drfCtToHighlight)
@@ -41,7 +41,7 @@ public static partial class Misc
             id = drfId;
             recalcFiles = drfRicalcFiles;
             printPercent = drfStampaPerc;
-            aecy = drfFpa;
+            filePanel = drfFpa;
             ctToHighlight = drfCtToHighlight;
         }
 
@@ -68,7 +68,7 @@ public static partial class Misc
                     GenericHashWithComparerIntrinsic<
                     Microsoft.FSharp.Core.FSharpOption<Tuple<Tabbles_decl.ctInDbFormat, bool>>>(comp, ctToHighlight) + ((a << 6) + (a >> 2)));
                 a = -1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.
-                    GenericHashWithComparerIntrinsic<TaggerLibCSharp.wnd_file_panel>(comp, aecy) + ((a << 6) + (a >> 2)));
+                    GenericHashWithComparerIntrinsic<TaggerLibCSharp.wnd_file_panel>(comp, filePanel) + ((a << 6) + (a >> 2)));
                 a = -1640531527 + ((printPercent ? 1 : 0) + ((a << 6) + (a >> 2)));
                 a = -1640531527 + (recalcFiles.GetHashCode(comp) + ((a << 6) + (a >> 2)));
                 a = -1640531527 + (id + ((a << 6) + (a >> 2)));
@@ -104,7 +104,7 @@ public static partial class Misc
                                 // comp, so the comparer decides structural or reference semantics.
                                 // The typed overload below uses the default ER equality instead.
                                 if (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.
-                                    GenericEqualityWithComparerIntrinsic<TaggerLibCSharp.wnd_file_panel>(comp, aecy, a.aecy))
+                                    GenericEqualityWithComparerIntrinsic<TaggerLibCSharp.wnd_file_panel>(comp, filePanel, a.filePanel))
                                 {
                                     return Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.
                                         GenericEqualityWithComparerIntrinsic<
@@ -144,7 +144,7 @@ public static partial class Misc
                                 // The file panel is compared with generic equality, so two records
                                 // are equal only if that equality holds for their panels.
                                 if (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.
-                                    GenericEqualityERIntrinsic<TaggerLibCSharp.wnd_file_panel>(aecy, obj.aecy))
+                                    GenericEqualityERIntrinsic<TaggerLibCSharp.wnd_file_panel>(filePanel, obj.filePanel))
                                 {
                                     return Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.
                                         GenericEqualityERIntrinsic<

@@ -13,6 +13,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Caching;
+using App;
 using TaggerLibCSharp;
 using Color = System.Windows.Media.Color;
 using Image = System.Windows.Controls.Image;

@@ -1,8 +1,6 @@
-using constants_vars;
 using Db;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using myUtils;
 using System;
 using System.Collections.Generic;
 using System.Data.Linq;

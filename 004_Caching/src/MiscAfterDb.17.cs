@@ -81,7 +81,7 @@ public static partial class MiscAfterDb
         /// </summary>
         internal migrateCommandTabbles3Result() { }
 
-        public static migrateCommandTabbles3Result NewMc3Ok(Database.FromTabbles3.ReturnValueExportDb item)
+        public static migrateCommandTabbles3Result NewMc3Ok(Db.FromTabbles3.ReturnValueExportDb item)
         {
             return new Tabbles3Succeeded(item);
         }
@@ -201,12 +201,12 @@ public static partial class MiscAfterDb
         [DebuggerDisplay("{__DebugDisplay(),nq}")]
         public class Tabbles3Succeeded : migrateCommandTabbles3Result
         {
-            internal Tabbles3Succeeded(Database.FromTabbles3.ReturnValueExportDb item)
+            internal Tabbles3Succeeded(Db.FromTabbles3.ReturnValueExportDb item)
             {
                 Item = item;
             }
 
-            public Database.FromTabbles3.ReturnValueExportDb Item { get; }
+            public Db.FromTabbles3.ReturnValueExportDb Item { get; }
         }
 
         [Serializable]
@@ -235,7 +235,7 @@ public static partial class MiscAfterDb
                 _obj = obj;
             }
 
-            public Database.FromTabbles3.ReturnValueExportDb Item
+            public Db.FromTabbles3.ReturnValueExportDb Item
             {
                 get { return _obj.Item; }
             }
@@ -264,7 +264,7 @@ public static partial class MiscAfterDb
     {
         internal migrateCommandTabbles4Result() { }
 
-        public static migrateCommandTabbles4Result NewMc4Ok(Database.FromTabbles4.ReturnValueExportDb item)
+        public static migrateCommandTabbles4Result NewMc4Ok(Db.FromTabbles4.ReturnValueExportDb item)
         {
             return new MigrationOk(item);
         }

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.CompilerServices;
 using System.Windows;
-using Database.FromTabbles4;
+using static Db.FromTabbles4;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;

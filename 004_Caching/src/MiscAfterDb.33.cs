@@ -6,7 +6,6 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using static Tabbles_decl;
-using TabblesLib;
 
 public static partial class MiscAfterDb
 {

@@ -78,10 +78,10 @@ public static partial class MiscAfterDb {
 
     [Serializable]
     internal sealed class CreateGroupAndGetId : FSharpFunc<Unit, FSharpAsync<FSharpOption<int>>> {
-      public Db.FromSytador4.groupAndUsers x;
-      public sytadorEntities dd;
+      public Db.FromTabbles4.groupAndUsers x;
+      public tabblesEntities dd;
       [DebuggerNonUserCode]
-      internal CreateGroupAndGetId(Db.FromSytador4.groupAndUsers x, sytadorEntities dd) {
+      internal CreateGroupAndGetId(Db.FromTabbles4.groupAndUsers x, tabblesEntities dd) {
         this.x = x;
         this.dd = dd;
       }
@@ -139,10 +139,10 @@ public static partial class MiscAfterDb {
 
     [Serializable]
     internal sealed class CreateGroupAsync : FSharpFunc<Unit, FSharpAsync<FSharpOption<int>>> {
-      public Db.FromSytador4.groupAndUsers x;
-      public sytadorEntities dd;
+      public Db.FromTabbles4.groupAndUsers x;
+      public tabblesEntities dd;
       [DebuggerNonUserCode]
-      internal CreateGroupAsync(Db.FromSytador4.groupAndUsers x, sytadorEntities dd) {
+      internal CreateGroupAsync(Db.FromTabbles4.groupAndUsers x, tabblesEntities dd) {
         this.x = x;
         this.dd = dd;
       }
@@ -157,14 +157,14 @@ public static partial class MiscAfterDb {
     }
 
     [Serializable]
-    internal sealed class RunCreateGroupAsync : FSharpFunc<sytadorEntities, FSharpAsync<FSharpOption<int>>> {
-      public Db.FromSytador4.groupAndUsers x;
+    internal sealed class RunCreateGroupAsync : FSharpFunc<tabblesEntities, FSharpAsync<FSharpOption<int>>> {
+      public Db.FromTabbles4.groupAndUsers x;
       [DebuggerNonUserCode]
-      internal RunCreateGroupAsync(Db.FromSytador4.groupAndUsers x) {
+      internal RunCreateGroupAsync(Db.FromTabbles4.groupAndUsers x) {
         this.x = x;
       }
 
-      public override FSharpAsync<FSharpOption<int>> Invoke(sytadorEntities dd) {
+      public override FSharpAsync<FSharpOption<int>> Invoke(tabblesEntities dd) {
         // Delay postpones building CreateGroupAsync, so the connection dd is touched only when the
         // async actually runs, not when this value is built.
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<int>>(new MiscAfterDb.CreateGroupAsync(x, dd));
@@ -174,15 +174,15 @@ public static partial class MiscAfterDb {
 
     [Serializable]
     internal sealed class CreateGroupOnConnection : FSharpFunc<Unit, FSharpAsync<FSharpOption<int>>> {
-      public Db.FromSytador4.groupAndUsers x;
+      public Db.FromTabbles4.groupAndUsers x;
       [DebuggerNonUserCode]
-      internal CreateGroupOnConnection(Db.FromSytador4.groupAndUsers x) {
+      internal CreateGroupOnConnection(Db.FromTabbles4.groupAndUsers x) {
         this.x = x;
       }
 
       public override FSharpAsync<FSharpOption<int>> Invoke(Unit unitVar) {
         // ccr_toDel receives a function of the connection, so the group is created on whatever
-        // sytadorEntities instance that helper supplies.
+        // tabblesEntities instance that helper supplies.
         return sqlServerInterop.ccr_toDel<FSharpOption<int>>(new MiscAfterDb.RunCreateGroupAsync(x));
       }
     }
@@ -222,9 +222,9 @@ public static partial class MiscAfterDb {
     [Serializable]
     internal sealed partial class UserGroupStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
       public Sytador_decl.userData uid;
-      public Db.FromSytador4.groupAndUsers x;
+      public Db.FromTabbles4.groupAndUsers x;
       [DebuggerNonUserCode]
-      internal UserGroupStep(Sytador_decl.userData uid, Db.FromSytador4.groupAndUsers x) {
+      internal UserGroupStep(Sytador_decl.userData uid, Db.FromTabbles4.groupAndUsers x) {
         this.uid = uid;
         this.x = x;
       }
@@ -264,9 +264,9 @@ public static partial class MiscAfterDb {
     [Serializable]
     internal sealed class AddUserIfGroupExists : FSharpFunc<FSharpOption<int>, FSharpAsync<Unit>> {
       public Sytador_decl.userData uid;
-      public Db.FromSytador4.groupAndUsers x;
+      public Db.FromTabbles4.groupAndUsers x;
       [DebuggerNonUserCode]
-      internal AddUserIfGroupExists(Sytador_decl.userData uid, Db.FromSytador4.groupAndUsers x) {
+      internal AddUserIfGroupExists(Sytador_decl.userData uid, Db.FromTabbles4.groupAndUsers x) {
         this.uid = uid;
         this.x = x;
       }
@@ -308,9 +308,9 @@ public static partial class MiscAfterDb {
     [Serializable]
     internal sealed class AddGroupUserAsync : FSharpFunc<Unit, FSharpAsync<Unit>> {
       public Sytador_decl.userData uid;
-      public Db.FromSytador4.groupAndUsers x;
+      public Db.FromTabbles4.groupAndUsers x;
       [DebuggerNonUserCode]
-      internal AddGroupUserAsync(Sytador_decl.userData uid, Db.FromSytador4.groupAndUsers x) {
+      internal AddGroupUserAsync(Sytador_decl.userData uid, Db.FromTabbles4.groupAndUsers x) {
         this.uid = uid;
         this.x = x;
       }
@@ -342,14 +342,14 @@ public static partial class MiscAfterDb {
     }
 
     [Serializable]
-    internal sealed class AddGroupWithUsersAsync : FSharpFunc<Db.FromSytador4.groupAndUsers, FSharpAsync<Unit>> {
+    internal sealed class AddGroupWithUsersAsync : FSharpFunc<Db.FromTabbles4.groupAndUsers, FSharpAsync<Unit>> {
       public Sytador_decl.userData uid;
       [DebuggerNonUserCode]
       internal AddGroupWithUsersAsync(Sytador_decl.userData uid) {
         this.uid = uid;
       }
 
-      public override FSharpAsync<Unit> Invoke(Db.FromSytador4.groupAndUsers x) {
+      public override FSharpAsync<Unit> Invoke(Db.FromTabbles4.groupAndUsers x) {
         // abxq(null) runs before the group step and its result is discarded. Only its completion
         // orders the steps.
         var _arg146 = MiscAfterDb.abxq(null);
@@ -381,10 +381,10 @@ public static partial class MiscAfterDb {
     [Serializable]
     internal sealed class CreateColorOrSelectAsync : FSharpFunc<Unit, FSharpAsync<int>> {
       public Db4.color col;
-      public sytadorEntities dd;
+      public tabblesEntities dd;
       public Sytador_decl.userData ud;
       [DebuggerNonUserCode]
-      internal CreateColorOrSelectAsync(Db4.color col, sytadorEntities dd, Sytador_decl.userData ud) {
+      internal CreateColorOrSelectAsync(Db4.color col, tabblesEntities dd, Sytador_decl.userData ud) {
         this.col = col;
         this.dd = dd;
         this.ud = ud;

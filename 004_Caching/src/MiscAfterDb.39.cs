@@ -1,4 +1,4 @@
-using Db.FromTabbles4;
+using static Db.FromTabbles4;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;

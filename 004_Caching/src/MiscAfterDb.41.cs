@@ -1,5 +1,5 @@
 using Db;
-using Db.FromTabbles4;
+using static Db.FromTabbles4;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;

@@ -83,10 +83,10 @@ public static partial class SyncHandlers
 
         public string folder;
 
-        public Db.sytadorEntities dd;
+        public Db.tabblesEntities dd;
 
         [DebuggerNonUserCode]
-        internal AddFolderAsync(Sytador_decl.userData uid, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, string machineName, string folder, Db.sytadorEntities dd)
+        internal AddFolderAsync(Sytador_decl.userData uid, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, string machineName, string folder, Db.tabblesEntities dd)
         {
             this.uid = uid;
             this.selectedGroupItem = selectedGroupItem;
@@ -143,10 +143,10 @@ public static partial class SyncHandlers
 
         public string folder;
 
-        public Db.sytadorEntities dd;
+        public Db.tabblesEntities dd;
 
         [DebuggerNonUserCode]
-        internal DelayedAddFolder(Sytador_decl.userData uid, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, string machineName, string folder, Db.sytadorEntities dd)
+        internal DelayedAddFolder(Sytador_decl.userData uid, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, string machineName, string folder, Db.tabblesEntities dd)
         {
             this.uid = uid;
             this.selectedGroupItem = selectedGroupItem;
@@ -164,7 +164,7 @@ public static partial class SyncHandlers
         }
     }
     [Serializable]
-    internal sealed class AddFolderWithDatabase : FSharpFunc<Db.sytadorEntities, FSharpAsync<Unit>>
+    internal sealed class AddFolderWithDatabase : FSharpFunc<Db.tabblesEntities, FSharpAsync<Unit>>
     {
         public Sytador_decl.userData uid;
 
@@ -182,7 +182,7 @@ public static partial class SyncHandlers
             this.machineName = machineName;
             this.folder = folder;
         }
-        public override FSharpAsync<Unit> Invoke(Db.sytadorEntities Database)
+        public override FSharpAsync<Unit> Invoke(Db.tabblesEntities Database)
         {
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new DelayedAddFolder(uid, selectedGroupItem, machineName, folder, Database));
         }

@@ -10,7 +10,7 @@ using static Misc;
 using System.Windows.Documents;
 using System.Drawing.Text;
 using System.Drawing;
-using Database;
+using Db;
 using System.Windows.Input;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;

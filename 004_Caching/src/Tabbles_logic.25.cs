@@ -8,11 +8,9 @@ using System.Windows.Threading;
 using static MiscBeforeDb;
 using Db;
 using DbTags;
-using 架.Exts;
 
 using static MongoDB.Driver.Builders<MongoDB.Bson.BsonDocument>;
 using System.Xml.Linq;
-using TaggerLib.Logic;
 using XName = System.Xml.Linq.XName;
 using tc = canning_cs.Configuration.TaggerConfiguration;
 

@@ -7,13 +7,8 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Linq;
 using Microsoft.FSharp.Reflection;
-using Core;
-using WalkLib;
 using Db;
-using Wpf;
 using static Tabbles_decl;
-using Tag;
-using SharedSettings;
 
 public static partial class Tabbles_logic
 {

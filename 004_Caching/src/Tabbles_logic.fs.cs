@@ -1,4 +1,4 @@
-using Database;
+using Db;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Microsoft.FSharp.Core;
-using CSharpUtils;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 using TaggerLibCSharp;

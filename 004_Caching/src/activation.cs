@@ -295,10 +295,10 @@ public static partial class activation
 
         public string responseInserita;
 
-        public Db.sytadorEntities Database;
+        public Db.tabblesEntities Database;
 
         [DebuggerNonUserCode]
-        internal WriteAcResponseToDb(userData uid, string responseInserita, Db.sytadorEntities Database)
+        internal WriteAcResponseToDb(userData uid, string responseInserita, Db.tabblesEntities Database)
         {
             this.uid = uid;
             this.responseInserita = responseInserita;
@@ -314,7 +314,7 @@ public static partial class activation
         }
     }
     [Serializable]
-    internal sealed class DelayedWriteAcResponse : FSharpFunc<Db.sytadorEntities, FSharpAsync<Microsoft.FSharp.Core.Unit>>
+    internal sealed class DelayedWriteAcResponse : FSharpFunc<Db.tabblesEntities, FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
         public userData uid;
 
@@ -327,7 +327,7 @@ public static partial class activation
             this.responseInserita = responseInserita;
         }
 
-        public override FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Db.sytadorEntities dd)
+        public override FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Db.tabblesEntities dd)
         {
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new WriteAcResponseToDb(this.uid, this.responseInserita, dd));
         }

@@ -2,7 +2,7 @@ using System;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 
-using Database;
+using Db;
 
 public static partial class dbFunctionsWithTransactions {
 

@@ -4,11 +4,11 @@ using System.Data.SqlClient;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using static Sytador_decl;
+using static Tabbles_decl;
 
 public static partial class dbFunctionsWithTransactions
 {
-    internal sealed partial class MoveOrCopyBatch : FSharpFunc<FSharpList<FSharpList<phTabble>>, FSharpAsync<FSharpList<moveOrCopySytadorResult>>>
+    internal sealed partial class MoveOrCopyBatch : FSharpFunc<FSharpList<FSharpList<phTabble>>, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>>
     {
         internal MoveOrCopyBatch(FSharpList<akAndParent> aksChild, phTag ltagParentDest, userData uid, bool move, phTabble akParent)
         {
@@ -23,43 +23,43 @@ public static partial class dbFunctionsWithTransactions
         /// Builds one move-or-copy step per child and passes each step the same paths from the
         /// parent to the root.
         /// </summary>
-        public override FSharpAsync<FSharpList<moveOrCopySytadorResult>> Invoke(FSharpList<FSharpList<phTabble>> pathsFromParentToRoot)
+        public override FSharpAsync<FSharpList<moveOrCopyTabblesResult>> Invoke(FSharpList<FSharpList<phTabble>> pathsFromParentToRoot)
         {
             // The tasks follow the order of aksChild; an empty aksChild gives an empty task list.
-            FSharpList<FSharpAsync<moveOrCopySytadorResult>> tasks = ListModule.Map<akAndParent, FSharpAsync<moveOrCopySytadorResult>>(
+            FSharpList<FSharpAsync<moveOrCopyTabblesResult>> tasks = ListModule.Map<akAndParent, FSharpAsync<moveOrCopyTabblesResult>>(
                 new DelayedMoveOrCopy(ltagParentDest, uid, move, akParent, pathsFromParentToRoot), aksChild);
 
-            FSharpAsync<FSharpList<moveOrCopySytadorResult>> atask0 = Misc.execTasks<moveOrCopySytadorResult>(tasks);
+            FSharpAsync<FSharpList<moveOrCopyTabblesResult>> atask0 = Misc.execTasks<moveOrCopyTabblesResult>(tasks);
 
-            FSharpFunc<FSharpList<moveOrCopySytadorResult>, FSharpAsync<FSharpList<moveOrCopySytadorResult>>> fAfterChildrenTagged = ReturnResultListFunc.adej;
+            FSharpFunc<FSharpList<moveOrCopyTabblesResult>, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>> fAfterChildrenTagged = ReturnResultListFunc.adej;
 
             // The results from execTasks are passed to fAfterChildrenTagged, and its async is what
             // this batch returns.
-            return AsyncPrimitives.MakeAsync<FSharpList<moveOrCopySytadorResult>>(new BindResultList(atask0, fAfterChildrenTagged));
+            return AsyncPrimitives.MakeAsync<FSharpList<moveOrCopyTabblesResult>>(new BindResultList(atask0, fAfterChildrenTagged));
         }
     }
 
     /// <summary>
     /// Runs the path computation, then hands its result to the binder, as an async bind does.
     /// </summary>
-    internal sealed class BindAsyncStep : FSharpFunc<AsyncActivation<FSharpList<moveOrCopySytadorResult>>, AsyncReturn>
+    internal sealed class BindAsyncStep : FSharpFunc<AsyncActivation<FSharpList<moveOrCopyTabblesResult>>, AsyncReturn>
     {
         public FSharpAsync<FSharpList<FSharpList<phTabble>>> computation;
-        public FSharpFunc<FSharpList<FSharpList<phTabble>>, FSharpAsync<FSharpList<moveOrCopySytadorResult>>> binder;
+        public FSharpFunc<FSharpList<FSharpList<phTabble>>, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>> binder;
 
-        internal BindAsyncStep(FSharpAsync<FSharpList<FSharpList<phTabble>>> computation, FSharpFunc<FSharpList<FSharpList<phTabble>>, FSharpAsync<FSharpList<moveOrCopySytadorResult>>> binder)
+        internal BindAsyncStep(FSharpAsync<FSharpList<FSharpList<phTabble>>> computation, FSharpFunc<FSharpList<FSharpList<phTabble>>, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>> binder)
         {
             this.computation = computation;
             this.binder = binder;
         }
 
-        public override AsyncReturn Invoke(AsyncActivation<FSharpList<moveOrCopySytadorResult>> ctxt)
+        public override AsyncReturn Invoke(AsyncActivation<FSharpList<moveOrCopyTabblesResult>> ctxt)
         {
-            return AsyncPrimitives.Bind<FSharpList<moveOrCopySytadorResult>, FSharpList<FSharpList<phTabble>>>(ctxt, computation, binder);
+            return AsyncPrimitives.Bind<FSharpList<moveOrCopyTabblesResult>, FSharpList<FSharpList<phTabble>>>(ctxt, computation, binder);
         }
     }
 
-    internal sealed class MoveOrCopyPathSource : FSharpFunc<Unit, FSharpAsync<FSharpList<moveOrCopySytadorResult>>>
+    internal sealed class MoveOrCopyPathSource : FSharpFunc<Unit, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>>
     {
         public FSharpList<akAndParent> aksChild;
         public phTag ltagParentDest;
@@ -74,7 +74,7 @@ public static partial class dbFunctionsWithTransactions
             this.move = move;
         }
 
-        public override FSharpAsync<FSharpList<moveOrCopySytadorResult>> Invoke(Unit unitVar)
+        public override FSharpAsync<FSharpList<moveOrCopyTabblesResult>> Invoke(Unit unitVar)
         {
             // The destination tag is wrapped as a tabble so the path search can start from it like
             // any other item.
@@ -84,16 +84,16 @@ public static partial class dbFunctionsWithTransactions
             // handled, and all children share the same list.
             FSharpAsync<FSharpList<FSharpList<phTabble>>> fAfterParentKnown1 = getAllPathsFromAkToDesktop(akParent);
 
-            FSharpFunc<FSharpList<FSharpList<phTabble>>, FSharpAsync<FSharpList<moveOrCopySytadorResult>>> fAfterParentKnown1b =
+            FSharpFunc<FSharpList<FSharpList<phTabble>>, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>> fAfterParentKnown1b =
                 new MoveOrCopyBatch(aksChild, ltagParentDest, uid, move, akParent);
 
             // The child batch runs only after the path lookup has finished, because every child
             // step needs its result.
-            return AsyncPrimitives.MakeAsync<FSharpList<moveOrCopySytadorResult>>(new BindAsyncStep(fAfterParentKnown1, fAfterParentKnown1b));
+            return AsyncPrimitives.MakeAsync<FSharpList<moveOrCopyTabblesResult>>(new BindAsyncStep(fAfterParentKnown1, fAfterParentKnown1b));
         }
     }
 
-    internal sealed class DelayedMoveOrCopy2 : FSharpFunc<Unit, FSharpAsync<FSharpList<moveOrCopySytadorResult>>>
+    internal sealed class DelayedMoveOrCopy2 : FSharpFunc<Unit, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>>
     {
         public FSharpList<akAndParent> aksChild;
         public phTag ltagParentDest;
@@ -108,11 +108,11 @@ public static partial class dbFunctionsWithTransactions
             this.move = move;
         }
 
-        public override FSharpAsync<FSharpList<moveOrCopySytadorResult>> Invoke(Unit unitVar0)
+        public override FSharpAsync<FSharpList<moveOrCopyTabblesResult>> Invoke(Unit unitVar0)
         {
             // Delay defers MoveOrCopyPathSource until the async is started; without it, the
             // parent-path query would be built outside the transaction.
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<moveOrCopySytadorResult>>(
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<moveOrCopyTabblesResult>>(
                 new MoveOrCopyPathSource(aksChild, ltagParentDest, uid, move));
         }
     }
@@ -120,7 +120,7 @@ public static partial class dbFunctionsWithTransactions
     /// <summary>
     /// Runs the whole move or copy for every child inside one transaction.
     /// </summary>
-    internal sealed class TransactionalMoveOrCopy : FSharpFunc<Unit, FSharpAsync<FSharpList<moveOrCopySytadorResult>>>
+    internal sealed class TransactionalMoveOrCopy : FSharpFunc<Unit, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>>
     {
         public FSharpList<akAndParent> aksChild;
         public phTag ltagParentDest;
@@ -135,11 +135,11 @@ public static partial class dbFunctionsWithTransactions
             this.move = move;
         }
 
-        public override FSharpAsync<FSharpList<moveOrCopySytadorResult>> Invoke(Unit unitVar)
+        public override FSharpAsync<FSharpList<moveOrCopyTabblesResult>> Invoke(Unit unitVar)
         {
             // DelayedMoveOrCopy2 is passed unstarted, so no path lookup or tagging runs before
             // execInTransactionAsync starts it.
-            return execInTransactionAsync<FSharpList<moveOrCopySytadorResult>>(new DelayedMoveOrCopy2(aksChild, ltagParentDest, uid, move));
+            return execInTransactionAsync<FSharpList<moveOrCopyTabblesResult>>(new DelayedMoveOrCopy2(aksChild, ltagParentDest, uid, move));
         }
     }
 

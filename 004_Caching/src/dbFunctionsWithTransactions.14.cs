@@ -3,7 +3,7 @@ using System.Transactions;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
-using Database;
+using Db;
 
 public static partial class dbFunctionsWithTransactions
 {

@@ -6,10 +6,10 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;
 using TaggerLibCSharp;
-using fileInDbFormat = Sytador_decl.fileInDbFormat;
-using logicalRule = Sytador_decl.logicalRule;
-using phTag = Sytador_decl.phTag;
-using userData = Sytador_decl.userData;
+using fileInDbFormat = Tabbles_decl.fileInDbFormat;
+using logicalRule = Tabbles_decl.logicalRule;
+using phTag = Tabbles_decl.phTag;
+using userData = Tabbles_decl.userData;
 using recalculateSuggestedAndUpdateAks = Misc.recalculateSuggestedAndUpdateAks;
 
 public static partial class dbFunctionsWithTransactions

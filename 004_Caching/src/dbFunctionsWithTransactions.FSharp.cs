@@ -65,9 +65,9 @@ public static partial class dbFunctionsWithTransactions
         public Tabbles_decl.logicalUrl Url;
         public string desc;
         public Tabbles_decl.userData Credentials;
-        public Database.tabblesEntities Entities;
+        public Db.tabblesEntities Entities;
 
-        internal SetUrlDescriptionStep(Tabbles_decl.logicalUrl lu, string desc, Tabbles_decl.userData ud, Database.tabblesEntities dd)
+        internal SetUrlDescriptionStep(Tabbles_decl.logicalUrl lu, string desc, Tabbles_decl.userData ud, Db.tabblesEntities dd)
         {
             this.Url = lu;
             this.desc = desc;
@@ -115,9 +115,9 @@ public static partial class dbFunctionsWithTransactions
         public Tabbles_decl.logicalUrl Url;
         public string desc;
         public Tabbles_decl.userData Credentials;
-        public Database.tabblesEntities Entities;
+        public Db.tabblesEntities Entities;
 
-        internal SetUrlDescriptionAsync(Tabbles_decl.logicalUrl lu, string desc, Tabbles_decl.userData ud, Database.tabblesEntities dd)
+        internal SetUrlDescriptionAsync(Tabbles_decl.logicalUrl lu, string desc, Tabbles_decl.userData ud, Db.tabblesEntities dd)
         {
             this.Url = lu;
             this.desc = desc;
@@ -140,7 +140,7 @@ public static partial class dbFunctionsWithTransactions
     /// captured earlier.
     /// </summary>
     [Serializable]
-    internal sealed class SetUrlDescriptionDelayed : FSharpFunc<Database.tabblesEntities, FSharpAsync<Unit>>
+    internal sealed class SetUrlDescriptionDelayed : FSharpFunc<Db.tabblesEntities, FSharpAsync<Unit>>
     {
         public Tabbles_decl.logicalUrl Url;
         public string desc;
@@ -153,7 +153,7 @@ public static partial class dbFunctionsWithTransactions
             this.Credentials = ud;
         }
 
-        public override FSharpAsync<Unit> Invoke(Database.tabblesEntities dd)
+        public override FSharpAsync<Unit> Invoke(Db.tabblesEntities dd)
         {
             // Delay postpones building the async until it is run, so dd is not used when this
             // function is merely applied.
@@ -232,9 +232,9 @@ public static partial class dbFunctionsWithTransactions
         public Tabbles_decl.logicalGeneric Generic;
         public string desc;
         public Tabbles_decl.userData Credentials;
-        public Database.tabblesEntities Entities;
+        public Db.tabblesEntities Entities;
 
-        internal SetGenDescriptionStep(Tabbles_decl.logicalGeneric lg, string desc, Tabbles_decl.userData ud, Database.tabblesEntities dd)
+        internal SetGenDescriptionStep(Tabbles_decl.logicalGeneric lg, string desc, Tabbles_decl.userData ud, Db.tabblesEntities dd)
         {
             this.Generic = lg;
             this.desc = desc;
@@ -277,9 +277,9 @@ public static partial class dbFunctionsWithTransactions
         public Tabbles_decl.logicalGeneric Generic;
         public string desc;
         public Tabbles_decl.userData Credentials;
-        public Database.tabblesEntities Entities;
+        public Db.tabblesEntities Entities;
 
-        internal SetGenDescriptionAsync(Tabbles_decl.logicalGeneric lg, string desc, Tabbles_decl.userData ud, Database.tabblesEntities dd)
+        internal SetGenDescriptionAsync(Tabbles_decl.logicalGeneric lg, string desc, Tabbles_decl.userData ud, Db.tabblesEntities dd)
         {
             this.Generic = lg;
             this.desc = desc;
@@ -302,7 +302,7 @@ public static partial class dbFunctionsWithTransactions
     /// credentials captured earlier.
     /// </summary>
     [Serializable]
-    internal sealed class SetGenDescriptionDelayed : FSharpFunc<Database.tabblesEntities, FSharpAsync<Unit>>
+    internal sealed class SetGenDescriptionDelayed : FSharpFunc<Db.tabblesEntities, FSharpAsync<Unit>>
     {
         public Tabbles_decl.logicalGeneric Generic;
         public string desc;
@@ -315,7 +315,7 @@ public static partial class dbFunctionsWithTransactions
             this.Credentials = ud;
         }
 
-        public override FSharpAsync<Unit> Invoke(Database.tabblesEntities dd)
+        public override FSharpAsync<Unit> Invoke(Db.tabblesEntities dd)
         {
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new SetGenDescriptionAsync(Generic, desc, Credentials, dd));
         }
@@ -484,7 +484,7 @@ public static partial class dbFunctionsWithTransactions
     /// file that needs updating.
     /// </summary>
     [Serializable]
-    internal sealed class DeleteRelatedRulesXmlAsync : FSharpFunc<Database.deleteTabbleAndRelatedRulesResult, FSharpAsync<Unit>>
+    internal sealed class DeleteRelatedRulesXmlAsync : FSharpFunc<Db.deleteTabbleAndRelatedRulesResult, FSharpAsync<Unit>>
     {
         public string sharedFolder;
         public Tabbles_decl.phTag Tag3;
@@ -495,7 +495,7 @@ public static partial class dbFunctionsWithTransactions
             this.Tag3 = lt;
         }
 
-        public override FSharpAsync<Unit> Invoke(Database.deleteTabbleAndRelatedRulesResult affectedFile)
+        public override FSharpAsync<Unit> Invoke(Db.deleteTabbleAndRelatedRulesResult affectedFile)
         {
             FSharpFunc<XElement, Unit> applyToXml = new PhTagXmlApplier(Tag3);
             // The tag is applied to the XML of the affected file, which is located through

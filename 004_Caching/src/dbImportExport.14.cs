@@ -5,7 +5,7 @@ using System.Xml.Linq;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using static Sytador_decl;
+using static Tabbles_decl;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 
 public static partial class dbImportExport

@@ -6,7 +6,7 @@ using System.Xml.Linq;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Database;
+using Db;
 
 public static partial class dbImportExport
 {

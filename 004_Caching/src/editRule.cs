@@ -10,7 +10,6 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using static Tabbles_decl;
 using TaggerLogic;
-using TaggerLib.forFSharp;
 using TaggerLibCSharp;
 
 [CompilationMapping(SourceConstructFlags.Module)]

@@ -10,7 +10,7 @@ using System.Windows.Threading;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using Database;
+using Db;
 using TaggerLibCSharp;
 using static Tabbles_decl;
 using static Misc;

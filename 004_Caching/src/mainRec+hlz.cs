@@ -13,7 +13,6 @@ using static Misc;
 using TaggerLibCSharp;
 
 
-using taggerTaskManagerNameSpace;
 
 
 using  Microsoft.FSharp.Core;

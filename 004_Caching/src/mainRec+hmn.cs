@@ -16,7 +16,6 @@ using static Misc;
 using TaggerLibCSharp;
 
 
-using taggerTaskManagerNameSpace;
 
 
 using  Microsoft.FSharp.Core;

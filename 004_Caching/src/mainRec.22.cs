@@ -7,7 +7,7 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 using TaggerLibCSharp;
-using Database;
+using Db;
 
 using userData = Tabbles_decl.userData;
 

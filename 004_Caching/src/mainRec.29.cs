@@ -6,17 +6,11 @@ using Microsoft.FSharp.Core;
 using System;
 using System.Windows;
 using TaggerLogic;
-using TaggerLogic.lib_exe_start;
-using TaggerLogic.mainEvilModule;
-using TaggerLogic.ol;
-using TaggerLogic.or_finder;
-using TaggerLogicProject.little_utils;
 using static Tabbles_decl;
 using TaggerLibCSharp;
 using static mainSplit1;
 using static mainSplit2;
 using Microsoft.VisualBasic;
-using TaggerLogicProject.algos;
 
 public static partial class mainRec
 {

@@ -1,4 +1,3 @@
-using CrashReport;
 using Db;
 using ICSharpCode.SharpZipLib.Core;
 using Microsoft.FSharp.Collections;

@@ -1,9 +1,7 @@
 using Db;
-using FsBasics;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using PrimitiveTypes;
 using System;
 using System.Windows.Controls;
 using System.Windows.Input;

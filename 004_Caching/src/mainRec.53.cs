@@ -11,7 +11,6 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Text;
 using Newtonsoft.Json;
 using PdfiumViewer;
-using SubPart;
 using TaggerDecl;
 using static global::TaggerDecl.Decl;
 using static global::Tabbles_decl.Tabbles_decl;

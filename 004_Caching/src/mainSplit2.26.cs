@@ -16,7 +16,7 @@ using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
 using Nullable = System.Nullable;
 using Task = System.Threading.Tasks.Task;
-using ColorList = Microsoft.FSharp.Collections.FSharpList<Database.getColorsInPaletteOfUserSortedResult>;
+using ColorList = Microsoft.FSharp.Collections.FSharpList<Db.getColorsInPaletteOfUserSortedResult>;
 
 public static partial class mainSplit2
 {
@@ -309,9 +309,9 @@ public static partial class mainSplit2
     internal sealed partial class ColorPaletteFetch : FSharpFunc<Unit, FSharpAsync<ColorList>>
     {
         public Tabbles_decl.userData uid;
-        public Database.tabblesEntities Entities;
+        public Db.tabblesEntities Entities;
 
-        internal ColorPaletteFetch(Tabbles_decl.userData uid, Database.tabblesEntities entities)
+        internal ColorPaletteFetch(Tabbles_decl.userData uid, Db.tabblesEntities entities)
         {
             this.uid = uid;
             Entities = entities;
@@ -338,9 +338,9 @@ public static partial class mainSplit2
     internal sealed class FetchColorPaletteAsync : FSharpFunc<Unit, FSharpAsync<ColorList>>
     {
         public Tabbles_decl.userData uid;
-        public Database.tabblesEntities Entities;
+        public Db.tabblesEntities Entities;
 
-        internal FetchColorPaletteAsync(Tabbles_decl.userData uid, Database.tabblesEntities entities)
+        internal FetchColorPaletteAsync(Tabbles_decl.userData uid, Db.tabblesEntities entities)
         {
             this.uid = uid;
             Entities = entities;
@@ -360,7 +360,7 @@ public static partial class mainSplit2
     /// The entities object is supplied per call. The user is captured once when this object is
     /// built.
     /// </summary>
-    internal sealed class DelayColorPaletteFetch : FSharpFunc<Database.tabblesEntities, FSharpAsync<ColorList>>
+    internal sealed class DelayColorPaletteFetch : FSharpFunc<Db.tabblesEntities, FSharpAsync<ColorList>>
     {
         public Tabbles_decl.userData uid;
 
@@ -369,7 +369,7 @@ public static partial class mainSplit2
             this.uid = uid;
         }
 
-        public override FSharpAsync<ColorList> Invoke(Database.tabblesEntities dd)
+        public override FSharpAsync<ColorList> Invoke(Db.tabblesEntities dd)
         {
             // Delay means nothing runs when this is called, not even the Background step. Each
             // start of the returned async builds and runs a fresh fetch using the same entities

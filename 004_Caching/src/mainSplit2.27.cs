@@ -4,7 +4,7 @@ using System.Windows;
 
 using System.Windows.Controls;
 
-using Database;
+using Db;
 using static Tabbles_decl;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;

@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using Database;
+using Db;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
@@ -72,8 +72,8 @@ public static partial class mainSplit2
                     progressBar.computeInBg(null, null, new mainSplit2.CancellableUserGroupsQuery(ud));
             }
 
-            global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Collections.FSharpList<global::Database.getGroupsOfUserResult>> a = this.groupsThatUserCanAssignToTabble;
-            global::Microsoft.FSharp.Collections.FSharpList<global::Database.getGroupsOfUserResult> b = a.Value;
+            global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Collections.FSharpList<global::Db.getGroupsOfUserResult>> a = this.groupsThatUserCanAssignToTabble;
+            global::Microsoft.FSharp.Collections.FSharpList<global::Db.getGroupsOfUserResult> b = a.Value;
             return
                 global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new mainSplit2.GroupsSuccessReturn(b));
         }
@@ -110,7 +110,7 @@ public static partial class mainSplit2
     /// Replaces every row of lbGroups with the groups in res.
     /// </summary>
     [Serializable]
-    internal sealed class RefillGroupListBinder : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<global::Database.getGroupsOfUserResult>, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
+    internal sealed class RefillGroupListBinder : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<global::Db.getGroupsOfUserResult>, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
     {
         public TaggerLibCSharp.wnd_change_category wnd;
 
@@ -120,7 +120,7 @@ public static partial class mainSplit2
             this.wnd = wnd;
         }
 
-        public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(FSharpList<global::Database.getGroupsOfUserResult> res)
+        public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(FSharpList<global::Db.getGroupsOfUserResult> res)
         {
             // Clearing first makes a repeated load replace the items instead of appending to them.
             // An empty result leaves the list empty.

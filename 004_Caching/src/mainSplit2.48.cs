@@ -1,4 +1,3 @@
-using CrashReporterDotNET;
 using System;
 using System.Data.Common;
 using System.Data.Linq;

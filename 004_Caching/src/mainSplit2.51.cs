@@ -7,7 +7,6 @@ using System.Windows.Input;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using libDb;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using TaggerLibCSharp;
 

@@ -17,7 +17,6 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Linq.RuntimeHelpers;
 using static Tabbles_decl;
 using TaggerLibCSharp;
-using Xceed.Wpf.Toolkit.PropertyGrid;
 
 public static partial class mainSplit2b
 {

@@ -1,4 +1,3 @@
-using CoreTypes;
 using Db;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
@@ -14,7 +13,6 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Effects;
 using static Tabbles_decl;
-using Tabbles_shared;
 using TaggerLibCSharp;
 using Unit = Microsoft.FSharp.Core.Unit;
 

@@ -19,9 +19,6 @@ using static Microsoft.FSharp.Collections.ArrayModule;
 using static Microsoft.FSharp.Core.PrintfModule;
 using static Microsoft.FSharp.Core.LanguagePrimitives;
 using static Microsoft.FSharp.Core.Operators;
-using HopacGetListFileItemCoroutines;
-using HopacGetListFileItemCoroutines.PreviewNs;
-using hopac_common_utils;
 using PdfiumViewer;
 
 using System.Runtime.CompilerServices;
@@ -30,25 +27,14 @@ using em = Extensions.myMisc;
 using nempl = Misc.NonEmployee;
 
 using static ctl_with_single_or_double_row_list_box_bis;
-using ctl1;
-using FilesToMoveLogic;
-using FolderNavUsercontrol;
-using HopacGetListFileItemCoroutines.CoroutineData;
-using Hopac;
-using MessageDisplaying;
 using static MiscBeforeDb;
 using static Misc;
-using NDb;
 
-using Tabble;
-using TaggerLogic.Importedc;
 using Db;
 using static Tabbles_decl;
 using prodForm = Tabbles_decl.prodForm;
 using TaggerLibCSharp;
-using Importedc.Page_ns.CSPage_ns;
 using static PublFs;
-using Importedc;
 using Microsoft.FSharp.Core;
 using static vrecord_status;
 using static DataMemberEqualityCheckingAndBi.Class1;

@@ -96,72 +96,72 @@ public static partial class mainSplit2b
     /// <summary>
     /// Completes an activation at once with a list computed earlier; it starts no further work.
     /// </summary>
-    internal sealed class CategoryListResult : FSharpFunc<AsyncActivation<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>, AsyncReturn>
+    internal sealed class CategoryListResult : FSharpFunc<AsyncActivation<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>, AsyncReturn>
     {
-        public FSharpList<Database.getColorsInPaletteOfUserSortedResult> value;
+        public FSharpList<Db.getColorsInPaletteOfUserSortedResult> value;
 
-        internal CategoryListResult(FSharpList<Database.getColorsInPaletteOfUserSortedResult> value)
+        internal CategoryListResult(FSharpList<Db.getColorsInPaletteOfUserSortedResult> value)
         {
             this.value = value;
         }
 
-        public override AsyncReturn Invoke(AsyncActivation<FSharpList<Database.getColorsInPaletteOfUserSortedResult>> ctxt)
+        public override AsyncReturn Invoke(AsyncActivation<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> ctxt)
         {
-            return AsyncActivation<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>.Success(ctxt, value);
+            return AsyncActivation<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>.Success(ctxt, value);
         }
     }
 
-    internal sealed partial class CategoryQueryBinder : FSharpFunc<Unit, FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>>
+    internal sealed partial class CategoryQueryBinder : FSharpFunc<Unit, FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>>
     {
         public Tabbles_decl.userData uid;
-        public Database.tabblesEntities dbContext;
+        public Db.tabblesEntities dbContext;
 
-        internal CategoryQueryBinder(Tabbles_decl.userData uid, Database.tabblesEntities dbContext)
+        internal CategoryQueryBinder(Tabbles_decl.userData uid, Db.tabblesEntities dbContext)
         {
             this.uid = uid;
             this.dbContext = dbContext;
         }
     }
 
-    internal sealed class BindCategoryListStep : FSharpFunc<AsyncActivation<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>, AsyncReturn>
+    internal sealed class BindCategoryListStep : FSharpFunc<AsyncActivation<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>, AsyncReturn>
     {
         public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>> binder;
+        public FSharpFunc<Unit, FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>> binder;
 
-        internal BindCategoryListStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>> binder)
+        internal BindCategoryListStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>> binder)
         {
             this.computation = computation;
             this.binder = binder;
         }
 
-        public override AsyncReturn Invoke(AsyncActivation<FSharpList<Database.getColorsInPaletteOfUserSortedResult>> ctxt)
+        public override AsyncReturn Invoke(AsyncActivation<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> ctxt)
         {
-            return AsyncPrimitives.Bind<FSharpList<Database.getColorsInPaletteOfUserSortedResult>, Unit>(ctxt, computation, binder);
+            return AsyncPrimitives.Bind<FSharpList<Db.getColorsInPaletteOfUserSortedResult>, Unit>(ctxt, computation, binder);
         }
     }
 
-    internal sealed class CategoryListWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>>
+    internal sealed class CategoryListWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>>
     {
         public Tabbles_decl.userData uid;
-        public Database.tabblesEntities dbContext;
+        public Db.tabblesEntities dbContext;
 
-        internal CategoryListWorkflow(Tabbles_decl.userData uid, Database.tabblesEntities dbContext)
+        internal CategoryListWorkflow(Tabbles_decl.userData uid, Db.tabblesEntities dbContext)
         {
             this.uid = uid;
             this.dbContext = dbContext;
         }
 
-        public override FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>> Invoke(Unit unitVar)
+        public override FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> Invoke(Unit unitVar)
         {
             FSharpAsync<Unit> toBackground = Tabbles_decl.Background();
             // CategoryQueryBinder is bound after toBackground, the same way loadItem is in
             // FileItemWorkflow, so the query starts only after the switch completes.
-            FSharpFunc<Unit, FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>> query = new CategoryQueryBinder(uid, dbContext);
-            return AsyncPrimitives.MakeAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>(new BindCategoryListStep(toBackground, query));
+            FSharpFunc<Unit, FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>> query = new CategoryQueryBinder(uid, dbContext);
+            return AsyncPrimitives.MakeAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>(new BindCategoryListStep(toBackground, query));
         }
     }
 
-    internal sealed class CategoryListQuery : FSharpFunc<Database.tabblesEntities, FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>>
+    internal sealed class CategoryListQuery : FSharpFunc<Db.tabblesEntities, FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>>
     {
         public Tabbles_decl.userData uid;
 
@@ -174,13 +174,13 @@ public static partial class mainSplit2b
         /// The context is captured here but used only when the delayed workflow runs. The caller
         /// must keep it usable until the list is returned.
         /// </summary>
-        public override FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>> Invoke(Database.tabblesEntities dbContext)
+        public override FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> Invoke(Db.tabblesEntities dbContext)
         {
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>(new CategoryListWorkflow(uid, dbContext));
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>(new CategoryListWorkflow(uid, dbContext));
         }
     }
 
-    internal sealed class DeferredCategoryQuery : FSharpFunc<Unit, FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>>
+    internal sealed class DeferredCategoryQuery : FSharpFunc<Unit, FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>>
     {
         public Tabbles_decl.userData uid;
 
@@ -189,20 +189,20 @@ public static partial class mainSplit2b
             this.uid = uid;
         }
 
-        public override FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>> Invoke(Unit unitVar)
+        public override FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> Invoke(Unit unitVar)
         {
             // ccr_toDel is given a function that still needs a database context, so this class
             // never chooses or holds the context itself.
-            return sqlServerInterop.ccr_toDel<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>(new CategoryListQuery(uid));
+            return sqlServerInterop.ccr_toDel<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>(new CategoryListQuery(uid));
         }
     }
 
     internal sealed partial class ColorComboFiller : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public ComboBox cmbColori;
-        public FSharpList<Database.getColorsInPaletteOfUserSortedResult> categsWithData;
+        public FSharpList<Db.getColorsInPaletteOfUserSortedResult> categsWithData;
 
-        internal ColorComboFiller(ComboBox cmbColori, FSharpList<Database.getColorsInPaletteOfUserSortedResult> categsWithData)
+        internal ColorComboFiller(ComboBox cmbColori, FSharpList<Db.getColorsInPaletteOfUserSortedResult> categsWithData)
         {
             this.cmbColori = cmbColori;
             this.categsWithData = categsWithData;
@@ -226,7 +226,7 @@ public static partial class mainSplit2b
         }
     }
 
-    internal sealed class ColorComboUpdater : FSharpFunc<FSharpList<Database.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>>
+    internal sealed class ColorComboUpdater : FSharpFunc<FSharpList<Db.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>>
     {
         public ComboBox cmbColori;
 
@@ -240,7 +240,7 @@ public static partial class mainSplit2b
         /// than the one that owns it. Keep fillCombo bound after toDispatcher so it runs only once
         /// that step completes.
         /// </summary>
-        public override FSharpAsync<Unit> Invoke(FSharpList<Database.getColorsInPaletteOfUserSortedResult> categsWithData)
+        public override FSharpAsync<Unit> Invoke(FSharpList<Db.getColorsInPaletteOfUserSortedResult> categsWithData)
         {
             FSharpAsync<Unit> toDispatcher = Tabbles_decl.Dispatch();
             // categsWithData is passed as it arrived, including when it is empty. Any handling of
@@ -252,10 +252,10 @@ public static partial class mainSplit2b
 
     internal sealed class BindCategoriesToCombo : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
-        public FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>> computation;
-        public FSharpFunc<FSharpList<Database.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder;
+        public FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> computation;
+        public FSharpFunc<FSharpList<Db.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder;
 
-        internal BindCategoriesToCombo(FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>> computation, FSharpFunc<FSharpList<Database.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder)
+        internal BindCategoriesToCombo(FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> computation, FSharpFunc<FSharpList<Db.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder)
         {
             this.computation = computation;
             this.binder = binder;
@@ -265,7 +265,7 @@ public static partial class mainSplit2b
         {
             // The first type argument is the final result (Unit) and the second is the list passed
             // from computation to binder. Swapping them changes which value reaches updateCombo.
-            return AsyncPrimitives.Bind<Unit, FSharpList<Database.getColorsInPaletteOfUserSortedResult>>(ctxt, computation, binder);
+            return AsyncPrimitives.Bind<Unit, FSharpList<Db.getColorsInPaletteOfUserSortedResult>>(ctxt, computation, binder);
         }
     }
 
@@ -283,8 +283,8 @@ public static partial class mainSplit2b
             // getUid runs each time this workflow starts, not when ColorComboLoader is created. A
             // restarted load therefore picks up the current user.
             var uid = Misc.getUid();
-            FSharpAsync<FSharpList<Database.getColorsInPaletteOfUserSortedResult>> categories = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<Database.getColorsInPaletteOfUserSortedResult>>(new DeferredCategoryQuery(uid));
-            FSharpFunc<FSharpList<Database.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> updateCombo = new ColorComboUpdater(cmbColori);
+            FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> categories = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>(new DeferredCategoryQuery(uid));
+            FSharpFunc<FSharpList<Db.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> updateCombo = new ColorComboUpdater(cmbColori);
             // The palette query finishes before updateCombo receives the list. A failed query
             // skips the combo update entirely.
             return AsyncPrimitives.MakeAsync<Unit>(new BindCategoriesToCombo(categories, updateCombo));

@@ -8,7 +8,6 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using Microsoft.Win32;
 using static dbFunctionsWithTransactions;
-using ErrorManagement;
 using static Tabbles_decl;
 using static Misc;
 using static ListUtils;

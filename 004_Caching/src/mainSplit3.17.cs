@@ -1,11 +1,8 @@
 using Db;
-using Directories_;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;
-using Misc_;
-using PresentationFramework_;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Threading;

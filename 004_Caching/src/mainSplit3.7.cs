@@ -5,8 +5,6 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.VisualBasic.CompilerServices;
 using Microsoft.Win32;
-using Tabbles_chd;
-using Tabbles_Import_Export;
 using PdfiumViewer;
 using System;
 using System.Collections.Concurrent;

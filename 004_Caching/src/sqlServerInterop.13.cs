@@ -9,7 +9,7 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows.Controls;
-using static Sytador_decl;
+using static Tabbles_decl;
 using System.Globalization;
 
 public static partial class sqlServerInterop
@@ -19,7 +19,7 @@ public static partial class sqlServerInterop
     /// hands all state and the passing id set to FilterFilesStep.
     /// </summary>
     [Serializable]
-    internal sealed class TimedFilterCompletion : FSharpFunc<Unit, FSharpAsync<suggestedSytadorAndCts1>>
+    internal sealed class TimedFilterCompletion : FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>>
     {
         /// <summary>
         /// Passed unchanged to every later step, which uses it to end the work when drawing on this
@@ -122,7 +122,7 @@ public static partial class sqlServerInterop
             this.t0 = t0;
         }
 
-        public override FSharpAsync<suggestedSytadorAndCts1> Invoke(Unit unitVar)
+        public override FSharpAsync<suggestedTabblesAndCts1> Invoke(Unit unitVar)
         {
             DateTime now = DateTime.Now;
             double elapsedSeconds = now.Subtract(t0).TotalSeconds;
@@ -138,14 +138,14 @@ public static partial class sqlServerInterop
             // Dispatch runs before the next step, which receives fp_lblStatusBar, a WPF TextBlock;
             // WPF controls may only be touched from their owning thread, so this ordering must be
             // kept.
-            FSharpAsync<Unit> item = Sytador_decl.Dispatch();
+            FSharpAsync<Unit> item = Tabbles_decl.Dispatch();
             // dicFilesCheMatchanoIlPatternNeg_lower and the server-side pass dictionaries are not
             // forwarded here; the next step only gets the positive pattern dictionary.
-            FSharpFunc<Unit, FSharpAsync<suggestedSytadorAndCts1>> item2 = 
+            FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> item2 = 
                 new sqlServerInterop.FilterFilesStep(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp_lblStatusBar, searchInFileContent, openTags, isGen, isNotUrl, isNotGen, extName, negExts, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, originalCtsFromFolder, dtTagsOfCts, dtAllSytadorIHaveAccessToWithInitData, dtTabbleIsChildOfTag, ctOfIdCtChePassaFiltri, tabbleOfIdTag, tabbleWithInitDataOfTabble, commentsOfIdCt, CurrentUser, dicFilesCheMatchanoIlPattern_lower, allCtsInDbEvenIfTheyDontPassFilters, idCtChePassaFiltri);
             // Runs Dispatch and then FilterFilesStep in order; FilterFilesStep gets the id set,
             // the full set of cts and the dictionaries produced by the filter loop.
-            return AsyncPrimitives.MakeAsync<suggestedSytadorAndCts1>(new sqlServerInterop.SequenceAsync(item, item2));
+            return AsyncPrimitives.MakeAsync<suggestedTabblesAndCts1>(new sqlServerInterop.SequenceAsync(item, item2));
         }
     }
 
@@ -154,18 +154,18 @@ public static partial class sqlServerInterop
     /// ignores the unit result of the step before it.
     /// </summary>
     [Serializable]
-    internal sealed class ConstantAsyncStep : FSharpFunc<Unit, FSharpAsync<suggestedSytadorAndCts1>>
+    internal sealed class ConstantAsyncStep : FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        public FSharpAsync<suggestedSytadorAndCts1> computation2;
+        public FSharpAsync<suggestedTabblesAndCts1> computation2;
 
         [DebuggerNonUserCode]
-        internal ConstantAsyncStep(FSharpAsync<suggestedSytadorAndCts1> computation2)
+        internal ConstantAsyncStep(FSharpAsync<suggestedTabblesAndCts1> computation2)
         {
             this.computation2 = computation2;
         }
 
-        public override FSharpAsync<suggestedSytadorAndCts1> Invoke(Unit unitVar0)
+        public override FSharpAsync<suggestedTabblesAndCts1> Invoke(Unit unitVar0)
         {
             return computation2;
         }
@@ -176,24 +176,24 @@ public static partial class sqlServerInterop
     /// activation context so cancellation and continuations carry over.
     /// </summary>
     [Serializable]
-    internal sealed class BindActivation : FSharpFunc<AsyncActivation<suggestedSytadorAndCts1>, AsyncReturn>
+    internal sealed class BindActivation : FSharpFunc<AsyncActivation<suggestedTabblesAndCts1>, AsyncReturn>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public FSharpAsync<Unit> computation1;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        public FSharpFunc<Unit, FSharpAsync<suggestedSytadorAndCts1>> part2;
+        public FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> part2;
 
         [DebuggerNonUserCode]
-        internal BindActivation(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<suggestedSytadorAndCts1>> part2)
+        internal BindActivation(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> part2)
         {
             this.computation1 = computation1;
             this.part2 = part2;
         }
 
-        public override AsyncReturn Invoke(AsyncActivation<suggestedSytadorAndCts1> ctxt)
+        public override AsyncReturn Invoke(AsyncActivation<suggestedTabblesAndCts1> ctxt)
         {
-            return AsyncPrimitives.Bind<suggestedSytadorAndCts1, Unit>(ctxt, computation1, part2);
+            return AsyncPrimitives.Bind<suggestedTabblesAndCts1, Unit>(ctxt, computation1, part2);
         }
     }
 
@@ -202,7 +202,7 @@ public static partial class sqlServerInterop
     /// TimedFilterCompletion.
     /// </summary>
     [Serializable]
-    internal sealed class FilterFilesAsync : FSharpFunc<Unit, FSharpAsync<suggestedSytadorAndCts1>>
+    internal sealed class FilterFilesAsync : FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp;
 
@@ -312,7 +312,7 @@ public static partial class sqlServerInterop
             this.dicFilesCheMatchanoIlPatternNeg_lower = dicFilesCheMatchanoIlPatternNeg_lower;
         }
 
-        public override FSharpAsync<suggestedSytadorAndCts1> Invoke(Unit _arg25)
+        public override FSharpAsync<suggestedTabblesAndCts1> Invoke(Unit _arg25)
         {
             // Filled during the row loop and passed on as allCtsInDbEvenIfTheyDontPassFilters, so
             // it is kept apart from ctOfIdCtChePassaFiltri, which is keyed by id.
@@ -328,12 +328,12 @@ public static partial class sqlServerInterop
             // Wrapped in Delay so TimedFilterCompletion is not invoked, and the elapsed time not
             // measured, until the row loop has completed; building it eagerly here would log a
             // near-zero time and snapshot ctOfIdCtChePassaFiltri before any row was processed.
-            FSharpAsync<suggestedSytadorAndCts1> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<suggestedSytadorAndCts1>(new sqlServerInterop.TimedFilterCompletion(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp_lblStatusBar, searchInFileContent, openTags, isGen, isNotUrl, isNotGen, extName, negExts, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, originalCtsFromFolder, dtTagsOfCts, dtAllSytadorIHaveAccessToWithInitData, dtTabbleIsChildOfTag, ctOfIdCtChePassaFiltri, tabbleOfIdTag, tabbleWithInitDataOfTabble, commentsOfIdCt, CurrentUser, dicFilesCheMatchanoIlPattern_lower, hashSet, t));
-            FSharpFunc<Unit, FSharpAsync<suggestedSytadorAndCts1>> item = new sqlServerInterop.ConstantAsyncStep(computation2);
+            FSharpAsync<suggestedTabblesAndCts1> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<suggestedTabblesAndCts1>(new sqlServerInterop.TimedFilterCompletion(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp_lblStatusBar, searchInFileContent, openTags, isGen, isNotUrl, isNotGen, extName, negExts, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, originalCtsFromFolder, dtTagsOfCts, dtAllSytadorIHaveAccessToWithInitData, dtTabbleIsChildOfTag, ctOfIdCtChePassaFiltri, tabbleOfIdTag, tabbleWithInitDataOfTabble, commentsOfIdCt, CurrentUser, dicFilesCheMatchanoIlPattern_lower, hashSet, t));
+            FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> item = new sqlServerInterop.ConstantAsyncStep(computation2);
             // Binds the row loop to the completion step so they run in strict sequence: the loop's
             // unit result is discarded and the delayed completion produces the final
-            // suggestedSytadorAndCts1.
-            return AsyncPrimitives.MakeAsync<suggestedSytadorAndCts1>(new sqlServerInterop.BindActivation(computation, item));
+            // suggestedTabblesAndCts1.
+            return AsyncPrimitives.MakeAsync<suggestedTabblesAndCts1>(new sqlServerInterop.BindActivation(computation, item));
         }
     }
 
@@ -342,29 +342,29 @@ public static partial class sqlServerInterop
     /// caller's activation context.
     /// </summary>
     [Serializable]
-    internal sealed class BindContinuation : FSharpFunc<AsyncActivation<suggestedSytadorAndCts1>, AsyncReturn>
+    internal sealed class BindContinuation : FSharpFunc<AsyncActivation<suggestedTabblesAndCts1>, AsyncReturn>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public FSharpAsync<Unit> computation;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        public FSharpFunc<Unit, FSharpAsync<suggestedSytadorAndCts1>> binder;
+        public FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> binder;
 
         [DebuggerNonUserCode]
-        internal BindContinuation(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<suggestedSytadorAndCts1>> binder)
+        internal BindContinuation(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> binder)
         {
             this.computation = computation;
             this.binder = binder;
         }
 
-        public override AsyncReturn Invoke(AsyncActivation<suggestedSytadorAndCts1> ctxt)
+        public override AsyncReturn Invoke(AsyncActivation<suggestedTabblesAndCts1> ctxt)
         {
-            return AsyncPrimitives.Bind<suggestedSytadorAndCts1, Unit>(ctxt, computation, binder);
+            return AsyncPrimitives.Bind<suggestedTabblesAndCts1, Unit>(ctxt, computation, binder);
         }
     }
 
     [Serializable]
-    internal sealed partial class FilterFilesState : FSharpFunc<Unit, FSharpAsync<suggestedSytadorAndCts1>>
+    internal sealed partial class FilterFilesState : FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp;
         public TextBlock fp_lblStatusBar;

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Controls;
 using System.Collections;
 using System.Collections.Concurrent;
-using static Sytador_decl;
+using static Tabbles_decl;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;

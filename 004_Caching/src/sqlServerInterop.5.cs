@@ -10,7 +10,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using System.Data.SqlClient;
 using System.Data;
-using static Sytador_decl;
+using static Tabbles_decl;
 
 public static partial class sqlServerInterop
 {

@@ -14,7 +14,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using TaggerDecl;
-using TaggerDeclConcreteTypes;
 using TaggerLibCSharp;
 
 [CompilationMapping(SourceConstructFlags.Module)]

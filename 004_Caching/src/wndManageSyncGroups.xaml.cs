@@ -33,9 +33,9 @@ public static partial class SyncHandlers {
     internal sealed class FolderItemSetup : FSharpFunc<Unit, FSharpAsync<Unit>> {
         public wndManageSyncGroups Window;
         public Tabbles_decl.userData uid;
-        public Database.getFoldersInSyncGroupResult Folder;
+        public Db.getFoldersInSyncGroupResult Folder;
 
-        internal FolderItemSetup(wndManageSyncGroups window, Tabbles_decl.userData uid, Database.getFoldersInSyncGroupResult folder) {
+        internal FolderItemSetup(wndManageSyncGroups window, Tabbles_decl.userData uid, Db.getFoldersInSyncGroupResult folder) {
             this.Window = window;
             this.uid = uid;
             this.Folder = folder;
@@ -82,7 +82,7 @@ public static partial class SyncHandlers {
     /// <summary>
     /// This is the loop body that runs for each folder returned by the query.
     /// </summary>
-    internal sealed class FolderLoadStep : FSharpFunc<Database.getFoldersInSyncGroupResult, FSharpAsync<Unit>> {
+    internal sealed class FolderLoadStep : FSharpFunc<Db.getFoldersInSyncGroupResult, FSharpAsync<Unit>> {
         public wndManageSyncGroups Window;
         public Tabbles_decl.userData uid;
         public long myUniqueId;
@@ -93,7 +93,7 @@ public static partial class SyncHandlers {
             this.myUniqueId = myUniqueId;
         }
 
-        public override FSharpAsync<Unit> Invoke(Database.getFoldersInSyncGroupResult f) {
+        public override FSharpAsync<Unit> Invoke(Db.getFoldersInSyncGroupResult f) {
             // The last-call check runs again before each folder, not just once for the whole list.
             // Each entry waits on it before its control is built.
             FSharpAsync<Unit> lastCallCheck = CheckLastCallAsync(myUniqueId, null);
@@ -109,9 +109,9 @@ public static partial class SyncHandlers {
         public wndManageSyncGroups Window;
         public Tabbles_decl.userData uid;
         public long myUniqueId;
-        public FSharpList<Database.getFoldersInSyncGroupResult> folders;
+        public FSharpList<Db.getFoldersInSyncGroupResult> folders;
 
-        internal ClearAndLoadFolders(wndManageSyncGroups window, Tabbles_decl.userData uid, long myUniqueId, FSharpList<Database.getFoldersInSyncGroupResult> folders) {
+        internal ClearAndLoadFolders(wndManageSyncGroups window, Tabbles_decl.userData uid, long myUniqueId, FSharpList<Db.getFoldersInSyncGroupResult> folders) {
             this.Window = window;
             this.uid = uid;
             this.myUniqueId = myUniqueId;
@@ -129,7 +129,7 @@ public static partial class SyncHandlers {
             }
             // The For loop runs FolderLoadStep for each folder in list order. Each step finishes
             // before the next one starts.
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.For<Database.getFoldersInSyncGroupResult>(folders, new FolderLoadStep(Window, uid, myUniqueId));
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.For<Db.getFoldersInSyncGroupResult>(folders, new FolderLoadStep(Window, uid, myUniqueId));
         }
     }
 
@@ -151,9 +151,9 @@ public static partial class SyncHandlers {
         public wndManageSyncGroups Window;
         public Tabbles_decl.userData uid;
         public long myUniqueId;
-        public FSharpList<Database.getFoldersInSyncGroupResult> folders;
+        public FSharpList<Db.getFoldersInSyncGroupResult> folders;
 
-        internal LoadFoldersAfterDispose(wndManageSyncGroups window, Tabbles_decl.userData uid, long myUniqueId, FSharpList<Database.getFoldersInSyncGroupResult> folders) {
+        internal LoadFoldersAfterDispose(wndManageSyncGroups window, Tabbles_decl.userData uid, long myUniqueId, FSharpList<Db.getFoldersInSyncGroupResult> folders) {
             this.Window = window;
             this.uid = uid;
             this.myUniqueId = myUniqueId;
@@ -183,7 +183,7 @@ public static partial class SyncHandlers {
         }
     }
 
-    internal sealed class ShowFoldersStep : FSharpFunc<FSharpList<Database.getFoldersInSyncGroupResult>, FSharpAsync<Unit>> {
+    internal sealed class ShowFoldersStep : FSharpFunc<FSharpList<Db.getFoldersInSyncGroupResult>, FSharpAsync<Unit>> {
         public wndManageSyncGroups Window;
         public Tabbles_decl.userData uid;
         public long myUniqueId;
@@ -194,7 +194,7 @@ public static partial class SyncHandlers {
             this.myUniqueId = myUniqueId;
         }
 
-        public override FSharpAsync<Unit> Invoke(FSharpList<Database.getFoldersInSyncGroupResult> folders) {
+        public override FSharpAsync<Unit> Invoke(FSharpList<Db.getFoldersInSyncGroupResult> folders) {
             // The check is repeated here because the database query runs between the first check
             // and this step.
             FSharpAsync<Unit> lastCallCheck = CheckLastCallAsync(myUniqueId, null);
@@ -204,16 +204,16 @@ public static partial class SyncHandlers {
     }
 
     internal sealed class BindFoldersResult : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
-        public FSharpAsync<FSharpList<Database.getFoldersInSyncGroupResult>> computation;
-        public FSharpFunc<FSharpList<Database.getFoldersInSyncGroupResult>, FSharpAsync<Unit>> binder;
+        public FSharpAsync<FSharpList<Db.getFoldersInSyncGroupResult>> computation;
+        public FSharpFunc<FSharpList<Db.getFoldersInSyncGroupResult>, FSharpAsync<Unit>> binder;
 
-        internal BindFoldersResult(FSharpAsync<FSharpList<Database.getFoldersInSyncGroupResult>> computation, FSharpFunc<FSharpList<Database.getFoldersInSyncGroupResult>, FSharpAsync<Unit>> binder) {
+        internal BindFoldersResult(FSharpAsync<FSharpList<Db.getFoldersInSyncGroupResult>> computation, FSharpFunc<FSharpList<Db.getFoldersInSyncGroupResult>, FSharpAsync<Unit>> binder) {
             this.computation = computation;
             this.binder = binder;
         }
 
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
-            return AsyncPrimitives.Bind<Unit, FSharpList<Database.getFoldersInSyncGroupResult>>(ctxt, computation, binder);
+            return AsyncPrimitives.Bind<Unit, FSharpList<Db.getFoldersInSyncGroupResult>>(ctxt, computation, binder);
         }
     }
 
@@ -240,11 +240,11 @@ public static partial class SyncHandlers {
             }
             // This assumes every item in lbGroups is a SimpleListItem<getSyncGroupsOfUserResult>.
             // Any other item type throws InvalidCastException here.
-            var item = (SimpleListItem<Database.getSyncGroupsOfUserResult>)Window.lbGroups.SelectedItem;
+            var item = (SimpleListItem<Db.getSyncGroupsOfUserResult>)Window.lbGroups.SelectedItem;
             // The query is wrapped in Delay, so it starts only when the bind below runs it, not
             // when this step is built.
-            FSharpAsync<FSharpList<Database.getFoldersInSyncGroupResult>> list = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<Database.getFoldersInSyncGroupResult>>(new FoldersInGroupAsync(uid, item));
-            FSharpFunc<FSharpList<Database.getFoldersInSyncGroupResult>, FSharpAsync<Unit>> showFolders = new ShowFoldersStep(Window, uid, myUniqueId);
+            FSharpAsync<FSharpList<Db.getFoldersInSyncGroupResult>> list = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<Db.getFoldersInSyncGroupResult>>(new FoldersInGroupAsync(uid, item));
+            FSharpFunc<FSharpList<Db.getFoldersInSyncGroupResult>, FSharpAsync<Unit>> showFolders = new ShowFoldersStep(Window, uid, myUniqueId);
             return AsyncPrimitives.MakeAsync<Unit>(new BindFoldersResult(list, showFolders));
         }
     }

@@ -1,49 +1,48 @@
 using System;
 using Microsoft.FSharp.Core;
 
-namespace TaggerDecl {
   public static partial class Tabbles_decl {
 
     public abstract partial class popupKind : global::System.IEquatable<popupKind>, global::System.Collections.IStructuralEquatable {
 
       [global::System.Diagnostics.DebuggerDisplayAttribute("{__DebugDisplay(),nq}")]
-      [global::System.Diagnostics.DebuggerTypeProxyAttribute(typeof(global::TaggerDecl.Tabbles_decl.popupKind.PkNormalDebugProxy))]
+      [global::System.Diagnostics.DebuggerTypeProxyAttribute(typeof(global::Tabbles_decl.popupKind.PkNormalDebugProxy))]
       [global::System.Serializable]
       [global::System.Runtime.CompilerServices.SpecialName]
-      internal class _PkNormal : global::TaggerDecl.Tabbles_decl.popupKind {
+      internal class _PkNormal : global::Tabbles_decl.popupKind {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         internal _PkNormal() {}
       }
 
       [global::System.Diagnostics.DebuggerDisplayAttribute("{__DebugDisplay(),nq}")]
-      [global::System.Diagnostics.DebuggerTypeProxyAttribute(typeof(global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingGroupedDebugProxy))]
+      [global::System.Diagnostics.DebuggerTypeProxyAttribute(typeof(global::Tabbles_decl.popupKind.PkOneClickTaggingGroupedDebugProxy))]
       [global::System.Serializable]
       [global::System.Runtime.CompilerServices.SpecialName]
-      internal class _PkOneClickTaggingGrouped : global::TaggerDecl.Tabbles_decl.popupKind {
+      internal class _PkOneClickTaggingGrouped : global::Tabbles_decl.popupKind {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         internal _PkOneClickTaggingGrouped() {}
       }
 
       [global::System.Diagnostics.DebuggerDisplayAttribute("{__DebugDisplay(),nq}")]
-      [global::System.Diagnostics.DebuggerTypeProxyAttribute(typeof(global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingleDebugProxy))]
+      [global::System.Diagnostics.DebuggerTypeProxyAttribute(typeof(global::Tabbles_decl.popupKind.PkOneClickTaggingSingleDebugProxy))]
       [global::System.Serializable]
       [global::System.Runtime.CompilerServices.SpecialName]
-      public class PkOneClickTaggingSingle : global::TaggerDecl.Tabbles_decl.popupKind {
+      public class PkOneClickTaggingSingle : global::Tabbles_decl.popupKind {
         /// <summary>
         /// The only payload of the single case; it is set once in the constructor and never changed
         /// afterwards.
         /// </summary>
         [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal readonly global::TaggerDecl.Tabbles_decl.appliedRuleGrouped item;
+        internal readonly global::Tabbles_decl.appliedRuleGrouped item;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        internal PkOneClickTaggingSingle(global::TaggerDecl.Tabbles_decl.appliedRuleGrouped item) {
+        internal PkOneClickTaggingSingle(global::Tabbles_decl.appliedRuleGrouped item) {
           this.item = item;
         }
 
         [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2, 0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public global::TaggerDecl.Tabbles_decl.appliedRuleGrouped Item {
+        public global::Tabbles_decl.appliedRuleGrouped Item {
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
           get {
             return this.item;
@@ -54,10 +53,10 @@ namespace TaggerDecl {
       [global::System.Runtime.CompilerServices.SpecialName]
       internal class PkNormalDebugProxy {
         [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal global::TaggerDecl.Tabbles_decl.popupKind._PkNormal _obj;
+        internal global::Tabbles_decl.popupKind._PkNormal _obj;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public PkNormalDebugProxy(global::TaggerDecl.Tabbles_decl.popupKind._PkNormal obj) {
+        public PkNormalDebugProxy(global::Tabbles_decl.popupKind._PkNormal obj) {
           this._obj = obj;
         }
       }
@@ -65,10 +64,10 @@ namespace TaggerDecl {
       [global::System.Runtime.CompilerServices.SpecialName]
       internal class PkOneClickTaggingGroupedDebugProxy {
         [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal global::TaggerDecl.Tabbles_decl.popupKind._PkOneClickTaggingGrouped _obj;
+        internal global::Tabbles_decl.popupKind._PkOneClickTaggingGrouped _obj;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public PkOneClickTaggingGroupedDebugProxy(global::TaggerDecl.Tabbles_decl.popupKind._PkOneClickTaggingGrouped obj) {
+        public PkOneClickTaggingGroupedDebugProxy(global::Tabbles_decl.popupKind._PkOneClickTaggingGrouped obj) {
           this._obj = obj;
         }
       }
@@ -76,16 +75,16 @@ namespace TaggerDecl {
       [global::System.Runtime.CompilerServices.SpecialName]
       internal class PkOneClickTaggingSingleDebugProxy {
         [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle _obj;
+        internal global::Tabbles_decl.popupKind.PkOneClickTaggingSingle _obj;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public PkOneClickTaggingSingleDebugProxy(global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle obj) {
+        public PkOneClickTaggingSingleDebugProxy(global::Tabbles_decl.popupKind.PkOneClickTaggingSingle obj) {
           this._obj = obj;
         }
 
         [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2, 0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public global::TaggerDecl.Tabbles_decl.appliedRuleGrouped Item {
+        public global::Tabbles_decl.appliedRuleGrouped Item {
           [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
           get {
             return this._obj.item;
@@ -95,11 +94,11 @@ namespace TaggerDecl {
       
       public override string ToString() {
         // Prints the case name, and for the single case also its item, using F# "%+A" formatting.
-        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::TaggerDecl.Tabbles_decl.popupKind, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::TaggerDecl.Tabbles_decl.popupKind, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::TaggerDecl.Tabbles_decl.popupKind>("%+A")).Invoke(this);
+        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::Tabbles_decl.popupKind, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::Tabbles_decl.popupKind, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::Tabbles_decl.popupKind>("%+A")).Invoke(this);
       }
       
       public int GetHashCode(global::System.Collections.IEqualityComparer comp) {
-        global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle popupSingle = this as global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle;
+        global::Tabbles_decl.popupKind.PkOneClickTaggingSingle popupSingle = this as global::Tabbles_decl.popupKind.PkOneClickTaggingSingle;
         if (popupSingle != null) {
           int num = 2;
           // Hash for PkOneClickTaggingSingle: seed 2 (its tag) is mixed with the item's hash
@@ -113,7 +112,7 @@ namespace TaggerDecl {
         // This keeps the hash consistent with Equals, which treats any two instances of the same
         // fieldless case as equal.
         return
-          this is global::TaggerDecl.Tabbles_decl.popupKind._PkOneClickTaggingGrouped ?
+          this is global::Tabbles_decl.popupKind._PkOneClickTaggingGrouped ?
           1 :
           0;
       }
@@ -123,7 +122,7 @@ namespace TaggerDecl {
       }
       
       public bool Equals(object obj, global::System.Collections.IEqualityComparer comp) {
-        global::TaggerDecl.Tabbles_decl.popupKind that = obj as global::TaggerDecl.Tabbles_decl.popupKind;
+        global::Tabbles_decl.popupKind that = obj as global::Tabbles_decl.popupKind;
         if (that == null) {
           return false;
         }
@@ -131,15 +130,15 @@ namespace TaggerDecl {
         // grouped, 0 for anything else. The order matters because 0 is the fallback, so a new case
         // added without a branch here would compare equal to PkNormal.
         int thisTag =
-          this is global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle ?
+          this is global::Tabbles_decl.popupKind.PkOneClickTaggingSingle ?
           2 :
-          this is global::TaggerDecl.Tabbles_decl.popupKind._PkOneClickTaggingGrouped ?
+          this is global::Tabbles_decl.popupKind._PkOneClickTaggingGrouped ?
           1 :
           0;
         int thatTag =
-          that is global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle ?
+          that is global::Tabbles_decl.popupKind.PkOneClickTaggingSingle ?
           2 :
-          that is global::TaggerDecl.Tabbles_decl.popupKind._PkOneClickTaggingGrouped ?
+          that is global::Tabbles_decl.popupKind._PkOneClickTaggingGrouped ?
           1 :
           0;
         if (thisTag != thatTag) {
@@ -147,43 +146,43 @@ namespace TaggerDecl {
         }
         // Only the single case carries data, so only it needs a field compare once the tags match.
         // Every other matching tag is equal by case alone.
-        if (this is global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle) {
+        if (this is global::Tabbles_decl.popupKind.PkOneClickTaggingSingle) {
           // The comparer is passed down to the item's structural Equals, so a custom
           // IEqualityComparer reaches nested values.
-          return ((global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle) this).item.Equals(((global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle) that).item, comp);
+          return ((global::Tabbles_decl.popupKind.PkOneClickTaggingSingle) this).item.Equals(((global::Tabbles_decl.popupKind.PkOneClickTaggingSingle) that).item, comp);
         }
         return true;
       }
       
-      public bool Equals(global::TaggerDecl.Tabbles_decl.popupKind obj) {
+      public bool Equals(global::Tabbles_decl.popupKind obj) {
         if (obj == null) {
           return false;
         }
         int thisTag =
-          this is global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle ?
+          this is global::Tabbles_decl.popupKind.PkOneClickTaggingSingle ?
           2 :
-          this is global::TaggerDecl.Tabbles_decl.popupKind._PkOneClickTaggingGrouped ?
+          this is global::Tabbles_decl.popupKind._PkOneClickTaggingGrouped ?
           1 :
           0;
         int objTag =
-          obj is global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle ?
+          obj is global::Tabbles_decl.popupKind.PkOneClickTaggingSingle ?
           2 :
-          obj is global::TaggerDecl.Tabbles_decl.popupKind._PkOneClickTaggingGrouped ?
+          obj is global::Tabbles_decl.popupKind._PkOneClickTaggingGrouped ?
           1 :
           0;
         if (thisTag != objTag) {
           return false;
         }
-        if (this is global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle) {
+        if (this is global::Tabbles_decl.popupKind.PkOneClickTaggingSingle) {
           // This overload uses the item's IEquatable Equals rather than the comparer-taking one.
           // The two Equals paths can only disagree if appliedRuleGrouped's own overloads disagree.
-          return ((global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle) this).item.Equals(((global::TaggerDecl.Tabbles_decl.popupKind.PkOneClickTaggingSingle) obj).item);
+          return ((global::Tabbles_decl.popupKind.PkOneClickTaggingSingle) this).item.Equals(((global::Tabbles_decl.popupKind.PkOneClickTaggingSingle) obj).item);
         }
         return true;
       }
       
       public sealed override bool Equals(object obj) {
-        global::TaggerDecl.Tabbles_decl.popupKind that = obj as global::TaggerDecl.Tabbles_decl.popupKind;
+        global::Tabbles_decl.popupKind that = obj as global::Tabbles_decl.popupKind;
         // Returns false for null or for any object that is not a popupKind, and never throws on a
         // type mismatch.
         return that != null && this.Equals(that);
@@ -232,14 +231,14 @@ namespace TaggerDecl {
       }
 
       public override string ToString() {
-        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::TaggerDecl.Tabbles_decl.logicalUrl, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::TaggerDecl.Tabbles_decl.logicalUrl, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::TaggerDecl.Tabbles_decl.logicalUrl>("%+A")).Invoke(this);
+        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::Tabbles_decl.logicalUrl, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::Tabbles_decl.logicalUrl, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::Tabbles_decl.logicalUrl>("%+A")).Invoke(this);
       }
       
       /// <summary>
       /// Orders by URL, then owner id, then description, stopping at the first field that differs.
       /// Strings use ordinal comparison, so case and culture do not fold, and "B" sorts before "a".
       /// </summary>
-      public int CompareTo(global::TaggerDecl.Tabbles_decl.logicalUrl obj) {
+      public int CompareTo(global::Tabbles_decl.logicalUrl obj) {
         // Any instance sorts after null, so a null argument gives 1.
         if (obj == null) {
           return 1;
@@ -265,13 +264,13 @@ namespace TaggerDecl {
       public int CompareTo(object obj) {
         // The cast throws InvalidCastException when obj is not a logicalUrl; a null obj falls
         // through to the null rule and gives 1.
-        return this.CompareTo((global::TaggerDecl.Tabbles_decl.logicalUrl) obj);
+        return this.CompareTo((global::Tabbles_decl.logicalUrl) obj);
       }
       
       public int CompareTo(object obj, global::System.Collections.IComparer comp) {
         // The comparer is ignored because every field compares with fixed ordinal or integer
         // rules.
-        global::TaggerDecl.Tabbles_decl.logicalUrl that = (global::TaggerDecl.Tabbles_decl.logicalUrl)obj;
+        global::Tabbles_decl.logicalUrl that = (global::Tabbles_decl.logicalUrl)obj;
         return this.CompareTo(that);
       }
       
@@ -297,7 +296,7 @@ namespace TaggerDecl {
       }
       
       public bool Equals(object obj, global::System.Collections.IEqualityComparer comp) {
-        global::TaggerDecl.Tabbles_decl.logicalUrl that = obj as global::TaggerDecl.Tabbles_decl.logicalUrl;
+        global::Tabbles_decl.logicalUrl that = obj as global::Tabbles_decl.logicalUrl;
         // Equality uses ordinal, case-sensitive string comparison, the same as CompareTo, so
         // values that are equal always compare as 0. Two null strings count as equal.
         return
@@ -307,7 +306,7 @@ namespace TaggerDecl {
           && string.Equals(this._luDesc, that._luDesc);
       }
       
-      public bool Equals(global::TaggerDecl.Tabbles_decl.logicalUrl obj) {
+      public bool Equals(global::Tabbles_decl.logicalUrl obj) {
         return
           obj != null
           && string.Equals(this._luUrl, obj._luUrl)
@@ -316,7 +315,7 @@ namespace TaggerDecl {
       }
 
       public sealed override bool Equals(object obj) {
-        global::TaggerDecl.Tabbles_decl.logicalUrl that = obj as global::TaggerDecl.Tabbles_decl.logicalUrl;
+        global::Tabbles_decl.logicalUrl that = obj as global::Tabbles_decl.logicalUrl;
         return that != null && this.Equals(that);
       }
     }
@@ -362,14 +361,14 @@ namespace TaggerDecl {
       }
 
       public override string ToString() {
-        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::TaggerDecl.Tabbles_decl.logicalGeneric, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::TaggerDecl.Tabbles_decl.logicalGeneric, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::TaggerDecl.Tabbles_decl.logicalGeneric>("%+A")).Invoke(this);
+        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::Tabbles_decl.logicalGeneric, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::Tabbles_decl.logicalGeneric, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::Tabbles_decl.logicalGeneric>("%+A")).Invoke(this);
       }
       
       /// <summary>
       /// Same ordering scheme as logicalUrl: command line, then owner id, then description, with
       /// ordinal strings and a non-null instance sorting after null.
       /// </summary>
-      public int CompareTo(global::TaggerDecl.Tabbles_decl.logicalGeneric obj) {
+      public int CompareTo(global::Tabbles_decl.logicalGeneric obj) {
         if (obj == null) {
           return 1;
         }
@@ -391,11 +390,11 @@ namespace TaggerDecl {
       
       public int CompareTo(object obj) {
         // The cast throws for objects that are not a logicalGeneric; a null obj gives 1.
-        return this.CompareTo((global::TaggerDecl.Tabbles_decl.logicalGeneric) obj);
+        return this.CompareTo((global::Tabbles_decl.logicalGeneric) obj);
       }
       
       public int CompareTo(object obj, global::System.Collections.IComparer comp) {
-        global::TaggerDecl.Tabbles_decl.logicalGeneric that = (global::TaggerDecl.Tabbles_decl.logicalGeneric)obj;
+        global::Tabbles_decl.logicalGeneric that = (global::Tabbles_decl.logicalGeneric)obj;
         return this.CompareTo(that);
       }
       
@@ -420,7 +419,7 @@ namespace TaggerDecl {
       /// this consistent with CompareTo.
       /// </summary>
       public bool Equals(object obj, global::System.Collections.IEqualityComparer comp) {
-        global::TaggerDecl.Tabbles_decl.logicalGeneric that = obj as global::TaggerDecl.Tabbles_decl.logicalGeneric;
+        global::Tabbles_decl.logicalGeneric that = obj as global::Tabbles_decl.logicalGeneric;
         return
           that != null
           && string.Equals(this._lgCommandLine, that._lgCommandLine)
@@ -428,7 +427,7 @@ namespace TaggerDecl {
           && string.Equals(this._lgDesc, that._lgDesc);
       }
       
-      public bool Equals(global::TaggerDecl.Tabbles_decl.logicalGeneric obj) {
+      public bool Equals(global::Tabbles_decl.logicalGeneric obj) {
         return
           obj != null
           && string.Equals(this._lgCommandLine, obj._lgCommandLine)
@@ -437,7 +436,7 @@ namespace TaggerDecl {
       }
 
       public sealed override bool Equals(object obj) {
-        global::TaggerDecl.Tabbles_decl.logicalGeneric that = obj as global::TaggerDecl.Tabbles_decl.logicalGeneric;
+        global::Tabbles_decl.logicalGeneric that = obj as global::Tabbles_decl.logicalGeneric;
         return that != null && this.Equals(that);
       }
     }
@@ -455,8 +454,8 @@ namespace TaggerDecl {
       internal ctInDbFormat() { }
 
       [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.UnionCase, 0)]
-      public static global::TaggerDecl.Tabbles_decl.ctInDbFormat NewCtUrl(global::TaggerDecl.Tabbles_decl.logicalUrl item) {
-        return new global::TaggerDecl.Tabbles_decl.ctInDbFormat.CtUrl(item);
+      public static global::Tabbles_decl.ctInDbFormat NewCtUrl(global::Tabbles_decl.logicalUrl item) {
+        return new global::Tabbles_decl.ctInDbFormat.CtUrl(item);
       }
 
 
@@ -465,14 +464,14 @@ namespace TaggerDecl {
       public bool IsCtUrl {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get {
-          return this is global::TaggerDecl.Tabbles_decl.ctInDbFormat.CtUrl;
+          return this is global::Tabbles_decl.ctInDbFormat.CtUrl;
         }
       }
 
 
       [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.UnionCase, 1)]
-      public static global::TaggerDecl.Tabbles_decl.ctInDbFormat NewCtFile(global::TaggerDecl.Tabbles_decl.fileInDbFormat item) {
-        return new global::TaggerDecl.Tabbles_decl.ctInDbFormat.CtFile(item);
+      public static global::Tabbles_decl.ctInDbFormat NewCtFile(global::Tabbles_decl.fileInDbFormat item) {
+        return new global::Tabbles_decl.ctInDbFormat.CtFile(item);
       }
 
 
@@ -481,14 +480,14 @@ namespace TaggerDecl {
       public bool IsCtFile {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get {
-          return this is global::TaggerDecl.Tabbles_decl.ctInDbFormat.CtFile;
+          return this is global::Tabbles_decl.ctInDbFormat.CtFile;
         }
       }
 
 
       [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.UnionCase, 2)]
-      public static global::TaggerDecl.Tabbles_decl.ctInDbFormat NewCtGen(global::TaggerDecl.Tabbles_decl.logicalGeneric item) {
-        return new global::TaggerDecl.Tabbles_decl.ctInDbFormat.CtGen(item);
+      public static global::Tabbles_decl.ctInDbFormat NewCtGen(global::Tabbles_decl.logicalGeneric item) {
+        return new global::Tabbles_decl.ctInDbFormat.CtGen(item);
       }
 
 
@@ -497,7 +496,7 @@ namespace TaggerDecl {
       public bool IsCtGen {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get {
-          return this is global::TaggerDecl.Tabbles_decl.ctInDbFormat.CtGen;
+          return this is global::Tabbles_decl.ctInDbFormat.CtGen;
         }
       }
 
@@ -513,9 +512,9 @@ namespace TaggerDecl {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
         get {
           return
-            this is global::TaggerDecl.Tabbles_decl.ctInDbFormat.CtGen ?
+            this is global::Tabbles_decl.ctInDbFormat.CtGen ?
             2 :
-            this is global::TaggerDecl.Tabbles_decl.ctInDbFormat.CtFile ?
+            this is global::Tabbles_decl.ctInDbFormat.CtFile ?
             1 :
             0;
         }
@@ -526,14 +525,13 @@ namespace TaggerDecl {
       internal object __DebugDisplay() {
         // The debugger view uses "%+0.8A", which limits printing depth so that a large nested
         // value stays readable in the debugger.
-        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::TaggerDecl.Tabbles_decl.ctInDbFormat, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::TaggerDecl.Tabbles_decl.ctInDbFormat, string>, global::Microsoft.FSharp.Core.Unit, string, string, string>("%+0.8A")).Invoke(this);
+        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::Tabbles_decl.ctInDbFormat, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::Tabbles_decl.ctInDbFormat, string>, global::Microsoft.FSharp.Core.Unit, string, string, string>("%+0.8A")).Invoke(this);
       }
       
       public override string ToString() {
         // ToString uses F# structured "%+A" formatting, which prints case and field names; the
         // text is for display only and is not a stable storage format.
-        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::TaggerDecl.Tabbles_decl.ctInDbFormat, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::TaggerDecl.Tabbles_decl.ctInDbFormat, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::TaggerDecl.Tabbles_decl.ctInDbFormat>("%+A")).Invoke(this);
+        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::Tabbles_decl.ctInDbFormat, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::Tabbles_decl.ctInDbFormat, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::Tabbles_decl.ctInDbFormat>("%+A")).Invoke(this);
       }
     }
   }
-}

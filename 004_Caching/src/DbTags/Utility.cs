@@ -1,24 +1,18 @@
-using MiscZuFsharpStuff;
 using System.Data.Linq;
 using System.Data.Sql;
 using System.Data.SqlClient;
 using System.Data.Linq.Mapping;
 using System.Linq.Expressions;
 using Db;
-using Tem;
 using C = TaggerDecl.AllD;
 using Utils;
 using MongoDB.Driver;
 using MongoDB.Bson;
 using canning_cs.Configuration;
 using T = Tabbles_logic;
-using 架.Exts;
-using static 架.Exts.Mongo.Mongo;
 using static MongoDB.Driver.Builders<MongoDB.Bson.BsonDocument>;
 using DocumentFormat.OpenXml.Office2013.Excel;
 using static DbTags.Utility;
-using TaggerLib.Utility;
-using TaggerLib.Logic;
 
 namespace DbTags;
 

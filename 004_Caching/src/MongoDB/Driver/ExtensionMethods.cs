@@ -5,8 +5,6 @@ using MongoDB.Bson.Serialization.Options;
 using System.Linq.Expressions;
 using MongoDB.Bson.Serialization;
 using MongoDB.Bson.Serialization.Conventions;
-using 架.Exts.Mongo;
-using canning_cs.Utility;
 
 public static partial class ExtensionMethods
 {
