@@ -174,11 +174,11 @@ public static partial class Tabbles_decl
 		[SpecialName, DebuggerNonUserCode]
 		internal object __DebugDisplay()
 		{
-			return PrintfModule.PrintFormatToString<FSharpFunc<task, string>>(new PrintfFormat<FSharpFunc<task, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+			return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<task, string>>(new PrintfFormat<FSharpFunc<task, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
 		}
 		public override string ToString()
 		{
-			return PrintfModule.PrintFormatToString<FSharpFunc<task, string>>(new PrintfFormat<FSharpFunc<task, string>, Unit, string, string, task>("%+A")).Invoke(this);
+			return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<task, string>>(new PrintfFormat<FSharpFunc<task, string>, Unit, string, string, task>("%+A")).Invoke(this);
 		}
 		public int GetHashCode(System.Collections.IEqualityComparer comp)
 		{
@@ -326,7 +326,7 @@ public static partial class Tabbles_decl
 		}
 		public override string ToString()
 		{
-			return PrintfModule.PrintFormatToString<FSharpFunc<taskResyncXmlCacheOfDb, string>>(new PrintfFormat<FSharpFunc<taskResyncXmlCacheOfDb, string>, Unit, string, string, taskResyncXmlCacheOfDb>("%+A")).Invoke(this);
+			return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<taskResyncXmlCacheOfDb, string>>(new PrintfFormat<FSharpFunc<taskResyncXmlCacheOfDb, string>, Unit, string, string, taskResyncXmlCacheOfDb>("%+A")).Invoke(this);
 		}
 		public int GetHashCode(System.Collections.IEqualityComparer comp)
 		{

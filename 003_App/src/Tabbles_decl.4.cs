@@ -108,7 +108,7 @@ public static partial class Tabbles_decl
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(str);
         byte[] hash = md5.ComputeHash(bytes);
         byte[] core = coreLogicSerial(hash, subLogic);
-        string text = ListModule.Fold<string, string>(new Tabbles_decl.ij(), "", SeqModule.ToList<string>(new Tabbles_decl.ik(core, null, 0, null)));
+        string text = ListModule.Fold<string, string>(new Tabbles_decl.StringAppender2(), "", SeqModule.ToList<string>(new Tabbles_decl.ByteStringSequence(core, null, 0, null)));
         if (text.Length > 4)
         {
             return text.Substring(0, 4);
@@ -116,7 +116,7 @@ public static partial class Tabbles_decl
         if (text.Length < 4)
         {
             int missing = 4 - text.Length;
-            return ArrayModule.Fold<string, string>(new Tabbles_decl.im(), "", ArrayModule.Create<string>(missing, "0")) + text;
+            return ArrayModule.Fold<string, string>(new Tabbles_decl.StringAppender3(), "", ArrayModule.Create<string>(missing, "0")) + text;
         }
         return text;
     }

@@ -253,7 +253,7 @@ public static partial class Tabbles_decl
         string wildcards = ser_minus_prefix.Substring(0, ser_minus_prefix.Length - item1.Length - 1);
         // The pieces produced from the leading part are folded left into one string, starting from
         // empty. The result must match the checksum text exactly.
-        object obj = SeqModule.Fold<string, string>((FSharpFunc<string, FSharpFunc<string, string>>) new Tabbles_decl.io(), "", (IEnumerable<string>) SeqModule.ToList<string>((IEnumerable<string>) new Tabbles_decl.ip(wildcards, null, 0, null)));
+        object obj = SeqModule.Fold<string, string>((FSharpFunc<string, FSharpFunc<string, string>>) new Tabbles_decl.StringAppender1(), "", (IEnumerable<string>) SeqModule.ToList<string>((IEnumerable<string>) new Tabbles_decl.SerialSuffixSequence(wildcards, null, 0, null)));
         if (!object.Equals(obj, (object) item1))
             return Tabbles_decl.serial_parse_result.Spr_ill_formed;
         // The company match is case-insensitive because only the lowered code is compared. Both
@@ -413,7 +413,7 @@ public static partial class Tabbles_decl
     {
         // The refund blacklist is checked before any parsing, so a refunded key is reported as
         // refunded even if the rest of it would be rejected as malformed or too old.
-        if (SeqModule.Exists<string>((FSharpFunc<string, bool>) new Tabbles_decl.iq(ser), (IEnumerable<string>) Tabbles_decl.blacklistedDueToRefund))
+        if (SeqModule.Exists<string>((FSharpFunc<string, bool>) new Tabbles_decl.SerialEqualsPredicate(ser), (IEnumerable<string>) Tabbles_decl.blacklistedDueToRefund))
             return Tabbles_decl.serial_parse_result.SprRefundedLicense;
         FSharpOption<Tuple<string, string>> fsharpOption1 = Tabbles_decl.eat_next(ser);
         if (fsharpOption1 == null)
@@ -441,7 +441,7 @@ public static partial class Tabbles_decl
                 case 3:
                     // Only format 4 goes on to full validation. The continuation object carries
                     // the remaining steps that follow the edition check.
-                    return Tabbles_decl.kx(ser, item1, item2, new Tabbles_decl.ir());
+                    return Tabbles_decl.kx(ser, item1, item2, new Tabbles_decl.SerialParseFunc());
                 default:
                     return Tabbles_decl.serial_parse_result.Spr_not_good_for_this_version;
             }

@@ -37,8 +37,14 @@ internal static class StructuralUnion
 
     private static int tagOf(object x)
     {
-        PropertyInfo tag = x.GetType().GetProperty("Tag", BindingFlags.Instance | BindingFlags.Public);
-        return tag == null ? 0 : (int)tag.GetValue(x, null);
+        foreach (PropertyInfo p in x.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (p.Name == "Tag" && p.PropertyType == typeof(int))
+            {
+                return (int)p.GetValue(x, null);
+            }
+        }
+        return 0;
     }
 
     internal static bool Equals(object x, object y, IEqualityComparer comp)
