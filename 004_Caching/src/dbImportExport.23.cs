@@ -21,7 +21,6 @@ using TaggerLibCSharp;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 
-using Op = Db.Op;
 
 public static partial class dbImportExport
 {

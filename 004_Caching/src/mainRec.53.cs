@@ -20,7 +20,6 @@ using static global::Tabbles_registry.Tabbles_registry;
 using static global::Tabbles;
 using static global::Tabbles_pres;
 using static global::Tabbles_main;
-using static global::Db.Db;
 using static global::Db_tabbles.Db_tabbles;
 using static global::TaggerLogic.Global;
 using static global::TaggerLogic.pres;

@@ -16,7 +16,6 @@ using TaggerLibCSharp;
 using TaggerDecl;
 using Db;
 using static Misc;
-using static Db.Table;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
 using Microsoft.FSharp.Control;

@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Data.Linq;
 using System.Net.Http;
 using Db;
-using R = Db.DataLinqDataContext;
 using System.Xml.Linq;
 using TaggerLibCSharp;
 using Microsoft.Win32;

@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using MyDB = Db.MyDB;
 using static Misc;
 using Size = System.Windows.Size;
 using static Tabbles_decl;

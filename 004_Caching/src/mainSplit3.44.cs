@@ -13,9 +13,6 @@ using Microsoft.FSharp.Linq;
 using PdfiumViewer;
 using TaggerDecl;
 using TaggerLibCSharp;
-using static Db.DbApi;
-using static Db.DbContainer;
-using static Db.master;
 using static Misc;
 
 public static partial class mainSplit3

@@ -1,13 +1,11 @@
 using System;
 
 using Microsoft.FSharp.Core;
-using Db.Tags;
 
 using g = vars;
 using Microsoft.FSharp.Collections;
 using TaggerLibCSharp;
 using static Tabbles_decl;
-using Db.UserData;
 using Db;
 using Microsoft.FSharp.Control;
 
