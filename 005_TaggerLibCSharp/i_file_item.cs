@@ -36,7 +36,7 @@ namespace TaggerLibCSharp
 
         ImageSource icon { get; set; }
 
-        FrameworkElement ifi_file_icon { get; }
+        Image ifi_file_icon { get; }
 
         TextBlock ifiLblFileName { get; }
 

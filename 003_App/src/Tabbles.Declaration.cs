@@ -24,8 +24,8 @@ public static partial class Tabbles_decl
       {
         if ((Tabbles_decl.logicalTabbleWithInitData) obj != null)
         {
-          // tabble is compared first, and initData only breaks a tie. Any change to this ordering should
-          // stay in step with Equals and the hash.
+          // tabble is compared first, and initData only breaks a tie. Any change to this ordering
+          // should stay in step with Equals and the hash.
           int num = this.tabble.CompareTo((object) logicalTabbleWithInitData.tabble, comp);
           if (num < 0)
             return num;
@@ -45,11 +45,11 @@ public static partial class Tabbles_decl
       if (this != null)
       {
         int num = 0;
-        // The running value starts at 0. initData is mixed first, and that single result is used in both
-        // the <<6 and >>2 terms. Then tabble is added and the constant is applied once more. For
-        // example, with both hashes equal to 0, the initData step gives h = -1640531527, and the result
-        // is -1640531527 + (h<<6) + (h>>2). Equal tabble and initData always give equal hashes, as Equals
-        // requires.
+        // The running value starts at 0. initData is mixed first, and that single result is used
+        // in both the <<6 and >>2 terms. Then tabble is added and the constant is applied once
+        // more. For example, with both hashes equal to 0, the initData step gives h = -1640531527,
+        // and the result is -1640531527 + (h<<6) + (h>>2). Equal tabble and initData always give
+        // equal hashes, as Equals requires.
         return -1640531527 + (((System.Collections.IStructuralEquatable) this.tabble).GetHashCode(comp) + ((-1640531527 + (((System.Collections.IStructuralEquatable) this.initData).GetHashCode(comp) + (num << 6) + (num >> 2)) << 6) + (-1640531527 + (((System.Collections.IStructuralEquatable) this.initData).GetHashCode(comp) + (num << 6) + (num >> 2)) >> 2)));
       }
       return 0;

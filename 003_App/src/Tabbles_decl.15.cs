@@ -20,8 +20,8 @@ public static partial class Tabbles_decl
             if (ruPattern != null)
             {
                 int num = 0;
-                // With num = 0 and _rpnSearchInContent true, this gives -1640531527 + 1 = -1640531526. A
-                // false flag gives -1640531527. Each later step feeds this value back into the
+                // With num = 0 and _rpnSearchInContent true, this gives -1640531527 + 1 =
+                // -1640531526. A false flag gives -1640531527. Each later step feeds this value back into the
                 // shifts.
                 num = -1640531527 + ((ruPattern._rpnSearchInContent ? 1 : 0) + ((num << 6) + (num >> 2)));
                 num = -1640531527 + ((ruPattern._rpnSearchInName ? 1 : 0) + ((num << 6) + (num >> 2)));
@@ -64,8 +64,8 @@ public static partial class Tabbles_decl
             ruPattern ruPattern = this;
             if (ruPattern != null)
             {
-                // GenericEqualityERIntrinsic compares the _rpnPatterns list element by element with F#
-                // equality, not by reference.
+                // GenericEqualityERIntrinsic compares the _rpnPatterns list element by element with
+                // F# equality, not by reference.
                 result = (obj != null && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>>(ruPattern._rpnPatterns, obj._rpnPatterns) && ruPattern._rpnWholeWord == obj._rpnWholeWord && ruPattern._rpnSearchInPath == obj._rpnSearchInPath && ruPattern._rpnSearchInName == obj._rpnSearchInName && ruPattern._rpnSearchInContent == obj._rpnSearchInContent);
             }
             else

@@ -768,5 +768,11 @@ public static partial class Tabbles_decl
       : base()
     {
     }
+
+    public override bool Invoke(UIElement u)
+    {
+      // Keeps the elements that the downcast in co did not turn into null.
+      return u != null;
+    }
   }
 }

@@ -13,11 +13,18 @@ using Microsoft.FSharp.Core;
 public static partial class Tabbles_decl
 {
     [Serializable]
-    internal sealed partial class co : FSharpFunc<object, UIElement>
+    internal sealed class co : FSharpFunc<object, UIElement>
     {
         [DebuggerNonUserCode]
         internal co()
         {
+        }
+
+        public override UIElement Invoke(object o)
+        {
+            // The F# downcast: a null object gives a null element, anything else must be a
+            // UIElement.
+            return (UIElement) o;
         }
     }
 

@@ -245,6 +245,11 @@ public static partial class Tabbles_decl {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         internal EmptyContinuation() {
         }
+        public override FSharpAsync<a> Invoke(FSharpFunc<Unit, a> f) {
+            // The body of critSec without the guard that re-enables the GUI: disp(), then the
+            // timed function.
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<a>(((FSharpFunc<Unit, FSharpAsync<a>>)(new ScopedComputation<a>(f))));
+        }
     }
 
     /// <summary>

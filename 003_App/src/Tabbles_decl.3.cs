@@ -177,7 +177,7 @@ static public partial class Tabbles_decl
       lhs1 = ListModule.Map<byte, byte>(id1, selsom<byte>(options));
       // b is filtered from the full arr, not from lhs1, so the two header groups may cover
       // different bytes.
-      byte[] b = ArrayModule.Filter<byte>(new ByteFilterA(), arr);
+      byte[] b = ArrayModule.Filter<byte>(new EvenByteTest(), arr);
       // BitConverter.GetBytes gives 4 bytes in machine byte order, e.g. a length of 3 becomes 03
       // 00 00 00 on little-endian hardware.
       FSharpList<byte> v = ArrayModule.ToList<byte>(BitConverter.GetBytes(lhs1.Length));
@@ -224,10 +224,10 @@ static public partial class Tabbles_decl
     {
       // Each of the three filters runs over the whole arr, so one byte may be counted in more than
       // one group.
-      byte[] apmsumArray1 = ArrayModule.Filter<byte>(new ByteFilterB(), arr);
-      byte[] apmsumArray2_1 = ArrayModule.Filter<byte>(new ByteFilterC(), arr);
+      byte[] apmsumArray1 = ArrayModule.Filter<byte>(new EvenByteTest(), arr);
+      byte[] apmsumArray2_1 = ArrayModule.Filter<byte>(new OddByteTest(), arr);
       byte[] array;
-      byte[] byteArray = ArrayModule.Filter<byte>(new ByteFilterD(), arr);
+      byte[] byteArray = ArrayModule.Filter<byte>(new EvenByteTest(), arr);
       if (byteArray != null) {
         byte[] numArray = new byte[byteArray.Length];
         for (int index = 0; index < numArray.Length; ++index)
@@ -246,7 +246,7 @@ static public partial class Tabbles_decl
       FSharpList<byte> v1 = ArrayModule.ToList<byte>(BitConverter.GetBytes(apmsumArray1.Length));
       FSharpList<byte> v2 = ArrayModule.ToList<byte>(BitConverter.GetBytes(array.Length));
       FSharpList<byte> lhs1;
-      FSharpList<int> fSharpList1 = SeqModule.ToList<int>(new ByteValueSequenceC(apmsumArray2_1, null, 0, 0));
+      FSharpList<int> fSharpList1 = SeqModule.ToList<int>(new ByteAsIntSequence(apmsumArray2_1, null, 0, 0));
       int lhs;
       if (fSharpList1.TailOrNull == null) {
         lhs = 0;
@@ -261,7 +261,7 @@ static public partial class Tabbles_decl
         lhs = int32;
       }
       lhs1 = ArrayModule.ToList<byte>(BitConverter.GetBytes(lhs));
-      FSharpList<int> fSharpList3 = SeqModule.ToList<int>(new ByteValueSequenceD(array, null, 0, 0));
+      FSharpList<int> fSharpList3 = SeqModule.ToList<int>(new ByteSequence(array, null, 0, 0));
       int lhs2;
       if (fSharpList3.TailOrNull == null) {
         lhs2 = 0;
@@ -275,7 +275,7 @@ static public partial class Tabbles_decl
         lhs2 = int32;
       }
       FSharpList<byte> byteList1 = ArrayModule.ToList<byte>(BitConverter.GetBytes(lhs2));
-      FSharpList<int> fSharpList4 = SeqModule.ToList<int>(new ByteValueSequenceE(apmsumArray1, null, 0, 0));
+      FSharpList<int> fSharpList4 = SeqModule.ToList<int>(new ByteSequence(apmsumArray1, null, 0, 0));
       int lhs3;
       if (fSharpList4.TailOrNull == null) {
         lhs3 = 0;
@@ -299,14 +299,14 @@ static public partial class Tabbles_decl
     {
       // All three groups come from the full arr, and each contributes its own length and sum to
       // the header.
-      byte[] apmsumArray1 = ArrayModule.Filter<byte>(new ByteFilterE(), arr);
-      byte[] apmsumArray2 = ArrayModule.Filter<byte>(new ByteFilterF(), arr);
-      byte[] apmsumArray3 = ArrayModule.Filter<byte>(new ByteFilterG(), arr);
+      byte[] apmsumArray1 = ArrayModule.Filter<byte>(new EvenByteTest(), arr);
+      byte[] apmsumArray2 = ArrayModule.Filter<byte>(new OddByteTest(), arr);
+      byte[] apmsumArray3 = ArrayModule.Filter<byte>(new EvenByteTest(), arr);
       FSharpList<byte> v = ArrayModule.ToList<byte>(BitConverter.GetBytes(apmsumArray2.Length));
       FSharpList<byte> v1 = ArrayModule.ToList<byte>(BitConverter.GetBytes(apmsumArray1.Length));
       FSharpList<byte> v2 = ArrayModule.ToList<byte>(BitConverter.GetBytes(apmsumArray3.Length));
       FSharpList<byte> lhs1;
-      FSharpList<int> fSharpList1 = SeqModule.ToList<int>(new ByteValueSequenceH(apmsumArray2, null, 0, 0));
+      FSharpList<int> fSharpList1 = SeqModule.ToList<int>(new ByteAsIntSequence(apmsumArray2, null, 0, 0));
       int lhs;
       if (fSharpList1.TailOrNull == null) {
         lhs = 0;
@@ -320,7 +320,7 @@ static public partial class Tabbles_decl
         lhs = int32;
       }
       lhs1 = ArrayModule.ToList<byte>(BitConverter.GetBytes(lhs));
-      FSharpList<int> fSharpList2 = SeqModule.ToList<int>(new ByteValueSequenceI(apmsumArray3, null, 0, 0));
+      FSharpList<int> fSharpList2 = SeqModule.ToList<int>(new ByteSequence(apmsumArray3, null, 0, 0));
       int lhs2;
       if (fSharpList2.TailOrNull == null) {
         lhs2 = 0;
@@ -333,7 +333,7 @@ static public partial class Tabbles_decl
         lhs2 = int32;
       }
       FSharpList<byte> byteList1 = ArrayModule.ToList<byte>(BitConverter.GetBytes(lhs2));
-      FSharpList<int> fSharpList4 = SeqModule.ToList<int>(new ByteValueSequenceJ(apmsumArray1, null, 0, 0));
+      FSharpList<int> fSharpList4 = SeqModule.ToList<int>(new ByteSequence(apmsumArray1, null, 0, 0));
       int lhs3;
       if (fSharpList4.TailOrNull == null) {
         lhs3 = 0;
@@ -356,14 +356,14 @@ static public partial class Tabbles_decl
     internal static byte[] ComputeDigestVariantD(byte[] arr, MD5CryptoServiceProvider md5, Unit unitVar)
     {
       // Only three groups are filtered here. apmsumArray3 contributes its length but no sum.
-      byte[] apmsumArray1 = ArrayModule.Filter<byte>(new ByteFilterH(), arr);
-      byte[] apmsumArray2 = ArrayModule.Filter<byte>(new ByteFilterI(), arr);
-      byte[] apmsumArray3 = ArrayModule.Filter<byte>(new ByteFilterJ(), arr);
+      byte[] apmsumArray1 = ArrayModule.Filter<byte>(new EvenByteTest(), arr);
+      byte[] apmsumArray2 = ArrayModule.Filter<byte>(new OddByteTest(), arr);
+      byte[] apmsumArray3 = ArrayModule.Filter<byte>(new EvenByteTest(), arr);
       FSharpList<byte> v = ArrayModule.ToList<byte>(BitConverter.GetBytes(apmsumArray2.Length));
       FSharpList<byte> v1 = ArrayModule.ToList<byte>(BitConverter.GetBytes(apmsumArray1.Length));
       FSharpList<byte> v2 = ArrayModule.ToList<byte>(BitConverter.GetBytes(apmsumArray3.Length));
       FSharpList<byte> lhs1;
-      FSharpList<int> fSharpList1 = SeqModule.ToList<int>(new ByteValueSequenceF(apmsumArray2, null, 0, 0));
+      FSharpList<int> fSharpList1 = SeqModule.ToList<int>(new ByteAsIntSequence(apmsumArray2, null, 0, 0));
       int lhs;
       if (fSharpList1.TailOrNull == null) {
         lhs = 0;
@@ -377,7 +377,7 @@ static public partial class Tabbles_decl
         lhs = int32;
       }
       lhs1 = ArrayModule.ToList<byte>(BitConverter.GetBytes(lhs));
-      FSharpList<int> fSharpList2 = SeqModule.ToList<int>(new ByteValueSequenceG(apmsumArray1, null, 0, 0));
+      FSharpList<int> fSharpList2 = SeqModule.ToList<int>(new ByteSequence(apmsumArray1, null, 0, 0));
       int lhs2;
       if (fSharpList2.TailOrNull == null) {
         lhs2 = 0;

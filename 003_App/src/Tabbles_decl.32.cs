@@ -170,9 +170,9 @@ public static partial class Tabbles_decl
       {
         return obj == null;
       }
-      // Structural comparison with the supplied comparer is delegated to TaskRulesEquals. This overload and
-      // Equals(taskRules) must stay consistent, or dictionary lookups will disagree with ==-style
-      // checks.
+      // Structural comparison with the supplied comparer is delegated to TaskRulesEquals. This
+      // overload and Equals(taskRules) must stay consistent, or dictionary lookups will disagree
+      // with ==-style checks.
       return Tabbles_decl.TaskRulesEquals(this, obj, comp, null);
     }
 

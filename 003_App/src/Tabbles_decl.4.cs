@@ -16,43 +16,43 @@ public static partial class Tabbles_decl
 
     internal static byte[] hashVariant1(byte[] arr, System.Security.Cryptography.MD5CryptoServiceProvider md5, Unit unitVar)
     {
-        byte[] firstSelection = ArrayModule.Filter<byte>(new Tabbles_decl.hi(), arr);
-        byte[] secondSelection = ArrayModule.Filter<byte>(new Tabbles_decl.hj(), arr);
+        byte[] firstSelection = ArrayModule.Filter<byte>(new Tabbles_decl.EvenByteTest(), arr);
+        byte[] secondSelection = ArrayModule.Filter<byte>(new Tabbles_decl.OddByteTest(), arr);
         FSharpList<byte> firstLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(firstSelection.Length));
         FSharpList<byte> secondLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(secondSelection.Length));
-        FSharpList<byte> firstSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.hk(firstSelection, null, 0, 0)))));
-        FSharpList<byte> secondSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.hl(secondSelection, null, 0, 0)))));
+        FSharpList<byte> firstSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteSequence(firstSelection, null, 0, 0)))));
+        FSharpList<byte> secondSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteAsIntSequence(secondSelection, null, 0, 0)))));
         FSharpList<byte> header = Operators.op_Append<byte>(secondLength, Operators.op_Append<byte>(secondSum, Operators.op_Append<byte>(firstSum, firstLength)));
         FSharpList<byte> body = ArrayModule.ToList<byte>(arr);
         return md5.ComputeHash(ArrayModule.OfList<byte>(Operators.op_Append<byte>(FSharpList<byte>.Cons((byte)24, FSharpList<byte>.Empty), Operators.op_Append<byte>(header, Operators.op_Append<byte>(FSharpList<byte>.Cons((byte)55, FSharpList<byte>.Empty), body)))));
     }
     internal static byte[] hashVariant2(byte[] arr, System.Security.Cryptography.MD5CryptoServiceProvider md5, Unit unitVar)
     {
-        FSharpList<byte> arr_ = selsom<byte>(ArrayModule.MapIndexed<byte, FSharpOption<byte>>(new Tabbles_decl.he(), arr));
-        byte[] selection = ArrayModule.Filter<byte>(new Tabbles_decl.hf(), arr);
+        FSharpList<byte> arr_ = selsom<byte>(ArrayModule.MapIndexed<byte, FSharpOption<byte>>(new Tabbles_decl.IndexedOptionMapper(), arr));
+        byte[] selection = ArrayModule.Filter<byte>(new Tabbles_decl.EvenByteTest(), arr);
         FSharpList<byte> selectionLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(selection.Length));
-        FSharpList<byte> pickedSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.hg(arr_, null, 0, 0)))));
-        FSharpList<byte> selectionSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.hh(selection, null, 0, 0)))));
+        FSharpList<byte> pickedSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteValueSequenceA(arr_, null, 0, 0)))));
+        FSharpList<byte> selectionSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteSequence(selection, null, 0, 0)))));
         FSharpList<byte> header = Operators.op_Append<byte>(selectionLength, Operators.op_Append<byte>(pickedSum, selectionSum));
         FSharpList<byte> body = ArrayModule.ToList<byte>(arr);
         return md5.ComputeHash(ArrayModule.OfList<byte>(Operators.op_Append<byte>(header, body)));
     }
     internal static byte[] hashVariant3(byte[] arr, System.Security.Cryptography.MD5CryptoServiceProvider md5, Unit unitVar)
     {
-        FSharpList<byte> arr_ = selsom<byte>(ArrayModule.MapIndexed<byte, FSharpOption<byte>>(new Tabbles_decl.ha(), arr));
-        byte[] selection = ArrayModule.Filter<byte>(new Tabbles_decl.hb(), arr);
+        FSharpList<byte> arr_ = selsom<byte>(ArrayModule.MapIndexed<byte, FSharpOption<byte>>(new Tabbles_decl.IndexedOptionMapper(), arr));
+        byte[] selection = ArrayModule.Filter<byte>(new Tabbles_decl.EvenByteTest(), arr);
         FSharpList<byte> pickedLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(arr_.Length));
         FSharpList<byte> selectionLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(selection.Length));
-        FSharpList<byte> pickedSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.hc(arr_, null, 0, 0)))));
-        FSharpList<byte> selectionSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.hd(selection, null, 0, 0)))));
+        FSharpList<byte> pickedSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteValueSequenceA(arr_, null, 0, 0)))));
+        FSharpList<byte> selectionSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteSequence(selection, null, 0, 0)))));
         FSharpList<byte> header = Operators.op_Append<byte>(pickedLength, Operators.op_Append<byte>(selectionLength, Operators.op_Append<byte>(selectionSum, pickedSum)));
         FSharpList<byte> body = ArrayModule.ToList<byte>(arr);
         return md5.ComputeHash(ArrayModule.OfList<byte>(Operators.op_Append<byte>(header, body)));
     }
     internal static byte[] hashVariant4(byte[] arr, System.Security.Cryptography.MD5CryptoServiceProvider md5, Unit unitVar)
     {
-        byte[] firstSelection = ArrayModule.Filter<byte>(new Tabbles_decl.gu(), arr);
-        byte[] secondSelection = ArrayModule.Filter<byte>(new Tabbles_decl.gv(), arr);
+        byte[] firstSelection = ArrayModule.Filter<byte>(new Tabbles_decl.EvenByteTest(), arr);
+        byte[] secondSelection = ArrayModule.Filter<byte>(new Tabbles_decl.OddByteTest(), arr);
         byte[] raised = new byte[secondSelection.Length];
         for (int index = 0; index < raised.Length; index++)
         {
@@ -60,39 +60,39 @@ public static partial class Tabbles_decl
         }
         FSharpList<byte> firstLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(firstSelection.Length));
         FSharpList<byte> raisedLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(raised.Length));
-        byte[] thirdSelection = ArrayModule.Filter<byte>(new Tabbles_decl.gw(), arr);
+        byte[] thirdSelection = ArrayModule.Filter<byte>(new Tabbles_decl.EvenByteTest(), arr);
         byte[] lowered = new byte[thirdSelection.Length];
         for (int index = 0; index < lowered.Length; index++)
         {
             lowered[index] = (byte)(thirdSelection[index] - 5);
         }
-        FSharpList<byte> loweredSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.gx(lowered, null, 0, 0)))));
-        FSharpList<byte> firstSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.gy(firstSelection, null, 0, 0)))));
-        FSharpList<byte> raisedSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.gz(raised, null, 0, 0)))));
+        FSharpList<byte> loweredSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteSequence(lowered, null, 0, 0)))));
+        FSharpList<byte> firstSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteSequence(firstSelection, null, 0, 0)))));
+        FSharpList<byte> raisedSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteAsIntSequence(raised, null, 0, 0)))));
         FSharpList<byte> header = Operators.op_Append<byte>(loweredSum, Operators.op_Append<byte>(firstLength, Operators.op_Append<byte>(raisedLength, Operators.op_Append<byte>(raisedSum, Operators.op_Append<byte>(FSharpList<byte>.Cons((byte)33, FSharpList<byte>.Cons((byte)44, FSharpList<byte>.Empty)), firstSum)))));
         FSharpList<byte> body = ArrayModule.ToList<byte>(arr);
         return md5.ComputeHash(ArrayModule.OfList<byte>(Operators.op_Append<byte>(header, body)));
     }
     internal static byte[] hashVariant5(byte[] arr, System.Security.Cryptography.MD5CryptoServiceProvider md5, Unit unitVar)
     {
-        byte[] firstSelection = ArrayModule.Filter<byte>(new Tabbles_decl.gq(), arr);
-        byte[] secondSelection = ArrayModule.Filter<byte>(new Tabbles_decl.gr(), arr);
+        byte[] firstSelection = ArrayModule.Filter<byte>(new Tabbles_decl.EvenByteTest(), arr);
+        byte[] secondSelection = ArrayModule.Filter<byte>(new Tabbles_decl.OddByteTest(), arr);
         FSharpList<byte> secondLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(secondSelection.Length));
         FSharpList<byte> firstLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(firstSelection.Length));
-        FSharpList<byte> secondSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.gs(secondSelection, null, 0, 0)))));
-        FSharpList<byte> firstSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.gt(firstSelection, null, 0, 0)))));
+        FSharpList<byte> secondSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteAsIntSequence(secondSelection, null, 0, 0)))));
+        FSharpList<byte> firstSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteSequence(firstSelection, null, 0, 0)))));
         FSharpList<byte> header = Operators.op_Append<byte>(secondLength, Operators.op_Append<byte>(firstLength, Operators.op_Append<byte>(firstSum, secondSum)));
         FSharpList<byte> body = ArrayModule.ToList<byte>(arr);
         return md5.ComputeHash(ArrayModule.OfList<byte>(Operators.op_Append<byte>(header, body)));
     }
     internal static byte[] hashVariant6(byte[] arr, System.Security.Cryptography.MD5CryptoServiceProvider md5, Unit unitVar)
     {
-        byte[] firstSelection = ArrayModule.Filter<byte>(new Tabbles_decl.gm(), arr);
-        byte[] secondSelection = ArrayModule.Filter<byte>(new Tabbles_decl.gn(), arr);
+        byte[] firstSelection = ArrayModule.Filter<byte>(new Tabbles_decl.EvenByteTest(), arr);
+        byte[] secondSelection = ArrayModule.Filter<byte>(new Tabbles_decl.OddByteTest(), arr);
         FSharpList<byte> firstLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(firstSelection.Length));
         FSharpList<byte> secondLength = ArrayModule.ToList<byte>(BitConverter.GetBytes(secondSelection.Length));
-        FSharpList<byte> firstSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.go(firstSelection, null, 0, 0)))));
-        FSharpList<byte> secondSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.gp(secondSelection, null, 0, 0)))));
+        FSharpList<byte> firstSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteSequence(firstSelection, null, 0, 0)))));
+        FSharpList<byte> secondSum = ArrayModule.ToList<byte>(BitConverter.GetBytes(sumOfList(SeqModule.ToList<int>(new Tabbles_decl.ByteAsIntSequence(secondSelection, null, 0, 0)))));
         FSharpList<byte> header = Operators.op_Append<byte>(firstLength, Operators.op_Append<byte>(secondLength, Operators.op_Append<byte>(secondSum, firstSum)));
         FSharpList<byte> body = ArrayModule.ToList<byte>(arr);
         return md5.ComputeHash(ArrayModule.OfList<byte>(Operators.op_Append<byte>(header, body)));

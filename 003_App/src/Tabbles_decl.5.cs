@@ -454,8 +454,8 @@ public static partial class Tabbles_decl
     }
 
     /// <summary>
-    /// pa must be Spr_good, because the cast throws on any other result. This returns the ldExpiration date
-    /// of whichever version was bought. Tag 0 and unknown tags give None.
+    /// pa must be Spr_good, because the cast throws on any other result. This returns the
+    /// ldExpiration date of whichever version was bought. Tag 0 and unknown tags give None.
     /// </summary>
     internal static FSharpOption<DateTime> ky(Tabbles_decl.serial_parse_result pa, Unit unitVar)
     {

@@ -614,8 +614,8 @@ public static partial class Tabbles_decl
 		}
 
 		/// <summary>
-		/// The comparer passed in is handed to GetSuggestedTabblesHashCode, so equal records must hash alike under that same
-		/// comparer.
+		/// The comparer passed in is handed to GetSuggestedTabblesHashCode, so equal records must hash
+		/// alike under that same comparer.
 		/// </summary>
 		public int GetHashCode(IEqualityComparer comp)
 		{

@@ -364,7 +364,6 @@ public static partial class configFile
         }
     }
 
-    [Serializable]
     internal sealed partial class AddSearchFileContentSetting : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         /// <summary>

@@ -11,7 +11,6 @@ using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Misc;
 using static Tabbles_decl;
 using static TaggerDefinizioni;
-using static TaggerLibCSharp.TaggerLibCSharpModule;
 using static Tpage;
 
 public static partial class MiscAfterDb2

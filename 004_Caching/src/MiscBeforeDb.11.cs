@@ -9,7 +9,6 @@ using static Tabbles_decl;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Microsoft.FSharp.Core.Operators;
 using static myLib.misc;
-using static TaggerLibCSharp.misc;
 
 public static partial class MiscBeforeDb
 {

@@ -418,14 +418,14 @@ public static partial class configFile
 	/// <summary>
 	/// Stored for later steps of the save; nothing in the steps shown here reads it.
 	/// </summary>
-	public FSharpOption<Sytador_decl.userData> UserData;
+	public FSharpOption<Tabbles_decl.userData> UserData;
 	
 	public XDocument doc;
 	
 	public XElement root;
 	
 	[System.Diagnostics.DebuggerNonUserCode]
-	internal SaveUserDataComputation(FSharpOption<Sytador_decl.userData> ud, XDocument doc, XElement root)
+	internal SaveUserDataComputation(FSharpOption<Tabbles_decl.userData> ud, XDocument doc, XElement root)
 	{
 		this.UserData = ud;
 		this.doc = doc;

@@ -17,7 +17,7 @@ public static partial class configFile {
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar) {
             var log_overlay_handler_events = new XAttribute(XName.Get("log_overlay_handler_events"),
-                                                            GlobalSettings.adwj.ToString());
+                                                            GlobalSettings.LogOverlayHandlerEvents.ToString());
             root.Add(log_overlay_handler_events);
 
             XAttribute username = root.Attribute(XName.Get("username"));
@@ -90,7 +90,7 @@ public static partial class configFile {
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar) {
             XAttribute log_file_system_watcher_events = new XAttribute(XName.Get("log_file_system_watcher_events"),
-                                                                       ConfigValues.adrg.ToString());
+                                                                       ConfigValues.gLogFileSystemWatcherEvents.ToString());
             root.Add(log_file_system_watcher_events);
 
             XAttribute log = root.Attribute(XName.Get("log_overlay_handler_events"));
@@ -316,7 +316,7 @@ public static partial class configFile {
             // with the same name. This step removes no earlier preview_img_height, so root must
             // not have one yet.
             XAttribute preview_img_height =
-                new XAttribute(XName.Get("preview_img_height"), ConfigValues.adqv.ToString());
+                new XAttribute(XName.Get("preview_img_height"), ConfigValues.gHtImagePreviewSidePanelRow.ToString());
             root.Add(preview_img_height);
 
             FSharpAsync<Unit> computation1;

@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Runtime.ExceptionServices;
-using TaggerLibCSharp.DiskId;
 using static Tabbles_decl;
 
 public static partial class dbFunctionsWithTransactions

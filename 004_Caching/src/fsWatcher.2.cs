@@ -37,13 +37,13 @@ public static partial class fsWatcher
     {
       // A null path gives false without asking the database.
       if (string.Equals(this.folderFullPath, (string) null))
-        return AsyncPrimitives.MakeAsync<bool>(fsWatcher.FalseResultForNullPath.Instance);
+        return AsyncPrimitives.MakeAsync<bool>(new fsWatcher.BoolValueAsync(false));
       // Paths rejected by this check are logged and give false, so the folder-list lookup below
       // never runs for them.
       if (!Misc.pathHasLengthMoreThan3AndColonAsSecond(this.folderFullPath))
       {
         myLog.logPrint("found2 ", (string) null, false);
-        return AsyncPrimitives.MakeAsync<bool>(fsWatcher.FalseResultForInvalidPath.Instance);
+        return AsyncPrimitives.MakeAsync<bool>(new fsWatcher.BoolValueAsync(false));
       }
       string folderFullPath;
       // Makes sure the path ends with a backslash before it reaches the handler, e.g. "C:\Docs"
@@ -55,10 +55,10 @@ public static partial class fsWatcher
       string pathWithAtLeastOneBackslash = folderFullPath;
       // Goes through the cached getter, so repeated checks need not each hit the database.
       FSharpAsync<FSharpList<logicalFolderToWatch>> foldersToWatchOrExclude = dbFunctionsWithTransactions.getFoldersToWatchOrExcludeFromAutoTagging_cached.Invoke(new Tuple<userData, bool>(this.uid, true));
-      FSharpFunc<FSharpList<logicalFolderToWatch>, FSharpAsync<bool>> binder = (FSharpFunc<FSharpList<logicalFolderToWatch>, FSharpAsync<bool>>) new fsWatcher.FolderWatchListHandler(this.uid, pathWithAtLeastOneBackslash);
+      FSharpFunc<FSharpList<logicalFolderToWatch>, FSharpAsync<bool>> binder = (FSharpFunc<FSharpList<logicalFolderToWatch>, FSharpAsync<bool>>) new fsWatcher.FolderWatchExclusionCheck(this.uid, pathWithAtLeastOneBackslash);
       // Binds the folder-list fetch to the handler. Nothing executes until the returned async is
       // started.
-      return AsyncPrimitives.MakeAsync<bool>((FSharpFunc<AsyncActivation<bool>, AsyncReturn>) new fsWatcher.FolderWatchListBind(foldersToWatchOrExclude, binder));
+      return AsyncPrimitives.MakeAsync<bool>((FSharpFunc<AsyncActivation<bool>, AsyncReturn>) new fsWatcher.BindFoldersListAsync(foldersToWatchOrExclude, binder));
     }
   }
 

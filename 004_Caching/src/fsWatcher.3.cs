@@ -62,7 +62,7 @@ public static partial class fsWatcher
             FSharpAsync<Unit> computation = critSec(new RenamedFileRuleApplier(fullPath, dateRename, fsNew, fsOld));
             // The completion step is bound after the rule applier, so it runs only once the rules
             // have finished.
-            FSharpFunc<Unit, FSharpAsync<Unit>> binder = CompletedAsyncFactory.abad;
+            FSharpFunc<Unit, FSharpAsync<Unit>> binder = CompletedAsyncFactory.Instance;
             return AsyncPrimitives.MakeAsync(new AsyncBindCriticalRename(computation, binder));
         }
     }

@@ -333,5 +333,20 @@ return AsyncPrimitives.Bind<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Un
 internal sealed partial class ZeroComputation : FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
 internal ZeroComputation() {
 }
+public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
+return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+}
+}
+/// <summary>
+/// Body of taskCheProcessaGliEventiFileSystemWatcher: repeats WaitSignalCheck for ever; a
+/// NullReferenceException in one round is logged and the loop goes on.
+/// </summary>
+[Serializable]
+internal sealed class WatchLoopAsync : FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
+Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> round = ExtraTopLevelOperators.DefaultAsyncBuilder.TryWith<Microsoft.FSharp.Core.Unit>(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(WaitSignalCheck.Instance), FSharpFunc<System.Exception, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>.FromConverter(IgnoreNullReferenceCrash));
+return ExtraTopLevelOperators.DefaultAsyncBuilder.While(FSharpFunc<Microsoft.FSharp.Core.Unit, bool>.FromConverter(_ => true), round);
+}
+internal static readonly WatchLoopAsync Instance = new WatchLoopAsync();
 }
 }

@@ -10,6 +10,8 @@ public static partial class fsWatcher
 {
 	internal sealed partial class RenamedHandlerAdder : FSharpFunc<RenamedEventHandler, Unit>
 	{
+		public FileSystemWatcher Watcher;
+
 		/// <summary>
 		/// Only keeps the watcher. Invoking it attaches a handler, so the same delegate can later
 		/// be removed with RenamedHandlerRemover.
@@ -108,6 +110,15 @@ public static partial class fsWatcher
 		internal RenamedEventHolder(RenamedEventArgs ea)
 		{
 			this.EventArgs = ea;
+		}
+
+		/// <summary>
+		/// Queues the rename for the thread that processes file-system-watcher events.
+		/// </summary>
+		public override Unit Invoke(Unit unitVar0)
+		{
+			MiscBeforeDb.gFileSystemWatcherEventQueue.Enqueue(MiscBeforeDb.fileSystemWatcherEvent.NewFsweRenamed(EventArgs.OldFullPath, EventArgs.FullPath, DateTime.Now));
+			return null;
 		}
 	}
 
@@ -451,6 +462,19 @@ public static partial class fsWatcher
 		{
 			this.Watcher = fw;
 		}
+
+		/// <summary>
+		/// Watches the whole drive for renamed files and folders, then starts raising events; any
+		/// failure while starting gives Wes_fail.
+		/// </summary>
+		public override FSharpAsync<watcher_enable_success> Invoke(Unit _arg2)
+		{
+			Watcher.IncludeSubdirectories = true;
+			Watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.DirectoryName;
+			Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RenamedEventHandler, RenamedEventArgs>(new RenamedHandlerAdder(Watcher), new RenamedHandlerRemover(Watcher), RenamedHandlerFactory.Instance).AddHandler(new RenamedEventHandler(RenamedEventDispatcher.Invoke));
+			FSharpAsync<watcher_enable_success> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<watcher_enable_success>(new EnableStartAsync(Watcher));
+			return AsyncPrimitives.MakeAsync<watcher_enable_success>(new EnableTryWith(computation));
+		}
 	}
 
 	[Serializable]
@@ -512,8 +536,8 @@ public static partial class fsWatcher
 				// Without a watcher, only Dispatch runs and a failure result follows. No
 				// Background step happens on this path.
 				computation = Tabbles_decl.Dispatch();
-				binder = FailedEnableAsync.Instance;
-				return AsyncPrimitives.MakeAsync<watcher_enable_success>(new EnableBindAsync(computation, binder));
+				binder = EnableFailedAsync.Instance;
+				return AsyncPrimitives.MakeAsync<watcher_enable_success>(new EnableFailBind(computation, binder));
 			}
 			fSharpOption = option;
 			FileSystemWatcher fw = fSharpOption.Value;

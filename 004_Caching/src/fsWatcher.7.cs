@@ -64,6 +64,20 @@ public static partial class fsWatcher
         [DebuggerNonUserCode]
         internal PathListProvider() { }
 
+        /// <summary>
+        /// The drive letters that have a working watcher now.
+        /// </summary>
+        public override FSharpList<string> Invoke(Unit unitVar)
+        {
+            FSharpList<string> letters = FSharpList<string>.Empty;
+            foreach (var kv in DriveLogger.gFileSystemWatchers)
+            {
+                if (kv.Value.state is DriveLogger.fswatcherState.WatcherOk)
+                    letters = FSharpList<string>.Cons(kv.Key, letters);
+            }
+            return letters;
+        }
+
         internal static readonly PathListProvider Instance = new PathListProvider();
     }
 

@@ -13,11 +13,30 @@ using TaggerLibCSharp;
 
 public static partial class fsWatcher
 {
+    internal static class kernel32
+    {
+        [DllImport("kernel32.dll", SetLastError = true)]
+        internal static extern bool CloseHandle(IntPtr h);
+    }
+
+    /// <summary>
+    /// True when path is folder itself or lies below it. The comparison is ordinal: callers that
+    /// want it case-insensitive lower both paths first.
+    /// </summary>
+    internal static bool aazs(string path, string folder)
+    {
+        if (string.IsNullOrEmpty(path) || string.IsNullOrEmpty(folder))
+            return false;
+        string p = path.EndsWith("\\") ? path : path + "\\";
+        string f = folder.EndsWith("\\") ? folder : folder + "\\";
+        return p.StartsWith(f, StringComparison.Ordinal);
+    }
+
     /// <summary>
     /// A plain Dictionary held in shared state. The only write shown goes through the
     /// critical-section helper.
     /// </summary>
-    public static Dictionary<IntPtr, string> gDriveLetterOfClosedHandle => App.SharedState2.abbb;
+    public static Dictionary<IntPtr, string> gDriveLetterOfClosedHandle => Caching.SharedState2.HandleNames;
 
     /// <summary>
     /// Closes a drive handle and never throws for a failed close. A false return, an SEHException
@@ -92,7 +111,7 @@ public static partial class fsWatcher
         get
         {
             // Returns the same shared async on every get.
-            return App.SharedState2.abbc;
+            return Caching.SharedState2.WatchLoop;
         }
     }
 
@@ -122,7 +141,7 @@ public static partial class fsWatcher
     internal static FSharpAsync<fsWatcher.watcher_enable_success> RecoverWatcherEnableFailure(Exception exn)
     {
         FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
-        FSharpFunc<Unit, FSharpAsync<fsWatcher.watcher_enable_success>> binder = EnableFailedAsync.abaw;
+        FSharpFunc<Unit, FSharpAsync<fsWatcher.watcher_enable_success>> binder = EnableFailedAsync.Instance;
         return AsyncPrimitives.MakeAsync<fsWatcher.watcher_enable_success>(new EnableFailBind(computation, binder));
     }
 
@@ -262,6 +281,15 @@ public static partial class fsWatcher
             this.folderFullPath = folderFullPath;
             this.foldersToExclude = foldersToExclude;
         }
+
+        /// <summary>
+        /// True when the folder lies inside one of the folders excluded from auto-tagging.
+        /// </summary>
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            bool excluded = SeqModule.Exists<Tabbles_decl.logicalFolderToWatch>(FSharpFunc<Tabbles_decl.logicalFolderToWatch, bool>.FromConverter(f => fsWatcher.aazs(folderFullPath.ToLowerInvariant(), f.lftPath.ToLowerInvariant())), foldersToExclude);
+            return AsyncPrimitives.MakeAsync<bool>(new BoolValueAsync(excluded));
+        }
     }
 
     internal sealed class IdentityBoolFuncCopy : FSharpFunc<bool, bool>
@@ -302,6 +330,16 @@ public static partial class fsWatcher
         {
             this.folderFullPath = folderFullPath;
             this.foldersToInclude = foldersToInclude;
+        }
+
+        /// <summary>
+        /// True (the folder is to be ignored) when the user chose folders to watch and this folder
+        /// lies inside none of them; with no such folders every folder is watched.
+        /// </summary>
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            bool outside = !foldersToInclude.IsEmpty && !SeqModule.Exists<Tabbles_decl.logicalFolderToWatch>(FSharpFunc<Tabbles_decl.logicalFolderToWatch, bool>.FromConverter(f => fsWatcher.aazs(folderFullPath.ToLowerInvariant(), f.lftPath.ToLowerInvariant())), foldersToInclude);
+            return AsyncPrimitives.MakeAsync<bool>(new BoolValueAsyncReturn(outside));
         }
     }
 
@@ -465,6 +503,22 @@ public static partial class fsWatcher
             this.uid = uid;
             this.folderFullPath = folderFullPath;
             this.foldersToExclude = foldersToExclude;
+        }
+
+        /// <summary>
+        /// Gets the list of folders to watch; marks the system folders that are never auto-tagged
+        /// (Config.Msi, thumbnail caches, the recycle bin), then runs FolderExclusionCheck and
+        /// hands its result, as cond1, to AutoTaggingRuleEvaluation.
+        /// </summary>
+        public override FSharpAsync<bool> Invoke(FSharpList<Tabbles_decl.logicalFolderToWatch> foldersToInclude)
+        {
+            string lower = folderFullPath.ToLowerInvariant();
+            bool isConfigMsiFolder = lower.Contains("\\config.msi\\");
+            bool isThumbnail = lower.Contains("\\thumbnails\\");
+            bool recycleBin = lower.Contains("\\$recycle.bin\\") || lower.Contains("\\recycler\\");
+            FSharpAsync<bool> exclusionCheck = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new FolderExclusionCheck(folderFullPath, foldersToExclude));
+            FSharpFunc<bool, FSharpAsync<bool>> ruleEvaluation = new AutoTaggingRuleEvaluation(uid, folderFullPath, foldersToInclude, isConfigMsiFolder, isThumbnail, recycleBin);
+            return AsyncPrimitives.MakeAsync<bool>(new BindBoolAsyncSecond(exclusionCheck, ruleEvaluation));
         }
     }
 

@@ -14,7 +14,6 @@ using static Tabbles_decl;
 using static MiscBeforeDb;
 using static Logic;
 using static Misc;
-using static TaggerLibCSharp.Misc2;
 using static Shell;
 
 public static partial class mainRec

@@ -13,8 +13,6 @@ using static Tabbles_decl.ctInDb;
 using static Tabbles_decl.ctInDbFormat;
 using static Tabbles_decl.phTabble;
 using static Tabbles_decl;
-using static TaggerLibCSharp.Advanced;
-using static TaggerLibCSharp.ConvertType;
 using static TaggerLibCSharp.Resource1;
 using static TaggerLibCSharp.wnd_file_panel;
 using static ToolTipX;

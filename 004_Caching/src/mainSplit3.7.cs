@@ -27,9 +27,7 @@ using static Misc;
 using static Misc.Option;
 using static Misc.Result;
 using static Tabbles_decl.userData;
-using static TaggerLibCSharp.item;
 using AkaEntry = Misc.AkaEntry;
-using date = TaggerLibCSharp.date;
 using TabbleSelection = TaggerLibCSharp.TabbleSelection;
 
 public static partial class mainSplit3

@@ -30,7 +30,7 @@ public static partial class sqlServerInterop
         }
 
         /// <summary>
-        /// Orders by Label, then Index, then adjk, and the first field that differs decides. Label
+        /// Orders by Label, then Index, then FileIdValue, and the first field that differs decides. Label
         /// uses ordinal, culture-independent comparison. These are the same fields Equals checks,
         /// so a result of 0 always coincides with Equals returning true.
         /// </summary>
@@ -77,7 +77,7 @@ public static partial class sqlServerInterop
                                 }
                                 else
                                 {
-                                    return Operators.Compare(this.adjk, obj.adjk);
+                                    return Operators.Compare(this.FileIdValue, obj.FileIdValue);
                                 }
                             }
                         }
@@ -144,7 +144,7 @@ public static partial class sqlServerInterop
                                 }
                                 else
                                 {
-                                    return Operators.Compare(this.adjk, tupledArg.adjk);
+                                    return Operators.Compare(this.FileIdValue, tupledArg.FileIdValue);
                                 }
                             }
                         }
@@ -169,13 +169,13 @@ public static partial class sqlServerInterop
             }
             else
             {
-                // Fields are folded in the reverse of the comparison order: adjk, then Index, then
+                // Fields are folded in the reverse of the comparison order: FileIdValue, then Index, then
                 // Label. Each step shifts the running value, adds a fixed constant, and then adds
-                // the field. Example with adjk = 5: the first step gives -1640531527 + (0 + 0) + 5
+                // the field. Example with FileIdValue = 5: the first step gives -1640531527 + (0 + 0) + 5
                 // = -1640531522. Overflow wraps silently in the default unchecked context, which
                 // does no harm to a hash.
                 var hashResult = 0;
-                hashResult = (-1640531527 + ((hashResult << 6) + (hashResult >> 2)) + this.adjk);
+                hashResult = (-1640531527 + ((hashResult << 6) + (hashResult >> 2)) + this.FileIdValue);
                 hashResult = (-1640531527 + ((hashResult << 6) + (hashResult >> 2)) + this.Index);
                 // A null Label hashes to 0 through the default string comparer instead of
                 // throwing.
@@ -209,7 +209,7 @@ public static partial class sqlServerInterop
                     // chain stops at the first field that differs.
                     return string.Equals(this.Label, tupledArg.Label)
                         ? Operators.Equals(this.Index, tupledArg.Index)
-                            ? Operators.Equals(this.adjk, tupledArg.adjk)
+                            ? Operators.Equals(this.FileIdValue, tupledArg.FileIdValue)
                         : false
                     : false;
                 }
@@ -232,7 +232,7 @@ public static partial class sqlServerInterop
                 {
                     return string.Equals(this.Label, obj.Label)
                         ? Operators.Equals(this.Index, obj.Index)
-                            ? Operators.Equals(this.adjk, obj.adjk)
+                            ? Operators.Equals(this.FileIdValue, obj.FileIdValue)
                         : false
                     : false;
                 }
@@ -726,7 +726,7 @@ public static partial class sqlServerInterop
     }
 
     /// <summary>
-    /// Projects a tag row to its adjk value for use as a key. Rows with equal adjk yield equal keys
+    /// Projects a tag row to its FileIdValue value for use as a key. Rows with equal FileIdValue yield equal keys
     /// whatever their Label and Index.
     /// </summary>
     [global::System.Serializable]
@@ -741,7 +741,7 @@ public static partial class sqlServerInterop
 
         public override int Invoke(tagWithIdFile x)
         {
-            int value = x.adjk;
+            int value = x.FileIdValue;
             return value;
         }
     }

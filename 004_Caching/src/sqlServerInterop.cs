@@ -248,7 +248,7 @@ public static partial class sqlServerInterop
     public static Microsoft.FSharp.Control.FSharpAsync<sqlServerInterop.storedProcResult>
     executeStoredProcLowLevel(bool abbassaTimeout, Microsoft.FSharp.Core.FSharpOption<int> fakeSqlException, string procName, System.Collections.Generic.IEnumerable<sqlServerInterop.param> parameters, string debugInfoCaller)
     {
-        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<sqlServerInterop.storedProcResult>(new ExecuteStoredProcLowLevelClosure(abbassaTimeout, fakeSqlException, procName, parameters, debugInfoCaller));
+        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<sqlServerInterop.storedProcResult>(new StoredProcWithConnection(abbassaTimeout, fakeSqlException, procName, parameters, debugInfoCaller));
     }
 
     /// <summary>
@@ -258,7 +258,7 @@ public static partial class sqlServerInterop
     public static Microsoft.FSharp.Control.FSharpAsync<sqlServerInterop.storedProcResult>
     execStoredProcWithRetryDebugInfo(Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<System.Exception, bool>> mMustNotRetryOnException, Microsoft.FSharp.Core.FSharpOption<int> mFakeSqlExc, string debugInfoCaller, string procName, System.Collections.Generic.IEnumerable<param> parameters)
     {
-        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<sqlServerInterop.storedProcResult>(new ExecStoredProcWithRetryClosure(mMustNotRetryOnException, mFakeSqlExc, debugInfoCaller, procName, parameters));
+        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<sqlServerInterop.storedProcResult>(new RetryingStoredProc(mMustNotRetryOnException, mFakeSqlExc, debugInfoCaller, procName, parameters));
     }
 
     // ************* tabbles physique
@@ -468,7 +468,7 @@ public static partial class sqlServerInterop
     public static Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTabble>>
     phTabbleOfDataTables(System.Data.DataTable[] dts)
     {
-        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTabble>>(new PhTabbleOfDataTablesClosure(dts));
+        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTabble>>(new DataTableArrayHolder(dts));
     }
 
     /// <summary>
@@ -478,7 +478,7 @@ public static partial class sqlServerInterop
     public static Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.fileAndTags>>    
     filesAndTagsOfDataTables(System.Data.DataTable[] dts)
     {
-        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.fileAndTags>>(new FilesAndTagsOfDataTablesClosure(dts));
+        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.fileAndTags>>(new LoadFileTagsAsync(dts));
     }
 
 
@@ -536,7 +536,7 @@ public static partial class sqlServerInterop
     public static Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.ctInDbFormat>>    
     ctsOfDataTables(Microsoft.FSharp.Core.FSharpOption<string> fo, System.Data.DataTable[] dts)
     {        
-        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.ctInDbFormat>>(new CtsOfDataTablesClosure(fo, dts));
+        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.ctInDbFormat>>(new LoadCtInDbFormatAsync(fo, dts));
     }
 
 
@@ -544,15 +544,15 @@ public static partial class sqlServerInterop
 
 
     /// <summary>
-    /// Orders pathUpdated records by IdOwner, then Path, then MachineName (both ordinal), then Org,
-    /// then IsDir, where false sorts before true. NewPath and OldPath are not compared.
+    /// Breaks the tie left by OldPath and OldMachineName: orders by OldOrg, then NewPath, then
+    /// NewMachineName (both ordinal), then NewOrg, then IsDir, where false sorts before true.
     /// </summary>
     internal static int
     ComparePathUpdated(sqlServerInterop.pathUpdated x, sqlServerInterop.pathUpdated obj, Microsoft.FSharp.Core.Unit unitVar)
     {
         int num = 0;
-        int num2 = x.IdOwner;
-        int num3 = obj.IdOwner;
+        int num2 = x.OldOrg;
+        int num3 = obj.OldOrg;
         // The value is built as (a>b) minus (a<b) and gives -1, 0 or 1. A plain a-b could
         // overflow: int.MinValue - 1 wraps to a positive number.
         num = ((num2 > num3) ? 1 : 0) - ((num2 < num3) ? 1 : 0);
@@ -567,7 +567,7 @@ public static partial class sqlServerInterop
 
         // Ordinal comparison is culture-independent, so the order is the same on every machine. A
         // null string sorts before any non-null string.
-        num = String.CompareOrdinal(x.Path, obj.Path);
+        num = String.CompareOrdinal(x.NewPath, obj.NewPath);
         if (num < 0)
         {
             return num;
@@ -577,7 +577,7 @@ public static partial class sqlServerInterop
             return num;
         }
 
-        num = String.CompareOrdinal(x.MachineName, obj.MachineName);
+        num = String.CompareOrdinal(x.NewMachineName, obj.NewMachineName);
         if (num < 0)
         {
             return num;
@@ -587,8 +587,8 @@ public static partial class sqlServerInterop
             return num;
         }
 
-        int num4 = x.Org;
-        int num5 = obj.Org;
+        int num4 = x.NewOrg;
+        int num5 = obj.NewOrg;
         num = ((num4 > num5) ? 1 : 0) - ((num4 < num5) ? 1 : 0);
         if (num < 0)
         {
@@ -614,8 +614,8 @@ public static partial class sqlServerInterop
     ComparePathUpdatedFast(sqlServerInterop.pathUpdated x, sqlServerInterop.pathUpdated objTemp, Microsoft.FSharp.Core.Unit unitVar)
     {
         int num = 0;
-        int num2 = x.IdOwner;
-        int num3 = objTemp.IdOwner;
+        int num2 = x.OldOrg;
+        int num3 = objTemp.OldOrg;
         num = ((num2 > num3) ? 1 : 0) - ((num2 < num3) ? 1 : 0);
         if (num < 0)
         {
@@ -626,7 +626,7 @@ public static partial class sqlServerInterop
             return num;
         }
 
-        num = String.CompareOrdinal(x.Path, objTemp.Path);
+        num = String.CompareOrdinal(x.NewPath, objTemp.NewPath);
         if (num < 0)
         {
             return num;
@@ -636,7 +636,7 @@ public static partial class sqlServerInterop
             return num;
         }
 
-        num = String.CompareOrdinal(x.MachineName, objTemp.MachineName);
+        num = String.CompareOrdinal(x.NewMachineName, objTemp.NewMachineName);
         if (num < 0)
         {
             return num;
@@ -646,8 +646,8 @@ public static partial class sqlServerInterop
             return num;
         }
 
-        int num4 = x.Org;
-        int num5 = objTemp.Org;
+        int num4 = x.NewOrg;
+        int num5 = objTemp.NewOrg;
         num = ((num4 > num5) ? 1 : 0) - ((num4 < num5) ? 1 : 0);
         if (num < 0)
         {
@@ -664,7 +664,8 @@ public static partial class sqlServerInterop
     }
 
     /// <summary>
-    /// Combines IsDir, Org, MachineName, Path, IdOwner, NewPath and OldPath in this order. The
+    /// Combines IsDir, NewOrg, NewMachineName, NewPath, OldOrg, OldMachineName and OldPath in this
+    /// order. The
     /// formula is num = C + (field + (num&lt;&lt;6) + (num&gt;&gt;2)). Changing the order changes
     /// every hash. Int arithmetic wraps around unless the build checks overflow.
     /// </summary>
@@ -678,13 +679,13 @@ public static partial class sqlServerInterop
         // + 1 for a directory, or -1640531527 for a file.
         num = num2 + ((isDir ? 1 : 0) + ((num << 6) + (num >> 2)));
         int num3 = -1640531527;
-        int org = x.Org;
-        num = num3 + (org + ((num << 6) + (num >> 2)));
+        int newOrg = x.NewOrg;
+        num = num3 + (newOrg + ((num << 6) + (num >> 2)));
         int num4 = -1640531527;
-        string machineName = x.MachineName;
+        string newMachineName = x.NewMachineName;
         int num5;
         // A null string adds 0, so null and a string whose hash is 0 mix the same way.
-        if (machineName == null)
+        if (newMachineName == null)
         {
             num5 = 0;
         }
@@ -692,35 +693,35 @@ public static partial class sqlServerInterop
         {
             // String.GetHashCode is not stable across processes or runtimes, so these hashes must
             // not be stored or compared between runs.
-            num5 = machineName.GetHashCode();
+            num5 = newMachineName.GetHashCode();
         }
         num = num4 + (num5 + ((num << 6) + (num >> 2)));
         int num6 = -1640531527;
-        string path = x.Path;
+        string newPath = x.NewPath;
         int num7;
-        if (path == null)
+        if (newPath == null)
         {
             num7 = 0;
         }
         else
         {
-            num7 = path.GetHashCode();
+            num7 = newPath.GetHashCode();
         }
 
         num = num6 + (num7 + ((num << 6) + (num >> 2)));
         int num8 = -1640531527;
-        int idOwner = x.IdOwner;
-        num = num8 + (idOwner + ((num << 6) + (num >> 2)));
+        int oldOrg = x.OldOrg;
+        num = num8 + (oldOrg + ((num << 6) + (num >> 2)));
         int num9 = -1640531527;
-        string newPath = x.NewPath;
+        string oldMachineName = x.OldMachineName;
         int num10;
-        if (newPath == null)
+        if (oldMachineName == null)
         {
             num10 = 0;
         }
         else
         {
-            num10 = newPath.GetHashCode();
+            num10 = oldMachineName.GetHashCode();
         }
         num = num9 + (num10 + ((num << 6) + (num >> 2)));
         int num11 = -1640531527;

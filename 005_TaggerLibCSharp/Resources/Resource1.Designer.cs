@@ -1,4 +1,4 @@
-// Localizable strings of the program's messages, menus and labels; Localize fills {PRODUCT} and the like.
+// The program's texts: messages, menus and labels. {PRODUCT} stands for the product's name (Tabbles_decl.sd puts it in).
 // Written by hand in the shape of a generated resource accessor, because dotnet build does not run
 // the resx code generator. Resource1.resx is embedded as TaggerLibCSharp.Resource1.resources (see the .csproj).
 using System.Resources;

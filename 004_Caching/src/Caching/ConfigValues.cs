@@ -10,77 +10,78 @@ namespace Caching
         /// move the file.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static readonly string ConfigFilePath = System.IO.Path.Combine(Misc.g_config_dir, "config.xml");
+        internal static readonly string fname_with_path = System.IO.Path.Combine(Misc.g_config_dir, "config.xml");
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static bool UseSavedLayout = true;
+        internal static bool gGlobalShortcutAltC = true;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static bool ShowToolbar = true;
+        internal static bool gGlobalShortcutAltS = true;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static double DefaultWidth = 250d;
+        internal static double gWtSideTreeColumn = 250d;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static double DefaultHeight = 250d;
+        internal static double gWtPreviewColumn = 250d;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static double DefaultPadding = 250d;
+        internal static double gHtImagePreviewSidePanelRow = 250d;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static bool ReloadOnChange = false;
+        internal static bool gPowerFolderIntegration = false;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static bool AutoSave = false;
+        internal static bool gSearchInFilePaths = false;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static bool ShowHints = true;
+        internal static bool gSearchInTagNames = true;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static bool CheckUpdates = true;
+        internal static bool gSearchInComments = true;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static bool ShowPreview = true;
+        internal static bool gSearchInFileContent = true;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static bool StartMinimized = false;
+        internal static bool gShowAdvancedSearchOptionsInAltS = false;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static bool RememberWindowState = true;
-
-        /// <summary>
-        /// A null FSharpOption is F#'s None, so no left position is stored until one is set; check
-        /// with IsSome before reading Value.
-        /// </summary>
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static FSharpOption<int> WindowLeft = null;
-
-        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static FSharpOption<int> WindowTop = null;
+        internal static bool gSearchInWindowsIndex = true;
 
         /// <summary>
-        /// None means no maximised state is recorded, which is different from Some false.
+        /// A null FSharpOption is F#'s None, so no frequency is known until the config file is
+        /// loaded; check with IsSome before reading Value.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static FSharpOption<bool> IsMaximized = null;
+        internal static FSharpOption<int> gFrequencyRestartFswatcherNetworkDrivesInSeconds = null;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static bool UseProxy = false;
+        internal static FSharpOption<int> gFrequencyRestartFswatcherNormalDrivesInSeconds = null;
 
         /// <summary>
-        /// Null stands for None, so host and user stay unset while UseProxy is false.
+        /// None means the config file has not been read yet, which is different from Some false.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static FSharpOption<string> ProxyHost = null;
+        internal static FSharpOption<bool> gThisIsFirstBoot = null;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static FSharpOption<string> ProxyUser = null;
+        internal static bool gLogFileSystemWatcherEvents = false;
 
         /// <summary>
-        /// None until a time is assigned, so a missing sync time has no DateTime value to read.
+        /// Null stands for None, so the connection string and the web API address stay unset until
+        /// the config file gives them.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal static FSharpOption<DateTime> LastSyncTime = null;
+        internal static FSharpOption<string> gConnectionStringToSqlDirect = null;
+
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        internal static FSharpOption<string> gWebApiAddress = null;
+
+        /// <summary>
+        /// None until the config file is written, so a missing time has no DateTime value to read.
+        /// </summary>
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        internal static FSharpOption<DateTime> gLastTimeIWroteTheConfigFile = null;
 
         /// <summary>
         /// Without an initializer this starts at 0.

@@ -7,12 +7,12 @@ namespace Caching
         /// <summary>
         /// Readonly fixes only the reference; entries can still change.
         /// </summary>
-        internal static readonly Dictionary<string, DriveLogger.connectedDriveInfo> connectedDrives;
+        internal static readonly Dictionary<string, DriveLogger.connectedDriveInfo> ConnectedDrives;
 
         /// <summary>
         /// drive -> filesystemwatcher
         /// </summary>
-        internal static readonly Dictionary<string, DriveLogger.fswatcherInfo> driveWatchers;
+        internal static readonly Dictionary<string, DriveLogger.fswatcherInfo> FileSystemWatchers;
 
         internal static int Count;
 
@@ -21,8 +21,8 @@ namespace Caching
         /// </summary>
         static DriveWatchRegistry()
         {
-            connectedDrives = new Dictionary<string, DriveLogger.connectedDriveInfo>();
-            driveWatchers = new Dictionary<string, DriveLogger.fswatcherInfo>();
+            ConnectedDrives = new Dictionary<string, DriveLogger.connectedDriveInfo>();
+            FileSystemWatchers = new Dictionary<string, DriveLogger.fswatcherInfo>();
         }
     }
 }

@@ -6,19 +6,13 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
-using static MarcatoreRoba.myLog;
-using static MarcatoreRoba.Misc;
-using static MarcatoreRoba.Logica1;
-using static MarcatoreRoba.Robe_decl;
-using static MarcatoreRoba.Tabbles_decl;
-using static MarcatoreRoba.DriveLogger;
+using static DriveLogger;
 
-namespace MarcatoreRoba {
 public static partial class fsWatcher {
 
 internal sealed partial class WatchTryWithHandler : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
 public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
-return AsyncPrimitives.TryWith<Unit>(ctxt, this.computation, new fsWatcher.mci(this.driveLetter, this.isNetworkDrive));}}
+return AsyncPrimitives.TryWith<Unit>(ctxt, this.computation, new RecoverWatcherEnableError(this.driveLetter, this.isNetworkDrive));}}
 
 internal sealed class DriveWatchStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
 public DriveInfo Drive;
@@ -38,7 +32,7 @@ public override FSharpAsync<Unit> Invoke(Unit _arg3) {
  var driReady = this.Drive.DriveType == DriveType.Network ? this.Drive.IsReady : this.Drive.IsReady   && (this.Drive.DriveType == DriveType.Fixed || this.Drive.DriveType == DriveType.Removable ) ;
  // A watcher is refused for paths starting with "A:" and when the list read under the critical
  // section already matches this drive letter by the mbr test.
- var pathDoesntStartWith_A_Colon = !this.path.StartsWith("A:") && !Microsoft.FSharp.Collections.SeqModule.Exists<String>(new mbr(this.driveLetter), this.Watchers);
+ var pathDoesntStartWith_A_Colon = !this.path.StartsWith("A:") && !Microsoft.FSharp.Collections.SeqModule.Exists<String>(new DriveLetterEquals(this.driveLetter), this.Watchers);
 // Both conditions must hold to fall through and start the watcher; otherwise the drive is cleaned
 // up instead.
 if(driReady && pathDoesntStartWith_A_Colon) {} 
@@ -46,12 +40,12 @@ if(driReady && pathDoesntStartWith_A_Colon) {}
 myLog.logPrint(("this drive should not have file-system-watcher: " + this.path), null, false);
  // Cleanup for a drive that should not be watched runs inside critSec, so it cannot interleave
  // with other updates to the shared drive tables.
- var cleanup_p = Tabbles_decl.critSec<Unit>(new mbs(this.driveLetter, isTheRealNetworkDrive));
-FSharpFunc<Unit, FSharpAsync<Unit>> gen = fsWatcher.mbu.abba;
-return AsyncPrimitives.MakeAsync<Unit>(new mbv(cleanup_p, gen));}
+ var cleanup_p = Tabbles_decl.critSec<Unit>(new MarkNoWatcher(this.driveLetter, isTheRealNetworkDrive));
+FSharpFunc<Unit, FSharpAsync<Unit>> gen = CompletedAsync2.Instance;
+return AsyncPrimitives.MakeAsync<Unit>(new BindUnitAsync(cleanup_p, gen));}
  // The watcher start is delayed, so nothing runs until the async is bound; any exception it raises
  // is then routed to the handler built from mci.
- var action_p = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new mce(this.path, this.driveLetter, isTheRealNetworkDrive));
+ var action_p = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new EnableNetworkDriveWatcher(this.path, this.driveLetter, isTheRealNetworkDrive));
 return AsyncPrimitives.MakeAsync<Unit>(new WatchTryWithHandler(this.driveLetter, isTheRealNetworkDrive, action_p));}}
 
 internal sealed class BindUnitStep2 : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
@@ -78,7 +72,7 @@ this.driveLetter = driveLetter;}
 public override FSharpAsync<Unit> Invoke(FSharpList<String> fsw) {
 // If the drive letter already appears in the list by the mbq test, the computation does nothing,
 // so a second start request for the same drive is a no-op.
-if( Microsoft.FSharp.Collections.SeqModule.Exists<String>(new mbq(this.driveLetter), fsw) ) { return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
+if( Microsoft.FSharp.Collections.SeqModule.Exists<String>(new DriveLetterMatchIgnoreCase(this.driveLetter), fsw) ) { return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
  // Background() is bound before DriveWatchStep runs, so the drive-type and IsReady checks happen
  // after that step rather than on the caller's thread.
  var new_arg = Tabbles_decl.Background();
@@ -110,7 +104,7 @@ Tabbles_decl.verificaCheLaGuiNonSiaBloccata();
  var driveLetter = path.Substring(0, 1);
  // The watcher list is read under critSec so its snapshot is consistent when passed to
  // StartWatcherForList.
- var computation = Tabbles_decl.critSec<FSharpList<String>>(fsWatcher.mbp.abay);
+ var computation = Tabbles_decl.critSec<FSharpList<String>>(PathListProvider.Instance);
 FSharpFunc<FSharpList<String>, FSharpAsync<Unit>> gen = new fsWatcher.StartWatcherForList(this.Drive, path, driveLetter);
 return AsyncPrimitives.MakeAsync<Unit>(new BindListStep(computation, gen));}}
 
@@ -149,7 +143,7 @@ this.driveLetter = driveLetter;}
 public override Unit Invoke(Unit unitVar0) {
 if( gConnectedDrives.ContainsKey(this.driveLetter) ) {
  var t2 = gConnectedDrives[this.driveLetter];
- var matchValue_1 = t2.aemy;
+ var matchValue_1 = t2.cdiHandle;
 // Handles are closed only when creation succeeded; other states hold no handles to close.
 if(matchValue_1 is handleCreation.HandleCreationOk) {
  var ok = (handleCreation.HandleCreationOk)matchValue_1;
@@ -164,7 +158,7 @@ else {/* failure */Tabbles_decl.fail2<Unit>("fvg9ijeefrr");}}
  else { /* nothing */ }
 if(gFileSystemWatchers.ContainsKey(this.driveLetter)) {
  var fsInfos = gFileSystemWatchers[this.driveLetter];
- var matchValue_2 = fsInfos.aemw;
+ var matchValue_2 = fsInfos.state;
  var _f1__1 = matchValue_2;
 // A watcher whose creation failed has nothing to dispose, but its entry is still removed below.
 if(_f1__1 is fswatcherState._FssShouldHaveFsWatcherButCreationFailedLastTime) {} 
@@ -181,5 +175,4 @@ if(removalStcess_1) {}
 else {/* failure */Tabbles_decl.fail2<Unit>("gfhgfvg9ijeefrr");}
 return null;}
  else { return null; }}}
-}
 }

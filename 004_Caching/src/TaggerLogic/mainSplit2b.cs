@@ -7,8 +7,6 @@ using System.Windows.Controls;
 using TaggerLibCSharp;
 using static Tabbles_decl;
 using static Misc;
-namespace TaggerLogic
-{
     public static partial class mainSplit2b
     {
         internal sealed partial class HighlightAndBringIntoView : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<i_file_item>>
@@ -442,4 +440,3 @@ namespace TaggerLogic
             }
         }
     }
-}
