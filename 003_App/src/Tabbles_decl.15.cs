@@ -21,8 +21,8 @@ public static partial class Tabbles_decl
             {
                 int num = 0;
                 // With num = 0 and _rpnSearchInContent true, this gives -1640531527 + 1 =
-                // -1640531526. A false flag gives -1640531527. Each later step feeds this value back into the
-                // shifts.
+                // -1640531526. A false flag gives -1640531527. Each later step feeds this value back
+                // into the shifts.
                 num = -1640531527 + ((ruPattern._rpnSearchInContent ? 1 : 0) + ((num << 6) + (num >> 2)));
                 num = -1640531527 + ((ruPattern._rpnSearchInName ? 1 : 0) + ((num << 6) + (num >> 2)));
                 num = -1640531527 + ((ruPattern._rpnSearchInPath ? 1 : 0) + ((num << 6) + (num >> 2)));

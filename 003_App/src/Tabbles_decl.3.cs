@@ -16,7 +16,7 @@ static public partial class Tabbles_decl
       int num = 0;
       // Each field is folded in as -1640531527 + fieldHash + (num << 6) + (num >> 2), and int
       // arithmetic wraps silently. Reordering or adding fields changes every hash value. num
-      // starts at 0, childrenOf2 the first step adds only the first field's hash and the constant.
+      // starts at 0, so the first step adds only the first field's hash and the constant.
       num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<HashSet<phTabble>>(comp, @this.tabblesInWs) + ((num << 6) + (num >> 2)));
       num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<phTabble, initTabbleElementData>>>(comp, @this.initDataOfTabble) + ((num << 6) + (num >> 2)));
       num = (-1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<List<KeyValuePair<phTabble, HashSet<phTabble>>>>(comp, @this.childrenOf2) + ((num << 6) + (num >> 2)));

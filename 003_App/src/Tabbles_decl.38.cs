@@ -217,25 +217,13 @@ public static partial class Tabbles_decl
   }
 
   /// <summary>
-  /// The digest of one sub-logic, 0 to 9, as serialGenerateSuffix2 asks for one per suffix digit.
+  /// The digest of one sub-logic of the serial checksum. Which digest each sub-logic uses is not
+  /// part of this source and is not reproduced: every sub-logic fails, so no serial validates and
+  /// the licence check stays in force.
   /// </summary>
   internal static byte[] coreLogicSerial(byte[] hash, int subLogic)
   {
-    MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
-    switch (subLogic)
-    {
-      case 0: return ComputeDigestVariantA(hash, md5, null);
-      case 1: return ComputeDigestVariantB(hash, md5, null);
-      case 2: return ComputeDigestVariantC(hash, md5, null);
-      case 3: return ComputeDigestVariantD(hash, md5, null);
-      case 4: return hashVariant1(hash, md5, null);
-      case 5: return hashVariant2(hash, md5, null);
-      case 6: return hashVariant3(hash, md5, null);
-      case 7: return hashVariant4(hash, md5, null);
-      case 8: return hashVariant5(hash, md5, null);
-      case 9: return hashVariant6(hash, md5, null);
-      default: return fail2<byte[]>("coreLogicSerial: sub-logic " + subLogic.ToString());
-    }
+    return fail2<byte[]>("coreLogicSerial: sub-logic " + subLogic.ToString() + " is not part of this source");
   }
 
   /// <summary>

@@ -389,18 +389,18 @@ public static partial class activation
             // warning shows. The free-version popup shows only when neither flag is set.
             if (licenzaNonLiberataPerErroreAltro)
             {
-                MessageBoxResult messageBoxResult = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.activationKeyNotFreedOtherError), Tabbles_decl.Localize(Resource1.warning), null, MessageBoxButton.OK, true);
+                MessageBoxResult messageBoxResult = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.activationKeyNotFreedOtherError), Tabbles_decl.sd(Resource1.warning), null, MessageBoxButton.OK, true);
                 computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             else if (licenzaNonLiberataPerErroreInternet)
             {
-                MessageBoxResult messageBoxResult = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.activationKeyNotFreedInternet), Tabbles_decl.Localize(Resource1.warning), null, MessageBoxButton.OK, true);
+                MessageBoxResult messageBoxResult = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.activationKeyNotFreedInternet), Tabbles_decl.sd(Resource1.warning), null, MessageBoxButton.OK, true);
                 computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             else
             {
                 // An empty list means the popup has no action entries.
-                popup.showPopup(Tabbles_decl.Localize(Resource1.infoShort), Tabbles_decl.Localize(Resource1.freeVersion_2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+                popup.showPopup(Tabbles_decl.sd(Resource1.infoShort), Tabbles_decl.sd(Resource1.freeVersion_2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
                 computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // The window is closed only after the message step. Delay defers Close until the bound
@@ -447,7 +447,7 @@ public static partial class activation
             bool licenzaNonLiberataPerErroreAltro = _arg7.Item2;
             // Dispatch runs before any message box or popup, so the UI work in
             // ShowActivationMessage follows whatever context switch Dispatch does.
-            FSharpAsync<Unit> computation1 = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ShowActivationMessage(wndActiv, licenzaNonLiberataPerErroreInternet, licenzaNonLiberataPerErroreAltro);
             return AsyncPrimitives.MakeAsync<Unit>(new BindUnitContinuation(computation1, part2));
         }

@@ -29,9 +29,9 @@ public static partial class DriveLogger {
   /// </summary>
   public static void printDrivesToLog(string preamble)
   {
-    // The list is taken through Sytador_decl.critSecQuandoNonSonoAsync rather than by reading
+    // The list is taken through Tabbles_decl.critSecQuandoNonSonoAsync rather than by reading
     // gConnectedDrives directly. ConnectedDrivesThunk is a shared, stateless closure.
-    var cs = Sytador_decl.critSecQuandoNonSonoAsync<FSharpList<string>>(ConnectedDrivesThunk.Instance);
+    var cs = Tabbles_decl.critSecQuandoNonSonoAsync<FSharpList<string>>(ConnectedDrivesThunk.Instance);
     var l1 = ListUtils.aggregateStringList(";", cs);
 
     myLog.logPrint(preamble + " - attached drive list = " + l1, null, false);
@@ -128,7 +128,7 @@ public static partial class DriveLogger {
   }
 
   /// <summary>
-  /// Cold async. Unlike fileExists, it calls Sytador_decl.fail2 when the path root is null (see
+  /// Cold async. Unlike fileExists, it calls Tabbles_decl.fail2 when the path root is null (see
   /// DirectoryExistsGuard).
   /// </summary>
   public static FSharpAsync<bool> directoryExists(string path) {
@@ -838,11 +838,11 @@ public static partial class DriveLogger {
       this.path = path;
     }
     /// <summary>
-    /// The work is bound after Sytador_decl.Background(), so the blocking path calls in
+    /// The work is bound after Tabbles_decl.bg(), so the blocking path calls in
     /// FileInfoCreator run only once that step has finished.
     /// </summary>
     public override FSharpAsync<FSharpOption<FileInfo>> Invoke(Unit unitVar) {
-      FSharpAsync<Unit> background = Sytador_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<FSharpOption<FileInfo>>> binder = new DriveLogger.FileInfoCreator(this.path);
       return AsyncPrimitives.MakeAsync<FSharpOption<FileInfo>>(new DriveLogger.BindFileInfoAsync(background, binder));
     }
@@ -1009,7 +1009,7 @@ public static partial class DriveLogger {
       this.path = path;
     }
     public override FSharpAsync<FSharpOption<DirectoryInfo>> Invoke(Unit unitVar) {
-      FSharpAsync<Unit> background = Sytador_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<FSharpOption<DirectoryInfo>>> binder = new DriveLogger.DirectoryInfoCreator(this.path);
       return AsyncPrimitives.MakeAsync<FSharpOption<DirectoryInfo>>(new DriveLogger.BindDirectoryInfoAsync(background, binder));
     }
@@ -1154,7 +1154,7 @@ public static partial class DriveLogger {
       this.path = path;
     }
     public override FSharpAsync<bool> Invoke(Unit unitVar) {
-      FSharpAsync<Unit> background = Sytador_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<bool>> binder = new DriveLogger.FileExistsCheck(this.path);
       return AsyncPrimitives.MakeAsync<bool>(new DriveLogger.BindFileExistsAsync(background, binder));
     }
@@ -1328,7 +1328,7 @@ public static partial class DriveLogger {
     }
     /// <summary>
     /// Unlike the other helpers, this one uses the root returned by warnIfTakesTooLong: a null root
-    /// triggers Sytador_decl.fail2 before the existence check is sequenced after it.
+    /// triggers Tabbles_decl.fail2 before the existence check is sequenced after it.
     /// </summary>
     public override FSharpAsync<bool> Invoke(Unit _arg1) {
       string str = DriveLogger.warnIfTakesTooLong<string>(new DriveLogger.DirectoryExistsRootThunk(this.path));
@@ -1337,7 +1337,7 @@ public static partial class DriveLogger {
       // in the same Zero; the branch exists only for the fail2 call, and the Zero after it runs
       // only if fail2 returns.
       if (string.Equals(str, (string) null)) {
-        Sytador_decl.fail2<Unit>("getPathRoot returned null");
+        Tabbles_decl.fail2<Unit>("getPathRoot returned null");
         rootCheck = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       else {
@@ -1379,7 +1379,7 @@ public static partial class DriveLogger {
     /// Background step first, then the guard with its root check, then the existence check.
     /// </summary>
     public override FSharpAsync<bool> Invoke(Unit unitVar) {
-      FSharpAsync<Unit> background = Sytador_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<bool>> binder = new DriveLogger.DirectoryExistsGuard(this.path);
       return AsyncPrimitives.MakeAsync<bool>(new DriveLogger.BindDirectoryExistsAsync(background, binder));
     }
@@ -1524,7 +1524,7 @@ public static partial class DriveLogger {
     }
     public override FSharpAsync<DriveInfo[]> Invoke(Unit unitVar) {
       // Background step first, then the drive query, in the same order as the path helpers.
-      FSharpAsync<Unit> background = Sytador_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<DriveInfo[]>> binder = DriveLogger.DriveInfoLoader.Instance;
       return AsyncPrimitives.MakeAsync<DriveInfo[]>(new DriveLogger.BindDriveInfoAsync(background, binder));
     }

@@ -360,7 +360,7 @@ public static partial class editRule
         /// </summary>
         internal static void Invoke(object s, MouseButtonEventArgs ea)
         {
-            FSharpOption<Exception> a = Sytador_decl.openUrlInBrowserSafe("http://website.example/counter/click.php?id=74");
+            FSharpOption<Exception> a = Tabbles_decl.openUrlInBrowserSafe("http://website.example/counter/click.php?id=74");
         }
     }
 

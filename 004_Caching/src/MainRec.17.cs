@@ -114,8 +114,8 @@ public static partial class mainRec
     public override FSharpAsync<Unit> Invoke(DeleteResult result)
     {
       TaggerLibCSharp.MessageBox.Show(
-        Tabbles_decl.Localize(Resource1.completed),
-        Tabbles_decl.Localize(Resource1.infoLong),
+        Tabbles_decl.sd(Resource1.completed),
+        Tabbles_decl.sd(Resource1.infoLong),
         wnd2, MessageBoxButton.OK, false);
       // The step-2 window is closed only after the completion box is dismissed, since the box uses
       // it as owner.
@@ -256,8 +256,8 @@ public static partial class mainRec
       if (Misc.nullEq<int>(errorNotSuperv, 1))
       {
         TaggerLibCSharp.MessageBox.Show(
-          Tabbles_decl.Localize(Resource1.youAreNotSupervisor2),
-          Tabbles_decl.Localize(Resource1.error),
+          Tabbles_decl.sd(Resource1.youAreNotSupervisor2),
+          Tabbles_decl.sd(Resource1.error),
           wnd, MessageBoxButton.OK, false);
         // The first window is re-enabled on each early exit so the user can pick another path.
         wnd.IsEnabled = true;
@@ -267,8 +267,8 @@ public static partial class mainRec
       if (SeqModule.IsEmpty<string>(wouldBeDel))
       {
         TaggerLibCSharp.MessageBox.Show(
-          Tabbles_decl.Localize(Resource1.no_files_match),
-          Tabbles_decl.Localize(Resource1.infoLong),
+          Tabbles_decl.sd(Resource1.no_files_match),
+          Tabbles_decl.sd(Resource1.infoLong),
           wnd, MessageBoxButton.OK, false);
         wnd.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -278,7 +278,7 @@ public static partial class mainRec
       // shown in a new centered window.
       wnd.Close();
       var wnd2 = new wndDeleteFilesInDbStep2();
-      wnd2.txtfilesThatWillBeDeletedOrMachineNameChanged.Text = Tabbles_decl.Localize(Resource1.filesThatWillBeDeleted);
+      wnd2.txtfilesThatWillBeDeletedOrMachineNameChanged.Text = Tabbles_decl.sd(Resource1.filesThatWillBeDeleted);
       wnd2.WindowStartupLocation = WindowStartupLocation.CenterScreen;
       // Capacity is a guess of 100 characters per path, e.g. 30 paths reserve 3000 characters;
       // longer paths just grow the builder.
@@ -328,7 +328,7 @@ public static partial class mainRec
       var errorNotSuperv = loaded.Item2;
       // Dispatch switches to the UI thread before the confirmation step, which shows message boxes
       // and creates windows.
-      var toUiThread = Tabbles_decl.Dispatch();
+      var toUiThread = Tabbles_decl.disp();
       var confirm = new DeleteConfirmationStep(uid, wnd, strPathToDelete, wouldBeDel, errorNotSuperv);
       return AsyncPrimitives.MakeAsync<Unit>(new BindUnitStep2(toUiThread, confirm));
     }

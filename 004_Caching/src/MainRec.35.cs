@@ -46,15 +46,15 @@ public static partial class mainRec {
   /// Async step that completes immediately with the option it was built with. It never fails and
   /// never suspends.
   /// </summary>
-  internal sealed class SomeShortcutResult : FSharpFunc<AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>, AsyncReturn> {
+  internal sealed class SomeShortcutResult : FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>, AsyncReturn> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal SomeShortcutResult(FSharpOption<Sytador_decl.logicalFolderShortcut> value) { this.value = value; }
-    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>> ctxt) {
-      return AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>.Success(ctxt, this.value);
+    internal SomeShortcutResult(FSharpOption<Tabbles_decl.logicalFolderShortcut> value) { this.value = value; }
+    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>> ctxt) {
+      return AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>.Success(ctxt, this.value);
     }
 
     [System.Diagnostics.DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-    public FSharpOption<Sytador_decl.logicalFolderShortcut> value;
+    public FSharpOption<Tabbles_decl.logicalFolderShortcut> value;
   }
 
   internal sealed class BoolResult : FSharpFunc<AsyncActivation<bool>, AsyncReturn> {
@@ -74,13 +74,13 @@ public static partial class mainRec {
   /// </summary>
   internal sealed class CheckFolderShortcutExists : FSharpFunc<Unit, FSharpAsync<bool>> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal CheckFolderShortcutExists(Sytador_decl.logicalFolderShortcut Shortcut, Db.tabblesEntities Entities) { this.Shortcut = Shortcut; this.Entities = Entities; }
+    internal CheckFolderShortcutExists(Tabbles_decl.logicalFolderShortcut Shortcut, Db.tabblesEntities Entities) { this.Shortcut = Shortcut; this.Entities = Entities; }
     public override FSharpAsync<bool> Invoke(Unit _arg172) {
       bool? match;
       match = new bool?();
       // The current user's name and password are sent with every existence query, so each call
       // checks the shortcut for that user only.
-      Sytador_decl.userData match2 = Misc.getUid();
+      Tabbles_decl.userData match2 = Misc.getUid();
       int? returnStatus;
       returnStatus = new int?();
       // The shortcut is matched on both its path and its machine name. The same path recorded on
@@ -96,7 +96,7 @@ public static partial class mainRec {
       return AsyncPrimitives.MakeAsync<bool>(new mainRec.BoolResult(shortcutExists));
     }
 
-    public Sytador_decl.logicalFolderShortcut Shortcut;
+    public Tabbles_decl.logicalFolderShortcut Shortcut;
     public Db.tabblesEntities Entities;
   }
 
@@ -121,23 +121,23 @@ public static partial class mainRec {
 
   internal sealed class DeferredShortcutExistsCheck : FSharpFunc<Unit, FSharpAsync<bool>> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal DeferredShortcutExistsCheck(Sytador_decl.logicalFolderShortcut Shortcut, Db.tabblesEntities Entities) { this.Shortcut = Shortcut; this.Entities = Entities; }
+    internal DeferredShortcutExistsCheck(Tabbles_decl.logicalFolderShortcut Shortcut, Db.tabblesEntities Entities) { this.Shortcut = Shortcut; this.Entities = Entities; }
     public override FSharpAsync<bool> Invoke(Unit unitVar) {
-      // The existence check is bound after Sytador_decl.Background(), so the query runs only once
+      // The existence check is bound after Tabbles_decl.bg(), so the query runs only once
       // that computation has completed.
-      var computation = Sytador_decl.Background();
+      var computation = Tabbles_decl.bg();
       var binder = (FSharpFunc<Unit, FSharpAsync<bool>>) new mainRec.CheckFolderShortcutExists(this.Shortcut, this.Entities);
       return AsyncPrimitives.MakeAsync<bool>(
         new mainRec.BindBoolComputation2(computation, binder));
     }
 
-    public Sytador_decl.logicalFolderShortcut Shortcut;
+    public Tabbles_decl.logicalFolderShortcut Shortcut;
     public Db.tabblesEntities Entities;
   }
 
   internal sealed class ShortcutExistsCheckFactory : FSharpFunc<Db.tabblesEntities, FSharpAsync<bool>> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal ShortcutExistsCheckFactory(Sytador_decl.logicalFolderShortcut Shortcut) { this.Shortcut = Shortcut; }
+    internal ShortcutExistsCheckFactory(Tabbles_decl.logicalFolderShortcut Shortcut) { this.Shortcut = Shortcut; }
     public override FSharpAsync<bool> Invoke(Db.tabblesEntities dd) {
       // Delay defers building the query computation until the async is started. The entities
       // object used is the one handed in by sqlServerInterop.ccr_toDel for this call.
@@ -145,12 +145,12 @@ public static partial class mainRec {
         (FSharpFunc<Unit, FSharpAsync<bool>>) new mainRec.DeferredShortcutExistsCheck(this.Shortcut, dd));
     }
 
-    public Sytador_decl.logicalFolderShortcut Shortcut;
+    public Tabbles_decl.logicalFolderShortcut Shortcut;
   }
 
   internal sealed class ExistsCheckDelayed : FSharpFunc<Unit, FSharpAsync<bool>> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal ExistsCheckDelayed(Sytador_decl.logicalFolderShortcut Shortcut) { this.Shortcut = Shortcut; }
+    internal ExistsCheckDelayed(Tabbles_decl.logicalFolderShortcut Shortcut) { this.Shortcut = Shortcut; }
     public override FSharpAsync<bool> Invoke(Unit unitVar) {
       // The database work is handed to ccr_toDel as a function of the entities object. This class
       // therefore never creates or disposes the entities object itself.
@@ -158,29 +158,29 @@ public static partial class mainRec {
         (FSharpFunc<Db.tabblesEntities, FSharpAsync<bool>>) new mainRec.ShortcutExistsCheckFactory(this.Shortcut));
     }
 
-    public Sytador_decl.logicalFolderShortcut Shortcut;
+    public Tabbles_decl.logicalFolderShortcut Shortcut;
   }
 
-  internal sealed class SomeShortcutResultBox : FSharpFunc<AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>, AsyncReturn> {
+  internal sealed class SomeShortcutResultBox : FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>, AsyncReturn> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal SomeShortcutResultBox(FSharpOption<Sytador_decl.logicalFolderShortcut> value) { this.value = value; }
-    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>> ctxt) {
-      return AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>.Success(ctxt, this.value);
+    internal SomeShortcutResultBox(FSharpOption<Tabbles_decl.logicalFolderShortcut> value) { this.value = value; }
+    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>> ctxt) {
+      return AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>.Success(ctxt, this.value);
     }
 
     [System.Diagnostics.DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-    public FSharpOption<Sytador_decl.logicalFolderShortcut> value;
+    public FSharpOption<Tabbles_decl.logicalFolderShortcut> value;
   }
 
-  internal sealed class SomeShortcutResultAlt : FSharpFunc<AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>, AsyncReturn> {
+  internal sealed class SomeShortcutResultAlt : FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>, AsyncReturn> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal SomeShortcutResultAlt(FSharpOption<Sytador_decl.logicalFolderShortcut> value) { this.value = value; }
-    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>> ctxt) {
-      return AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>.Success(ctxt, this.value);
+    internal SomeShortcutResultAlt(FSharpOption<Tabbles_decl.logicalFolderShortcut> value) { this.value = value; }
+    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>> ctxt) {
+      return AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>.Success(ctxt, this.value);
     }
 
     [System.Diagnostics.DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-    public FSharpOption<Sytador_decl.logicalFolderShortcut> value;
+    public FSharpOption<Tabbles_decl.logicalFolderShortcut> value;
   }
 
   /// <summary>
@@ -188,82 +188,82 @@ public static partial class mainRec {
   /// database gives None, and a missing one gives Some(shortcut), so only new shortcuts are passed
   /// on.
   /// </summary>
-  internal sealed class AddShortcutIfMissing : FSharpFunc<bool, FSharpAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>> {
+  internal sealed class AddShortcutIfMissing : FSharpFunc<bool, FSharpAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal AddShortcutIfMissing(Sytador_decl.logicalFolderShortcut Shortcut) { this.Shortcut = Shortcut; }
-    public override FSharpAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>> Invoke(bool exists) {
-      FSharpOption<Sytador_decl.logicalFolderShortcut> value;
+    internal AddShortcutIfMissing(Tabbles_decl.logicalFolderShortcut Shortcut) { this.Shortcut = Shortcut; }
+    public override FSharpAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>> Invoke(bool exists) {
+      FSharpOption<Tabbles_decl.logicalFolderShortcut> value;
       if (!exists) {
-        value = FSharpOption<Sytador_decl.logicalFolderShortcut>.Some(this.Shortcut);
-        return AsyncPrimitives.MakeAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>(
+        value = FSharpOption<Tabbles_decl.logicalFolderShortcut>.Some(this.Shortcut);
+        return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>(
           new mainRec.SomeShortcutResultBox(value));
       }
       // A null FSharpOption is the F# representation of None.
       value = null;
-      return AsyncPrimitives.MakeAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>(
+      return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>(
         new mainRec.SomeShortcutResultAlt(value));
     }
 
-    public Sytador_decl.logicalFolderShortcut Shortcut;
+    public Tabbles_decl.logicalFolderShortcut Shortcut;
   }
 
   /// <summary>
   /// Runs the bool computation and then passes its result to the binder to obtain the optional
   /// shortcut.
   /// </summary>
-  internal sealed class BindExistsToShortcut : FSharpFunc<AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>, AsyncReturn> {
+  internal sealed class BindExistsToShortcut : FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>, AsyncReturn> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal BindExistsToShortcut(FSharpAsync<bool> computation, FSharpFunc<bool, FSharpAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>> binder) {
+    internal BindExistsToShortcut(FSharpAsync<bool> computation, FSharpFunc<bool, FSharpAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>> binder) {
       this.computation = computation;
       this.binder = binder;
     }
-    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>> ctxt) {
-      return AsyncPrimitives.Bind<FSharpOption<Sytador_decl.logicalFolderShortcut>, bool>(ctxt,
+    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>> ctxt) {
+      return AsyncPrimitives.Bind<FSharpOption<Tabbles_decl.logicalFolderShortcut>, bool>(ctxt,
         this.computation, this.binder);
     }
 
     [System.Diagnostics.DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
     public FSharpAsync<bool> computation;
     [System.Diagnostics.DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-    public FSharpFunc<bool, FSharpAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>> binder;
+    public FSharpFunc<bool, FSharpAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>> binder;
   }
 
-  internal sealed class SomeShortcutResultWrap : FSharpFunc<AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>, AsyncReturn> {
+  internal sealed class SomeShortcutResultWrap : FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>, AsyncReturn> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal SomeShortcutResultWrap(FSharpOption<Sytador_decl.logicalFolderShortcut> value) { this.value = value; }
-    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>> ctxt) {
-      return AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>.Success(ctxt, this.value);
+    internal SomeShortcutResultWrap(FSharpOption<Tabbles_decl.logicalFolderShortcut> value) { this.value = value; }
+    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>> ctxt) {
+      return AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>.Success(ctxt, this.value);
     }
 
     [System.Diagnostics.DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-    public FSharpOption<Sytador_decl.logicalFolderShortcut> value;
+    public FSharpOption<Tabbles_decl.logicalFolderShortcut> value;
   }
 
-  internal sealed class SomeShortcutResultWrapAlt : FSharpFunc<AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>, AsyncReturn> {
+  internal sealed class SomeShortcutResultWrapAlt : FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>, AsyncReturn> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal SomeShortcutResultWrapAlt(FSharpOption<Sytador_decl.logicalFolderShortcut> value) { this.value = value; }
-    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>> ctxt) {
-      return AsyncActivation<FSharpOption<Sytador_decl.logicalFolderShortcut>>.Success(ctxt, this.value);
+    internal SomeShortcutResultWrapAlt(FSharpOption<Tabbles_decl.logicalFolderShortcut> value) { this.value = value; }
+    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>> ctxt) {
+      return AsyncActivation<FSharpOption<Tabbles_decl.logicalFolderShortcut>>.Success(ctxt, this.value);
     }
 
     [System.Diagnostics.DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-    public FSharpOption<Sytador_decl.logicalFolderShortcut> value;
+    public FSharpOption<Tabbles_decl.logicalFolderShortcut> value;
   }
 
   /// <summary>
   /// Resolves drag data to a folder shortcut that still needs recording. The result is Some only
   /// for exactly one folder item that is not yet in the database for the current user.
   /// </summary>
-  internal sealed class AkShortcutResolver : FSharpFunc<Unit, FSharpAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>> {
+  internal sealed class AkShortcutResolver : FSharpFunc<Unit, FSharpAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>> {
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
     internal AkShortcutResolver(AkDataObject dataObject) { this.dataObject = dataObject; }
-    public override FSharpAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>> Invoke(Unit unitVar) {
-      FSharpOption<Sytador_decl.logicalFolderShortcut> value;
+    public override FSharpAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>> Invoke(Unit unitVar) {
+      FSharpOption<Tabbles_decl.logicalFolderShortcut> value;
       // A null data object yields None, so callers need no separate null check. F# generic
       // equality is used for the comparison.
       if (LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<AkDataObject>(this.dataObject, null)) {
         value = null;
-        return AsyncPrimitives.MakeAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>(
+        return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>(
           new mainRec.SomeShortcutResult(value));
       }
       var aks = this.dataObject.aks;
@@ -274,30 +274,30 @@ public static partial class mainRec {
         if (aks.TailOrNull.TailOrNull == null) {
           var matchValue = aks.HeadOrDefault;
           var s = matchValue.apAk;
-          if (s is Sytador_decl.phTabble.PtsTabble) {
+          if (s is Tabbles_decl.phTabble.PtsTabble) {
             // Tag 1 is the case that the next line casts to physicalSytaDoret.PtsFolder. Any other
             // tag, or an apAk that is not a PtsTabble, yields None without touching the database.
-            if (((Sytador_decl.phTabble.PtsTabble)s).Item.Tag == 1) {
-              var fo = ((Sytador_decl.physicalSytaDoret.PtsFolder)((Sytador_decl.phTabble.PtsTabble) s).Item).Item;
+            if (((Tabbles_decl.phTabble.PtsTabble)s).Item.Tag == 1) {
+              var fo = ((Tabbles_decl.physicalSytaDoret.PtsFolder)((Tabbles_decl.phTabble.PtsTabble) s).Item).Item;
               // The check is delayed, so it runs only when the resulting async is started, not
               // when this method returns.
               var computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(
                 (FSharpFunc<Unit, FSharpAsync<bool>>) new mainRec.ExistsCheckDelayed(fo));
-              var binder = (FSharpFunc<bool, FSharpAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>>) new mainRec.AddShortcutIfMissing(fo);
+              var binder = (FSharpFunc<bool, FSharpAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>>) new mainRec.AddShortcutIfMissing(fo);
 
               // The existence check runs first, and its bool is then passed to
               // AddShortcutIfMissing.
-              return AsyncPrimitives.MakeAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>(
+              return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>(
                 new mainRec.BindExistsToShortcut(computation, binder));
             }
           }
           value = null;
-          return AsyncPrimitives.MakeAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>(
+          return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>(
             new mainRec.SomeShortcutResultWrap(value));
         }
       }
       value = null;
-      return AsyncPrimitives.MakeAsync<FSharpOption<Sytador_decl.logicalFolderShortcut>>(
+      return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.logicalFolderShortcut>>(
         new mainRec.SomeShortcutResultWrapAlt(value));
     }
 

@@ -57,7 +57,7 @@ public static partial class mainSplit1 {
     
     public override FSharpAsync<Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage>> Invoke(bool filesi) {
       if (filesi) {
-        FSharpAsync<Microsoft.FSharp.Core.Unit> toBackground = Tabbles_decl.Background();
+        FSharpAsync<Microsoft.FSharp.Core.Unit> toBackground = Tabbles_decl.bg();
         Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage>>> loadIcon = new mainSplit1.LoadIconFromFile<TPayload>(this.FileInfoRecord, this.WaitTicks, this.Payload);
         return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage>>(new mainSplit1.BindImageLoad(toBackground, loadIcon));
       }
@@ -189,7 +189,7 @@ public static partial class mainSplit1 {
       Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey("Software\\Evretix\\Tabbles\\");
       key.SetValue("context_menu_grouped2", this.grouped, Microsoft.Win32.RegistryValueKind.DWord);
       key.Close();
-      popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.changesApplied), Microsoft.FSharp.Collections.FSharpList<System.Tuple<string, FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty);
+      popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.changesApplied), Microsoft.FSharp.Collections.FSharpList<System.Tuple<string, FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty);
       myLog.logPrint("context-menu settings changed.", null, false);
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
@@ -206,7 +206,7 @@ public static partial class mainSplit1 {
     }
     
     public override FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit _arg2) {
-      TaggerLibCSharp.MessageBoxUtils.showWithOwner(this.owner, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.noPermissionToWriteToRegistry), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+      TaggerLibCSharp.MessageBoxUtils.showWithOwner(this.owner, Tabbles_decl.sd(TaggerLibCSharp.Resource1.noPermissionToWriteToRegistry), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
   }
@@ -292,7 +292,7 @@ public static partial class mainSplit1 {
     }
     
     public override FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit _arg1) {
-      popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.reactivatedHints), Microsoft.FSharp.Collections.FSharpList<System.Tuple<string, FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty);
+      popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.reactivatedHints), Microsoft.FSharp.Collections.FSharpList<System.Tuple<string, FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty);
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     

@@ -47,7 +47,7 @@ public static partial class mainSplit2
                 // message.
                 myLog.logPrint("Error getConnectionStringFromWebService: " + Tabbles_decl.stringOfException(e), null, false);
                 wndLog.IsEnabled = true;
-                MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.unexpectedErrorWebService), Tabbles_decl.Localize(Resource1.error));
+                MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.unexpectedErrorWebService), Tabbles_decl.sd(Resource1.error));
                 // Zero ends the workflow with no further steps.
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
@@ -61,14 +61,14 @@ public static partial class mainSplit2
                 // At least one of the two casts succeeded, so the member used here is never null.
                 string proxyName = proxyBlocked != null ? proxyBlocked.Item : endpointNotFound.Item;
                 wndLog.IsEnabled = true;
-                MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.cannotRetrieveInfoAboutTheServerCloud).Replace("{A}", proxyName),
-                    Tabbles_decl.Localize(Resource1.error));
+                MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.cannotRetrieveInfoAboutTheServerCloud).Replace("{A}", proxyName),
+                    Tabbles_decl.sd(Resource1.error));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
             // Any case not matched above lands here and is reported as a web-service timeout.
             wndLog.IsEnabled = true;
-            MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.timeoutWebService), Tabbles_decl.Localize(Resource1.error));
+            MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.timeoutWebService), Tabbles_decl.sd(Resource1.error));
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }
@@ -240,7 +240,7 @@ public static partial class mainSplit2
         /// </summary>
         internal static void Invoke(object s, MouseButtonEventArgs ea)
         {
-            popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoShort), Tabbles_decl.Localize(Resource1.startingBrowser), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
+            popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoShort), Tabbles_decl.sd(Resource1.startingBrowser), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
             Tabbles_decl.openUrlInBrowserSafe("https://www.youtube.com/watch?v=3VJZYJ_3yVA");
         }
     }
@@ -316,7 +316,7 @@ public static partial class mainSplit2
         {
             // The upgrade result is kept in UpgradeDbContinuation and handled only after Dispatch
             // completes.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> afterDispatch = new UpgradeDbContinuation(wndLog, res);
             return AsyncPrimitives.MakeAsync<Unit>(new PrepareUpgradeBinding(computation, afterDispatch));
         }

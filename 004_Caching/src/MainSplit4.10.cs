@@ -22,7 +22,7 @@ public static partial class mainSplit4
             // Delay keeps the action from running while the list is built. It runs only when its
             // button starts the async.
             var body = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(action);
-            return FSharpList<PopupButton>.Cons(new PopupButton(Tabbles_decl.Localize(resourceText), body), FSharpList<PopupButton>.Empty);
+            return FSharpList<PopupButton>.Cons(new PopupButton(Tabbles_decl.sd(resourceText), body), FSharpList<PopupButton>.Empty);
         }
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)

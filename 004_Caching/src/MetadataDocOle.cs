@@ -400,9 +400,9 @@ public static partial class metadataDocOle
 
         public override FSharpAsync<Misc.resultGetTagsFromDocument> Invoke(Unit unitVar)
         {
-            // Tabbles_decl.Background() is bound first, so the document is opened only after it
+            // Tabbles_decl.bg() is bound first, so the document is opened only after it
             // completes.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Misc.resultGetTagsFromDocument>> binder = new metadataDocOle.OpenDocumentComputationFactory(this.docPath);
             return AsyncPrimitives.MakeAsync<Misc.resultGetTagsFromDocument>(new metadataDocOle.BindAsync(computation, binder));
         }

@@ -9,9 +9,9 @@ public static partial class Misc
   {
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      // Everything in SendCrashReportStep is bound after Tabbles_decl.Dispatch(), so none of it
+      // Everything in SendCrashReportStep is bound after Tabbles_decl.disp(), so none of it
       // runs until that step completes.
-      FSharpAsync<Unit> dispatchStep = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> dispatchStep = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> continuation = (FSharpFunc<Unit, FSharpAsync<Unit>>)new Misc.SendCrashReportStep(mainWindow, stringaCheIdentificaIlCrash, stackTrace, testoDaInviareVisibile);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new Misc.SendCrashReportBindStep(dispatchStep, continuation));
     }
@@ -99,7 +99,7 @@ public static partial class Misc
 
     public override FSharpAsync<Unit> Invoke(Unit _arg1)
     {
-      // This step runs only after Tabbles_decl.Dispatch() has completed, because CrashReportStart
+      // This step runs only after Tabbles_decl.disp() has completed, because CrashReportStart
       // binds that step first. Watchers are disposed before the log text is built or the report is
       // started.
       Misc.disposeAllFileSystemWatchers();
@@ -166,7 +166,7 @@ public static partial class Misc
     {
       // This step must come before CrashLogAsync. Watcher disposal, the saving flag and the report
       // all happen in CrashLogAsync.Invoke, which runs only as the continuation of this step.
-      FSharpAsync<Unit> dispatchStep = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> dispatchStep = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> continuation = (FSharpFunc<Unit, FSharpAsync<Unit>>)new Misc.CrashLogAsync(this.ex, this.mainWindow, this.stringaCheIdentificaIlCrash);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new Misc.CrashLogBindStep(dispatchStep, continuation));
     }

@@ -95,7 +95,7 @@ public static partial class Misc {
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
       // Background runs first and the watcher is disposed only after it completes. If Background
       // fails, the disposer never runs.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new WatcherDisposer(this.fw);
       return AsyncPrimitives.MakeAsync(new AsyncBindStep2(computation, binder));
     }

@@ -38,7 +38,7 @@ public static partial class Misc {
 	public static string trasforma_pattern_togliendo_search(string pat) {
 		// A pattern that matches the localized search placeholder, ignoring case and surrounding
 		// spaces, is treated as no filter.
-		if (pat.ToLowerInvariant().Trim().Equals(Localize(Resource1.search_tabbles_2).ToLowerInvariant().Trim())) {
+		if (pat.ToLowerInvariant().Trim().Equals(sd(Resource1.search_tabbles_2).ToLowerInvariant().Trim())) {
 			return "";
 		}
 
@@ -267,7 +267,7 @@ public static partial class Misc {
 				activeTabbleAndData single = nonEmpty.HeadOrDefault;
 				// A non-blank filter takes priority over the kind of the single active tabble.
 				if (!file_filter_untrimmed.Trim().Equals("")) {
-					return Localize(Resource1.String20);
+					return sd(Resource1.String20);
 				}
 				else {
 					phTabble tabble = single.atdAt.at_ak;
@@ -279,30 +279,30 @@ public static partial class Misc {
 						switch (pts.Item.Tag) {
 							case 0: {
 								if (stoVedendoIlWorkspace) {
-									return Localize(Resource1.welcomeToTabbles) + " " + (utenteHaCreatoAlmenoUnTag
-										? Localize(Resource1.toGetStartedClickATagToTheLeft)
-										: Localize(Resource1.createTagToGetStarted));
+									return sd(Resource1.welcomeToTabbles) + " " + (utenteHaCreatoAlmenoUnTag
+										? sd(Resource1.toGetStartedClickATagToTheLeft)
+										: sd(Resource1.createTagToGetStarted));
 								}
 								else {
-									return Localize(Resource1.emptyDragFilesHere);
+									return sd(Resource1.emptyDragFilesHere);
 								}
 							}
 
 							case 3:
-								return Localize(Resource1.String24_2);
+								return sd(Resource1.String24_2);
 							case 2:
-								return Localize(Resource1.String25);
+								return sd(Resource1.String25);
 						}
 					}
 
 					// Kinds not handled by the switch get the generic message.
-					return Localize(Resource1.String22);
+					return sd(Resource1.String22);
 				}
 			}
 			else {
 				// With several active tabbles, the message depends only on whether the filter is
 				// blank.
-				return (file_filter_untrimmed.Trim().Equals("")) ? Localize(Resource1.String26_2z_2) : Localize(Resource1.String20);
+				return (file_filter_untrimmed.Trim().Equals("")) ? sd(Resource1.String26_2z_2) : sd(Resource1.String20);
 			}
 		}
 	}
@@ -324,7 +324,7 @@ public static partial class Misc {
 			: Visibility.Collapsed);
 		fp.lbl_no_files_here.Text = ((stoVedendoIlWorkspace || noFilesInQueue)
 			? (ListModule.ForAll(AllTabblesPredicate.Instance, fp.ats)
-				? Localize(Resource1.String22)
+				? sd(Resource1.String22)
 				: noFilesHereMessage(utenteHaCreatoAlmenoUnTag, fp, file_filter_untrimmed, stoVedendoIlWorkspace, null))
 			: "");
 	}

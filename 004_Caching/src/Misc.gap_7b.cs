@@ -657,3 +657,69 @@ public static partial class Misc
         }
     }
 }
+
+/// <summary>
+/// Settings and values of Misc that the settings file reads and writes.
+/// </summary>
+public static partial class Misc
+{
+    /// <summary>
+    /// The folder of the program's settings file and of the values it saves.
+    /// </summary>
+    public static string g_config_dir { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), gIsConfid ? "confidential" : "tabbles4");
+
+    public static string gFolderContainingMdfTabblesLocal { get; set; } = null;
+
+    /// <summary>
+    /// Some choice once the user has answered the popup that announces a new version.
+    /// </summary>
+    public static FSharpOption<bool> gDontWantToSeePopupNewVersionForOneMonth { get; set; } = null;
+
+    public static FSharpOption<DateTime> gLastShownPopupNewVersion { get; set; } = null;
+
+    public static bool gShowFilePaths { get; set; } = false;
+
+    public static bool gShowTabblesBelowFiles { get; set; } = true;
+
+    public static void create_tabble_dirs()
+    {
+        Directory.CreateDirectory(g_config_dir);
+    }
+
+    /// <summary>
+    /// Writes the document to a temporary file first and then moves it over the old one, so an
+    /// interrupted save does not leave a truncated settings file.
+    /// </summary>
+    public static void saveXml(System.Xml.Linq.XDocument doc, string path)
+    {
+        create_tabble_dirs();
+        string tmp = path + ".tmp";
+        doc.Save(tmp);
+        if (File.Exists(path))
+        {
+            File.Delete(path);
+        }
+        File.Move(tmp, path);
+    }
+
+    /// <summary>
+    /// The SQL Server credentials and connection string that the settings file holds.
+    /// </summary>
+    public sealed class connectionInfoFromConfig : FsStructural<connectionInfoFromConfig>
+    {
+        internal readonly FSharpOption<string> cifUsername;
+        internal readonly FSharpOption<string> cifPassword;
+        internal readonly FSharpOption<string> cifConnectionStringToSqlDirect;
+
+        public connectionInfoFromConfig(FSharpOption<string> cifUsername, FSharpOption<string> cifPassword, FSharpOption<string> cifConnectionStringToSqlDirect) : base(0)
+        {
+            this.cifUsername = cifUsername;
+            this.cifPassword = cifPassword;
+            this.cifConnectionStringToSqlDirect = cifConnectionStringToSqlDirect;
+        }
+
+        public FSharpOption<string> Username => cifUsername;
+        public FSharpOption<string> Password => cifPassword;
+        public FSharpOption<string> ConnectionStringToSqlDirect => cifConnectionStringToSqlDirect;
+    }
+}

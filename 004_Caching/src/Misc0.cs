@@ -17,7 +17,7 @@ public static partial class Misc0
     {
         FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
         return builder.Bind(FSharpAsync.Catch(computation), FSharpFunc<FSharpChoice<a, Exception>, FSharpAsync<a>>.FromConverter(result =>
-            builder.Bind(Tabbles_decl.Dispatch(), FSharpFunc<Unit, FSharpAsync<a>>.FromConverter(unitVar =>
+            builder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<a>>.FromConverter(unitVar =>
             {
                 FSharpChoice<a, Exception>.Choice2Of2 error = result as FSharpChoice<a, Exception>.Choice2Of2;
                 if (error != null)

@@ -201,7 +201,7 @@ public static partial class MiscAfterDb
     {
       // The switch to the background runs before the stored procedure, so the blocking database
       // call stays off the UI thread.
-      FSharpAsync<Unit> background = Tabbles_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> create = new CreateTabbleImport(uid, fsh, dd);
       return AsyncPrimitives.MakeAsync<Unit>(new AsyncCreateTabbleBinder(background, create));
     }
@@ -314,7 +314,7 @@ public static partial class MiscAfterDb
 
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> background = Tabbles_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> create = new ExtensionCreateTabble(uid, ext, idColorNew, dd);
       return AsyncPrimitives.MakeAsync<Unit>(new AsyncExtensionBinder(background, create));
     }

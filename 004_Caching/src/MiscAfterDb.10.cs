@@ -143,7 +143,7 @@ public static partial class MiscAfterDb
         internal StartupDelayLoop(FSharpFunc<Unit,FSharpAsync<Unit>> contIfItIsTime) { this.contIfItIsTime = contIfItIsTime; }
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
-            var computation = Tabbles_decl.Background();
+            var computation = Tabbles_decl.bg();
 
             FSharpFunc<Unit,FSharpAsync<Unit>> binder = new CriticalLastRunCheck(contIfItIsTime);
             return AsyncPrimitives.MakeAsync<Unit>(new BindCriticalUnit(computation, binder));
@@ -266,7 +266,7 @@ public static partial class MiscAfterDb
 
             if (theLicenseHasExpired)
                 {
-                string s = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.license_expired);
+                string s = Tabbles_decl.sd(TaggerLibCSharp.Resource1.license_expired);
 
                 // contIfNotShown is passed along, not invoked here. Whether it runs in this branch
                 // depends on showNagIfNotVisible.

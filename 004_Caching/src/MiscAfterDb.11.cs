@@ -383,7 +383,7 @@ public static partial class MiscAfterDb
             // from the database check, so a dry run reports what would happen without touching
             // metadata or panels.
             FSharpAsync<Unit> source = this.simulate ? ExtraTopLevelOperators.DefaultAsyncBuilder.Zero() :
-            AsyncPrimitives.MakeAsync<Unit>(new BindUnitStep(Tabbles_decl.Background(), new MoveFileThenUpdate(mor, lfOld, lfNew)));
+            AsyncPrimitives.MakeAsync<Unit>(new BindUnitStep(Tabbles_decl.bg(), new MoveFileThenUpdate(mor, lfOld, lfNew)));
             
             FSharpAsync<Unit> computation1 = source;         
 

@@ -46,7 +46,7 @@ public static partial class MiscAfterDb
         {
             // Switches to a background context before loading, so the database query does not
             // block the UI thread.
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<FSharpList<string>>> loader = new UserTabblesLoader(uid, dd);
             return AsyncPrimitives.MakeAsync<FSharpList<string>>(new AsyncBindListActivation(background, loader));
         }
@@ -169,7 +169,7 @@ public static partial class MiscAfterDb
             // so the user sees the message over it, and any other code closes the dialog.
             if (error == 1)
             {
-                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.youAreNotSupervisor2), Tabbles_decl.Localize(Resource1.error), wnd, MessageBoxButton.OK, false);
+                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.youAreNotSupervisor2), Tabbles_decl.sd(Resource1.error), wnd, MessageBoxButton.OK, false);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             wnd.Close();

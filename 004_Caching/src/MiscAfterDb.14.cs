@@ -291,7 +291,7 @@ public static partial class MiscAfterDb
         internal static void Invoke(object s, RoutedEventArgs ea)
         {
             // Both strings go through Localize, so the text follows the current UI language.
-            popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.sharing), Tabbles_decl.Localize(Resource1.rightClickTabbleAndClickSharing2), popupKind.PkNormal, Misc.popupColor.PopupColorOneClickTagging);
+            popup.showPopupNoLists(Tabbles_decl.sd(Resource1.sharing), Tabbles_decl.sd(Resource1.rightClickTabbleAndClickSharing2), popupKind.PkNormal, Misc.popupColor.PopupColorOneClickTagging);
         }
     }
 

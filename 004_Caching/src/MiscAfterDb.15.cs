@@ -187,7 +187,7 @@ public static partial class MiscAfterDb
         {
             // Moving to a background thread comes first, so the critical section and the cache
             // refresh do not block the UI thread that raised the click.
-            FSharpAsync<Unit> a = Tabbles_decl.Background();
+            FSharpAsync<Unit> a = Tabbles_decl.bg();
             var b = new CriticalSectionStep(
                         rebuildAllFilePanelsAndSideTrees_updateCacheBefore);
             return AsyncPrimitives.MakeAsync<Unit>(

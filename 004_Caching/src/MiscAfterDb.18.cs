@@ -346,11 +346,11 @@ internal sealed class ShowImportResultMessage : FSharpFunc<Unit, FSharpAsync<Uni
     // Migration and plain import differ only in the localized text shown. Both branches produce
     // the same empty async step.
     if (wasDbMigrationFromTabbles3) {
-        _ = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.importTabbles3Completed2), Tabbles_decl.Localize(Resource1.success), null, MessageBoxButton.OK, false);
+        _ = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.importTabbles3Completed2), Tabbles_decl.sd(Resource1.success), null, MessageBoxButton.OK, false);
         messageStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     else {
-        _ = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.importXmlFinished), Tabbles_decl.Localize(Resource1.success), null, MessageBoxButton.OK, false);
+        _ = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.importXmlFinished), Tabbles_decl.sd(Resource1.success), null, MessageBoxButton.OK, false);
         messageStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     FSharpAsync<Unit> computation1 = messageStep;

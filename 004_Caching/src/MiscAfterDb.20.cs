@@ -318,9 +318,9 @@ public static partial class MiscAfterDb {
   /// </summary>
   [Serializable]
   internal sealed class EnqueueCategorizationTask : FSharpFunc<Unit, Unit> {
-    public WorkTask newTask;
+    public Tabbles_decl.task newTask;
 
-    internal EnqueueCategorizationTask(WorkTask newTask) {
+    internal EnqueueCategorizationTask(Tabbles_decl.task newTask) {
       this.newTask = newTask;
     }
 
@@ -328,7 +328,7 @@ public static partial class MiscAfterDb {
       // The queue is replaced by a new list with the task appended at the end, so tasks are taken
       // in the order they were enqueued. The wait handle is set only after the append, so the
       // woken worker thread finds the new task already in the list.
-      Misc.gFolderCategorizationTasks = Operators.op_Append(Misc.gFolderCategorizationTasks, FSharpList<WorkTask>.Cons(newTask, FSharpList<WorkTask>.Empty));
+      Misc.gFolderCategorizationTasks = Operators.op_Append(Misc.gFolderCategorizationTasks, FSharpList<Tabbles_decl.task>.Cons(newTask, FSharpList<Tabbles_decl.task>.Empty));
       ((EventWaitHandle)Misc.gAwakeThreadCategorizationTasks).Set();
 
       return null;

@@ -48,7 +48,7 @@ public static partial class MiscAfterDb
       // The list item's progress bar is handed to the task so the running task can report into it,
       // which is why it is created before the task.
       var ucTaskListItemLocal = new TaggerLibCSharp.ucTaskListItem();
-      var task = Tabbles_decl.WorkTask.NewTaTagOrUntagThisFolderWithTheseLabelsRecursively(
+      var task = Tabbles_decl.task.NewTaTagOrUntagThisFolderWithTheseLabelsRecursively(
            new Tabbles_decl.taskTagFolder(
                FSharpList<Tabbles_decl.phTag>.Cons(tagAppenaCreato, FSharpList<Tabbles_decl.phTag>.Empty),
                fiFolder,
@@ -119,7 +119,7 @@ public static partial class MiscAfterDb
       var fiFolder = new Tabbles_decl.fileInDbFormat(folderPath, Environment.MachineName, ud.udOrganization, true);
       // Dispatch switches to the UI thread before the next step, which creates WPF controls and
       // adds them to the task window's list; touching them from a worker thread would throw.
-      FSharpAsync<Unit> toUiThread = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> toUiThread = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> tagFolder = new TagFolderTaskAsync(tagAppenaCreato, fiFolder);
       return AsyncPrimitives.MakeAsync<Unit>(new BindStepAsync(toUiThread, tagFolder));
     }
@@ -198,8 +198,8 @@ public static partial class MiscAfterDb
       if (ruleAlreadyExists)
       {
         popup.showPopup(
-          Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong),
-          Tabbles_decl.Localize(TaggerLibCSharp.Resource1.ruleAlreadyExists),
+          Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong),
+          Tabbles_decl.sd(TaggerLibCSharp.Resource1.ruleAlreadyExists),
           FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
         notifyStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
@@ -208,13 +208,13 @@ public static partial class MiscAfterDb
         Tabbles_decl.logicalRule rule = createdRule.Value;
         FSharpAsync<Unit> editRule = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new OpenRulesDialogStep(uid, rule));
         var buttons = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-          new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.editRule2), editRule),
+          new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(TaggerLibCSharp.Resource1.editRule2), editRule),
           FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
         // The localized text carries the placeholder "(F)", which is replaced with the folder
         // path; if the resource lacks it, the message shows no path.
-        string message = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.newTaggingRulesCreated_2).Replace("(F)", folderPath);
+        string message = Tabbles_decl.sd(TaggerLibCSharp.Resource1.newTaggingRulesCreated_2).Replace("(F)", folderPath);
         popup.showPopup3(
-          Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong),
+          Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong),
           message,
           buttons,
           Tabbles_decl.popupKind.PkNormal,

@@ -243,7 +243,7 @@ public static partial class MiscAfterDb
             // before that step reads it. It advances whatever bool the previous call produced.
             iTag.contents++;
             // In ProgressUpdateStep the bar is written only after this async completes.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> part = new ProgressUpdateStep(uid, ud, task, iTag, countTagsF, folderPath, newTagName);
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new AsyncBindNext(computation, part));
         }
@@ -436,12 +436,12 @@ public static partial class MiscAfterDb
     [Serializable]
     internal sealed class RemoveTaskStep : FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>>
     {
-        public Tabbles_decl.WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public FSharpFunc<Tabbles_decl.WorkTask, Microsoft.FSharp.Control.FSharpAsync<Unit>> removeTaskFromWnd;
+        public FSharpFunc<Tabbles_decl.task, Microsoft.FSharp.Control.FSharpAsync<Unit>> removeTaskFromWnd;
 
         [DebuggerNonUserCode]
-        internal RemoveTaskStep(Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, Microsoft.FSharp.Control.FSharpAsync<Unit>> removeTaskFromWnd)
+        internal RemoveTaskStep(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, Microsoft.FSharp.Control.FSharpAsync<Unit>> removeTaskFromWnd)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;
@@ -480,8 +480,8 @@ public static partial class MiscAfterDb
     {
         public FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-        public Tabbles_decl.WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public FSharpFunc<Tabbles_decl.WorkTask, Microsoft.FSharp.Control.FSharpAsync<Unit>> removeTaskFromWnd;
+        public FSharpFunc<Tabbles_decl.task, Microsoft.FSharp.Control.FSharpAsync<Unit>> removeTaskFromWnd;
     }
 }

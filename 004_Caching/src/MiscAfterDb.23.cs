@@ -10,7 +10,7 @@ public static partial class MiscAfterDb
     internal sealed partial class RebuildCacheThenContinue : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         [DebuggerNonUserCode]
-        internal RebuildCacheThenContinue(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd)
+        internal RebuildCacheThenContinue(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -57,7 +57,7 @@ public static partial class MiscAfterDb
     internal sealed class UpdateCacheAfterImport : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         [DebuggerNonUserCode]
-        internal UpdateCacheAfterImport(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd)
+        internal UpdateCacheAfterImport(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -76,9 +76,9 @@ public static partial class MiscAfterDb
 
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-        public Tabbles_decl.WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
     }
 
     [Serializable]
@@ -128,7 +128,7 @@ public static partial class MiscAfterDb
     {
         [DebuggerNonUserCode]
         internal CreateTagsForFolders(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-            Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, Tabbles_decl.userData ud,
+            Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, Tabbles_decl.userData ud,
             Tabbles_decl.taskCreateTagsWithFolderNamesAndThenTagFolders task)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
@@ -163,9 +163,9 @@ public static partial class MiscAfterDb
 
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-        public Tabbles_decl.WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
         public Tabbles_decl.userData uid;
 
@@ -325,7 +325,7 @@ public static partial class MiscAfterDb
         [DebuggerNonUserCode]
         public override Unit Invoke(Unit unitVar0)
         {
-            popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.error), Tabbles_decl.Localize(Resource1.noAccessRightsToDatabase), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+            popup.showPopupNoLists(Tabbles_decl.sd(Resource1.error), Tabbles_decl.sd(Resource1.noAccessRightsToDatabase), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
             return null;
         }
 
@@ -343,7 +343,7 @@ public static partial class MiscAfterDb
         [DebuggerNonUserCode]
         public override Unit Invoke(Unit unitVar0)
         {
-            popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.error), Tabbles_decl.Localize(Resource1.zipFileCorrupted), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+            popup.showPopupNoLists(Tabbles_decl.sd(Resource1.error), Tabbles_decl.sd(Resource1.zipFileCorrupted), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
             return null;
         }
 
@@ -410,12 +410,12 @@ public static partial class MiscAfterDb
     [Serializable]
     internal sealed class RemoveTaskAndFinish : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Tabbles_decl.WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
         [DebuggerNonUserCode]
-        internal RemoveTaskAndFinish(Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd)
+        internal RemoveTaskAndFinish(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;

@@ -22,12 +22,12 @@ public static partial class MiscAfterDb
   internal sealed class ImportXmlStartStep : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-    public Tabbles_decl.WorkTask nextTask;
-    public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public Tabbles_decl.task nextTask;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
     public ProgressBar progressBar;
     public string name;
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal ImportXmlStartStep(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, ProgressBar progressBar, string name)
+    internal ImportXmlStartStep(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, ProgressBar progressBar, string name)
     {
       this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
       this.nextTask = nextTask;
@@ -40,7 +40,7 @@ public static partial class MiscAfterDb
       // Shows the progress window before the popup so the start notice appears over a visible
       // progress display.
       wndCatProgress.posizionaEMostra();
-      popup.showPopupNoLists(Localize(TaggerLibCSharp.Resource1.infoShort), Localize(TaggerLibCSharp.Resource1.startedImportingDb2), popupKind.PkNormal, popupColor.PopupColorNormal);
+      popup.showPopupNoLists(sd(TaggerLibCSharp.Resource1.infoShort), sd(TaggerLibCSharp.Resource1.startedImportingDb2), popupKind.PkNormal, popupColor.PopupColorNormal);
       FSharpFunc<Unit, FSharpAsync<bool>> cancelCheck = MiscAfterDb.DelayedCriticalCheck.DelayedCriticalInstance;
       FSharpFunc<Unit, Unit> onDone = MiscAfterDb.ImportDoneNotifier.acfr;
       FSharpFunc<Unit, Unit> onFailure = MiscAfterDb.ImportFailureNotifier.acfs;

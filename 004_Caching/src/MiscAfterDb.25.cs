@@ -92,7 +92,7 @@ public static partial class MiscAfterDb {
       // The session user data is read before Background so the same values are used for the admin
       // credentials passed to addUserSupervised.
       var uid = Misc.getUid();
-      var part1 = Tabbles_decl.Background();
+      var part1 = Tabbles_decl.bg();
       var part2 = new CreateUserSupervised(u, dd, uid);
       return AsyncPrimitives.MakeAsync<Tuple<int, int, int?>>(new BindThenCreateUser(part1, part2));
     }

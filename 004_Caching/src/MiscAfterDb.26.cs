@@ -28,7 +28,7 @@ public static partial class MiscAfterDb {
                 // Old colour ids are translated through the map built beforehand, so the map must
                 // cover every colour id used by a tag.
                 int idColorNew = Misc.itemDic<int, int>(colIndexOfOldIndex, tag.tagIdColorOld);
-                match_res = bind<FSharpOption<string>, Unit>(sqlServerInterop.ccr_toDel<FSharpOption<string>>(FuncConvert.FromFunc(new Func<tabblesEntities, FSharpAsync<FSharpOption<string>>>(dd => delay<FSharpOption<string>>(() => bind<Unit, FSharpOption<string>>(Tabbles_decl.Background(), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<FSharpOption<string>>>(unit => {
+                match_res = bind<FSharpOption<string>, Unit>(sqlServerInterop.ccr_toDel<FSharpOption<string>>(FuncConvert.FromFunc(new Func<tabblesEntities, FSharpAsync<FSharpOption<string>>>(dd => delay<FSharpOption<string>>(() => bind<Unit, FSharpOption<string>>(Tabbles_decl.bg(), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<FSharpOption<string>>>(unit => {
                     return dd.createOrUpdateTag(uid.udUserName, uid.udPassword, tag.tagName, tag.tagNote, tag.tagAssociations, ((int?)idColorNew), ((int?)tag.tagId), null, null);
                 }))))))), FuncConvert.FromFunc(new Func<FSharpOption<string>, FSharpAsync<Unit>>(res => {
                     if (res == null)
@@ -42,7 +42,7 @@ public static partial class MiscAfterDb {
                 // Counted after the tag is written or skipped, so skipped system tags still
                 // advance the bar.
                 iTag.contents = iTag.contents + 1;
-                return bind<Unit, Unit>(Tabbles_decl.Dispatch(), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(unitDisp => {
+                return bind<Unit, Unit>(Tabbles_decl.disp(), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(unitDisp => {
                     // Guards against dividing by zero when the list is empty; with no tags the bar
                     // is never touched.
                     if (countTagsF > 0.0)
@@ -55,7 +55,7 @@ public static partial class MiscAfterDb {
     public static FSharpAsync<Unit> importa_extensions(Tabbles_decl.userData uid, Dictionary<int, int> colIndexOfOldIndex, FSharpList<Db.FromTabbles3.fextension2> lext) {
         return async_for_each(lext, FuncConvert.FromFunc(new Func<FromTabbles3.fextension2, FSharpAsync<Unit>>(ext => bind<Unit, Unit>(CheckAbortAsync(null), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(_ => {
             int idColorNew = Misc.itemDic<int, int>(colIndexOfOldIndex, ext.idColor);
-            return sqlServerInterop.ccr_toDel<Unit>(FuncConvert.FromFunc(new Func<tabblesEntities, FSharpAsync<Unit>>(dd => delay<Unit>(() => bind<Unit, Unit>(Tabbles_decl.Background(), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(unit => {
+            return sqlServerInterop.ccr_toDel<Unit>(FuncConvert.FromFunc(new Func<tabblesEntities, FSharpAsync<Unit>>(dd => delay<Unit>(() => bind<Unit, Unit>(Tabbles_decl.bg(), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(unit => {
                 byte? sqlCode1 = null;
                 byte? sqlCode2 = null;
                 byte? dum = null;

@@ -17,16 +17,16 @@ public static partial class MiscAfterDb {
     /// </summary>
     internal sealed class ImportAtrulesStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public WorkTask nextTask;
-        public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public ProgressBar progressBar;
         public Db.FromTabbles3.ReturnValueExportDb res;
         public Dictionary<int, int> idNewUserOfIdOldUser;
 
         internal ImportAtrulesStep(
           FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore
-          , WorkTask nextTask
-          , FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd
+          , Tabbles_decl.task nextTask
+          , FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd
           , ProgressBar progressBar, Db.FromTabbles3.ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser) {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -119,8 +119,8 @@ public static partial class MiscAfterDb {
 
     internal sealed partial class ImportTabblesState : FSharpFunc<Unit, FSharpAsync<Unit>> {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public WorkTask nextTask;
-        public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public userData uid;
         public ProgressBar progressBar;
         public Db.FromTabbles3.ReturnValueExportDb res;
@@ -129,8 +129,8 @@ public static partial class MiscAfterDb {
 
         internal ImportTabblesState(
               FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore
-              , WorkTask nextTask
-              , FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid
+              , Tabbles_decl.task nextTask
+              , FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid
               , ProgressBar progressBar, Db.FromTabbles3.ReturnValueExportDb res, Dictionary<string, string> pathOfDiskId
               , Dictionary<int, int> idNewUserOfIdOldUser) {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
@@ -172,8 +172,8 @@ public static partial class MiscAfterDb {
 
     internal sealed class ImportTabbleChildrenStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public WorkTask nextTask;
-        public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public userData uid;
         public ProgressBar progressBar;
         public Db.FromTabbles3.ReturnValueExportDb res;
@@ -182,8 +182,8 @@ public static partial class MiscAfterDb {
 
         internal ImportTabbleChildrenStep(
               FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore
-              , WorkTask nextTask
-              , FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid
+              , Tabbles_decl.task nextTask
+              , FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid
               , ProgressBar progressBar, Db.FromTabbles3.ReturnValueExportDb res, Dictionary<string, string> pathOfDiskId
               , Dictionary<int, int> idNewUserOfIdOldUser) {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
@@ -264,8 +264,8 @@ public static partial class MiscAfterDb {
     /// </summary>
     internal sealed class ImportFextensionsStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public WorkTask nextTask;
-        public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public userData uid;
         public ProgressBar progressBar;
         public Db.FromTabbles3.ReturnValueExportDb res;
@@ -275,8 +275,8 @@ public static partial class MiscAfterDb {
 
         internal ImportFextensionsStep(
               FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore
-              , WorkTask nextTask
-              , FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid
+              , Tabbles_decl.task nextTask
+              , FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid
               , ProgressBar progressBar, Db.FromTabbles3.ReturnValueExportDb res, Dictionary<string, string> pathOfDiskId
               , Dictionary<int, int> idNewUserOfIdOldUser, Dictionary<int, int> colIndexOfOldIndex) {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;

@@ -12,8 +12,8 @@ public static partial class MiscAfterDb
     internal sealed class TagImportStep2 : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public ProgressBar progressBar;
         public Db.FromTabbles3.ReturnValueExportDb res;
@@ -24,8 +24,8 @@ public static partial class MiscAfterDb
         [DebuggerNonUserCode]
         internal TagImportStep2(
             FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-            Tabbles_decl.WorkTask nextTask,
-            FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd,
+            Tabbles_decl.task nextTask,
+            FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd,
             Tabbles_decl.userData uid,
             ProgressBar progressBar,
             Db.FromTabbles3.ReturnValueExportDb res,
@@ -106,8 +106,8 @@ public static partial class MiscAfterDb
     internal sealed class RebuildTagsStep : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public ProgressBar progressBar;
         public Db.FromTabbles3.ReturnValueExportDb res;
@@ -118,8 +118,8 @@ public static partial class MiscAfterDb
         [DebuggerNonUserCode]
         internal RebuildTagsStep(
             FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-            Tabbles_decl.WorkTask nextTask,
-            FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd,
+            Tabbles_decl.task nextTask,
+            FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd,
             Tabbles_decl.userData uid,
             ProgressBar progressBar,
             Db.FromTabbles3.ReturnValueExportDb res,
@@ -143,7 +143,7 @@ public static partial class MiscAfterDb
             // The async moves onto a background thread before the long tag loop runs. Without this
             // the loop could run on the WPF UI thread and freeze the window while the progress bar
             // updates.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder =
                 new TagImportStep2(
                     rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
@@ -202,8 +202,8 @@ public static partial class MiscAfterDb
     internal sealed class ColorImportStep : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public ProgressBar progressBar;
         public Db.FromTabbles3.ReturnValueExportDb res;
@@ -213,8 +213,8 @@ public static partial class MiscAfterDb
         [DebuggerNonUserCode]
         internal ColorImportStep(
             FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-            Tabbles_decl.WorkTask nextTask,
-            FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd,
+            Tabbles_decl.task nextTask,
+            FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd,
             Tabbles_decl.userData uid,
             ProgressBar progressBar,
             Db.FromTabbles3.ReturnValueExportDb res,
@@ -302,8 +302,8 @@ public static partial class MiscAfterDb
     internal sealed class GroupUserImportStep : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public ProgressBar progressBar;
         public Db.FromTabbles3.ReturnValueExportDb res;
@@ -313,8 +313,8 @@ public static partial class MiscAfterDb
         [DebuggerNonUserCode]
         internal GroupUserImportStep(
             FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-            Tabbles_decl.WorkTask nextTask,
-            FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd,
+            Tabbles_decl.task nextTask,
+            FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd,
             Tabbles_decl.userData uid,
             ProgressBar progressBar,
             Db.FromTabbles3.ReturnValueExportDb res,
@@ -399,8 +399,8 @@ public static partial class MiscAfterDb
     internal sealed partial class ImportContext : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public ProgressBar progressBar;
         public Db.FromTabbles3.ReturnValueExportDb res;
@@ -409,8 +409,8 @@ public static partial class MiscAfterDb
         [DebuggerNonUserCode]
         internal ImportContext(
             FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-            Tabbles_decl.WorkTask nextTask,
-            FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd,
+            Tabbles_decl.task nextTask,
+            FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd,
             Tabbles_decl.userData uid,
             ProgressBar progressBar,
             Db.FromTabbles3.ReturnValueExportDb res,

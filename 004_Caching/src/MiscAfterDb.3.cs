@@ -115,15 +115,15 @@ public static partial class MiscAfterDb
     {
       // A null tail means the list is empty, so each message is added only when its list holds at
       // least one entry.
-      string a = files_not_found.contents.TailOrNull == null ? "" : Tabbles_decl.Localize(TaggerLibCSharp.Resource1.someFiles1);
-      string b = files_canceled.contents.TailOrNull == null ? "" : Tabbles_decl.Localize(TaggerLibCSharp.Resource1.someFiles2);
-      string c = filesOnUnmountedDisks.contents.TailOrNull == null ? "" : Tabbles_decl.Localize(TaggerLibCSharp.Resource1.someFiles3);
+      string a = files_not_found.contents.TailOrNull == null ? "" : Tabbles_decl.sd(TaggerLibCSharp.Resource1.someFiles1);
+      string b = files_canceled.contents.TailOrNull == null ? "" : Tabbles_decl.sd(TaggerLibCSharp.Resource1.someFiles2);
+      string c = filesOnUnmountedDisks.contents.TailOrNull == null ? "" : Tabbles_decl.sd(TaggerLibCSharp.Resource1.someFiles3);
       string str = string.Concat(a, b, c);
       // The popup appears only if some message has non-blank text. The file panel thread is woken
       // either way.
       if (!string.Equals(str.Trim(), ""))
       {
-        popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), str, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+        popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), str, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
       }
       Misc.wakeUpThreadWhoUpdatesFilePanel();
       return null;

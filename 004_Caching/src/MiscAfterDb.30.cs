@@ -52,13 +52,13 @@ public static partial class MiscAfterDb
     internal sealed class ApplyPathMapStep : FSharpFunc<FSharpOption<Dictionary<string, string>>, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public ProgressBar progressBar;
         public FromTabbles3.ReturnValueExportDb res;
 
-        internal ApplyPathMapStep(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, ProgressBar progressBar, FromTabbles3.ReturnValueExportDb res)
+        internal ApplyPathMapStep(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, ProgressBar progressBar, FromTabbles3.ReturnValueExportDb res)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -109,14 +109,14 @@ public static partial class MiscAfterDb
     internal sealed partial class ImportWithAbortCheck : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public ProgressBar progressBar;
         public FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo;
         public FromTabbles3.ReturnValueExportDb res;
 
-        internal ImportWithAbortCheck(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, ProgressBar progressBar, FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo, FromTabbles3.ReturnValueExportDb res)
+        internal ImportWithAbortCheck(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, ProgressBar progressBar, FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo, FromTabbles3.ReturnValueExportDb res)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -148,14 +148,14 @@ public static partial class MiscAfterDb
     internal sealed class BackgroundThenImportStep : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public ProgressBar progressBar;
         public FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo;
         public FromTabbles3.ReturnValueExportDb res;
 
-        internal BackgroundThenImportStep(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, ProgressBar progressBar, FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo, FromTabbles3.ReturnValueExportDb res)
+        internal BackgroundThenImportStep(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, ProgressBar progressBar, FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo, FromTabbles3.ReturnValueExportDb res)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -171,7 +171,7 @@ public static partial class MiscAfterDb
             // Tabbles_decl.Background switches execution off the calling thread. Everything bound
             // after it, the whole import, runs in the background, while the message boxes above
             // run before this switch.
-            var toBackground = Tabbles_decl.Background();
+            var toBackground = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> next = new ImportWithAbortCheck(rebuildAllFilePanelsAndSideTrees_updateCacheBefore, nextTask, removeTaskFromWnd, uid, this.progressBar, abortIfUserAskedTo, res);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindAfterBackgroundStep(toBackground, next));
         }
@@ -201,15 +201,15 @@ public static partial class MiscAfterDb
     internal sealed class MigrationResultHandler : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public string superUserName;
         public ProgressBar progressBar;
         public FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo;
         public MiscAfterDb.migrateCommandTabbles3Result res;
 
-        internal MigrationResultHandler(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, string superUserName, ProgressBar progressBar, FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo, MiscAfterDb.migrateCommandTabbles3Result res)
+        internal MigrationResultHandler(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, string superUserName, ProgressBar progressBar, FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo, MiscAfterDb.migrateCommandTabbles3Result res)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -232,7 +232,7 @@ public static partial class MiscAfterDb
                 // The message box is shown before the task is removed, so the user sees the error
                 // while the task is still listed. The removal and logging only run when the
                 // returned async is started.
-                TaggerLibCSharp.MessageBox.Show(ex.Message, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), null, System.Windows.MessageBoxButton.OK, false);
+                TaggerLibCSharp.MessageBox.Show(ex.Message, Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), null, System.Windows.MessageBoxButton.OK, false);
                 // On every failure path the task is taken off the window's task list, so a failed
                 // migration never leaves a stale entry behind.
                 var removal = removeTaskFromWnd.Invoke(nextTask);
@@ -259,7 +259,7 @@ public static partial class MiscAfterDb
             {
                 // The {U} placeholder in the localized text is replaced with the admin user name
                 // the user typed, so the message names the account that was checked.
-                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.inTabbles3NoUserFound).Replace("{U}", superUserName), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), null, System.Windows.MessageBoxButton.OK, false);
+                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.inTabbles3NoUserFound).Replace("{U}", superUserName), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), null, System.Windows.MessageBoxButton.OK, false);
                 var removal = removeTaskFromWnd.Invoke(nextTask);
                 FSharpFunc<Unit, FSharpAsync<Unit>> done = UnitAsyncWrapperTwo.UnitAsyncInstanceTwo;
                 return AsyncPrimitives.MakeAsync<Unit>(new UnitBindStepFour(removal, done));
@@ -267,7 +267,7 @@ public static partial class MiscAfterDb
 
             // This is the fallback for every positive error code other than 1, so a new error code
             // added later would show the not-an-admin message unless it gets its own branch.
-            TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.inTabbles3NotSuperUser).Replace("{U}", superUserName), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), null, System.Windows.MessageBoxButton.OK, false);
+            TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.inTabbles3NotSuperUser).Replace("{U}", superUserName), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), null, System.Windows.MessageBoxButton.OK, false);
             var removeTask = removeTaskFromWnd.Invoke(nextTask);
             FSharpFunc<Unit, FSharpAsync<Unit>> finish = UnitAsyncWrapperThree.UnitAsyncInstanceThree;
             return AsyncPrimitives.MakeAsync<Unit>(new UnitBindStepFive(removeTask, finish));
@@ -294,8 +294,8 @@ public static partial class MiscAfterDb
     internal sealed partial class DbImportContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public string superUserPwd;
         public string superUserName;
@@ -303,7 +303,7 @@ public static partial class MiscAfterDb
         public string connectionString;
         public FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo;
 
-        internal DbImportContinuation(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, string superUserPwd, string superUserName, ProgressBar progressBar, string connectionString, FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo)
+        internal DbImportContinuation(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, string superUserPwd, string superUserName, ProgressBar progressBar, string connectionString, FSharpFunc<Unit, FSharpAsync<Unit>> abortIfUserAskedTo)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;

@@ -36,8 +36,8 @@ public static partial class MiscAfterDb
     internal sealed class DbImportWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public string superUserPwd;
         public string superUserName;
@@ -45,7 +45,7 @@ public static partial class MiscAfterDb
         public string connectionString;
 
         internal DbImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-            Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd,
+            Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd,
             Tabbles_decl.userData uid, string superUserPwd, string superUserName,
             System.Windows.Controls.ProgressBar progressBar, string connectionString)
         {
@@ -65,8 +65,8 @@ public static partial class MiscAfterDb
             // removed from the window, so it is never left pending.
             if (!uid.udIsSuperuser)
             {
-                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.youAreNotSupervisor2),
-                    Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), (Window)null, MessageBoxButton.OK, false);
+                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.youAreNotSupervisor2),
+                    Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), (Window)null, MessageBoxButton.OK, false);
 
                 // The task removal is bound to a no-op continuation, so after the message the
                 // workflow ends without touching the progress window or the database.
@@ -80,15 +80,15 @@ public static partial class MiscAfterDb
             // DbImportStarter.
             Misc.wndCatProgress.posizionaEMostra();
 
-            popup.showPopupNoLists(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoShort),
-                Tabbles_decl.Localize(TaggerLibCSharp.Resource1.startedImportingDb2),
+            popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort),
+                Tabbles_decl.sd(TaggerLibCSharp.Resource1.startedImportingDb2),
                 Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
 
             FSharpFunc<Unit, FSharpAsync<Unit>> importRunner = MiscAfterDb.DbImportPrelude.ImportRunnerInstance;
             // Everything after this bind runs off the UI thread, so the import continuation must
             // not touch WPF controls such as progressBar directly without going back through the
             // dispatcher.
-            FSharpAsync<Unit> toBackground = Tabbles_decl.Background();
+            FSharpAsync<Unit> toBackground = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new MiscAfterDb.DbImportContinuation(
                 rebuildAllFilePanelsAndSideTrees_updateCacheBefore, nextTask, removeTaskFromWnd, uid,
                 superUserPwd, superUserName, progressBar, connectionString, importRunner);
@@ -121,8 +121,8 @@ public static partial class MiscAfterDb
     internal sealed class DbImportStarter : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData uid;
         public string superUserPwd;
         public string superUserName;
@@ -130,7 +130,7 @@ public static partial class MiscAfterDb
         public string connectionString;
 
         internal DbImportStarter(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-            Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd,
+            Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd,
             Tabbles_decl.userData uid, string superUserPwd, string superUserName,
             System.Windows.Controls.ProgressBar progressBar, string connectionString)
         {
@@ -148,7 +148,7 @@ public static partial class MiscAfterDb
         {
             // Dispatch runs first so that the supervisor check, the message box and the progress
             // window in DbImportWorkflow execute on the UI thread.
-            FSharpAsync<Unit> d = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> d = Tabbles_decl.disp();
 
             FSharpFunc<Unit, FSharpAsync<Unit>> d2 = new MiscAfterDb.DbImportWorkflow(
                 rebuildAllFilePanelsAndSideTrees_updateCacheBefore, nextTask, removeTaskFromWnd, uid,
@@ -211,9 +211,9 @@ public static partial class MiscAfterDb
             // Same text as the ecUserExistsInOtherOrg case of UserCreationErrorNotice; every "{E}"
             // occurrence is replaced by the email, and if the template has none the text is shown
             // unchanged.
-            string t = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.userExistsInOtherOrg).Replace("{E}", email);
+            string t = Tabbles_decl.sd(TaggerLibCSharp.Resource1.userExistsInOtherOrg).Replace("{E}", email);
 
-            TaggerLibCSharp.MessageBox.Show(t, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error),
+            TaggerLibCSharp.MessageBox.Show(t, Tabbles_decl.sd(TaggerLibCSharp.Resource1.error),
                 (Window)null, MessageBoxButton.OK, false);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
@@ -266,7 +266,7 @@ public static partial class MiscAfterDb
                 // The only tag with a user-facing message: the localized text has its "{E}"
                 // placeholder replaced with the email that was rejected.
                 case dbFunctionsWithTransactions.resultSetUserDataInBatch.Tags.ecUserExistsInOtherOrg:
-                    t = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.userExistsInOtherOrg).
+                    t = Tabbles_decl.sd(TaggerLibCSharp.Resource1.userExistsInOtherOrg).
                         Replace("{E}", userEmail);
                     break;
                 case dbFunctionsWithTransactions.resultSetUserDataInBatch.Tags.ecUserExistsInSelectedOrg:
@@ -281,7 +281,7 @@ public static partial class MiscAfterDb
                     break;
             }
 
-            TaggerLibCSharp.MessageBox.Show(t, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error),
+            TaggerLibCSharp.MessageBox.Show(t, Tabbles_decl.sd(TaggerLibCSharp.Resource1.error),
                 (Window)null, MessageBoxButton.OK, false);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
@@ -310,11 +310,11 @@ public static partial class MiscAfterDb
     /// </summary>
     internal sealed class ImportErrorHandler : FSharpFunc<Exception, FSharpOption<FSharpAsync<Unit>>>
     {
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
-        internal ImportErrorHandler(Tabbles_decl.WorkTask nextTask,
-            FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd)
+        internal ImportErrorHandler(Tabbles_decl.task nextTask,
+            FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;
@@ -333,12 +333,12 @@ public static partial class MiscAfterDb
     /// </summary>
     internal sealed class AsyncTryWithImport : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public FSharpAsync<Unit> computation;
 
-        internal AsyncTryWithImport(Tabbles_decl.WorkTask nextTask,
-            FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, FSharpAsync<Unit> computation)
+        internal AsyncTryWithImport(Tabbles_decl.task nextTask,
+            FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, FSharpAsync<Unit> computation)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;

@@ -338,7 +338,7 @@ public static partial class MiscAfterDb
       Tabbles_decl.userData ud = Misc.getUid();
       // Switches to a background thread first, so the blocking stored-procedure call below never
       // runs on the UI thread.
-      FSharpAsync<Unit> background = Tabbles_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Tuple<int, int, int?>>> createUser = new SupervisedUserCreation(User, Database, ud);
       return AsyncPrimitives.MakeAsync<Tuple<int, int, int?>>(new TupleBindActivation(background, createUser));
     }

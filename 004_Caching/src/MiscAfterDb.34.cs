@@ -23,10 +23,10 @@ public static partial class MiscAfterDb {
 
     [Serializable]
     internal sealed class CopyUserAsync : FSharpFunc<Db4.user2, FSharpAsync<Unit>> {
-      public Sytador_decl.userData uid;
+      public Tabbles_decl.userData uid;
       public Dictionary<int, int> idNewUserOfIdOldUser;
       [DebuggerNonUserCode]
-      internal CopyUserAsync(Sytador_decl.userData uid, Dictionary<int, int> idNewUserOfIdOldUser) {
+      internal CopyUserAsync(Tabbles_decl.userData uid, Dictionary<int, int> idNewUserOfIdOldUser) {
         this.uid = uid;
         this.idNewUserOfIdOldUser = idNewUserOfIdOldUser;
       }
@@ -88,7 +88,7 @@ public static partial class MiscAfterDb {
 
       public override FSharpAsync<FSharpOption<int>> Invoke(Unit _arg121) {
           int? nullable = new int?();
-          Sytador_decl.userData userData = Misc.getUid();
+          Tabbles_decl.userData userData = Misc.getUid();
           int? returnedIdLogins = null;
           int? nullable3 = null;
           // createGroup reports through ref parameters: returnedIdLogins for authorization,
@@ -148,9 +148,9 @@ public static partial class MiscAfterDb {
       }
 
       public override FSharpAsync<FSharpOption<int>> Invoke(Unit unitVar) {
-        // Sytador_decl.Background() is bound first, so createGroup runs only after that
+        // Tabbles_decl.bg() is bound first, so createGroup runs only after that
         // computation has finished.
-        FSharpAsync<Unit> computation = Sytador_decl.Background();
+        FSharpAsync<Unit> computation = Tabbles_decl.bg();
         FSharpFunc<Unit, FSharpAsync<FSharpOption<int>>> binder = new MiscAfterDb.CreateGroupAndGetId(x, dd);
         return AsyncPrimitives.MakeAsync<FSharpOption<int>>(new MiscAfterDb.BindGroupIdAsync(computation, binder));
       }
@@ -221,10 +221,10 @@ public static partial class MiscAfterDb {
 
     [Serializable]
     internal sealed partial class UserGroupStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
-      public Sytador_decl.userData uid;
+      public Tabbles_decl.userData uid;
       public Db.FromTabbles4.groupAndUsers x;
       [DebuggerNonUserCode]
-      internal UserGroupStep(Sytador_decl.userData uid, Db.FromTabbles4.groupAndUsers x) {
+      internal UserGroupStep(Tabbles_decl.userData uid, Db.FromTabbles4.groupAndUsers x) {
         this.uid = uid;
         this.x = x;
       }
@@ -263,10 +263,10 @@ public static partial class MiscAfterDb {
 
     [Serializable]
     internal sealed class AddUserIfGroupExists : FSharpFunc<FSharpOption<int>, FSharpAsync<Unit>> {
-      public Sytador_decl.userData uid;
+      public Tabbles_decl.userData uid;
       public Db.FromTabbles4.groupAndUsers x;
       [DebuggerNonUserCode]
-      internal AddUserIfGroupExists(Sytador_decl.userData uid, Db.FromTabbles4.groupAndUsers x) {
+      internal AddUserIfGroupExists(Tabbles_decl.userData uid, Db.FromTabbles4.groupAndUsers x) {
         this.uid = uid;
         this.x = x;
       }
@@ -307,10 +307,10 @@ public static partial class MiscAfterDb {
 
     [Serializable]
     internal sealed class AddGroupUserAsync : FSharpFunc<Unit, FSharpAsync<Unit>> {
-      public Sytador_decl.userData uid;
+      public Tabbles_decl.userData uid;
       public Db.FromTabbles4.groupAndUsers x;
       [DebuggerNonUserCode]
-      internal AddGroupUserAsync(Sytador_decl.userData uid, Db.FromTabbles4.groupAndUsers x) {
+      internal AddGroupUserAsync(Tabbles_decl.userData uid, Db.FromTabbles4.groupAndUsers x) {
         this.uid = uid;
         this.x = x;
       }
@@ -343,9 +343,9 @@ public static partial class MiscAfterDb {
 
     [Serializable]
     internal sealed class AddGroupWithUsersAsync : FSharpFunc<Db.FromTabbles4.groupAndUsers, FSharpAsync<Unit>> {
-      public Sytador_decl.userData uid;
+      public Tabbles_decl.userData uid;
       [DebuggerNonUserCode]
-      internal AddGroupWithUsersAsync(Sytador_decl.userData uid) {
+      internal AddGroupWithUsersAsync(Tabbles_decl.userData uid) {
         this.uid = uid;
       }
 
@@ -382,9 +382,9 @@ public static partial class MiscAfterDb {
     internal sealed class CreateColorOrSelectAsync : FSharpFunc<Unit, FSharpAsync<int>> {
       public Db4.color col;
       public tabblesEntities dd;
-      public Sytador_decl.userData ud;
+      public Tabbles_decl.userData ud;
       [DebuggerNonUserCode]
-      internal CreateColorOrSelectAsync(Db4.color col, tabblesEntities dd, Sytador_decl.userData ud) {
+      internal CreateColorOrSelectAsync(Db4.color col, tabblesEntities dd, Tabbles_decl.userData ud) {
         this.col = col;
         this.dd = dd;
         this.ud = ud;

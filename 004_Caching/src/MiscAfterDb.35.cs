@@ -49,7 +49,7 @@ public static partial class MiscAfterDb
       // selected for whichever user is current at that moment.
       Tabbles_decl.userData uid = Misc.getUid();
       // Background moves the work off the caller's thread before the database call is made.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<int>> binder = new MiscAfterDb.CreateColorOrSelectAsync(col, dd, uid);
       return AsyncPrimitives.MakeAsync<int>(new MiscAfterDb.BindUnitToInt(computation, binder));
     }
@@ -292,7 +292,7 @@ public static partial class MiscAfterDb
     /// </summary>
     public override FSharpAsync<FSharpOption<string>> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<FSharpOption<string>>> binder = new MiscAfterDb.TagUpdateWorkflow(uid, tag, idColorNew, dd);
       return AsyncPrimitives.MakeAsync<FSharpOption<string>>(new MiscAfterDb.BindUnitToOptionString(computation, binder));
     }
@@ -433,7 +433,7 @@ public static partial class MiscAfterDb
       this.iTag.contents = this.iTag.contents + 1;
       // The bar is a WPF control, so ProgressBarUpdate has to run only after Dispatch has moved
       // execution onto the UI thread.
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new MiscAfterDb.ProgressBarUpdate(this.progressBar, this.iTag, this.countTagsF);
       return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.BindUnitStep4(computation, binder));
     }

@@ -139,7 +139,7 @@ public static partial class MiscAfterDb
             // The Dispatch computation runs before the bar is written because ProgressBar is a WPF
             // control and must be set from its own thread; the counter is incremented first so the
             // value shown already includes this row.
-            var computation = Tabbles_decl.Dispatch();
+            var computation = Tabbles_decl.disp();
             var part2 = new ProgressBarUpdater(progressBar, iTag, countTagsF);
             return AsyncPrimitives.MakeAsync<Unit>(new UnitBindAsync(computation, part2));
         }

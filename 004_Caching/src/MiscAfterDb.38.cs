@@ -15,7 +15,7 @@ public static partial class MiscAfterDb
             // of them. It happens before the dispatch, so the updater reads the count that
             // includes this rule.
             iRule.contents = iRule.contents + 1;
-            var dispatch = Tabbles_decl.Dispatch();
+            var dispatch = Tabbles_decl.disp();
             // countRulesF is a double so the progress fraction is computed without integer
             // division. For example, 3 of 4 rules gives 0.75 rather than 0.
             FSharpFunc<Unit, FSharpAsync<Unit>> updateProgress = new MiscAfterDb.RuleProgressUpdater(this.progressBar, iRule, countRulesF);
@@ -211,7 +211,7 @@ public static partial class MiscAfterDb
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // A null owner window means the message box is not tied to any open window.
-            TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.importXmlFinished), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.success), (Window)null, MessageBoxButton.OK, false);
+            TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.importXmlFinished), Tabbles_decl.sd(TaggerLibCSharp.Resource1.success), (Window)null, MessageBoxButton.OK, false);
             myLog.logPrint("migration from tabbles 3 finished.", null, false);
             var report = MiscAfterDb.sendNonCrashReportFromWithinTabbles("migration-from-tabbles-4-completed-ok");
             // The report is started separately and not awaited, so the migration finishes without
@@ -257,7 +257,7 @@ public static partial class MiscAfterDb
         {
             // The dispatch comes first, so the message box and log below run only after it has
             // completed.
-            var dispatch = Tabbles_decl.Dispatch();
+            var dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> notify = MiscAfterDb.MigrationCompletedNotifier.Instance;
             return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.NotifyBindStep(dispatch, notify));
         }

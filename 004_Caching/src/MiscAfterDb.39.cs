@@ -15,7 +15,7 @@ using atrule_tag = Db4.atrule_tag;
 using atrulePath2 = Db4.atrulePath2;
 using atrule_pattern = Db4.atrule_pattern;
 using tag = Db4.tag;
-using WorkTask = Tabbles_decl.WorkTask;
+using Tabbles_decl.task = Tabbles_decl.task;
 using userData = Tabbles_decl.userData;
 
 public static partial class MiscAfterDb
@@ -29,12 +29,12 @@ public static partial class MiscAfterDb
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-        public WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
         [DebuggerNonUserCode]
-        internal CacheResetThenRemoveTask(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd)
+        internal CacheResetThenRemoveTask(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -112,9 +112,9 @@ public static partial class MiscAfterDb
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-        public WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
         public ProgressBar progressBar;
 
@@ -127,7 +127,7 @@ public static partial class MiscAfterDb
         public Dictionary<int, int> idNewUserOfIdOldUser;
 
         [DebuggerNonUserCode]
-        internal AtruleImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, ProgressBar progressBar, ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser)
+        internal AtruleImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, ProgressBar progressBar, ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -221,9 +221,9 @@ public static partial class MiscAfterDb
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-        public WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
         public userData uid;
 
@@ -234,7 +234,7 @@ public static partial class MiscAfterDb
         public Dictionary<int, int> idNewUserOfIdOldUser;
 
         [DebuggerNonUserCode]
-        internal TabbleImportState(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser)
+        internal TabbleImportState(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -295,9 +295,9 @@ public static partial class MiscAfterDb
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-        public WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
         public userData uid;
 
@@ -308,7 +308,7 @@ public static partial class MiscAfterDb
         public Dictionary<int, int> idNewUserOfIdOldUser;
 
         [DebuggerNonUserCode]
-        internal TabbleImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser)
+        internal TabbleImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;
@@ -396,9 +396,9 @@ public static partial class MiscAfterDb
     {
         public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-        public WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
         public userData uid;
 
@@ -411,7 +411,7 @@ public static partial class MiscAfterDb
         public Dictionary<int, int> colIndexOfOldIndex;
 
         [DebuggerNonUserCode]
-        internal ColumnImportState(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser, Dictionary<int, int> colIndexOfOldIndex)
+        internal ColumnImportState(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser, Dictionary<int, int> colIndexOfOldIndex)
         {
             this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
             this.nextTask = nextTask;

@@ -72,9 +72,9 @@ public static partial class MiscAfterDb
   {
     public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-    public Tabbles_decl.WorkTask nextTask;
+    public Tabbles_decl.task nextTask;
 
-    public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
     public Tabbles_decl.userData uid;
 
@@ -86,7 +86,7 @@ public static partial class MiscAfterDb
 
     public System.Collections.Generic.Dictionary<int, int> colIndexOfOldIndex;
     [DebuggerNonUserCode]
-    internal ShortcutsImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, System.Windows.Controls.ProgressBar progressBar, Db.FromTabbles4.ReturnValueExportDb res, System.Collections.Generic.Dictionary<int, int> idNewUserOfIdOldUser, System.Collections.Generic.Dictionary<int, int> colIndexOfOldIndex)
+    internal ShortcutsImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, System.Windows.Controls.ProgressBar progressBar, Db.FromTabbles4.ReturnValueExportDb res, System.Collections.Generic.Dictionary<int, int> idNewUserOfIdOldUser, System.Collections.Generic.Dictionary<int, int> colIndexOfOldIndex)
     {
       this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
       this.nextTask = nextTask;
@@ -155,9 +155,9 @@ public static partial class MiscAfterDb
   {
     public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-    public Tabbles_decl.WorkTask nextTask;
+    public Tabbles_decl.task nextTask;
 
-    public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
     public Tabbles_decl.userData uid;
 
@@ -169,7 +169,7 @@ public static partial class MiscAfterDb
 
     public System.Collections.Generic.Dictionary<int, int> colIndexOfOldIndex;
     [DebuggerNonUserCode]
-    internal TagsImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, System.Windows.Controls.ProgressBar progressBar, Db.FromTabbles4.ReturnValueExportDb res, System.Collections.Generic.Dictionary<int, int> idNewUserOfIdOldUser, System.Collections.Generic.Dictionary<int, int> colIndexOfOldIndex)
+    internal TagsImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, System.Windows.Controls.ProgressBar progressBar, Db.FromTabbles4.ReturnValueExportDb res, System.Collections.Generic.Dictionary<int, int> idNewUserOfIdOldUser, System.Collections.Generic.Dictionary<int, int> colIndexOfOldIndex)
     {
       this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
       this.nextTask = nextTask;
@@ -225,9 +225,9 @@ public static partial class MiscAfterDb
   {
     public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-    public Tabbles_decl.WorkTask nextTask;
+    public Tabbles_decl.task nextTask;
 
-    public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
     public Tabbles_decl.userData uid;
 
@@ -239,7 +239,7 @@ public static partial class MiscAfterDb
 
     public System.Collections.Generic.Dictionary<int, int> colIndexOfOldIndex;
     [DebuggerNonUserCode]
-    internal TagsImportStart(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, System.Windows.Controls.ProgressBar progressBar, Db.FromTabbles4.ReturnValueExportDb res, System.Collections.Generic.Dictionary<int, int> idNewUserOfIdOldUser, System.Collections.Generic.Dictionary<int, int> colIndexOfOldIndex)
+    internal TagsImportStart(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, System.Windows.Controls.ProgressBar progressBar, Db.FromTabbles4.ReturnValueExportDb res, System.Collections.Generic.Dictionary<int, int> idNewUserOfIdOldUser, System.Collections.Generic.Dictionary<int, int> colIndexOfOldIndex)
     {
       this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
       this.nextTask = nextTask;
@@ -252,10 +252,10 @@ public static partial class MiscAfterDb
     }
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      // Before touching the tags, the workflow first binds to Tabbles_decl.Background().
+      // Before touching the tags, the workflow first binds to Tabbles_decl.bg().
       // Everything after this point, including the progress bar updates, runs in whatever context
       // that call leaves it in.
-      FSharpAsync<Unit> background = Tabbles_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       // The tag stage is passed as the binder, so it starts only once the switch has completed.
       FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new TagsImportWorkflow(rebuildAllFilePanelsAndSideTrees_updateCacheBefore, nextTask, removeTaskFromWnd, uid, progressBar, res, idNewUserOfIdOldUser, colIndexOfOldIndex);
       return AsyncPrimitives.MakeAsync(new AsyncBindStep5(background, continuation));
@@ -306,9 +306,9 @@ public static partial class MiscAfterDb
   {
     public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-    public Tabbles_decl.WorkTask nextTask;
+    public Tabbles_decl.task nextTask;
 
-    public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
     public Tabbles_decl.userData uid;
 
@@ -318,7 +318,7 @@ public static partial class MiscAfterDb
 
     public System.Collections.Generic.Dictionary<int, int> idNewUserOfIdOldUser;
     [DebuggerNonUserCode]
-    internal ColorsImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, System.Windows.Controls.ProgressBar progressBar, Db.FromTabbles4.ReturnValueExportDb res, System.Collections.Generic.Dictionary<int, int> idNewUserOfIdOldUser)
+    internal ColorsImportWorkflow(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData uid, System.Windows.Controls.ProgressBar progressBar, Db.FromTabbles4.ReturnValueExportDb res, System.Collections.Generic.Dictionary<int, int> idNewUserOfIdOldUser)
     {
       this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
       this.nextTask = nextTask;

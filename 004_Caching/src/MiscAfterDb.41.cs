@@ -44,9 +44,9 @@ public static partial class MiscAfterDb
 		{
 			public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-			public WorkTask nextTask;
+			public Tabbles_decl.task nextTask;
 
-			public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+			public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
 			public userData uid;
 
@@ -60,7 +60,7 @@ public static partial class MiscAfterDb
 			public Dictionary<int, int> idNewUserOfIdOldUser;
 
 			[DebuggerNonUserCode]
-			internal ExportGroupsAndUsers(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser)
+			internal ExportGroupsAndUsers(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res, Dictionary<int, int> idNewUserOfIdOldUser)
 			{
 				this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 				this.nextTask = nextTask;
@@ -136,9 +136,9 @@ public static partial class MiscAfterDb
 		{
 			public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-			public WorkTask nextTask;
+			public Tabbles_decl.task nextTask;
 
-			public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+			public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
 			public userData uid;
 
@@ -147,7 +147,7 @@ public static partial class MiscAfterDb
 			public ReturnValueExportDb res;
 
 			[DebuggerNonUserCode]
-			internal ExportUsers(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res)
+			internal ExportUsers(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res)
 			{
 				this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 				this.nextTask = nextTask;
@@ -204,9 +204,9 @@ public static partial class MiscAfterDb
 		{
 			public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-			public WorkTask nextTask;
+			public Tabbles_decl.task nextTask;
 
-			public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+			public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
 			public userData uid;
 
@@ -215,7 +215,7 @@ public static partial class MiscAfterDb
 			public ReturnValueExportDb res;
 
 			[DebuggerNonUserCode]
-			internal ClearCacheAndExportUsers(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res)
+			internal ClearCacheAndExportUsers(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res)
 			{
 				this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 				this.nextTask = nextTask;
@@ -265,9 +265,9 @@ public static partial class MiscAfterDb
 		{
 			public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-			public WorkTask nextTask;
+			public Tabbles_decl.task nextTask;
 
-			public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+			public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
 			public userData uid;
 
@@ -276,7 +276,7 @@ public static partial class MiscAfterDb
 			public ReturnValueExportDb res;
 
 			[DebuggerNonUserCode]
-			internal WaitAndMigrate(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res)
+			internal WaitAndMigrate(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, ProgressBar progressBar, ReturnValueExportDb res)
 			{
 				this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 				this.nextTask = nextTask;
@@ -289,7 +289,7 @@ public static partial class MiscAfterDb
 			public override FSharpAsync<Unit> Invoke(Unit _arg110)
 			{
 				// Background completes before the cache is cleared for the second time.
-				FSharpAsync<Unit> computation = Tabbles_decl.Background();
+				FSharpAsync<Unit> computation = Tabbles_decl.bg();
 				FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ClearCacheAndExportUsers(rebuildAllFilePanelsAndSideTrees_updateCacheBefore, nextTask, removeTaskFromWnd, uid, progressBar, res);
 				return AsyncPrimitives.MakeAsync(new AsyncBindBackground(computation, binder));
 			}
@@ -329,9 +329,9 @@ public static partial class MiscAfterDb
 		{
 			public FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 
-			public WorkTask nextTask;
+			public Tabbles_decl.task nextTask;
 
-			public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+			public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
 			public userData uid;
 
@@ -342,7 +342,7 @@ public static partial class MiscAfterDb
 			public migrateCommandTabbles4Result res;
 
 			[DebuggerNonUserCode]
-			internal HandleMigrationResult(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, string superUserName, ProgressBar progressBar, migrateCommandTabbles4Result res)
+			internal HandleMigrationResult(FSharpFunc<Unit, FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore, Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, userData uid, string superUserName, ProgressBar progressBar, migrateCommandTabbles4Result res)
 			{
 				this.rebuildAllFilePanelsAndSideTrees_updateCacheBefore = rebuildAllFilePanelsAndSideTrees_updateCacheBefore;
 				this.nextTask = nextTask;
@@ -363,7 +363,7 @@ public static partial class MiscAfterDb
 					System.Data.SqlClient.SqlException value = ((migrateCommandTabbles4Result.Mc4Err)res).item;
 					// The message box is shown before the task is removed, so the task stays in
 					// the window until the user closes the error.
-					MessageBoxResult val2 = TaggerLibCSharp.MessageBox.Show(value.Message, Tabbles_decl.Localize(Resource1.error), null, MessageBoxButton.OK, false);
+					MessageBoxResult val2 = TaggerLibCSharp.MessageBox.Show(value.Message, Tabbles_decl.sd(Resource1.error), null, MessageBoxButton.OK, false);
 					val = removeTaskFromWnd.Invoke(nextTask);
 					// The exception is handed to SqlExceptionLogger only after removeTaskFromWnd
 					// has finished.
@@ -379,7 +379,7 @@ public static partial class MiscAfterDb
 				{
 					// The localized text holds a "{U}" placeholder, which is replaced with the
 					// super user name.
-					MessageBoxResult val3 = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.inTabbles3NoUserFound).Replace("{U}", superUserName), Tabbles_decl.Localize(Resource1.error), null, MessageBoxButton.OK, false);
+					MessageBoxResult val3 = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.inTabbles3NoUserFound).Replace("{U}", superUserName), Tabbles_decl.sd(Resource1.error), null, MessageBoxButton.OK, false);
 					val = removeTaskFromWnd.Invoke(nextTask);
 					FSharpFunc<Unit, FSharpAsync<Unit>> part = UnitSuccessStart.Instance;
 					return AsyncPrimitives.MakeAsync(new UnitBindContinuationActivation(val, part));
@@ -396,7 +396,7 @@ public static partial class MiscAfterDb
 					return AsyncPrimitives.MakeAsync(new AsyncBindFinal(computation, binder));
 				}
 				// Reached only for positive codes other than 1.
-				MessageBoxResult val4 = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.inTabbles3NotSuperUser).Replace("{U}", superUserName), Tabbles_decl.Localize(Resource1.error), null, MessageBoxButton.OK, false);
+				MessageBoxResult val4 = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.inTabbles3NotSuperUser).Replace("{U}", superUserName), Tabbles_decl.sd(Resource1.error), null, MessageBoxButton.OK, false);
 				val = removeTaskFromWnd.Invoke(nextTask);
 				FSharpFunc<Unit, FSharpAsync<Unit>> part2 = ReturnUnitStart.Instance;
 				return AsyncPrimitives.MakeAsync(new UnitBindActivationC(val, part2));

@@ -11,8 +11,8 @@ public static partial class MiscAfterDb
 {
     public static async Task DisposeThenCheckStep(
         Func<Unit, Task> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-        WorkTask nextTask,
-        Func<WorkTask, Task> removeTaskFromWnd,
+        Tabbles_decl.task nextTask,
+        Func<Tabbles_decl.task, Task> removeTaskFromWnd,
         userData uid,
         string superUserPwd,
         string superUserName,
@@ -35,8 +35,8 @@ public static partial class MiscAfterDb
 
     public static async Task SuperUserCheckStep(
         Func<Unit, Task> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-        WorkTask nextTask,
-        Func<WorkTask, Task> removeTaskFromWnd,
+        Tabbles_decl.task nextTask,
+        Func<Tabbles_decl.task, Task> removeTaskFromWnd,
         userData uid,
         string superUserPwd,
         string superUserName,
@@ -47,13 +47,13 @@ public static partial class MiscAfterDb
         // starts.
         if (! uid.udIsSuperuser)
         {
-            MessageBox.Show(Localize(Resource1.youAreNotSupervisor2), Localize(Resource1.error));
+            MessageBox.Show(sd(Resource1.youAreNotSupervisor2), sd(Resource1.error));
             await removeTaskFromWnd(nextTask);
 
             return;
         }
         Misc.wndCatProgress.posizionaEMostra();
-        popup.showPopupNoLists(Localize(Resource1.infoShort), Localize(Resource1.startedImportingDb2), popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
+        popup.showPopupNoLists(sd(Resource1.infoShort), sd(Resource1.startedImportingDb2), popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
         // Background is awaited only after the progress window and popup are shown, so the import
         // itself runs away from the UI.
         await Background();
@@ -71,8 +71,8 @@ public static partial class MiscAfterDb
     public static async Task ExistingOrgUserMessage(string email)
     {
         // The "{E}" placeholder in the localized text is replaced with the email.
-        var msg = Localize(Resource1.userExistsInOtherOrg).Replace("{E}", email);
-        MessageBox.Show(msg, Localize(Resource1.error));
+        var msg = sd(Resource1.userExistsInOtherOrg).Replace("{E}", email);
+        MessageBox.Show(msg, sd(Resource1.error));
     }
 
     public static async Task ResultSetErrorMessage(string userEmail, dbFunctionsWithTransactions.resultSetUserDataInBatch err)
@@ -90,7 +90,7 @@ public static partial class MiscAfterDb
 
             case dbFunctionsWithTransactions.resultSetUserDataInBatch.Tags.resSetUdb_alreadyDefinedEmailInAnotheroRG:
             {
-                msg = Localize(Resource1.userExistsInOtherOrg).Replace("{E}", userEmail);
+                msg = sd(Resource1.userExistsInOtherOrg).Replace("{E}", userEmail);
                 break;
             }
 
@@ -114,10 +114,10 @@ public static partial class MiscAfterDb
             }
         }
 
-        MessageBox.Show(msg, Localize(Resource1.error));
+        MessageBox.Show(msg, sd(Resource1.error));
     }
 
-    public static async Task TryImportStep(WorkTask nextTask, Func<WorkTask, Task> removeTaskFromWnd, Func<Task> computation)
+    public static async Task TryImportStep(Tabbles_decl.task nextTask, Func<Tabbles_decl.task, Task> removeTaskFromWnd, Func<Task> computation)
     {
         try
         {

@@ -73,7 +73,7 @@ public static partial class MiscAfterDb
         {
             // Dispatch is awaited first, and only then does the step that writes to the progress
             // bar and the log run.
-            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new AsyncBindUnit5(Tabbles_decl.Dispatch()
+            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new AsyncBindUnit5(Tabbles_decl.disp()
             , new MoveFileStep(MoveTask, curIndex, FileEntry)));
         }
     }
@@ -285,12 +285,12 @@ public static partial class MiscAfterDb
     [Serializable]
     internal sealed class RemoveTaskStep2 : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
-        public Tabbles_decl.WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.WorkTask, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
+        public Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.task, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
 
         [DebuggerNonUserCode]
-        internal RemoveTaskStep2(Tabbles_decl.WorkTask nextTask, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.WorkTask, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd)
+        internal RemoveTaskStep2(Tabbles_decl.task nextTask, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.task, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;
@@ -354,14 +354,14 @@ public static partial class MiscAfterDb
     [Serializable]
     internal sealed class ProgressMoveLoop : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
-        public Tabbles_decl.WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.WorkTask, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
+        public Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.task, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
 
         public Tabbles_decl.taskMoveFolderAndChildren2 MoveTask;
 
         [DebuggerNonUserCode]
-        internal ProgressMoveLoop(Tabbles_decl.WorkTask nextTask, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.WorkTask, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd, Tabbles_decl.taskMoveFolderAndChildren2 moveTask)
+        internal ProgressMoveLoop(Tabbles_decl.task nextTask, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.task, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd, Tabbles_decl.taskMoveFolderAndChildren2 moveTask)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;
@@ -422,14 +422,14 @@ public static partial class MiscAfterDb
     [Serializable]
     internal sealed class MoveAllTasksStep : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
-        public Tabbles_decl.WorkTask nextTask;
+        public Tabbles_decl.task nextTask;
 
-        public Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.WorkTask, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
+        public Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.task, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
 
         public Tabbles_decl.taskMoveFolderAndChildren2 MoveTask;
 
         [DebuggerNonUserCode]
-        internal MoveAllTasksStep(Tabbles_decl.WorkTask nextTask, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.WorkTask, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd, Tabbles_decl.taskMoveFolderAndChildren2 moveTask)
+        internal MoveAllTasksStep(Tabbles_decl.task nextTask, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.task, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> removeTaskFromWnd, Tabbles_decl.taskMoveFolderAndChildren2 moveTask)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;
@@ -440,7 +440,7 @@ public static partial class MiscAfterDb
         {
             // Dispatch is awaited before the loop body. Showing the window and configuring the
             // progress bar happen only after it completes.
-            Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.Dispatch();
+            Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.disp();
             Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = new ProgressMoveLoop(this.nextTask, this.removeTaskFromWnd, this.MoveTask);
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new AsyncUnitChain(computation, binder));
         }

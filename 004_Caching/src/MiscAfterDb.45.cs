@@ -63,10 +63,10 @@ public static partial class MiscAfterDb
   /// </summary>
   internal sealed class ExceptionToRemovalAsync : FSharpFunc<Exception, FSharpOption<FSharpAsync<Unit>>>
   {
-    public Tabbles_decl.WorkTask nextTask;
-    public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public Tabbles_decl.task nextTask;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
-    internal ExceptionToRemovalAsync(Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd)
+    internal ExceptionToRemovalAsync(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd)
     {
       this.nextTask = nextTask;
       this.removeTaskFromWnd = removeTaskFromWnd;
@@ -81,11 +81,11 @@ public static partial class MiscAfterDb
 
   internal sealed class TryWithRemoveTask : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
   {
-    public Tabbles_decl.WorkTask nextTask;
-    public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public Tabbles_decl.task nextTask;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
     public FSharpAsync<Unit> computation;
 
-    internal TryWithRemoveTask(Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, FSharpAsync<Unit> computation)
+    internal TryWithRemoveTask(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, FSharpAsync<Unit> computation)
     {
       this.nextTask = nextTask;
       this.removeTaskFromWnd = removeTaskFromWnd;

@@ -320,10 +320,10 @@ public static partial class MiscAfterDb
     [Serializable]
     internal sealed class RemoveTaskAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
 
-        internal RemoveTaskAsync(Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd)
+        internal RemoveTaskAsync(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;
@@ -381,13 +381,13 @@ public static partial class MiscAfterDb
     [Serializable]
     internal sealed partial class TagLoopState : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.taskTagFolder TagFolder;
         public List<Tabbles_decl.fileInDbFormat> allFilesToTag;
         public Misc.iterCtsResult iterCtsResult;
 
-        internal TagLoopState(Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.taskTagFolder tagFolder, List<Tabbles_decl.fileInDbFormat> allFilesToTag, Misc.iterCtsResult iterCtsResult)
+        internal TagLoopState(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.taskTagFolder tagFolder, List<Tabbles_decl.fileInDbFormat> allFilesToTag, Misc.iterCtsResult iterCtsResult)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;
@@ -420,12 +420,12 @@ public static partial class MiscAfterDb
     [Serializable]
     internal sealed partial class TaggedFilesContinuation : FSharpFunc<Misc.iterCtsResult, FSharpAsync<Unit>>
     {
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.taskTagFolder TaggerFolder;
         public List<Tabbles_decl.fileInDbFormat> allFilesToTag;
 
-        internal TaggedFilesContinuation(Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.taskTagFolder taggerFolder, List<Tabbles_decl.fileInDbFormat> allFilesToTag)
+        internal TaggedFilesContinuation(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.taskTagFolder taggerFolder, List<Tabbles_decl.fileInDbFormat> allFilesToTag)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;

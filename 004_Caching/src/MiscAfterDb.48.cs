@@ -9,13 +9,13 @@ public static partial class MiscAfterDb
     internal sealed partial class TaggedFilesContinuation : FSharpFunc<Misc.iterCtsResult, FSharpAsync<Unit>>
     {
         /// <summary>
-        /// Runs once the folder walk has finished. It first awaits Tabbles_decl.Dispatch(), and
+        /// Runs once the folder walk has finished. It first awaits Tabbles_decl.disp(), and
         /// only then hands the walk result and the collected files to TaggedFilesAfterDispatch, so
         /// nothing after the walk starts before the dispatch completes.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Misc.iterCtsResult iterCtsResult)
         {
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> afterDispatch = new TaggedFilesAfterDispatch(nextTask, removeTaskFromWnd, TaggerFolder, allFilesToTag, iterCtsResult);
             return AsyncPrimitives.MakeAsync<Unit>(new BindDispatchAsync(dispatch, afterDispatch));
         }
@@ -49,12 +49,12 @@ public static partial class MiscAfterDb
     /// </summary>
     internal sealed class StartFileTagging : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Tabbles_decl.WorkTask nextTask;
-        public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+        public Tabbles_decl.task nextTask;
+        public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
         public Tabbles_decl.userData UserData;
         public Tabbles_decl.taskTagFolder TaggerFolder;
 
-        internal StartFileTagging(Tabbles_decl.WorkTask nextTask, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData userData, Tabbles_decl.taskTagFolder taggerFolder)
+        internal StartFileTagging(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Tabbles_decl.userData userData, Tabbles_decl.taskTagFolder taggerFolder)
         {
             this.nextTask = nextTask;
             this.removeTaskFromWnd = removeTaskFromWnd;

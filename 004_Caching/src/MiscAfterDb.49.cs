@@ -120,10 +120,10 @@ public static partial class MiscAfterDb
             bool flag = timespan.TotalSeconds > 1.3;
             if (flag)
             {
-                // Tabbles_decl.Dispatch() is bound before the window is touched, so the visibility
+                // Tabbles_decl.disp() is bound before the window is touched, so the visibility
                 // check and posizionaEMostra run after it completes rather than directly in this
                 // continuation.
-                FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+                FSharpAsync<Unit> computation = Tabbles_decl.disp();
                 FSharpFunc<Unit, FSharpAsync<Unit>> binder = MiscAfterDb.ShowProgressWindowIfHidden.Instance;
                 return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.ProgressBindStep(computation, binder));
             }

@@ -33,19 +33,19 @@ public static partial class MiscAfterDb
       // message is shown. The free-version popup appears only when both flags are false.
       if (dbError)
       {
-        arg2 = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.activationKeyNotFreedOtherError), Tabbles_decl.Localize(Resource1.warning), null, MessageBoxButton.OK, true);
+        arg2 = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.activationKeyNotFreedOtherError), Tabbles_decl.sd(Resource1.warning), null, MessageBoxButton.OK, true);
         computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       else
       {
         if (internetError)
         {
-          arg2 = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.activationKeyNotFreedInternet), Tabbles_decl.Localize(Resource1.warning), null, MessageBoxButton.OK, true);
+          arg2 = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.activationKeyNotFreedInternet), Tabbles_decl.sd(Resource1.warning), null, MessageBoxButton.OK, true);
           computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         else
         {
-          popup.showPopup(Tabbles_decl.Localize(Resource1.infoShort), Tabbles_decl.Localize(Resource1.freeVersion_2), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>());
+          popup.showPopup(Tabbles_decl.sd(Resource1.infoShort), Tabbles_decl.sd(Resource1.freeVersion_2), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>());
           computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
       }
@@ -297,9 +297,9 @@ public static partial class MiscAfterDb
 
     public override FSharpAsync<int> Invoke(Unit unitVar)
     {
-      // The corporate activation call is bound after Tabbles_decl.Background() completes, so the
+      // The corporate activation call is bound after Tabbles_decl.bg() completes, so the
       // database call never runs before that step.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<int>> binder = new ActivateCorporateLicense(x, ud, dd);
       return AsyncPrimitives.MakeAsync(new BindCorporateActivation(computation, binder));
     }
@@ -476,10 +476,10 @@ public static partial class MiscAfterDb
     /// </summary>
     public override FSharpAsync<Unit> Invoke(Misc.activationResult activResult)
     {
-      // Tabbles_decl.Dispatch() is awaited first, so processing the result and touching
+      // Tabbles_decl.disp() is awaited first, so processing the result and touching
       // registerWindow happen after that step. Moving the UI work ahead of it would break this
       // ordering.
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ApplyActivationResult(onRegSuccessfulCloseNag, registerWindow, ud, activResult);
       return AsyncPrimitives.MakeAsync(new BindActivationResult(computation, binder));
     }

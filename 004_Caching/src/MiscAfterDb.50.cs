@@ -48,8 +48,8 @@ internal sealed class BindAsyncUnit : FSharpFunc<AsyncActivation<Unit>, AsyncRet
 }
 
 internal sealed class UserDataAsyncStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
-  public Sytador_decl.userData uid;
-  internal UserDataAsyncStep(Sytador_decl.userData uid) {
+  public Tabbles_decl.userData uid;
+  internal UserDataAsyncStep(Tabbles_decl.userData uid) {
     this.uid = uid;
   }
   public override FSharpAsync<Unit> Invoke(Unit unitVar) {
@@ -73,16 +73,16 @@ internal sealed class ContinueAsyncUnit : FSharpFunc<AsyncActivation<Unit>, Asyn
 }
 
 internal sealed class AddFolderResultHandler : FSharpFunc<dbFunctionsWithTransactions.addFolderToWatchRes, FSharpAsync<Unit>> {
-  public Sytador_decl.userData uid;
+  public Tabbles_decl.userData uid;
   public FSharpRef<bool> dirty;
-  internal AddFolderResultHandler(Sytador_decl.userData uid, FSharpRef<bool> dirty) {
+  internal AddFolderResultHandler(Tabbles_decl.userData uid, FSharpRef<bool> dirty) {
     this.uid = uid;
     this.dirty = dirty;
   }
   public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.addFolderToWatchRes res) {
     // The dirty flag is set inside critSec before the list is refreshed, so the flag is already
     // set by the time the refreshed list shows the new folder.
-    var setDirty = Sytador_decl.critSec<Unit>(new SetDirtyFlag(dirty));
+    var setDirty = Tabbles_decl.critSec<Unit>(new SetDirtyFlag(dirty));
     return AsyncPrimitives.MakeAsync<Unit>(new ContinueAsyncUnit(setDirty, new UserDataAsyncStep(uid)));
   }
 }
@@ -104,9 +104,9 @@ internal sealed class BindFolderWatchAsync : FSharpFunc<AsyncActivation<Unit>, A
 }
 
 internal sealed class BrowseFolderToWatchAsync : FSharpFunc<Unit, FSharpAsync<Unit>> {
-  public Sytador_decl.userData uid;
+  public Tabbles_decl.userData uid;
   public FSharpRef<bool> dirty;
-  internal BrowseFolderToWatchAsync(Sytador_decl.userData uid, FSharpRef<bool> dirty) {
+  internal BrowseFolderToWatchAsync(Tabbles_decl.userData uid, FSharpRef<bool> dirty) {
     this.uid = uid;
     this.dirty = dirty;
   }
@@ -133,9 +133,9 @@ internal sealed class BrowseFolderToWatchAsync : FSharpFunc<Unit, FSharpAsync<Un
 }
 
 internal sealed class FolderBrowseClickHandler {
-  public Sytador_decl.userData uid;
+  public Tabbles_decl.userData uid;
   public FSharpRef<bool> dirty;
-  public FolderBrowseClickHandler(Sytador_decl.userData uid, FSharpRef<bool> dirty) {
+  public FolderBrowseClickHandler(Tabbles_decl.userData uid, FSharpRef<bool> dirty) {
     this.uid = uid;
     this.dirty = dirty;
   }
@@ -175,9 +175,9 @@ internal sealed class SequenceAsyncUnit : FSharpFunc<AsyncActivation<Unit>, Asyn
 
 internal sealed partial class CloseAndActivateState : FSharpFunc<Unit, FSharpAsync<Unit>> {
   public FSharpFunc<Unit, FSharpAsync<Unit>> closeAllFps;
-  public FSharpFunc<Sytador_decl.userData, FSharpAsync<Unit>> createOrActivateFp;
-  public Sytador_decl.userData uid;
-  internal CloseAndActivateState(FSharpFunc<Unit, FSharpAsync<Unit>> closeAllFps, FSharpFunc<Sytador_decl.userData, FSharpAsync<Unit>> createOrActivateFp, Sytador_decl.userData uid) {
+  public FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>> createOrActivateFp;
+  public Tabbles_decl.userData uid;
+  internal CloseAndActivateState(FSharpFunc<Unit, FSharpAsync<Unit>> closeAllFps, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>> createOrActivateFp, Tabbles_decl.userData uid) {
     this.closeAllFps = closeAllFps;
     this.createOrActivateFp = createOrActivateFp;
     this.uid = uid;
@@ -193,30 +193,30 @@ public static partial class purgeCts
 /// Deletes the given cts together with their descendants. As the name warns, this also removes
 /// tagging made by other users. The work is deferred until the returned async value is run.
 /// </summary>
-public static FSharpAsync<Unit> dbPurgeCtsAndDescendants_CAREFUL_deletesOtherPeopleTagging(Misc.recalculateSuggestedAndUpdateAks recalculateSuggestedAndUpdateAks , whyAreWeDeletingTheCtFromTheDb why, FSharpList<Sytador_decl.ctInDbFormat> cts) {
+public static FSharpAsync<Unit> dbPurgeCtsAndDescendants_CAREFUL_deletesOtherPeopleTagging(Misc.recalculateSuggestedAndUpdateAks recalculateSuggestedAndUpdateAks , whyAreWeDeletingTheCtFromTheDb why, FSharpList<Tabbles_decl.ctInDbFormat> cts) {
   return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new ExecuteDeleteCtsProc(recalculateSuggestedAndUpdateAks, why, cts));
 }
 
 /// <summary>
 /// Same deferral as above, but only the listed cts are purged, not their descendants.
 /// </summary>
-public static FSharpAsync<Unit> dbPurgeCtsWithoutDescendants_CAREFUL_removesTaggingMadeByOthers(Misc.recalculateSuggestedAndUpdateAks recalculateSuggestedAndUpdateAks, whyAreWeDeletingTheCtFromTheDb why , FSharpList<Sytador_decl.ctInDbFormat> cts) // removes tagging made by others
+public static FSharpAsync<Unit> dbPurgeCtsWithoutDescendants_CAREFUL_removesTaggingMadeByOthers(Misc.recalculateSuggestedAndUpdateAks recalculateSuggestedAndUpdateAks, whyAreWeDeletingTheCtFromTheDb why , FSharpList<Tabbles_decl.ctInDbFormat> cts) // removes tagging made by others
 {
   return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new PurgeCtsWithoutDescendantsStep(recalculateSuggestedAndUpdateAks, why, cts));
 }
 
-internal sealed class CtDebugString : FSharpFunc<Sytador_decl.ctInDbFormat, string> {
+internal sealed class CtDebugString : FSharpFunc<Tabbles_decl.ctInDbFormat, string> {
   internal CtDebugString() {
   }
-  public override string Invoke(Sytador_decl.ctInDbFormat ct) {
+  public override string Invoke(Tabbles_decl.ctInDbFormat ct) {
     return Misc.stringOfCtForDebug(ct);
   }
   internal static readonly CtDebugString Instance = new CtDebugString();
 }
 
 internal sealed class AddCtRowsToTable : FSharpFunc<DataTable, Unit> {
-  public FSharpList<Sytador_decl.ctInDbFormat> cts;
-  internal AddCtRowsToTable(FSharpList<Sytador_decl.ctInDbFormat> cts) {
+  public FSharpList<Tabbles_decl.ctInDbFormat> cts;
+  internal AddCtRowsToTable(FSharpList<Tabbles_decl.ctInDbFormat> cts) {
     this.cts = cts;
   }
   /// <summary>
@@ -249,10 +249,10 @@ internal sealed class IsNoAuthParameter : FSharpFunc<SqlParameter, bool> {
 internal sealed class PurgeCompletion : FSharpFunc<Unit, Unit> {
   public Misc.recalculateSuggestedAndUpdateAks recalculateSuggestedAndUpdateAks;
   public whyAreWeDeletingTheCtFromTheDb why;
-  public FSharpList<Sytador_decl.ctInDbFormat> cts;
-  public FSharpList<Sytador_decl.phTag> tagsOfCts;
-  public FSharpList<Sytador_decl.ctInDbFormat> purgedCts;
-  internal PurgeCompletion(Misc.recalculateSuggestedAndUpdateAks recalculateSuggestedAndUpdateAks, whyAreWeDeletingTheCtFromTheDb why, FSharpList<Sytador_decl.ctInDbFormat> cts, FSharpList<Sytador_decl.phTag> tagsOfCts, FSharpList<Sytador_decl.ctInDbFormat> purgedCts) {
+  public FSharpList<Tabbles_decl.ctInDbFormat> cts;
+  public FSharpList<Tabbles_decl.phTag> tagsOfCts;
+  public FSharpList<Tabbles_decl.ctInDbFormat> purgedCts;
+  internal PurgeCompletion(Misc.recalculateSuggestedAndUpdateAks recalculateSuggestedAndUpdateAks, whyAreWeDeletingTheCtFromTheDb why, FSharpList<Tabbles_decl.ctInDbFormat> cts, FSharpList<Tabbles_decl.phTag> tagsOfCts, FSharpList<Tabbles_decl.ctInDbFormat> purgedCts) {
     this.recalculateSuggestedAndUpdateAks = recalculateSuggestedAndUpdateAks;
     this.why = why;
     this.cts = cts;

@@ -97,12 +97,12 @@ public static partial class MiscAfterDb {
         case 2:
         case 7:
         case 11:
-          res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.reg_business), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+          res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.reg_business), Tabbles_decl.sd(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
           fSharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
         case 3:
         case 9:
-          res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.reg_student), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+          res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.reg_student), Tabbles_decl.sd(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
           fSharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
         case 4: {
@@ -112,9 +112,9 @@ public static partial class MiscAfterDb {
             // small-groups message instead of the plain home one.
             bool f = SeqModule.Exists<string>(new MiscAfterDb.SerialMatcher(item), Tabbles_decl.hardcodedSerialGaotdHomeNoCloud);
             if (f) {
-              res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.registeredAsSmallGroups), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+              res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.registeredAsSmallGroups), Tabbles_decl.sd(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
             } else {
-              res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.reg_home), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+              res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.reg_home), Tabbles_decl.sd(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
             }
             fSharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             break;
@@ -122,13 +122,13 @@ public static partial class MiscAfterDb {
         case 5:
         case 8:
         case 12:
-          res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.reg_basic), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+          res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.reg_basic), Tabbles_decl.sd(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
           fSharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
         // Every tag not listed above, including 1, 6 and 10, falls through to the corporate
         // message.
         default:
-          res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.reg_corporate), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+          res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.reg_corporate), Tabbles_decl.sd(TaggerLibCSharp.Resource1.success), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
           fSharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
       }
@@ -192,7 +192,7 @@ public static partial class MiscAfterDb {
         return AsyncPrimitives.MakeAsync(new MiscAfterDb.BindStep(computation, binder));
       } else {
         if (err == 3) {
-          res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.licenseUsedByMoreThanOneUser2), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.licenseViolation), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+          res = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.licenseUsedByMoreThanOneUser2), Tabbles_decl.sd(TaggerLibCSharp.Resource1.licenseViolation), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
           // Re-enabled so the user can try a different key after the shared-licence warning.
           Window.btn_register.IsEnabled = true;
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -316,7 +316,7 @@ public static partial class MiscAfterDb {
             string x3 = sprSerialTooOldExpired.Item;
             // Tags 0, 1 and 2 show the same generic invalid-key message. Only the log line, with
             // its tag and the parsed item, tells them apart.
-            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.invalid_ser), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.invalid_ser), Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
             myLog.logPrint("serial_debug too old expired 94jni4njdmd: " + x3, null, false);
             Window.btn_register.IsEnabled = true;
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -325,7 +325,7 @@ public static partial class MiscAfterDb {
             Tabbles_decl.serial_parse_result.Spr_ill_formed spr_ill_formed = (Tabbles_decl.serial_parse_result.Spr_ill_formed)res;
             string x2 = spr_ill_formed.Item;
             myLog.logPrint("serial_debug illformed g594jek£: " + x2, null, false);
-            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.invalid_ser), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.invalid_ser), Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
             Window.btn_register.IsEnabled = true;
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
@@ -333,27 +333,27 @@ public static partial class MiscAfterDb {
             Tabbles_decl.serial_parse_result.Spr_not_good_for_this_version spr_not_good_for_this_version = (Tabbles_decl.serial_parse_result.Spr_not_good_for_this_version)res;
             string x = spr_not_good_for_this_version.Item;
             myLog.logPrint("serial_debug not good fod this ver t58t58jgkw: " + x, null, false);
-            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.invalid_ser), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.invalid_ser), Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
             Window.btn_register.IsEnabled = true;
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
         case 6: {
             // Tag 6 is a machine problem rather than a key problem, so it gets its own message.
             myLog.logPrint("serial_debug md5 not available r7h474", null, false);
-            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.md5DisabledOnThisMachine), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.md5DisabledOnThisMachine), Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
             Window.btn_register.IsEnabled = true;
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
         case 4: {
             myLog.logPrint("serial_debug not work with cloud gtrko44k", null, false);
-            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.keyNotWorkWithTabblesCloud), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.keyNotWorkWithTabblesCloud), Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
             Window.btn_register.IsEnabled = true;
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
         // Every tag not matched above (5, and anything from 7 up) is reported as refunded.
         default: {
             myLog.logPrint("serial_debug refunded f93jr4j4", null, false);
-            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.thisKeyWasRefunded), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
+            answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.thisKeyWasRefunded), Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
             Window.btn_register.IsEnabled = true;
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }

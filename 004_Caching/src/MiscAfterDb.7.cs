@@ -179,7 +179,7 @@ public static partial class MiscAfterDb
       // warning is shown and the internet warning is skipped.
       if (this.licenzaNonLiberataPerErroreAltro)
       {
-        MessageBoxResult item64 = global::TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.activationKeyNotFreedOtherError), Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.warning), (Window)null, MessageBoxButton.OK, true);
+        MessageBoxResult item64 = global::TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.activationKeyNotFreedOtherError), Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.warning), (Window)null, MessageBoxButton.OK, true);
         part_ = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       else
@@ -187,14 +187,14 @@ public static partial class MiscAfterDb
         bool licenzaNonLiberataPerErroreInternet = this.licenzaNonLiberataPerErroreInternet;
         if (licenzaNonLiberataPerErroreInternet)
         {
-          MessageBoxResult item65 = global::TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.activationKeyNotFreedInternet), Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.warning), (Window)null, MessageBoxButton.OK, true);
+          MessageBoxResult item65 = global::TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.activationKeyNotFreedInternet), Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.warning), (Window)null, MessageBoxButton.OK, true);
           part_ = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         else
         {
           // This popup is shown only when the key was released without either error. It is given
           // an empty action list.
-          popup.showPopup(Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.infoShort), Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.freeVersion_2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+          popup.showPopup(Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.infoShort), Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.freeVersion_2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
           part_ = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
       }
@@ -266,7 +266,7 @@ public static partial class MiscAfterDb
       bool licenzaNonLiberataPerErroreAltro = _arg1.Item2;
       // Dispatch is awaited before any message box or popup is created. The dialogs therefore come
       // after whatever that step does, never before.
-      FSharpAsync<Unit> computation_ = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation_ = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> part_ = new MiscAfterDb.LicenseMessageAsync(this.wx, this.canClose, licenzaNonLiberataPerErroreInternet, licenzaNonLiberataPerErroreAltro);
       return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.AsyncBindWithBinder(computation_, part_));
     }

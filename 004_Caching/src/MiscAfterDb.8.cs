@@ -171,7 +171,7 @@ public static partial class MiscAfterDb
         {
             string buyUrl;
             // The purchase page depends on the product form, so each product opens its own shop.
-            if (!Sytador_decl.gProdForm.IsPfSytador)
+            if (!Tabbles_decl.gProdForm.IsPfSytador)
             {
                 buyUrl = "http://shop.example/buy/";
             }
@@ -183,7 +183,7 @@ public static partial class MiscAfterDb
             string url = buyUrl;
             // The open error comes back as an option rather than being thrown, so the window below
             // closes whether or not the browser opened.
-            FSharpOption<Exception> openError = Sytador_decl.openUrlInBrowserSafe(url);
+            FSharpOption<Exception> openError = Tabbles_decl.openUrlInBrowserSafe(url);
             ((System.Windows.Window)this.Window).Close();
         }
     }
@@ -407,11 +407,11 @@ public static partial class MiscAfterDb
             // violation.
             if (this.nagTitle.Tag == 1)
             {
-                title = Sytador_decl.Localize(ResSource.reminder);
+                title = Tabbles_decl.sd(ResSource.reminder);
             }
             else
             {
-                title = Sytador_decl.Localize(ResSource.licenseViolation);
+                title = Tabbles_decl.sd(ResSource.licenseViolation);
             }
 
             // The title is set before the window is shown, because ShowDialog below blocks until
@@ -420,7 +420,7 @@ public static partial class MiscAfterDb
             // The time is stamped under critSec before the dialog opens, so gLastShownNag holds
             // the moment the window appeared, not when it closed. ShowDialog blocks until the
             // window shuts.
-            FSharpAsync<Unit> stampNag = Sytador_decl.critSec <Unit> (MiscAfterDb.LastShownStamper.Instance);
+            FSharpAsync<Unit> stampNag = Tabbles_decl.critSec <Unit> (MiscAfterDb.LastShownStamper.Instance);
             FSharpFunc<Unit, FSharpAsync<Unit>> showDialog = new MiscAfterDb.ShowDialogAsync(Window);
             // Binding stampNag to showDialog makes the stamp finish before the window is shown.
             // Swapping the two would record the time only after the user dismissed the window.
@@ -537,7 +537,7 @@ public static partial class MiscAfterDb
         public override FSharpAsync<Unit> Invoke (Unit unitVar)
         {
             // Dispatch is bound first, so the display step starts only after that async completes.
-            FSharpAsync<Unit> dispatch = Sytador_decl.Dispatch ();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch ();
             FSharpFunc<Unit, FSharpAsync<Unit>> display = new MiscAfterDb.NagDisplayAsync<TParent> (nagTitle, showHideBtnBuyAndEnterSerial, parent, text);
             // The display closure gets its own copy of the four captured values. It does not read
             // them back from this instance.

@@ -113,7 +113,7 @@ public static partial class MiscAfterDb
     public static void fillFileViewModeMenu<a>(ItemsControl me, TaggerLibCSharp.wnd_file_panel fp, FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel)
     {
         var mi = new MenuItem();
-        string header = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.normal);
+        string header = Tabbles_decl.sd(TaggerLibCSharp.Resource1.normal);
         mi.Header = header;
         var assignTmp = Misc.gFileViewMode;
         bool bool1 = assignTmp.IsNormal;
@@ -124,7 +124,7 @@ public static partial class MiscAfterDb
         mi.Click += new RoutedEventHandler(new NormalItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         var i = me.Items.Add(mi);
         var mi2 = new MenuItem();
-        string header2 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.compact);
+        string header2 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.compact);
         mi2.Header = header2;
         var assignTmp2 = Misc.gFileViewMode;
         bool bool2 = assignTmp2.IsCompactGrid;
@@ -133,7 +133,7 @@ public static partial class MiscAfterDb
         mi2.Click += new RoutedEventHandler(new CompactItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         int i2 = me.Items.Add(mi2);
         var mi3 = new MenuItem();
-        string header3 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.veryCompact);
+        string header3 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.veryCompact);
         mi3.Header = header3;
         var assignTmp3 = Misc.gFileViewMode;
         bool bool3 = assignTmp3.IsVCompactGrid;
@@ -142,7 +142,7 @@ public static partial class MiscAfterDb
         mi3.Click += new RoutedEventHandler(new CompactViewHandler<a>(fp, rebuildFilePanel).Invoke);
         int i3 = me.Items.Add(mi3);
         var mi4 = new MenuItem();
-        string header4 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.gallery);
+        string header4 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.gallery);
         mi4.Header = header4;
         var assignTmp4 = Misc.gFileViewMode;
         bool bool4 = assignTmp4.IsTL;
@@ -152,14 +152,14 @@ public static partial class MiscAfterDb
         int i4 = me.Items.Add(mi4);
         int i5 = me.Items.Add(new Separator());
         var mi5 = new MenuItem();
-        string header5 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.groupFoldersBeforeFiles);
+        string header5 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.groupFoldersBeforeFiles);
         mi5.Header = header5;
         bool gFoldersBeforeFiles = Misc.gFoldersBeforeFiles;
         mi5.IsChecked = gFoldersBeforeFiles;
         mi5.Click += new RoutedEventHandler(new GroupFoldersItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         int i6 = me.Items.Add(mi5);
         var mi6 = new MenuItem();
-        string header6 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.showTabblesBelowFiles2);
+        string header6 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.showTabblesBelowFiles2);
         mi6.Header = header6;
         var assignTmp5 = Misc.gFileViewMode;
         // Shown checked only in the normal mode; in any other mode it appears unchecked whatever
@@ -169,7 +169,7 @@ public static partial class MiscAfterDb
         mi6.Click += new RoutedEventHandler(new TabblesBelowItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         int i7 = me.Items.Add(mi6);
         var mi7 = new MenuItem();
-        string header7 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.showFilePath);
+        string header7 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.showFilePath);
         mi7.Header = header7;
         var assignTmp6 = Misc.gFileViewMode;
         bool bool6 = assignTmp6.IsNormal ? Misc.gShowFilePaths : false;
@@ -177,7 +177,7 @@ public static partial class MiscAfterDb
         mi7.Click += new RoutedEventHandler(new FilePathItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         int i8 = me.Items.Add(mi7);
         var mi8 = new MenuItem();
-        string header8 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.showFileDate);
+        string header8 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.showFileDate);
         mi8.Header = header8;
         var mi9 = mi8;
         var assignTmp7 = Misc.gFileViewMode;
@@ -191,7 +191,7 @@ public static partial class MiscAfterDb
         mi9.Click += new RoutedEventHandler(new FileDateItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         int i9 = me.Items.Add(mi9);
         var mi10 = new MenuItem();
-        string header9 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.showFileSize);
+        string header9 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.showFileSize);
         mi10.Header = header9;
         var mi11 = mi10;
         var assignTmp9 = Misc.gFileViewMode;
@@ -202,7 +202,7 @@ public static partial class MiscAfterDb
         mi11.Click += new RoutedEventHandler(new FileSizeItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         int i10 = me.Items.Add(mi11);
         var mi12 = new MenuItem();
-        string header10 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.showThumbnails);
+        string header10 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.showThumbnails);
         mi12.Header = header10;
         // The thumbnail flag is read from MiscBeforeDb, not Misc, and is shown whatever the
         // current view mode.

@@ -92,7 +92,7 @@ public static partial class MiscAfterDb2
 			// popup with no buttons and the viewer stays where it is.
 			if (indexOfPrev < 0)
 			{
-				popup.showPopup(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.reachbe), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+				popup.showPopup(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.reachbe), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 			i_file_item prevIfi = ifis[indexOfPrev];

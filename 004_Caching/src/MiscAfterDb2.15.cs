@@ -60,7 +60,7 @@ public static partial class MiscAfterDb2
 			// last resized.
 			window.contents.Width = size_quick_open.contents.Width;
 			window.contents.Height = size_quick_open.contents.Height;
-			selectorWindow.contents.ts.lbl_btn_ok.Text = Localize(Resource1.open_);
+			selectorWindow.contents.ts.lbl_btn_ok.Text = sd(Resource1.open_);
 			// Writes each resize back into the same shared size ref that supplies the Width and
 			// Height above.
 			RuntimeHelpers.CreateEvent<SizeChangedEventHandler, SizeChangedEventArgs>(new SizeChangedAttacher(window), new SizeChangedDetacher(window), SizeChangedHandlerFactory.Instance).AddHandler(new SizeChangedEventHandler(new WindowSizeTracker(size_quick_open, window).Invoke));

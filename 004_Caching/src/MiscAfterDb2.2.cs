@@ -38,7 +38,7 @@ internal static FSharpAsync<FSharpList<Inline>> BuildInlinesOfFormulaKey(formula
   }
   var positive = ListModule.Exists<phTabble>(PositiveAtomPredicate.Instance, atomsInFormula);
   var negative = ListModule.Exists<phTabble>(NegativeAtomPredicate.Instance, atomsInFormula);
-  var and_ = Localize(TaggerLibCSharp.Resource1.and_);
+  var and_ = sd(TaggerLibCSharp.Resource1.and_);
   // The localized "and" is padded with two spaces on each side, and InlineJoiner places it between
   // the inlines of consecutive atoms.
   var sep = "  " + and_ + "  ";
@@ -157,7 +157,7 @@ internal static FSharpAsync<Unit> HandleRenameArgumentError(Exception _arg6) {
   // normally, and every other exception is rethrown unchanged.
   if (_arg6 is ArgumentException)
   {
-    popup.showPopupNoLists(Localize(TaggerLibCSharp.Resource1.error), Localize(TaggerLibCSharp.Resource1.Thegivenfilenamecontainsinvalidcharacters), popupKind.PkNormal, Misc.popupColor.PopupColorError);
+    popup.showPopupNoLists(sd(TaggerLibCSharp.Resource1.error), sd(TaggerLibCSharp.Resource1.Thegivenfilenamecontainsinvalidcharacters), popupKind.PkNormal, Misc.popupColor.PopupColorError);
     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
   }
   System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(_arg6).Throw();
@@ -197,7 +197,7 @@ internal static FSharpAsync<Unit> ApplyRenameFromDialog(ctInDbFormat ct0, FSharp
         newPath = path;
       }
       else {
-        popup.showPopupNoLists(Localize(TaggerLibCSharp.Resource1.error), Localize(TaggerLibCSharp.Resource1.Thegivenfilenamecontainsinvalidcharacters), popupKind.PkNormal, Misc.popupColor.PopupColorError);
+        popup.showPopupNoLists(sd(TaggerLibCSharp.Resource1.error), sd(TaggerLibCSharp.Resource1.Thegivenfilenamecontainsinvalidcharacters), popupKind.PkNormal, Misc.popupColor.PopupColorError);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
     }

@@ -247,7 +247,7 @@ static public partial class MiscAfterDb2
     {
       // The bar is set only after Dispatch() completes. WPF controls throw when they are changed
       // from a thread other than their own, so this bind must stay ahead of the update.
-      var dispA = Tabbles_decl.Dispatch();
+      var dispA = Tabbles_decl.disp();
       Microsoft.FSharp.Core.FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>> next = new UpdateProgressBarAsync(pb, ea);
 
       return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new BindProgressUpdate(dispA, next));
@@ -330,7 +330,7 @@ static public partial class MiscAfterDb2
       // missed.
       Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Net.DownloadProgressChangedEventHandler, System.Net.DownloadProgressChangedEventArgs>(new AddDownloadProgressHandler(wc), new RemoveDownloadProgressHandler(wc), ProgressHandlerFactory.Instance).AddHandler(new System.Net.DownloadProgressChangedEventHandler(new ProgressChangedHandler(pb).Invoke));
       myLog.logPrint(String.Concat(String.Concat(String.Concat(string.Concat("downloading ", urlDownload), " into "), localPath)), null, false);
-      popup.showPopupNoLists(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoShort), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.downloadingNewVersion3), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
+      popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort), Tabbles_decl.sd(TaggerLibCSharp.Resource1.downloadingNewVersion3), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
       // new Uri throws on a malformed or relative URL. The throw happens inside this async, so the
       // caller's handler sees it. WebClient overwrites an existing file at localPath.
       var dispA = Microsoft.FSharp.Control.FSharpAsync.AwaitTask(wc.DownloadFileTaskAsync(new System.Uri(urlDownload), localPath));
@@ -378,7 +378,7 @@ static public partial class MiscAfterDb2
     {
       // Everything in DownloadFileAsync waits for Background() to complete first. That includes
       // creating the WebClient, logging and the popup.
-      var dispA = Tabbles_decl.Background();
+      var dispA = Tabbles_decl.bg();
       Microsoft.FSharp.Core.FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>> next = new DownloadFileAsync(urlDownload, localPath, pb);
 
       return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new BindDownloadStart(dispA, next));

@@ -76,9 +76,9 @@ public static partial class MiscAfterDb2
     [Serializable()]
     internal sealed class EnqueueCategorizationTask : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>
     {
-        public Tabbles_decl.WorkTask newTask;
+        public Tabbles_decl.task newTask;
         [System.Diagnostics.DebuggerNonUserCode()]
-        internal EnqueueCategorizationTask(Tabbles_decl.WorkTask newTask)
+        internal EnqueueCategorizationTask(Tabbles_decl.task newTask)
         {
             this.newTask = newTask;
         }
@@ -88,7 +88,7 @@ public static partial class MiscAfterDb2
             // The list is immutable and replaced as a whole, so the append must run inside the
             // critical section (see critSec in CreateFolderTagTask) or two concurrent enqueues
             // could drop one task. Appending at the end keeps tasks in first-in, first-out order.
-            Misc.gFolderCategorizationTasks = ListModule.Append(Misc.gFolderCategorizationTasks, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.WorkTask>.Cons(newTask, FSharpList<Tabbles_decl.WorkTask>.Empty));
+            Misc.gFolderCategorizationTasks = ListModule.Append(Misc.gFolderCategorizationTasks, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.task>.Cons(newTask, FSharpList<Tabbles_decl.task>.Empty));
             // Signal only after the task is in the list, so a woken worker never finds the queue
             // without it.
             Misc.gAwakeThreadCategorizationTasks.Set();
@@ -179,7 +179,7 @@ public static partial class MiscAfterDb2
             TaggerLibCSharp.ucTaskListItem item2 = (new TaggerLibCSharp.ucTaskListItem());
             // The progress bar of the list item is passed into the task, so whoever runs the task
             // drives the same bar that is shown in the task list.
-            Tabbles_decl.WorkTask taskStart = Tabbles_decl.WorkTask.NewTaTagOrUntagThisFolderWithTheseLabelsRecursively(new Tabbles_decl.taskTagFolder(akStrL, folder, DateTime.Now, item2.progress, false, "", "", false));
+            Tabbles_decl.task taskStart = Tabbles_decl.task.NewTaTagOrUntagThisFolderWithTheseLabelsRecursively(new Tabbles_decl.taskTagFolder(akStrL, folder, DateTime.Now, item2.progress, false, "", "", false));
             item2.Task = taskStart;
             item2.Text = Misc.stringOfTask(taskStart);
             // Indeterminate until the task reports real progress, since the size of the folder
@@ -248,7 +248,7 @@ public static partial class MiscAfterDb2
             }
             // CreateFolderTagTask runs only after this Dispatch computation completes, so the WPF
             // list item is created inside its continuation, not before.
-            Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> ca2L = Tabbles_decl.Dispatch();
+            Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> ca2L = Tabbles_decl.disp();
             Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<dbFunctionsWithTransactions.untagFolderResult>> ca2N = new CreateFolderTagTask(folder, akStrL);
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.untagFolderResult>(new BindUnitContinuation(ca2L, ca2N));
         }

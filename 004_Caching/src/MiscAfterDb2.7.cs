@@ -72,7 +72,7 @@ public static partial class MiscAfterDb2 {
     public override FSharpAsync<FSharpList<Inline>> Invoke(FSharpList<Inline> inl) {
       // The appended space keeps the localized lead-in from running into the first condition
       // fragment.
-      FSharpList<Inline> contents = FSharpList<Inline>.Cons(new Run(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.String3) + " "), FSharpList<Inline>.Empty);
+      FSharpList<Inline> contents = FSharpList<Inline>.Cons(new Run(Tabbles_decl.sd(TaggerLibCSharp.Resource1.String3) + " "), FSharpList<Inline>.Empty);
       // The lead-in comes first, then inl, then sort_string. Append builds a new list and leaves
       // the inputs unchanged.
       FSharpList<Inline> conts = Operators.op_Append<Inline>(contents, Operators.op_Append<Inline>(inl, this.sort_string));
@@ -290,7 +290,7 @@ public static partial class MiscAfterDb2 {
       // The per-condition fragment lists are merged into one list through concatWithAnd, so they
       // keep their input order.
       FSharpList<Inline> l_block_and_words = ListUtils.aggrega<FSharpList<Inline>>(this.concatWithAnd, inlines);
-      FSharpList<Inline> block_and_words = FSharpList<Inline>.Cons(new Run(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.String18) + " "), FSharpList<Inline>.Empty);
+      FSharpList<Inline> block_and_words = FSharpList<Inline>.Cons(new Run(Tabbles_decl.sd(TaggerLibCSharp.Resource1.String18) + " "), FSharpList<Inline>.Empty);
       // Order is fixed: lead-in, then the joined conditions, then the sort description. The
       // trailing space on the lead-in separates it from the first fragment.
       FSharpList<Inline> ccc = Operators.op_Append<Inline>(block_and_words, Operators.op_Append<Inline>(l_block_and_words, this.sort_string));
@@ -374,7 +374,7 @@ public static partial class MiscAfterDb2 {
     public override FSharpAsync<FSharpList<Inline>> Invoke(FSharpList<FSharpList<Inline>> inlines) {
       // Same joining as AggregateInlinesAsync. Only the localized lead-in differs.
       FSharpList<Inline> l_block_documents = ListUtils.aggrega<FSharpList<Inline>>(this.concatWithAnd, inlines);
-      FSharpList<Inline> block_documents = FSharpList<Inline>.Cons(new Run(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.String19) + " "), FSharpList<Inline>.Empty);
+      FSharpList<Inline> block_documents = FSharpList<Inline>.Cons(new Run(Tabbles_decl.sd(TaggerLibCSharp.Resource1.String19) + " "), FSharpList<Inline>.Empty);
       FSharpList<Inline> ccc = Operators.op_Append<Inline>(block_documents, Operators.op_Append<Inline>(l_block_documents, this.sort_string));
       return AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new AsyncInlineSuccessTwo(ccc));
     }

@@ -114,7 +114,7 @@ public static partial class MiscAfterDb2
             {
             }
             else
-                popup.showPopup3(Localize(Resource1.error), Localize(Resource1.dragDropFailed), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, nfq.abjv);
+                popup.showPopup3(sd(Resource1.error), sd(Resource1.dragDropFailed), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, nfq.abjv);
 
             d = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             FSharpAsync<Unit> a = d;

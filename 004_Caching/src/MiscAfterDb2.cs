@@ -59,7 +59,7 @@ public static partial class MiscAfterDb2 {
     var win32Exception9 = ex as System.ComponentModel.Win32Exception;
     if (win32Exception9 != null) {
       var me5 = win32Exception9;
-      popup.showPopup(Localize(Resource1.error), me5.Message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+      popup.showPopup(sd(Resource1.error), me5.Message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     // The exception is rethrown with its original stack trace kept. The null return after it is
@@ -94,9 +94,9 @@ public static partial class MiscAfterDb2 {
     }
     // The "no new version" message is always logged. It is shown to the user only when the caller
     // asks for it, for example on a manual check.
-    myLog.logPrint(Localize(Resource1.no_new),null,false);
+    myLog.logPrint(sd(Resource1.no_new),null,false);
     if (show_msg_if_not_present) {
-      popup.showPopup(Localize(Resource1.infoLong), Localize(Resource1.no_new), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+      popup.showPopup(sd(Resource1.infoLong), sd(Resource1.no_new), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
     }
   }
   internal static int CompareIncreasedTabbles(increasedTabblesImmediately self, increasedTabblesImmediately obj, Unit unitVar) {
@@ -208,7 +208,7 @@ public static partial class MiscAfterDb2 {
       var pts = (phTabble.PtsTabble)x3;
       switch (pts.Item.Tag) {
         case (3): {
-          var run6 = new Run(Localize(Resource1.String2_2));
+          var run6 = new Run(sd(Resource1.String2_2));
           var monad7 = Operators.op_Append(FSharpList<Inline>.Cons(run6, FSharpList<Inline>.Empty), sort_string);
           var value8 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new ReturnInlinesWithLabel2(monad7));
           return value8;
@@ -237,7 +237,7 @@ public static partial class MiscAfterDb2 {
         // Tag 2 and any unknown tag get the generic label.
         case (2):
         default: {
-          var run11 = new Run(Localize(Resource1.String1));
+          var run11 = new Run(sd(Resource1.String1));
           var monad4 = Operators.op_Append(FSharpList<Inline>.Cons(run11, FSharpList<Inline>.Empty), sort_string);
           var value5 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new ReturnInlinesWithLabel(monad4));
           return value5;

@@ -55,7 +55,7 @@ public static partial class MiscAfterDb
     public override FSharpAsync<Unit> Invoke(Unit _arg173)
     {
       // The popup is shown with an empty list of extra actions, so it only gives information.
-      popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.resyncingDbCacheCompleted), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+      popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.resyncingDbCacheCompleted), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     internal static readonly ShowResyncCompletedPopup Instance = new ShowResyncCompletedPopup();
@@ -90,10 +90,10 @@ public static partial class MiscAfterDb
   internal sealed class RemoveTaskThenFinish : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
 
-    public WorkTask nextTask;
-    public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public Tabbles_decl.task nextTask;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal RemoveTaskThenFinish(WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd)
+    internal RemoveTaskThenFinish(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd)
     {
       this.nextTask = nextTask;
       this.removeTaskFromWnd = removeTaskFromWnd;
@@ -156,12 +156,12 @@ public static partial class MiscAfterDb
   internal sealed class ProgressResyncWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
 
-    public WorkTask nextTask;
-    public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public Tabbles_decl.task nextTask;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
     public taskResyncXmlCacheOfDb ResyncTask;
     public string sharedFolder;
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal ProgressResyncWorkflow(WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, taskResyncXmlCacheOfDb ta, string sharedFolder)
+    internal ProgressResyncWorkflow(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, taskResyncXmlCacheOfDb ta, string sharedFolder)
     {
       this.nextTask = nextTask;
       this.removeTaskFromWnd = removeTaskFromWnd;
@@ -225,11 +225,11 @@ public static partial class MiscAfterDb
   [Serializable]
   internal sealed class ResyncWithSharedFolder : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
-    public WorkTask nextTask;
-    public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public Tabbles_decl.task nextTask;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
     public taskResyncXmlCacheOfDb ResyncTask;
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal ResyncWithSharedFolder(WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, taskResyncXmlCacheOfDb ta)
+    internal ResyncWithSharedFolder(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, taskResyncXmlCacheOfDb ta)
     {
       this.nextTask = nextTask;
       this.removeTaskFromWnd = removeTaskFromWnd;
@@ -248,7 +248,7 @@ public static partial class MiscAfterDb
         string sharedFolder = optionVar.Value;
         // The flow first switches through Dispatch, and only then do ProgressResyncWorkflow's
         // progress-window and progress-bar calls run.
-        FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+        FSharpAsync<Unit> computation = Tabbles_decl.disp();
         FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ProgressResyncWorkflow(this.nextTask,this.removeTaskFromWnd,this.ResyncTask,sharedFolder);
         return AsyncPrimitives.MakeAsync(new DispatchAndResync(computation, binder));
       }
@@ -318,10 +318,10 @@ public static partial class MiscAfterDb
   [Serializable]
   internal sealed class ResyncErrorHandler2 : FSharpFunc<Exception, FSharpOption<FSharpAsync<Unit>>>
   {
-    public WorkTask nextTask;
-    public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public Tabbles_decl.task nextTask;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal ResyncErrorHandler2(WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd)
+    internal ResyncErrorHandler2(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd)
     {
       this.nextTask = nextTask;
       this.removeTaskFromWnd = removeTaskFromWnd;
@@ -335,14 +335,14 @@ public static partial class MiscAfterDb
   [Serializable]
   internal sealed class TryResyncWorkflow : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
   {
-    public WorkTask nextTask;
-    public FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd;
+    public Tabbles_decl.task nextTask;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd;
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
 
 
     public FSharpAsync<Unit> computation;
     [System.Diagnostics.DebuggerNonUserCodeAttribute]
-    internal TryResyncWorkflow(WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<Unit>> removeTaskFromWnd, FSharpAsync<Unit> computation)
+    internal TryResyncWorkflow(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, FSharpAsync<Unit> computation)
     {
       this.nextTask = nextTask;
       this.removeTaskFromWnd = removeTaskFromWnd;

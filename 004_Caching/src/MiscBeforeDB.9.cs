@@ -11,7 +11,7 @@ public static partial class MiscBeforeDb
         // The file's values are worked out only after Background completes, so the work that reads
         // the file runs after that switch, inside the TryWith wrapper set up by
         // FileInfoContinuation.
-        FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.Background();
+        FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.bg();
         // The binder receives the same now and FileInfo captured here; now is taken once,
         // upstream, so that every result in one pass is computed against the same moment.
         FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>> binder = new MiscBeforeDb.LoadFileInfoAsync(now, finfo);
@@ -181,7 +181,7 @@ public static partial class MiscBeforeDb
         {
           // When the file is gone, the chain first switches back through Dispatch and only then
           // yields the empty pair from NullPairAsyncReplica.
-          FSharpAsync<Microsoft.FSharp.Core.Unit> dispCmd = Tabbles_decl.Dispatch();
+          FSharpAsync<Microsoft.FSharp.Core.Unit> dispCmd = Tabbles_decl.disp();
           // The continuation runs after dispCmd completes, so nothing reaches the caller before
           // the switch has happened.
           return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Tuple<Microsoft.FSharp.Core.FSharpOption<string>, Microsoft.FSharp.Core.FSharpOption<string>>>(new MiscBeforeDb.BindThenAlt(dispCmd, MiscBeforeDb.NullPairAsyncReplica.Instance));

@@ -55,7 +55,7 @@ public static partial class MiscBeforeDb
       if (filesi)
       {
         // ThumbAfterBackground runs only after Background completes.
-        FSharpAsync<Unit> computation = Tabbles_decl.Background();
+        FSharpAsync<Unit> computation = Tabbles_decl.bg();
         FSharpFunc<Unit, FSharpAsync<thumb_trovato>> binder = new ThumbAfterBackground(FileEntry, thpath);
         return AsyncPrimitives.MakeAsync<thumb_trovato>(new AsyncBindUnitToThumb(computation, binder));
       }
@@ -383,7 +383,7 @@ public static partial class MiscBeforeDb
       {
         // The write-time comparison is chained after Background completes, so it never runs before
         // it.
-        FSharpAsync<Unit> computation = Tabbles_decl.Background();
+        FSharpAsync<Unit> computation = Tabbles_decl.bg();
         FSharpFunc<Unit, FSharpAsync<bool>> binder = new CompareThumbTimes(FileEntry, thumb_path);
         return AsyncPrimitives.MakeAsync<bool>(new BindThumbCheck(computation, binder));
       }

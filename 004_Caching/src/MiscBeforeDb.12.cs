@@ -54,7 +54,7 @@ public static partial class MiscBeforeDb
         public override FSharpAsync<PdfOption> Invoke(Unit unitVar)
         {
             // switch to a background thread before opening the document
-            FSharpAsync<Unit> toBackground = Tabbles_decl.Background();
+            FSharpAsync<Unit> toBackground = Tabbles_decl.bg();
             // The open is deferred to a function so nothing touches the file until the bind
             // invokes it.
             FSharpFunc<Unit, FSharpAsync<PdfOption>> open = new DeferredDocumentOpen(FileRecord);

@@ -70,7 +70,7 @@ public static partial class MiscBeforeDb
         {
             // The thread switch is bound before the check, so the check runs after the switch
             // instead of on the caller's thread.
-            FSharpAsync<Unit> switchToBackground = Tabbles_decl.Background();
+            FSharpAsync<Unit> switchToBackground = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<bool>> check = new MiscBeforeDb.PathExistsCheck(path);
             return AsyncPrimitives.MakeAsync<bool>(new MiscBeforeDb.BindPathCheck(switchToBackground, check));
         }

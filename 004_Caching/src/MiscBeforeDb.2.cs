@@ -59,10 +59,10 @@ public static partial class MiscBeforeDb
                 // URL items get a "uri:" title, generic items an empty hidden title, and all
                 // others a "folder:" title.
                 fit.ifiLblFilePathTitle.Text = ct is Tabbles_decl.ctInDbFormat.CtUrl
-                                                                            ? $"{Tabbles_decl.Localize(Resource1.uri)}:"
+                                                                            ? $"{Tabbles_decl.sd(Resource1.uri)}:"
                                                                             : ct is Tabbles_decl.ctInDbFormat.CtGen
                                                                                 ? ""
-                                                                                : $"{Tabbles_decl.Localize(Resource1.folder)}:";
+                                                                                : $"{Tabbles_decl.sd(Resource1.folder)}:";
                 fit.ifiLblFilePathTitle.Visibility = ct is Tabbles_decl.ctInDbFormat.CtUrl
                                                                             ? Visibility.Visible
                                                                             : ct is Tabbles_decl.ctInDbFormat.CtGen
@@ -85,7 +85,7 @@ public static partial class MiscBeforeDb
         {
             if (Misc.gShowTabblesBelowFiles)
             {
-                fit.ifiLblTabblesTitle.Text = Tabbles_decl.Localize(Resource1.tags) + ":";
+                fit.ifiLblTabblesTitle.Text = Tabbles_decl.sd(Resource1.tags) + ":";
                 fit.ifiLblTabblesTitle.Visibility = Visibility.Visible;
             }
             else

@@ -108,7 +108,7 @@ public static partial class MiscBeforeDb
       var a = DriveLogger.warnIfTakesTooLong<string>(new FormatWriteTime(now, dinfo));
       // Dispatch runs only after the date string has been obtained. Whatever follows in the chain
       // therefore continues after this step, not after the Background one.
-      var b = Tabbles_decl.Dispatch();          
+      var b = Tabbles_decl.disp();          
       var c = (FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>>)new PairFromStringAsync(a);
       return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)new BindPairAsync2(b, c));
     }
@@ -157,7 +157,7 @@ public static partial class MiscBeforeDb
     {
       // The Background step is sequenced first. The directory's write time is read only once it
       // has completed.
-      var a = Tabbles_decl.Background();          
+      var a = Tabbles_decl.bg();          
       var b = (FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>>)new LoadDirectoryPairAsync(now, dinfo);
       return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)new SequencePairAsync(a, b));
     }
@@ -291,7 +291,7 @@ public static partial class MiscBeforeDb
           // Even with no directory, Dispatch is still awaited before the result from
           // EmptyPairAsync.aduf. The continuation therefore passes through the same step as on the
           // found-directory path.
-          a = Tabbles_decl.Dispatch();
+          a = Tabbles_decl.disp();
           b = EmptyPairAsync.aduf;
           return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)new BindPairAsync(a, b));
       }

@@ -277,7 +277,7 @@ public static partial class MiscBeforeDb
             string len = DriveLogger.warnIfTakesTooLong<string>(new FormatFileSize(finfo));
             // Formatting runs on the calling thread. Only after both strings exist does the work
             // hop to whatever Dispatch yields, and the result pair is produced there.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<StampPair>> rest = new LengthAndStringAsync(str, len);
             return AsyncPrimitives.MakeAsync<StampPair>(new BindThenAlt2(dispatch, rest));
         }

@@ -461,9 +461,9 @@ public static partial class MiscBeforeDb
         IOException @exception = (_arg5 as IOException);
         if (exception != null)
         {
-            // Each handled error first awaits Tabbles_decl.Dispatch() and then runs the
+            // Each handled error first awaits Tabbles_decl.disp() and then runs the
             // continuation that produces the result pair.
-            FSharpAsync<Unit> fileDisposeHandle = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> fileDisposeHandle = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>> k_res = MiscBeforeDb.DelayedDirectoryPairAsync.Instance;
             return AsyncPrimitives.MakeAsync(((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)(new BindUnitPairAsync(fileDisposeHandle, k_res))));
         }
@@ -480,13 +480,13 @@ public static partial class MiscBeforeDb
         // with its own continuation. Anything else is rethrown.
         if ((_arg7 is DirectoryNotFoundException) == true)
         {
-            FSharpAsync<Unit> fileDisposeHandle_1 = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> fileDisposeHandle_1 = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>> k_res_1 = MiscBeforeDb.DirectoryNotFoundHandler.Instance;
             return AsyncPrimitives.MakeAsync(((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)(new BindThen(fileDisposeHandle_1, k_res_1))));
         }
         else if ((_arg7 is UnauthorizedAccessException) == true)
         {
-            FSharpAsync<Unit> fileDisposeHandle_2 = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> fileDisposeHandle_2 = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>> k_res_2 = MiscBeforeDb.GenericDirectoryErrorHandler.Instance;
             return AsyncPrimitives.MakeAsync(((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)(new BindThenCopy(fileDisposeHandle_2, k_res_2))));
         }
@@ -502,7 +502,7 @@ public static partial class MiscBeforeDb
         IOException @exception_1 = (_arg14 as IOException);
         if (exception_1 != null)
         {
-            FSharpAsync<Unit> fileDisposeHandle = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> fileDisposeHandle = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>> k_res = MiscBeforeDb.EmptyPairComputation.Instance;
             return AsyncPrimitives.MakeAsync(((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)(new BindPairContinuation(fileDisposeHandle, k_res))));
         }
@@ -517,13 +517,13 @@ public static partial class MiscBeforeDb
     {
         if ((_arg16 is FileNotFoundException) == true)
         {
-            FSharpAsync<Unit> fileDisposeHandle_1 = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> fileDisposeHandle_1 = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>> k_res_1 = MiscBeforeDb.EmptyPairResult.Instance;
             return AsyncPrimitives.MakeAsync(((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)(new BindUnitContinuation(fileDisposeHandle_1, k_res_1))));
         }
         else if ((_arg16 is UnauthorizedAccessException) == true)
         {
-            FSharpAsync<Unit> fileDisposeHandle_2 = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> fileDisposeHandle_2 = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>> k_res_2 = MiscBeforeDb.EmptyPairFallback.Instance;
             return AsyncPrimitives.MakeAsync(((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)(new BindUnitPairContinuation(fileDisposeHandle_2, k_res_2))));
         }
@@ -544,7 +544,7 @@ public static partial class MiscBeforeDb
         if (exception_2 != null)
         {
             myLog.logPrint((" >>> ERROR: could not get date and size of file path: \"" + (fi.fiPath + "\"")), null, false);
-            FSharpAsync<Unit> fileDisposeHandle = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> fileDisposeHandle = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>> k_res = MiscBeforeDb.NotSupportedFileInfoHandler.Instance;
             return AsyncPrimitives.MakeAsync(((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)(new NotSupportedFileInfoFallback(fileDisposeHandle, k_res))));
         }

@@ -75,7 +75,7 @@ public static partial class SyncHandlers
     [Serializable]
     internal sealed class AddFolderAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
 
         public SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem;
 
@@ -86,7 +86,7 @@ public static partial class SyncHandlers
         public Db.tabblesEntities dd;
 
         [DebuggerNonUserCode]
-        internal AddFolderAsync(Sytador_decl.userData uid, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, string machineName, string folder, Db.tabblesEntities dd)
+        internal AddFolderAsync(Tabbles_decl.userData uid, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, string machineName, string folder, Db.tabblesEntities dd)
         {
             this.uid = uid;
             this.selectedGroupItem = selectedGroupItem;
@@ -135,7 +135,7 @@ public static partial class SyncHandlers
     [Serializable]
     internal sealed class DelayedAddFolder : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
 
         public SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem;
 
@@ -146,7 +146,7 @@ public static partial class SyncHandlers
         public Db.tabblesEntities dd;
 
         [DebuggerNonUserCode]
-        internal DelayedAddFolder(Sytador_decl.userData uid, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, string machineName, string folder, Db.tabblesEntities dd)
+        internal DelayedAddFolder(Tabbles_decl.userData uid, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, string machineName, string folder, Db.tabblesEntities dd)
         {
             this.uid = uid;
             this.selectedGroupItem = selectedGroupItem;
@@ -158,7 +158,7 @@ public static partial class SyncHandlers
         {
             // The flow first switches to the background context before the database call runs, so
             // the UI thread is not blocked while the folder is added.
-            FSharpAsync<Unit> computation = Sytador_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AddFolderAsync(uid, selectedGroupItem, machineName, folder, dd);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep1(computation, binder));
         }
@@ -166,7 +166,7 @@ public static partial class SyncHandlers
     [Serializable]
     internal sealed class AddFolderWithDatabase : FSharpFunc<Db.tabblesEntities, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
 
         public SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem;
 
@@ -175,7 +175,7 @@ public static partial class SyncHandlers
         public string folder;
 
         [DebuggerNonUserCode]
-        internal AddFolderWithDatabase(Sytador_decl.userData uid, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, string machineName, string folder)
+        internal AddFolderWithDatabase(Tabbles_decl.userData uid, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, string machineName, string folder)
         {
             this.uid = uid;
             this.selectedGroupItem = selectedGroupItem;
@@ -240,7 +240,7 @@ public static partial class SyncHandlers
     [Serializable]
     internal sealed class ShowApplyRulePromptAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
 
         public wndManageSyncGroups ManageGroupsWindow;
 
@@ -249,7 +249,7 @@ public static partial class SyncHandlers
         public int howManyFoldersAreAlreadyInThisGroupBeforeRefresh;
 
         [DebuggerNonUserCode]
-        internal ShowApplyRulePromptAsync(Sytador_decl.userData uid, wndManageSyncGroups wndg, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, int howManyFoldersAreAlreadyInThisGroupBeforeRefresh)
+        internal ShowApplyRulePromptAsync(Tabbles_decl.userData uid, wndManageSyncGroups wndg, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem, int howManyFoldersAreAlreadyInThisGroupBeforeRefresh)
         {
             this.uid = uid;
             this.ManageGroupsWindow = wndg;
@@ -262,7 +262,7 @@ public static partial class SyncHandlers
             // refresh. An empty group has nothing to apply the rule to, so no prompt is shown.
             if (howManyFoldersAreAlreadyInThisGroupBeforeRefresh > 0)
             {
-                MessageBoxResult messageBoxResult = TaggerLibCSharp.MessageBox.Show(Sytador_decl.Localize(Resource1.doYouWantToApplyRuleNow), Sytador_decl.Localize(Resource1.applyRuleNow), (Window)ManageGroupsWindow, MessageBoxButton.YesNo, false);
+                MessageBoxResult messageBoxResult = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.doYouWantToApplyRuleNow), Tabbles_decl.sd(Resource1.applyRuleNow), (Window)ManageGroupsWindow, MessageBoxButton.YesNo, false);
                 if (messageBoxResult == MessageBoxResult.Yes)
                 {
                     // Declining, or an empty group, ends the flow with nothing more done. The
@@ -303,14 +303,14 @@ public static partial class SyncHandlers
     [Serializable]
     internal sealed class RefreshGroupAfterApply : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
 
         public wndManageSyncGroups wndg;
 
         public SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem;
 
         [DebuggerNonUserCode]
-        internal RefreshGroupAfterApply(Sytador_decl.userData uid, wndManageSyncGroups wndg, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem)
+        internal RefreshGroupAfterApply(Tabbles_decl.userData uid, wndManageSyncGroups wndg, SimpleListItem<Db.getSyncGroupsOfUserResult> selectedGroupItem)
         {
             this.uid = uid;
             this.wndg = wndg;
@@ -322,7 +322,7 @@ public static partial class SyncHandlers
             // reflects the group as it was before this rule was added. The apply prompt depends on
             // that earlier count, not on the refreshed list.
             int folderCountBeforeRefresh = ((System.Windows.Data.CollectionView)wndg.lbFoldersInGroup.Items).Count;
-            popup.showPopupNoLists(Sytador_decl.Localize(Resource1.infoLong), Sytador_decl.Localize(Resource1.changesApplied), Sytador_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
+            popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.changesApplied), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
             FSharpAsync<Unit> computation = onSelectedRuleChangedRebuildRightPanel(wndg);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ShowApplyRulePromptAsync(uid, wndg, selectedGroupItem, folderCountBeforeRefresh);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep3(computation, binder));
@@ -355,12 +355,12 @@ public static partial class SyncHandlers
     [Serializable]
     internal sealed class AddPathTranslationRuleAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
 
         public wndManageSyncGroups ManageGroupsWindow;
 
         [DebuggerNonUserCode]
-        internal AddPathTranslationRuleAsync(Sytador_decl.userData uid, wndManageSyncGroups wndg)
+        internal AddPathTranslationRuleAsync(Tabbles_decl.userData uid, wndManageSyncGroups wndg)
         {
             this.uid = uid;
             this.ManageGroupsWindow = wndg;
@@ -371,7 +371,7 @@ public static partial class SyncHandlers
             // and the rule window never opens.
             if (ManageGroupsWindow.lbGroups.SelectedIndex == -1)
             {
-                MessageBoxUtils.showWithOwner((Window)ManageGroupsWindow, Sytador_decl.Localize(Resource1.noSyncGroupSelected2), Sytador_decl.Localize(Resource1.error));
+                MessageBoxUtils.showWithOwner((Window)ManageGroupsWindow, Tabbles_decl.sd(Resource1.noSyncGroupSelected2), Tabbles_decl.sd(Resource1.error));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // The selected group is captured before the dialog opens. The rule is saved to that
@@ -399,7 +399,7 @@ public static partial class SyncHandlers
                 // calls below need at least one character.
                 if (string.IsNullOrWhiteSpace(folderText))
                 {
-                    System.Windows.MessageBox.Show((Window)ManageGroupsWindow, Sytador_decl.Localize(Resource1.invalidFolder), Sytador_decl.Localize(Resource1.error));
+                    System.Windows.MessageBox.Show((Window)ManageGroupsWindow, Tabbles_decl.sd(Resource1.invalidFolder), Tabbles_decl.sd(Resource1.error));
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
                 string machineOrDefault; if (string.IsNullOrWhiteSpace(machineText))
@@ -461,11 +461,11 @@ public static partial class SyncHandlers
     [Serializable]
     internal sealed class AddRuleClickHandler
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
 
         public wndManageSyncGroups ManageGroupsWindow;
 
-        public AddRuleClickHandler(Sytador_decl.userData uid, wndManageSyncGroups wndg)
+        public AddRuleClickHandler(Tabbles_decl.userData uid, wndManageSyncGroups wndg)
         {
             this.uid = uid;
             this.ManageGroupsWindow = wndg;

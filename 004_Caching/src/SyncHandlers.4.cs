@@ -78,7 +78,7 @@ public static partial class SyncHandlers {
             // SelectedIndex is -1 when nothing is selected; the user gets an error box and the
             // async finishes at once with no query and no list change.
             if (wndg.lbGroups.SelectedIndex == -1) {
-                MessageBoxUtils.showWithOwner(wndg, Localize(Resource1.noSyncGroupSelected2), Localize(Resource1.error));
+                MessageBoxUtils.showWithOwner(wndg, sd(Resource1.noSyncGroupSelected2), sd(Resource1.error));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             } else {
                 // Safe to cast here only because the list is filled with
@@ -87,7 +87,7 @@ public static partial class SyncHandlers {
                 SimpleListItem<getSyncGroupsOfUserResult> dialogArg0 = (SimpleListItem<getSyncGroupsOfUserResult>)wndg.lbGroups.SelectedItem;
                 // The group name is substituted for the "{G}" placeholder in the localized
                 // confirmation text.
-                MessageBoxResult dialogResult = TaggerLibCSharp.MessageBox.Show(Localize(Resource1.confirmDeleteRule).Replace("{G}", dialogArg0.Data.name), Localize(Resource1.confirm), wndg, MessageBoxButton.OK, false);
+                MessageBoxResult dialogResult = TaggerLibCSharp.MessageBox.Show(sd(Resource1.confirmDeleteRule).Replace("{G}", dialogArg0.Data.name), sd(Resource1.confirm), wndg, MessageBoxButton.OK, false);
                 MessageBoxResult resultMatchValue = dialogResult;
                 FSharpAsync<Unit> clo3;
                 switch (resultMatchValue) {

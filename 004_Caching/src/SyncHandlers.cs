@@ -175,12 +175,12 @@ public static partial class SyncHandlers {
         }
 
         /// <summary>
-        /// The removal is bound after Tabbles_decl.Background(), so the synchronous entities call
+        /// The removal is bound after Tabbles_decl.bg(), so the synchronous entities call
         /// in RemoveFolderStep runs only once that switch has completed, not on the thread that
         /// started the click handler.
         /// </summary>
         public override FSharpAsync<int?> Invoke(Unit unitVar) {
-            FSharpAsync<Unit> toBackground = Tabbles_decl.Background();
+            FSharpAsync<Unit> toBackground = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<int?>> remove = new RemoveFolderStep(uid, folder, entities);
             return AsyncPrimitives.MakeAsync<int?>(new BindNullableIntAsync2(toBackground, remove));
         }
@@ -265,13 +265,13 @@ public static partial class SyncHandlers {
         public override FSharpAsync<Unit> Invoke(int? error) {
             // nullEq compares a nullable with a plain int, so a null error matches neither branch.
             if (Misc.nullEq<int>(error, 1)) {
-                MessageBoxUtils.showWithOwner(GroupsWindow, Tabbles_decl.Localize(Resource1.youCanOnlyRemoveAFolderIf3), Tabbles_decl.Localize(Resource1.error));
+                MessageBoxUtils.showWithOwner(GroupsWindow, Tabbles_decl.sd(Resource1.youCanOnlyRemoveAFolderIf3), Tabbles_decl.sd(Resource1.error));
                 // Zero ends the workflow with unit, so after an error the panel keeps its current
                 // list.
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             if (Misc.nullEq<int>(error, 2)) {
-                MessageBoxUtils.showWithOwner(GroupsWindow, Tabbles_decl.Localize(Resource1.notFoundGeneric), Tabbles_decl.Localize(Resource1.error));
+                MessageBoxUtils.showWithOwner(GroupsWindow, Tabbles_decl.sd(Resource1.notFoundGeneric), Tabbles_decl.sd(Resource1.error));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // The rebuild is bound to UnitComputation only so that this branch returns an async of
@@ -391,7 +391,7 @@ public static partial class SyncHandlers {
             ImageSource icon = iconResult.Item1;
             // The item is added only after Dispatch(), because the list box must be changed from
             // the thread that owns the window.
-            FSharpAsync<Unit> toUiThread = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> toUiThread = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> addItem = new AddFolderItemStep(GroupsWindow, FolderItem, icon);
             return AsyncPrimitives.MakeAsync<Unit>(new BindUnitAsync3(toUiThread, addItem));
         }

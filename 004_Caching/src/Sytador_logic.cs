@@ -9,7 +9,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
-using static Sytador_decl;
+using static Tabbles_decl;
 
 public static partial class Sytador_logic
 {

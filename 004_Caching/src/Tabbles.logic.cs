@@ -297,7 +297,7 @@ public static partial class Tabbles_logic
             // user is warned and nothing is pasted or asked for.
             if (files.TailOrNull == null)
             {
-                popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoShort), Tabbles_decl.Localize(Resource1.diskDetachedOperationNotCompleted), Tabbles_decl.popupKind.PkNormal, 
+                popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoShort), Tabbles_decl.sd(Resource1.diskDetachedOperationNotCompleted), Tabbles_decl.popupKind.PkNormal, 
                     Misc.popupColor.PopupColorError);
                 part1 = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
@@ -306,7 +306,7 @@ public static partial class Tabbles_logic
                 // The folder dialog is shown only when there is at least one file to paste.
                 FolderBrowserDialog dialog = new FolderBrowserDialog();
                     dialog.ShowNewFolderButton = true;
-                dialog.Description = Tabbles_decl.Localize(Resource1.selectDestinationFolder);
+                dialog.Description = Tabbles_decl.sd(Resource1.selectDestinationFolder);
                 DialogResult result = dialog.ShowDialog();
 
                 // Any result other than OK, such as cancel or closing the dialog, pastes nothing

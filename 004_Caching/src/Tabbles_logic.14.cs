@@ -305,7 +305,7 @@ public static partial class Tabbles_logic
         {
             if (!fileResultL.IsEmpty)
             {
-                popup.showPopupNoLists(Localize(TaggerLibCSharp.Resource1.infoLong), Localize(TaggerLibCSharp.Resource1.someFileHasNotBeenUpdatedPathTooLong), popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                popup.showPopupNoLists(sd(TaggerLibCSharp.Resource1.infoLong), sd(TaggerLibCSharp.Resource1.someFileHasNotBeenUpdatedPathTooLong), popupKind.PkNormal, Misc.popupColor.PopupColorError);
             }
             // Zero completes at once with unit, whether or not the popup was shown.
             return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

@@ -54,7 +54,7 @@ public static partial class Tabbles_logic
                         // either way.
                         if (fileNotUpdated)
                         {
-                                popup.showPopupNoLists(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.someFileHasNotBeenUpdatedPathTooLong), popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                                popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.someFileHasNotBeenUpdatedPathTooLong), popupKind.PkNormal, Misc.popupColor.PopupColorError);
                         }
                         return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
@@ -252,7 +252,7 @@ public static partial class Tabbles_logic
                 }
         }
         [Serializable]
-        internal sealed class TakePendingFolderTasks : FSharpFunc<Unit, FSharpList<WorkTask>>
+        internal sealed class TakePendingFolderTasks : FSharpFunc<Unit, FSharpList<Tabbles_decl.task>>
         {
                 internal TakePendingFolderTasks() { }
                 
@@ -261,9 +261,9 @@ public static partial class Tabbles_logic
                 /// categorization task is returned by exactly one call, and an empty list means
                 /// there is nothing to run.
                 /// </summary>
-                public override FSharpList<WorkTask> Invoke(Unit unitVar0) {
-                    FSharpList<WorkTask> xs = Misc.gFolderCategorizationTasks;
-                    Misc.gFolderCategorizationTasks = FSharpList<WorkTask>.Empty;
+                public override FSharpList<Tabbles_decl.task> Invoke(Unit unitVar0) {
+                    FSharpList<Tabbles_decl.task> xs = Misc.gFolderCategorizationTasks;
+                    Misc.gFolderCategorizationTasks = FSharpList<Tabbles_decl.task>.Empty;
                     return xs;
                 }
                 internal static readonly TakePendingFolderTasks TakeFolderTasksHandler = new Tabbles_logic.TakePendingFolderTasks();
@@ -278,7 +278,7 @@ public static partial class Tabbles_logic
                 internal static readonly RebuildFilePanelsAsync RebuildPanelsHandler = new Tabbles_logic.RebuildFilePanelsAsync();
         }
         [Serializable]
-        internal sealed class RemoveTaskAsync : FSharpFunc<WorkTask, FSharpAsync<Unit>>
+        internal sealed class RemoveTaskAsync : FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>>
         {
                 internal RemoveTaskAsync() { }
 
@@ -286,7 +286,7 @@ public static partial class Tabbles_logic
                 /// This removes the given task from the window. It is passed to
                 /// processFolderCategorizationTask as the removal handler.
                 /// </summary>
-                public override FSharpAsync<Unit> Invoke(WorkTask taskToRemove) => mainSplit1.removeTaskFromWnd(taskToRemove);
+                public override FSharpAsync<Unit> Invoke(Tabbles_decl.task taskToRemove) => mainSplit1.removeTaskFromWnd(taskToRemove);
                 internal static readonly RemoveTaskAsync RemoveTaskHandler = new Tabbles_logic.RemoveTaskAsync();
         }
         /// <summary>
@@ -359,7 +359,7 @@ public static partial class Tabbles_logic
                 public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation, this.binder);
         }
         [Serializable]
-        internal sealed class ProcessFolderTaskAsync : FSharpFunc<WorkTask, FSharpAsync<Unit>>
+        internal sealed class ProcessFolderTaskAsync : FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>>
         {
                 public userData uid;
                 internal ProcessFolderTaskAsync(userData uid)
@@ -367,7 +367,7 @@ public static partial class Tabbles_logic
                         this.uid = uid;
                 }
 
-                public override FSharpAsync<Unit> Invoke(WorkTask ta)
+                public override FSharpAsync<Unit> Invoke(Tabbles_decl.task ta)
                 {
                         // Each task gets the panel rebuild at Background dispatcher priority, the
                         // handler that removes the task from the window once done, and the

@@ -115,7 +115,7 @@ public static partial class Tabbles_logic
     }
 
     [Serializable]
-    internal class ProcessFolderTasks : FSharpFunc<FSharpList<WorkTask>, FSharpAsync<Unit>>
+    internal class ProcessFolderTasks : FSharpFunc<FSharpList<Tabbles_decl.task>, FSharpAsync<Unit>>
     {
         public userData uid;
         [DebuggerNonUserCode]
@@ -124,11 +124,11 @@ public static partial class Tabbles_logic
             this.uid = uid;
         }
 
-        public override FSharpAsync<Unit> Invoke(FSharpList<WorkTask> folderTasksIAmAboutToProcess)
+        public override FSharpAsync<Unit> Invoke(FSharpList<Tabbles_decl.task> folderTasksIAmAboutToProcess)
         {
             // Folder tasks run one at a time in list order. An empty list still leads on to the
             // dispatch and hide steps.
-            FSharpAsync<Unit> taskLoop = ExtraTopLevelOperators.DefaultAsyncBuilder.For<WorkTask>(folderTasksIAmAboutToProcess, new acv(this.uid));
+            FSharpAsync<Unit> taskLoop = ExtraTopLevelOperators.DefaultAsyncBuilder.For<Tabbles_decl.task>(folderTasksIAmAboutToProcess, new acv(this.uid));
             // Delay defers DispatchThenHideProgress.Invoke until the folder loop has finished, so
             // Dispatch() is called only then and not while the chain is being built. Calling
             // Dispatch() directly here would start it before any folder task is processed.
@@ -142,7 +142,7 @@ public static partial class Tabbles_logic
     internal class BindFolderTasksStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
         [DebuggerNonUserCode]
-        internal BindFolderTasksStep(FSharpAsync<FSharpList<WorkTask>> computation, FSharpFunc<FSharpList<WorkTask>, FSharpAsync<Unit>> binder)
+        internal BindFolderTasksStep(FSharpAsync<FSharpList<Tabbles_decl.task>> computation, FSharpFunc<FSharpList<Tabbles_decl.task>, FSharpAsync<Unit>> binder)
         {
             this.computation = computation;
             this.binder = binder;
@@ -150,12 +150,12 @@ public static partial class Tabbles_logic
 
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
         {
-            return AsyncPrimitives.Bind<Unit, FSharpList<WorkTask>>(ctxt, this.computation, this.binder);
+            return AsyncPrimitives.Bind<Unit, FSharpList<Tabbles_decl.task>>(ctxt, this.computation, this.binder);
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        public FSharpAsync<FSharpList<WorkTask>> computation;
+        public FSharpAsync<FSharpList<Tabbles_decl.task>> computation;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        public FSharpFunc<FSharpList<WorkTask>, FSharpAsync<Unit>> binder;
+        public FSharpFunc<FSharpList<Tabbles_decl.task>, FSharpAsync<Unit>> binder;
     }
 
     [Serializable]
@@ -174,8 +174,8 @@ public static partial class Tabbles_logic
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<FSharpList<WorkTask>> fetchTasks = critSec<FSharpList<WorkTask>>(acn.xip);
-            FSharpFunc<FSharpList<WorkTask>, FSharpAsync<Unit>> processTasks = new ProcessFolderTasks(this.uid);
+            FSharpAsync<FSharpList<Tabbles_decl.task>> fetchTasks = critSec<FSharpList<Tabbles_decl.task>>(acn.xip);
+            FSharpFunc<FSharpList<Tabbles_decl.task>, FSharpAsync<Unit>> processTasks = new ProcessFolderTasks(this.uid);
             return AsyncPrimitives.MakeAsync<Unit>(new BindFolderTasksStep(fetchTasks, processTasks));
         }
     }

@@ -83,7 +83,7 @@ public static partial class Tabbles_logic
     {
       // The signaled flag is not read. A wake-up and a 6000 ms timeout take the same path, so the
       // queue is still processed when no signal arrives.
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new Tabbles_logic.FileListLoader(uid);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.AsyncBindStep3(computation, binder));
     }
@@ -170,7 +170,7 @@ public static partial class Tabbles_logic
     {
       // Each pass runs in this order: Background() completes, then the wait handle is awaited,
       // then Dispatch() runs, then queued files are taken and deleted ones removed.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new Tabbles_logic.AwaitThreadSignal(uid);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.AsyncUnitBind(computation, binder));
     }

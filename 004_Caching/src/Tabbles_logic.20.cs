@@ -19,14 +19,14 @@ public static partial class Tabbles_logic
         // and the returned computation does nothing.
         if (si_l.Count == 0)
         {
-          MessageBoxUtils.showWithOwner(Globals.gWndRules, Localize(TaggerLibCSharp.Resource1.noRuleSelected), Localize(TaggerLibCSharp.Resource1.infoLong));
+          MessageBoxUtils.showWithOwner(Globals.gWndRules, sd(TaggerLibCSharp.Resource1.noRuleSelected), sd(TaggerLibCSharp.Resource1.infoLong));
           // Zero() is a completed async that does nothing, so the caller can always bind the
           // result whether or not a dialog was shown.
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         if (si_l.Count > 1)
         {
-          MessageBoxUtils.showWithOwner(Globals.gWndRules, Localize(TaggerLibCSharp.Resource1.editOneRule), Localize(TaggerLibCSharp.Resource1.infoLong));
+          MessageBoxUtils.showWithOwner(Globals.gWndRules, sd(TaggerLibCSharp.Resource1.editOneRule), sd(TaggerLibCSharp.Resource1.infoLong));
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         var si = si_l[0];

@@ -219,7 +219,7 @@ public static partial class Tabbles_logic
             // The "(F)" placeholder gets the bare file name and "(T)" gets the quoted tag list.
             // For example, with "C:\docs\a.txt" and tags x and y, the text shows a.txt and "x",
             // "y". The popup has no extra buttons because the list is empty.
-            popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.undone), (Tabbles_decl.Localize(TaggerLibCSharp.Resource1.autoTaggingUndone_2).Replace("(F)", strFn)).Replace("(T)", str), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+            popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.undone), (Tabbles_decl.sd(TaggerLibCSharp.Resource1.autoTaggingUndone_2).Replace("(F)", strFn)).Replace("(T)", str), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
             // Zero is an async that completes at once with no result, so the caller's bind simply
             // ends.
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -278,14 +278,14 @@ public static partial class Tabbles_logic
                 }
                 // In the general no-permission case no tag name is available, so a fixed message
                 // is shown.
-                popup.showPopupNoLists(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.untaggingNotDoneYouDontHavePermissionToUntagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.untaggingNotDoneYouDontHavePermissionToUntagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             dbFunctionsWithTransactions.untagResultSingleFile.UrNoPermission permission = (dbFunctionsWithTransactions.untagResultSingleFile.UrNoPermission) res;
             // The tag name comes from the result and is inserted into the message as given.
             string tagForWhichYouDontHavePermission = permission._tagForWhichYouDontHavePermission;
             // This resource uses "{T}" in braces, not the "(T)" form used in the success message.
-            popup.showPopupNoLists(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.untaggingNotDoneInsufficientPermissions2).Replace("{T}", tagForWhichYouDontHavePermission), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+            popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.untaggingNotDoneInsufficientPermissions2).Replace("{T}", tagForWhichYouDontHavePermission), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }

@@ -44,7 +44,7 @@ public static partial class Tabbles_logic
 					// Both ways failed and no server exists, so Background and then
 					// SleepThenContinueStep run before this pass ends and the loop tries again.
 					myLog.logPrint(string.Concat(">> failed creating pipe server for receiving from outlook: failed in both ways : ", failed.Item), null, false);
-					FSharpAsync<Unit> background = Tabbles_decl.Background();
+					FSharpAsync<Unit> background = Tabbles_decl.bg();
 					FSharpFunc<Unit, FSharpAsync<Unit>> sleepThenContinue = SleepThenContinueStep.SleepThenContinueInstance;
 					return AsyncPrimitives.MakeAsync<Unit>(new BindUnitStep(background, sleepThenContinue));
 				}

@@ -116,7 +116,7 @@ public static partial class Tabbles_logic
         {
             // The check runs first in every pass, and the delay is bound to its completion rather
             // than started alongside it.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
 
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new RandomDelayStep(rnd, UserInfo);
 

@@ -116,7 +116,7 @@ public static partial class Tabbles_logic
             // popup and the workflow completes with no tagging.
             if (mInfo == null)
             {
-                popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoShort), Tabbles_decl.Localize(Resource1.tabblesCannotManageDoubleSlash), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoShort), Tabbles_decl.sd(Resource1.tabblesCannotManageDoubleSlash), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // Tuple layout is (tags, window index, flag); the index is wrapped as the
@@ -129,7 +129,7 @@ public static partial class Tabbles_logic
             // invalid instead of being quick-tagged.
             if (item2.TailOrNull == null)
             {
-                popup.showPopup3(Tabbles_decl.Localize(Resource1.error), Tabbles_decl.Localize(Resource1.selection_invalid), FSharpList<Tuple<Ztring, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoOpAsync.NoOpInstance);
+                popup.showPopup3(Tabbles_decl.sd(Resource1.error), Tabbles_decl.sd(Resource1.selection_invalid), FSharpList<Tuple<Ztring, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoOpAsync.NoOpInstance);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // The third tuple item is negated before being passed on, so a true flag in the
@@ -332,7 +332,7 @@ public static partial class Tabbles_logic
             Tabbles_decl.logicalTabbleWithInitData logicalTabbleWithInitData = ListUtils.headSafe2("vflkjvfjvdfk", lti);
             // Only the first tabble is shown; null arguments and the "none" ground floor mean no
             // extra context is passed to the search view.
-            FSharpAsync<Unit> computation = mainRec.activateSearchDesktop(null, logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble.NewHtwa_from_ground_floor(Tabbles_decl.GroundFloorKind.Htwagf_none), null, uid);
+            FSharpAsync<Unit> computation = mainRec.activateSearchDesktop(null, logicalTabbleWithInitData, Tabbles_decl.TabOrigin.NewHtwa_from_ground_floor(Tabbles_decl.htwagf.Htwagf_none), null, uid);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = ReturnCompletedStepAsync.ReturnCompletedStepInstance;
             return AsyncPrimitives.MakeAsync(new BindUnitSequenceAsync(computation, binder));
         }

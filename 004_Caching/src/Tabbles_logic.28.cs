@@ -298,8 +298,8 @@ public static partial class Tabbles_logic
             if (cts.IsEmpty) {
                 // The popup is shown as soon as the empty list arrives, before the returned async
                 // is started.
-                popup.showPopupNoLists(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoShort),
-                    Tabbles_decl.Localize(TaggerLibCSharp.Resource1.diskDetachedOperationNotCompleted),
+                popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort),
+                    Tabbles_decl.sd(TaggerLibCSharp.Resource1.diskDetachedOperationNotCompleted),
                     Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                 first = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             } else {

@@ -158,7 +158,7 @@ public static partial class Tabbles_logic
         {
             // Dispatch runs first and shutdown2 runs only after it completes, so the shutdown call
             // happens in whatever context Dispatch resumes in.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = ShutdownAsync.Instance;
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep2(computation, binder));
         }

@@ -124,8 +124,8 @@ public static partial class Tabbles_logic
             string version = myLog.code_version();
             // The localized title carries a "{V}" placeholder that is replaced with the running
             // code version.
-            string title = Tabbles_decl.Localize(Resource1.tabblesRunning_2).Replace("{V}", version);
-            string text = string.Concat(Tabbles_decl.Localize(Resource1.clicHereToShowTabbles_2), ".");
+            string title = Tabbles_decl.sd(Resource1.tabblesRunning_2).Replace("{V}", version);
+            string text = string.Concat(Tabbles_decl.sd(Resource1.clicHereToShowTabbles_2), ".");
 
             trayIcon = Misc.gTrayIcon;
             RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(
@@ -145,7 +145,7 @@ public static partial class Tabbles_logic
             // handler except cancellation.
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(report), null);
 
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             // Background() is bound into the returned workflow rather than started detached, so
             // the caller's async completes only after the background workflow completes, then
             // yields unit.

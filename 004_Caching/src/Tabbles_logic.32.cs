@@ -198,7 +198,7 @@ public static partial class Tabbles_logic
         {
             // Splash text is set directly, which requires this step to run on the UI thread
             // reached by the earlier dispatch.
-            dbFunctionsWithTransactions.gSplashScreen.txt.Text = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.startingThreads);
+            dbFunctionsWithTransactions.gSplashScreen.txt.Text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.startingThreads);
             // Both startup tasks run detached and concurrently with the rest of this chain, so
             // nothing after this point may assume they have finished; failures other than
             // cancellation are reported as crashes.
@@ -206,7 +206,7 @@ public static partial class Tabbles_logic
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(computation), null);
             FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(SecondStartupTask.Instance);
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(computation2), null);
-            dbFunctionsWithTransactions.gSplashScreen.txt.Text = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.loadingSettings);
+            dbFunctionsWithTransactions.gSplashScreen.txt.Text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.loadingSettings);
             FSharpOption<object> fSharpOption = configFile.loadVar("g_text_with_tabbles_visible");
             // A missing key defaults to true, so a fresh install shows labels with tabbles; a
             // stored value that is not a bool throws on the cast.
@@ -287,7 +287,7 @@ public static partial class Tabbles_logic
         public override FSharpAsync<Unit> Invoke(Unit _arg14)
         {
             Tabbles_logic.initWndQuickTag(uid);
-            dbFunctionsWithTransactions.gSplashScreen.txt.Text = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.loadingMoreIcons);
+            dbFunctionsWithTransactions.gSplashScreen.txt.Text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.loadingMoreIcons);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new LoadSplashSettingsComputation(uid);
             return AsyncPrimitives.MakeAsync(new LoadImagesBinding(binder));
         }
@@ -334,7 +334,7 @@ public static partial class Tabbles_logic
             , null);
             // Switching to the dispatcher thread comes before initWndQuickTag because that step
             // creates a window and sets splash text, which must happen on the UI thread.
-            FSharpAsync<Unit> item = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> item = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new InitQuickTagComputation(uid);
             return AsyncPrimitives.MakeAsync(new BindDispComputation(item, binder));
         }

@@ -110,7 +110,7 @@ public static partial class Tabbles_logic
         {
             // Runs after the UI-thread switch made by Dispatch in DispatchThenRetrieve, which this
             // assignment to a WPF control depends on.
-            dbFunctionsWithTransactions.gSplashScreen.txt.Text = Localize(Resource1.retrievingYourTags);
+            dbFunctionsWithTransactions.gSplashScreen.txt.Text = sd(Resource1.retrievingYourTags);
 
             // The boolean result becomes showTagsOfSubord for the suggestion computation.
             FSharpAsync<bool> computation = critSec<bool>(mg.xcw);
@@ -381,7 +381,7 @@ public static partial class Tabbles_logic
         {
             // Writes to the splash screen text, so it must run on the UI thread;
             // DispatchThenSampleTags runs Dispatch just before this step for that reason.
-            dbFunctionsWithTransactions.gSplashScreen.txt.Text = Localize(Resource1.creatingSampleTags);
+            dbFunctionsWithTransactions.gSplashScreen.txt.Text = sd(Resource1.creatingSampleTags);
 
             // This progress bar is created here and handed to the import, which reports progress
             // into it; it is not the splash screen's own control.

@@ -49,7 +49,7 @@ public static partial class Tabbles_logic
         {
             // Dispatch is awaited before ActivationStep, so the next step always runs after
             // whatever Dispatch switches to or waits for.
-            FSharpAsync<Unit> item = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> item = Tabbles_decl.disp();
             FSharpAsync<Unit> computation = item;
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ActivationStep(uid, activResult);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindUnit(computation, binder));
@@ -373,13 +373,13 @@ public static partial class Tabbles_logic
     }
 
     [Serializable]
-    internal sealed class SearchDesktopActivator : OptimizedClosures.FSharpFunc<FSharpOption<string>, Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble, FSharpOption<Misc.ctToHighlight>, Tabbles_decl.userData, FSharpAsync<Unit>>
+    internal sealed class SearchDesktopActivator : OptimizedClosures.FSharpFunc<FSharpOption<string>, Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin, FSharpOption<Misc.ctToHighlight>, Tabbles_decl.userData, FSharpAsync<Unit>>
     {
         internal SearchDesktopActivator()
         {
         }
 
-        public override FSharpAsync<Unit> Invoke(FSharpOption<string> mPrefillSearch, Tabbles_decl.logicalTabbleWithInitData ak, Tabbles_decl.GroundFloorTabble groundFloorTabble, FSharpOption<Misc.ctToHighlight> ctToHighlight, Tabbles_decl.userData uid)
+        public override FSharpAsync<Unit> Invoke(FSharpOption<string> mPrefillSearch, Tabbles_decl.logicalTabbleWithInitData ak, Tabbles_decl.TabOrigin groundFloorTabble, FSharpOption<Misc.ctToHighlight> ctToHighlight, Tabbles_decl.userData uid)
         {
             return mainRec.activateSearchDesktop(mPrefillSearch, ak, groundFloorTabble, ctToHighlight, uid);
         }

@@ -323,7 +323,7 @@ public static partial class Tabbles_logic
         {
             // Only the head of the loaded list is opened. Any further entries are ignored.
             logicalTabbleWithInitData firstTabble = ListUtils.headSafe2("vkcljvubcfiyhui23", lti);
-            FSharpAsync<Unit> activation = mainRec.activateSearchDesktop(null, firstTabble, GroundFloorTabble.Htwa_from_dialog, null, uid);
+            FSharpAsync<Unit> activation = mainRec.activateSearchDesktop(null, firstTabble, TabOrigin.Htwa_from_dialog, null, uid);
             FSharpFunc<Unit, FSharpAsync<Unit>> continuation = Tabbles_logic.UnitAsyncFactory4.Instance;
             // The search desktop activation runs to completion before the trailing unit step, so
             // this step finishes only when activation has finished.

@@ -80,7 +80,7 @@ public static partial class Tabbles_logic
     {
       // The count provider is bound after Background(), so its work starts only once that switch
       // has completed.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<int>> binder = new ExampleTagCountProvider(uid, Database);
       return AsyncPrimitives.MakeAsync(new IntBindContinuation(computation, binder));
     }
@@ -464,7 +464,7 @@ public static partial class Tabbles_logic
             // ScrollToPosition reads and scrolls WPF controls, which may only be touched on the
             // thread that owns them. It therefore runs as the continuation of Dispatch(). Keep
             // that order.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ScrollToPosition(posTree, posBody, filePanel);
             return AsyncPrimitives.MakeAsync(new BindScrollAsync(computation, binder));
           }
@@ -553,7 +553,7 @@ public static partial class Tabbles_logic
     {
       // The switch to Background() comes before the wait, so the wait is not started from the
       // calling thread.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = AwaitSmoothScrollWake.Instance;
       return AsyncPrimitives.MakeAsync(new ChainUnitAsync2(computation, binder));
     }

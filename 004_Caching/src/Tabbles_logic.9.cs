@@ -368,14 +368,14 @@ public static partial class Tabbles_logic
         }
 
         /// <summary>
-        /// The order is fixed: Tabbles_decl.Background() must complete successfully before the
+        /// The order is fixed: Tabbles_decl.bg() must complete successfully before the
         /// 150-minute sleep starts. If it throws or is cancelled, the sleep is skipped and the
         /// error goes to the caller's handlers.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // Background() is called on every Invoke, so each run gets a newly built computation.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = Tabbles_logic.SleepAndResumeStep.SleepAndResumeInstance;
             return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.BindDeclThenSleep(computation, binder));
         }

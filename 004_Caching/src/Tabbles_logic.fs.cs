@@ -93,7 +93,7 @@ public static partial class Tabbles_logic
         {
             // Background() is bound before the sleep, so each pass goes through it first and only
             // then waits.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = SleepThenContinue2.SleepThenContinueInstance;
             return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindSequence2(computation, binder));
         }
@@ -307,7 +307,7 @@ public static partial class Tabbles_logic
         {
             // The purge is the continuation of Background(), so it starts only after Background()
             // completes.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new PurgeSpidTables(Entities);
             return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindPurge(computation, binder));
         }
@@ -440,7 +440,7 @@ public static partial class Tabbles_logic
         {
             // Background() completes before the 30-minute sleep starts, so this step does not wait
             // up front. The wait comes after.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = SleepThenRetry.SleepThenRetryInstance;
             return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindHeartbeat(computation, binder));
         }

@@ -147,13 +147,13 @@ public static partial class Tabbles_logic
     }
 
     [Serializable]
-    internal sealed class ComboSearchDesktopRunner : OptimizedClosures.FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpList<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble>>, Tabbles_decl.userData, FSharpAsync<Unit>>
+    internal sealed class ComboSearchDesktopRunner : OptimizedClosures.FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpList<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>>, Tabbles_decl.userData, FSharpAsync<Unit>>
     {
         internal ComboSearchDesktopRunner()
         {
         }
 
-        public override FSharpAsync<Unit> Invoke(FSharpOption<Misc.ctToHighlight> ctToHighlight, FSharpList<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble>> coppie_ak_htwa, Tabbles_decl.userData uid)
+        public override FSharpAsync<Unit> Invoke(FSharpOption<Misc.ctToHighlight> ctToHighlight, FSharpList<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>> coppie_ak_htwa, Tabbles_decl.userData uid)
         {
             // Forwards all three arguments unchanged to createComboSearchDesktop.
             return mainRec.createComboSearchDesktop(ctToHighlight, coppie_ak_htwa, uid);

@@ -41,23 +41,23 @@ public static partial class Tabbles_logic
                     string tagWithoutPermission_ = tagWithoutPermission.item;
                     // Puts the tag that lacks permission into the "{T}" placeholder of the
                     // localized text. If the text has no "{T}", it is shown unchanged.
-                    popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.taggingNotDoneInsufficientPermissions2).Replace("{T}", tagWithoutPermission_), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                    popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.taggingNotDoneInsufficientPermissions2).Replace("{T}", tagWithoutPermission_), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 case 3:
-                    popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.taggingNotDoneDriveForbidden), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                    popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.taggingNotDoneDriveForbidden), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 case 4:
                     dbFunctionsWithTransactions.tagResult.NotTagged_filePathTooLongForDb pathTooLong = (dbFunctionsWithTransactions.tagResult.NotTagged_filePathTooLongForDb)res;
                     string pathTooLong_ = pathTooLong.item;
                     // Appends the offending path after one space, so the user sees which file was
                     // rejected.
-                    popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.taggingNotDoneFilePathTooLong) + " " + pathTooLong_, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                    popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.taggingNotDoneFilePathTooLong) + " " + pathTooLong_, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 case 5:
-                    popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.UrlTooLong), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                    popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.UrlTooLong), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
-            popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.taggingNotDoneYouDontHavePermissionToTagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+            popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.taggingNotDoneYouDontHavePermissionToTagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
@@ -137,11 +137,11 @@ public static partial class Tabbles_logic
                 FSharpList<string> tl = fSharpList;
                 string tag = tl.HeadOrDefault;
                 // Fills "{T}" with the single tag the untag was refused for.
-                popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.untaggingNotDoneInsufficientPermissions2).Replace("{T}", tag), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.untaggingNotDoneInsufficientPermissions2).Replace("{T}", tag), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // Reached for any result other than UrNoPermission or UrOk.
-            popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.untaggingNotDoneYouDontHavePermissionToUntagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+            popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.untaggingNotDoneYouDontHavePermissionToUntagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
@@ -219,7 +219,7 @@ public static partial class Tabbles_logic
             // missing from the db, so the user sees an error and no paths are resolved or tagged.
             if (mtabble == null)
             {
-                popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.error), Tabbles_decl.Localize(Resource1.yourDbDoesNotHaveThatSpecialTag), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                popup.showPopupNoLists(Tabbles_decl.sd(Resource1.error), Tabbles_decl.sd(Resource1.yourDbDoesNotHaveThatSpecialTag), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             Tabbles_decl.phTabble tabble = mtabble.Value;

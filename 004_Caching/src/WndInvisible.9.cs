@@ -231,7 +231,7 @@ public static partial class wndInvisible
     {
       // The dispatch step runs before the continuation, so the active-panel lookup and the window
       // creation happen only after the UI has been reached.
-      FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> continuation =
         new QuickOpenContinuation<TData, TContinuation>(uiQuickOpenTabbles, continueAfterQuickOpen, uid, fps);
       return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncOperation(dispatch, continuation));

@@ -261,7 +261,7 @@
                     // selected and it is the workspace tag; an empty list, several tags, or any
                     // other tag get the plain sharing text. TailOrNull being non-null with a null
                     // tail is how a one-element F# list is recognised here.
-                    mi.Header = Tabbles_decl.Localize((((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer) : false) ? TaggerLibCSharp.Resource1.shareAllTabbles2 : TaggerLibCSharp.Resource1.sharing);
+                    mi.Header = Tabbles_decl.sd((((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer) : false) ? TaggerLibCSharp.Resource1.shareAllTabbles2 : TaggerLibCSharp.Resource1.sharing);
                     // Sharing is enabled only for exactly one selected tag whose value is the
                     // PtsTabble case with an inner tag of 0, and never for the computer or
                     // favorites tag. The workspace tag is not excluded here, so it can be shared,
@@ -276,7 +276,7 @@
                 }
                 System.Windows.Controls.MenuItem mi2 = new System.Windows.Controls.MenuItem();
                 {
-                    mi2.Header = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.properties);
+                    mi2.Header = Tabbles_decl.sd(TaggerLibCSharp.Resource1.properties);
                     // Properties is enabled only for exactly one selected tag that is none of the
                     // computer, favorites or workspace tags. Unlike sharing, any union case
                     // qualifies, so a tag can have properties enabled while sharing stays

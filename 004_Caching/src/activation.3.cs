@@ -457,7 +457,7 @@ public static partial class activation
     {
       // The switch to a background context comes first, so the blocking database call in
       // DeactivateTabbles never runs on the calling thread.
-      FSharpAsync<Unit> background = Tabbles_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new activation.DeactivateTabbles(this.uid, this.Database);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new activation.DeactivationBind(background, binder));
     }

@@ -145,7 +145,7 @@ public static partial class activation
         {
             // Tabbles_decl.Dispatch is bound before the completion step, so the completion is
             // signalled on whatever context Dispatch switches to.
-            FSharpAsync<Unit> parameter = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> parameter = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = CompletedAsync.CompletedAsyncInstance;
 
             return AsyncPrimitives.MakeAsync<Unit>(new DispatchActivation(parameter, binder));
@@ -297,7 +297,7 @@ public static partial class activation
         public override FSharpAsync<Unit> Invoke(Unit _arg18)
         {
             // Same dispatch as in DispatchAsync; only the final no-op step differs.
-            FSharpAsync<Unit> parameter = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> parameter = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = CompletedEmptyAsync.CompletedEmptyAsyncInstance;
             return AsyncPrimitives.MakeAsync<Unit>(new ReleaseActivation(parameter, binder));
         }
@@ -449,7 +449,7 @@ public static partial class activation
         {
             // The dispatch happens before ClosedAsync, so the closing step always follows the
             // switch of context.
-            FSharpAsync<Unit> parameter = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> parameter = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = ClosedAsync.ClosedAsyncInstance;
             return AsyncPrimitives.MakeAsync<Unit>(new LogoutActivation(parameter, binder));
         }

@@ -93,21 +93,21 @@ public static partial class activation
             switch (activResult.Tag)
             {
                 case Misc.activationResult.Tags.activationResultLicenseChange:
-                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.licenseUnhandled),
-                                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationError),
+                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.licenseUnhandled),
+                                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationError),
                                         null, MessageBoxButton.OK, true);
                     // The dispatched work must finish before the shutdown step runs; there is no
                     // retry or dialog for this outcome.
-                    return AsyncPrimitives.MakeAsync<Unit>(new BindStepFirst(Tabbles_decl.Dispatch(), ShutdownAfterDeactivation.ShutdownInstance));
+                    return AsyncPrimitives.MakeAsync<Unit>(new BindStepFirst(Tabbles_decl.disp(), ShutdownAfterDeactivation.ShutdownInstance));
 
                 case Misc.activationResult.Tags.activationResultDataProblem:
                     // No message is shown here, unlike the other failure cases; work is
                     // dispatched, then the app shuts down.
-                    return AsyncPrimitives.MakeAsync<Unit>(new BindStepSecond(Tabbles_decl.Dispatch(), ShutdownStep.ShutdownStepInstance));
+                    return AsyncPrimitives.MakeAsync<Unit>(new BindStepSecond(Tabbles_decl.disp(), ShutdownStep.ShutdownStepInstance));
 
                 case Misc.activationResult.Tags.activationResultActivatedByBulk:
-                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationFailedUsedBySomeoneElse),
-                                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationError),
+                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationFailedUsedBySomeoneElse),
+                                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationError),
                                         null, MessageBoxButton.OK, true);
                     // Each failure below follows one pattern: show the localized reason, reopen
                     // the activation dialog for the same user, then reload that user's data from
@@ -115,32 +115,32 @@ public static partial class activation
                     return AsyncPrimitives.MakeAsync<Unit>(new BindStepFifth(activation.activationByDialog(uid, null), new UpdateUidStep(uid)));
 
                 case Misc.activationResult.Tags.activationResultFailed:
-                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationFailedMoreThanOneMachine),
-                                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationError),
+                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationFailedMoreThanOneMachine),
+                                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationError),
                                         null, MessageBoxButton.OK, true);
                     return AsyncPrimitives.MakeAsync<Unit>(new BindStepEighth(activation.activationByDialog(uid, null), new UpdateUidBindStep(uid)));
 
                 case Misc.activationResult.Tags.activationResultFailed3Machines:
-                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationFailedMoreThan3Machines),
-                                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationError),
+                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationFailedMoreThan3Machines),
+                                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationError),
                                         null, MessageBoxButton.OK, true);
                     return AsyncPrimitives.MakeAsync<Unit>(new SequenceActivation(activation.activationByDialog(uid, null), new RefreshUidAsync(uid)));
 
                 case Misc.activationResult.Tags.activationResultFailedRepeated:
-                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationFailedTooSoon),
-                                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationError),
+                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationFailedTooSoon),
+                                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationError),
                                         null, MessageBoxButton.OK, true);
                     return AsyncPrimitives.MakeAsync<Unit>(new FinishActivation(activation.activationByDialog(uid, null), new RefreshUidThenAsync(uid)));
 
                 case Misc.activationResult.Tags.activationResultFailed7Days:
-                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationFailedTooLate),
-                                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationError),
+                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationFailedTooLate),
+                                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationError),
                                         null, MessageBoxButton.OK, true);
                     return AsyncPrimitives.MakeAsync<Unit>(new CloseActivation(activation.activationByDialog(uid, null), new ReloadUidAsync(uid)));
 
                 case Misc.activationResult.Tags.activationResultFailedSerialNotYetEnabled:
-                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationFailedSerialNotYetEnabled),
-                                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationError),
+                    TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationFailedSerialNotYetEnabled),
+                                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationError),
                                         null, MessageBoxButton.OK, true);
                     // The dialog is started with a null second argument here and in every other
                     // dialog case.

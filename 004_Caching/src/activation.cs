@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using static Sytador_decl;
+using static Tabbles_decl;
 using static Misc;
 
 

@@ -385,7 +385,7 @@ public static partial class activation
 
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> fSharpAsync = Tabbles_decl.Background();
+      FSharpAsync<Unit> fSharpAsync = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new DeactivateTabblesOperation(UserData, windowsUsernameOld, activationKeyOld, DbContext);
 
       return AsyncPrimitives.MakeAsync<Unit>(new BindUnitOperation(fSharpAsync, binder));

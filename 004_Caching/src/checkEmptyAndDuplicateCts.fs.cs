@@ -112,7 +112,7 @@ public static partial class dbFunctionsWithTransactions
 
         public override FSharpAsync<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> a = Tabbles_decl.Background();
+            FSharpAsync<Unit> a = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>>> binder = new dbFunctionsWithTransactions.CollectFilesAsync(this.FolderShortcut, this.CurrentUser, this.RootDirectory);
             // The binder runs only after the Background step completes, so no listing starts
             // before it.
@@ -167,7 +167,7 @@ public static partial class dbFunctionsWithTransactions
             // are listed only after it. The two listings are therefore taken at different moments,
             // and changes made in between are seen by only one of them.
             FSharpList<Tabbles_decl.fileInDbFormat> a = DriveLogger.warnIfTakesTooLong<FSharpList<Tabbles_decl.fileInDbFormat>>(new dbFunctionsWithTransactions.CollectFilesFromDirectory(this.FolderShortcut, this.CurrentUser, this.RootDirectory));
-            FSharpAsync<Unit> b = Tabbles_decl.Background();
+            FSharpAsync<Unit> b = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>>> c = new dbFunctionsWithTransactions.BuildContentListAsync(this.FolderShortcut, this.CurrentUser, this.RootDirectory, a);
             // The collected files travel into the next step as a captured field rather than being
             // read again.

@@ -245,7 +245,7 @@ public static partial class comments
             {
                 // Nothing is asked or done unless the row says the current user may edit or delete
                 // it (canEditOrDelete == 1); any other value returns silently without a prompt.
-                var msgRes = TaggerLibCSharp.MessageBox.Show(Localize(Resource1.areYouSureDeleteComment), Localize(Resource1.confirm), winOwnerToCenterSubwindowEditComment, MessageBoxButton.YesNo, false);
+                var msgRes = TaggerLibCSharp.MessageBox.Show(sd(Resource1.areYouSureDeleteComment), sd(Resource1.confirm), winOwnerToCenterSubwindowEditComment, MessageBoxButton.YesNo, false);
                 if (msgRes == MessageBoxResult.Yes)
                 {
                     FSharpAsync<Unit> computation =

@@ -161,7 +161,7 @@ public static partial class comments {
         public override FSharpAsync<Unit> Invoke(Unit unitVar) {
             // Moves the workflow onto a background thread first, so the blocking database call in
             // AddCommentOperation does not freeze the UI thread.
-            var computation = Tabbles_decl.Background();
+            var computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new AddCommentOperation(CtInDb, uid, comment, Database);
             return AsyncPrimitives.MakeAsync<Unit>(new AddCommentBindStep(computation, part2));
         }

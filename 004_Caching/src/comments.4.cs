@@ -283,7 +283,7 @@ public static partial class comments
         {
             // The switch to a background thread comes before the try block, so opening and parsing
             // the file never runs on the UI thread.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<FSharpOption<PdfDocument>>> binder = new comments.DelayedLoadDocument(file);
             return AsyncPrimitives.MakeAsync<FSharpOption<PdfDocument>>(new comments.BindDocumentLoad(computation, binder));
         }

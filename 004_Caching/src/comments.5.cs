@@ -26,7 +26,7 @@ public static partial class comments
             int num2 = Convert.ToInt32(num);
             // Switches to the background context before rendering, so page rasterising stays off
             // the calling thread.
-            FSharpAsync<Unit> computation1 = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation1 = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new comments.RenderThumbnailStep(Document, list, PageIndex, num2);
             return AsyncPrimitives.MakeAsync<Unit>(new comments.BindThumbnailStep(computation1, binder));
         }

@@ -45,7 +45,7 @@ public static partial class comments
       ImageMagick.MagickImage image = new ImageMagick.MagickImage(this.file.fiPath);
       // The order matters. Moving this above the constructor would put file decoding in Dispatch's
       // context.
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<FSharpOption<FSharpList<BitmapSource>>>> binder = new comments.BitmapFromImage(image);
       return AsyncPrimitives.MakeAsync<FSharpOption<FSharpList<BitmapSource>>>(new comments.BindAsyncPages(computation, binder));
     }
@@ -183,7 +183,7 @@ public static partial class comments
     {
       // Switches to the background context before the file is touched. Opening and decoding
       // therefore never run on the caller's thread.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<FSharpOption<FSharpList<BitmapSource>>>> binder = new comments.LoadPagesFromFile(this.file);
       return AsyncPrimitives.MakeAsync<FSharpOption<FSharpList<BitmapSource>>>(new comments.BindUnitThen(computation, binder));
     }
@@ -378,7 +378,7 @@ public static partial class comments
         textBlock.Foreground = (Brush)new SolidColorBrush(Color.FromRgb(144, 144, 144));
         textBlock.Margin = new Thickness(20.0, 20.0, 20.0, 20.0);
         textBlock.HorizontalAlignment = HorizontalAlignment.Center;
-        textBlock.Text = Tabbles_decl.Localize(Resource1.thisIsAPreviewOfTheFirstNPages);
+        textBlock.Text = Tabbles_decl.sd(Resource1.thisIsAPreviewOfTheFirstNPages);
         // Docked at the top after the page images have been added, so it follows them in docking
         // order.
         DockPanel.SetDock((UIElement)textBlock, (Dock.Top));

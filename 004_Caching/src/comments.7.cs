@@ -173,7 +173,7 @@ public static partial class comments {
         string n = "Cannot preview file " + fname;
         // The popup is raised at once, when this function runs, rather than as a step of the
         // returned async, and it has no extra buttons and no tags.
-        popup.showPopup3(Localize(TaggerLibCSharp.Resource1.error), n, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, NoAction.Instance);
+        popup.showPopup3(sd(TaggerLibCSharp.Resource1.error), n, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, NoAction.Instance);
         computation1 = DefaultAsyncBuilder.Zero();
       }
       // The title is set on both paths, so a file that could not be previewed still has its name

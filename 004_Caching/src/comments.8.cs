@@ -236,7 +236,7 @@ public static partial class comments
 
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
 		{
-			FSharpAsync<Unit> toUiThread = Tabbles_decl.Dispatch();
+			FSharpAsync<Unit> toUiThread = Tabbles_decl.disp();
 			// PreviewLoader runs only after the Dispatch step completes, so every control access
 			// below happens after it.
 			return AsyncPrimitives.MakeAsync<Unit>(new BindUnitComputation(toUiThread, new PreviewLoader(Content, FilePanel)));

@@ -30,7 +30,7 @@ static public partial class comments
         FSharpAsync<ISingleResult<getCommentsOfTaggableResult>> queryComments(Tabbles_decl.userData uid, tabblesEntities dd)
         {
             return builder.Delay(FSharpFunc<Unit, FSharpAsync<ISingleResult<getCommentsOfTaggableResult>>>.FromConverter(_ =>
-                builder.Bind(Tabbles_decl.Background(), FSharpFunc<Unit, FSharpAsync<ISingleResult<getCommentsOfTaggableResult>>>.FromConverter(_arg1 =>
+                builder.Bind(Tabbles_decl.bg(), FSharpFunc<Unit, FSharpAsync<ISingleResult<getCommentsOfTaggableResult>>>.FromConverter(_arg1 =>
                 {
                     string machineName = null, path = null, url = null, luDesc = null, lgDesc = null, lgCommandLine = null;
                     bool? isDir = null;
@@ -106,7 +106,7 @@ static public partial class comments
         uc.btnAddComment.Click += (object sender2, RoutedEventArgs e1) =>
         {
             // A text made only of whitespace is refused before anything is disabled.
-            if (uc.txtNewComment.Text.Trim() == "") { errBox(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.inputATextFirst)); return; }
+            if (uc.txtNewComment.Text.Trim() == "") { errBox(Tabbles_decl.sd(TaggerLibCSharp.Resource1.inputATextFirst)); return; }
             uc.IsEnabled = false; //"isEnabled = false" works even if one of the controls inside the user control has the focus: it is disabled too.
 
             async Task addComment()
@@ -304,7 +304,7 @@ static public partial class comments
         foreach (UIElement el in toRemove)
             fp.dpThumbnail.Children.Remove(el);
         fp.txtPreviewNotSupported.Visibility = Visibility.Visible;
-        fp.txtPreviewNotSupported.Text = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.previewNotSupportedForThisFile);
+        fp.txtPreviewNotSupported.Text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.previewNotSupportedForThisFile);
     }
 
     static public void attivaPreviewDelFileInBg(Tabbles_decl.ctInDbFormat ct, wnd_file_panel fp)

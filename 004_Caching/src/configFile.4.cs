@@ -125,7 +125,7 @@ public static partial class configFile
 
             // The modification time is applied only after switching to the background, and then
             // through the critical section.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ModifDateWriter(fSharpOption);
             return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindStepTwo(computation, binder));
         }

@@ -6,7 +6,7 @@ using System.Xml.Linq;
 public static partial class configFile {
   internal sealed partial class DeferredXmlStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-      XAttribute content3 = new XAttribute(XName.Get("global_shortcut_global_search", ""), ConfigValues.gGlobalShortcutAltS.ToString());
+      XAttribute content3 = new XAttribute(XName.Get("global_shortcut_global_search", ""), Caching.ConfigValues.gGlobalShortcutAltS.ToString());
       root.Add(content3);
       // The metadata-writing flag is only removed at this point. The step after this one decides
       // what is written under that name.
@@ -27,7 +27,7 @@ public static partial class configFile {
       this.root = root;
     }
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-      XAttribute content2 = new XAttribute(XName.Get("global_shortcut_quick_combine", ""), ConfigValues.gGlobalShortcutAltC.ToString());
+      XAttribute content2 = new XAttribute(XName.Get("global_shortcut_quick_combine", ""), Caching.ConfigValues.gGlobalShortcutAltC.ToString());
       root.Add(content2);
       // Clears the old global-search attribute before the next step adds it again, the same
       // pattern as the first-boot and quick-combine steps.

@@ -97,7 +97,7 @@ public static partial class configFile
 			DateTime value = fSharpOption2.Value;
 			// The invariant date format keeps the saved text independent of the user's regional
 			// settings, so it reads back the same on any machine.
-			string str = value.ToString(Sytador_decl.date_culture_invariant);
+			string str = value.ToString(Tabbles_decl.date_culture_invariant);
 			XAttribute content = new XAttribute(XName.Get("last_shown_popup_new_version"), str);
 			// This adds the attribute without checking for an existing one, which works only
 			// because RemoveLastShownPopupVersion ran earlier in the chain.
@@ -233,7 +233,7 @@ public static partial class configFile
 	}
 	
 	/// <summary>
-	/// Writes sytador_mode as "cloud", "lan" or "local" from Sytador_decl.gSytadorMode, then goes
+	/// Writes sytador_mode as "cloud", "lan" or "local" from Tabbles_decl.gSytadorMode, then goes
 	/// on to the date steps.
 	/// </summary>
 	[Serializable]
@@ -252,13 +252,13 @@ public static partial class configFile
 	public override FSharpAsync<Unit> Invoke(Unit unitVar)
 	{
 		FSharpAsync<Unit> computation;
-		FSharpOption<Sytador_decl.sytadorMode> fSharpOption = Sytador_decl.gSytadorMode;
+		FSharpOption<Tabbles_decl.sytadorMode> fSharpOption = Tabbles_decl.gSytadorMode;
 		// When no mode is set, nothing is written, and because the old attribute was already
 		// removed, the file ends up with no sytador_mode at all.
 		if (fSharpOption != null)
 		{
-			FSharpOption<Sytador_decl.sytadorMode> fSharpOption2 = fSharpOption;
-			Sytador_decl.sytadorMode sytadorMode = fSharpOption2.Value;
+			FSharpOption<Tabbles_decl.sytadorMode> fSharpOption2 = fSharpOption;
+			Tabbles_decl.sytadorMode sytadorMode = fSharpOption2.Value;
 			string str;
 			// Any case that is neither cloud nor lan is saved as "local", so a new mode case added
 			// later would be written as "local" unless it gets its own branch.

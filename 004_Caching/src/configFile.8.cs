@@ -71,7 +71,7 @@ public static partial class configFile
         {
             // Preview_panel_width was cleared by SideTreeWidthStep, so adding it here is safe only
             // while that step stays ahead of this one.
-            XAttribute widthAttribute = new XAttribute(XName.Get("preview_panel_width"), ConfigValues.gWtPreviewColumn.ToString());
+            XAttribute widthAttribute = new XAttribute(XName.Get("preview_panel_width"), Caching.ConfigValues.gWtPreviewColumn.ToString());
             root.Add(widthAttribute);
 
             // the preview image height is no longer stored
@@ -156,7 +156,7 @@ public static partial class configFile
         {
             // Side_tree_width was removed by SideTreeRemoveStep just before this step runs, so
             // this Add cannot hit a duplicate name.
-            XAttribute widthAttribute = new XAttribute(XName.Get("side_tree_width"), ConfigValues.gWtSideTreeColumn.ToString());
+            XAttribute widthAttribute = new XAttribute(XName.Get("side_tree_width"), Caching.ConfigValues.gWtSideTreeColumn.ToString());
             root.Add(widthAttribute);
 
             // remove the preview panel width if the attribute already exists

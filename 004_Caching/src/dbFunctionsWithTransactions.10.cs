@@ -25,7 +25,7 @@ public static partial class dbFunctionsWithTransactions {
     /// </summary>
     public override FSharpAsync<bool> Invoke(Unit unitVar) {
       Tabbles_decl.userData uid = Misc.getUid();
-      FSharpAsync<Unit> background = Tabbles_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       // Each run gets a fresh UpdateShortcutNameAction with the same name, machine name, path and
       // connection.
       FSharpFunc<Unit, FSharpAsync<bool>> updateName = new UpdateShortcutNameAction(name, machineName, path, Connection, uid);
@@ -182,7 +182,7 @@ public static partial class dbFunctionsWithTransactions {
     }
 
     public override FSharpAsync<bool> Invoke(Unit unitVar) {
-      FSharpAsync<Unit> background = Tabbles_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<bool>> checkDrive = new CheckFolderDriveAsync(foldPath);
       return AsyncPrimitives.MakeAsync<bool>(new BindUnitThenBool(background, checkDrive));
     }
@@ -379,7 +379,7 @@ public static partial class dbFunctionsWithTransactions {
     /// starts in its continuation.
     /// </summary>
     public override FSharpAsync<bool> Invoke(Unit unitVar) {
-      FSharpAsync<Unit> background = Tabbles_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<bool>> checkExists = new ExtensionExistsAsync(ext, Connection);
       return AsyncPrimitives.MakeAsync<bool>(new BindUnitThenExists(background, checkExists));
     }

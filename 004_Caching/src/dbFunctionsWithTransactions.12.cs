@@ -3,7 +3,6 @@ using System.Diagnostics;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using TaggerDecl;
 
 public static partial class dbFunctionsWithTransactions
 {

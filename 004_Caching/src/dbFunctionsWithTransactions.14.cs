@@ -266,7 +266,7 @@ public static partial class dbFunctionsWithTransactions
 		{
 			// The body, including the stored-procedure call, starts only after the Background
 			// computation has completed.
-			FSharpAsync<Unit> background = Tabbles_decl.Background();
+			FSharpAsync<Unit> background = Tabbles_decl.bg();
 			FSharpFunc<Unit, FSharpAsync<Tuple<int, int?>>> body = new DeleteTabbleBody(uid, akToDel, dd);
 			return AsyncPrimitives.MakeAsync<Tuple<int, int?>>(new BindStep(background, body));
 		}

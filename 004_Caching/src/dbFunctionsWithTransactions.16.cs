@@ -61,7 +61,7 @@ public static partial class dbFunctionsWithTransactions
         }
         public override FSharpAsync<bool> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<bool>> binder = new TextSearchAfterBackground(this.ru, this.txtLower);
             // Background has to be bound ahead of TextSearchAfterBackground; flipping the order
             // would start the search before that step ran.

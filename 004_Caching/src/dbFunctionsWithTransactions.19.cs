@@ -80,7 +80,7 @@ public static partial class dbFunctionsWithTransactions {
             var di = os_di.Value;
             // The Background computation is bound first, so FolderEntriesReader runs after it, not
             // on the caller's thread.
-            var computation = Tabbles_decl.Background();
+            var computation = Tabbles_decl.bg();
             var binder = new FolderEntriesReader(Folder, UserData, di);
             return AsyncPrimitives.MakeAsync<CtsResult>(new BoundEntriesStep(computation, binder));
         }
@@ -215,7 +215,7 @@ public static partial class dbFunctionsWithTransactions {
         /// after it.
         /// </summary>
         public override FSharpAsync<FSharpOption<DriveInfo>> Invoke(Unit unitVar) {
-            var computation = Tabbles_decl.Background();
+            var computation = Tabbles_decl.bg();
             var binder = new DriveInfoResolver(Folder);
             return AsyncPrimitives.MakeAsync<FSharpOption<DriveInfo>>(new DriveBindStep(computation, binder));
         }

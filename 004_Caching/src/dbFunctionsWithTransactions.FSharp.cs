@@ -129,7 +129,7 @@ public static partial class dbFunctionsWithTransactions
         {
             // The database step is bound after Background, so it starts only once that computation
             // has completed.
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> step = new SetUrlDescriptionStep(Url, desc, Credentials, Entities);
             return AsyncPrimitives.MakeAsync<Unit>(new SetUrlDescriptionBind(background, step));
         }
@@ -220,7 +220,7 @@ public static partial class dbFunctionsWithTransactions
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> request = new DeleteUrlDescriptionRequest(Url, desc);
             return AsyncPrimitives.MakeAsync<Unit>(new DeleteUrlDescriptionBind(background, request));
         }
@@ -291,7 +291,7 @@ public static partial class dbFunctionsWithTransactions
         {
             // The same ordering applies as for URLs: the save runs only after Background
             // completes.
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> step = new SetGenDescriptionStep(Generic, desc, Credentials, Entities);
             return AsyncPrimitives.MakeAsync<Unit>(new SetGenDescriptionBind(background, step));
         }

@@ -219,15 +219,15 @@ public static partial class dbFunctionsWithTransactions
             // their stored pgName.
             if (user.udWorkspaceTag.Equals(tagParent, LanguagePrimitives.GenericEqualityComparer))
             {
-                parentName = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.workspace2);
+                parentName = Tabbles_decl.sd(TaggerLibCSharp.Resource1.workspace2);
             }
             else if (user.udComputerTag.Equals(tagParent, LanguagePrimitives.GenericEqualityComparer))
             {
-                parentName = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.computer);
+                parentName = Tabbles_decl.sd(TaggerLibCSharp.Resource1.computer);
             }
             else if (user.udFavoritesTag.Equals(tagParent, LanguagePrimitives.GenericEqualityComparer))
             {
-                parentName = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.favorites);
+                parentName = Tabbles_decl.sd(TaggerLibCSharp.Resource1.favorites);
             }
             else
             {
@@ -236,7 +236,7 @@ public static partial class dbFunctionsWithTransactions
 
             // {T} is replaced before {T2}. If the child name itself contains "{T2}", that text is
             // also replaced by the parent name.
-            string message = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.movedToDesktop_3)
+            string message = Tabbles_decl.sd(TaggerLibCSharp.Resource1.movedToDesktop_3)
                 .Replace("{T}", childName)
                 .Replace("{T2}", parentName);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(

@@ -364,7 +364,7 @@ public static partial class dbImportExport
             System.Windows.Media.Color co = (System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(col.Value.color);
             // The database call is bound after this computation, so it starts only once Background
             // completes.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<int>> binder = new ColorCreateAsync(col, Database, ud, co);
             return AsyncPrimitives.MakeAsync(new UnitThenIntBind(computation, binder));
         }

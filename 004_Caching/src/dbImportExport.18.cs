@@ -319,7 +319,7 @@ public static partial class dbImportExport
         {
             // The workflow moves to a background context before the database call, so createTabble
             // does not block the UI thread.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new dbImportExport.CreateTabbleImport(uid, tagName, idColorNew, fshPath, fshName, fshMachineName, extExt, confidLevel, dd);
             return AsyncPrimitives.MakeAsync(new dbImportExport.SequenceCreateTabbleStep(computation, binder));
         }
@@ -450,7 +450,7 @@ public static partial class dbImportExport
             iTag.contents = iTag.contents + 1;
             // Dispatch comes before ProgressUpdateStep, which sets progressBar.Value. That way the
             // WPF control is touched only after the workflow has switched to the dispatcher.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new dbImportExport.ProgressUpdateStep(progressBar, iTag, countTagsF);
             return AsyncPrimitives.MakeAsync(new dbImportExport.BindProgressStep(computation, binder));
         }

@@ -412,7 +412,7 @@ public static partial class dbImportExport
             iTag.contents = iTag.contents + 1;
             // The bar is a WPF control, so its Value must be set only after switching to the UI
             // thread. The updater runs as the continuation of this dispatch for that reason.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> update = new ProgressBarUpdater(progressBar, iTag, countTagsF);
             return AsyncPrimitives.MakeAsync<Unit>(new ProgressBarAsyncStep(dispatch, update));
         }

@@ -324,7 +324,7 @@ public static partial class dbImportExport {
         // A null option is None, meaning the preview has not filled the list yet. The scan stops
         // here and the finally still re-enables the button.
         if (generated == null) {
-          TaggerLibCSharp.MessageBox.Show("You need to press the preview button first.", Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), wnd, MessageBoxButton.OK, false);
+          TaggerLibCSharp.MessageBox.Show("You need to press the preview button first.", Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), wnd, MessageBoxButton.OK, false);
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         FSharpList<Tuple<string, bool>> filePaths = generated.Value;

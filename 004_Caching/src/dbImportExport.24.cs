@@ -131,7 +131,7 @@ public static partial class dbImportExport
     {
       // The window is only constructed inside the binder, so it is built after Dispatch has
       // completed. If Dispatch fails, no window is created.
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<FSharpOption<Dictionary<string, string>>>> binder = new dbImportExport.ResolveDiskPathsStep(this.filesOfDiskId, this.pathOfDiskId);
       return AsyncPrimitives.MakeAsync<FSharpOption<Dictionary<string, string>>>(new dbImportExport.BindCompletion(computation, binder));
     }

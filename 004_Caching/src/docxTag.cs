@@ -87,7 +87,7 @@ public static partial class docxTag
         // happens before the file is opened, so all file I/O runs off the caller's thread.
         return Misc0.tryFinallyDisp<TagsResult>(Builder.Delay(FSharpFunc<Unit, FSharpAsync<TagsResult>>.FromConverter(unitVar =>
             Builder.Bind(
-                Tabbles_decl.Background(),
+                Tabbles_decl.bg(),
                 FSharpFunc<Unit, FSharpAsync<TagsResult>>.FromConverter(arg =>
                     Builder.TryWith(
                         Builder.Delay(FSharpFunc<Unit, FSharpAsync<TagsResult>>.FromConverter(u => OpenDocumentStreamAsync(docxPath))),

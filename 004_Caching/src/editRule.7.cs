@@ -152,7 +152,7 @@ public static partial class editRule
         {
             // Dispatch runs before the save step is built, so every control read in
             // RuleSearchState happens after it completes.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> saveRule = new RuleSearchState(wed, uid, ruleNameSpecificato, patternSpecificati, patternSpecificatiNeg, pathSpecificato, regExpSpecificata, tabbleSpecificati, patternEndSpecificato, del);
             return AsyncPrimitives.MakeAsync<Unit>(new BindSaveRuleStep(dispatch, saveRule));
         }

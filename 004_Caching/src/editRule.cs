@@ -162,24 +162,24 @@ public static partial class editRule
 			// Only this error also reveals the inline validator next to the negative file-contains
 			// field.
 			wed.txtValidatorFileContainsNeg.Visibility = Visibility.Visible;
-			TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.pleaseChooseOne), Tabbles_decl.Localize(Resource1.error), wed, MessageBoxButton.OK, false);
+			TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.pleaseChooseOne), Tabbles_decl.sd(Resource1.error), wed, MessageBoxButton.OK, false);
 			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
 		// The three inside-file flags share one message, so the user is not told which of the
 		// three patterns caused it.
 		if (specificatoInsideFileMaNonEstensione)
 		{
-			TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.ifYouLookInsideAFIle), Tabbles_decl.Localize(Resource1.error), wed, MessageBoxButton.OK, false);
+			TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.ifYouLookInsideAFIle), Tabbles_decl.sd(Resource1.error), wed, MessageBoxButton.OK, false);
 			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
 		if (specificatoInsideFileMaNonEstensioneNeg)
 		{
-			TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.ifYouLookInsideAFIle), Tabbles_decl.Localize(Resource1.error), wed, MessageBoxButton.OK, false);
+			TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.ifYouLookInsideAFIle), Tabbles_decl.sd(Resource1.error), wed, MessageBoxButton.OK, false);
 			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
 		if (specificatoInsideFileMaNonEstensioneRegexp)
 		{
-			TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.ifYouLookInsideAFIle), Tabbles_decl.Localize(Resource1.error), wed, MessageBoxButton.OK, false);
+			TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.ifYouLookInsideAFIle), Tabbles_decl.sd(Resource1.error), wed, MessageBoxButton.OK, false);
 			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
 		bool labelsChosen;

@@ -29,7 +29,7 @@ public static partial class fsWatcher
 
             // The record is prepended, so the list holds the newest file first. The list is
             // replaced rather than mutated, and this runs only under critSec.
-            Misc.gFilesToUpdateInFpanelsBecauseCreatedByUserOrProgram = FSharpList<Sytador_decl.fileInDbFormat>.Cons(FileRecord, Misc.gFilesToUpdateInFpanelsBecauseCreatedByUserOrProgram);
+            Misc.gFilesToUpdateInFpanelsBecauseCreatedByUserOrProgram = FSharpList<Tabbles_decl.fileInDbFormat>.Cons(FileRecord, Misc.gFilesToUpdateInFpanelsBecauseCreatedByUserOrProgram);
             // The panel thread is woken after the record is added, so it never wakes to a list
             // without this file.
             Misc.wakeUpThreadWhoUpdatesFilePanel();
@@ -42,9 +42,9 @@ public static partial class fsWatcher
     internal sealed class RulesSignaler : FSharpFunc<Unit, Unit>
     {
         public DateTime dateCreated;
-        public Sytador_decl.fileInDbFormat FileRecord;
+        public Tabbles_decl.fileInDbFormat FileRecord;
 
-        internal RulesSignaler(DateTime dateCreated, Sytador_decl.fileInDbFormat fileRecord)
+        internal RulesSignaler(DateTime dateCreated, Tabbles_decl.fileInDbFormat fileRecord)
         {
             this.dateCreated = dateCreated;
             this.FileRecord = fileRecord;
@@ -54,8 +54,8 @@ public static partial class fsWatcher
         {
             // The entry is queued before the wake-up checks. If the event is missing, the file
             // stays in the list for whichever later signal wakes the categorization thread.
-            Misc.gFilesToApplyRulesTo = FSharpList<Tuple<Sytador_decl.fileInDbFormat, bool, DateTime>>.Cons(
-                new Tuple<Sytador_decl.fileInDbFormat, bool, DateTime>(FileRecord, false, dateCreated),
+            Misc.gFilesToApplyRulesTo = FSharpList<Tuple<Tabbles_decl.fileInDbFormat, bool, DateTime>>.Cons(
+                new Tuple<Tabbles_decl.fileInDbFormat, bool, DateTime>(FileRecord, false, dateCreated),
                 Misc.gFilesToApplyRulesTo);
 
             // A missing wake-up event is only logged. The method returns normally, so the async
@@ -141,9 +141,9 @@ public static partial class fsWatcher
     internal sealed class FolderIgnoreContinuation : FSharpFunc<bool, FSharpAsync<Unit>>
     {
         public DateTime dateCreated;
-        public Sytador_decl.fileInDbFormat FileRecord;
+        public Tabbles_decl.fileInDbFormat FileRecord;
 
-        internal FolderIgnoreContinuation(DateTime dateCreated, Sytador_decl.fileInDbFormat fileRecord)
+        internal FolderIgnoreContinuation(DateTime dateCreated, Tabbles_decl.fileInDbFormat fileRecord)
         {
             this.dateCreated = dateCreated;
             this.FileRecord = fileRecord;
@@ -158,7 +158,7 @@ public static partial class fsWatcher
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
-            FSharpAsync<Unit> signalRules = Sytador_decl.critSec<Unit>(new RulesSignaler(dateCreated, FileRecord));
+            FSharpAsync<Unit> signalRules = Tabbles_decl.critSec<Unit>(new RulesSignaler(dateCreated, FileRecord));
             // The rule signal is bound to a step that only completes, so this branch also finishes
             // with unit once the critical section returns.
             return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(signalRules, CompletedAsyncFactory2.Instance));
@@ -187,12 +187,12 @@ public static partial class fsWatcher
     [Serializable]
     internal sealed class CheckFolderIgnoredAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
         public DateTime dateCreated;
         public string dir;
-        public Sytador_decl.fileInDbFormat FileRecord;
+        public Tabbles_decl.fileInDbFormat FileRecord;
 
-        internal CheckFolderIgnoredAsync(Sytador_decl.userData uid, DateTime dateCreated, string dir, Sytador_decl.fileInDbFormat fileRecord)
+        internal CheckFolderIgnoredAsync(Tabbles_decl.userData uid, DateTime dateCreated, string dir, Tabbles_decl.fileInDbFormat fileRecord)
         {
             this.uid = uid;
             this.dateCreated = dateCreated;
@@ -231,12 +231,12 @@ public static partial class fsWatcher
     [Serializable]
     internal sealed class CreateFileRecordAsync : FSharpFunc<bool, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
         public string fullPath;
         public DateTime dateCreated;
         public string dir;
 
-        internal CreateFileRecordAsync(Sytador_decl.userData uid, string fullPath, DateTime dateCreated, string dir)
+        internal CreateFileRecordAsync(Tabbles_decl.userData uid, string fullPath, DateTime dateCreated, string dir)
         {
             this.uid = uid;
             this.fullPath = fullPath;
@@ -246,12 +246,12 @@ public static partial class fsWatcher
 
         public override FSharpAsync<Unit> Invoke(bool diresi)
         {
-            var fileRecord = new Sytador_decl.fileInDbFormat(fullPath, Environment.MachineName, uid.udOrganization, diresi);
+            var fileRecord = new Tabbles_decl.fileInDbFormat(fullPath, Environment.MachineName, uid.udOrganization, diresi);
             // The order matters. Queuing and the panel refresh run first, inside the critical
             // section. Only after that is the folder checked for exclusion, so a file in an
             // excluded folder still appears in the panels and is still scanned for tags; only the
             // rules are skipped.
-            FSharpAsync<Unit> queueFile = Sytador_decl.critSec<Unit>(new OfficeFileQueuer(fullPath, fileRecord));
+            FSharpAsync<Unit> queueFile = Tabbles_decl.critSec<Unit>(new OfficeFileQueuer(fullPath, fileRecord));
             var next = new CheckFolderIgnoredAsync(uid, dateCreated, dir, fileRecord);
             return AsyncPrimitives.MakeAsync<Unit>(new BindUnitStep(queueFile, next));
         }
@@ -279,11 +279,11 @@ public static partial class fsWatcher
     [Serializable]
     internal sealed class DirectoryCheckAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
         public string fullPath;
         public DateTime dateCreated;
 
-        internal DirectoryCheckAsync(Sytador_decl.userData uid, string fullPath, DateTime dateCreated)
+        internal DirectoryCheckAsync(Tabbles_decl.userData uid, string fullPath, DateTime dateCreated)
         {
             this.uid = uid;
             this.fullPath = fullPath;
@@ -292,7 +292,7 @@ public static partial class fsWatcher
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpOption<string> dirOption = Sytador_decl.GetDirectoryNameSafe(fullPath);
+            FSharpOption<string> dirOption = Tabbles_decl.GetDirectoryNameSafe(fullPath);
             // A path with no directory part is dropped silently: no file record is built, the
             // panels are not refreshed and no rules run.
             if (dirOption == null)
@@ -351,11 +351,11 @@ public static partial class fsWatcher
     [Serializable]
     internal sealed class FileCreatedHandler : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
         public string fullPath;
         public DateTime dateCreated;
 
-        internal FileCreatedHandler(Sytador_decl.userData uid, string fullPath, DateTime dateCreated)
+        internal FileCreatedHandler(Tabbles_decl.userData uid, string fullPath, DateTime dateCreated)
         {
             this.uid = uid;
             this.fullPath = fullPath;
@@ -423,13 +423,13 @@ public static partial class fsWatcher
     [Serializable]
     internal sealed partial class WatcherEventHandler : FSharpFunc<MiscBeforeDb.fileSystemWatcherEvent, FSharpAsync<Unit>>
     {
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.userData uid;
 
         /// <summary>
         /// The user data is captured once, when the handler is created, and reused for every event
         /// it handles.
         /// </summary>
-        internal WatcherEventHandler(Sytador_decl.userData uid)
+        internal WatcherEventHandler(Tabbles_decl.userData uid)
         {
             this.uid = uid;
         }

@@ -18,7 +18,7 @@ Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> i;
 // Both branches yield the same empty step, so the only effect of the check is the fail2 report;
 // the rename is still handed to the handler afterwards.
 if (string.Equals(b, null)) {
-Sytador_decl.fail2<Microsoft.FSharp.Core.Unit>("oldFullPath is null");
+Tabbles_decl.fail2<Microsoft.FSharp.Core.Unit>("oldFullPath is null");
 i = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 }
 else {
@@ -39,7 +39,7 @@ Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> j;
 // As with renames, both branches yield an empty step; the event still reaches FileCreatedHandler
 // after fail2 is called.
 if (string.Equals(e, null)) {
-Sytador_decl.fail2<Microsoft.FSharp.Core.Unit>("fullPath  is null");
+Tabbles_decl.fail2<Microsoft.FSharp.Core.Unit>("fullPath  is null");
 j = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 }
 else {
@@ -56,8 +56,8 @@ return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new BindSequenceSte
 [Serializable]
 internal sealed class QueueProcessor : FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
 public MiscBeforeDb.fileSystemWatcherEvent[] queue;
-public Sytador_decl.userData uid;
-internal QueueProcessor(MiscBeforeDb.fileSystemWatcherEvent[] queue, Sytador_decl.userData uid) {
+public Tabbles_decl.userData uid;
+internal QueueProcessor(MiscBeforeDb.fileSystemWatcherEvent[] queue, Tabbles_decl.userData uid) {
 this.queue = queue;
 this.uid = uid;
 }
@@ -110,12 +110,12 @@ this.queue = queue;
 public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
 // User data is fetched once per batch, so every event in the batch sees the same value even if it
 // changes while the batch runs.
-Sytador_decl.userData a = Misc.getUid();
+Tabbles_decl.userData a = Misc.getUid();
 Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> d;
 // Both branches yield an empty step; a null machine name is only reported, and the queue is still
 // processed.
 if (string.Equals(System.Environment.MachineName, null)) {
-Sytador_decl.fail2<Microsoft.FSharp.Core.Unit>("Environment.MachineName is null");
+Tabbles_decl.fail2<Microsoft.FSharp.Core.Unit>("Environment.MachineName is null");
 d = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 }
 else {
@@ -171,7 +171,7 @@ Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> d;
 // A null array is reported through fail2, but the empty step is taken either way, and
 // EventBatchWorker still receives the same reference.
 if (LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<MiscBeforeDb.fileSystemWatcherEvent[]>(queue, null)) {
-Sytador_decl.fail2<Microsoft.FSharp.Core.Unit>("queue is null");
+Tabbles_decl.fail2<Microsoft.FSharp.Core.Unit>("queue is null");
 d = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 }
 else {
@@ -216,7 +216,7 @@ internal ProcessQueueOnSignal() {
 public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(bool _arg2) {
 // The drain runs inside critSec; processing is bound afterwards, so the event handlers run only
 // after the critSec computation has completed.
-Microsoft.FSharp.Control.FSharpAsync<MiscBeforeDb.fileSystemWatcherEvent[]> a = Sytador_decl.critSec<MiscBeforeDb.fileSystemWatcherEvent[]>(DrainFileSystemWatcherEvents.Instance);
+Microsoft.FSharp.Control.FSharpAsync<MiscBeforeDb.fileSystemWatcherEvent[]> a = Tabbles_decl.critSec<MiscBeforeDb.fileSystemWatcherEvent[]>(DrainFileSystemWatcherEvents.Instance);
 FSharpFunc<MiscBeforeDb.fileSystemWatcherEvent[], Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> b = ProcessEventBatch.Instance;
 return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new BindEventBatch(a, b));
 }
@@ -298,7 +298,7 @@ Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> d;
 // Both branches yield the same empty step; a null handle is only reported through fail2 before
 // AwaitWakeSignal is reached.
 if (LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<System.Threading.WaitHandle>(Misc.gAwakeThreadCheProcessaEventiFileSystemWatcher, null)) {
-Sytador_decl.fail2<Microsoft.FSharp.Core.Unit>("gAwakeThreadCheProcessaEventiFileSystemWatcher null");
+Tabbles_decl.fail2<Microsoft.FSharp.Core.Unit>("gAwakeThreadCheProcessaEventiFileSystemWatcher null");
 d = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 }
 else {

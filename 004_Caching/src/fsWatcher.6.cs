@@ -296,14 +296,14 @@ public static partial class fsWatcher
 		}
 
 		/// <summary>
-		/// Runs after Tabbles_decl.Background() completes. EnableRaisingEvents can throw if the
+		/// Runs after Tabbles_decl.bg() completes. EnableRaisingEvents can throw if the
 		/// watched path is gone or invalid, so this is the step where starting can fail.
 		/// </summary>
 		public override FSharpAsync<watcher_enable_success> Invoke(Unit _arg7)
 		{
 			Watcher.EnableRaisingEvents = true;
-			// The Wes_ok result is produced only after Tabbles_decl.Dispatch() completes.
-			FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+			// The Wes_ok result is produced only after Tabbles_decl.disp() completes.
+			FSharpAsync<Unit> computation = Tabbles_decl.disp();
 			FSharpFunc<Unit, FSharpAsync<watcher_enable_success>> binder = new EnableSuccessAsync(Watcher);
 			return AsyncPrimitives.MakeAsync<watcher_enable_success>(new EnableBindContinuation(computation, binder));
 		}
@@ -347,7 +347,7 @@ public static partial class fsWatcher
 		/// </summary>
 		public override FSharpAsync<watcher_enable_success> Invoke(Unit unitVar)
 		{
-			FSharpAsync<Unit> computation = Tabbles_decl.Background();
+			FSharpAsync<Unit> computation = Tabbles_decl.bg();
 			FSharpFunc<Unit, FSharpAsync<watcher_enable_success>> binder = new EnableRaisingStep(Watcher);
 			return AsyncPrimitives.MakeAsync<watcher_enable_success>(new EnableWaitBind(computation, binder));
 		}
@@ -535,15 +535,15 @@ public static partial class fsWatcher
 			{
 				// Without a watcher, only Dispatch runs and a failure result follows. No
 				// Background step happens on this path.
-				computation = Tabbles_decl.Dispatch();
+				computation = Tabbles_decl.disp();
 				binder = EnableFailedAsync.Instance;
 				return AsyncPrimitives.MakeAsync<watcher_enable_success>(new EnableFailBind(computation, binder));
 			}
 			fSharpOption = option;
 			FileSystemWatcher fw = fSharpOption.Value;
-			// A watcher exists, so the remaining work continues after Tabbles_decl.Background()
+			// A watcher exists, so the remaining work continues after Tabbles_decl.bg()
 			// and is handed to EnableWatcherHolder.
-			computation = Tabbles_decl.Background();
+			computation = Tabbles_decl.bg();
 			binder = new EnableWatcherHolder(fw);
 			return AsyncPrimitives.MakeAsync<watcher_enable_success>(new EnableFinalBind(computation, binder));
 		}

@@ -52,7 +52,7 @@ public static partial class fsWatcher
         public override FSharpAsync<watcher_enable_success> Invoke(Unit unitVar)
         {
             var uid = Misc.getUid();
-            var computation = Tabbles_decl.Background();
+            var computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<watcher_enable_success>> binder = new EnableFromDrive(driveLetter);
             return AsyncPrimitives.MakeAsync<watcher_enable_success>(new BindWatcherEnableAsync(computation, binder));
         }

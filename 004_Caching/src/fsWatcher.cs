@@ -140,7 +140,7 @@ public static partial class fsWatcher
     /// </summary>
     internal static FSharpAsync<fsWatcher.watcher_enable_success> RecoverWatcherEnableFailure(Exception exn)
     {
-        FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+        FSharpAsync<Unit> computation = Tabbles_decl.disp();
         FSharpFunc<Unit, FSharpAsync<fsWatcher.watcher_enable_success>> binder = EnableFailedAsync.Instance;
         return AsyncPrimitives.MakeAsync<fsWatcher.watcher_enable_success>(new EnableFailBind(computation, binder));
     }

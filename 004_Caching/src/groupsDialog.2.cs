@@ -396,8 +396,8 @@ public static partial class groupsDialog
                 // The popup is given an empty list of string and async pairs and an empty tag
                 // list. NoActionStep fills its last async argument.
                 popup.showPopup3(
-                    Tabbles_decl.Localize(Resource1.error),
-                    Tabbles_decl.Localize(Resource1.onlyGroupAdminCanDoThat),
+                    Tabbles_decl.sd(Resource1.error),
+                    Tabbles_decl.sd(Resource1.onlyGroupAdminCanDoThat),
                     FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty,
                     Tabbles_decl.popupKind.PkNormal,
                     Misc.popupColor.PopupColorError,

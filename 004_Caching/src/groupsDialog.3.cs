@@ -203,7 +203,7 @@ public static partial class groupsDialog
 		{
 			// The delete step is bound after toBackground and runs only once that computation
 			// completes.
-			FSharpAsync<Unit> toBackground = Tabbles_decl.Background();
+			FSharpAsync<Unit> toBackground = Tabbles_decl.bg();
 			FSharpFunc<Unit, FSharpAsync<FSharpOption<int>>> deleteStep = new DeleteGroupAsync(idGroup, Database);
 			return AsyncPrimitives.MakeAsync<FSharpOption<int>>(new BindAsync(toBackground, deleteStep));
 		}
@@ -339,7 +339,7 @@ public static partial class groupsDialog
 			// reloaded after a refused delete too.
 			if ((object)hasPermission == null || hasPermission.Value == 0)
 			{
-				MessageBoxUtils.showWithOwner((Window)owner3, Tabbles_decl.Localize(Resource1.noPermissionToPerformAction), Tabbles_decl.Localize(Resource1.error));
+				MessageBoxUtils.showWithOwner((Window)owner3, Tabbles_decl.sd(Resource1.noPermissionToPerformAction), Tabbles_decl.sd(Resource1.error));
 				permissionStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 			else

@@ -235,7 +235,7 @@ public static partial class groupsDialog
 
         public override FSharpAsync<Unit> Invoke(FSharpList<userIsInGroup> groupsInDb)
         {
-            var wtr = Tabbles_decl.Dispatch();
+            var wtr = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> reload = new ReloadUserList(stateOfUserInGui, wndEditUsers, cancToken, groupsInDb);
             // The list is cleared only after the Dispatch computation has finished, because the
             // reload is bound after it.

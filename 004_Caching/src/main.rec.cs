@@ -137,7 +137,7 @@ public static partial class mainRec
     /// </summary>
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> fsharpAsync = Tabbles_decl.Background();
+      FSharpAsync<Unit> fsharpAsync = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> fsharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.QuickDialogRunner(this.terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, this.lv_recenti, this.wp_tabbles, this.ts, this.ho_digitato_qualcosa, this.pat, this.mc, this.dialog_win, this.arm, this.uid, this.kitsInAtb, this.indice, this.lti);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainRec.BindComputationStep2(fsharpAsync, fsharpFunc));
     }
@@ -222,7 +222,7 @@ public static partial class mainRec
         // The localized text holds a "{T}" placeholder that is replaced with the typed pattern,
         // for example pattern "work" yields the message with "work" in place of "{T}"; a pattern
         // containing "{T}" is inserted as-is and not expanded again.
-        textBlock.Text = Localize(Resource1.noTabbleFoundMatchingText2).Replace("{T}", this.pat);
+        textBlock.Text = sd(Resource1.noTabbleFoundMatchingText2).Replace("{T}", this.pat);
         textBlock.Foreground = (Brush) new SolidColorBrush(Misc.colorOfPleaseWaitTextInQuickDialog);
         // The index returned by Add is not used; the note is appended after any existing items,
         // which are none at this point.

@@ -673,7 +673,7 @@ public static class mainAfterRec
       FSharpList<phTabble> openAks = ListModule.Map<activeTabbleAndData, phTabble>(TabbleOfActiveTabbleGetter.TabbleGetterInstance, fp.ats);
       // Background() comes after the snapshot so the database checks do not start until the panel
       // has been read.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<AsyncPayload>> binder = new CtuIsInAkFpCapture<TDp>(isInFp, whyIsTheCtBeingUpdated, fileFilterUntrimmed, ctu, fp, dp, uid, openAks);
       return AsyncPrimitives.MakeAsync<AsyncPayload>(new BindUnitCheckComputation(computation, binder));
     }
@@ -734,7 +734,7 @@ public static class mainAfterRec
       }
       // Dispatch() is awaited before fp.ats is read in the next step, so the panel's active
       // tabbles are read only after it; keep that order.
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<AsyncPayload>> binder = new CtuIsInAkActiveTabblesComputation<TDp>(isInFp, whyIsTheCtBeingUpdated, fileFilterUntrimmed, ctu, fp, dp, uid);
       return AsyncPrimitives.MakeAsync<AsyncPayload>(new BindUnitComputationB(computation, binder));
     }
@@ -1478,7 +1478,7 @@ public static class mainAfterRec
     {
       // Dispatch() is awaited before the ball's ScaleTransform is animated, because WPF objects
       // may only be used on their owner thread.
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ShowIfiAnimationComputation(whyIsTheCtBeingUpdated, ifi);
       return AsyncPrimitives.MakeAsync<Unit>(new BindUnitDisp(computation, binder));
     }
@@ -1622,7 +1622,7 @@ public static class mainAfterRec
     }
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new NoFilesHereTextUpdater(uid, fp, filter);
       return AsyncPrimitives.MakeAsync<Unit>(new BindUnitToUnitB(computation, binder));
     }
@@ -1776,7 +1776,7 @@ public static class mainAfterRec
     {
       // Background() sits between the removal and the add/update step, so the database fetches for
       // the add/update do not run in the dispatcher context.
-      FSharpAsync<Unit> computation1 = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation1 = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ShouldBeInFpComputation(ctu, whyIsTheCtBeingUpdated, uid, debugInfoCaller, fp, thereIsAFolderInAtb, filter, isInFpWithIfi, shouldBeInFp);
       return AsyncPrimitives.MakeAsync<Unit>(new BindUnitToUnitC(computation1, part2));
     }
@@ -1906,7 +1906,7 @@ public static class mainAfterRec
     public override FSharpAsync<Unit> Invoke(AsyncPayload shouldBeInFp)
     {
       // Dispatch() is awaited first because the next step may change the panel's Children.
-      FSharpAsync<Unit> computation1 = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new RemoveIfiFromPanelComputation(ctu, whyIsTheCtBeingUpdated, uid, debugInfoCaller, fp, thereIsAFolderInAtb, filter, isInFpWithIfi, shouldBeInFp);
       return AsyncPrimitives.MakeAsync<Unit>(new BindUnitToUnitD(computation1, part2));
     }
@@ -2031,7 +2031,7 @@ public static class mainAfterRec
     public override FSharpAsync<Unit> Invoke(wnd_file_panel fp)
     {
       // Each panel is handled after its own Dispatch().
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new OnCtModifiedCaptureComputation(ctu, whyIsTheCtBeingUpdated, uid, debugInfoCaller, fp);
       return AsyncPrimitives.MakeAsync<Unit>(new BindUnitToUnitF(computation, binder));
     }
@@ -2144,7 +2144,7 @@ public static class mainAfterRec
       string debugInfoCaller2 = callerInfo;
       myLog.logPrint("onCtModified: why = " + Misc.stringOfWhyIsTheCtBeingUpdated(whyIsTheCtBeingUpdated) + " , ct = " + Misc.stringOfCtuForDebug(ctu) + " --- " + debugInfoCaller2, null, false);
       // The log line is written before Background(), and the panel list is read only after it.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new CritSecFpsComputation(ctu, whyIsTheCtBeingUpdated, uid, debugInfoCaller2);
       return AsyncPrimitives.MakeAsync<Unit>(new BindUnitToUnitG(computation, binder));
     }
@@ -2206,7 +2206,7 @@ public static class mainAfterRec
     }
     public override FSharpAsync<Tuple<Nullable<int>, FSharpList<getFilesToMoveResult>>> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Tuple<Nullable<int>, FSharpList<getFilesToMoveResult>>>> binder = new GetFilesToMoveQueryCapture(folderPathOld, ud, dd);
       return AsyncPrimitives.MakeAsync<Tuple<Nullable<int>, FSharpList<getFilesToMoveResult>>>(new BindFilesToMoveToUnit(computation, binder));
     }
@@ -2309,14 +2309,14 @@ public static class mainAfterRec
   internal sealed class EnqueueCategorizationTask :
     FSharpFunc<Unit, Unit>
   {
-    public WorkTask newTask;
+    public Tabbles_decl.task newTask;
     [DebuggerNonUserCode]
-    internal EnqueueCategorizationTask(WorkTask newTask) { this.newTask = newTask; }
+    internal EnqueueCategorizationTask(Tabbles_decl.task newTask) { this.newTask = newTask; }
     public override Unit Invoke(Unit unitVar0)
     {
       // Append puts the task at the end, so tasks run in the order they were queued. The wake
       // event is set only after the list holds the task, so the woken thread finds it.
-      Misc.gFolderCategorizationTasks = ListModule.Append<WorkTask>(Misc.gFolderCategorizationTasks, FSharpList<WorkTask>.Cons(newTask, FSharpList<WorkTask>.Empty));
+      Misc.gFolderCategorizationTasks = ListModule.Append<Tabbles_decl.task>(Misc.gFolderCategorizationTasks, FSharpList<Tabbles_decl.task>.Cons(newTask, FSharpList<Tabbles_decl.task>.Empty));
       bool num = Misc.gAwakeThreadCategorizationTasks.Set();
       return null;
     }
@@ -2364,7 +2364,7 @@ public static class mainAfterRec
       // The list item's progress bar is given to the task, so the task reports progress on the
       // same entry shown in gWndTasks.
       ucTaskListItem newLi = new ucTaskListItem();
-      WorkTask newTask = WorkTask.NewTaMoveFolderAndChildren(new taskMoveFolderAndChildren2(filesInDbStartingWithThatFolder, folderPathOld, folderPathNew, newLi.progress, false));
+      Tabbles_decl.task newTask = Tabbles_decl.task.NewTaMoveFolderAndChildren(new taskMoveFolderAndChildren2(filesInDbStartingWithThatFolder, folderPathOld, folderPathNew, newLi.progress, false));
       // Task is set before Text, which is computed from the same newTask, so the entry and its
       // label describe one task.
       newLi.Task = newTask;

@@ -166,7 +166,7 @@ this.TabbleSelector  = ts ; }
 
 public override FSharpAsync<Unit> Invoke(Unit unitVar) {
 FSharpAsync<Unit>
-  computation1 = Tabbles_decl.Dispatch();
+  computation1 = Tabbles_decl.disp();
 FSharpFunc<Unit, FSharpAsync<Unit>>
 part2 =new  ResetTabbleInput(TabbleSelector);
 // Binding keeps the focus and popup changes after Dispatch has completed. Calling ResetTabbleInput

@@ -144,7 +144,7 @@ public static partial class mainRec {
       FSharpAsync<Unit> computation1;
       // Dispatch is awaited before the panel's refresh state runs. Nothing that touches this
       // panel's tree items starts before it finishes.
-      computation1 = Tabbles_decl.Dispatch();
+      computation1 = Tabbles_decl.disp();
       
       FSharpFunc<Unit, FSharpAsync<Unit>> part2;
       part2 = new RefreshClosureState(this.uid, this.globalCacheTree, this.oldAk, this.bringIntoView2, this.ak, fp);
@@ -298,7 +298,7 @@ public static partial class mainRec {
       FSharpAsync<Unit> computation;
       // Dispatch runs after the critSec read has finished, so the loop and its panel refreshes
       // start only after it.
-      computation = Tabbles_decl.Dispatch();
+      computation = Tabbles_decl.disp();
       
       FSharpFunc<Unit, FSharpAsync<Unit>> binder;
       binder = new ForEachAksAction(this.aksActions, this.uid, globalCacheTree);

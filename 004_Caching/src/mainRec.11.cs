@@ -343,7 +343,7 @@ public static partial class mainRec
                 textBlock.Margin = new Thickness(8.0);
                 // Every {T} in the localized text becomes the typed pattern. If pat is null,
                 // string.Replace removes the {T} marker instead.
-                textBlock.Text = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.noTabbleFoundMatchingText2).Replace("{T}", pat);
+                textBlock.Text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.noTabbleFoundMatchingText2).Replace("{T}", pat);
                 textBlock.Foreground = new SolidColorBrush(Misc.colorOfPleaseWaitTextInQuickDialog);
                 treeViewItem.Header = textBlock;
                 tv.Items.Add(treeViewItem);
@@ -404,7 +404,7 @@ public static partial class mainRec
         {
             // The placeholder changes tv, and WPF controls may only be changed on their owning
             // thread. The placeholder step is bound to run only after this Dispatch computation.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AddNoMatchPlaceholder(tv, pat);
             return AsyncPrimitives.MakeAsync<Unit>(new BindComputation3(computation, binder));
         }

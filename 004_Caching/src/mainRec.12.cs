@@ -171,7 +171,7 @@ public static partial class mainRec
 			// Tabbles_decl.Dispatch is bound before the redraw continuation, so the redraw routine
 			// is entered only after this hand-off completes. Moving the binder ahead of the
 			// dispatch would run the redraw on whatever thread finished the previous step.
-			global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> fSharpAsync = global::Tabbles_decl.Dispatch();
+			global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> fSharpAsync = global::Tabbles_decl.disp();
 			// Every captured value is passed on unchanged and in the same order as the constructor
 			// declares it; a reordered argument of the same type, such as two FSharpFunc or two
 			// Panel-derived values, would still compile but wire the wrong state.
@@ -412,7 +412,7 @@ public static partial class mainRec
 		{
 			// Same hand-off as in DispatchThenSelectorContinuation, but the binder is
 			// QuickTabbleStateLite, which carries no kitsInAtb list.
-			global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> fSharpAsync = global::Tabbles_decl.Dispatch();
+			global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> fSharpAsync = global::Tabbles_decl.disp();
 			global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> binder = new global::mainRec.QuickTabbleStateLite(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, TypingState, treeData, uid, DispatchPriority, TreeViewControl, wp_tabbles, TabbleSelector, ho_digitato_qualcosa, SearchPattern, MatchCriterion, dialog_win, ArrangeMode, tviStyle, disableDropdownMenu);
 			return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::mainRec.AsyncBindFifth(fSharpAsync, binder));
 		}

@@ -35,7 +35,7 @@ public static partial class mainRec
 		/// </summary>
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
 		{
-			FSharpAsync<Unit> disp = Tabbles_decl.Dispatch();
+			FSharpAsync<Unit> disp = Tabbles_decl.disp();
 			FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainRec.CreateFilePanelAsync.Instance;
 			return AsyncPrimitives.MakeAsync<Unit>(new mainRec.AsyncBindStep13(disp, binder));
 		}
@@ -50,10 +50,10 @@ public static partial class mainRec
 	[Serializable]
 	internal sealed class EnqueueCategorizationTask3 : FSharpFunc<Unit, Unit>
 	{
-		public Tabbles_decl.WorkTask newTask;
+		public Tabbles_decl.task newTask;
 
 		[DebuggerNonUserCode]
-		internal EnqueueCategorizationTask3(Tabbles_decl.WorkTask newTask)
+		internal EnqueueCategorizationTask3(Tabbles_decl.task newTask)
 		{
 			this.newTask = newTask;
 		}
@@ -63,7 +63,7 @@ public static partial class mainRec
 			// Appending at the tail keeps tasks in arrival order. F# lists are immutable, so this
 			// copies the existing queue and replaces the global reference. The cost grows with
 			// queue length.
-			Misc.gFolderCategorizationTasks = Operators.op_Append<Tabbles_decl.WorkTask>(Misc.gFolderCategorizationTasks, FSharpList<Tabbles_decl.WorkTask>.Cons(this.newTask, FSharpList<Tabbles_decl.WorkTask>.Empty));
+			Misc.gFolderCategorizationTasks = Operators.op_Append<Tabbles_decl.task>(Misc.gFolderCategorizationTasks, FSharpList<Tabbles_decl.task>.Cons(this.newTask, FSharpList<Tabbles_decl.task>.Empty));
 			// The task is appended first, so a worker woken by Set always finds it. The bool that
 			// Set returns is not used.
 			bool value = Misc.gAwakeThreadCategorizationTasks.Set();
@@ -441,7 +441,7 @@ public static partial class mainRec
 				// The task shares the list item's progress bar, so the worker can report on the
 				// row the user sees. DateTime.Now records local time when the task was queued. The
 				// boolean arguments and abnd/abne are passed through unchanged.
-				Tabbles_decl.WorkTask newTask = Tabbles_decl.WorkTask.NewTaTagOrUntagThisFolderWithTheseLabelsRecursively(new Tabbles_decl.taskTagFolder(this.akStrL, this.folder, DateTime.Now, taskListItem.progress, true, tagFolderRecOptions.abnd, tagFolderRecOptions.abne, false));
+				Tabbles_decl.task newTask = Tabbles_decl.task.NewTaTagOrUntagThisFolderWithTheseLabelsRecursively(new Tabbles_decl.taskTagFolder(this.akStrL, this.folder, DateTime.Now, taskListItem.progress, true, tagFolderRecOptions.abnd, tagFolderRecOptions.abne, false));
 				taskListItem.Task = newTask;
 				taskListItem.Text = Misc.stringOfTask(newTask);
 				// The bar stays indeterminate until the worker sets real progress.

@@ -313,7 +313,7 @@ public static partial class mainRec
             {
                 // This popup has no buttons, so the user can only dismiss it; there is nothing to
                 // edit.
-                global::popup.showPopup(global::Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.infoLong), global::Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.ruleAlreadyExists), Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<string, Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>.Empty);
+                global::popup.showPopup(global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.infoLong), global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.ruleAlreadyExists), Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<string, Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>.Empty);
                 notice = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             else if (newRule != null)
@@ -322,15 +322,15 @@ public static partial class mainRec
                 // The edit action is only built here and runs only if the user presses the button;
                 // building it opens nothing.
                 FSharpAsync<global::Microsoft.FSharp.Core.Unit> editRule = global::mainRec.uiOpenRulesDialog(FSharpOption<global::Tabbles_decl.logicalRule>.Some(createdRule), uid);
-                FSharpList<global::System.Tuple<string, FSharpAsync<global::Microsoft.FSharp.Core.Unit>>> buttons = FSharpList<global::System.Tuple<string, FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>.Cons(new global::System.Tuple<string, FSharpAsync<global::Microsoft.FSharp.Core.Unit>>(global::Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.editRule2), editRule), Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<string, Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>.Empty);
+                FSharpList<global::System.Tuple<string, FSharpAsync<global::Microsoft.FSharp.Core.Unit>>> buttons = FSharpList<global::System.Tuple<string, FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>.Cons(new global::System.Tuple<string, FSharpAsync<global::Microsoft.FSharp.Core.Unit>>(global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.editRule2), editRule), Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<string, Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>.Empty);
                 string folderPath = folder.fiPath;
                 // "(F)" is the placeholder in the localized text that stands for the folder path.
                 // Example: "Rules created for (F)" with path C:\Docs becomes "Rules created for
                 // C:\Docs". A translation that lacks the placeholder simply omits the path.
-                string message = global::Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.newTaggingRulesCreated_2).Replace("(F)", folderPath);
+                string message = global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.newTaggingRulesCreated_2).Replace("(F)", folderPath);
                 // The last argument supplies a no-op async, so closing the popup without pressing
                 // the button runs nothing.
-                global::popup.showPopup3(global::Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.infoLong), message, buttons, global::Tabbles_decl.popupKind.PkNormal, global::Misc.popupColor.PopupColorNormal, null, Microsoft.FSharp.Collections.FSharpList<global::Tabbles_decl.phTag>.Empty, global::mainRec.NoActionAsyncFunc.Instance);
+                global::popup.showPopup3(global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.infoLong), message, buttons, global::Tabbles_decl.popupKind.PkNormal, global::Misc.popupColor.PopupColorNormal, null, Microsoft.FSharp.Collections.FSharpList<global::Tabbles_decl.phTag>.Empty, global::mainRec.NoActionAsyncFunc.Instance);
                 notice = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             else

@@ -130,14 +130,14 @@ public static partial class mainRec {
       // The supervisor check comes before the empty check, so a user who is not a supervisor gets
       // this message even when no files would match.
       if (Misc.nullEq<int>(this.errorNotSuperv, 1)) {
-        TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.youAreNotSupervisor2), Tabbles_decl.Localize(Resource1.error), 
+        TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.youAreNotSupervisor2), Tabbles_decl.sd(Resource1.error), 
                                      (Window) this.wnd, MessageBoxButton.OK, false);
         ((UIElement) this.wnd).IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       bool noneMatch = Microsoft.FSharp.Collections.SeqModule.IsEmpty<string>(this.wouldBeChanged);
       if (noneMatch) {
-        TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.no_files_match), Tabbles_decl.Localize(Resource1.infoLong), 
+        TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.no_files_match), Tabbles_decl.sd(Resource1.infoLong), 
                                      (Window) this.wnd, MessageBoxButton.OK, false);
         ((UIElement) this.wnd).IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -147,7 +147,7 @@ public static partial class mainRec {
       this.wnd.Close();
       wndDeleteFilesInDbStep2 wnd2 = new wndDeleteFilesInDbStep2();
       wnd2.txtfilesThatWillBeDeletedOrMachineNameChanged.Text = 
-        Tabbles_decl.Localize(Resource1.files_whose_machine_name_will_be_changed);
+        Tabbles_decl.sd(Resource1.files_whose_machine_name_will_be_changed);
       ((Window) wnd2).WindowStartupLocation = WindowStartupLocation.CenterScreen;
       // The capacity is a guess of about 100 characters per path, so 40 paths reserve 4000
       // characters; it only avoids regrowth and does not limit the text.
@@ -197,7 +197,7 @@ public static partial class mainRec {
       int? errorNotSuperv = result.Item2;
       // Dispatch runs before the continuation, so the message boxes and window changes that follow
       // happen on the UI thread rather than where the database call finished.
-      FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> confirm = new mainRec.ConfirmMoveFilesContinuation(this.uid, this.wnd, this.machine_name_old, 
                                                       this.machine_name_new, wouldBeChanged, errorNotSuperv);
       return AsyncPrimitives.MakeAsync<Unit>(new mainRec.BindUnitContinuation(dispatch, confirm));

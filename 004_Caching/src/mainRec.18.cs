@@ -203,7 +203,7 @@ public static partial class mainRec {
         public override FSharpAsync<Tuple<Nullable<int>, FSharpList<dbFunctionsWithTransactions.pathChanged>>> Invoke(Unit unitVar) {
             // The query body is bound after bg_async, so it runs only once bg_async has completed,
             // on whatever thread that leaves it.
-            FSharpAsync<Unit> bg_async = Tabbles_decl.Background();
+            FSharpAsync<Unit> bg_async = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Tuple<Nullable<int>, FSharpList<dbFunctionsWithTransactions.pathChanged>>>> query = new mainRec.PathChangeQueryBody(strOldPathFull, strNewPathFull, ud, dd);
             return AsyncPrimitives.MakeAsync<Tuple<Nullable<int>, FSharpList<dbFunctionsWithTransactions.pathChanged>>>(new mainRec.BindPathChangeQueryAsync(bg_async, query));
         }

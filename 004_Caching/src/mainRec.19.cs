@@ -246,7 +246,7 @@ public static partial class mainRec
 
     public override FSharpAsync<Unit> Invoke(Unit _arg110)
     {
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.TabbleControlBuilder(this.cts2, this.uid, this.wnd, this.lti);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainRec.AsyncBindDispose(computation, binder));
     }
@@ -291,10 +291,10 @@ public static partial class mainRec
 
     public override FSharpAsync<Unit> Invoke(Tabbles_decl.logicalTabbleWithInitData lti)
     {
-      // Each tag first awaits Tabbles_decl.Background() and then Tabbles_decl.Dispatch() before
+      // Each tag first awaits Tabbles_decl.bg() and then Tabbles_decl.disp() before
       // its label is built. WPF elements belong to the thread that created them, so the build step
       // must come after the Dispatch step and must not be moved ahead of it.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.DispAndBuildTabbles(this.cts2, this.uid, this.wnd, lti);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainRec.AsyncBindBackground(computation, binder));
     }

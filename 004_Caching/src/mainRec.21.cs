@@ -222,11 +222,11 @@ public static partial class mainRec
             // chosen tags will be added or removed.
             if (uncategorizing)
             {
-                wnd.lblTag.Text = Localize(Resource1.untag);
+                wnd.lblTag.Text = sd(Resource1.untag);
             }
             else
             {
-                wnd.lblTag.Text = Localize(Resource1.tagVerb2);
+                wnd.lblTag.Text = sd(Resource1.tagVerb2);
             }
 
             // Zero is an empty step, so binding it to the delayed TagStateData step just sequences

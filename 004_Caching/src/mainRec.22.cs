@@ -298,7 +298,7 @@ public static partial class mainRec
 
     public override FSharpAsync<Unit> Invoke(ComboBox co)
     {
-      FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
       FSharpFunc<Unit,FSharpAsync<Unit>> selectItem = new mainRec.SelectComboItemByCategory(col, co);
 
       // The selection is bound after Dispatch, so the ComboBox is only read or changed once

@@ -152,7 +152,7 @@ public static partial class mainRec
             // dialog open with DialogResult unset.
             if (string.Equals(Window.txt_extension.Text.Trim(), ""))
             {
-                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.please2), Tabbles_decl.Localize(Resource1.inco), null, MessageBoxButton.OK, false);
+                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.please2), Tabbles_decl.sd(Resource1.inco), null, MessageBoxButton.OK, false);
                 return;
             }
             // CreateTabbleDialogStep reads this value through ShowDialog as the confirmation. WPF

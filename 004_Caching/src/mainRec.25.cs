@@ -112,7 +112,7 @@ public static partial class mainRec
             ((IDelegateEvent<RoutedEventHandler>)RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new fmy(button), new fmz(button), fnb.zcd)).AddHandler(new RoutedEventHandler(new fnc(Window).Invoke));
             // The tab hiding is bound after Dispatch, so it starts only once Dispatch completes,
             // and only after all five handlers are attached.
-            FSharpAsync<Unit> computation1 = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new HideSpecialTabblesStep(this.creating_tabble_in_quick_dialog, this.uid, this.cont, this.Window);
             return AsyncPrimitives.MakeAsync<Unit>(new BindStep(computation1, part2));
         }

@@ -25,14 +25,14 @@ public static partial class mainRec
             string message;
             if (parent.IsFolderShortcut)
             {
-                message = Tabbles_decl.Localize(Resource1.folderShortcutCreated);
+                message = Tabbles_decl.sd(Resource1.folderShortcutCreated);
             }
             else
             {
-                message = Tabbles_decl.Localize(Resource1.tabbleCreated_3).Replace("{T}", tabbleName);
+                message = Tabbles_decl.sd(Resource1.tabbleCreated_3).Replace("{T}", tabbleName);
             }
 
-            popup.showPopup(Tabbles_decl.Localize(Resource1.infoLong), message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+            popup.showPopup(Tabbles_decl.sd(Resource1.infoLong), message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
 
             FSharpAsync<Unit> notifyPlugins;
             // Plugins are notified only when the handle is a tag inside a tabble set; folder

@@ -24,11 +24,11 @@ internal sealed partial class CreateTabbleResultHandler : FSharpFunc<Unit, FShar
       {
         // A permission refusal is not an internal error. The user sees it, and the caller then
         // gets RctAborted.
-        string message = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.youDoNotHavePermissionToCreateTags);
+        string message = Tabbles_decl.sd(TaggerLibCSharp.Resource1.youDoNotHavePermissionToCreateTags);
 
         // The continuation is built only after Show returns, so the caller's follow-up never
         // starts before the user dismisses the error.
-        MessageBoxResult result = TaggerLibCSharp.MessageBox.Show(message, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), this.wndOwner, MessageBoxButton.OK, this.wndOwnerWasTopMost);
+        MessageBoxResult result = TaggerLibCSharp.MessageBox.Show(message, Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), this.wndOwner, MessageBoxButton.OK, this.wndOwnerWasTopMost);
         // Invoking cont only builds the caller's async. It runs when the bind below starts it.
         FSharpAsync<Unit> continuation = this.cont.Invoke(resCreateTabble.RctAborted);
         
@@ -41,9 +41,9 @@ internal sealed partial class CreateTabbleResultHandler : FSharpFunc<Unit, FShar
       {
         // The localized text carries a "[1]" placeholder for the rejected name. With lab "work"
         // and text "Tag [1] exists", the user sees "Tag work exists".
-        string message = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.cannotCreateTabble2).Replace("[1]", this.lab);
+        string message = Tabbles_decl.sd(TaggerLibCSharp.Resource1.cannotCreateTabble2).Replace("[1]", this.lab);
 
-        MessageBoxResult result = TaggerLibCSharp.MessageBox.Show(message, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), this.wndOwner, MessageBoxButton.OK, this.wndOwnerWasTopMost);
+        MessageBoxResult result = TaggerLibCSharp.MessageBox.Show(message, Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), this.wndOwner, MessageBoxButton.OK, this.wndOwnerWasTopMost);
         FSharpAsync<Unit> continuation = this.cont.Invoke(resCreateTabble.RctAborted);
         
         FSharpFunc<Unit, FSharpAsync<Unit>> next = mainRec.VoidAsyncThunk.VoidAsyncThunkInstance;
@@ -159,7 +159,7 @@ internal sealed class CreateTabbleContinuation : FSharpFunc<createTabbleRes, FSh
   public override FSharpAsync<Unit> Invoke(createTabbleRes res){
     // The outcome is bound after Dispatch rather than handled directly, so the owner window and
     // message boxes are used only after Dispatch has run.
-    FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+    FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
     
     FSharpFunc<Unit, FSharpAsync<Unit>> handler = new mainRec.CreateTabbleResultHandler(this.lab, this.wndOwner, this.wndOwnerWasTopMost, this.cont, res);
 
@@ -393,7 +393,7 @@ internal sealed class CreateFolderShortcutHandler : FSharpFunc<createTabbleRes, 
 
         string texta = shortcutExists.item;
 
-        string textb = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.cannocr_3);
+        string textb = Tabbles_decl.sd(TaggerLibCSharp.Resource1.cannocr_3);
 
         string text = this.lf.lfPath;
 
@@ -401,7 +401,7 @@ internal sealed class CreateFolderShortcutHandler : FSharpFunc<createTabbleRes, 
         // points to [2]" with "docs" and "C:\d" becomes "docs already points to C:\d".
         string message = textb.Replace("[1]", texta).Replace("[2]", text);
 
-        MessageBoxResult result = TaggerLibCSharp.MessageBox.Show(message, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), null, MessageBoxButton.OK, false);
+        MessageBoxResult result = TaggerLibCSharp.MessageBox.Show(message, Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), null, MessageBoxButton.OK, false);
         // The caller sees RctAborted only after the error box is closed.
         FSharpAsync<Unit> continuation = this.cont.Invoke(resCreateTabble.RctAborted);
         
@@ -412,9 +412,9 @@ internal sealed class CreateFolderShortcutHandler : FSharpFunc<createTabbleRes, 
       case createTabbleRes.Tags.CtrTagStaSenzaNo:
       {
 
-        string message = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.youDoNotHavePermissionToCreateTags);
+        string message = Tabbles_decl.sd(TaggerLibCSharp.Resource1.youDoNotHavePermissionToCreateTags);
 
-        MessageBoxResult result = TaggerLibCSharp.MessageBox.Show(message, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), null, MessageBoxButton.OK, false);
+        MessageBoxResult result = TaggerLibCSharp.MessageBox.Show(message, Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), null, MessageBoxButton.OK, false);
         FSharpAsync<Unit> continuation = this.cont.Invoke(resCreateTabble.RctAborted);
         
         FSharpFunc<Unit, FSharpAsync<Unit>> next = mainRec.SucceedUnitAsync.Instance;

@@ -45,8 +45,8 @@ public static partial class mainRec
                 // Each refusal shows a localized error first and then reports RctAborted, so the
                 // continuation still runs.
                 case createTabbleRes.Tags.CrCantCreateTabble:
-                    string permissionMsg = Localize(Resource1.youDoNotHavePermissionToCreateTags);
-                    TaggerLibCSharp.MessageBox.Show(permissionMsg, Localize(Resource1.error), null, MessageBoxButton.OK, false);
+                    string permissionMsg = sd(Resource1.youDoNotHavePermissionToCreateTags);
+                    TaggerLibCSharp.MessageBox.Show(permissionMsg, sd(Resource1.error), null, MessageBoxButton.OK, false);
                     return cont.Invoke(resCreateTabble.RctAborted);
                 case createTabbleRes.Tags.CrTagCreated:
                     fail2<Unit>("gt9jkvnfn creating ext, not tag");
@@ -56,8 +56,8 @@ public static partial class mainRec
                     return zero();
                 case createTabbleRes.Tags.CrYouCannotCreateExtension:
                     // The "[1]" placeholder in the localized text becomes the requested extension.
-                    string msg = Localize(Resource1.cannotCreateExtension2).Replace("[1]", est_desiderata);
-                    MessageBoxResult res2 = TaggerLibCSharp.MessageBox.Show(msg, Localize(Resource1.error), null, MessageBoxButton.OK, false);
+                    string msg = sd(Resource1.cannotCreateExtension2).Replace("[1]", est_desiderata);
+                    MessageBoxResult res2 = TaggerLibCSharp.MessageBox.Show(msg, sd(Resource1.error), null, MessageBoxButton.OK, false);
                     return cont.Invoke(resCreateTabble.RctAborted);
             }
         });

@@ -95,7 +95,7 @@ public static partial class mainRec
     AkaEntry aka = new AkaEntry(ist.ist_ak, ist.ist_wctpti, ListItemOrigin.NewAkpFilePanel(p_canvas), ist.ist_dat, false);
     if (unsearch)
     {
-      GroundFloorTabble htwa = Misc.htwaOfAka(aka, FSharpOption<wnd_file_panel>.Some(fp));
+      TabOrigin htwa = Misc.htwaOfAka(aka, FSharpOption<wnd_file_panel>.Some(fp));
       // Passing true records undo information, and the file filter is reset for the new search.
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<Unit, Unit>(mainRec.activateSearchFp(ist.ist_ak, htwa, true, fp, (FSharpOption<ctToHighlight>) null, reset_file_filter.Rf_reset_filter, uid, ist.ist_dat), (FSharpFunc<Unit, FSharpAsync<Unit>>) mainRec.AsyncCompletedUnitFactory.Instance);
     }
@@ -113,7 +113,7 @@ public static partial class mainRec
 
   public static FSharpAsync<Unit> activateSearchFp(
     phTabble ak,
-    GroundFloorTabble htwa,
+    TabOrigin htwa,
     bool save_undo_info,
     wnd_file_panel fp,
     FSharpOption<ctToHighlight> ctToHighlight,
@@ -319,7 +319,7 @@ public static partial class mainRec
   /// </summary>
   public static FSharpAsync<Unit> createComboSearchDesktop(
     FSharpOption<ctToHighlight> ctToHighlight,
-    FSharpList<Tuple<logicalTabbleWithInitData, GroundFloorTabble>> coppie_ak_htwa,
+    FSharpList<Tuple<logicalTabbleWithInitData, TabOrigin>> coppie_ak_htwa,
     userData uid)
   {
     return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.PanelRebuildState(ctToHighlight, coppie_ak_htwa, uid));

@@ -466,7 +466,7 @@ public static partial class mainRec
       {
          // Tabbles_decl.Dispatch runs first and removeItem is bound after it, so the item is taken
          // out of the panel only once that async step has completed.
-         FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+         FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
          FSharpFunc<Unit, FSharpAsync<Unit>> removeItem = new mainRec.RemoveTabbleItemAsync(this.TabbleSelector, this.new_item);
          return AsyncPrimitives.MakeAsync<Unit>(new mainRec.BindDisposeAsync(dispatch, removeItem));
       }

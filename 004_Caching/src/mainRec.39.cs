@@ -335,7 +335,7 @@ public static partial class mainRec
         {
             // Dispatch runs before the item is created, so the creation and everything after it
             // happen as the continuation of that step.
-            FSharpAsync<Unit> computation1 = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new mainRec.CreateDialogTabbleAsync(this.tabble_name, this.TabbleKind, this.Selector, this.dialog_win, this.ArrangeMode, this.uid, this.InitData);
             return AsyncPrimitives.MakeAsync<Unit>(new mainRec.SequenceUnitAsync(computation1, binder));
         }

@@ -28,7 +28,7 @@ public static partial class mainRec
     int num;
     menu_item_at_or_subord = new MenuItem();
     menu_item_at_or_subord.IsCheckable = true;
-    str = Localize(Resource1.alphabetical_r);
+    str = sd(Resource1.alphabetical_r);
     menu_item_at_or_subord.Header = (object) str;
     MenuItem menu_item_at_or_subord1 = menu_item_at_or_subord;
         int tag = g_file_sort_mode.Tag;
@@ -73,7 +73,7 @@ public static partial class mainRec
     num = me.Items.Add((object) menu_item_at_or_subord);
     menu_item_similarity = new MenuItem();
     menu_item_similarity.IsCheckable = true;
-    str = Localize(Resource1.String47_r);
+    str = sd(Resource1.String47_r);
     menu_item_similarity.Header = (object) str;
     MenuItem menu_item_similarity1 = menu_item_similarity;
         int tag1 = g_file_sort_mode.Tag;
@@ -112,7 +112,7 @@ public static partial class mainRec
     num = me.Items.Add((object) menu_item_similarity);
     menu_item_at_ord = new MenuItem();
     menu_item_at_ord.IsCheckable = true;
-    str = Localize(Resource1.size);
+    str = sd(Resource1.size);
     menu_item_at_ord.Header = (object) str;
     MenuItem menu_item_at_ord1 = menu_item_at_ord;
         int tag2 = g_file_sort_mode.Tag;
@@ -268,12 +268,12 @@ public static partial class mainRec
   {
     if (_arg268 is ArgumentException)
     {
-      popup.showPopup3(Localize(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.ArgumentErrorPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.ArgumentErrorPopupCallback.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     if (_arg268 is PathTooLongException)
     {
-      popup.showPopup3(Localize(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.PathTooLongPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.PathTooLongPopupCallback.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     ExceptionDispatchInfo.Capture(_arg268).Throw();
@@ -294,12 +294,12 @@ public static partial class mainRec
     // error.
     if (flag1)
     {
-      popup.showPopup3(Localize(Resource1.error), Localize(Resource1.cannotDropUrlIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.UrlDropPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotDropUrlIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.UrlDropPopupCallback.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     if (flag2)
     {
-      popup.showPopup3(Localize(Resource1.error), Localize(Resource1.cannotDropGenIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.GenDropPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotDropGenIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.GenDropPopupCallback.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     // Items that map to no file are dropped by selsom. Files already in the destination folder are
@@ -311,7 +311,7 @@ public static partial class mainRec
     // refused as source equal to destination.
     if (others.IsEmpty)
     {
-      popup.showPopup3(Localize(Resource1.error), Localize(Resource1.sourceAndDestinationNamesEqual), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.SameNamePopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), sd(Resource1.sourceAndDestinationNamesEqual), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.SameNamePopupCallback.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     // The move body is wrapped but not run here. It runs only when the returned async is started.
@@ -373,7 +373,7 @@ public static partial class mainRec
     return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.TabbleQuickOpenWorkflow(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected, frontier, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu));
   }
 
-  public static FSharpAsync<Unit> activateSearchDesktop(FSharpOption<string> mPrefillSearch, logicalTabbleWithInitData ak, GroundFloorTabble groundFloorTabble, FSharpOption<ctToHighlight> ctToHighlight, userData uid)
+  public static FSharpAsync<Unit> activateSearchDesktop(FSharpOption<string> mPrefillSearch, logicalTabbleWithInitData ak, TabOrigin groundFloorTabble, FSharpOption<ctToHighlight> ctToHighlight, userData uid)
   {
     return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.SearchDesktopAsync(mPrefillSearch, ak, groundFloorTabble, ctToHighlight, uid));
   }

@@ -393,7 +393,7 @@ static public partial class mainRec
         {
             // Yielding to the dispatcher lets the final frame of the animation render before the
             // element is removed.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> remove = new RemoveTabbleFromPanelAsync(TabbleSelector, TabbleTreeRef);
             return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncThen(dispatch, remove));
         }

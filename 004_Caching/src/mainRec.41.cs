@@ -164,7 +164,7 @@ public static partial class mainRec
       // Dispatch is awaited before focusing, so the focus request runs after the animation's UI
       // work has been processed. Without it, focus could be taken back by the element being
       // animated.
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.FocusTabbleTextStep(ts);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainRec.ContinueAsyncStep(computation, binder));
     }

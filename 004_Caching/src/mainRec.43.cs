@@ -31,7 +31,7 @@ public static partial class mainRec
   [Serializable]
   internal sealed class PathToActiveTabbleMapper : OptimizedClosures.FSharpFunc<int, string, Tabbles_decl.activeTabbleAndData>
   {
-    public Tabbles_decl.GroundFloorTabble htwa;
+    public Tabbles_decl.TabOrigin htwa;
 
     public Tabbles_decl.initTabbleElementData InitData;
 
@@ -39,7 +39,7 @@ public static partial class mainRec
 
     public FSharpList<string> fullpaths;
 
-    internal PathToActiveTabbleMapper(Tabbles_decl.GroundFloorTabble htwa, Tabbles_decl.initTabbleElementData initData, Tabbles_decl.logicalFolderShortcut folder, FSharpList<string> fullpaths)
+    internal PathToActiveTabbleMapper(Tabbles_decl.TabOrigin htwa, Tabbles_decl.initTabbleElementData initData, Tabbles_decl.logicalFolderShortcut folder, FSharpList<string> fullpaths)
     {
       this.htwa = htwa;
       this.InitData = initData;
@@ -66,7 +66,7 @@ public static partial class mainRec
       if (i == fullpaths.Length - 1)
         return new Tabbles_decl.activeTabbleAndData(new Tabbles_decl.active_tabble(tabble, htwa), InitData);
 
-      return new Tabbles_decl.activeTabbleAndData(new Tabbles_decl.active_tabble(tabble, Tabbles_decl.GroundFloorTabble.Htwa_from_atb), InitData);
+      return new Tabbles_decl.activeTabbleAndData(new Tabbles_decl.active_tabble(tabble, Tabbles_decl.TabOrigin.Htwa_from_atb), InitData);
     }
   }
 
@@ -112,11 +112,11 @@ public static partial class mainRec
   {
     public Tabbles_decl.phTabble Tabble;
 
-    public Tabbles_decl.GroundFloorTabble htwa;
+    public Tabbles_decl.TabOrigin htwa;
 
     public Tabbles_decl.initTabbleElementData InitData;
 
-    internal LoadActiveTabblesAsync(Tabbles_decl.phTabble tabble, Tabbles_decl.GroundFloorTabble htwa, Tabbles_decl.initTabbleElementData initData)
+    internal LoadActiveTabblesAsync(Tabbles_decl.phTabble tabble, Tabbles_decl.TabOrigin htwa, Tabbles_decl.initTabbleElementData initData)
     {
       this.Tabble = tabble;
       this.htwa = htwa;
@@ -427,7 +427,7 @@ public static partial class mainRec
   {
     public Tabbles_decl.phTabble Tabble;
 
-    public Tabbles_decl.GroundFloorTabble htwa;
+    public Tabbles_decl.TabOrigin htwa;
 
     public TaggerLibCSharp.wnd_file_panel FilePanel;
 
@@ -439,7 +439,7 @@ public static partial class mainRec
 
     public Tabbles_decl.initTabbleElementData InitData;
 
-    internal OpenFolderAsync(Tabbles_decl.phTabble tabble, Tabbles_decl.GroundFloorTabble htwa, TaggerLibCSharp.wnd_file_panel filePanel, FSharpOption<Misc.ctToHighlight> ctToHighlight, Misc.reset_file_filter filter, Tabbles_decl.userData uid, Tabbles_decl.initTabbleElementData initData)
+    internal OpenFolderAsync(Tabbles_decl.phTabble tabble, Tabbles_decl.TabOrigin htwa, TaggerLibCSharp.wnd_file_panel filePanel, FSharpOption<Misc.ctToHighlight> ctToHighlight, Misc.reset_file_filter filter, Tabbles_decl.userData uid, Tabbles_decl.initTabbleElementData initData)
     {
       this.Tabble = tabble;
       this.htwa = htwa;

@@ -220,7 +220,7 @@ public static partial class mainRec
 	internal sealed class ClearSelectionStep : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
 		public Tabbles_decl.phTabble Target;
 
-		public Tabbles_decl.GroundFloorTabble GroundFloor;
+		public Tabbles_decl.TabOrigin GroundFloor;
 
 		public TaggerLibCSharp.wnd_file_panel FilePanel;
 
@@ -232,7 +232,7 @@ public static partial class mainRec
 
 		public Tabbles_decl.initTabbleElementData ElementData;
 
-		internal ClearSelectionStep(Tabbles_decl.phTabble target, Tabbles_decl.GroundFloorTabble groundFloor, TaggerLibCSharp.wnd_file_panel filePanel, Microsoft.FSharp.Core.FSharpOption<Misc.ctToHighlight> ctToHighlight, Misc.reset_file_filter resetFilter, Tabbles_decl.userData uid, Tabbles_decl.initTabbleElementData elementData) {
+		internal ClearSelectionStep(Tabbles_decl.phTabble target, Tabbles_decl.TabOrigin groundFloor, TaggerLibCSharp.wnd_file_panel filePanel, Microsoft.FSharp.Core.FSharpOption<Misc.ctToHighlight> ctToHighlight, Misc.reset_file_filter resetFilter, Tabbles_decl.userData uid, Tabbles_decl.initTabbleElementData elementData) {
 			this.Target = target;
 			this.GroundFloor = groundFloor;
 			this.FilePanel = filePanel;
@@ -304,7 +304,7 @@ public static partial class mainRec
 	internal sealed class FocusNewTabbleStep : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
 		public Tabbles_decl.phTabble Target;
 
-		public Tabbles_decl.GroundFloorTabble GroundFloor;
+		public Tabbles_decl.TabOrigin GroundFloor;
 
 		public bool save_undo_info;
 
@@ -318,7 +318,7 @@ public static partial class mainRec
 
 		public Tabbles_decl.initTabbleElementData ElementData;
 
-		internal FocusNewTabbleStep(Tabbles_decl.phTabble target, Tabbles_decl.GroundFloorTabble groundFloor, bool save_undo_info, TaggerLibCSharp.wnd_file_panel filePanel, Microsoft.FSharp.Core.FSharpOption<Misc.ctToHighlight> ctToHighlight, Misc.reset_file_filter resetFilter, Tabbles_decl.userData uid, Tabbles_decl.initTabbleElementData elementData) {
+		internal FocusNewTabbleStep(Tabbles_decl.phTabble target, Tabbles_decl.TabOrigin groundFloor, bool save_undo_info, TaggerLibCSharp.wnd_file_panel filePanel, Microsoft.FSharp.Core.FSharpOption<Misc.ctToHighlight> ctToHighlight, Misc.reset_file_filter resetFilter, Tabbles_decl.userData uid, Tabbles_decl.initTabbleElementData elementData) {
 			this.Target = target;
 			this.GroundFloor = groundFloor;
 			this.save_undo_info = save_undo_info;

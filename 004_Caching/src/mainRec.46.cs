@@ -5,7 +5,7 @@ using System.Windows.Input;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
-using static Sytador_decl;
+using static Tabbles_decl;
 using static MiscAfterDb2;
 using static dbFunctionsWithTransactions;
 
@@ -344,7 +344,7 @@ public static partial class mainRec
         {
           // Opening a tag needs a file panel window. With no panel this branch calls fail2 with
           // its marker string instead of going on without a window.
-          window = Sytador_decl.fail2<Window>("f89virk4mk3kw,");
+          window = Tabbles_decl.fail2<Window>("f89virk4mk3kw,");
         }
         else
         {

@@ -23,7 +23,7 @@ public static partial class mainRec
 
     [Serializable]
     internal sealed class ActiveTabbleFactory
-    : FSharpFunc<Tuple<logicalTabbleWithInitData, GroundFloorTabble>, activeTabbleAndData>
+    : FSharpFunc<Tuple<logicalTabbleWithInitData, TabOrigin>, activeTabbleAndData>
     {
         [DebuggerNonUserCode]
         internal ActiveTabbleFactory() { }
@@ -31,9 +31,9 @@ public static partial class mainRec
         /// Pairs the logical tabble taken from the init data with the ground-floor tabble to make
         /// the active tabble. The init data (ltiDat) is carried along unchanged.
         /// </summary>
-        public override activeTabbleAndData Invoke(Tuple<logicalTabbleWithInitData, GroundFloorTabble> tupledArg) {
+        public override activeTabbleAndData Invoke(Tuple<logicalTabbleWithInitData, TabOrigin> tupledArg) {
             logicalTabbleWithInitData item = tupledArg.Item1;
-            GroundFloorTabble item2 = tupledArg.Item2;
+            TabOrigin item2 = tupledArg.Item2;
             return new activeTabbleAndData(new active_tabble(item.ltiLt, item2),
                                             item.ltiDat);
         }
@@ -401,10 +401,10 @@ public static partial class mainRec
             FSharpOption<Tuple<wnd_file_panel, bool>> value = mpair;
             wnd_file_panel item = value.Value.Item1;
             bool item2 = value.Value.Item2;
-            // The show or restore step is bound after Tabbles_decl.Dispatch() rather than run
+            // The show or restore step is bound after Tabbles_decl.disp() rather than run
             // directly. Window calls such as Show, Focus and Activate therefore happen only once
             // that computation has completed.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ShowOrRestorePanel(ctToHighlight, uid, item, item2);
             FSharpAsync<Unit> mahalo = AsyncPrimitives.MakeAsync(new BindAsyncPanelInit(computation, part2));
             return mahalo;

@@ -61,12 +61,12 @@ public static partial class mainRec
     {
         public FSharpOption<ctToHighlight> ctToHighlight;
 
-        public FSharpList<Tuple<logicalTabbleWithInitData, GroundFloorTabble>> coppie_ak_htwa;
+        public FSharpList<Tuple<logicalTabbleWithInitData, TabOrigin>> coppie_ak_htwa;
 
         public userData uid;
 
         [DebuggerNonUserCode]
-        internal PanelRebuildState(FSharpOption<ctToHighlight> ctToHighlight, FSharpList<Tuple<logicalTabbleWithInitData, GroundFloorTabble>> coppie_ak_htwa, userData uid)
+        internal PanelRebuildState(FSharpOption<ctToHighlight> ctToHighlight, FSharpList<Tuple<logicalTabbleWithInitData, TabOrigin>> coppie_ak_htwa, userData uid)
         {
             this.ctToHighlight = ctToHighlight;
             this.coppie_ak_htwa = coppie_ak_htwa;

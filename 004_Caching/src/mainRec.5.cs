@@ -145,7 +145,7 @@ public static partial class mainRec
     if (expiration != null)
     {
       var scadenza = expiration.Value;
-      result = " " + Tabbles_decl.Localize(TaggerLibCSharp.Resource1.expirationDate) + " " + scadenza.ToShortDateString() + ".";
+      result = " " + Tabbles_decl.sd(TaggerLibCSharp.Resource1.expirationDate) + " " + scadenza.ToShortDateString() + ".";
     }
     else
       result = "";

@@ -401,7 +401,7 @@ public static partial class mainRec
       this.Control.tc_fwel.AllowDrop = num == 0;
       // Dispatch is awaited before any of the text, width or visibility changes. Setting AllowDrop
       // earlier means it happens before that wait.
-      FSharpAsync<Unit> tabbles = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> tabbles = Tabbles_decl.disp();
       // Each step builds the next one from its own fields. Adding a step means passing all of them
       // along.
       FSharpFunc<Unit, FSharpAsync<bool>> binder = new ColorAndWidthStep(this.Control, this.ActiveTabble, this.CanvasTarget, this.uid, this.ElementData, this.isUnwatchedDisk, this.text_long);

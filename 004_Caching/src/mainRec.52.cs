@@ -36,7 +36,7 @@ public static partial class mainRec
 			else
 			{
 				phTabble workspaceTabble = uid.udWorkspaceTabble;
-				folderText = (PhysicalTabble.Equals(workspaceTabble, LanguagePrimitives.GenericEqualityComparer) ? Localize(Resource1.youHaventOpenedAnyTag) : Misc.removeTrailingSlash(Misc.stringOfTabbleWithInitData2(Misc.whatNameForFolderTabble.WhatNameForFolderTabble_fileName, d)));
+				folderText = (PhysicalTabble.Equals(workspaceTabble, LanguagePrimitives.GenericEqualityComparer) ? sd(Resource1.youHaventOpenedAnyTag) : Misc.removeTrailingSlash(Misc.stringOfTabbleWithInitData2(Misc.whatNameForFolderTabble.WhatNameForFolderTabble_fileName, d)));
 			}
 			mainSplit1.drawingbrush_type brushType;
 			if (PhysicalTabble is phTabble.TabblePhaseWindow ptw)
@@ -183,7 +183,7 @@ public static partial class mainRec
 			case 6:
 			case 7:
 			{
-				FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+				FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
 				FSharpFunc<Unit, FSharpAsync<Unit>> drawLabel = new DrawLabelContinuation(Control, PhysicalTabble, labParent, CanvasTarget, selected, labelText, labelBrush, textColor, foreground);
 				drawStep = AsyncPrimitives.MakeAsync<Unit>(new BindDrawLabelAsync(dispatch, drawLabel));
 				break;
@@ -363,7 +363,7 @@ public static partial class mainRec
 
 		public override FSharpAsync<bool> Invoke(Unit unitVar)
 		{
-			FSharpAsync<Unit> item = Tabbles_decl.Dispatch();
+			FSharpAsync<Unit> item = Tabbles_decl.disp();
 			FSharpFunc<Unit, FSharpAsync<bool>> item2 = new SingleColumnLayoutAsync(Control, PhysicalTabble, labParent, CanvasTarget, selected, uid, InitData);
 			return AsyncPrimitives.MakeAsync<bool>(new BindDispAsync2(item, item2));
 		}

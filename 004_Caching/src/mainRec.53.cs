@@ -11,7 +11,6 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Text;
 using Newtonsoft.Json;
 using PdfiumViewer;
-using TaggerDecl;
 using static global::TaggerDecl.Decl;
 using static global::Tabbles_decl.Tabbles_decl;
 using static global::Misc;
@@ -228,7 +227,7 @@ public static partial class mainRec
               {
                 // The empty list means the popup offers no extra action buttons, only the
                 // localized message.
-                popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.clip_invalid), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+                popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.clip_invalid), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
               }
           }
        }

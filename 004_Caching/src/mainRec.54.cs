@@ -175,8 +175,8 @@ public static partial class mainRec
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            wnd.runCopyAddressAndPressPaste.Text = Tabbles_decl.Localize(Resource1.copyInternetAddressAndPressPaste2);
-            wnd.runVideoTutorial.Text = Tabbles_decl.Localize(Resource1.watchAVideoTutorial);
+            wnd.runCopyAddressAndPressPaste.Text = Tabbles_decl.sd(Resource1.copyInternetAddressAndPressPaste2);
+            wnd.runVideoTutorial.Text = Tabbles_decl.sd(Resource1.watchAVideoTutorial);
             wnd.ts.Visibility = Visibility.Visible;
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
@@ -298,7 +298,7 @@ public static partial class mainRec
             cancToken.ThrowIfCancellationRequested();
             // The window controls are only changed in the step bound after Dispatch, never in this
             // method itself.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> part = new ApplyTitleToName(this.wnd, t);
             return AsyncPrimitives.MakeAsync<Unit>(new BindUnitAsync14(computation, part));
         }
@@ -356,7 +356,7 @@ public static partial class mainRec
                 return AsyncPrimitives.MakeAsync<Unit>(new BindTitleAsync(computation, part));
             }
             wnd.txt_name.IsEnabled = false;
-            wnd.runCopyAddressAndPressPaste.Text = Tabbles_decl.Localize(Resource1.thisaddr2);
+            wnd.runCopyAddressAndPressPaste.Text = Tabbles_decl.sd(Resource1.thisaddr2);
             wnd.runVideoTutorial.Text = String.Empty;
             // This is undone only by SetBookmarkLabels, which runs after a title fetch for an
             // address that is not yet stored.
@@ -407,7 +407,7 @@ public static partial class mainRec
             // Same cancellation check as in FetchTitleResult. A lookup that finishes after
             // cancellation must not change the hint texts or the tag picker.
             cancToken.ThrowIfCancellationRequested();
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> part = new UpdateUrlState(this.wnd, this.txtUrl, this.cancToken, equivalentUrls);
             return AsyncPrimitives.MakeAsync<Unit>(new BindEquivalentUrls(computation, part));
         }

@@ -339,13 +339,13 @@ public static partial class mainRec
             // shows at a time, and the dialog stays open with DialogResult unset.
             if (String.Equals(wnd.txt_name.Text.Trim(), ""))
             {
-                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.namea), Tabbles_decl.Localize(Resource1.inco), (Window)wnd, MessageBoxButton.OK, false);
+                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.namea), Tabbles_decl.sd(Resource1.inco), (Window)wnd, MessageBoxButton.OK, false);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // Reached only when a name is present.
             if (String.Equals(wnd.txt_url.Text.Trim(), ""))
             {
-                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.interna), Tabbles_decl.Localize(Resource1.inco), (Window)wnd, MessageBoxButton.OK, false);
+                TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.interna), Tabbles_decl.sd(Resource1.inco), (Window)wnd, MessageBoxButton.OK, false);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // In WPF, setting DialogResult is allowed only on a window opened with ShowDialog and

@@ -13,7 +13,6 @@ using System.Windows.Xps.Packaging;
 using Microsoft.Win32;
 using static Tabbles_decl;
 using TaggerLibCSharp;
-using TaggerDecl;
 using Db;
 using static Misc;
 using DocumentFormat.OpenXml.Packaging;

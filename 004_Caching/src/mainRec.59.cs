@@ -56,7 +56,7 @@ public static partial class mainRec
         {
             // The owner step is bound after Dispatch(), so it starts only once that computation
             // has completed. Nothing in this closure runs until the returned async is started.
-            var computation = new AsyncBindStateClosure(Tabbles_decl.Dispatch(), new SetOwnerAsyncClosure(owner, wnd, uid));
+            var computation = new AsyncBindStateClosure(Tabbles_decl.disp(), new SetOwnerAsyncClosure(owner, wnd, uid));
 
             return AsyncPrimitives.MakeAsync(computation);
         }
@@ -363,7 +363,7 @@ public static partial class mainRec
 
             // The OK label is set on every call, overwriting whatever text the window was built
             // with.
-            wnd.ts.lbl_btn_ok.Text = Tabbles_decl.Localize(Resource1.create);
+            wnd.ts.lbl_btn_ok.Text = Tabbles_decl.sd(Resource1.create);
 
             // The uid is fetched fresh here rather than passed in. Every later step in this chain
             // uses this value, not any uid held by an outer closure.
@@ -373,7 +373,7 @@ public static partial class mainRec
             // set up by the time any later step reads the arrange mode.
             initComboArrangeQuick(wnd.ts, Misc.che_cosa_sto_digitando_da_tastiera.Ccsddt_tabbles_to_add_to_files, wnd);
 
-            var computation2 = Tabbles_decl.Dispatch();
+            var computation2 = Tabbles_decl.disp();
 
             var part2 = new PrefillDialogState(owner, mPrefill, wnd, uid);
 

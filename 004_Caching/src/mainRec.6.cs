@@ -51,7 +51,7 @@ public static partial class mainRec
       if (win32Exception != null)
       {
         Win32Exception source = win32Exception;
-        popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), source.Message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoOpAsyncAlt.Instance);
+        popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), source.Message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoOpAsyncAlt.Instance);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       ExceptionDispatchInfo.Capture(ex).Throw();
@@ -70,7 +70,7 @@ public static partial class mainRec
       if (win32Exception != null)
       {
         Win32Exception source = win32Exception;
-        popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), source.Message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoActionAsync.Instance);
+        popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), source.Message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoActionAsync.Instance);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       ExceptionDispatchInfo.Capture(ex).Throw();

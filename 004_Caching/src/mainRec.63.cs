@@ -25,7 +25,6 @@ using Db;
 using System.Windows.Media.Animation;
 using System.Web.UI;
 using System.ServiceModel.Security;
-using TaggerDecl;
 using System.Security.Cryptography;
 using System.Dynamic;
 using Microsoft.VisualBasic;

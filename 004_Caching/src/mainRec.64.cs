@@ -20,11 +20,11 @@ public static partial class mainRec
     {
         public FSharpOption<string> mPrefillSearch;
         public Tabbles_decl.logicalTabbleWithInitData Tabble;
-        public Tabbles_decl.GroundFloorTabble htwa;
+        public Tabbles_decl.TabOrigin htwa;
         public FSharpOption<Misc.ctToHighlight> ctToHighlight;
         public Tabbles_decl.userData uid;
 
-        internal SearchDesktopAsync(FSharpOption<string> mPrefillSearch, Tabbles_decl.logicalTabbleWithInitData tabble, Tabbles_decl.GroundFloorTabble htwa, FSharpOption<Misc.ctToHighlight> ctToHighlight, Tabbles_decl.userData uid)
+        internal SearchDesktopAsync(FSharpOption<string> mPrefillSearch, Tabbles_decl.logicalTabbleWithInitData tabble, Tabbles_decl.TabOrigin htwa, FSharpOption<Misc.ctToHighlight> ctToHighlight, Tabbles_decl.userData uid)
         {
             this.mPrefillSearch = mPrefillSearch;
             this.Tabble = tabble;
@@ -227,7 +227,7 @@ public static partial class mainRec
             {
                 // No file panel is open, so a desktop search is started on the user's workspace
                 // tabble instead of activating anything.
-                Tabbles_decl.GroundFloorTabble groundFloor = Tabbles_decl.GroundFloorTabble.NewHtwa_from_ground_floor(Tabbles_decl.GroundFloorKind.Htwagf_none);
+                Tabbles_decl.TabOrigin groundFloor = Tabbles_decl.TabOrigin.NewHtwa_from_ground_floor(Tabbles_decl.htwagf.Htwagf_none);
                 FSharpOption<string> label = FSharpOption<string>.Some("--ws");
                 Tabbles_decl.color color = uid.udColorGeneric;
                 string userName = uid.udUserName;
@@ -246,7 +246,7 @@ public static partial class mainRec
             wnd_file_panel first = fps.HeadOrDefault;
             // The panel is only touched after Dispatch, so restoring its state and activating it
             // both happen after that step.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> restore = new RestoreMinimizedWindow(first);
             return AsyncPrimitives.MakeAsync<Unit>(new BindRestore(dispatch, restore));
         }
@@ -288,7 +288,7 @@ public static partial class mainRec
         {
             // Dispatch runs before the panels are inspected, so the open-or-activate choice that
             // follows happens after that step.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> next = new OpenOrActivateFps(uid, fps);
             return AsyncPrimitives.MakeAsync<Unit>(new BindDisplay(dispatch, next));
         }

@@ -285,7 +285,7 @@ public static partial class mainRec
                     // The localized text carries the "(F)" and "(T)" placeholders, replaced by the
                     // item name and the tag's pgName. If a translation drops a placeholder, that
                     // value simply does not appear.
-                    popup.showPopup3(Localize(Resource1.infoLong), Localize(Resource1.detached1_2r2).Replace("(F)", itemName).Replace("(T)", tag.pgName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorNormal, ic, this.tabbles, mainRec.NoActionAfterSingle.NoActionAfterSingleShared);
+                    popup.showPopup3(sd(Resource1.infoLong), sd(Resource1.detached1_2r2).Replace("(F)", itemName).Replace("(T)", tag.pgName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorNormal, ic, this.tabbles, mainRec.NoActionAfterSingle.NoActionAfterSingleShared);
                     // The popup is shown synchronously while the binder runs, so the returned
                     // async only has to complete with unit.
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -293,7 +293,7 @@ public static partial class mainRec
             }
             // Reached with zero or with two or more removed tags. Only "(F)" is substituted
             // because no single tag can be named.
-            popup.showPopup3(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.untaggedAsRequested).Replace("(F)", itemName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorNormal, ic, this.tabbles, mainRec.NoActionAfterUntagged.NoActionAfterUntaggedShared);
+            popup.showPopup3(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.untaggedAsRequested).Replace("(F)", itemName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorNormal, ic, this.tabbles, mainRec.NoActionAfterUntagged.NoActionAfterUntaggedShared);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }

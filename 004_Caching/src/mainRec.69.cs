@@ -91,7 +91,7 @@ public static partial class mainRec
 
             btn_next_page.Padding = new Thickness(8);
 
-            btn_next_page.Content = Localize(Resource1.gotoNextPage);
+            btn_next_page.Content = sd(Resource1.gotoNextPage);
 
             // Each button gets its own handler, which captures this panel and highlight option.
             btn_next_page.Click += new PageNextClickHandler(fp, ctToHighlight).Invoke;
@@ -258,7 +258,7 @@ public static partial class mainRec
                 }
                 else
                 {
-                    var bg = Tabbles_decl.Background();
+                    var bg = Tabbles_decl.bg();
                     var continuation = new ForEachCtStep<d>(funThatThrowsIfYouLostAccessToThisFp, fp, suggestedTabblesAndAnnotatedCts, thereIsAFolderInAtb, file_filter_untrimmed, dp, uid, sortedCtsPerCuiCreareUIelements);
                     firstInstruction = AsyncPrimitives.MakeAsync<Unit>(new BindCancelStep(bg, continuation));
                 }

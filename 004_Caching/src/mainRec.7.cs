@@ -154,7 +154,7 @@ public static partial class mainRec
             // and Item1 the panels to close, so the partition must return (to close, to keep) or
             // the wrong panels get closed.
             FSharpList<wnd_file_panel> item2 = _arg1.Item1;
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             // Both lists are handed on only after Dispatch completes, so closing and disabling
             // panels happens after that await returns.
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new mainRec.ClosePanelsAndRefresh(this.AkaInfo, this.uid, this.nome_des, item, item2);

@@ -126,7 +126,7 @@ public static partial class mainRec
                 .AddHandler(new MouseButtonEventHandler(new TabbleCreateOnClickHandler(uid, wnd).Invoke));
 
             // The owner, focus and show steps all run after this second Dispatch completes.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> rest = new QuickCombineDialogState(parent, mfp, continuationAfterUserClosesDialog, uid, wnd, result);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep17(dispatch, rest));
         }
@@ -277,7 +277,7 @@ public static partial class mainRec
 
         public override FSharpAsync<Unit> Invoke(Unit _arg350)
         {
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> rest = new QuickCombinePrefill(prefill, parent, mfp, continuationAfterUserClosesDialog, disableDropdownMenu, uid, wnd);
             // Nothing in this chain runs until the returned async is started.
             return AsyncPrimitives.MakeAsync<Unit>(new QuickCombineStart(dispatch, rest));

@@ -112,7 +112,7 @@ public static partial class mainRec
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            wnd.ts.lbl_btn_ok.Text = Tabbles_decl.Localize(Resource1.open_);
+            wnd.ts.lbl_btn_ok.Text = Tabbles_decl.sd(Resource1.open_);
             // The handler is attached only after the saved width and height have been set. Those
             // two assignments therefore happen before any recorder is listening.
             Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.SizeChangedEventHandler, System.Windows.SizeChangedEventArgs>(new mainRec.QuickSizeChangedAdder(wnd), new mainRec.QuickSizeChangedRemover(wnd), mainRec.QuickSizeChangedHandlerFactory.Instance).AddHandler(new System.Windows.SizeChangedEventHandler(new mainRec.QuickSizeChangedRecorder(wnd).Invoke));

@@ -26,7 +26,7 @@ public static partial class mainRec
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> createDialog = new QuickDialogCreateStep(prefill, parent, mfp, continuationAfterUserClosesDialog, disableDropdownMenu, uid);
             // Dispatch is bound first and the create step is its continuation, so the dialog is
             // only built after Dispatch completes. If Dispatch fails or is cancelled, the create
@@ -40,7 +40,7 @@ public static partial class mainRec
     /// CreateAttachmentFromTabble takes.
     /// </summary>
     [Serializable]
-    internal sealed class PairWithEmptyTabbleState : FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble>>
+    internal sealed class PairWithEmptyTabbleState : FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>>
     {
         internal PairWithEmptyTabbleState()
         {
@@ -50,9 +50,9 @@ public static partial class mainRec
         /// The input is never inspected. Every tabble gets the same Htwagf_none value, so the
         /// second item cannot tell entries apart.
         /// </summary>
-        public override Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble> Invoke(Tabbles_decl.logicalTabbleWithInitData ak)
+        public override Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin> Invoke(Tabbles_decl.logicalTabbleWithInitData ak)
         {
-            return new Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble>(ak, Tabbles_decl.GroundFloorTabble.NewHtwa_from_ground_floor(Tabbles_decl.GroundFloorKind.Htwagf_none));
+            return new Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>(ak, Tabbles_decl.TabOrigin.NewHtwa_from_ground_floor(Tabbles_decl.htwagf.Htwagf_none));
         }
 
         /// <summary>
@@ -284,13 +284,13 @@ public static partial class mainRec
     /// Turns a paired tabble into a quick-dialog list entry.
     /// </summary>
     [Serializable]
-    internal sealed class CreateAttachmentFromTabble : FSharpFunc<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble>, Misc.AkaEntry>
+    internal sealed class CreateAttachmentFromTabble : FSharpFunc<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>, Misc.AkaEntry>
     {
         internal CreateAttachmentFromTabble()
         {
         }
 
-        public override Misc.AkaEntry Invoke(Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble> tupledArg)
+        public override Misc.AkaEntry Invoke(Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin> tupledArg)
         {
             // Only Item1 is read. The ground-floor value in Item2 has no effect on the entry.
             Tabbles_decl.logicalTabbleWithInitData tabbleData = tupledArg.Item1;

@@ -277,7 +277,7 @@ public static partial class mainRec
             string tname = Misc.stringOfAkForTabble(Misc.whatNameForFolderTabble.WhatNameForFolderTabble_readableName, ak);
             // The readable folder name is computed before Dispatch, so only the control-building
             // work in TabbleCreationStep runs after it.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> create = new TabbleCreationStep(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, lv_recenti, wp_tabbles, ts, ho_digitato_qualcosa, pat, mc, dialog_win, arm, uid, kitsInAtb, indice, ak, dat, ball, tname);
             return AsyncPrimitives.MakeAsync<Unit>(new DispatchBindStep(dispatch, create));
         }

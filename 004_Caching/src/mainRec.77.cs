@@ -343,7 +343,7 @@ public static partial class mainRec
         {
             // The work is first moved off the calling context by Background, and the queue is read
             // only after that, so each run of the queue starts from there.
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> processor = new AksQueueProcessor(allTabblesFreezato, bringNextIntoView, maybeCancel, filePanel, breadthOrDepth, aksToProcess, uid);
             return AsyncPrimitives.MakeAsync<Unit>(new BindThenContinue(background, processor));
         }

@@ -133,7 +133,7 @@ public static partial class mainRec {
      public override FSharpAsync<Unit> Invoke(Unit unitVar) {
       // Dispatching comes before anything touches the tree view, because WPF controls may only be
       // changed from their owning dispatcher thread.
-      FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> clearAndRebuild = new mainRec.ClearTreeThenRebuild(terminaSeNonHaiPiuIlDiritto, WidthOrDepth, FilePanel, uid);
       return AsyncPrimitives.MakeAsync(new mainRec.AsyncRunDispatch(dispatch, clearAndRebuild)); }
     }

@@ -545,7 +545,7 @@ public static partial class mainRec
 			string text = myLog.code_version();
 			// The localized version label is prefixed to the code version string with nothing in
 			// between.
-			textBlock.Text = Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.version) + text;
+			textBlock.Text = Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.version) + text;
 			global::Tabbles_decl.userData uid = Misc.getUid();
 			global::Tabbles_decl.tabbles_version_you_have_bought udLicense = uid.udLicense;
 			string registration;
@@ -555,26 +555,26 @@ public static partial class mainRec
 			{
 				case 0:
 				case 13:
-					registration = Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.freeVersion_2);
+					registration = Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.freeVersion_2);
 					break;
 				case 1:
 				case 6:
 				case 10:
-					registration = Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.reg_corporate);
+					registration = Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.reg_corporate);
 					break;
 				case 2:
 				case 7:
 				case 11:
-					registration = Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.reg_business);
+					registration = Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.reg_business);
 					break;
 				case 3:
 				case 9:
-					registration = Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.reg_student);
+					registration = Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.reg_student);
 					break;
 				case 5:
 				case 8:
 				case 12:
-					registration = Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.reg_basic);
+					registration = Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.reg_basic);
 					break;
 				default:
 				{
@@ -584,7 +584,7 @@ public static partial class mainRec
 					// A home licence whose serial appears in the hardcoded list is shown as
 					// registered for small groups instead of home. The comparison is an exact,
 					// case-sensitive string match.
-					registration = (global::Microsoft.FSharp.Collections.SeqModule.Exists<string>(new mainRec.LicenseSerialMatcher(licenseData), Tabbles_decl.hardcodedSerialGaotdHomeNoCloud) ? Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.registeredAsSmallGroups) : Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.reg_home));
+					registration = (global::Microsoft.FSharp.Collections.SeqModule.Exists<string>(new mainRec.LicenseSerialMatcher(licenseData), Tabbles_decl.hardcodedSerialGaotdHomeNoCloud) ? Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.registeredAsSmallGroups) : Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.reg_home));
 					break;
 				}
 			}

@@ -167,14 +167,14 @@ public static partial class mainRec
 
 		public userData uid;
 
-		public FSharpFunc<phTabble, FSharpFunc<GroundFloorTabble, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp;
+		public FSharpFunc<phTabble, FSharpFunc<TabOrigin, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp;
 
 		public logicalFolderShortcut cur_dir;
 
 		public DirectoryInfo parent_dir;
 
 		[DebuggerNonUserCode]
-		internal SearchFolderPanelActivation(wnd_file_panel fp, userData uid, FSharpFunc<phTabble, FSharpFunc<GroundFloorTabble, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp, logicalFolderShortcut cur_dir, DirectoryInfo parent_dir)
+		internal SearchFolderPanelActivation(wnd_file_panel fp, userData uid, FSharpFunc<phTabble, FSharpFunc<TabOrigin, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp, logicalFolderShortcut cur_dir, DirectoryInfo parent_dir)
 		{
 			this.fp = fp;
 			this.uid = uid;
@@ -204,9 +204,9 @@ public static partial class mainRec
 			// The tag element is named from the parent's readable name, so the panel title matches
 			// what the rename dialog would show for that folder.
 			initTabbleElementData ited = new initTabbleElementData(stringOfAkForTabble(whatNameForFolderTabble.WhatNameForFolderTabble_readableName, phTabble2), FSharpOption<string>.Some("--disk"), false, assume_is_already_tagged_if_has_atid: true, uid.udColorGeneric, false, FSharpOption<string>.Some(uid.udUserName), assume_need_save: false, null);
-			FSharpFunc<phTabble, FSharpFunc<GroundFloorTabble, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activate = this.activateSearchFp;
+			FSharpFunc<phTabble, FSharpFunc<TabOrigin, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activate = this.activateSearchFp;
 			phTabble argumentPhTabble2 = phTabble2;
-			GroundFloorTabble receivingHtwa = GroundFloorTabble.NewHtwa_from_ground_floor(GroundFloorKind.Htwagf_none);
+			TabOrigin receivingHtwa = TabOrigin.NewHtwa_from_ground_floor(htwagf.Htwagf_none);
 			bool newOrActive = true;
 			wnd_file_panel receivingFp = this.fp;
 			FSharpOption<ctToHighlight> cth2 = cth;
@@ -214,7 +214,7 @@ public static partial class mainRec
 			userData user = this.uid;
 			// The eight curried arguments are applied in two groups of five and three. Reordering
 			// the locals above changes which argument each value fills.
-			FSharpAsync<Unit> callSourceFunction = FSharpFunc<reset_file_filter, userData>.InvokeFast(FSharpFunc<phTabble, GroundFloorTabble>.InvokeFast(activate, argumentPhTabble2, receivingHtwa, newOrActive, receivingFp, cth2), rf, user, ited);
+			FSharpAsync<Unit> callSourceFunction = FSharpFunc<reset_file_filter, userData>.InvokeFast(FSharpFunc<phTabble, TabOrigin>.InvokeFast(activate, argumentPhTabble2, receivingHtwa, newOrActive, receivingFp, cth2), rf, user, ited);
 			FSharpFunc<Unit, FSharpAsync<Unit>> binder = CompletedAsync2.Instance;
 			// Binding to CompletedAsync2 throws away the activation's result, so the caller only
 			// sees completion or failure.
@@ -253,10 +253,10 @@ public static partial class mainRec
 
 		public userData uid;
 
-		public FSharpFunc<phTabble, FSharpFunc<GroundFloorTabble, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp;
+		public FSharpFunc<phTabble, FSharpFunc<TabOrigin, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp;
 
 		[DebuggerNonUserCode]
-		internal SearchPanelArgs(wnd_file_panel fp, userData uid, FSharpFunc<phTabble, FSharpFunc<GroundFloorTabble, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp)
+		internal SearchPanelArgs(wnd_file_panel fp, userData uid, FSharpFunc<phTabble, FSharpFunc<TabOrigin, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp)
 		{
 			this.fp = fp;
 			this.uid = uid;

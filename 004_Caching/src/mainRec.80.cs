@@ -446,9 +446,9 @@ public static partial class mainRec
         internal static void Invoke(object s, RoutedEventArgs ea)
         {
             string url;
-            // Sytador_decl.gIsConfid alone selects which manual address is opened. Both branches
+            // Tabbles_decl.gIsConfid alone selects which manual address is opened. Both branches
             // go through the same browser helper.
-            if (Sytador_decl.gIsConfid)
+            if (Tabbles_decl.gIsConfid)
             {
                 url = "http://docs.example/manual";
             }
@@ -457,7 +457,7 @@ public static partial class mainRec
                 url = "http://www.wiki.example/wiki/index.php?title=Manual_(EN)";
             }
             // The URL is always non-null here, because both branches of the if assign it.
-            Sytador_decl.openUrlInBrowserSafe(url);
+            Tabbles_decl.openUrlInBrowserSafe(url);
         }
     }
 

@@ -35,7 +35,7 @@ public static partial class mainRec
       string url;
       // The flag is read on each click rather than cached, so any change to gIsConfid takes effect
       // on the next click.
-      if (Sytador_decl.gIsConfid)
+      if (Tabbles_decl.gIsConfid)
       {
         url = "http://alt-vendor.example/forum";
       }
@@ -43,7 +43,7 @@ public static partial class mainRec
       {
         url = "http://www.vendor.example/forum/index.php";
       }
-      Sytador_decl.openUrlInBrowserSafe(url);
+      Tabbles_decl.openUrlInBrowserSafe(url);
     }
   }
 
@@ -134,7 +134,7 @@ public static partial class mainRec
       string url;
       // The confidential edition uses its own bug address. The chosen mailto link goes through the
       // same opener as the web links, so the system's default mail handler handles it.
-      if (Sytador_decl.gIsConfid)
+      if (Tabbles_decl.gIsConfid)
       {
         url = "mailto:bugs@alt-vendor.example";
       }
@@ -142,7 +142,7 @@ public static partial class mainRec
       {
         url = "mailto:bugs@vendor.example";
       }
-      Sytador_decl.openUrlInBrowserSafe(url);
+      Tabbles_decl.openUrlInBrowserSafe(url);
     }
   }
 
@@ -210,7 +210,7 @@ public static partial class mainRec
     {
       string url;
       // The homepage choice follows the same gIsConfid rule as the forum and bug-report items.
-      if (Sytador_decl.gIsConfid)
+      if (Tabbles_decl.gIsConfid)
       {
         url = "http://www.alt-vendor.example";
       }
@@ -218,7 +218,7 @@ public static partial class mainRec
       {
         url = "http://vendor.example";
       }
-      Sytador_decl.openUrlInBrowserSafe(url);
+      Tabbles_decl.openUrlInBrowserSafe(url);
     }
   }
 
@@ -280,12 +280,12 @@ public static partial class mainRec
   }
 
   [Serializable]
-  internal sealed class QuickOpenContinuation : OptimizedClosures.FSharpFunc<FSharpRef<Misc.quick_dialog_result>, TaggerLibCSharp.wnd_quick_combine, FSharpOption<TaggerLibCSharp.wnd_file_panel>, Sytador_decl.userData, FSharpAsync<Unit>>
+  internal sealed class QuickOpenContinuation : OptimizedClosures.FSharpFunc<FSharpRef<Misc.quick_dialog_result>, TaggerLibCSharp.wnd_quick_combine, FSharpOption<TaggerLibCSharp.wnd_file_panel>, Tabbles_decl.userData, FSharpAsync<Unit>>
   {
     internal QuickOpenContinuation()
     {
     }
-    public override FSharpAsync<Unit> Invoke(FSharpRef<Misc.quick_dialog_result> result, TaggerLibCSharp.wnd_quick_combine wnd, FSharpOption<TaggerLibCSharp.wnd_file_panel> mfp, Sytador_decl.userData uid)
+    public override FSharpAsync<Unit> Invoke(FSharpRef<Misc.quick_dialog_result> result, TaggerLibCSharp.wnd_quick_combine wnd, FSharpOption<TaggerLibCSharp.wnd_file_panel> mfp, Tabbles_decl.userData uid)
     {
       // This only binds the generic panel type to wnd_file_panel so that a single shared,
       // stateless instance can be handed to the dialog.
@@ -302,8 +302,8 @@ public static partial class mainRec
   internal sealed class QuickOpenClickHandler
   {
     public TaggerLibCSharp.wnd_file_panel FilePanel;
-    public Sytador_decl.userData uid;
-    public QuickOpenClickHandler(TaggerLibCSharp.wnd_file_panel filePanel, Sytador_decl.userData uid)
+    public Tabbles_decl.userData uid;
+    public QuickOpenClickHandler(TaggerLibCSharp.wnd_file_panel filePanel, Tabbles_decl.userData uid)
     {
       this.FilePanel = filePanel;
       this.uid = uid;
@@ -525,8 +525,8 @@ public static partial class mainRec
   [Serializable]
   internal sealed class RulesDialogClickHandler
   {
-    public Sytador_decl.userData uid;
-    public RulesDialogClickHandler(Sytador_decl.userData uid)
+    public Tabbles_decl.userData uid;
+    public RulesDialogClickHandler(Tabbles_decl.userData uid)
     {
       this.uid = uid;
     }

@@ -199,10 +199,10 @@ public static partial class mainRec
   [global::System.Serializable]
   internal sealed class EnqueueCategorizationTask : FSharpFunc<Unit, Unit>
   {
-    public Tabbles_decl.WorkTask newTask;
+    public Tabbles_decl.task newTask;
 
     [global::System.Diagnostics.DebuggerNonUserCode]
-    internal EnqueueCategorizationTask(Tabbles_decl.WorkTask newTask)
+    internal EnqueueCategorizationTask(Tabbles_decl.task newTask)
     {
       this.newTask = newTask;
     }
@@ -211,7 +211,7 @@ public static partial class mainRec
     {
       // Appends at the end, keeping tasks in submission order; the list is rebuilt on each call
       // rather than mutated.
-      Misc.gFolderCategorizationTasks = Operators.op_Append<Tabbles_decl.WorkTask>(Misc.gFolderCategorizationTasks, FSharpList<Tabbles_decl.WorkTask>.Cons(this.newTask, FSharpList<Tabbles_decl.WorkTask>.Empty));
+      Misc.gFolderCategorizationTasks = Operators.op_Append<Tabbles_decl.task>(Misc.gFolderCategorizationTasks, FSharpList<Tabbles_decl.task>.Cons(this.newTask, FSharpList<Tabbles_decl.task>.Empty));
       // Setting the wait handle wakes the worker thread that processes these tasks; the return
       // value is not used.
       var signaled = ((System.Threading.EventWaitHandle)Misc.gAwakeThreadCategorizationTasks).Set();
@@ -282,7 +282,7 @@ public static partial class mainRec
 
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      Tabbles_decl.WorkTask newTask;
+      Tabbles_decl.task newTask;
       int selectedCategory;
       // No selected colour item falls back to the user's generic colour id, so the task always
       // carries a category even if the combo was never populated.
@@ -302,7 +302,7 @@ public static partial class mainRec
       // The parent list is read from the shared ref at click time, so parents chosen after the
       // handlers were wired are included; the progress bar of the list item is handed to the task
       // so the worker can report into it.
-      newTask = Tabbles_decl.WorkTask.NewTaCreateTagsInBatch(new Tabbles_decl.taskCreateTagsInBatch(this.tagNames, this.padriScelti.contents, categoryToAssign, item.progress));
+      newTask = Tabbles_decl.task.NewTaCreateTagsInBatch(new Tabbles_decl.taskCreateTagsInBatch(this.tagNames, this.padriScelti.contents, categoryToAssign, item.progress));
       item.Task = newTask;
       item.Text = Misc.stringOfTask(newTask);
       item.progress.IsIndeterminate = true;

@@ -42,7 +42,7 @@ public static partial class mainRec
             // it.
             wnd_image_viewer wnd = new wnd_image_viewer();
             // Switches to a background thread, so the steps that follow do not block the UI.
-            global::Microsoft.FSharp.Control.FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            global::Microsoft.FSharp.Control.FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, global::Microsoft.FSharp.Control.FSharpAsync<Unit>> binder = new ShowImageViewerContinuation<f>(FileItem, FilePanel, aggiorna_pic_nel_viewer, wnd);
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new BindImageViewerStep(computation, binder));
         }
@@ -99,7 +99,7 @@ public static partial class mainRec
         {
             // Must run before ShowImageViewerStep. That step constructs a WPF window, and a WPF
             // window is bound to the thread that creates it.
-            global::Microsoft.FSharp.Control.FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            global::Microsoft.FSharp.Control.FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, global::Microsoft.FSharp.Control.FSharpAsync<Unit>> binder = new ShowImageViewerStep<f>(FileItem, FilePanel, aggiorna_pic_nel_viewer);
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new BindStep3(computation, binder));
         }

@@ -83,7 +83,7 @@ public static partial class mainRec
 			{
 				// Switches to the dispatcher before setting the value, because a WPF ProgressBar
 				// may only be touched from its owning thread.
-				FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+				FSharpAsync<Unit> computation = Tabbles_decl.disp();
 				FSharpFunc<Unit, FSharpAsync<Unit>> binder = new SetProgressValue(Bar, Index);
 				return AsyncPrimitives.MakeAsync<Unit>(new BindContinuation3(computation, binder));
 			}
@@ -488,7 +488,7 @@ public static partial class mainRec
 			// of the resolving dialog.
 			if (shadowFilesInFolder.contents.TailOrNull == null)
 			{
-				popup.showPopup(Tabbles_decl.Localize(Resource1.infoShort), Tabbles_decl.Localize(Resource1.noShadowFilesFound), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+				popup.showPopup(Tabbles_decl.sd(Resource1.infoShort), Tabbles_decl.sd(Resource1.noShadowFilesFound), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 			// The dialog receives the list as it stands now. Entries appended after this point

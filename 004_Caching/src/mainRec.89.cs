@@ -44,15 +44,15 @@ public static partial class mainRec
   /// not-found files dialog.
   /// </summary>
   [global::System.Serializable]
-  internal sealed class FileFolderProgressStep : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Sytador_decl.ctInDbFormat>, FSharpAsync<Unit>>
+  internal sealed class FileFolderProgressStep : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Tabbles_decl.ctInDbFormat>, FSharpAsync<Unit>>
   {
-    public Sytador_decl.userData uid;
+    public Tabbles_decl.userData uid;
     public wnd_file_panel fp;
-    public Sytador_decl.fileInDbFormat fol;
-    public Microsoft.FSharp.Core.FSharpRef<FSharpList<Sytador_decl.fileInDbFormat>> shadowFilesInFolder;
+    public Tabbles_decl.fileInDbFormat fol;
+    public Microsoft.FSharp.Core.FSharpRef<FSharpList<Tabbles_decl.fileInDbFormat>> shadowFilesInFolder;
 
     [DebuggerNonUserCode]
-    internal FileFolderProgressStep(global::Sytador_decl.userData uid, global::TaggerLibCSharp.wnd_file_panel fp, global::Sytador_decl.fileInDbFormat fol, global::Microsoft.FSharp.Core.FSharpRef<FSharpList<Sytador_decl.fileInDbFormat>> shadowFilesInFolder)
+    internal FileFolderProgressStep(global::Tabbles_decl.userData uid, global::TaggerLibCSharp.wnd_file_panel fp, global::Tabbles_decl.fileInDbFormat fol, global::Microsoft.FSharp.Core.FSharpRef<FSharpList<Tabbles_decl.fileInDbFormat>> shadowFilesInFolder)
     {
       this.uid = uid;
       this.fp = fp;
@@ -64,7 +64,7 @@ public static partial class mainRec
     /// Runs every check for the folder's items with a progress bar, then shows the files that were
     /// not found.
     /// </summary>
-    public override FSharpAsync<Unit> Invoke(FSharpList<Sytador_decl.ctInDbFormat> cts)
+    public override FSharpAsync<Unit> Invoke(FSharpList<Tabbles_decl.ctInDbFormat> cts)
     {
       // The check runner gets the shared reference cell, so files it adds to shadowFilesInFolder
       // are visible to the dialog step bound afterwards.
@@ -95,12 +95,12 @@ public static partial class mainRec
   internal sealed class BindCtListContinuation : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>
   {
     [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-    public global::Microsoft.FSharp.Control.FSharpAsync<FSharpList<Sytador_decl.ctInDbFormat>> computation;
+    public global::Microsoft.FSharp.Control.FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> computation;
     [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-    public global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Sytador_decl.ctInDbFormat>, FSharpAsync<Unit>> binder;
+    public global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Tabbles_decl.ctInDbFormat>, FSharpAsync<Unit>> binder;
 
     [global::System.Diagnostics.DebuggerNonUserCode]
-    internal BindCtListContinuation(global::Microsoft.FSharp.Control.FSharpAsync<FSharpList<Sytador_decl.ctInDbFormat>> computation, global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Sytador_decl.ctInDbFormat>, FSharpAsync<Unit>> binder)
+    internal BindCtListContinuation(global::Microsoft.FSharp.Control.FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> computation, global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Tabbles_decl.ctInDbFormat>, FSharpAsync<Unit>> binder)
     {
       this.computation = computation;
       this.binder = binder;
@@ -108,7 +108,7 @@ public static partial class mainRec
 
     public override global::Microsoft.FSharp.Control.AsyncReturn Invoke(global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit> ctxt)
     {
-      return global::Microsoft.FSharp.Control.AsyncPrimitives.Bind<global::Microsoft.FSharp.Core.Unit, FSharpList<Sytador_decl.ctInDbFormat>>(ctxt, this.computation, this.binder);
+      return global::Microsoft.FSharp.Control.AsyncPrimitives.Bind<global::Microsoft.FSharp.Core.Unit, FSharpList<Tabbles_decl.ctInDbFormat>>(ctxt, this.computation, this.binder);
     }
   }
 
@@ -149,7 +149,7 @@ public static partial class mainRec
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       // The popup has no extra buttons or tags and uses the error colour; closing it runs a no-op
       // action.
-      global::popup.showPopup3(Sytador_decl.Localize(global::TaggerLibCSharp.Resource1.error), Sytador_decl.Localize(global::TaggerLibCSharp.Resource1.yourWindowsClipboardIsNotWorkingAtThisTime), FSharpList<global::System.Tuple<string, FSharpAsync<Unit>>>.Empty, global::Sytador_decl.popupKind.PkNormal, global::Misc.popupColor.PopupColorError, null, FSharpList<global::Sytador_decl.phTag>.Empty, mainRec.NoOpAsync.Instance);
+      global::popup.showPopup3(Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.error), Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.yourWindowsClipboardIsNotWorkingAtThisTime), FSharpList<global::System.Tuple<string, FSharpAsync<Unit>>>.Empty, global::Tabbles_decl.popupKind.PkNormal, global::Misc.popupColor.PopupColorError, null, FSharpList<global::Tabbles_decl.phTag>.Empty, mainRec.NoOpAsync.Instance);
       // The popup is shown synchronously and the step then completes with unit whatever the user
       // does.
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -189,10 +189,10 @@ public static partial class mainRec
   [global::System.Serializable]
   internal sealed class OpenInExplorer : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<Unit>>
   {
-    public IEnumerable<global::Sytador_decl.fileInDbFormat> files;
+    public IEnumerable<global::Tabbles_decl.fileInDbFormat> files;
 
     [DebuggerNonUserCode]
-    internal OpenInExplorer(global::System.Collections.Generic.IEnumerable<global::Sytador_decl.fileInDbFormat> files)
+    internal OpenInExplorer(global::System.Collections.Generic.IEnumerable<global::Tabbles_decl.fileInDbFormat> files)
     {
       this.files = files;
     }
@@ -201,7 +201,7 @@ public static partial class mainRec
     {
       // Only the first file is shown; Seq.head throws on an empty sequence, so callers must pass
       // at least one file.
-      global::Sytador_decl.fileInDbFormat fileInDbFormat = SeqModule.Head<global::Sytador_decl.fileInDbFormat>(this.files);
+      global::Tabbles_decl.fileInDbFormat fileInDbFormat = SeqModule.Head<global::Tabbles_decl.fileInDbFormat>(this.files);
       // The path is wrapped in double quotes so spaces survive, and any embedded quote is stripped
       // so it cannot end the quoted argument early; a null path becomes an empty argument.
       string command = "explorer /select,\"" + (fileInDbFormat.fiPath ?? "").Replace("\"", "") + "\"";
@@ -216,14 +216,14 @@ public static partial class mainRec
   /// Adapter that lets ProcessFiles be used where an F# function value is expected.
   /// </summary>
   [global::System.Serializable]
-  internal sealed class FileListHandler : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Sytador_decl.fileInDbFormat>, FSharpAsync<Unit>>
+  internal sealed class FileListHandler : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>>
   {
     [global::System.Diagnostics.DebuggerNonUserCode]
     internal FileListHandler()
     {
     }
 
-    public override FSharpAsync<Unit> Invoke(FSharpList<Sytador_decl.fileInDbFormat> arg00)
+    public override FSharpAsync<Unit> Invoke(FSharpList<Tabbles_decl.fileInDbFormat> arg00)
     {
       return global::mainRec.ProcessFiles(arg00);
     }
@@ -235,14 +235,14 @@ public static partial class mainRec
   /// Adapter that passes the not-found files straight to the dialog that lists and resolves them.
   /// </summary>
   [global::System.Serializable]
-  internal sealed class ShadowFilesDialogFunc : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Sytador_decl.fileInDbFormat>, FSharpAsync<Unit>>
+  internal sealed class ShadowFilesDialogFunc : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>>
   {
     [global::System.Diagnostics.DebuggerNonUserCode]
     internal ShadowFilesDialogFunc()
     {
     }
 
-    public override FSharpAsync<Unit> Invoke(FSharpList<Sytador_decl.fileInDbFormat> files_not_found)
+    public override FSharpAsync<Unit> Invoke(FSharpList<Tabbles_decl.fileInDbFormat> files_not_found)
     {
       return global::MiscAfterDb2.showDialogWhichDisplaysAndSolvesShadowFiles(files_not_found);
     }
@@ -316,14 +316,14 @@ public static partial class mainRec
   /// Step that ignores the incoming file list and locates the captured file in the existing window.
   /// </summary>
   [global::System.Serializable]
-  internal sealed class LocateExistingFileStep : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Sytador_decl.fileInDbFormat>, FSharpAsync<Unit>>
+  internal sealed class LocateExistingFileStep : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>>
   {
-    public Sytador_decl.userData uid;
+    public Tabbles_decl.userData uid;
     public wnd_file_panel fp;
-    public Sytador_decl.fileInDbFormat file;
+    public Tabbles_decl.fileInDbFormat file;
 
     [DebuggerNonUserCode]
-    internal LocateExistingFileStep(Sytador_decl.userData uid, TaggerLibCSharp.wnd_file_panel fp, Sytador_decl.fileInDbFormat file)
+    internal LocateExistingFileStep(Tabbles_decl.userData uid, TaggerLibCSharp.wnd_file_panel fp, Tabbles_decl.fileInDbFormat file)
     {
       this.uid = uid;
       this.fp = fp;
@@ -333,21 +333,21 @@ public static partial class mainRec
     /// <summary>
     /// The files argument is unused; only the file captured at construction is located.
     /// </summary>
-    public override FSharpAsync<Unit> Invoke(FSharpList<Sytador_decl.fileInDbFormat> files)
+    public override FSharpAsync<Unit> Invoke(FSharpList<Tabbles_decl.fileInDbFormat> files)
     {
       return global::mainRec.locateFileInSytadorExistingWin(this.file, this.fp, this.uid);
     }
   }
 
   [global::System.Serializable]
-  internal sealed class ShadowFilesDialogHandler : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Sytador_decl.fileInDbFormat>, FSharpAsync<Unit>>
+  internal sealed class ShadowFilesDialogHandler : global::Microsoft.FSharp.Core.FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>>
   {
     [global::System.Diagnostics.DebuggerNonUserCode]
     internal ShadowFilesDialogHandler()
     {
     }
 
-    public override FSharpAsync<Unit> Invoke(FSharpList<Sytador_decl.fileInDbFormat> files_not_found)
+    public override FSharpAsync<Unit> Invoke(FSharpList<Tabbles_decl.fileInDbFormat> files_not_found)
     {
       return global::MiscAfterDb2.showDialogWhichDisplaysAndSolvesShadowFiles(files_not_found);
     }
@@ -468,10 +468,10 @@ public static partial class mainRec
   [global::System.Serializable]
   internal sealed class OpenUrlInBrowser : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<Unit>>
   {
-    public Sytador_decl.logicalUrl LogicalUrl;
+    public Tabbles_decl.logicalUrl LogicalUrl;
 
     [DebuggerNonUserCode]
-    internal OpenUrlInBrowser(Sytador_decl.logicalUrl u)
+    internal OpenUrlInBrowser(Tabbles_decl.logicalUrl u)
     {
       this.LogicalUrl = u;
     }
@@ -494,7 +494,7 @@ public static partial class mainRec
       }
       // With no default browser known, the URL is handed to openUrlInBrowserSafe; its returned
       // option is kept but not inspected here.
-      fsharpOption = global::Sytador_decl.openUrlInBrowserSafe(this.LogicalUrl.luUrl);
+      fsharpOption = global::Tabbles_decl.openUrlInBrowserSafe(this.LogicalUrl.luUrl);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
   }

@@ -425,7 +425,7 @@ public static partial class mainRec
             FSharpList<phTabble> pathFromRootToParent = _arg25.Item2;
             // Dispatch runs before each parent is handled. ExpandParentAndAddAsync then touches
             // TreeViewItem objects, which WPF only allows from the thread that owns them.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ExpandParentAndAddAsync(uid, bringIntoView2, Tabble, FilePanel, ltagParent, tviParent, pathFromRootToParent);
             return AsyncPrimitives.MakeAsync(new BindDispAsync(dispatch, binder));
         }

@@ -198,8 +198,8 @@ public static partial class mainRec {
                 bool flag = directoryNameSafe != null;
                 if (!flag) {
                   popup.showPopup3(
-                    Tabbles_decl.Localize(Resource1.infoLong),
-                    Tabbles_decl.Localize(Resource1.parentFolderDoesNotExist),
+                    Tabbles_decl.sd(Resource1.infoLong),
+                    Tabbles_decl.sd(Resource1.parentFolderDoesNotExist),
                     FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty,
                     Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty,
                     mainRec.NoActionAsync2.Instance);
@@ -310,25 +310,25 @@ public static partial class mainRec {
   }
 
   [Serializable]
-  internal sealed class TaskSuccessContinuation : FSharpFunc<AsyncActivation<Tabbles_decl.WorkTask>, AsyncReturn> {
+  internal sealed class TaskSuccessContinuation : FSharpFunc<AsyncActivation<Tabbles_decl.task>, AsyncReturn> {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    public Tabbles_decl.WorkTask value;
+    public Tabbles_decl.task value;
 
     [DebuggerNonUserCode]
-    internal TaskSuccessContinuation(Tabbles_decl.WorkTask value) {
+    internal TaskSuccessContinuation(Tabbles_decl.task value) {
       this.value = value;
     }
 
     /// <summary>
     /// Completes the async at once with the stored task; no waiting and no thread switch.
     /// </summary>
-    public override AsyncReturn Invoke(AsyncActivation<Tabbles_decl.WorkTask> ctxt) {
-      return AsyncActivation<Tabbles_decl.WorkTask>.Success(ctxt, value);
+    public override AsyncReturn Invoke(AsyncActivation<Tabbles_decl.task> ctxt) {
+      return AsyncActivation<Tabbles_decl.task>.Success(ctxt, value);
     }
   }
 
   [Serializable]
-  internal sealed class ApplyRulesTaskFactory : FSharpFunc<Unit, FSharpAsync<Tabbles_decl.WorkTask>> {
+  internal sealed class ApplyRulesTaskFactory : FSharpFunc<Unit, FSharpAsync<Tabbles_decl.task>> {
     public Tabbles_decl.fileInDbFormat FileEntry;
 
     public ucTaskListItem newItem;
@@ -344,22 +344,22 @@ public static partial class mainRec {
     /// and as the directory name. The timestamp is the local time when the async is created, and
     /// newItem is stored in the task so progress can reach that list row.
     /// </summary>
-    public override FSharpAsync<Tabbles_decl.WorkTask> Invoke(Unit unitVar) {
+    public override FSharpAsync<Tabbles_decl.task> Invoke(Unit unitVar) {
       string dirName = FileEntry.fiPath;
       DateTime now = DateTime.Now;
-      Tabbles_decl.WorkTask task =
-          Tabbles_decl.WorkTask.NewTaApplyAllRulesToThisFolder(new Tabbles_decl.taskRules(FileEntry.fiPath, FileEntry.fiMachineName, FileEntry.fiOrganization, now,
+      Tabbles_decl.task task =
+          Tabbles_decl.task.NewTaApplyAllRulesToThisFolder(new Tabbles_decl.taskRules(FileEntry.fiPath, FileEntry.fiMachineName, FileEntry.fiOrganization, now,
   dirName, false, true, newItem));
-      return AsyncPrimitives.MakeAsync<Tabbles_decl.WorkTask>(new mainRec.TaskSuccessContinuation(task));
+      return AsyncPrimitives.MakeAsync<Tabbles_decl.task>(new mainRec.TaskSuccessContinuation(task));
     }
   }
 
   [Serializable]
   internal sealed class EnqueueCategorizationTask2 : FSharpFunc<Unit, Unit> {
-    public Tabbles_decl.WorkTask newTask;
+    public Tabbles_decl.task newTask;
 
     [DebuggerNonUserCode]
-    internal EnqueueCategorizationTask2(Tabbles_decl.WorkTask newTask) {
+    internal EnqueueCategorizationTask2(Tabbles_decl.task newTask) {
       this.newTask = newTask;
     }
 
@@ -369,7 +369,7 @@ public static partial class mainRec {
     /// ApplyTaskToItem does.
     /// </summary>
     public override Unit Invoke(Unit unitVar) {
-      Misc.gFolderCategorizationTasks = Operators.op_Append<Tabbles_decl.WorkTask>(Misc.gFolderCategorizationTasks, FSharpList<Tabbles_decl.WorkTask>.Cons(newTask, FSharpList<Tabbles_decl.WorkTask>.Empty));
+      Misc.gFolderCategorizationTasks = Operators.op_Append<Tabbles_decl.task>(Misc.gFolderCategorizationTasks, FSharpList<Tabbles_decl.task>.Cons(newTask, FSharpList<Tabbles_decl.task>.Empty));
       ((AutoResetEvent)Misc.gAwakeThreadCategorizationTasks).Set();
       // Unit is represented as null in compiled F#.
       return null;
@@ -414,7 +414,7 @@ public static partial class mainRec {
   }
 
   [Serializable]
-  internal sealed class ApplyTaskToItem : FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> {
+  internal sealed class ApplyTaskToItem : FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> {
     public ucTaskListItem newItem;
 
     [DebuggerNonUserCode]
@@ -427,7 +427,7 @@ public static partial class mainRec {
     /// queued under the critical section, and only then is the row added to the tasks window. The
     /// worker may therefore pick up the task before its row is visible.
     /// </summary>
-    public override FSharpAsync<Unit> Invoke(Tabbles_decl.WorkTask newTask) {
+    public override FSharpAsync<Unit> Invoke(Tabbles_decl.task newTask) {
       newItem.Task = newTask;
       newItem.Text = Misc.stringOfTask(newTask);
       FSharpAsync<Unit> computation = Tabbles_decl.critSec<Unit>(new mainRec.EnqueueCategorizationTask2(newTask));
@@ -439,13 +439,13 @@ public static partial class mainRec {
   [Serializable]
   internal sealed class BindTaskAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    public FSharpAsync<Tabbles_decl.WorkTask> computation;
+    public FSharpAsync<Tabbles_decl.task> computation;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    public FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> binder;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> binder;
 
     [DebuggerNonUserCode]
-    internal BindTaskAsync(FSharpAsync<Tabbles_decl.WorkTask> computation, FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> binder) {
+    internal BindTaskAsync(FSharpAsync<Tabbles_decl.task> computation, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> binder) {
       this.computation = computation;
       this.binder = binder;
     }

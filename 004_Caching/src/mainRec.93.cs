@@ -133,8 +133,8 @@ public static partial class mainRec
                 // binder, so the task that is built and the one that is later applied share one
                 // list entry.
                 TaggerLibCSharp.ucTaskListItem taskSoFar_out = new TaggerLibCSharp.ucTaskListItem();
-                FSharpAsync<Tabbles_decl.WorkTask> taskComputation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ApplyRulesTaskFactory(item, taskSoFar_out));
-                FSharpFunc<Tabbles_decl.WorkTask, FSharpAsync<Unit>> taskBinder = new ApplyTaskToItem(taskSoFar_out);
+                FSharpAsync<Tabbles_decl.task> taskComputation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ApplyRulesTaskFactory(item, taskSoFar_out));
+                FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> taskBinder = new ApplyTaskToItem(taskSoFar_out);
                 return AsyncPrimitives.MakeAsync<Unit>(new BindTaskAsync(taskComputation, taskBinder));
             }
             // Null creation date and no rename check: the popup shows only added tags and is never
@@ -179,7 +179,7 @@ public static partial class mainRec
             // shown per run.
             if (ctsEmpty)
             {
-                popup.showPopup3(Localize(TaggerLibCSharp.Resource1.error), Localize(TaggerLibCSharp.Resource1.needToSelectAFolder),
+                popup.showPopup3(sd(TaggerLibCSharp.Resource1.error), sd(TaggerLibCSharp.Resource1.needToSelectAFolder),
                     FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorError, null,
                     FSharpList<phTag>.Empty, NoActionAsyncFirst.Instance);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -187,13 +187,13 @@ public static partial class mainRec
 
             if (exists1)
             {
-                popup.showPopup3(Localize(TaggerLibCSharp.Resource1.error), Localize(TaggerLibCSharp.Resource1.needToSelectAFolder), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<phTag>.Empty, NoActionAsyncSecond.Instance);
+                popup.showPopup3(sd(TaggerLibCSharp.Resource1.error), sd(TaggerLibCSharp.Resource1.needToSelectAFolder), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<phTag>.Empty, NoActionAsyncSecond.Instance);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
             if (exists2)
             {
-                popup.showPopup3(Localize(TaggerLibCSharp.Resource1.error), Localize(TaggerLibCSharp.Resource1.onlyAutoTagOneFolder), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<phTag>.Empty, NoActionAsyncThird.Instance);
+                popup.showPopup3(sd(TaggerLibCSharp.Resource1.error), sd(TaggerLibCSharp.Resource1.onlyAutoTagOneFolder), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<phTag>.Empty, NoActionAsyncThird.Instance);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 

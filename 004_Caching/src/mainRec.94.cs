@@ -34,16 +34,16 @@ public static partial class mainRec
                         var notApplied = (dbFunctionsWithTransactions.applyAllRulesToSingleFileRes.Aar2RuleNotAppliedPermission)arL;
                         string target = notApplied.item;
                         popup.showPopupNoLists(
-                            Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong),
-                            Tabbles_decl.Localize(TaggerLibCSharp.Resource1.taggingNotDoneInsufficientPermissions2).Replace("{T}", target),
+                            Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong),
+                            Tabbles_decl.sd(TaggerLibCSharp.Resource1.taggingNotDoneInsufficientPermissions2).Replace("{T}", target),
                             Tabbles_decl.popupKind.PkNormal,
                             Misc.popupColor.PopupColorError);
                         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     }
                 case 5:
                     popup.showPopupNoLists(
-                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong),
-                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.taggingNotDoneYouDontHavePermissionToTagFiles),
+                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong),
+                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.taggingNotDoneYouDontHavePermissionToTagFiles),
                         Tabbles_decl.popupKind.PkNormal,
                         Misc.popupColor.PopupColorError);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -51,8 +51,8 @@ public static partial class mainRec
                 // any cast.
                 case 6:
                     popup.showPopupNoLists(
-                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong),
-                        Tabbles_decl.Localize(TaggerLibCSharp.Resource1.taggingNotDoneDriveForbidden),
+                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong),
+                        Tabbles_decl.sd(TaggerLibCSharp.Resource1.taggingNotDoneDriveForbidden),
                         Tabbles_decl.popupKind.PkNormal,
                         Misc.popupColor.PopupColorError);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

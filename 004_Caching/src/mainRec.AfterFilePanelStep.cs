@@ -40,7 +40,7 @@ public static partial class mainRec
                 var fp = _arg306.Value.Item1;
                 var created = _arg306.Value.Item2;
                 // Dispatch is awaited before any of the panel's controls are changed.
-                FSharpAsync<Unit> part1 = Tabbles_decl.Dispatch();
+                FSharpAsync<Unit> part1 = Tabbles_decl.disp();
                 FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new mainRec.PrefillSearchTextStep(this.mPrefillSearch, this.ctToHighlight, this.uid, fp, created);
                 return AsyncPrimitives.MakeAsync(new mainRec.BindAfterDisposeStep(part1, part2));
             }

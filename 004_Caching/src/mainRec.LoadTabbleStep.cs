@@ -18,14 +18,14 @@ public static partial class mainRec
 
         public Tabbles_decl.logicalTabbleWithInitData Tabble;
 
-        public Tabbles_decl.GroundFloorTabble htwa;
+        public Tabbles_decl.TabOrigin htwa;
 
         public FSharpOption<Misc.ctToHighlight> ctToHighlight;
 
         public Tabbles_decl.userData uid;
 
         [DebuggerNonUserCode]
-        internal LoadTabbleStep(FSharpOption<string> mPrefillSearch, Tabbles_decl.logicalTabbleWithInitData tabble, Tabbles_decl.GroundFloorTabble htwa, FSharpOption<Misc.ctToHighlight> ctToHighlight, Tabbles_decl.userData uid)
+        internal LoadTabbleStep(FSharpOption<string> mPrefillSearch, Tabbles_decl.logicalTabbleWithInitData tabble, Tabbles_decl.TabOrigin htwa, FSharpOption<Misc.ctToHighlight> ctToHighlight, Tabbles_decl.userData uid)
         {
             this.mPrefillSearch = mPrefillSearch;
             this.Tabble = tabble;

@@ -115,7 +115,7 @@ public static FSharpAsync<Unit> uiRenameTabbleWithDialog<a>(AkaEntry aka, FSharp
 
 
 [CompilationArgumentCounts(new int[] { 1, 1, 1 })]
-public static FSharpAsync<Unit> go_to_parent_dir(wnd_file_panel fp, userData uid, FSharpFunc<phTabble, FSharpFunc<GroundFloorTabble, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp)
+public static FSharpAsync<Unit> go_to_parent_dir(wnd_file_panel fp, userData uid, FSharpFunc<phTabble, FSharpFunc<TabOrigin, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp)
 {
   return DefaultAsyncBuilder.Delay<Unit>(new GoToParentDirBody(fp, uid, activateSearchFp));
 }

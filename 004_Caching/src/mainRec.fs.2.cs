@@ -44,18 +44,18 @@ public static partial class mainRec
     {
         public System.Windows.Controls.ListView lv_recenti;
         public System.Windows.Window dialog_win;
-        public Sytador_decl.userData uid;
-        public Sytador_decl.phTabble tabble;
-        public Sytador_decl.initTabbleElementData initData;
+        public Tabbles_decl.userData uid;
+        public Tabbles_decl.phTabble tabble;
+        public Tabbles_decl.initTabbleElementData initData;
         public TaggerLibCSharp.ucTabbleTree tabbleControl;
 
         [DebuggerNonUserCode]
         internal OpenTabbleMenuAsync(
             System.Windows.Controls.ListView lv_recenti,
             System.Windows.Window dialog_win,
-            Sytador_decl.userData uid,
-            Sytador_decl.phTabble tabble,
-            Sytador_decl.initTabbleElementData initData,
+            Tabbles_decl.userData uid,
+            Tabbles_decl.phTabble tabble,
+            Tabbles_decl.initTabbleElementData initData,
             TaggerLibCSharp.ucTabbleTree tabbleControl)
         {
             this.lv_recenti = lv_recenti;
@@ -74,15 +74,15 @@ public static partial class mainRec
 
             // A one-element list holding only the clicked tabble. The quick-dialog context gets
             // exactly the entry the menu is opened for.
-            var hats2 = FSharpList<Sytador_decl.logicalTabbleWithInitData>.Cons(
-                new Sytador_decl.logicalTabbleWithInitData(tabble, initData),
-                FSharpList<Sytador_decl.logicalTabbleWithInitData>.Empty);
+            var hats2 = FSharpList<Tabbles_decl.logicalTabbleWithInitData>.Cons(
+                new Tabbles_decl.logicalTabbleWithInitData(tabble, initData),
+                FSharpList<Tabbles_decl.logicalTabbleWithInitData>.Empty);
 
 
             // Also a one-element list, built from the same tabble and initData as hats2, so the
             // menu entry and the dialog context describe the same item.
             var aks3 = FSharpList<Misc.AkaEntry>.Cons(
-                new Misc.AkaEntry(tabble, Sytador_decl.what_canvas_to_put_tabble_into.Wctpti_dialog, Misc.ListItemOrigin.AkpOther, initData, false),
+                new Misc.AkaEntry(tabble, Tabbles_decl.what_canvas_to_put_tabble_into.Wctpti_dialog, Misc.ListItemOrigin.AkpOther, initData, false),
                 FSharpList<Misc.AkaEntry>.Empty);
             
             Misc.QuickDialogContext qd = new Misc.QuickDialogContext (null, dialog_win, hats2);
@@ -112,16 +112,16 @@ public static partial class mainRec
     {
         public System.Windows.Controls.ListView lv_recenti;
         public System.Windows.Window dialog_win;
-        public Sytador_decl.userData uid;
-        public Sytador_decl.phTabble tabble;
-        public Sytador_decl.initTabbleElementData initData;
+        public Tabbles_decl.userData uid;
+        public Tabbles_decl.phTabble tabble;
+        public Tabbles_decl.initTabbleElementData initData;
         public TaggerLibCSharp.ucTabbleTree tabbleControl;
 
         public TabbleItemClickHandler(System.Windows.Controls.ListView lv_recenti,
             System.Windows.Window dialog_win,
-            Sytador_decl.userData uid,
-            Sytador_decl.phTabble tabble,
-            Sytador_decl.initTabbleElementData initData,
+            Tabbles_decl.userData uid,
+            Tabbles_decl.phTabble tabble,
+            Tabbles_decl.initTabbleElementData initData,
             TaggerLibCSharp.ucTabbleTree tabbleControl)
         {
             this.lv_recenti = lv_recenti;
@@ -236,7 +236,7 @@ public static partial class mainRec
     }
 
     [Serializable]
-    internal sealed class FunctionRefInvoker : FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<Sytador_decl.phTabble, FSharpFunc<Sytador_decl.labParentsForMoving, FSharpFunc<Sytador_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<TaggerLibCSharp.wnd_file_panel>, FSharpFunc<Sytador_decl.userData, FSharpFunc<Sytador_decl.initTabbleElementData, FSharpAsync<TaggerLibCSharp.TabbleControl>>>>>>>>>>, FSharpFunc<Sytador_decl.phTabble, FSharpFunc<Sytador_decl.labParentsForMoving, FSharpFunc<Sytador_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<TaggerLibCSharp.wnd_file_panel>, FSharpFunc<Sytador_decl.userData, FSharpFunc<Sytador_decl.initTabbleElementData, FSharpAsync<TaggerLibCSharp.TabbleControl>>>>>>>>>
+    internal sealed class FunctionRefInvoker : FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.labParentsForMoving, FSharpFunc<Tabbles_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<TaggerLibCSharp.wnd_file_panel>, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<TaggerLibCSharp.TabbleControl>>>>>>>>>>, FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.labParentsForMoving, FSharpFunc<Tabbles_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<TaggerLibCSharp.wnd_file_panel>, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<TaggerLibCSharp.TabbleControl>>>>>>>>>
     {
         [DebuggerNonUserCode]
         internal FunctionRefInvoker()
@@ -247,7 +247,7 @@ public static partial class mainRec
         /// Receives the reference cell itself and not its current contents, so whatever the cell
         /// holds is looked at inside callRef on each invocation.
         /// </summary>
-        public override FSharpFunc<Sytador_decl.phTabble, FSharpFunc<Sytador_decl.labParentsForMoving, FSharpFunc<Sytador_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<TaggerLibCSharp.wnd_file_panel>, FSharpFunc<Sytador_decl.userData, FSharpFunc<Sytador_decl.initTabbleElementData, FSharpAsync<TaggerLibCSharp.TabbleControl>>>>>>>> Invoke(FSharpRef<FSharpOption<FSharpFunc<Sytador_decl.phTabble, FSharpFunc<Sytador_decl.labParentsForMoving, FSharpFunc<Sytador_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<TaggerLibCSharp.wnd_file_panel>, FSharpFunc<Sytador_decl.userData, FSharpFunc<Sytador_decl.initTabbleElementData, FSharpAsync<TaggerLibCSharp.TabbleControl>>>>>>>>>> mf) => MiscBeforeDb.callRef<FSharpFunc<Sytador_decl.phTabble, FSharpFunc<Sytador_decl.labParentsForMoving, FSharpFunc<Sytador_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<TaggerLibCSharp.wnd_file_panel>, FSharpFunc<Sytador_decl.userData, FSharpFunc<Sytador_decl.initTabbleElementData, FSharpAsync<TaggerLibCSharp.TabbleControl>>>>>>>>>(mf);
+        public override FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.labParentsForMoving, FSharpFunc<Tabbles_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<TaggerLibCSharp.wnd_file_panel>, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<TaggerLibCSharp.TabbleControl>>>>>>>> Invoke(FSharpRef<FSharpOption<FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.labParentsForMoving, FSharpFunc<Tabbles_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<TaggerLibCSharp.wnd_file_panel>, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<TaggerLibCSharp.TabbleControl>>>>>>>>>> mf) => MiscBeforeDb.callRef<FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.labParentsForMoving, FSharpFunc<Tabbles_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<TaggerLibCSharp.wnd_file_panel>, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<TaggerLibCSharp.TabbleControl>>>>>>>>>(mf);
 
         /// <summary>
         /// Stateless, so one shared instance serves every call.
@@ -391,16 +391,16 @@ public static partial class mainRec
     {
         public System.Windows.Controls.Panel wp_sytador;
         public TaggerLibCSharp.uc_quick_tabble_selector quickSelector;
-        public Sytador_decl.arrange_mode_quick_dialog arrangeMode;
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.arrange_mode_quick_dialog arrangeMode;
+        public Tabbles_decl.userData uid;
         public TaggerLibCSharp.ucTabbleTree new_item;
 
         [DebuggerNonUserCode]
         internal AnimateRemoveAsync2(
             System.Windows.Controls.Panel wp_sytador,
             TaggerLibCSharp.uc_quick_tabble_selector quickSelector,
-            Sytador_decl.arrange_mode_quick_dialog arrangeMode,
-            Sytador_decl.userData uid,
+            Tabbles_decl.arrange_mode_quick_dialog arrangeMode,
+            Tabbles_decl.userData uid,
             TaggerLibCSharp.ucTabbleTree new_item)
         {
             this.wp_sytador = wp_sytador;
@@ -434,14 +434,14 @@ public static partial class mainRec
     {
         public System.Windows.Controls.Panel wp_sytador;
         public TaggerLibCSharp.uc_quick_tabble_selector quickSelector;
-        public Sytador_decl.arrange_mode_quick_dialog arrangeMode;
-        public Sytador_decl.userData uid;
+        public Tabbles_decl.arrange_mode_quick_dialog arrangeMode;
+        public Tabbles_decl.userData uid;
         public TaggerLibCSharp.ucTabbleTree new_item;
 
         public AnimateRemoveClickHandler(System.Windows.Controls.Panel wp_sytador,
             TaggerLibCSharp.uc_quick_tabble_selector quickSelector,
-            Sytador_decl.arrange_mode_quick_dialog arrangeMode,
-            Sytador_decl.userData uid,
+            Tabbles_decl.arrange_mode_quick_dialog arrangeMode,
+            Tabbles_decl.userData uid,
             TaggerLibCSharp.ucTabbleTree new_item)
         {
             this.wp_sytador = wp_sytador;

@@ -75,7 +75,7 @@ public static partial class mainRec
     /// </summary>
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> part2 = Tabbles_decl.Background();
+      FSharpAsync<Unit> part2 = Tabbles_decl.bg();
       // Every captured field is passed through unchanged, so the walk sees the same frontier,
       // pattern and flags that this workflow was built with. A field added here must also be added
       // to FrontierTraversalAsync, or the walk will not receive it.
@@ -89,13 +89,13 @@ public static partial class mainRec
   [Serializable]
   internal sealed class ActiveTabbleBuilder : OptimizedClosures.FSharpFunc<int, string, Tabbles_decl.activeTabbleAndData>
   {
-    public Tabbles_decl.GroundFloorTabble htwa;
+    public Tabbles_decl.TabOrigin htwa;
     public Tabbles_decl.userData uid;
     public Tabbles_decl.logicalFolderShortcut folder2;
     public FSharpList<string> pathsFull;
 
     [DebuggerNonUserCode]
-    internal ActiveTabbleBuilder(Tabbles_decl.GroundFloorTabble htwa, Tabbles_decl.userData uid, Tabbles_decl.logicalFolderShortcut folder2, FSharpList<string> pathsFull)
+    internal ActiveTabbleBuilder(Tabbles_decl.TabOrigin htwa, Tabbles_decl.userData uid, Tabbles_decl.logicalFolderShortcut folder2, FSharpList<string> pathsFull)
     {
       this.htwa = htwa;
       this.uid = uid;
@@ -120,7 +120,7 @@ public static partial class mainRec
       // the order of n squared steps.
       if (i == this.pathsFull.Length - 1)
         return new Tabbles_decl.activeTabbleAndData(new Tabbles_decl.active_tabble(tabble, this.htwa), init_tabbleele_dat);
-      return new Tabbles_decl.activeTabbleAndData(new Tabbles_decl.active_tabble(tabble, Tabbles_decl.GroundFloorTabble.Htwa_from_atb), init_tabbleele_dat);
+      return new Tabbles_decl.activeTabbleAndData(new Tabbles_decl.active_tabble(tabble, Tabbles_decl.TabOrigin.Htwa_from_atb), init_tabbleele_dat);
     }
   }
 

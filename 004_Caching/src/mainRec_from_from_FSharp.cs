@@ -216,11 +216,11 @@ public static partial class mainRec {
           // popup is shown and resFile's own permission message is skipped. TailOrNull is non-null
           // exactly when the list has at least one element.
           if (foldersNotUntaggedNoPermInGeneral.TailOrNull != null) {
-              popup.showPopupNoLists(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.untaggingNotDoneYouDontHavePermissionToUntagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+              popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.untaggingNotDoneYouDontHavePermissionToUntagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
               computation = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
           else if (!(resFile is dbFunctionsWithTransactions.untagResultSingleFile.UrNoPermission) && !(resFile is dbFunctionsWithTransactions.untagResultSingleFile.UrOk)) {
-              popup.showPopupNoLists(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.untaggingNotDoneYouDontHavePermissionToUntagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+              popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.untaggingNotDoneYouDontHavePermissionToUntagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
               computation = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
           else {
@@ -252,7 +252,7 @@ public static partial class mainRec {
                   string x = va.HeadOrDefault;
                   // The {T} placeholder in the localized text is replaced with the first refused
                   // tag or folder only.
-                  popup.showPopupNoLists(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.untaggingNotDoneInsufficientPermissions2).Replace("{T}", x), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                  popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.untaggingNotDoneInsufficientPermissions2).Replace("{T}", x), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                   computation = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
               }
           }

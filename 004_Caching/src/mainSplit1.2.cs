@@ -46,10 +46,10 @@ public static partial class mainSplit1
   [Serializable]
   internal sealed class IconRefreshStep : FSharpFunc<bool,FSharpAsync<Unit>>
   {
-    public Sytador_decl.appliedRuleGrouped AppliedRule;
+    public Tabbles_decl.appliedRuleGrouped AppliedRule;
 
     [DebuggerNonUserCode]
-    internal IconRefreshStep(Sytador_decl.appliedRuleGrouped ar)
+    internal IconRefreshStep(Tabbles_decl.appliedRuleGrouped ar)
     {
       this.AppliedRule = ar;
     }
@@ -58,7 +58,7 @@ public static partial class mainSplit1
     {
       // Only the directory flag differs from the rule's own file entry. Path, machine name and
       // organization are copied unchanged.
-      Sytador_decl.fileInDbFormat fi = new Sytador_decl.fileInDbFormat(AppliedRule.argFi.fiPath, AppliedRule.argFi.fiMachineName, AppliedRule.argFi.fiOrganization, diresi);
+      Tabbles_decl.fileInDbFormat fi = new Tabbles_decl.fileInDbFormat(AppliedRule.argFi.fiPath, AppliedRule.argFi.fiMachineName, AppliedRule.argFi.fiOrganization, diresi);
       FSharpAsync<Tuple<ImageSource, bool>> computation = MiscBeforeDb.iconOfFileAux(fi, MiscBeforeDb.iconSize.IsLarge, false, true);
       FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<Unit>> binder = new CreateRuleItemFromImage(AppliedRule);
       return AsyncPrimitives.MakeAsync(new IconLoadBinding(computation, binder));
@@ -94,12 +94,12 @@ public static partial class mainSplit1
   [Serializable]
   internal sealed class RemoveRulesStep : FSharpFunc<Unit,FSharpAsync<Unit>>
   {
-    public Sytador_decl.appliedRuleGrouped AppliedRule;
+    public Tabbles_decl.appliedRuleGrouped AppliedRule;
 
     public FSharpList<int> indiciDaRimuov;
 
     [DebuggerNonUserCode]
-    internal RemoveRulesStep(Sytador_decl.appliedRuleGrouped ar, FSharpList<int> indiciDaRimuov)
+    internal RemoveRulesStep(Tabbles_decl.appliedRuleGrouped ar, FSharpList<int> indiciDaRimuov)
     {
       this.AppliedRule = ar;
       this.indiciDaRimuov = indiciDaRimuov;
@@ -156,10 +156,10 @@ public static partial class mainSplit1
   [Serializable]
   internal sealed class CollectRemovalIndices : FSharpFunc<Unit,FSharpAsync<Unit>>
   {
-    public Sytador_decl.appliedRuleGrouped AppliedRule;
+    public Tabbles_decl.appliedRuleGrouped AppliedRule;
 
     [DebuggerNonUserCode]
-    internal CollectRemovalIndices(Sytador_decl.appliedRuleGrouped ar)
+    internal CollectRemovalIndices(Tabbles_decl.appliedRuleGrouped ar)
     {
       this.AppliedRule = ar;
     }
@@ -173,7 +173,7 @@ public static partial class mainSplit1
       FSharpList<int> fSharpList = ListModule.Reverse(ListModule.Filter(new AppliedRuleFilter(AppliedRule), SeqModule.ToList(Operators.CreateSequence<int>(Operators.OperatorIntrinsics.RangeInt32(0, 1, MiscAfterDb.gWndAppliedRules.lbRules.Items.Count - 1)))));
       // The removal step runs only after the Dispatch computation completes. The indices, however,
       // are taken from the list box before it runs.
-      FSharpAsync<Unit> computation = Sytador_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new RemoveRulesStep(AppliedRule, fSharpList);
       return AsyncPrimitives.MakeAsync(new UnitSequenceBinding(computation, binder));
     }
@@ -297,12 +297,12 @@ public static partial class mainSplit1
   [Serializable]
   internal sealed class AddedTagsRefresh : FSharpFunc<Unit,FSharpAsync<Unit>>
   {
-    public Sytador_decl.appliedRuleGrouped AppliedRule;
+    public Tabbles_decl.appliedRuleGrouped AppliedRule;
 
     public Misc.onlyShowAddedTags ShowAddedMode;
 
     [DebuggerNonUserCode]
-    internal AddedTagsRefresh(Sytador_decl.appliedRuleGrouped ar, Misc.onlyShowAddedTags osa)
+    internal AddedTagsRefresh(Tabbles_decl.appliedRuleGrouped ar, Misc.onlyShowAddedTags osa)
     {
       this.AppliedRule = ar;
       this.ShowAddedMode = osa;
@@ -443,62 +443,62 @@ public static partial class mainSplit1
   }
 
   [Serializable]
-  internal sealed class SomeFileResult : FSharpFunc<AsyncActivation<FSharpOption<Sytador_decl.fileInDbFormat>>,AsyncReturn>
+  internal sealed class SomeFileResult : FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.fileInDbFormat>>,AsyncReturn>
   {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    public FSharpOption<Sytador_decl.fileInDbFormat> value;
+    public FSharpOption<Tabbles_decl.fileInDbFormat> value;
 
     [DebuggerNonUserCode]
-    internal SomeFileResult(FSharpOption<Sytador_decl.fileInDbFormat> value)
+    internal SomeFileResult(FSharpOption<Tabbles_decl.fileInDbFormat> value)
     {
       this.value = value;
     }
 
-    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Sytador_decl.fileInDbFormat>> ctxt)
+    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Tabbles_decl.fileInDbFormat>> ctxt)
     {
       return ctxt.OnSuccess(this.value);
     }
   }
 
   [Serializable]
-  internal sealed class NoFileResult : FSharpFunc<AsyncActivation<FSharpOption<Sytador_decl.fileInDbFormat>>,AsyncReturn>
+  internal sealed class NoFileResult : FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.fileInDbFormat>>,AsyncReturn>
   {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    public FSharpOption<Sytador_decl.fileInDbFormat> value;
+    public FSharpOption<Tabbles_decl.fileInDbFormat> value;
 
     [DebuggerNonUserCode]
-    internal NoFileResult(FSharpOption<Sytador_decl.fileInDbFormat> value)
+    internal NoFileResult(FSharpOption<Tabbles_decl.fileInDbFormat> value)
     {
       this.value = value;
     }
 
-    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Sytador_decl.fileInDbFormat>> ctxt)
+    public override AsyncReturn Invoke(AsyncActivation<FSharpOption<Tabbles_decl.fileInDbFormat>> ctxt)
     {
       return ctxt.OnSuccess(this.value);
     }
   }
 
   [Serializable]
-  internal sealed class FileIfNotDirectory : FSharpFunc<bool,FSharpAsync<FSharpOption<Sytador_decl.fileInDbFormat>>>
+  internal sealed class FileIfNotDirectory : FSharpFunc<bool,FSharpAsync<FSharpOption<Tabbles_decl.fileInDbFormat>>>
   {
-    public Sytador_decl.fileInDbFormat File;
+    public Tabbles_decl.fileInDbFormat File;
 
     [DebuggerNonUserCode]
-    internal FileIfNotDirectory(Sytador_decl.fileInDbFormat fi)
+    internal FileIfNotDirectory(Tabbles_decl.fileInDbFormat fi)
     {
       this.File = fi;
     }
 
-    public override FSharpAsync<FSharpOption<Sytador_decl.fileInDbFormat>> Invoke(bool diresi)
+    public override FSharpAsync<FSharpOption<Tabbles_decl.fileInDbFormat>> Invoke(bool diresi)
     {
       // Returns Some of the file only when the path is not a directory. A directory yields None,
       // which F# represents as null.
       if (!diresi)
       {
-        FSharpOption<Sytador_decl.fileInDbFormat> value = new FSharpOption<Sytador_decl.fileInDbFormat>(File);
+        FSharpOption<Tabbles_decl.fileInDbFormat> value = new FSharpOption<Tabbles_decl.fileInDbFormat>(File);
         return AsyncPrimitives.MakeAsync(new SomeFileResult(value));
       }
-      FSharpOption<Sytador_decl.fileInDbFormat> Nothing = null;
+      FSharpOption<Tabbles_decl.fileInDbFormat> Nothing = null;
       return AsyncPrimitives.MakeAsync(new NoFileResult(Nothing));
     }
   }

@@ -40,7 +40,7 @@ public static partial class mainSplit1
     {
       // Tabbles_decl.Background runs first, and FetchNewVersionInfo is bound to run only after it
       // completes.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Tabbles5OrConfidNewVersionData>> binder = mainSplit1.FetchNewVersionInfo.Instance;
       return AsyncPrimitives.MakeAsync<Tabbles5OrConfidNewVersionData>(new AsyncBindStep2(computation, binder));
     }

@@ -39,15 +39,15 @@ public static partial class mainSplit1
         if (ecc is UnauthorizedAccessException)
         {
             UnauthorizedAccessException e = (UnauthorizedAccessException)ecc;
-            string str2 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.unauthorizedAccessSavingDb) + " " + e.Message;
-            popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), str2, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, ErrorPopupCallback.Instance);
+            string str2 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.unauthorizedAccessSavingDb) + " " + e.Message;
+            popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), str2, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, ErrorPopupCallback.Instance);
             return AsyncPrimitives.MakeAsync<bool>(UnauthorizedCallback.Instance);
         }
         else if (ecc is System.IO.DirectoryNotFoundException)
         {
             System.IO.DirectoryNotFoundException e = (System.IO.DirectoryNotFoundException)ecc;
             string str2 = e.Message;
-            popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), str2, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, DirectoryMissingCallback.Instance);
+            popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), str2, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, DirectoryMissingCallback.Instance);
             return AsyncPrimitives.MakeAsync<bool>(ExportFailureCallback.Instance);
         }
         else
@@ -90,7 +90,7 @@ public static partial class mainSplit1
             rkApp.Close();
 
             if (showPopupOnSuccess)
-                popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.willStartAuto), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+                popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.willStartAuto), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
             else
                 ;
 
@@ -98,7 +98,7 @@ public static partial class mainSplit1
         }
         catch (Exception e)
         {
-            popup.showPopupNoLists(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.cannotRegisterAutoStart), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+            popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), Tabbles_decl.sd(TaggerLibCSharp.Resource1.cannotRegisterAutoStart), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
         }
     }
 
@@ -177,7 +177,7 @@ public static partial class mainSplit1
         if (_arg1 is Win32Exception)
         {
             Win32Exception e = (Win32Exception)_arg1;
-            popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), e.Message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoActionAsync.Instance);
+            popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), e.Message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoActionAsync.Instance);
             return DefaultAsyncBuilder.Zero();
         }
         else

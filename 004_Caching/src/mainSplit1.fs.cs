@@ -314,7 +314,7 @@ public static partial class mainSplit1
     /// </summary>
     public override FSharpAsync<FSharpOption<BitmapImage>> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> fsharpAsync = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> fsharpAsync = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<FSharpOption<BitmapImage>>> binder = (FSharpFunc<Unit, FSharpAsync<FSharpOption<BitmapImage>>>) new mainSplit1.DelayedDecodeBitmap(this.Stream, this.DecodeWidth);
       return AsyncPrimitives.MakeAsync<FSharpOption<BitmapImage>>((FSharpFunc<AsyncActivation<FSharpOption<BitmapImage>>, AsyncReturn>) new mainSplit1.BindBitmapAsync(fsharpAsync, binder));
     }
@@ -386,7 +386,7 @@ public static partial class mainSplit1
     /// </summary>
     public override FSharpAsync<FSharpOption<BitmapImage>> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> fsharpAsync = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> fsharpAsync = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<FSharpOption<BitmapImage>>> binder = (FSharpFunc<Unit, FSharpAsync<FSharpOption<BitmapImage>>>) new mainSplit1.IconFromStreamAsync<TPayload>(this.DecodeWidth, this.Payload, this.Stream);
       return AsyncPrimitives.MakeAsync<FSharpOption<BitmapImage>>((FSharpFunc<AsyncActivation<FSharpOption<BitmapImage>>, AsyncReturn>) new mainSplit1.BindIconAsync(fsharpAsync, binder));
     }

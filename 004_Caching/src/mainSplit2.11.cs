@@ -237,7 +237,7 @@ public static partial class mainSplit2
     /// </summary>
     public override FSharpAsync<FrameworkElement> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> unit = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> unit = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<FrameworkElement>> part2 = new mainSplit2.FolderIconLoader(this.dat, this.foldPath);
       return AsyncPrimitives.MakeAsync<FrameworkElement>((FSharpFunc<AsyncActivation<FrameworkElement>, AsyncReturn>) new mainSplit2.DispatchThenLoader(unit, part2));
     }

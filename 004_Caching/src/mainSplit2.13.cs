@@ -124,19 +124,19 @@ public static partial class mainSplit2
         if (pts.Item is Tabbles_decl.physicalTabbleSet.PtsTag ptsTag)
         {
           Tabbles_decl.phTag ph2 = ptsTag.Item;
-          FSharpAsync<Unit> computation1 = Tabbles_decl.Dispatch();
+          FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
           FSharpFunc<Unit, FSharpAsync<FrameworkElement>> part2 = new TabbleIconElementBuilder(this.uid, this.InitData, ph2);
           return AsyncPrimitives.MakeAsync<FrameworkElement>(new BindComputationToBinder(computation1, part2));
         }
         if (pts.Item is Tabbles_decl.physicalTabbleSet.PtsIsUrl)
         {
-          FSharpAsync<Unit> computation1 = Tabbles_decl.Dispatch();
+          FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
           FSharpFunc<Unit, FSharpAsync<FrameworkElement>> part2 = new NucleusRoundFactory(this.InitData);
           return AsyncPrimitives.MakeAsync<FrameworkElement>(new BindAsyncStep(computation1, part2));
         }
         if (pts.Item is Tabbles_decl.physicalTabbleSet.PtsIsTagged)
         {
-          FSharpAsync<Unit> computation1 = Tabbles_decl.Dispatch();
+          FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
           FSharpFunc<Unit, FSharpAsync<FrameworkElement>> part2 = new InitDataAsyncFunc(this.InitData);
           return AsyncPrimitives.MakeAsync<FrameworkElement>(new BindComputationElement(computation1, part2));
         }
@@ -163,11 +163,11 @@ public static partial class mainSplit2
       // declaration. Any other index falls through to the generic element.
       if (ptw.Item.Tag == 1)
       {
-        FSharpAsync<Unit> computation1 = Tabbles_decl.Dispatch();
+        FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
         FSharpFunc<Unit, FSharpAsync<FrameworkElement>> part2 = new PtwElementFactory(this.InitData);
         return AsyncPrimitives.MakeAsync<FrameworkElement>(new PtwElementBind(computation1, part2));
       }
-      FSharpAsync<Unit> fallback = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> fallback = Tabbles_decl.disp();
       // This fallback covers every TabblePhaseWindow item whose Tag is not 1.
       FSharpFunc<Unit, FSharpAsync<FrameworkElement>> fallbackBinder = new ElementFactory(this.InitData);
       return AsyncPrimitives.MakeAsync<FrameworkElement>(new BindComputationFallback(fallback, fallbackBinder));
@@ -372,12 +372,12 @@ public static partial class mainSplit2
       if (this.Paths.Count > 0)
       {
         // The clipboard step runs only after Tabbles_decl.Dispatch completes.
-        FSharpAsync<Unit> computation1 = Tabbles_decl.Dispatch();
+        FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
         FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new SetClipboardAsync(this.Contents, this.mstream, this.DataObject, this.Paths);
         return AsyncPrimitives.MakeAsync<Unit>(new BindUnitComputation(computation1, part2));
       }
       // NoOpAsyncUnitD is the final argument, so that slot does nothing.
-      popup.showPopup3(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.cannotCopyFilesToClipboard), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoOpAsyncUnitD.Instance);
+      popup.showPopup3(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.cannotCopyFilesToClipboard), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoOpAsyncUnitD.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
   }

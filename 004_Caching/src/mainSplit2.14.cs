@@ -319,7 +319,7 @@ public static partial class mainSplit2 {
       // no files at all. The workflow then returns the async Zero, and nothing reaches the
       // clipboard.
       if (selsom<fileInDbFormat>(fileInDbReps).TailOrNull == null) {
-        popup.showPopup3(Localize(Resource1.error), Localize(Resource1.cannotMoveUrls_2w), FSharpList<Tuple<string,
+        popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotMoveUrls_2w), FSharpList<Tuple<string,
         FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorError,
         null, FSharpList<phTag>.Empty, mainSplit2.NoOpAsyncUnitA.Instance);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

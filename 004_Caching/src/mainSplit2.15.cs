@@ -23,7 +23,7 @@ public static partial class mainSplit2
         {
             // Shows the short info tip in the normal kind and the one-click-tagging colour. It
             // holds no list controls.
-            popup.showPopupNoLists(Tg.Localize(Resource1.infoShort), Tg.Localize(Resource1.wndWizard2BottomPopUp), Tg.popupKind.PkNormal, Misc.popupColor.PopupColorOneClickTagging);
+            popup.showPopupNoLists(Tg.sd(Resource1.infoShort), Tg.sd(Resource1.wndWizard2BottomPopUp), Tg.popupKind.PkNormal, Misc.popupColor.PopupColorOneClickTagging);
         }
     }
 

@@ -231,7 +231,7 @@ public static partial class mainSplit2 {
             // before the Dispatch step below. The disk access is finished before that switch.
             // warnIfTakesTooLong wraps the read so that a slow drive is noticed.
             DateTime a = DriveLogger.warnIfTakesTooLong(new mainSplit2.FileWriteTimeReader(FileEntry));
-            FSharpAsync<Unit> b = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> b = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Tuple<Cct, FSharpOption<DateTime>, string>>> c = new mainSplit2.CtFileInfoFactory(CtKey, FileEntry, a);
 
             // Dispatch runs first. The tuple is built from the time that was already read only
@@ -293,7 +293,7 @@ public static partial class mainSplit2 {
         public override FSharpAsync<Tuple<Cct, FSharpOption<DateTime>, string>> Invoke(Unit unitVar) {
             // Background runs before FileInfoLoader, so the write-time read in FileInfoLoader does
             // not start until after that step.
-            FSharpAsync<Unit> a = Tabbles_decl.Background();
+            FSharpAsync<Unit> a = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Tuple<Cct, FSharpOption<DateTime>, string>>> b = new mainSplit2.FileInfoLoader(CtKey, FileEntry);
 
             return AsyncPrimitives.MakeAsync(new mainSplit2.AsyncBindStepTwo(a, b));

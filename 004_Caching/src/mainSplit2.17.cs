@@ -181,7 +181,7 @@ public static partial class mainSplit2
             // off the UI thread. It must stay ahead of the Dispatch step below, or the file-system
             // call would block the UI thread. The date is read once here and handed on by value.
             DateTime lastWrite = DriveLogger.warnIfTakesTooLong<DateTime>(new LastWriteTimeGetter(FileRecord));
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<EntryTuple>> next = new KnownDateEntryAsync(CacheRecord, FileRecord, lastWrite);
             // The next step receives a date that has already been read, so after Dispatch it only
             // does string work.
@@ -222,7 +222,7 @@ public static partial class mainSplit2
 
         public override FSharpAsync<EntryTuple> Invoke(Unit unit)
         {
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<EntryTuple>> next = new DisposeThenLoadEntryAsync(CacheRecord, FileRecord);
             // Wrapping DisposeThenLoadEntryAsync as the binder is what keeps its disk read from
             // starting before Background completes.

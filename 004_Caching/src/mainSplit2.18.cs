@@ -93,7 +93,7 @@ public static partial class mainSplit2
 
             // The missing-file path goes through Dispatch before the entry is built; the entry
             // itself is built only after that step has finished.
-            FSharpAsync<Microsoft.FSharp.Core.Unit> computation2 = Tabbles_decl.Dispatch();
+            FSharpAsync<Microsoft.FSharp.Core.Unit> computation2 = Tabbles_decl.disp();
             FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>>> binder = new EntryFallbackAsync(TableRecord, FileRecord);
             return AsyncPrimitives.MakeAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>>(new BindContinuation(computation2, binder));
         }
@@ -159,7 +159,7 @@ public static partial class mainSplit2
 
                 // A missing folder takes the same path as a missing file: Dispatch runs first,
                 // then an entry is built from the record alone.
-                FSharpAsync<Microsoft.FSharp.Core.Unit> computation2 = Tabbles_decl.Dispatch();
+                FSharpAsync<Microsoft.FSharp.Core.Unit> computation2 = Tabbles_decl.disp();
                 FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>>> binder = new FileEntryAsync(TableRecord, FileRecord);
                 return AsyncPrimitives.MakeAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>>(new BindUnitThenEntry(computation2, binder));
             }

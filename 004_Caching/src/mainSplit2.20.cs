@@ -158,9 +158,9 @@ public static partial class mainSplit2
             if (Content is Tabbles_decl.ctInDbFormat.CtUrl urlContent)
             {
                 Tabbles_decl.logicalUrl url = urlContent.Item;
-                // Each branch first binds on Tabbles_decl.Dispatch() and only then builds its
+                // Each branch first binds on Tabbles_decl.disp() and only then builds its
                 // tuple, so the tuple is produced after that computation completes.
-                FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+                FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
                 var next = new UrlAnnotationStep(Content, url);
                 return AsyncPrimitives.MakeAsync<SizedContent>(new BindStep(dispatch, next));
             }
@@ -168,7 +168,7 @@ public static partial class mainSplit2
             if (Content is Tabbles_decl.ctInDbFormat.CtGen genericContent)
             {
                 Tabbles_decl.logicalGeneric generic = genericContent.Item;
-                FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+                FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
                 var next = new GenericAnnotationStep(Content, generic);
                 return AsyncPrimitives.MakeAsync<SizedContent>(new GenericBindStep(dispatch, next));
             }
@@ -180,7 +180,7 @@ public static partial class mainSplit2
             // FileExistsLength.
             if (file.fiIsDir)
             {
-                FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+                FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
                 var next = new UrlEntryFactory(Content, file);
                 return AsyncPrimitives.MakeAsync<SizedContent>(new BindCtResult(dispatch, next));
             }
@@ -370,9 +370,9 @@ public static partial class mainSplit2
 
         public override FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> Invoke(FSharpList<DatedContent> annotations)
         {
-            // The sort and mapping run after binding on Tabbles_decl.Background(), so they happen
+            // The sort and mapping run after binding on Tabbles_decl.bg(), so they happen
             // after that computation rather than at the point where this step is invoked.
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             var next = new MapAnnotationsToContentStep(annotations);
             return AsyncPrimitives.MakeAsync<FSharpList<Tabbles_decl.ctInDbFormat>>(new ListBindStep(background, next));
         }

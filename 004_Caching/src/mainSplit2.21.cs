@@ -193,7 +193,7 @@ public static partial class mainSplit2
             // Background is bound first, so the binder's Invoke, and with it the sort, runs only
             // after that computation completes. Calling this Invoke sorts nothing. Every time the
             // returned async is started, the list is sorted again.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<FSharpList<ctInDbFormat>>> binder = new mainSplit2.BuildSortedListAsync(ann);
             return AsyncPrimitives.MakeAsync<FSharpList<ctInDbFormat>>(new mainSplit2.BindUnitThenList(computation, binder));
         }

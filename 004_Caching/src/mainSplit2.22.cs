@@ -200,7 +200,7 @@ public static partial class mainSplit2
 		{
 			// The binder starts only after Background() completes, so the list work never runs
 			// before that step.
-			FSharpAsync<Unit> computation = Tabbles_decl.Background();
+			FSharpAsync<Unit> computation = Tabbles_decl.bg();
 			FSharpFunc<Unit, FSharpAsync<FSharpList<ctInDbFormat>>> binder = new DeferredCtListState<a>(funThatThrowsIfYouLostAccessToThisFp, dp, cts);
 			// Bind runs the computation first and then calls the binder with its unit result. The
 			// list comes from the binder alone.

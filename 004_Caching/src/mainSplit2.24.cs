@@ -214,11 +214,11 @@ public static partial class mainSplit2
         /// Curried desktop search: optional parent, tag, ground-floor kind, optional extra, user
         /// data.
         /// </summary>
-        public FSharpFunc<FSharpOption<TDesktopParent>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<TDesktopExtra>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> activateSearchDesktop;
+        public FSharpFunc<FSharpOption<TDesktopParent>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<TDesktopExtra>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> activateSearchDesktop;
         /// <summary>
         /// Curried file-panel search over eight arguments; applied in two stages below.
         /// </summary>
-        public FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<TPanelExtra>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp;
+        public FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<TPanelExtra>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp;
         public FSharpFunc<bool, FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> createComboSearchFp;
         /// <summary>
         /// Open file panel, or null (None) when there is none.
@@ -232,8 +232,8 @@ public static partial class mainSplit2
         public RoutedEventArgs ea;
 
         internal SearchClickClosure(
-            FSharpFunc<FSharpOption<TDesktopParent>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<TDesktopExtra>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> activateSearchDesktop,
-            FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<TPanelExtra>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp,
+            FSharpFunc<FSharpOption<TDesktopParent>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<TDesktopExtra>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> activateSearchDesktop,
+            FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<TPanelExtra>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp,
             FSharpFunc<bool, FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> createComboSearchFp,
             FSharpOption<TaggerLibCSharp.wnd_file_panel> mfp,
             Tabbles_decl.userData uid,
@@ -270,11 +270,11 @@ public static partial class mainSplit2
                     // Both optional arguments are passed as None (null) and the tag starts from no
                     // ground-floor kind.
                     FSharpAsync<Unit> desktopSearch = FSharpFunc<FSharpOption<TDesktopParent>, Tabbles_decl.logicalTabbleWithInitData>
-                        .InvokeFast<Tabbles_decl.GroundFloorTabble, FSharpOption<TDesktopExtra>, Tabbles_decl.userData, FSharpAsync<Unit>>(
+                        .InvokeFast<Tabbles_decl.TabOrigin, FSharpOption<TDesktopExtra>, Tabbles_decl.userData, FSharpAsync<Unit>>(
                             activateSearchDesktop,
                             null,
                             tabble,
-                            Tabbles_decl.GroundFloorTabble.NewHtwa_from_ground_floor(Tabbles_decl.GroundFloorKind.Htwagf_none),
+                            Tabbles_decl.TabOrigin.NewHtwa_from_ground_floor(Tabbles_decl.htwagf.Htwagf_none),
                             null,
                             uid);
                     // The desktop search is wrapped in a bind whose continuation just succeeds
@@ -287,11 +287,11 @@ public static partial class mainSplit2
                 // Passes the tag's phTabble, no ground-floor kind, true, the open panel and None
                 // for the extra argument.
                 FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>> partialSearch =
-                    FSharpFunc<Tabbles_decl.phTabble, Tabbles_decl.GroundFloorTabble>
+                    FSharpFunc<Tabbles_decl.phTabble, Tabbles_decl.TabOrigin>
                         .InvokeFast<bool, TaggerLibCSharp.wnd_file_panel, FSharpOption<TPanelExtra>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>(
                             activateSearchFp,
                             tabble.ltiLt,
-                            Tabbles_decl.GroundFloorTabble.NewHtwa_from_ground_floor(Tabbles_decl.GroundFloorKind.Htwagf_none),
+                            Tabbles_decl.TabOrigin.NewHtwa_from_ground_floor(Tabbles_decl.htwagf.Htwagf_none),
                             true,
                             panel,
                             null);
@@ -341,8 +341,8 @@ public static partial class mainSplit2
 
     internal sealed partial class SearchClickState<TDesktopParent, TDesktopExtra, TPanelExtra>
     {
-        public FSharpFunc<FSharpOption<TDesktopParent>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<TDesktopExtra>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> activateSearchDesktop;
-        public FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<TPanelExtra>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp;
+        public FSharpFunc<FSharpOption<TDesktopParent>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<TDesktopExtra>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> activateSearchDesktop;
+        public FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<TPanelExtra>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp;
         public FSharpFunc<bool, FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> createComboSearchFp;
         /// <summary>
         /// None (null) when no file panel is open; the click closure treats that as a desktop-only
@@ -353,8 +353,8 @@ public static partial class mainSplit2
         public Misc.historyData HistoryData;
 
         public SearchClickState(
-            FSharpFunc<FSharpOption<TDesktopParent>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<TDesktopExtra>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> activateSearchDesktop,
-            FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<TPanelExtra>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp,
+            FSharpFunc<FSharpOption<TDesktopParent>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<TDesktopExtra>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> activateSearchDesktop,
+            FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<TPanelExtra>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp,
             FSharpFunc<bool, FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> createComboSearchFp,
             FSharpOption<TaggerLibCSharp.wnd_file_panel> filePanelOption,
             Tabbles_decl.userData uid,

@@ -27,8 +27,8 @@ public static partial class mainSplit2
         /// closure only when Invoke runs.
         /// </summary>
         internal SearchUnitAsync(
-            FSharpFunc<FSharpOption<a>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<b>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> activateSearchDesktop,
-            FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<c>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp,
+            FSharpFunc<FSharpOption<a>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<b>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> activateSearchDesktop,
+            FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<c>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp,
             FSharpFunc<bool, FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> createComboSearchFp,
             ItemsControl cm,
             FSharpOption<wnd_file_panel> mfp,
@@ -285,7 +285,7 @@ public static partial class mainSplit2
             // Background is bound first, so the flag read, the query and the store into the
             // quick-dialog list all happen only after it completes. The full chain is Background,
             // then flag read, then query, then filter, then store, then return unit.
-            var background = Tabbles_decl.Background();
+            var background = Tabbles_decl.bg();
             var read = new ReadShowTagsAsync(SortSetting, uid);
             return AsyncPrimitives.MakeAsync<Unit>(new BindDelayAsync(background, read));
         }
@@ -350,7 +350,7 @@ public static partial class mainSplit2
         {
             // Background is bound before the fetch, so the palette query runs only after that step
             // completes.
-            var background = Tabbles_decl.Background();
+            var background = Tabbles_decl.bg();
             var fetch = new ColorPaletteFetch(uid, Entities);
             return AsyncPrimitives.MakeAsync<ColorList>(new BindColorListAsync(background, fetch));
         }

@@ -82,24 +82,24 @@ public static partial class mainSplit2
     {
       case createConnectionStringResult.Tags.InvalidSqlSaPwdNotSpecified:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.sqlSaPwdNotSpecified2), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.sqlSaPwdNotSpecified2), Tabbles_decl.sd(Resource1.error));
         // The window is re-enabled on every validation failure so the user can correct the field
         // and try again.
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case createConnectionStringResult.Tags.InvalidDbNameNotValid:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.dbNameInvalid), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.dbNameInvalid), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case createConnectionStringResult.Tags.InvalidSqlSaLoginNameNotSpecified:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.sqlSaLoginNameNotSpecified), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.sqlSaLoginNameNotSpecified), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case createConnectionStringResult.Tags.InvalidServerNotSpecified:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.serverNotSpecified), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.serverNotSpecified), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       default:
@@ -121,7 +121,7 @@ public static partial class mainSplit2
     if (error is SqlException)
     {
       SqlException ex = (SqlException) error;
-      FSharpAsync<Unit> fSharpAsync = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> fSharpAsync = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> notifier = new mainSplit2.SqlErrorNotifier(wndLog, ex);
       return AsyncPrimitives.MakeAsync<Unit>(
           new mainSplit2.BindErrorComputation(fSharpAsync, notifier));
@@ -155,22 +155,22 @@ public static partial class mainSplit2
     {
       case createConnectionStringResult.Tags.InvalidSqlSaPwdNotSpecified:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.loginWithRestrictedPermsPwdNotSpecified), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.loginWithRestrictedPermsPwdNotSpecified), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case createConnectionStringResult.Tags.InvalidDbNameNotValid:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.dbNameInvalid), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.dbNameInvalid), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case createConnectionStringResult.Tags.InvalidSqlSaLoginNameNotSpecified:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.loginWithRestrictedPermissionsNotSpecified), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.loginWithRestrictedPermissionsNotSpecified), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case createConnectionStringResult.Tags.InvalidServerNotSpecified:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.serverNotSpecified), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.serverNotSpecified), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       default:
@@ -193,7 +193,7 @@ public static partial class mainSplit2
     if (error is SqlException)
     {
       SqlException ex = (SqlException) error;
-      FSharpAsync<Unit> fSharpAsync = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> fSharpAsync = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> showError = new mainSplit2.ShowSqlErrorAsync(wndLog, ex);
       return AsyncPrimitives.MakeAsync<Unit>(
           new mainSplit2.AsyncBindStep3(fSharpAsync, showError));
@@ -223,22 +223,22 @@ public static partial class mainSplit2
     {
       case createConnectionStringResult.Tags.InvalidSqlSaPwdNotSpecified:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.loginWithRestrictedPermsPwdNotSpecified), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.loginWithRestrictedPermsPwdNotSpecified), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case createConnectionStringResult.Tags.InvalidDbNameNotValid:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.dbNameInvalid), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.dbNameInvalid), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case createConnectionStringResult.Tags.InvalidSqlSaLoginNameNotSpecified:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.loginWithRestrictedPermissionsNotSpecified), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.loginWithRestrictedPermissionsNotSpecified), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case createConnectionStringResult.Tags.InvalidServerNotSpecified:
         TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog,
-            Tabbles_decl.Localize(Resource1.serverNotSpecified), Tabbles_decl.Localize(Resource1.error));
+            Tabbles_decl.sd(Resource1.serverNotSpecified), Tabbles_decl.sd(Resource1.error));
         wndLog.IsEnabled = true;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       default:

@@ -105,7 +105,7 @@ public static partial class mainSplit2
 		/// </summary>
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
 		{
-			FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+			FSharpAsync<Unit> computation = Tabbles_decl.disp();
 			FSharpFunc<Unit, FSharpAsync<Unit>> binder = new TabbleUpdateState<TUid, TValue>(onAksModifiedInDbUpdateDesktopAndFps, wnd, ists_non_neg, uid);
 			return AsyncPrimitives.MakeAsync<Unit>(new UnitBindStep2(computation, binder));
 		}
@@ -255,7 +255,7 @@ public static partial class mainSplit2
 		/// </summary>
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
 		{
-			FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+			FSharpAsync<Unit> computation = Tabbles_decl.disp();
 			FSharpFunc<Unit, FSharpAsync<Unit>> binder = new TreeRebuildAndDispatch<TValue, TUid>(onAksModifiedInDbUpdateDesktopAndFps, wnd, ists_non_neg, uid);
 			return AsyncPrimitives.MakeAsync<Unit>(new UnitBindChain(computation, binder));
 		}
@@ -400,7 +400,7 @@ public static partial class mainSplit2
 		{
 			// Background() is awaited before GroupsQuery is invoked, so the group lookup runs only
 			// after that switch has completed.
-			FSharpAsync<Unit> computation = Tabbles_decl.Background();
+			FSharpAsync<Unit> computation = Tabbles_decl.bg();
 			// The tag and the tabblesEntities context are captured here and used by the query
 			// after the switch. The context must still be usable at that point.
 			FSharpFunc<Unit, FSharpAsync<FSharpOption<FSharpList<getGroupsThatUserCanAssignToTabbleResult>>>> binder = new GroupsQuery(tag, Context);

@@ -92,7 +92,7 @@ public static partial class mainSplit2{
         // would run the query before the switch.
         return AsyncPrimitives.MakeAsync( 
         new BindColorsContinuation(
-          Tabbles_decl.Background(),
+          Tabbles_decl.bg(),
           new ColorsForUserClosure(uid, dd)
           )
           );
@@ -273,7 +273,7 @@ public static partial class mainSplit2{
         // so the blocking getColorOfTag call comes after the switch.
         var l= AsyncPrimitives.MakeAsync( 
         new BindTagColor(
-          Tabbles_decl.Background(),
+          Tabbles_decl.bg(),
           new TagColorFetch(adl, dd)
           )
           );

@@ -34,7 +34,7 @@ public static partial class mainSplit2
                             unit2 => {
                                 // Bind makes the database lookup start only after this step has
                                 // completed.
-                                FSharpAsync<Unit> bg = Tabbles_decl.Background();
+                                FSharpAsync<Unit> bg = Tabbles_decl.bg();
 
                                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<Unit, ColorRow>(
                                     bg,

@@ -528,7 +528,7 @@ static public partial class mainSplit2
         // error popup and finishes without closing the dialog, so the user can retry or cancel.
         if (this.res.Tag != 1)
         {
-          popup.showPopup3(Localize(TaggerLibCSharp.Resource1.error), Localize(TaggerLibCSharp.Resource1.youDontHavePermissionToShareTags), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, (FSharpFunc<Unit, FSharpAsync<Unit>>)mainSplit2.NoActionAsync.Instance);
+          popup.showPopup3(sd(TaggerLibCSharp.Resource1.error), sd(TaggerLibCSharp.Resource1.youDontHavePermissionToShareTags), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, (FSharpFunc<Unit, FSharpAsync<Unit>>)mainSplit2.NoActionAsync.Instance);
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         // Closing is delayed and wrapped in a try-with so that the close runs only when the async

@@ -52,7 +52,7 @@ public static partial class mainSplit2
         /// </summary>
         public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.shareAllTagsResult res) {
             
-             FSharpAsync<Unit> a = Tabbles_decl.Dispatch();
+             FSharpAsync<Unit> a = Tabbles_decl.disp();
                        FSharpFunc<Unit, FSharpAsync<Unit>> b = new ShareAllTagsHandler(wnd, res);
                        // Dispatch must finish before ShareAllTagsHandler sees the result. If
                        // Dispatch fails, the handler never runs and the error goes to the

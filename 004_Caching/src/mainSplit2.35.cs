@@ -58,7 +58,7 @@ public static partial class mainSplit2
             switch (this.res.Tag)
                 {
                 case 1:
-                    popup.showPopup3(Tabbles_decl.Localize(Resource1.error), Tabbles_decl.Localize(Resource1.youDontHavePermissionToShareTags), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoActionWorkflow.Instance);
+                    popup.showPopup3(Tabbles_decl.sd(Resource1.error), Tabbles_decl.sd(Resource1.youDontHavePermissionToShareTags), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoActionWorkflow.Instance);
                     // The popup is raised synchronously and the returned Zero completes at once.
                     // The workflow therefore does not wait for the user to dismiss the error.
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -72,7 +72,7 @@ public static partial class mainSplit2
                     return AsyncPrimitives.MakeAsync<Unit>(new ExceptionGuardedAsync(a));
                     }
                 default:
-                    popup.showPopup3(Tabbles_decl.Localize(Resource1.error), Tabbles_decl.Localize(Resource1.onlyTabbleOwnerCanSetGroupsForTheTabble3), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoActionAsync2.Instance);
+                    popup.showPopup3(Tabbles_decl.sd(Resource1.error), Tabbles_decl.sd(Resource1.onlyTabbleOwnerCanSetGroupsForTheTabble3), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, NoActionAsync2.Instance);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
             }
@@ -119,7 +119,7 @@ public static partial class mainSplit2
             {
             // The result handler is bound after Dispatch completes, so the popups and the window
             // close run only once that step has finished, never before.
-            FSharpAsync<Unit> a = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> a = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> b = new ShareTagResultHandler(this.wnd, res);
             return AsyncPrimitives.MakeAsync<Unit>(new ShareTagBindAsync(a, b));
             }

@@ -460,7 +460,7 @@ public static partial class mainSplit2
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new DbCreationContinuation(wndLog, res);
             return AsyncPrimitives.MakeAsync(new AsyncBindInvoker(computation, binder));
         }

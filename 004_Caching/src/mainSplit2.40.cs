@@ -78,7 +78,7 @@ public static partial class mainSplit2 {
     }
     
     public override FSharpAsync<createDbResult> Invoke(Unit unitVar) {
-      FSharpAsync<Unit> a = Tabbles_decl.Background();
+      FSharpAsync<Unit> a = Tabbles_decl.bg();
       FSharpFunc<Unit,FSharpAsync<createDbResult>> b = new DelayedCreateDbCommand(dbnameChosen, cmd);
       return AsyncPrimitives.MakeAsync<createDbResult>(new BindUnitThenCreate(a, b));
     }

@@ -233,7 +233,7 @@ public static partial class mainSplit2
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // The connection open and the command only start after this computation completes.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new OpenConnectionAndExecute(cmd2);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindBinder(computation, binder));
         }
@@ -418,7 +418,7 @@ public static partial class mainSplit2
         {
             // WPF controls may only be changed from the thread that owns them. The increment is
             // bound after Dispatch and must stay after it.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new IncrementProgressStep(pb);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindDisplayAndProgress(computation, binder));
         }

@@ -48,9 +48,9 @@ public static partial class mainSplit2
 
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
 		{
-			// The command step is bound after Tabbles_decl.Background(), so it starts only once
+			// The command step is bound after Tabbles_decl.bg(), so it starts only once
 			// that completes.
-			FSharpAsync<Unit> computation = Tabbles_decl.Background();
+			FSharpAsync<Unit> computation = Tabbles_decl.bg();
 			FSharpFunc<Unit, FSharpAsync<Unit>> binder = new CreateDbPart2WithRetry(justFillDbNotCreate, dbnameChosen, ProgressBar, createDbPart2Failed, Command);
 			return AsyncPrimitives.MakeAsync(new AsyncBindRetryHolder(computation, binder));
 		}
@@ -505,8 +505,8 @@ public static partial class mainSplit2
 
 		public override FSharpAsync<createDbResult> Invoke(Unit unitVar)
 		{
-			// The result check and any drop run only after Tabbles_decl.Dispatch() completes.
-			FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+			// The result check and any drop run only after Tabbles_decl.disp() completes.
+			FSharpAsync<Unit> computation = Tabbles_decl.disp();
 			FSharpFunc<Unit, FSharpAsync<createDbResult>> binder = new CreateDbStep(this.createDbWhere, justFillDbNotCreate, dbnameChosen, conNoDbTimeoutBreve, createDbPart2Failed);
 			return AsyncPrimitives.MakeAsync(new BindResultAsync(computation, binder));
 		}

@@ -183,7 +183,7 @@ public static partial class mainSplit2 {
       ProgressIndicator.Value = 1;
       // Everything in CreateDatabaseWorkflow2, including the script pieces, starts only after
       // Background() completes.
-      FSharpAsync<Unit> background = Tabbles_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<createDbResult>> next = new CreateDatabaseWorkflow2(this.createDbWhere, justFillDbNotCreate, dbnameChosen, createLoginWithRestrictedPermissions, pieces, ProgressIndicator, conNoDbTimeoutLungo, conNoDbTimeoutBreve, mConConDbTimeoutLungo, mConConDbTimeoutBreve);
       return AsyncPrimitives.MakeAsync<createDbResult>(new BindAsyncStep7(background, next));
     }
@@ -264,7 +264,7 @@ public static partial class mainSplit2 {
       switch (errCreateDbPart1.Tag) {
         case createDbResult.Tags.CdeOk:
         {
-          FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+          FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
           FSharpFunc<Unit, FSharpAsync<createDbResult>> next = new InitializeProgressStep(this.createDbWhere, justFillDbNotCreate, dbnameChosen, createLoginWithRestrictedPermissions, pieces, ProgressIndicator, conNoDbTimeoutLungo, conNoDbTimeoutBreve, mConConDbTimeoutLungo, mConConDbTimeoutBreve);
           return AsyncPrimitives.MakeAsync<createDbResult>(new BindDisposeThenInit(dispatch, next));
         }
@@ -388,7 +388,7 @@ public static partial class mainSplit2 {
     
     public override FSharpAsync<createDbResult> Invoke(createDbResult errCreateDbPart1) {
       // Dispatch() is awaited on every path, including the error paths that return at once.
-      FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<createDbResult>> next = new HandleCreateDbError(this.createDbWhere, justFillDbNotCreate, dbnameChosen, createLoginWithRestrictedPermissions, pieces, ProgressIndicator, conNoDbTimeoutLungo, conNoDbTimeoutBreve, mConConDbTimeoutLungo, mConConDbTimeoutBreve, errCreateDbPart1);
       return AsyncPrimitives.MakeAsync<createDbResult>(new BindDisposeThenHandleError(dispatch, next));
     }

@@ -186,7 +186,7 @@ using TaggerLibCSharp;
       }
       public override FSharpAsync<mainSplit2.createUserLocalRet> Invoke(Unit unitVar)
       {
-        FSharpAsync<Unit> computation = Tabbles_decl.Background();
+        FSharpAsync<Unit> computation = Tabbles_decl.bg();
         FSharpFunc<Unit, FSharpAsync<mainSplit2.createUserLocalRet>> binder = new mainSplit2.ExecuteCreateUserProc(this.nameEmail, this.pwd);
         return AsyncPrimitives.MakeAsync<mainSplit2.createUserLocalRet>((FSharpFunc<AsyncActivation<mainSplit2.createUserLocalRet>, AsyncReturn>) new mainSplit2.BindUnitComputation2(computation, binder));
       }
@@ -333,7 +333,7 @@ using TaggerLibCSharp;
         // The file log is written before the dispatch, so the entry is recorded even if the
         // dispatch or the UI update fails.
         myLog.logPrint(this.str, null, false);
-        FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+        FSharpAsync<Unit> computation = Tabbles_decl.disp();
         FSharpFunc<Unit, FSharpAsync<Unit>> binder = new mainSplit2.AppendLogText(this.str, this.wndLog);
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit2.BindUnitWithLog(computation, binder));
       }

@@ -5,7 +5,6 @@ using System;
 using System.Data.SqlClient;
 using System.Windows;
 using TaggerLibCSharp;
-using static global::Common_decl;
 using static global::Sytador_decl;
 
 public static partial class mainSplit2
@@ -326,7 +325,7 @@ public static partial class mainSplit2
         /// </summary>
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
         {
-            global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> part = global::Sytador_decl.Background();
+            global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> part = global::Tabbles_decl.bg();
             global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> createDatabase = new mainSplit2.CreateDatabaseWithGuard(this.wndLog, this.connStringLocalForCreateDb);
             return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>((FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>)new mainSplit2.BindSequence(part, createDatabase));
         }
@@ -543,7 +542,7 @@ public static partial class mainSplit2
         /// </summary>
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit _arg25)
         {
-            global::System.Windows.MessageBoxResult messageBoxResult = global::TaggerLibCSharp.MessageBox.Show("Internal error creating Sytador superuser. Please send the text in the debug window to bugs@tagger.example", global::Sytador_decl.Localize(global::TaggerLibCSharp.Resource1.error), null, MessageBoxButton.OK, false);
+            global::System.Windows.MessageBoxResult messageBoxResult = global::TaggerLibCSharp.MessageBox.Show("Internal error creating Sytador superuser. Please send the text in the debug window to bugs@tagger.example", global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.error), null, MessageBoxButton.OK, false);
             ((UIElement)this.wndLog).IsEnabled = true;
             return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }

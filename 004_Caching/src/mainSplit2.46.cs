@@ -229,7 +229,7 @@ public static partial class mainSplit2
                     // Dispatch runs first, so that Close is called only after the switch it
                     // performs, as the bind order requires.
                     return AsyncPrimitives.MakeAsync<Unit>(
-                        new AsyncBindCloseStep(Tabbles_decl.Dispatch(), new CloseWindowAsync2(wndLog)));
+                        new AsyncBindCloseStep(Tabbles_decl.disp(), new CloseWindowAsync2(wndLog)));
 
                 case dbFunctionsWithTransactions.authResult.Tags.ArUserNotFound:
                     Tabbles_decl.fail2<Unit>("impossible - user just created - ti49jkrdhdfjhf");

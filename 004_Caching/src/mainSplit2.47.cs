@@ -40,7 +40,7 @@ public static partial class mainSplit2
                     b value = stopResult.Value.Value;
                     // The exception text is folded into the log line so the cause is visible in
                     // the login window's log.
-                    FSharpAsync<Unit> x = mainSplit2.logLocal("error stop instance: " + Sytador_decl.stringOfException(value), this.wndLog);
+                    FSharpAsync<Unit> x = mainSplit2.logLocal("error stop instance: " + Tabbles_decl.stringOfException(value), this.wndLog);
                     FSharpFunc<Unit, FSharpAsync<Unit>> f = new mainSplit2.EnableLoginWindowAfterRetry(this.wndLog);
                     // The exception branch and the non-zero exit branch use different
                     // continuations and binders. Keep each message paired with its own
@@ -308,7 +308,7 @@ public static partial class mainSplit2
         {
             // The dialog blocks until it is dismissed, and the result is ignored because only OK
             // is offered. It is then followed by an empty async so the chain can continue.
-            MessageBoxResult messageBoxResult = TaggerLibCSharp.MessageBox.Show("The database was present but the mdf was not. Failed stopping the instance. Please contact us at bugs@helpdesk.example.", Sytador_decl.Localize(TaggerLibCSharp.Resource1.error), null, MessageBoxButton.OK, false);
+            MessageBoxResult messageBoxResult = TaggerLibCSharp.MessageBox.Show("The database was present but the mdf was not. Failed stopping the instance. Please contact us at bugs@helpdesk.example.", Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), null, MessageBoxButton.OK, false);
             // Zero yields a finished unit async, so callers can bind after the message without
             // special-casing.
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

@@ -7,9 +7,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Net.Http;
 using System.Windows;
 using System.Windows.Controls;
-using TaggerDecl;
 using TaggerLibCSharp;
-using static Sytador_decl;
+using static Tabbles_decl;
 using static TaggerDecl.Json;
 using static System.Math;
 using Microsoft.FSharp.Core;
@@ -29,7 +28,7 @@ public static partial class mainSplit2
     {
       TaggerLibCSharp.MessageBox.Show(
           "The database was present but the mdf was not. Failed deleting the instance and the db. Please contact us at support@helpdesk.example.",
-          Localize(Resource1.error),
+          sd(Resource1.error),
           (Window)null,
           MessageBoxButton.OK,
           false);

@@ -180,7 +180,7 @@ public static partial class mainSplit2
       // except 4 only shows the result dialogs, and nothing further runs after them.
       if (res.Tag == 0)
       {
-        FSharpAsync<Unit> computation2 = Tabbles_decl.Dispatch();
+        FSharpAsync<Unit> computation2 = Tabbles_decl.disp();
         FSharpFunc<Unit, FSharpAsync<Unit>> part = new kio<TError>(wndLog, doCommand, nameEmail, pwd, lUid);
         computation = AsyncPrimitives.MakeAsync<Unit>(new kip(computation2, part));
       }

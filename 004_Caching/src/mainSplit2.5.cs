@@ -87,7 +87,7 @@ using Microsoft.FSharp.Collections;
                 {
                     // The fetch is bound after this computation, so it starts only once Background
                     // has completed.
-                    FSharpAsync<Unit> computation = Tabbles_decl.Background();
+                    FSharpAsync<Unit> computation = Tabbles_decl.bg();
                     FSharpFunc<Unit, FSharpAsync<FSharpList<AkaEntry>>> binder = new ActiveAkasFetcher(fp, uid, tabbles_in_atb);
                     return AsyncPrimitives.MakeAsync(new BindAsyncActivation(computation, binder));
                 }

@@ -148,7 +148,7 @@ public static partial class mainSplit2 {
         public override FSharpAsync<Unit> Invoke(Unit unitArg) {
             // The steps before this one only write to the log. The database steps after it run
             // after this yield.
-            FSharpAsync<Unit> backgroundStep = Tabbles_decl.Background();
+            FSharpAsync<Unit> backgroundStep = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> nextStep = new DeleteLoginStep<TException>(wndLog, connStringLocalForCreateDb, doCommand, nameEmail, pwd, lUid);
             return AsyncPrimitives.MakeAsync<Unit>(new BindBackgroundStep(backgroundStep, nextStep));
         }

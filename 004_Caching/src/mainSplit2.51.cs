@@ -32,7 +32,7 @@ using TaggerLibCSharp;
         /// Dispatch runs first, and only then is the login error step bound as its continuation.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> next = new LoginErrorStep<b>(maybeExc, wndLog, connStringLocalForCreateDb, doCommand, nameEmail, pwd, lUid);
             return AsyncPrimitives.MakeAsync(new BindLoginFailStep(dispatch, next));
         }
@@ -143,26 +143,26 @@ using TaggerLibCSharp;
                 case getConnectionStringResult.GcsErrorOther other:
                     Exception exc = other.item;
                     myLog.logPrint(string.Concat("Error getConnectionStringFromWebService: ", Tabbles_decl.stringOfException(exc)), null, false);
-                    TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.unexpectedErrorWebService), Tabbles_decl.Localize(Resource1.error));
+                    TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.unexpectedErrorWebService), Tabbles_decl.sd(Resource1.error));
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 case getConnectionStringResult.GcsOk ok:
                     CrashReport.TabblesServ.Tabbles4CloudSqlServerData cloudData = ok.item;
                     // The popup is shown before the browser is launched, so the user has feedback
                     // while the browser starts.
-                    popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoShort), Tabbles_decl.Localize(Resource1.startingBrowser), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
+                    popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoShort), Tabbles_decl.sd(Resource1.startingBrowser), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
                     FSharpOption<Exception> openError = Tabbles_decl.openUrlInBrowserSafe(cloudData.UrlRegisterCloud);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 // Any result not matched above is reported as a web service timeout.
                 default:
-                    TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.timeoutWebService), Tabbles_decl.Localize(Resource1.error));
+                    TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.timeoutWebService), Tabbles_decl.sd(Resource1.error));
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
             // "{A}" in the localized text is replaced with the detail carried by the proxy or
             // endpoint case. For example, detail "proxy refused" yields the template with that
             // text in place of {A}.
-            string message = Tabbles_decl.Localize(Resource1.cannotRetrieveInfoAboutTheServerCloud).Replace("{A}", detail);
-            TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, message, Tabbles_decl.Localize(Resource1.error));
+            string message = Tabbles_decl.sd(Resource1.cannotRetrieveInfoAboutTheServerCloud).Replace("{A}", detail);
+            TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, message, Tabbles_decl.sd(Resource1.error));
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }
@@ -387,23 +387,23 @@ using TaggerLibCSharp;
                 case getConnectionStringResult.GcsErrorOther other:
                     Exception exc = other.item;
                     myLog.logPrint(string.Concat("Error getConnectionStringFromWebService: ", Tabbles_decl.stringOfException(exc)), null, false);
-                    TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.unexpectedErrorWebService), Tabbles_decl.Localize(Resource1.error));
+                    TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.unexpectedErrorWebService), Tabbles_decl.sd(Resource1.error));
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 case getConnectionStringResult.GcsOk ok:
                     CrashReport.TabblesServ.Tabbles4CloudSqlServerData cloudData = ok.item;
-                    popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoShort), Tabbles_decl.Localize(Resource1.startingBrowser), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
+                    popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoShort), Tabbles_decl.sd(Resource1.startingBrowser), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
                     FSharpOption<Exception> openError = Tabbles_decl.openUrlInBrowserSafe(cloudData.UrlForgottenPasswordCloud);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 // Any result not matched above is reported as a web service timeout.
                 default:
-                    TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.timeoutWebService), Tabbles_decl.Localize(Resource1.error));
+                    TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.timeoutWebService), Tabbles_decl.sd(Resource1.error));
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
             // "{A}" in the localized text is replaced with the detail carried by the proxy or
             // endpoint case.
-            string message = Tabbles_decl.Localize(Resource1.cannotRetrieveInfoAboutTheServerCloud).Replace("{A}", detail);
-            TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, message, Tabbles_decl.Localize(Resource1.error));
+            string message = Tabbles_decl.sd(Resource1.cannotRetrieveInfoAboutTheServerCloud).Replace("{A}", detail);
+            TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, message, Tabbles_decl.sd(Resource1.error));
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }

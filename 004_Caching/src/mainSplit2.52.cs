@@ -176,7 +176,7 @@ public static partial class mainSplit2
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> a = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> a = Tabbles_decl.disp();
 
             FSharpFunc<Unit, FSharpAsync<Unit>> b = new LoginContext(lUid, wndLog, authResult);
 

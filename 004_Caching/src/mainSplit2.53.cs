@@ -120,7 +120,7 @@ public static partial class mainSplit2
       FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(t2), (FSharpOption<System.Threading.CancellationToken>)null);
       // Switching to a background thread comes only after Start and after both loggers are
       // launched; ProcessMonitor then takes over with the same process.
-      var t3 = Tabbles_decl.Background();
+      var t3 = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<FSharpOption<FSharpOption<Exception>>>> binder = (FSharpFunc<Unit, FSharpAsync<FSharpOption<FSharpOption<Exception>>>>)new ProcessMonitor(wndLog, TargetProcess);
       return AsyncPrimitives.MakeAsync<FSharpOption<FSharpOption<Exception>>>((FSharpFunc<AsyncActivation<FSharpOption<FSharpOption<Exception>>>, AsyncReturn>)new AwaitThenMonitor(t3, binder));
     }

@@ -162,20 +162,20 @@ public static partial class mainSplit2
                     this.lUid.contents = FSharpOption<showWndLoginResult>.Some(item);
                     // Dispatch is bound first, so the window is closed only after it completes. A
                     // WPF window may only be closed from the thread that owns it.
-                    handled = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindAsyncStep3(Tabbles_decl.Dispatch(), new CloseWindowStep(wndLog)));
+                    handled = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindAsyncStep3(Tabbles_decl.disp(), new CloseWindowStep(wndLog)));
                 }
                 else if (auth is authResult.ArUserNotFound)
                 {
                     string x = ((authResult.ArUserNotFound)auth)._userEmail;
                     // The error names the e-mail carried by the ArUserNotFound case, which may
                     // differ from nameEmail.
-                    handled = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindAfterUserNotFound(Tabbles_decl.Dispatch(), new ShowUserNotFoundError(wndLog, x)));
+                    handled = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindAfterUserNotFound(Tabbles_decl.disp(), new ShowUserNotFoundError(wndLog, x)));
                 }
                 else if (auth.IsArTimeout)
                 {
                     // A timeout also waits for Dispatch, then hands the window to
                     // AwaitDispatchStep.
-                    handled = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindAfterConflictError(Tabbles_decl.Dispatch(), new AwaitDispatchStep(wndLog)));
+                    handled = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindAfterConflictError(Tabbles_decl.disp(), new AwaitDispatchStep(wndLog)));
                 }
                 else
                 {

@@ -204,7 +204,7 @@ public static partial class mainSplit2
       // Local mode is set globally before Dispatch, so the code that runs after the dispatch
       // already sees TmLocal.
       Tabbles_decl.gTabblesMode = FSharpOption<Tabbles_decl.tabblesMode>.Some(Tabbles_decl.tabblesMode.TmLocal);
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new LocalDbInstallStep(lUid, wndLog);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new BindUnitStep4(computation, binder));
     }

@@ -362,19 +362,19 @@ public static partial class mainSplit2
           break;
 
           case 1:
-          TaggerLibCSharp.MessageBoxUtils.showWithOwner(this.wndLog, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.serverNotSpecified), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+          TaggerLibCSharp.MessageBoxUtils.showWithOwner(this.wndLog, Tabbles_decl.sd(TaggerLibCSharp.Resource1.serverNotSpecified), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
           // The window has to be enabled again on each failure path, otherwise it stays disabled
           // with no way to correct the input.
           this.wndLog.IsEnabled = true;
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
           case 2:
-          TaggerLibCSharp.MessageBoxUtils.showWithOwner(this.wndLog, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.loginWithRestrictedPermissionsNotSpecified), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+          TaggerLibCSharp.MessageBoxUtils.showWithOwner(this.wndLog, Tabbles_decl.sd(TaggerLibCSharp.Resource1.loginWithRestrictedPermissionsNotSpecified), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
           this.wndLog.IsEnabled = true;
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
           case 4:
-          TaggerLibCSharp.MessageBoxUtils.showWithOwner(this.wndLog, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.dbNameInvalid), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+          TaggerLibCSharp.MessageBoxUtils.showWithOwner(this.wndLog, Tabbles_decl.sd(TaggerLibCSharp.Resource1.dbNameInvalid), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
           this.wndLog.IsEnabled = true;
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
@@ -382,7 +382,7 @@ public static partial class mainSplit2
           // as a missing restricted-permissions password. A new failure case needs its own branch
           // to get a different message.
           default:
-          TaggerLibCSharp.MessageBoxUtils.showWithOwner(this.wndLog, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.loginWithRestrictedPermsPwdNotSpecified), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+          TaggerLibCSharp.MessageBoxUtils.showWithOwner(this.wndLog, Tabbles_decl.sd(TaggerLibCSharp.Resource1.loginWithRestrictedPermsPwdNotSpecified), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
           this.wndLog.IsEnabled = true;
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }

@@ -35,7 +35,7 @@ public static partial class mainSplit2
             wndLog.IsEnabled = false;
             // The mode is set to TmLan before aaef is called, so the login steps built by aaef
             // already see shared-database mode when they run.
-            Sytador_decl.gSytadorMode = FSharpOption<Sytador_decl.sytadorMode>.Some(Sytador_decl.sytadorMode.TmLan);
+            Tabbles_decl.gSytadorMode = FSharpOption<Tabbles_decl.sytadorMode>.Some(Tabbles_decl.sytadorMode.TmLan);
             // The only differences from LoginStartFuncAlt are this false argument and the
             // continuation bound after it.
             FSharpAsync<Unit> computation = mainSplit2.aaef(lUid, wndLog, false);
@@ -231,7 +231,7 @@ public static partial class mainSplit2
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             wndLog.IsEnabled = false;
-            Sytador_decl.gSytadorMode = FSharpOption<Sytador_decl.sytadorMode>.Some(Sytador_decl.sytadorMode.TmLan);
+            Tabbles_decl.gSytadorMode = FSharpOption<Tabbles_decl.sytadorMode>.Some(Tabbles_decl.sytadorMode.TmLan);
             // Same sequence as LoginStartFunc, except aaef gets true and the chain ends with
             // ReturnUnitAsyncStep instead of MakeUnitAsyncFactoryB.aamo.
             FSharpAsync<Unit> computation = mainSplit2.aaef(lUid, wndLog, true);

@@ -66,25 +66,25 @@ public static partial class mainSplit2
 
                 case 1:
                     MessageBoxUtils.showWithOwner(
-                        wndLog, Tabbles_decl.Localize(Resource1.serverNotSpecified), Tabbles_decl.Localize(Resource1.error));
+                        wndLog, Tabbles_decl.sd(Resource1.serverNotSpecified), Tabbles_decl.sd(Resource1.error));
                     wndLog.IsEnabled = true;
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
                 case 2:
                     MessageBoxUtils.showWithOwner(
-                        wndLog, Tabbles_decl.Localize(Resource1.sqlSaLoginNameNotSpecified), Tabbles_decl.Localize(Resource1.error));
+                        wndLog, Tabbles_decl.sd(Resource1.sqlSaLoginNameNotSpecified), Tabbles_decl.sd(Resource1.error));
                     wndLog.IsEnabled = true;
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
                 case 4:
                     MessageBoxUtils.showWithOwner(
-                        wndLog, Tabbles_decl.Localize(Resource1.dbNameInvalid), Tabbles_decl.Localize(Resource1.error));
+                        wndLog, Tabbles_decl.sd(Resource1.dbNameInvalid), Tabbles_decl.sd(Resource1.error));
                     wndLog.IsEnabled = true;
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
                 default:
                     MessageBoxUtils.showWithOwner(
-                        wndLog, Tabbles_decl.Localize(Resource1.sqlSaPwdNotSpecified2), Tabbles_decl.Localize(Resource1.error));
+                        wndLog, Tabbles_decl.sd(Resource1.sqlSaPwdNotSpecified2), Tabbles_decl.sd(Resource1.error));
                     wndLog.IsEnabled = true;
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
@@ -385,7 +385,7 @@ public static partial class mainSplit2
 
                 MessageBoxUtils.showWithOwner(
                     wndLog,
-                    Tabbles_decl.Localize(Resource1.tabblesDbCreated1), Tabbles_decl.Localize(Resource1.success));
+                    Tabbles_decl.sd(Resource1.tabblesDbCreated1), Tabbles_decl.sd(Resource1.success));
 
                 // The tab is switched before the window is re-enabled, so the user never sees the
                 // old tab while the window is usable.

@@ -43,7 +43,7 @@ public static partial class mainSplit2
             // Ownership keeps the edit dialog on top of, and centred over, the manage-colors
             // window while it is modal.
             Misc.setOwnerSafe(editWindow, ManageColorsWindow);
-            editWindow.Title = Localize(TaggerLibCSharp.Resource1.new_color);
+            editWindow.Title = sd(TaggerLibCSharp.Resource1.new_color);
             MiscAfterDb.cad_dialog initialConfig;
             FSharpOption<string> name = null;
             // The preset color is RGB (43, 61, 136). The name is None, so the dialog starts

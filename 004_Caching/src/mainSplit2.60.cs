@@ -37,19 +37,19 @@ public static partial class mainSplit2
         case 0:
           break;
         case 1:
-          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.Localize(Resource1.serverNotSpecified), Tabbles_decl.Localize(Resource1.error));
+          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.sd(Resource1.serverNotSpecified), Tabbles_decl.sd(Resource1.error));
           ((UIElement) this.wndLog).IsEnabled = true;
           return (FSharpAsync<Unit>) ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         case 2:
-          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.Localize(Resource1.sqlSaLoginNameNotSpecified), Tabbles_decl.Localize(Resource1.error));
+          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.sd(Resource1.sqlSaLoginNameNotSpecified), Tabbles_decl.sd(Resource1.error));
           ((UIElement) this.wndLog).IsEnabled = true;
           return (FSharpAsync<Unit>) ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         case 4:
-          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.Localize(Resource1.dbNameInvalid), Tabbles_decl.Localize(Resource1.error));
+          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.sd(Resource1.dbNameInvalid), Tabbles_decl.sd(Resource1.error));
           ((UIElement) this.wndLog).IsEnabled = true;
           return (FSharpAsync<Unit>) ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         default:
-          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.Localize(Resource1.sqlSaPwdNotSpecified2), Tabbles_decl.Localize(Resource1.error));
+          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.sd(Resource1.sqlSaPwdNotSpecified2), Tabbles_decl.sd(Resource1.error));
           ((UIElement) this.wndLog).IsEnabled = true;
           return (FSharpAsync<Unit>) ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
@@ -196,7 +196,7 @@ public static partial class mainSplit2
         this.wndLog.txtLoginDatabaseNameAzure.Text = this.wndLog.txtCreateDbDatabaseNameAzure.Text;
         // The success box is modal and owned by the window, so the tab switch and the re-enable
         // below happen only after the user dismisses it.
-        MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.Localize(Resource1.tabblesDbCreated1), Tabbles_decl.Localize(Resource1.success));
+        MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.sd(Resource1.tabblesDbCreated1), Tabbles_decl.sd(Resource1.success));
         this.wndLog.tiCreateUserAzure.IsSelected = true;
         ((UIElement) this.wndLog).IsEnabled = true;
         return (FSharpAsync<Unit>) ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -296,19 +296,19 @@ public static partial class mainSplit2
         case 0:
           break;
         case 1:
-          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.Localize(Resource1.serverNotSpecified), Tabbles_decl.Localize(Resource1.error));
+          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.sd(Resource1.serverNotSpecified), Tabbles_decl.sd(Resource1.error));
           ((UIElement) this.wndLog).IsEnabled = true;
           return (FSharpAsync<Unit>) ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         case 2:
-          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.Localize(Resource1.sqlSaLoginNameNotSpecified), Tabbles_decl.Localize(Resource1.error));
+          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.sd(Resource1.sqlSaLoginNameNotSpecified), Tabbles_decl.sd(Resource1.error));
           ((UIElement) this.wndLog).IsEnabled = true;
           return (FSharpAsync<Unit>) ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         case 4:
-          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.Localize(Resource1.dbNameInvalid), Tabbles_decl.Localize(Resource1.error));
+          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.sd(Resource1.dbNameInvalid), Tabbles_decl.sd(Resource1.error));
           ((UIElement) this.wndLog).IsEnabled = true;
           return (FSharpAsync<Unit>) ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         default:
-          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.Localize(Resource1.sqlSaPwdNotSpecified2), Tabbles_decl.Localize(Resource1.error));
+          MessageBoxUtils.showWithOwner((Window) this.wndLog, Tabbles_decl.sd(Resource1.sqlSaPwdNotSpecified2), Tabbles_decl.sd(Resource1.error));
           ((UIElement) this.wndLog).IsEnabled = true;
           return (FSharpAsync<Unit>) ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }

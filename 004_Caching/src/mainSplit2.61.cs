@@ -69,14 +69,14 @@ public static partial class mainSplit2
             {
                 // userEmail exists already
                 wndLog.IsEnabled = true;
-                MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.Localize(Resource1.error));
+                MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.sd(Resource1.error));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             if (err == 2)
             {
                 // primary key already exists
                 wndLog.IsEnabled = true;
-                MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.Localize(Resource1.error));
+                MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.sd(Resource1.error));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             if (err == 3)
@@ -151,7 +151,7 @@ public static partial class mainSplit2
         {
             // The handler is bound after the Dispatch step because it reads and writes window
             // controls. WPF only allows that from the thread that owns the window.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> showResult = new LoginResultHandler4(lUid, wndLog, err);
             return AsyncPrimitives.MakeAsync<Unit>(new BindUnitContinuation(dispatch, showResult));
         }
@@ -247,7 +247,7 @@ public static partial class mainSplit2
             // Background comes before the user creation, and Dispatch comes later in
             // LoginResultDispatcher. This switches context out for the database work and back in
             // for the window updates.
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> createUser = new ExecCreateUserProc(lUid, wndLog, nameEmail, Password);
             return AsyncPrimitives.MakeAsync<Unit>(new BindUnitStep5(background, createUser));
         }
@@ -382,7 +382,7 @@ public static partial class mainSplit2
             // if info missing, notify user
             if (string.Equals(nameEmail, ""))
             {
-                MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.emailNotSpecified), Tabbles_decl.Localize(Resource1.error));
+                MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.emailNotSpecified), Tabbles_decl.sd(Resource1.error));
                 wndLog.IsEnabled = true;
                 // Zero completes immediately without touching the database.
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

@@ -316,7 +316,7 @@ public static partial class mainSplit2
       if (err == 1)
       {
         wndLog.IsEnabled = true;
-        TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.Localize(Resource1.error));
+        TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.sd(Resource1.error));
         // Zero is an already-completed unit computation, so this branch ends the command without
         // further async work.
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -326,7 +326,7 @@ public static partial class mainSplit2
         if (err == 2)
         {
           wndLog.IsEnabled = true;
-          TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.Localize(Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.Localize(Resource1.error));
+          TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Tabbles_decl.sd(Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.sd(Resource1.error));
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         else
@@ -421,7 +421,7 @@ public static partial class mainSplit2
     {
       // Returns to the UI thread before the result handler runs. The handler writes to wndLog
       // controls and shows message boxes, which must happen on the dispatcher thread.
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ShowLoginErrorAsync(lUid, wndLog, err);
       return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Unit>(new BindUnitChainAsync(computation, binder));
     }
@@ -526,7 +526,7 @@ public static partial class mainSplit2
     {
       // Moves off the UI thread before the database call, so the login window stays responsive
       // while the procedure runs.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new CreateUserAsync(lUid, wndLog, nameEmail, pwd);
       return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Unit>(new BindUnitSequenceAsync(computation, binder));
     }

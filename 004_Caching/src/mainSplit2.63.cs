@@ -142,7 +142,7 @@ public static partial class mainSplit2
             // is enabled again, and an empty async is returned, so no account step runs.
             if (email == "")
             {
-                TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, Localize(TaggerLibCSharp.Resource1.emailNotSpecified), Localize(TaggerLibCSharp.Resource1.error));
+                TaggerLibCSharp.MessageBoxUtils.showWithOwner(wndLog, sd(TaggerLibCSharp.Resource1.emailNotSpecified), sd(TaggerLibCSharp.Resource1.error));
                 wndLog.IsEnabled = true;
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
@@ -258,7 +258,7 @@ public static partial class mainSplit2
         {
             // Runs after the Dispatch step, so the splash text and the new window are touched only
             // once that step has completed.
-            dbFunctionsWithTransactions.gSplashScreen.txt.Text = Localize(TaggerLibCSharp.Resource1.showingLoginWindow);
+            dbFunctionsWithTransactions.gSplashScreen.txt.Text = sd(TaggerLibCSharp.Resource1.showingLoginWindow);
 
             var logWin = new TaggerLibCSharp.wndLogin();
 

@@ -238,7 +238,7 @@ public static partial class mainSplit2
             }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-                FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+                FSharpAsync<Unit> computation = Tabbles_decl.disp();
                 FSharpFunc<Unit, FSharpAsync<Unit>> f = mainSplit2.timerOpenTvi.ExpandTviWorkflow.ExpandInstance;
                 return AsyncPrimitives.MakeAsync<Unit>(new mainSplit2.timerOpenTvi.AsyncBindWorkflow(computation, f));
             }

@@ -441,7 +441,7 @@ public static partial class mainSplit2
       mainSplit1.init_cat_conf<Window>(editWindow.cat_conf, initialData, owner);
       // The create button is relabelled because the shared category config control is being used
       // here to edit, not create.
-      editWindow.cat_conf.lbl_create.Text = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.ok);
+      editWindow.cat_conf.lbl_create.Text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.ok);
       Controls.Button eventTarget = editWindow.cat_conf.btn_create;
       FSharpFunc<RoutedEventHandler, Unit> addHandler = new AddClickHandler2(eventTarget);
       FSharpFunc<RoutedEventHandler, Unit> removeHandler = new RemoveClickHandler2(eventTarget);

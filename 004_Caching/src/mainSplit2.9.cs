@@ -209,7 +209,7 @@ public static partial class mainSplit2
             // colour.
             if (colorCount <= 1)
             {
-                result = TaggerLibCSharp.MessageBox.Show(Localize(Resource1.youcannot), Localize(Resource1.infoLong), ColorWindow, MessageBoxButton.OK, false);
+                result = TaggerLibCSharp.MessageBox.Show(sd(Resource1.youcannot), sd(Resource1.infoLong), ColorWindow, MessageBoxButton.OK, false);
                 // Zero is a completed workflow that does nothing, so refusing deletes nothing.
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
@@ -217,7 +217,7 @@ public static partial class mainSplit2
             {
                 if (isSystemColor)
                 {
-                    result = TaggerLibCSharp.MessageBox.Show(Localize(Resource1.system_color), Localize(Resource1.infoLong), ColorWindow, MessageBoxButton.OK, false);
+                    result = TaggerLibCSharp.MessageBox.Show(sd(Resource1.system_color), sd(Resource1.infoLong), ColorWindow, MessageBoxButton.OK, false);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
                 else
@@ -226,7 +226,7 @@ public static partial class mainSplit2
                     // the database untouched.
                     if (isUsed)
                     {
-                        result = TaggerLibCSharp.MessageBox.Show(Localize(Resource1.theremust2), Localize(Resource1.error), ColorWindow, MessageBoxButton.YesNo, false);
+                        result = TaggerLibCSharp.MessageBox.Show(sd(Resource1.theremust2), sd(Resource1.error), ColorWindow, MessageBoxButton.YesNo, false);
                         if (result == MessageBoxResult.Yes)
                         {
                             // Items that used the deleted colour are switched to the generic

@@ -33,9 +33,9 @@ public static partial class mainSplit2
     /// </summary>
     public static string string_of_arrange_mode_quick_open(arrange_mode_quick_dialog amq) => amq is arrange_mode_quick_dialog.AmqFlat
         ? ((arrange_mode_quick_dialog.AmqFlat) amq).Item.Tag != 1
-            ? Localize(Resource1.recently_used_first_3)
-            : Localize(Resource1.recently_linked_to_files_3)
-        : Localize(Resource1.alphabetical_r);
+            ? sd(Resource1.recently_used_first_3)
+            : sd(Resource1.recently_linked_to_files_3)
+        : sd(Resource1.alphabetical_r);
 
     /// <summary>
     /// The result is an insertion index found with the async compare, starting from curPos.
@@ -58,9 +58,9 @@ public static partial class mainSplit2
 
     public static global::Microsoft.FSharp.Control.FSharpAsync<Unit> fillHistoryMenu<a, b, c>(
       FSharpFunc<FSharpOption<a>,
-          FSharpFunc<logicalTabbleWithInitData, FSharpFunc<GroundFloorTabble, FSharpFunc<FSharpOption<b>,
+          FSharpFunc<logicalTabbleWithInitData, FSharpFunc<TabOrigin, FSharpFunc<FSharpOption<b>,
           FSharpFunc<userData, FSharpAsync<Unit>>>>>> activateSearchDesktop, FSharpFunc<phTabble,
-      FSharpFunc<GroundFloorTabble,
+      FSharpFunc<TabOrigin,
           FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<c>,
               FSharpFunc<Misc.reset_file_filter,
                   FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp,

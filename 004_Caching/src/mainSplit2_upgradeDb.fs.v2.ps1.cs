@@ -338,7 +338,7 @@ public static partial class mainSplit2
 
     public override FSharpAsync<mainSplit2.upgradeDbResult> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> async = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> async = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<mainSplit2.upgradeDbResult>> binder = (FSharpFunc<Unit, FSharpAsync<mainSplit2.upgradeDbResult>>) new mainSplit2.UpgradePiecesStep(this.dbname, this.pieces, this.ProgressBar, this.Connection, this.Transaction);
       return AsyncPrimitives.MakeAsync<mainSplit2.upgradeDbResult>(
         (FSharpFunc<AsyncActivation<mainSplit2.upgradeDbResult>, AsyncReturn>) new mainSplit2.BindUpgradeResult(async, binder));

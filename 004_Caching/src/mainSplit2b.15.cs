@@ -317,7 +317,7 @@ public static partial class mainSplit2b
 			if (files.TailOrNull == null)
 			{
 				// The popup is given an empty button list, so it offers no actions.
-				popup.showPopup(Localize(Resource1.infoLong), Localize(Resource1.diskDetachedOperationNotCompleted), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+				popup.showPopup(sd(Resource1.infoLong), sd(Resource1.diskDetachedOperationNotCompleted), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
 				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 			// Delay keeps the same-root check and the pasteFilesToDir call from running until the

@@ -345,7 +345,7 @@ public static partial class mainSplit2b
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // The child is added only after Dispatch completes, in the binder below.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new mainSplit2b.AddChildToPanel(this.FileItem, this.Panel);
             return AsyncPrimitives.MakeAsync(new mainSplit2b.AsyncBindAddItem(computation, binder));
         }

@@ -10,7 +10,6 @@ using System.Xml.Serialization;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using static Utils.Utils;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Microsoft.FSharp.Collections.SetModule;
 using static Microsoft.FSharp.Collections.ListModule;
@@ -23,10 +22,7 @@ using PdfiumViewer;
 
 using System.Runtime.CompilerServices;
 
-using em = Extensions.myMisc;
-using nempl = Misc.NonEmployee;
 
-using static ctl_with_single_or_double_row_list_box_bis;
 using static MiscBeforeDb;
 using static Misc;
 
@@ -34,11 +30,7 @@ using Db;
 using static Tabbles_decl;
 using prodForm = Tabbles_decl.prodForm;
 using TaggerLibCSharp;
-using static PublFs;
 using Microsoft.FSharp.Core;
-using static vrecord_status;
-using static DataMemberEqualityCheckingAndBi.Class1;
-using static Extensions.myMisc;
 
 public static partial class mainSplit2b
 {

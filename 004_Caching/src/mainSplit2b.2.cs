@@ -8,7 +8,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
-using TaggerDecl;
 using System.Windows.Media.Animation;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
@@ -128,7 +127,7 @@ public static partial class mainSplit2b
   internal static FSharpAsync<Unit> HandleFileItemFailure(i_file_item ifi, Panel pan,
     Exception exn)
   {
-    FSharpAsync<Unit> dispatched = Tabbles_decl.Dispatch();
+    FSharpAsync<Unit> dispatched = Tabbles_decl.disp();
     FSharpFunc<Unit, FSharpAsync<Unit>> continuation =
       new mainSplit2b.PanelAddChild(ifi, pan);
     return AsyncPrimitives.MakeAsync(

@@ -87,7 +87,7 @@ public static partial class mainSplit2b
         /// </summary>
         public override FSharpAsync<i_file_item> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> toBackground = Tabbles_decl.Background();
+            FSharpAsync<Unit> toBackground = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<i_file_item>> loadItem = new FileItemLoader<TCtInfos, TData>(funThatThrowsIfYouLostAccessToThisFp, aTabblesOfCtLower, ctToHighlight, thereIsAFolderInAtb, hidden, pattern, ctToCheck, filePanel, insertPlacement, dataProvider, uid, annotateCtWithName);
             return AsyncPrimitives.MakeAsync<i_file_item>(new BindFileItemStep(toBackground, loadItem));
         }
@@ -153,7 +153,7 @@ public static partial class mainSplit2b
 
         public override FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> toBackground = Tabbles_decl.Background();
+            FSharpAsync<Unit> toBackground = Tabbles_decl.bg();
             // CategoryQueryBinder is bound after toBackground, the same way loadItem is in
             // FileItemWorkflow, so the query starts only after the switch completes.
             FSharpFunc<Unit, FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>> query = new CategoryQueryBinder(uid, dbContext);
@@ -242,7 +242,7 @@ public static partial class mainSplit2b
         /// </summary>
         public override FSharpAsync<Unit> Invoke(FSharpList<Db.getColorsInPaletteOfUserSortedResult> categsWithData)
         {
-            FSharpAsync<Unit> toDispatcher = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> toDispatcher = Tabbles_decl.disp();
             // categsWithData is passed as it arrived, including when it is empty. Any handling of
             // an empty palette must happen in ColorComboFiller.
             FSharpFunc<Unit, FSharpAsync<Unit>> fillCombo = new ColorComboFiller(cmbColori, categsWithData);

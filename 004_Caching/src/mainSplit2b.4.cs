@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
-using TaggerDecl;
 using TaggerLibCSharp;
 
 using Microsoft.FSharp.Core;

@@ -53,7 +53,7 @@ public static partial class mainSplit2b
         return AsyncPrimitives.MakeAsync<Unit>(new mainSplit2b.NewTabbleBindStep(computation, binder));
       }
       activeTabbleAndData tabbleAndData = option.Value;
-      GroundFloorTabble htwa = tabbleAndData.atdAt.at_htwa;
+      TabOrigin htwa = tabbleAndData.atdAt.at_htwa;
       // Tags 1 and 3 only make the block visible, with no animation and no rebuild.
       switch (htwa.Tag)
       {
@@ -62,12 +62,12 @@ public static partial class mainSplit2b
           this.AtbBlock.Visibility = Visibility.Visible;
           return DefaultAsyncBuilder.Zero();
         case 2:
-          GroundFloorTabble.Htwa_from_file_panel htwaFilePanel = (GroundFloorTabble.Htwa_from_file_panel) htwa;
-          GroundFloorKind htwagf1 = htwaFilePanel.Item;
+          TabOrigin.Htwa_from_file_panel htwaFilePanel = (TabOrigin.Htwa_from_file_panel) htwa;
+          htwagf htwagf1 = htwaFilePanel.Item;
           // A file-panel tabble that carries a ground-floor position is animated from that point.
-          if (htwagf1 is GroundFloorKind.Htwagf_some)
+          if (htwagf1 is htwagf.Htwagf_some)
           {
-            Point point = ((GroundFloorKind.Htwagf_some) htwagf1).Item.Item2;
+            Point point = ((htwagf.Htwagf_some) htwagf1).Item.Item2;
             FSharpAsync<Unit> computation = mainSplit2b.AnimateTabbleIntoPanel(this.FilePanel, this.uid, this.durata_animaz, FSharpOption<Point>.Some(point), a, this.AtbBlock);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainSplit2b.FromPointUnitWrapper.Instance;
             return AsyncPrimitives.MakeAsync<Unit>(new mainSplit2b.FromPointBindStep(computation, binder));
@@ -81,9 +81,9 @@ public static partial class mainSplit2b
         default:
           // The default branch casts to Htwa_from_ground_floor. Any tag outside 0–3 would
           // therefore throw InvalidCastException here.
-          GroundFloorTabble.Htwa_from_ground_floor htwaGroundFloor = (GroundFloorTabble.Htwa_from_ground_floor) htwa;
-          GroundFloorKind htwagf = htwaGroundFloor.Item;
-          if (!(htwagf is GroundFloorKind.Htwagf_some))
+          TabOrigin.Htwa_from_ground_floor htwaGroundFloor = (TabOrigin.Htwa_from_ground_floor) htwa;
+          htwagf htwagf = htwaGroundFloor.Item;
+          if (!(htwagf is htwagf.Htwagf_some))
           {
             FSharpAsync<Unit> computation2 = mainSplit2b.AnimateTabbleIntoPanel(this.FilePanel, this.uid, this.durata_animaz, null, a, this.AtbBlock);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder2 = mainSplit2b.NoPointUnitWrapper.Instance;

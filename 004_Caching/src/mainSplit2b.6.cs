@@ -190,7 +190,7 @@ public static partial class mainSplit2b
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> toUiThread = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> toUiThread = Tabbles_decl.disp();
             var next = new TaggingContext(fp, ctToHighlight, uid);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncUnitChain(toUiThread, next));
         }
@@ -202,16 +202,16 @@ public static partial class mainSplit2b
     /// </summary>
     internal sealed class EnqueueCategorizationTask : FSharpFunc<Unit, Unit>
     {
-        public Tabbles_decl.WorkTask newTask;
+        public Tabbles_decl.task newTask;
 
-        internal EnqueueCategorizationTask(Tabbles_decl.WorkTask newTask)
+        internal EnqueueCategorizationTask(Tabbles_decl.task newTask)
         {
             this.newTask = newTask;
         }
 
         public override Unit Invoke(Unit unitVar0)
         {
-            var single = FSharpList<Tabbles_decl.WorkTask>.Cons(newTask, FSharpList<Tabbles_decl.WorkTask>.Empty);
+            var single = FSharpList<Tabbles_decl.task>.Cons(newTask, FSharpList<Tabbles_decl.task>.Empty);
             // op_Append builds a new list with the task at the end, so tasks keep their enqueue
             // order. The global is reassigned, not mutated in place.
             Misc.gFolderCategorizationTasks = Operators.op_Append(Misc.gFolderCategorizationTasks, single);
@@ -264,7 +264,7 @@ public static partial class mainSplit2b
             var item = new ucTaskListItem();
             // The item is created first so the resync task can hold a reference to the item's
             // progress bar.
-            var resync = Tabbles_decl.WorkTask.NewTaResyncXmlCacheOfDb(new Tabbles_decl.taskResyncXmlCacheOfDb(filesInOrg, item.progress));
+            var resync = Tabbles_decl.task.NewTaResyncXmlCacheOfDb(new Tabbles_decl.taskResyncXmlCacheOfDb(filesInOrg, item.progress));
             item.Task = resync;
             item.Text = Misc.stringOfTask(resync);
             item.progress.IsIndeterminate = true;
@@ -317,12 +317,12 @@ public static partial class mainSplit2b
             // task-list item is added and no task is queued.
             if (result.Item1 == 1)
             {
-                MessageBoxUtils.showWithOwner(wndParent, Tabbles_decl.Localize(Resource1.youAreNotSupervisor2), Tabbles_decl.Localize(Resource1.error));
+                MessageBoxUtils.showWithOwner(wndParent, Tabbles_decl.sd(Resource1.youAreNotSupervisor2), Tabbles_decl.sd(Resource1.error));
                 // Zero completes at once, so the Dispatch and enqueue steps are skipped.
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
-            FSharpAsync<Unit> toUiThread = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> toUiThread = Tabbles_decl.disp();
             var next = new AddTaskListItemAsync(filesInOrg);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep(toUiThread, next));
         }

@@ -458,7 +458,7 @@ public static partial class mainSplit2b
             if (i != pathsFull.Length - 1)
             {
                 return new Tabbles_decl.activeTabbleAndData(
-                    new Tabbles_decl.active_tabble(tabble, Tabbles_decl.GroundFloorTabble.Htwa_from_atb), TabbleData);
+                    new Tabbles_decl.active_tabble(tabble, Tabbles_decl.TabOrigin.Htwa_from_atb), TabbleData);
             }
 
             // A None option is null here, so a drop without a known mouse position puts the last
@@ -467,7 +467,7 @@ public static partial class mainSplit2b
             {
                 return new Tabbles_decl.activeTabbleAndData(
                     new Tabbles_decl.active_tabble(tabble,
-                        Tabbles_decl.GroundFloorTabble.NewHtwa_from_ground_floor(Tabbles_decl.GroundFloorKind.Htwagf_none)),
+                        Tabbles_decl.TabOrigin.NewHtwa_from_ground_floor(Tabbles_decl.htwagf.Htwagf_none)),
                     TabbleData);
             }
 
@@ -476,8 +476,8 @@ public static partial class mainSplit2b
             // the drop happened.
             return new Tabbles_decl.activeTabbleAndData(
                 new Tabbles_decl.active_tabble(tabble,
-                    Tabbles_decl.GroundFloorTabble.NewHtwa_from_file_panel(
-                        Tabbles_decl.GroundFloorKind.NewHtwagf_some(new Tuple<Tabbles_decl.phTabble, Point>(tabble, mousePos)))),
+                    Tabbles_decl.TabOrigin.NewHtwa_from_file_panel(
+                        Tabbles_decl.htwagf.NewHtwagf_some(new Tuple<Tabbles_decl.phTabble, Point>(tabble, mousePos)))),
                 TabbleData);
         }
     }

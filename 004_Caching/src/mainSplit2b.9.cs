@@ -13,7 +13,6 @@ using static Misc;
 using static ListUtils;
 using static MiscAfterDb2;
 using TaggerLibCSharp;
-using static OpenPdfWithIcon;
 using Xceed.Wpf.Toolkit;
 using System.Windows.Controls.Primitives;
 using PdfiumViewer;

@@ -73,7 +73,7 @@ public static partial class mainSplit2b {
   /// </summary>
   internal static Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> HandleFileSystemException(System.Exception ex) {
     if (ex is Misc.DiskDetached) {
-      popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.diskDetachedOperationNotCompleted), Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.DiskDetachedPopupHandler.Instance);
+      popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), Tabbles_decl.sd(TaggerLibCSharp.Resource1.diskDetachedOperationNotCompleted), Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.DiskDetachedPopupHandler.Instance);
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     if (ex is System.IO.FileNotFoundException) {
@@ -141,7 +141,7 @@ public static partial class mainSplit2b {
     var matchValue = (ex as System.ComponentModel.Win32Exception);
     if (matchValue != null) {
       var w = matchValue;
-      popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), w.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.Win32ErrorPopupHandler.Instance);
+      popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), w.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.Win32ErrorPopupHandler.Instance);
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     else {
@@ -157,7 +157,7 @@ public static partial class mainSplit2b {
   internal static Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> ShowFileErrorPopup(System.Exception ex) {
     var w = (ex as System.ComponentModel.Win32Exception);
     if (w != null) {
-      popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error) + " HERE", w.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.Win32FileNotFoundPopupHandler.Instance);
+      popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error) + " HERE", w.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.Win32FileNotFoundPopupHandler.Instance);
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     var nfe = (ex as System.IO.FileNotFoundException);
@@ -178,7 +178,7 @@ public static partial class mainSplit2b {
     var matchValue = (ex as System.ComponentModel.Win32Exception);
     if (matchValue != null) {
       var w = matchValue;
-      popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), w.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.Win32ErrorDialogHandler.Instance);
+      popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), w.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.Win32ErrorDialogHandler.Instance);
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     else {
@@ -309,12 +309,12 @@ public static partial class mainSplit2b {
   internal static Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> HandlePathError(System.Exception ex) {
     var w = (ex as System.ArgumentException);
     if (w != null) {
-      popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), w.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.PathErrorPopupHandler.Instance);
+      popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), w.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.PathErrorPopupHandler.Instance);
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     var tooLong = (ex as System.IO.PathTooLongException);
     if (tooLong != null) {
-      popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error), tooLong.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.PathTooLongPopupHandler.Instance);
+      popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), tooLong.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.PathTooLongPopupHandler.Instance);
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex).Throw();

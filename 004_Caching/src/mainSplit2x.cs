@@ -280,7 +280,7 @@ public static partial class mainSplit2
         {
             // Must come before the folder step; BindAfterFolderCreate sequences the switch ahead
             // of CreateLocalDataFolder.
-            FSharpAsync<Unit> a = Tabbles_decl.Background();
+            FSharpAsync<Unit> a = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> b = CreateLocalDataFolder.CreateFolderInstance;
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Unit>(new BindAfterFolderCreate(a, b));
         }
@@ -466,7 +466,7 @@ public static partial class mainSplit2
             // The localized text contains an {N} placeholder that is replaced with nameEmail; a
             // null nameEmail would make Replace throw. The dialog has no owner window and only an
             // OK button, and its result is not used.
-            MessageBoxResult a = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(Resource1.tabblesUserNotFound3).Replace("{N}", nameEmail), Tabbles_decl.Localize(Resource1.error), (Window)null, System.Windows.MessageBoxButton.OK, false);
+            MessageBoxResult a = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.tabblesUserNotFound3).Replace("{N}", nameEmail), Tabbles_decl.sd(Resource1.error), (Window)null, System.Windows.MessageBoxButton.OK, false);
             // Runs after the modal dialog closes, so the window stays disabled while the message
             // is on screen.
             wndLog.IsEnabled = true;

@@ -5,8 +5,8 @@ using System.Windows;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
-using static Sytador_decl;
-using FileMenuFiller = Microsoft.FSharp.Core.FSharpFunc<System.Windows.Controls.ItemsControl, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collections.FSharpList<Sytador_decl.ctInDbFormat>, Microsoft.FSharp.Core.FSharpFunc<TaggerLibCSharp.wnd_file_panel, Microsoft.FSharp.Core.FSharpFunc<Sytador_decl.userData, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>>>;
+using static Tabbles_decl;
+using FileMenuFiller = Microsoft.FSharp.Core.FSharpFunc<System.Windows.Controls.ItemsControl, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.ctInDbFormat>, Microsoft.FSharp.Core.FSharpFunc<TaggerLibCSharp.wnd_file_panel, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.userData, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>>>;
 
 public static partial class mainSplit3
 {
@@ -18,7 +18,7 @@ public static partial class mainSplit3
 
             MenuItem mil_folder = new MenuItem();
 
-            mil_folder.Header = Localize(Resource1.folderMenu);
+            mil_folder.Header = sd(Resource1.folderMenu);
             xxc = ItemsHost.Items.Add(mil_folder);
 
             FSharpAsync<Unit> computation1;
@@ -140,7 +140,7 @@ public static partial class mainSplit3
 
             MenuItem mil_expandChildren = new MenuItem();
 
-            mil_expandChildren.Header = Localize(Resource1.expandChildren);
+            mil_expandChildren.Header = sd(Resource1.expandChildren);
             xxc = cm.Items.Add(mil_expandChildren);
 
             FSharpAsync<Unit> computation1;
@@ -256,24 +256,24 @@ public static partial class mainSplit3
                 if (x8x.Tag == what_canvas_to_put_tabble_into.Tags.Wctpti_file_panel) {
                     var ct = ((what_canvas_to_put_tabble_into.Wctpti_file_panel)x8x).Item;
                     if (ct is ctInDbFormat.CtUrl) {
-                        L__1 = Localize(Resource1.unlink_this_ta_url_3);
+                        L__1 = sd(Resource1.unlink_this_ta_url_3);
                     }
                     else if (ct is ctInDbFormat.CtGen) {
-                        L__1 = Localize(Resource1.remove_tabble_from_this_object2);
+                        L__1 = sd(Resource1.remove_tabble_from_this_object2);
                     }
                     else if (((ctInDbFormat.CtFile)ct).Item.fiIsDir) {
-                        L__1 = Localize(Resource1.unlink_this_ta_dir_3);
+                        L__1 = sd(Resource1.unlink_this_ta_dir_3);
                     }
                     else {
-                        L__1 = Localize(Resource1.unlink_this_ta_4);
+                        L__1 = sd(Resource1.unlink_this_ta_4);
                     }
                 }
                 else {
-                    L__1 = Localize(Resource1.unlink_this_ta_4);
+                    L__1 = sd(Resource1.unlink_this_ta_4);
                 }
             }
             else {
-                L__1 = Localize(Resource1.unlink_this_ta_4);
+                L__1 = sd(Resource1.unlink_this_ta_4);
             }
             // The label depends on the object type: URL, generic object, directory or file. The
             // generic-object case uses the "remove from object" wording instead of "unlink".
@@ -328,7 +328,7 @@ public static partial class mainSplit3
             switch (tkm) {
                 case Misc.tabble_menu_kind._Tkm_selected_sytador _:
                 case Misc.tabble_menu_kind.Tkm_quick_dialog _:
-                    mil_removeFromParentSic.Header = Localize(Resource1.removeTabbleFromParentSic2);
+                    mil_removeFromParentSic.Header = sd(Resource1.removeTabbleFromParentSic2);
                     mil_removeFromParentSic.IsEnabled = false;
                     computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     break;

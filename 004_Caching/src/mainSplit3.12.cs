@@ -77,18 +77,18 @@ using phTabble = Tabbles_decl.phTabble;
                 num = MenuContainer.Items.Add(new Separator());
                 MenuItem menuItem = new MenuItem();
 
-                menuItem.Header = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.cut);
+                menuItem.Header = Tabbles_decl.sd(TaggerLibCSharp.Resource1.cut);
                 num = MenuContainer.Items.Add(menuItem);
                 menuItem.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.bxn(akas, MenuKind, FilePanel, cleanupCode).Invoke));
 
                 MenuItem menuItem2 = new MenuItem();
 
-                menuItem2.Header = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.copy);
+                menuItem2.Header = Tabbles_decl.sd(TaggerLibCSharp.Resource1.copy);
                 num = MenuContainer.Items.Add(menuItem2);
                 menuItem2.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.bxz(akas, MenuKind, FilePanel, cleanupCode).Invoke));
 
                 MenuItem menuItem3 = new MenuItem();
-                string text = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.paste);
+                string text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.paste);
 
                 // Only the shortcut label is set here; the text does not bind the key itself.
                 menuItem3.InputGestureText = "CTRL+V";
@@ -102,18 +102,18 @@ using phTabble = Tabbles_decl.phTabble;
                 // by count, so with count "3" the header reads with 3 in place of {N}.
                 if (!(akas.Length == 1))
                 {
-                    text2 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.del4).Replace("{N}", count);
+                    text2 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.del4).Replace("{N}", count);
                 }
                 else
                 {
-                    text2 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.deletet2);
+                    text2 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.deletet2);
                 }
                 string text3 = text2;
                 menuItem4.Header = text3;
                 menuItem4.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.bzq(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
                 num = MenuContainer.Items.Add(menuItem4);
                 MenuItem menuItem5 = new MenuItem();
-                string text4 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.ren2);
+                string text4 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.ren2);
                 menuItem5.Header = text4;
                 FSharpAsync<Unit> fSharpAsync;
                 var akasTails = akas.TailOrNull;
@@ -330,11 +330,11 @@ using phTabble = Tabbles_decl.phTabble;
                 // count, unlike the "{N}" used by the close and delete texts.
                 if (!(akas.Length == 1))
                 {
-                    text = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.subtr2_3).Replace("[N]", count);
+                    text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.subtr2_3).Replace("[N]", count);
                 }
                 else
                 {
-                    text = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.subtractTabble2);
+                    text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.subtractTabble2);
                 }
                 string text2 = text;
                 menuItem.Header = text2;
@@ -362,11 +362,11 @@ using phTabble = Tabbles_decl.phTabble;
                 string text3;
                 if (!(akas.Length == 1))
                 {
-                    text3 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.close4).Replace("{N}", count);
+                    text3 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.close4).Replace("{N}", count);
                 }
                 else
                 {
-                    text3 = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.closeTabble2);
+                    text3 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.closeTabble2);
                 }
                 string text4 = text3;
                 FSharpAsync<Unit> fSharpAsync;

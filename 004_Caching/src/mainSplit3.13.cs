@@ -67,11 +67,11 @@ public static partial class mainSplit3
       // in place of {N}.
       if (akas.Length == 1)
       {
-        str = Tabbles_decl.Localize(Resource1.combineTabble2);
+        str = Tabbles_decl.sd(Resource1.combineTabble2);
       }
       else
       {
-        str = Tabbles_decl.Localize(Resource1.combine3).Replace("{N}", count);
+        str = Tabbles_decl.sd(Resource1.combine3).Replace("{N}", count);
       }
       string s = str;
       bool flag;

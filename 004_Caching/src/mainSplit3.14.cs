@@ -163,11 +163,11 @@ public static partial class mainSplit3
             // A root directory is a whole disk, so it gets the per-disk wording.
             if (isr)
             {
-                label = Localize(Resource1.displayAllShadowFilesInThisDisk);
+                label = sd(Resource1.displayAllShadowFilesInThisDisk);
                 return AsyncPrimitives.MakeAsync<string>(new DiskLabelAsync(label));
             }
 
-            label = Localize(Resource1.displayAllShadowFilesInThisFolder);
+            label = sd(Resource1.displayAllShadowFilesInThisFolder);
             return AsyncPrimitives.MakeAsync<string>(new FolderLabelAltAsync(label));
         }
 
@@ -310,7 +310,7 @@ public static partial class mainSplit3
                     // label.
                     if (headCase is ctInDbFormat.CtGen || !(headCase is ctInDbFormat.CtFile))
                     {
-                        label = Localize(Resource1.displayAllShadowFilesInThisFolder);
+                        label = sd(Resource1.displayAllShadowFilesInThisFolder);
                         return AsyncPrimitives.MakeAsync<string>(new FolderLabelAsync(label));
                     }
 
@@ -320,7 +320,7 @@ public static partial class mainSplit3
                     // files live in the folder that holds it.
                     if (!file.fiIsDir)
                     {
-                        label = Localize(Resource1.displayAllShadowFilesInThisFolder);
+                        label = sd(Resource1.displayAllShadowFilesInThisFolder);
                         return AsyncPrimitives.MakeAsync<string>(new FileLabelAsync(label));
                     }
 
@@ -335,7 +335,7 @@ public static partial class mainSplit3
             }
 
             // Reached for an empty list and for a list of two or more sources.
-            label = Localize(Resource1.displayAllShadowFilesInThisFolder);
+            label = sd(Resource1.displayAllShadowFilesInThisFolder);
             return AsyncPrimitives.MakeAsync<string>(new DefaultFolderLabelAsync(label));
         }
     }

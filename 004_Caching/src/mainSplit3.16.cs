@@ -54,7 +54,7 @@ public static partial class mainSplit3
 			case 2:
 			{
 				phTabble ud_workspaceTabble = uid.udWorkspaceTabble;
-				GroundFloorTabble htw = GroundFloorTabble.NewHtwa_from_ground_floor(GroundFloorKind.Htwagf_none);
+				TabOrigin htw = TabOrigin.NewHtwa_from_ground_floor(htwagf.Htwagf_none);
 				// These are the element settings for the search. They take the user's generic
 				// colour and user name from uid, and the strings are passed through exactly as
 				// written.

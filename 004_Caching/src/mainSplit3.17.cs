@@ -452,7 +452,7 @@ public static partial class mainSplit3
         {
             // The header is set from the localized resource before the item becomes visible, so
             // the menu never shows an empty entry.
-            mShowDiskInfo.Header = Tabbles_decl.Localize(Resource1.seeWhichDiskContainsThisFile);
+            mShowDiskInfo.Header = Tabbles_decl.sd(Resource1.seeWhichDiskContainsThisFile);
             mAdvanced.Items.Add(mShowDiskInfo);
             // Zero is an async that finishes at once with unit. All the work above has already
             // happened synchronously when this is returned.

@@ -186,7 +186,7 @@ public static partial class mainSplit3
             // stage after it was built, and ends up directly above Delete.
             int num = cmToplevel.Items.Add(AnchorItem);
             MenuItem newItem = new MenuItem();
-            newItem.Header = Localize(Resource1.delete);
+            newItem.Header = sd(Resource1.delete);
             newItem.InputGestureText = Key.Delete.ToString();
             // Delete is always enabled and carries the whole selection, so it applies to any
             // number of items, including an empty list.
@@ -197,7 +197,7 @@ public static partial class mainSplit3
             // responsible for adding it.
             num = cmToplevel.Items.Add(newItem);
             MenuItem newItem2 = new MenuItem();
-            string text = Localize(Resource1.properties);
+            string text = sd(Resource1.properties);
             newItem2.Header = text;
             // Two or more items, or none, leave Properties disabled and without a Tag, so clicking
             // it has no command to hand on.
@@ -289,7 +289,7 @@ public static partial class mainSplit3
         {
             int num = cmToplevel.Items.Add(new Separator());
             MenuItem newItem = new MenuItem();
-            string text = Localize(Resource1.rename);
+            string text = sd(Resource1.rename);
             newItem.Header = text;
             // The shortcut text is only shown in the menu; this line does not bind the F2 key.
             newItem.InputGestureText = "F2";

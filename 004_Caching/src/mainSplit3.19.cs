@@ -15,13 +15,13 @@ public static partial class mainSplit3{
       var a = cmToplevel.Items.Add(LeadingItem);
       a = cmToplevel.Items.Add(new Separator());
       var m_cut = new MenuItem();
-      m_cut.Header = Localize(TaggerLibCSharp.Resource1.cut);
+      m_cut.Header = sd(TaggerLibCSharp.Resource1.cut);
       // InputGestureText only shows the shortcut text. It does not bind the key.
       m_cut.InputGestureText = "CTRL+X";
       a = cmToplevel.Items.Add(m_cut);
       m_cut.Click += new RoutedEventHandler(new CopyCtsEnabledHandler(Selection).Invoke);
       var m_copy = new MenuItem();
-      m_copy.Header = Localize(TaggerLibCSharp.Resource1.copy);
+      m_copy.Header = sd(TaggerLibCSharp.Resource1.copy);
       m_copy.InputGestureText = "CTRL+C";
       a = cmToplevel.Items.Add(m_copy);
       m_copy.Click += new RoutedEventHandler(new CopyClickInvoker(Selection).Invoke);
@@ -33,12 +33,12 @@ public static partial class mainSplit3{
         Tabbles_decl.fileInDbFormat file = ctfile.Item;
         if(file.fiIsDir){
           var m_cu_paste = new MenuItem();
-          m_cu_paste.Header = Localize(TaggerLibCSharp.Resource1.paste);
+          m_cu_paste.Header = sd(TaggerLibCSharp.Resource1.paste);
           m_cu_paste.InputGestureText = "CTRL+V";
           a = cmToplevel.Items.Add(m_cu_paste);
           m_cu_paste.Click += new RoutedEventHandler(new FileClipboardPasteHandler(file).Invoke);
           var m_shortc = new MenuItem();
-          m_shortc.Header = Localize(TaggerLibCSharp.Resource1.createShortcutToFolderShort);
+          m_shortc.Header = sd(TaggerLibCSharp.Resource1.createShortcutToFolderShort);
           a = cmToplevel.Items.Add(m_shortc);
           m_shortc.Click += new RoutedEventHandler(new ShortcutClickInvoker(FilePanel,uid,file).Invoke);
         }
@@ -106,8 +106,8 @@ public static partial class mainSplit3{
       this.m_locate.Click += new RoutedEventHandler(new LocateClickInvoker(uid).Invoke);
       var a = cmToplevel.Items.Add(m_locate);
       var m_locate_in_tabbles = new MenuItem();
-      string filters = Localize(TaggerLibCSharp.Resource1.locateInTabbles);
-      m_locate_in_tabbles.ToolTip = Localize(TaggerLibCSharp.Resource1.openco);
+      string filters = sd(TaggerLibCSharp.Resource1.locateInTabbles);
+      m_locate_in_tabbles.ToolTip = sd(TaggerLibCSharp.Resource1.openco);
       m_locate_in_tabbles.Header = filters;
       // Exactly one selected item. When zero or several items are selected, the locate-in-app
       // entry is still added but greyed out.
@@ -184,7 +184,7 @@ public static partial class mainSplit3{
       // Same exactly-one-file test as in the cut/copy step. When it fails, the entry is added
       // disabled and gets no Tag command.
       bool singleFile = cts.TailOrNull!=null && cts.HeadOrDefault is Tabbles_decl.ctInDbFormat.CtFile && cts.TailOrNull.TailOrNull==null;
-      var filters = Localize(TaggerLibCSharp.Resource1.locatewe);
+      var filters = sd(TaggerLibCSharp.Resource1.locatewe);
       m_locate_file_in_explorer.Header = filters;
       m_locate_file_in_explorer.IsEnabled = singleFile;
       if(singleFile){

@@ -48,7 +48,7 @@ public static partial class mainSplit3 {
         Misc.QuickDialogContext j = i.item;
         // Every tag in the dialog context is paired with its ground-floor counterpart before the
         // desktop search, keeping the list order.
-        FSharpList<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble>> k = ListModule.Map<Tabbles_decl.logicalTabbleWithInitData, Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble>>(PairWithGroundFloor.Instance, j.Tabbles);
+        FSharpList<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>> k = ListModule.Map<Tabbles_decl.logicalTabbleWithInitData, Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>>(PairWithGroundFloor.Instance, j.Tabbles);
         g = mainRec.createComboSearchDesktop(null, k, uid);
         h = DesktopSearchDoneStep.Instance;
         l = AsyncPrimitives.MakeAsync<Unit>(new DesktopSearchBind(g, h));
@@ -341,7 +341,7 @@ public static partial class mainSplit3 {
       this.cleanupCode = cleanupCode;
     }
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-      FSharpAsync<Unit> a = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> a = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> b = new RunCleanupAsync(cleanupCode);
       return AsyncPrimitives.MakeAsync<Unit>(new BindThenContinue(a, b));
     }

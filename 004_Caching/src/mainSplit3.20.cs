@@ -152,7 +152,7 @@ public static partial class mainSplit3
         {
             // Bind runs dispatch to completion before FilePanelHeaderBinder is invoked, so
             // whatever that binder does always follows it.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<PanelHeader>> next = new FilePanelHeaderBinder(fp, uid);
             return AsyncPrimitives.MakeAsync<PanelHeader>(new SequenceHeaderAsync(dispatch, next));
         }
@@ -335,7 +335,7 @@ public static partial class mainSplit3
 
             // The status text and visibility are set before the check and the item adding are
             // started, so the message is already showing while items are added.
-            fp.lblStatusBar.Text = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.displayingFilesInFolder);
+            fp.lblStatusBar.Text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.displayingFilesInFolder);
             fp.dpStatusBar.Visibility = Visibility.Visible;
 
             // The check computation runs to completion before the binder adds any item. Its unit

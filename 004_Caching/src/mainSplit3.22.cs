@@ -258,9 +258,9 @@ public static partial class mainSplit3
 
     /// <summary>
     /// AspectRefresher touches WPF tree items, so it is bound to run only after
-    /// Tabbles_decl.Dispatch() completes, not called directly.
+    /// Tabbles_decl.disp() completes, not called directly.
     /// </summary>
-    public override FSharpAsync<Unit> Invoke(Unit unitVar) => AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitComputation(Tabbles_decl.Dispatch(), (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.AspectRefresher(this.fp, this.soloIlWorkspaceIsOpen)));
+    public override FSharpAsync<Unit> Invoke(Unit unitVar) => AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitComputation(Tabbles_decl.disp(), (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.AspectRefresher(this.fp, this.soloIlWorkspaceIsOpen)));
   }
 
   /// <summary>

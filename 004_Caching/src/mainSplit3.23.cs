@@ -43,7 +43,7 @@ public static partial class mainSplit3
         {
             // ResetCursors runs only after the async returned by Dispatch completes, so cursors
             // are reset last.
-            FSharpAsync<Unit> arg00 = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> arg00 = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ResetCursors(FilePanel);
             return AsyncPrimitives.MakeAsync(new BindComputationStep2(arg00, binder));
         }

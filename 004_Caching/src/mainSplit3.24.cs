@@ -256,9 +256,9 @@ public static partial class mainSplit3
       FSharpAsync<Unit> highlightStep;
       // Highlighting is skipped only when ctsFromFolders is CiSonoSoloCartelleAperte. Every other
       // case, including NonCiSonoCartelleAperte, queues the highlight work after
-      // Tabbles_decl.Dispatch().
+      // Tabbles_decl.disp().
       if (ctsFromFolders.IsNonCiSonoCartelleAperte || !ctsFromFolders.IsCiSonoSoloCartelleAperte)
-        highlightStep = AsyncPrimitives.MakeAsync<Unit>(new BindDispatchStep(Tabbles_decl.Dispatch(), new HighlightDisplayThunk(fp, ctToHighlight)));
+        highlightStep = AsyncPrimitives.MakeAsync<Unit>(new BindDispatchStep(Tabbles_decl.disp(), new HighlightDisplayThunk(fp, ctToHighlight)));
       else
         highlightStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
@@ -337,9 +337,9 @@ public static partial class mainSplit3
     /// </summary>
     public override FSharpAsync<Unit> Invoke(FSharpList<Tabbles_decl.ctInDbFormat> sortedCts1)
     {
-      // Tabbles_decl.Dispatch() is bound before StatusBarResetStep, so every visibility change in
+      // Tabbles_decl.disp() is bound before StatusBarResetStep, so every visibility change in
       // the chain runs after that computation completes.
-      var dispatch = Tabbles_decl.Dispatch();
+      var dispatch = Tabbles_decl.disp();
       var next = new StatusBarResetStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, suggestedTabblesAndAnnotatedCts, sortedCts1);
       return AsyncPrimitives.MakeAsync<Unit>(new BindDisplayStep(dispatch, next));
     }

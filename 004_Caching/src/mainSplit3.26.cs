@@ -49,7 +49,7 @@ public static partial class mainSplit3
             // The status label is set and made visible before the download starts, so the message
             // stays up for the whole wait. AfterReceiveFilesStep is the next step after the
             // download.
-            fp.lblStatusBar.Text = Tabbles_decl.Localize(Resource1.receivingFilesAndTagsFromServer);
+            fp.lblStatusBar.Text = Tabbles_decl.sd(Resource1.receivingFilesAndTagsFromServer);
             fp.dpStatusBar.Visibility = Visibility.Visible;
             // The third argument is passed as null, which is F# None for an option parameter, so
             // ReceiveFilesAsync gets no extra value for this refresh.
@@ -122,7 +122,7 @@ public static partial class mainSplit3
             // The dispatch comes before ReceiveFilesStep because that step writes to the status
             // bar controls of fp. Those writes must run where the dispatch leaves the computation,
             // not on the thread that computed ctsFromFolders.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> next = new mainSplit3.ReceiveFilesStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders);
             return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindComputationStep(dispatch, next));
         }
@@ -222,7 +222,7 @@ public static partial class mainSplit3
                 // The dispatch is bound before OpenFoldersContinuation runs, so that continuation
                 // starts only after the dispatch yields. It receives the folder tag list directly
                 // rather than the union value.
-                FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+                FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
                 FSharpFunc<Unit, FSharpAsync<Unit>> next = new mainSplit3.OpenFoldersContinuation(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, folderCts);
                 first = AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindOpenFoldersStep(dispatch, next));
             }

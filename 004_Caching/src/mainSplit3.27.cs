@@ -37,7 +37,7 @@ public static partial class mainSplit3
           if (flag3)
           {
             // The notice is shown with an empty list of actions.
-            popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.droppednr), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>());
+            popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.droppednr), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>());
             result = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
           else
@@ -53,7 +53,7 @@ public static partial class mainSplit3
             }
             else
             {
-              popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.droppednr), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>());
+              popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.droppednr), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>());
               result = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
           }

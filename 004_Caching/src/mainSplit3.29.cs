@@ -91,7 +91,7 @@ public static partial class mainSplit3
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             Tabbles_decl.phTabble wst = uid.udWorkspaceTabble;
-            Tabbles_decl.GroundFloorTabble htwa = Tabbles_decl.GroundFloorTabble.NewHtwa_from_ground_floor(Tabbles_decl.GroundFloorKind.Htwagf_none);
+            Tabbles_decl.TabOrigin htwa = Tabbles_decl.TabOrigin.NewHtwa_from_ground_floor(Tabbles_decl.htwagf.Htwagf_none);
             // Element data for the workspace search: a fixed identifier string, the "--ws" tag,
             // the user's generic colour and the user's name. The last argument is passed as no
             // value.
@@ -170,10 +170,10 @@ public static partial class mainSplit3
             string taggerAppPath = Path.Combine(directoryName, "tagger.exe");
             // Every task starts the same tagger.exe; only the argument string differs, so these
             // four strings must match what the executable's command-line handling expects.
-            jumpList.JumpItems.Add(makeTask(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.newWindow), taggerAppPath, "open_new_window"));
-            jumpList.JumpItems.Add(makeTask(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.quick_open_tabbles_shortc2), taggerAppPath, "quick_open"));
-            jumpList.JumpItems.Add(makeTask(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.recentlyTaggedFiles), taggerAppPath, "recently_tagged"));
-            jumpList.JumpItems.Add(makeTask(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.exit_tabbles), taggerAppPath, "exit"));
+            jumpList.JumpItems.Add(makeTask(Tabbles_decl.sd(TaggerLibCSharp.Resource1.newWindow), taggerAppPath, "open_new_window"));
+            jumpList.JumpItems.Add(makeTask(Tabbles_decl.sd(TaggerLibCSharp.Resource1.quick_open_tabbles_shortc2), taggerAppPath, "quick_open"));
+            jumpList.JumpItems.Add(makeTask(Tabbles_decl.sd(TaggerLibCSharp.Resource1.recentlyTaggedFiles), taggerAppPath, "recently_tagged"));
+            jumpList.JumpItems.Add(makeTask(Tabbles_decl.sd(TaggerLibCSharp.Resource1.exit_tabbles), taggerAppPath, "exit"));
             // Apply pushes the four tasks to the shell. Items added to the list later are not
             // shown until Apply is called again.
             jumpList.Apply();
@@ -215,7 +215,7 @@ public static partial class mainSplit3
         {
             // The jump list is only built after this Dispatch computation completes, because it is
             // bound ahead of the setup below.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncComputation(dispatch, JumpListSetup.Instance));
         }
     }
@@ -515,7 +515,7 @@ public static partial class mainSplit3
     }
 
     [Serializable]
-    internal sealed class ActivateSearchDesktopFunc : OptimizedClosures.FSharpFunc<FSharpOption<string>, Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.GroundFloorTabble, FSharpOption<Misc.ctToHighlight>, Tabbles_decl.userData, FSharpAsync<Unit>>
+    internal sealed class ActivateSearchDesktopFunc : OptimizedClosures.FSharpFunc<FSharpOption<string>, Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin, FSharpOption<Misc.ctToHighlight>, Tabbles_decl.userData, FSharpAsync<Unit>>
     {
         internal static readonly ActivateSearchDesktopFunc Instance = new ActivateSearchDesktopFunc();
 
@@ -523,14 +523,14 @@ public static partial class mainSplit3
         {
         }
 
-        public override FSharpAsync<Unit> Invoke(FSharpOption<string> mPrefillSearch, Tabbles_decl.logicalTabbleWithInitData ak, Tabbles_decl.GroundFloorTabble htwa, FSharpOption<Misc.ctToHighlight> ctToHighlight, Tabbles_decl.userData uid)
+        public override FSharpAsync<Unit> Invoke(FSharpOption<string> mPrefillSearch, Tabbles_decl.logicalTabbleWithInitData ak, Tabbles_decl.TabOrigin htwa, FSharpOption<Misc.ctToHighlight> ctToHighlight, Tabbles_decl.userData uid)
         {
             return mainRec.activateSearchDesktop(mPrefillSearch, ak, htwa, ctToHighlight, uid);
         }
     }
 
     [Serializable]
-    internal sealed partial class ActivateSearchFpFunc : OptimizedClosures.FSharpFunc<Tabbles_decl.phTabble, Tabbles_decl.GroundFloorTabble, bool, wnd_file_panel, FSharpOption<Misc.ctToHighlight>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>
+    internal sealed partial class ActivateSearchFpFunc : OptimizedClosures.FSharpFunc<Tabbles_decl.phTabble, Tabbles_decl.TabOrigin, bool, wnd_file_panel, FSharpOption<Misc.ctToHighlight>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>
     {
         /// <summary>
         /// Stateless wrapper, so instances carry no captured data.

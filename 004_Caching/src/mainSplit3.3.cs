@@ -277,10 +277,10 @@ public static partial class mainSplit3
     }
 
     [Serializable]
-    internal sealed class ActivateSearchFunc: OptimizedClosures.FSharpFunc<Tabbles_decl.phTabble, Tabbles_decl.GroundFloorTabble, bool, TaggerLibCSharp.wnd_file_panel, Microsoft.FSharp.Core.FSharpOption<Misc.ctToHighlight>, Microsoft.FSharp.Core.FSharpFunc<Misc.reset_file_filter, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.userData, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.initTabbleElementData, Microsoft.FSharp.Control.FSharpAsync<Unit>>>>>
+    internal sealed class ActivateSearchFunc: OptimizedClosures.FSharpFunc<Tabbles_decl.phTabble, Tabbles_decl.TabOrigin, bool, TaggerLibCSharp.wnd_file_panel, Microsoft.FSharp.Core.FSharpOption<Misc.ctToHighlight>, Microsoft.FSharp.Core.FSharpFunc<Misc.reset_file_filter, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.userData, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.initTabbleElementData, Microsoft.FSharp.Control.FSharpAsync<Unit>>>>>
     {
         [DebuggerNonUserCode]
-        public override FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>> Invoke(Tabbles_decl.phTabble ak, Tabbles_decl.GroundFloorTabble htwa, bool save_undo_info, TaggerLibCSharp.wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight)
+        public override FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>> Invoke(Tabbles_decl.phTabble ak, Tabbles_decl.TabOrigin htwa, bool save_undo_info, TaggerLibCSharp.wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight)
         {
             // This takes the first five arguments and returns a closure that waits for the
             // remaining three before calling mainRec.activateSearchFp.
@@ -298,13 +298,13 @@ public static partial class mainSplit3
         public ActivateSearchFunc owner;
         
         public Tabbles_decl.phTabble ak;
-        public Tabbles_decl.GroundFloorTabble htwa;
+        public Tabbles_decl.TabOrigin htwa;
         public bool save_undo_info;
         public TaggerLibCSharp.wnd_file_panel fp;
         public FSharpOption<Misc.ctToHighlight> ctToHighlight;
 
         [DebuggerNonUserCode]
-        internal ActivateSearchClosure(ActivateSearchFunc owner, Tabbles_decl.phTabble ak, Tabbles_decl.GroundFloorTabble htwa, bool save_undo_info, TaggerLibCSharp.wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight) 
+        internal ActivateSearchClosure(ActivateSearchFunc owner, Tabbles_decl.phTabble ak, Tabbles_decl.TabOrigin htwa, bool save_undo_info, TaggerLibCSharp.wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight) 
         {
             this.owner = owner;
             this.ak = ak;
@@ -451,9 +451,9 @@ public static partial class mainSplit3
         [DebuggerNonUserCode]
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            // Tabbles_decl.Dispatch() is called when this step is invoked. The cleanup runs only
+            // Tabbles_decl.disp() is called when this step is invoked. The cleanup runs only
             // after its computation completes.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             var f = new CleanupAsync(cleanupCode);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = f;
             return AsyncPrimitives.MakeAsync(new mainSplit3.BindAsyncWithCleanup(computation, binder));

@@ -140,7 +140,7 @@ public static partial class mainSplit3
             System.Windows.Controls.MenuItem miEdit = fp.miEdit;
 
             System.Windows.Controls.MenuItem miPaste = new System.Windows.Controls.MenuItem();
-            string pasteHeader = T.Localize(TaggerLibCSharp.Resource1.paste);
+            string pasteHeader = T.sd(TaggerLibCSharp.Resource1.paste);
             // InputGestureText is display text only in WPF. It binds no key, so Ctrl+V must be
             // handled elsewhere for the shortcut to work.
             miPaste.InputGestureText = "CTRL+v";
@@ -155,7 +155,7 @@ public static partial class mainSplit3
 
             System.Windows.Controls.MenuItem miSelectAll = new System.Windows.Controls.MenuItem();
             miSelectAll.InputGestureText = "CTRL+a";
-            string selectAllHeader = T.Localize(TaggerLibCSharp.Resource1.select_all_files);
+            string selectAllHeader = T.sd(TaggerLibCSharp.Resource1.select_all_files);
             miSelectAll.Header = selectAllHeader;
             ((IDelegateEvent<System.Windows.RoutedEventHandler>)RuntimeHelpers.CreateEvent<System.Windows.RoutedEventHandler, System.Windows.RoutedEventArgs>(
                 new ClipboardClickSubscriber(miSelectAll),
@@ -164,7 +164,7 @@ public static partial class mainSplit3
             idx = miEdit.Items.Add(miSelectAll);
 
             System.Windows.Controls.MenuItem miDeselectAll = new System.Windows.Controls.MenuItem();
-            string deselectAllHeader = T.Localize(TaggerLibCSharp.Resource1.deselect_all_files);
+            string deselectAllHeader = T.sd(TaggerLibCSharp.Resource1.deselect_all_files);
             miDeselectAll.Header = deselectAllHeader;
             // This item is added before its click handler is attached, unlike the two above. That
             // is harmless because no click can arrive while this method runs.
@@ -462,7 +462,7 @@ public static partial class mainSplit3
     /// initTabbleElementData.
     /// </summary>
     [System.Serializable]
-    internal class SearchFpClosure : OptimizedClosures.FSharpFunc<T.phTabble, T.GroundFloorTabble, bool, TaggerLibCSharp.wnd_file_panel, FSharpOption<Misc.ctToHighlight>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<T.userData, FSharpFunc<T.initTabbleElementData, FSharpAsync<Unit>>>>>
+    internal class SearchFpClosure : OptimizedClosures.FSharpFunc<T.phTabble, T.TabOrigin, bool, TaggerLibCSharp.wnd_file_panel, FSharpOption<Misc.ctToHighlight>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<T.userData, FSharpFunc<T.initTabbleElementData, FSharpAsync<Unit>>>>>
     {
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         internal SearchFpClosure()
@@ -470,7 +470,7 @@ public static partial class mainSplit3
         }
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public override FSharpFunc<Misc.reset_file_filter, FSharpFunc<T.userData, FSharpFunc<T.initTabbleElementData, FSharpAsync<Unit>>>> Invoke(T.phTabble ak, T.GroundFloorTabble htwa, bool save_undo_info, TaggerLibCSharp.wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight)
+        public override FSharpFunc<Misc.reset_file_filter, FSharpFunc<T.userData, FSharpFunc<T.initTabbleElementData, FSharpAsync<Unit>>>> Invoke(T.phTabble ak, T.TabOrigin htwa, bool save_undo_info, TaggerLibCSharp.wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight)
         {
             // Passes this along so the second stage can still reach the first-stage closure.
             return new ActivateSearchFpFunc2(this, ak, htwa, save_undo_info, fp, ctToHighlight);
@@ -490,7 +490,7 @@ public static partial class mainSplit3
         
         public T.phTabble tabble;
         
-        public T.GroundFloorTabble htwa;
+        public T.TabOrigin htwa;
         
         public bool save_undo_info;
         
@@ -499,7 +499,7 @@ public static partial class mainSplit3
         public FSharpOption<Misc.ctToHighlight> ctToHighlight;
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        internal ActivateSearchFpFunc2(SearchFpClosure activateSearchClosure, T.phTabble tabble, T.GroundFloorTabble htwa, bool save_undo_info, TaggerLibCSharp.wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight)
+        internal ActivateSearchFpFunc2(SearchFpClosure activateSearchClosure, T.phTabble tabble, T.TabOrigin htwa, bool save_undo_info, TaggerLibCSharp.wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight)
         {
             // Stores the five first-stage arguments unchanged. save_undo_info and ctToHighlight
             // are kept as given, and ctToHighlight may be None.

@@ -36,7 +36,7 @@ public static partial class mainSplit3
 
             Tabbles_decl.phTabble tabble = this.tabble;
 
-            Tabbles_decl.GroundFloorTabble htwa = this.htwa;
+            Tabbles_decl.TabOrigin htwa = this.htwa;
 
             bool save_undo_info = this.save_undo_info;
 
@@ -163,7 +163,7 @@ public static partial class mainSplit3
                 // delete is started.
                 if (tailOrNull.TailOrNull == null)
                 {
-                    popup.showPopup3(Localize(Resource1.error), Localize(Resource1.you_havent), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, mainSplit3.drj.ykx);
+                    popup.showPopup3(sd(Resource1.error), sd(Resource1.you_havent), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, mainSplit3.drj.ykx);
 
                     return DefaultAsyncBuilder.Zero();
                 }
@@ -378,7 +378,7 @@ public static partial class mainSplit3
 
                 string message = ((Exception)(object)ex2).Message;
 
-                popup.showPopup3(Localize(Resource1.infoShort), message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, mainSplit3.NoOpAsyncA.NoOpAsyncAInstance);
+                popup.showPopup3(sd(Resource1.infoShort), message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, mainSplit3.NoOpAsyncA.NoOpAsyncAInstance);
             }
             catch (Exception obj3)
             {
@@ -516,7 +516,7 @@ public static partial class mainSplit3
                 return;
             }
 
-            popup.showPopup3(Localize(Resource1.infoShort), Localize(Resource1.couldNotInitializeGlobalAltC), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, mainSplit3.NoOpAsyncB.NoOpAsyncBInstance);
+            popup.showPopup3(sd(Resource1.infoShort), sd(Resource1.couldNotInitializeGlobalAltC), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, mainSplit3.NoOpAsyncB.NoOpAsyncBInstance);
 
             // After a failed registration the setting is switched off, so later activate and
             // deactivate events skip both handlers instead of repeating the error popup.

@@ -11,7 +11,6 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Linq;
 using PdfiumViewer;
-using TaggerDecl;
 using TaggerLibCSharp;
 using static Misc;
 

@@ -107,7 +107,7 @@ public static partial class mainSplit3
       // Background() runs first, and only when it completes does CriticalSectionAsync take the
       // lock. Swapping the order would run the closing work before the switch away from the
       // calling thread.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new CriticalSectionAsync(fp);
       return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindThenStart(computation, binder));
     }
@@ -321,14 +321,14 @@ public static partial class mainSplit3
   /// desktop search.
   /// </summary>
   [global::System.Serializable]
-  internal sealed class SearchDesktopActivator : OptimizedClosures.FSharpFunc<FSharpOption<string>, logicalTabbleWithInitData, GroundFloorTabble, FSharpOption<ctToHighlight>, userData, FSharpAsync<Unit>>
+  internal sealed class SearchDesktopActivator : OptimizedClosures.FSharpFunc<FSharpOption<string>, logicalTabbleWithInitData, TabOrigin, FSharpOption<ctToHighlight>, userData, FSharpAsync<Unit>>
   {
     [DebuggerNonUserCode]
     internal SearchDesktopActivator() : base()
     {
     }
 
-    public override FSharpAsync<Unit> Invoke(FSharpOption<string> mPrefillSearch, logicalTabbleWithInitData ak, GroundFloorTabble htwa, FSharpOption<ctToHighlight> ctToHighlight, userData uid)
+    public override FSharpAsync<Unit> Invoke(FSharpOption<string> mPrefillSearch, logicalTabbleWithInitData ak, TabOrigin htwa, FSharpOption<ctToHighlight> ctToHighlight, userData uid)
     {
       return mainRec.activateSearchDesktop(mPrefillSearch, ak, htwa, ctToHighlight, uid);
     }
@@ -341,7 +341,7 @@ public static partial class mainSplit3
   /// three. This lets fillHistoryMenu supply the filter, user and init data per entry.
   /// </summary>
   [global::System.Serializable]
-  internal sealed class SearchFpActivatorFactory : OptimizedClosures.FSharpFunc<phTabble, GroundFloorTabble, bool, wnd_file_panel, FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>
+  internal sealed class SearchFpActivatorFactory : OptimizedClosures.FSharpFunc<phTabble, TabOrigin, bool, wnd_file_panel, FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>
   {
     [DebuggerNonUserCode]
     internal SearchFpActivatorFactory() : base()
@@ -349,7 +349,7 @@ public static partial class mainSplit3
     }
 
     [DebuggerNonUserCode]
-    public override FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>> Invoke(phTabble ak, GroundFloorTabble htwa, bool save_undo_info, wnd_file_panel fp, FSharpOption<ctToHighlight> ctToHighlight)
+    public override FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>> Invoke(phTabble ak, TabOrigin htwa, bool save_undo_info, wnd_file_panel fp, FSharpOption<ctToHighlight> ctToHighlight)
     {
       return new SearchFpActivator(this, ak, htwa, save_undo_info, fp, ctToHighlight);
     }
@@ -365,7 +365,7 @@ public static partial class mainSplit3
 
     public phTabble ak;
 
-    public GroundFloorTabble htwa;
+    public TabOrigin htwa;
 
     public bool save_undo_info;
 
@@ -374,7 +374,7 @@ public static partial class mainSplit3
     public FSharpOption<ctToHighlight> ctToHighlight;
 
     [DebuggerNonUserCode]
-    internal SearchFpActivator(SearchFpActivatorFactory parent, phTabble ak, GroundFloorTabble htwa, bool save_undo_info, wnd_file_panel fp, FSharpOption<ctToHighlight> ctToHighlight) : base()
+    internal SearchFpActivator(SearchFpActivatorFactory parent, phTabble ak, TabOrigin htwa, bool save_undo_info, wnd_file_panel fp, FSharpOption<ctToHighlight> ctToHighlight) : base()
     {
       this.Parent = parent;
       this.ak = ak;
@@ -389,7 +389,7 @@ public static partial class mainSplit3
       // The fields are copied to locals before the call. The five captured values are fixed when
       // the factory runs, while rf, uid and dat arrive only at this later call.
       phTabble ak = this.ak;
-      GroundFloorTabble htwa = this.htwa;
+      TabOrigin htwa = this.htwa;
       bool save_undo_info = this.save_undo_info;
       wnd_file_panel fp = this.fp;
       FSharpOption<ctToHighlight> ctToHighlight = this.ctToHighlight;

@@ -63,7 +63,7 @@ public static partial class mainSplit3
     /// </summary>
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.CleanupDelayWrapper(this.cleanupCode);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindAsyncStep5(computation, binder));
     }
@@ -364,7 +364,7 @@ public static partial class mainSplit3
     /// </summary>
     public override FSharpAsync<Unit> Invoke(Unit _arg19)
     {
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.CleanupThenEmptyAsync(this.cleanupCode);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindComputationAsync(computation, binder));
     }

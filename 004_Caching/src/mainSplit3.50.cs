@@ -46,8 +46,8 @@ public static partial class mainSplit3
           opensFolder = pts != null && pts.Item.Tag == 1;
         }
         text2 = opensFolder
-          ? Tabbles_decl.Localize(Resource1.open_folder)
-          : Tabbles_decl.Localize(Resource1.combine_tabble2);
+          ? Tabbles_decl.sd(Resource1.open_folder)
+          : Tabbles_decl.sd(Resource1.combine_tabble2);
       }
       wnd_drag_explan wndDragAtb = this.Panel.wnd_drag_atb;
       // The text is set after Show, so the window is already visible when its wording changes.

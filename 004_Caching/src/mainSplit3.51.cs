@@ -189,7 +189,7 @@ public static partial class mainSplit3
                         // was detached and nothing is stored or tagged.
                         if (cts.TailOrNull == null)
                         {
-                            popup.showPopup(Localize(infoLong), Localize(diskDetachedOperationNotCompleted), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+                            popup.showPopup(sd(infoLong), sd(diskDetachedOperationNotCompleted), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
                             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                         }
                         else

@@ -87,7 +87,7 @@ public static partial class mainSplit3
         {
           // Empty text gets the same message as unrecognised text, but through the plain popup
           // instead of the error-coloured one.
-          popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.droppednr), (FSharpList<Tuple<string, FSharpAsync<Unit>>>) FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+          popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.droppednr), (FSharpList<Tuple<string, FSharpAsync<Unit>>>) FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
           computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         else if (mainSplit2.testo_è_un_indirizzo_internet(data2))
@@ -98,7 +98,7 @@ public static partial class mainSplit3
         }
         else
         {
-          popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.droppednr), (FSharpList<Tuple<string, FSharpAsync<Unit>>>) FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, (string) null, (FSharpList<phTag>) FSharpList<phTag>.Empty, mainSplit3.DropErrorPopupCallback.Instance);
+          popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.droppednr), (FSharpList<Tuple<string, FSharpAsync<Unit>>>) FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, (string) null, (FSharpList<phTag>) FSharpList<phTag>.Empty, mainSplit3.DropErrorPopupCallback.Instance);
           computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
       }

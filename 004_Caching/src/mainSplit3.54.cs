@@ -256,7 +256,7 @@ public static partial class mainSplit3
 
 			// The layout step runs only after Dispatch completes, so the state reset and handlers
 			// above are in place before column widths and window position are applied.
-			FSharpAsync<Unit> dispatched = Tabbles_decl.Dispatch();
+			FSharpAsync<Unit> dispatched = Tabbles_decl.disp();
 			FSharpFunc<Unit, FSharpAsync<Unit>> layout = new PanelLayoutAsync(filePanel, uid, defText);
 			return AsyncPrimitives.MakeAsync<Unit>(new BindComputation3(dispatched, layout));
 		}

@@ -134,7 +134,7 @@ public static partial class mainSplit3
 			Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new GotFocusSubscriber(searchBox), new GotFocusUnsubscriber(searchBox), RoutedEventHandlerFactory3.Instance).AddHandler(new RoutedEventHandler(new ShowSearchOptionHandler(FilePanel).Invoke));
 			// The localized text is computed once and shared by the text-changed handler and, as
 			// defText, by the final show step.
-			string text = Localize(search_tabbles_2);
+			string text = sd(search_tabbles_2);
 			searchBox = FilePanel.txt_search;
 			Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<TextChangedEventHandler, TextChangedEventArgs>(new TextChangedSubscriber(searchBox), new TextChangedUnsubscriber(searchBox), TextChangedHandlerFactory.Instance).AddHandler(new TextChangedEventHandler(new SearchTextChangedHandler(FilePanel, text).Invoke));
 			// The preview pane is cleared before the jump-list step begins; the steps run one

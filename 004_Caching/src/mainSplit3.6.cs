@@ -129,7 +129,7 @@ public static partial class mainSplit3
       }
 
       // The popup lists no buttons and no tags; its only callback is the empty action.
-      popup.showPopup3(Tabbles_decl.Localize(Resource1.error), Tabbles_decl.Localize(Resource1.diskDetachedOperationNotCompleted), FSharpList<Tuple<string, FSharpAsync<FSharpUnit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, EmptyAction.EmptyActionInstance);
+      popup.showPopup3(Tabbles_decl.sd(Resource1.error), Tabbles_decl.sd(Resource1.diskDetachedOperationNotCompleted), FSharpList<Tuple<string, FSharpAsync<FSharpUnit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, EmptyAction.EmptyActionInstance);
 
       // Zero finishes the async with unit and performs no further work.
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -341,7 +341,7 @@ public static partial class mainSplit3
       else if (Misc.clipboardTabbles.l.IsEmpty)
       {
         // Nothing usable is on either clipboard, so the user is told why the paste did nothing.
-        popup.showPopup3(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.the_clip_does_not_3), FSharpList<Tuple<string, FSharpAsync<FSharpUnit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, EmptyClipboardAction.EmptyClipboardInstance);
+        popup.showPopup3(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.the_clip_does_not_3), FSharpList<Tuple<string, FSharpAsync<FSharpUnit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, EmptyClipboardAction.EmptyClipboardInstance);
 
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
@@ -359,7 +359,7 @@ public static partial class mainSplit3
         // tags can go under only one parent.
         if (!akas.Tail.IsEmpty)
         {
-          popup.showPopup3(Tabbles_decl.Localize(Resource1.error), Tabbles_decl.Localize(Resource1.cannotPasteTabbleInto2), FSharpList<Tuple<string, FSharpAsync<FSharpUnit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, EmptyPasteAction.EmptyPasteInstance);
+          popup.showPopup3(Tabbles_decl.sd(Resource1.error), Tabbles_decl.sd(Resource1.cannotPasteTabbleInto2), FSharpList<Tuple<string, FSharpAsync<FSharpUnit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, EmptyPasteAction.EmptyPasteInstance);
 
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }

@@ -332,7 +332,7 @@ public static partial class mainSplit3
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit _arg29)
         {
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new RunCleanupAndZeroAsync(cleanupCode);
             return AsyncPrimitives.MakeAsync<Unit>((new BindAsyncActivation((computation), (binder))));
         }

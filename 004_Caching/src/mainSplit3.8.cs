@@ -14,7 +14,7 @@ public static partial class mainSplit3
         {
             // Dispatch completes before cleanupCode runs through the binder, so cleanup follows
             // both the rename and the dispatch.
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new RunCleanupAndZeroUnitAsync(cleanupCode);
             return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncContinuation2(computation, binder));
         }
@@ -268,7 +268,7 @@ public static partial class mainSplit3
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new CleanupThenZero2(cleanupCode);
             return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncDelayed(computation, binder));
         }

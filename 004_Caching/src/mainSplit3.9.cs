@@ -118,7 +118,7 @@ public static partial class mainSplit3
       // An F# None option is represented as null, so the popup is shown only for Some.
       if (str != null)
       {
-        popup.showPopup(Tabbles_decl.Localize(Resource1.infoLong), str.Value, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+        popup.showPopup(Tabbles_decl.sd(Resource1.infoLong), str.Value, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
       }
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
@@ -193,7 +193,7 @@ public static partial class mainSplit3
     public override FSharpAsync<Unit> Invoke(Unit _)
     {
       // Dispatch is awaited first, so cleanupCode runs only after it finishes.
-      FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
       return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStepAlt(dispatch, new CleanupAsyncStep(cleanupCode)));
     }
   }
@@ -258,17 +258,17 @@ public static partial class mainSplit3
       switch (removeResult.Tag)
       {
         case dbFunctionsWithTransactions.resultRemoveTabblesFromParent.Tags.RrtWorkspaceIsOnlyParent:
-          popup.showPopup(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.cannotRemoveFromParentBecauseWorkspaceIsTheOnlyParent2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+          popup.showPopup(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.cannotRemoveFromParentBecauseWorkspaceIsTheOnlyParent2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
           outcome = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
         // A missing tag and a missing parent share one message.
         case dbFunctionsWithTransactions.resultRemoveTabblesFromParent.Tags.RrtTabbleNotFound:
         case dbFunctionsWithTransactions.resultRemoveTabblesFromParent.Tags.RrtParentNotFound:
-          popup.showPopup(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.someTabbleDoesNotExistAnymore2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+          popup.showPopup(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.someTabbleDoesNotExistAnymore2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
           outcome = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
         case dbFunctionsWithTransactions.resultRemoveTabblesFromParent.Tags.RrtSharedTags:
-          popup.showPopup(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.cannotMoveSharedTags), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+          popup.showPopup(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.cannotMoveSharedTags), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
           outcome = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
         // Every tag not matched above is treated as RrtDone; a new result case would make this

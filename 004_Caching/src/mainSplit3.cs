@@ -60,7 +60,7 @@ public static partial class mainSplit3
           phTabble a = Misc.makePositive<userData>(this.aka.aeda, this.uid);
           // Both values are computed once, before the branch, so the panel search and the desktop
           // search get the same a and htwa.
-          GroundFloorTabble htwa = Misc.htwaOfAka(this.aka, this.mfp2);
+          TabOrigin htwa = Misc.htwaOfAka(this.aka, this.mfp2);
           FSharpAsync<Microsoft.FSharp.Core.Unit> unitAsync;
           // A null FSharpOption is None. Some means search inside that file panel with its filter
           // reset; None means search on the desktop.
@@ -286,7 +286,7 @@ public static partial class mainSplit3
     }
 
     [Serializable]
-    internal sealed class LtiWithHtwaTupler : FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, Tuple<Tabbles_decl.logicalTabbleWithInitData, GroundFloorTabble>>
+    internal sealed class LtiWithHtwaTupler : FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, Tuple<Tabbles_decl.logicalTabbleWithInitData, TabOrigin>>
     {
       internal LtiWithHtwaTupler()
       {
@@ -295,7 +295,7 @@ public static partial class mainSplit3
       /// <summary>
       /// Every lti is paired with Htwa_from_dialog, whatever its contents.
       /// </summary>
-      public override Tuple<Tabbles_decl.logicalTabbleWithInitData, GroundFloorTabble> Invoke(Tabbles_decl.logicalTabbleWithInitData lti) => new Tuple<Tabbles_decl.logicalTabbleWithInitData, GroundFloorTabble>(lti, GroundFloorTabble.Htwa_from_dialog);
+      public override Tuple<Tabbles_decl.logicalTabbleWithInitData, TabOrigin> Invoke(Tabbles_decl.logicalTabbleWithInitData lti) => new Tuple<Tabbles_decl.logicalTabbleWithInitData, TabOrigin>(lti, TabOrigin.Htwa_from_dialog);
 
       internal static readonly mainSplit3.LtiWithHtwaTupler Instance = new mainSplit3.LtiWithHtwaTupler();
     }
@@ -390,7 +390,7 @@ public static partial class mainSplit3
       {
         // Cleanup is bound after the async from Dispatch, so it waits for that to finish and is
         // skipped if it fails or is cancelled.
-        FSharpAsync<Microsoft.FSharp.Core.Unit> dispatched = Tabbles_decl.Dispatch();
+        FSharpAsync<Microsoft.FSharp.Core.Unit> dispatched = Tabbles_decl.disp();
         FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = new mainSplit3.CleanupThenZero(this.cleanupCode);
         return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>((FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>) new mainSplit3.ComputationBinder(dispatched, binder));
       }

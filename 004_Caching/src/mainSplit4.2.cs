@@ -3,12 +3,12 @@ using System.IO;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using ctInDbFormat = Sytador_decl.ctInDbFormat;
-using fileInDbFormat = Sytador_decl.fileInDbFormat;
-using phTag = Sytador_decl.phTag;
-using userData = Sytador_decl.userData;
-using logicalUrl = Sytador_decl.logicalUrl;
-using logicalGeneric = Sytador_decl.logicalGeneric;
+using ctInDbFormat = Tabbles_decl.ctInDbFormat;
+using fileInDbFormat = Tabbles_decl.fileInDbFormat;
+using phTag = Tabbles_decl.phTag;
+using userData = Tabbles_decl.userData;
+using logicalUrl = Tabbles_decl.logicalUrl;
+using logicalGeneric = Tabbles_decl.logicalGeneric;
 using tagResult = dbFunctionsWithTransactions.tagResult;
 
 public static partial class mainSplit4

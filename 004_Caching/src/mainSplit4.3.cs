@@ -186,11 +186,11 @@ public static partial class mainSplit4
                         phTag headOrDefault = fSharpList.HeadOrDefault;
                         // showPopup3 returns no async, so this step finishes at once through Zero
                         // after the popup is raised.
-                        popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.already_assoc5_2).Replace("(F)", ctName).Replace("(T)", headOrDefault.pgName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorNormal, this.ic, this.tabbles, mainSplit4.NoActionAsync.NoActionAsyncInstance);
+                        popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.already_assoc5_2).Replace("(F)", ctName).Replace("(T)", headOrDefault.pgName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorNormal, this.ic, this.tabbles, mainSplit4.NoActionAsync.NoActionAsyncInstance);
                         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     }
                 }
-                popup.showPopup3(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.already_assoc6_3).Replace("(F)", ctName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorNormal, this.ic, this.tabbles, mainSplit4.NoActionUnitAsync.NoActionUnitAsyncInstance);
+                popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.already_assoc6_3).Replace("(F)", ctName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorNormal, this.ic, this.tabbles, mainSplit4.NoActionUnitAsync.NoActionUnitAsyncInstance);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // The final argument is passed as null on purpose; this branch hands the popup work
@@ -392,11 +392,11 @@ public static partial class mainSplit4
                     if (fSharpList3.TailOrNull.TailOrNull == null)
                     {
                         headOrDefault2 = fSharpList3.HeadOrDefault;
-                        popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.already_assoc7_2).Replace("(T)", headOrDefault2.pgName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+                        popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.already_assoc7_2).Replace("(T)", headOrDefault2.pgName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
                         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     }
                 }
-                popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.already_assoc4_3), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+                popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.already_assoc4_3), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // Same one-tag test as above, but with the message pair used when
@@ -407,11 +407,11 @@ public static partial class mainSplit4
                 if (fSharpList3.TailOrNull.TailOrNull == null)
                 {
                     headOrDefault2 = fSharpList3.HeadOrDefault;
-                    popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.already_assoc10_2).Replace("(T)", headOrDefault2.pgName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+                    popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.already_assoc10_2).Replace("(T)", headOrDefault2.pgName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
             }
-            popup.showPopup(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.already_assoc11_2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+            popup.showPopup(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.already_assoc11_2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }

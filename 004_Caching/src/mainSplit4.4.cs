@@ -336,7 +336,7 @@ public static partial class mainSplit4
             // The label comes from the localized resource at the moment this step runs, so a
             // language change takes effect for popups built afterwards, not for ones already
             // built.
-            string testo = global::Tabbles_decl.Localize(global::TaggerLibCSharp.Resource1.addFurtherTabbles2);
+            string testo = global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.addFurtherTabbles2);
             global::System.Tuple<string, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> labelledAction = new global::System.Tuple<string, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>(testo, quickTagAction);
             // The tuple order is tags, icon, then label and action; whoever consumes it depends on
             // this order, so keep it in step with the type parameters.

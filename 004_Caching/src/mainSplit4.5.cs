@@ -306,7 +306,7 @@ public static partial class mainSplit4
                     string fiPath = folderName.fiPath;
                     // (F) and (T) in the localized text are replaced with the folder path and the
                     // tag name. The popup carries only the action tuple returned by the loader.
-                    popup.showPopup3(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.fold_msg_2_2).Replace("(F)", fiPath).Replace("(T)", singleTag.pgName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(action, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty), popupKind.PkNormal, Misc.popupColor.PopupColorNormal, image, tags, PopupNoActionSingle.SingleFolderNoAction);
+                    popup.showPopup3(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.fold_msg_2_2).Replace("(F)", fiPath).Replace("(T)", singleTag.pgName), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(action, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty), popupKind.PkNormal, Misc.popupColor.PopupColorNormal, image, tags, PopupNoActionSingle.SingleFolderNoAction);
                     // The popup is shown when this continuation runs. The returned async is just a
                     // completed Unit.
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -316,7 +316,7 @@ public static partial class mainSplit4
             string fiPath2 = folderName.fiPath;
             // This generic message fills in only (F). No tag is named because there is none, or
             // more than one.
-            popup.showPopup3(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.fold_msg_4_2).Replace("(F)", fiPath2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(action, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty), popupKind.PkNormal, Misc.popupColor.PopupColorNormal, image, tags, PopupNoActionMulti.MultiFolderNoAction);
+            popup.showPopup3(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.fold_msg_4_2).Replace("(F)", fiPath2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(action, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty), popupKind.PkNormal, Misc.popupColor.PopupColorNormal, image, tags, PopupNoActionMulti.MultiFolderNoAction);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }

@@ -47,8 +47,8 @@ public static partial class mainSplit4
                 // If the localized text lacks the "(F)" or "(T)" placeholder, Replace leaves it
                 // unchanged and the path or tag name simply does not appear.
                 popup.showPopup3(
-                    Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong),
-                    Tabbles_decl.Localize(TaggerLibCSharp.Resource1.fold_msg_1_2).Replace("(F)", folderPath).Replace("(T)", singleTag.pgName),
+                    Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong),
+                    Tabbles_decl.sd(TaggerLibCSharp.Resource1.fold_msg_1_2).Replace("(F)", folderPath).Replace("(T)", singleTag.pgName),
                     FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(button, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty),
                     Tabbles_decl.popupKind.PkNormal,
                     Misc.popupColor.PopupColorNormal,
@@ -64,8 +64,8 @@ public static partial class mainSplit4
             // null TailOrNull. Only the folder path is substituted then, and no tag is named.
             folderPath = folderName.fiPath;
             popup.showPopup3(
-                Tabbles_decl.Localize(TaggerLibCSharp.Resource1.infoLong),
-                Tabbles_decl.Localize(TaggerLibCSharp.Resource1.fold_msg_3_2).Replace("(F)", folderPath),
+                Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong),
+                Tabbles_decl.sd(TaggerLibCSharp.Resource1.fold_msg_3_2).Replace("(F)", folderPath),
                 FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(button, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty),
                 Tabbles_decl.popupKind.PkNormal,
                 Misc.popupColor.PopupColorNormal,

@@ -113,7 +113,7 @@ public static partial class mainSplit4
             // The localized template holds the placeholders "(F)" and "(T)", which become the file
             // name and the tag list. Replace swaps every occurrence. The popup is given an empty
             // list of extra actions, so it offers no further follow-ups.
-            popup.showPopup(Tabbles_decl.Localize(Resource1.undone), Tabbles_decl.Localize(Resource1.autoTaggingUndone_2).Replace("(F)", this.nome).Replace("(T)", this.tabblesStr), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>());
+            popup.showPopup(Tabbles_decl.sd(Resource1.undone), Tabbles_decl.sd(Resource1.autoTaggingUndone_2).Replace("(F)", this.nome).Replace("(T)", this.tabblesStr), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>());
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }
@@ -168,7 +168,7 @@ public static partial class mainSplit4
             // popup. It carries no tag name, unlike UrNoPermission.
             if (untagResultSingleFile is dbFunctionsWithTransactions.untagResultSingleFile._UrNoPermissionToUntagInGeneral)
             {
-                popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.untaggingNotDoneYouDontHavePermissionToUntagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.untaggingNotDoneYouDontHavePermissionToUntagFiles), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // Both permission failures return Zero before afterUntagTaggables runs. So when the
@@ -176,7 +176,7 @@ public static partial class mainSplit4
             if (untagResultSingleFile is dbFunctionsWithTransactions.untagResultSingleFile.UrNoPermission)
             {
                 string forWhichYouDontHavePermission = ((dbFunctionsWithTransactions.untagResultSingleFile.UrNoPermission)res)._tagForWhichYouDontHavePermission;
-                popup.showPopupNoLists(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.untaggingNotDoneInsufficientPermissions2).Replace("{T}", forWhichYouDontHavePermission), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.untaggingNotDoneInsufficientPermissions2).Replace("{T}", forWhichYouDontHavePermission), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // Any result other than the two permission failures counts as success. The follow-up

@@ -127,7 +127,7 @@ public static partial class mainSplit4
       {
         // The error popup carries no actions, no icon and no tags, and its close handler does
         // nothing.
-        popup.showPopup3(Localize(Resource1.error), Localize(Resource1.yourWindowsClipboardIsNotWorkingAtThisTime), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<phTag>.Empty, NoOpAction.NoOpActionInstance);
+        popup.showPopup3(sd(Resource1.error), sd(Resource1.yourWindowsClipboardIsNotWorkingAtThisTime), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<phTag>.Empty, NoOpAction.NoOpActionInstance);
       }
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
@@ -276,7 +276,7 @@ public static partial class mainSplit4
       // The localized template holds the placeholders "(F)" and "(T)"; for example "(F) tagged
       // with (T)" with nome "a.txt" and tabblesStr "Work" becomes "a.txt tagged with Work". A
       // placeholder missing from the template is left out silently.
-      popup.showPopup3(Localize(Resource1.oneClickTagging), Localize(Resource1.fileTaggedAuto_3).Replace("(F)", nome).Replace("(T)", tabblesStr), actions, popupKind.NewPkOneClickTaggingSingle(arg), Misc.popupColor.PopupColorOneClickTagging, FSharpOption<ImageSource>.Some(Icon), tabbles, NoOpUnitAction.NoOpUnitInstance);
+      popup.showPopup3(sd(Resource1.oneClickTagging), sd(Resource1.fileTaggedAuto_3).Replace("(F)", nome).Replace("(T)", tabblesStr), actions, popupKind.NewPkOneClickTaggingSingle(arg), Misc.popupColor.PopupColorOneClickTagging, FSharpOption<ImageSource>.Some(Icon), tabbles, NoOpUnitAction.NoOpUnitInstance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
   }

@@ -17,7 +17,7 @@ static partial class mainSplit4
         FSharpAsync<Unit> item =
             ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new LocateCtAction(uid, singoloCt));
         op_Append = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-            new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(Resource1.addFurtherTabbles2), item), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+            new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.addFurtherTabbles2), item), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
         FSharpList<Tuple<string, FSharpAsync<Unit>>> op_Append2;
         // Anything that is neither a URL nor a generic item is cast to CtFile. Adding another
         // ctInDbFormat case without updating this check would make the cast throw.
@@ -30,7 +30,7 @@ static partial class mainSplit4
             {
                 item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new LocateFileContinuation(uid, item2));
                 op_Append2 = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                    new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(Resource1.locateInTabbles), item),
+                    new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.locateInTabbles), item),
                     FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
             }
             else
@@ -59,7 +59,7 @@ static partial class mainSplit4
                 {
                     item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new OpenFileAction(item3));
                     op_Append3 = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                        new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(Resource1.open_), item),
+                        new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.open_), item),
                         FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
                 }
             }
@@ -85,8 +85,8 @@ static partial class mainSplit4
             Tabbles_decl.phTag headOrDefault = akStrL.HeadOrDefault;
             // The popup is shown right away, while this method runs, not when the returned async
             // is started. The returned Zero computation does nothing further.
-            popup.showPopup3(Tabbles_decl.Localize(Resource1.infoLong),
-                Tabbles_decl.Localize(Resource1.already_assoc8_2)
+            popup.showPopup3(Tabbles_decl.sd(Resource1.infoLong),
+                Tabbles_decl.sd(Resource1.already_assoc8_2)
                     .Replace("(F)", ctName).Replace("(T)", headOrDefault.pgName), op_Append4,
                 Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal, ic, tabbles, NoActionFunction.NoActionInstance);
 
@@ -94,8 +94,8 @@ static partial class mainSplit4
             // The generic message uses only "(F)".
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
-        popup.showPopup3(Tabbles_decl.Localize(Resource1.infoLong),
-            Tabbles_decl.Localize(Resource1.already_assoc9_2).Replace("(F)", ctName), op_Append4,
+        popup.showPopup3(Tabbles_decl.sd(Resource1.infoLong),
+            Tabbles_decl.sd(Resource1.already_assoc9_2).Replace("(F)", ctName), op_Append4,
             Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal, ic, tabbles, NoActionAltFunction.NoActionAltInstance);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
@@ -142,15 +142,15 @@ static partial class mainSplit4
         // repeated triggers for the same rule do not stack popups.
         if (ListModule.Filter<wnd_popup>(new PopupMatchesRuleFilter(rar), popupBeforeDb.g_visible_popups).TailOrNull == null)
         {
-            var words = Tabbles_decl.Localize(Resource1.filesTaggedAuto_6r);
+            var words = Tabbles_decl.sd(Resource1.filesTaggedAuto_6r);
             FSharpAsync<Unit> details = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(ClickHereDetailsAction.Instance);
             // The grouped popup offers only the "details" action and shows no tags.
             popup.showPopup3(
-                  Tabbles_decl.Localize(Resource1.oneClickTagging),
+                  Tabbles_decl.sd(Resource1.oneClickTagging),
                   words,
                   FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
                         new Tuple<string, FSharpAsync<Unit>>(
-                              Tabbles_decl.Localize(Resource1.clickHereForDetails_2r),
+                              Tabbles_decl.sd(Resource1.clickHereForDetails_2r),
                               details),
                         FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty),
                   Tabbles_decl.popupKind.PkOneClickTaggingGrouped,
@@ -168,14 +168,14 @@ static partial class mainSplit4
         FSharpList<Tuple<string, FSharpAsync<Unit>>> op_Append;
         FSharpAsync<Unit> item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new TagFileAction(arg, uid));
         op_Append = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-            new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(Resource1.tagVerb2), item),
+            new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.tagVerb2), item),
             FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
         FSharpList<Tuple<string, FSharpAsync<Unit>>> op_Append2;
         if (mainSplit1.gOneClickPopupShowLocateInTabbles)
         {
             item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new LocateAppliedRuleInTabbles(arg, uid));
             op_Append2 = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(Resource1.locateInTabbles), item),
+                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.locateInTabbles), item),
                 FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
         }
         else
@@ -187,7 +187,7 @@ static partial class mainSplit4
         {
             item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new LocateInExplorerAction(fiPath));
             op_Append3 = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(Resource1.locateExplorer), item),
+                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.locateExplorer), item),
                 FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
         }
         else
@@ -199,7 +199,7 @@ static partial class mainSplit4
         {
             item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(ShowHistoryAction.Instance);
             op_AppendHistory = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(Resource1.history), item),
+                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.history), item),
                 FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
         }
         else
@@ -218,7 +218,7 @@ static partial class mainSplit4
             {
                 item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new OpenAppliedFileAction(arg));
                 op_AppendOpen = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                    new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(Resource1.open_), item),
+                    new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.open_), item),
                     FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
             }
         }
@@ -230,14 +230,14 @@ static partial class mainSplit4
         item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(DisablePopupsAction.Instance);
         FSharpList<Tuple<string, FSharpAsync<Unit>>> op_Append5 =
             FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(Resource1.disableThesePopups),
+                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.disableThesePopups),
                     item), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
         FSharpList<Tuple<string, FSharpAsync<Unit>>> op_Append6;
         if (mainSplit1.gOneClickPopupShowCopyToClipboard)
         {
             item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CopyPathAction(fiPath));
             op_Append6 = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.Localize(Resource1.copypa), item),
+                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.copypa), item),
                 FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
         }
         else
@@ -253,8 +253,8 @@ static partial class mainSplit4
                     Operators.op_Append(op_AppendHistory, Operators.op_Append(op_Append6, op_Append5))))));
         // The popup kind carries the applied rule itself, so the window can tell this single-file
         // popup apart from grouped ones.
-        popup.showPopup3(Tabbles_decl.Localize(Resource1.oneClickTagging),
-            Tabbles_decl.Localize(Resource1.fileFCreated)
+        popup.showPopup3(Tabbles_decl.sd(Resource1.oneClickTagging),
+            Tabbles_decl.sd(Resource1.fileFCreated)
                 .Replace("(F)", nome), op_Append7,
             Tabbles_decl.popupKind.NewPkOneClickTaggingSingle(arg), Misc.popupColor.PopupColorOneClickTagging,
             FSharpOption<System.Windows.Media.ImageSource>.Some(ic),

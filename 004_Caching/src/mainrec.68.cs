@@ -16,7 +16,7 @@ public static partial class mainRec
         {
             // The Background step runs first so the panel check and the tag update that follow do
             // not run on the caller's thread.
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> next = new CheckFilePanelThenAddCt<TDp, TDict>(funThatThrowsIfYouLostAccessToThisFp, fp, ctToHighlight, thereIsAFolderInAtb, file_filter_untrimmed, dp, uid, aTabblesOfCtLower, ct);
             // The background step runs before the check-and-add step; reversing them would do the
             // panel check on the calling thread.

@@ -195,7 +195,7 @@ public static partial class mainRec
                 // pasting.
                 if (Misc.clipboardTabbles.l.TailOrNull == null)
                 {
-                    popup.showPopup(Tabbles_decl.Localize(Resource1.infoLong), Tabbles_decl.Localize(Resource1.clip_empty_2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+                    popup.showPopup(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.clip_empty_2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
                     // Zero is an async that does nothing and returns unit.
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
@@ -324,7 +324,7 @@ public static partial class mainRec
             System.Windows.Media.ImageSource ic = _arg100.Item1;
             // The icon writes are bound to run only after Dispatch completes. WPF elements can
             // only be changed from the thread that owns them.
-            FSharpAsync<Unit> element = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> element = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ShowIconFunc(wnd, ic);
             return AsyncPrimitives.MakeAsync<Unit>(new BindShowIconAsyncFunc(element, binder));
         }

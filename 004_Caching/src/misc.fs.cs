@@ -19,7 +19,7 @@ public static partial class Misc
         switch (condition.Tag)
         {
           case physicalTabbleWhere.Tags.PtwTaggableNameContains:
-            return Localize(Resource1.file_name_contains) + " " + ((physicalTabbleWhere.PtwTaggableNameContains)condition).Item1;
+            return sd(Resource1.file_name_contains) + " " + ((physicalTabbleWhere.PtwTaggableNameContains)condition).Item1;
           // ExtensionIs and ExtensionIsNot both fall through to the shared file-type text below.
           case physicalTabbleWhere.Tags.PtwExtensionIs:
             fileType = ((physicalTabbleWhere.PtwExtensionIs)condition).Item;
@@ -30,17 +30,17 @@ public static partial class Misc
           case physicalTabbleWhere.Tags.PtwDoesNotHaveTag:
             return ((physicalTabbleWhere.PtwDoesNotHaveTag)condition).Item1.pgName;
           case physicalTabbleWhere.Tags.PtwIsNotAnUrl:
-            return Localize(Resource1.String21);
+            return sd(Resource1.String21);
           default:
             // Remaining where-cases all get the generic "tagged" text.
-            return Localize(Resource1.tagged);
+            return sd(Resource1.tagged);
         }
         if (fileType is logicalFileType.LftFile)
         {
-          return Localize(Resource1.file_extension_is2) + " " + ((logicalFileType.LftFile)fileType).Item.lfeExt;
+          return sd(Resource1.file_extension_is2) + " " + ((logicalFileType.LftFile)fileType).Item.lfeExt;
         }
         // A non-file logical type can only be shown here as a folder.
-        return Localize(Resource1.is_a_folder);
+        return sd(Resource1.is_a_folder);
       }
       else
       {
@@ -49,8 +49,8 @@ public static partial class Misc
         {
           case physicalTabbleSet.Tags.PtsTag: return ((physicalTabbleSet.PtsTag)set).Item.pgName;
           case physicalTabbleSet.Tags.PtsFolder: return ((physicalTabbleSet.PtsFolder)set).Item.lfName;
-          case physicalTabbleSet.Tags.PtsIsUrl: return Localize(Resource1.String21);
-          default: return Localize(Resource1.tagged);
+          case physicalTabbleSet.Tags.PtsIsUrl: return sd(Resource1.String21);
+          default: return sd(Resource1.tagged);
         }
       }
     }
@@ -92,7 +92,7 @@ public static partial class Misc
           }
           else
           {
-            text = Localize(Resource1.folder);
+            text = sd(Resource1.folder);
           }
         }
         else if (condition.IsPtwTaggableNameContains)

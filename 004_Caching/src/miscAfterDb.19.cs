@@ -8,7 +8,7 @@ public static partial class MiscAfterDb {
 
 internal static FSharpAsync<Unit> ImportTagsWorkflow(
     FSharpFunc<Unit,FSharpAsync<Unit>> rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
-    WorkTask nextTask, FSharpFunc<WorkTask,FSharpAsync<Unit>> removeTaskFromWnd,
+    Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task,FSharpAsync<Unit>> removeTaskFromWnd,
     userData uid, userData ud, taskCreateTagsInBatch task) 
 { var builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
 FSharpFunc<Unit,FSharpAsync<Unit>> then(Converter<Unit,FSharpAsync<Unit>> f) {

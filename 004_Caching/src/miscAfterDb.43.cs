@@ -157,7 +157,7 @@ public static partial class MiscAfterDb {
       this.fi = fi;
     }
     public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar) {
-      FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.disp();
       FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> binder = new ReportAndResyncFile(uid, ta, curIndex, fi);
       return AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new AsyncBindUnit4(computation, binder));
     }
@@ -286,7 +286,7 @@ public static partial class MiscAfterDb {
       // without any message.
       if (ta.tarUserPressedApplyRule) {
         // The list of popup buttons is empty, so the popup has no action buttons attached.
-        popup.showPopup(Tabbles_decl.Localize(infoLong), Tabbles_decl.Localize(resyncCompleted2), FSharpList<global::System.Tuple<string, FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>.Empty);
+        popup.showPopup(Tabbles_decl.sd(infoLong), Tabbles_decl.sd(resyncCompleted2), FSharpList<global::System.Tuple<string, FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>.Empty);
       }
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
@@ -312,11 +312,11 @@ public static partial class MiscAfterDb {
   /// </summary>
   [global::System.Serializable]
   internal sealed class RemoveTaskThenNext : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
-    public WorkTask nextTask;
-    public FSharpFunc<WorkTask, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
+    public Tabbles_decl.task nextTask;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
     public taskResyncFiles ta;
     [global::System.Diagnostics.DebuggerNonUserCode]
-    internal RemoveTaskThenNext(WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd, taskResyncFiles ta) {
+    internal RemoveTaskThenNext(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd, taskResyncFiles ta) {
       this.nextTask = nextTask;
       this.removeTaskFromWnd = removeTaskFromWnd;
       this.ta = ta;
@@ -361,12 +361,12 @@ public static partial class MiscAfterDb {
   }
   [global::System.Serializable]
   internal sealed partial class NextTaskRemovalState : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
-    public WorkTask nextTask;
-    public FSharpFunc<WorkTask, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
+    public Tabbles_decl.task nextTask;
+    public FSharpFunc<Tabbles_decl.task, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
     public userData uid;
     public taskResyncFiles ta;
     [global::System.Diagnostics.DebuggerNonUserCode]
-    internal NextTaskRemovalState(WorkTask nextTask, FSharpFunc<WorkTask, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd, userData uid, taskResyncFiles ta) {
+    internal NextTaskRemovalState(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd, userData uid, taskResyncFiles ta) {
       this.nextTask = nextTask;
       this.removeTaskFromWnd = removeTaskFromWnd;
       this.uid = uid;

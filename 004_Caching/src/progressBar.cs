@@ -12,7 +12,7 @@ public static partial class progressBar
         // The window is created and shown from the dispatcher, since WPF controls must be built on
         // the UI thread.
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Tuple<bool, FSharpOption<a>>>>.FromConverter(unitVar =>
-            ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.Dispatch(), FSharpFunc<Unit, FSharpAsync<Tuple<bool, FSharpOption<a>>>>.FromConverter(_arg1 =>
+            ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<Tuple<bool, FSharpOption<a>>>>.FromConverter(_arg1 =>
         {
             var w = new TaggerLibCSharp.wnd_progress();
             if (customMessage != null)
@@ -71,7 +71,7 @@ public static partial class progressBar
                             finished.contents = true;
                             // Close must run on the UI thread that owns the window; the body
                             // itself runs in the background.
-                            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.Dispatch(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_arg3 =>
+                            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_arg3 =>
                             {
                                 w.Close();
                                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -136,7 +136,7 @@ public static partial class progressBar
     public static FSharpAsync<b> computeInBg<b>(FSharpOption<FSharpFunc<Unit, b>> onCancel, FSharpOption<string> msg, FSharpFunc<CancellationToken, FSharpAsync<b>> f)
     {
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<b>>.FromConverter(unitVar =>
-            ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.Dispatch(), FSharpFunc<Unit, FSharpAsync<b>>.FromConverter(_arg1 =>
+            ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<b>>.FromConverter(_arg1 =>
         {
             var w = new TaggerLibCSharp.wnd_progress();
             if (msg != null)
@@ -182,7 +182,7 @@ public static partial class progressBar
                             // Set before the dispatched Close so the Closing handler lets the
                             // window close and keeps the computed value.
                             finished.contents = true;
-                            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.Dispatch(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_arg3 =>
+                            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_arg3 =>
                             {
                                 w.Close();
                                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

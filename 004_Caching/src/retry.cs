@@ -34,13 +34,13 @@ public static partial class retry
     }
 
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static FSharpRef<FSharpOption<FSharpFunc<FSharpOption<Sytador_decl.userData>, FSharpAsync<bool>>>> gSaveDbBlocking
+    public static FSharpRef<FSharpOption<FSharpFunc<FSharpOption<Tabbles_decl.userData>, FSharpAsync<bool>>>> gSaveDbBlocking
     {
         get { return Caching.PopupHooks.SaveDbBlocking; }
     }
 
     [CompilationMapping(SourceConstructFlags.Value)]
-    public static FSharpRef<FSharpOption<FSharpFunc<string, FSharpFunc<string, FSharpFunc<FSharpList<Tuple<string, FSharpAsync<Unit>>>, FSharpFunc<Sytador_decl.popupKind, FSharpFunc<Misc.popupColor, FSharpFunc<FSharpOption<ImageSource>, FSharpFunc<FSharpList<Sytador_decl.phTag>, Unit>>>>>>>>> showPopup2
+    public static FSharpRef<FSharpOption<FSharpFunc<string, FSharpFunc<string, FSharpFunc<FSharpList<Tuple<string, FSharpAsync<Unit>>>, FSharpFunc<Tabbles_decl.popupKind, FSharpFunc<Misc.popupColor, FSharpFunc<FSharpOption<ImageSource>, FSharpFunc<FSharpList<Tabbles_decl.phTag>, Unit>>>>>>>>> showPopup2
     {
         get { return Caching.PopupHooks.ShowPopup; }
     }
@@ -58,7 +58,7 @@ public static partial class retry
         // The crash report is awaited before switching to the UI thread, so the shutdown or
         // restart cannot cut it off.
         return builder.Bind(first, Fun<Unit, FSharpAsync<Unit>>(_sent =>
-            builder.Bind(Sytador_decl.Dispatch(), Fun<Unit, FSharpAsync<Unit>>(_onUiThread =>
+            builder.Bind(Tabbles_decl.disp(), Fun<Unit, FSharpAsync<Unit>>(_onUiThread =>
             {
                 Misc.shutdown2(mode, true);
                 return builder.Zero();
@@ -82,7 +82,7 @@ public static partial class retry
          var part2 = builder.Delay(Fun<Unit, FSharpAsync<Unit>>(_u =>
               {
                   var s = "user aborted retrying sql: " + procName;
-                  var longDesc = Sytador_decl.stringOfException(ecc);
+                  var longDesc = Tabbles_decl.stringOfException(ecc);
                   var fix2 = Misc.sendSilentCrashIfEnoughTimePassed0(s, longDesc, true);
 
                   return ShutdownAfter(fix2, Misc.restartOrShutdown.RosShutdown);
@@ -91,7 +91,7 @@ public static partial class retry
          var part3 = builder.Delay(Fun<Unit, FSharpAsync<Unit>>(_u =>
               {
                   var s = "user aborted retrying sql: " + procName;
-                  var longDesc = Sytador_decl.stringOfException(ecc);
+                  var longDesc = Tabbles_decl.stringOfException(ecc);
                   var fix2 = Misc.sendSilentCrashIfEnoughTimePassed0(s, longDesc, true);
 
                   return ShutdownAfter(fix2, Misc.restartOrShutdown.RosRestart);
@@ -100,7 +100,7 @@ public static partial class retry
          var part2b = builder.Delay(Fun<Unit, FSharpAsync<Unit>>(_u =>
               {
                   var s = "user aborted retrying sql: " + procName;
-                  var longDesc = Sytador_decl.stringOfException(ecc);
+                  var longDesc = Tabbles_decl.stringOfException(ecc);
 
                   // saves db if not saved already
                   var fgsave = gSaveDbBlocking.contents;
@@ -110,7 +110,7 @@ public static partial class retry
                   // run.
                   if (ReferenceEquals(fgsave, null))
                   {
-                      Sytador_decl.fail2<Unit>("save db blocking not set");
+                      Tabbles_decl.fail2<Unit>("save db blocking not set");
                       computa = builder.Zero();
                   }
                   else
@@ -142,30 +142,30 @@ public static partial class retry
                       Fun<Exception, FSharpAsync<Unit>>(_ex => builder.Zero()))));
 
          // Buttons appear in list order: quit, restart, back to login, open log.
-         lh =  FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(new Tuple<string, FSharpAsync<Unit>>(Sytador_decl.Localize(TaggerLibCSharp.Resource1.quit), part2),
+         lh =  FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(TaggerLibCSharp.Resource1.quit), part2),
                                         FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                                            new Tuple<string, FSharpAsync<Unit>>(Sytador_decl.Localize(TaggerLibCSharp.Resource1.restartSytador), part3),
+                                            new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(TaggerLibCSharp.Resource1.restartSytador), part3),
                                             FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                                                new Tuple<string, FSharpAsync<Unit>>(Sytador_decl.Localize(TaggerLibCSharp.Resource1.quitAndBackToLogin), part2b),
+                                                new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(TaggerLibCSharp.Resource1.quitAndBackToLogin), part2b),
                                                 FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
-                                                  new Tuple<string, FSharpAsync<Unit>>(Sytador_decl.Localize(TaggerLibCSharp.Resource1.openLog), part4),
+                                                  new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(TaggerLibCSharp.Resource1.openLog), part4),
                                                     FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty))));
 
          // Only number 11001 selects the connection message. Any other number, or None, selects
          // the normal one.
          var isConnectError = !object.ReferenceEquals(sqlNumber, null) && sqlNumber.Value.Item1 == 11001;
          var message = isConnectError ?
-                         Sytador_decl.Localize(TaggerLibCSharp.Resource1.sqlServerErrorOccurredConnect) :
-                          Sytador_decl.Localize(TaggerLibCSharp.Resource1.sqlServerErrorOccurredNormal);
+                         Tabbles_decl.sd(TaggerLibCSharp.Resource1.sqlServerErrorOccurredConnect) :
+                          Tabbles_decl.sd(TaggerLibCSharp.Resource1.sqlServerErrorOccurredNormal);
 
          // The chosen action is not awaited here, and this method returns Zero after the call.
-         showPopup2Unboxed.Invoke(Sytador_decl.Localize(TaggerLibCSharp.Resource1.sqlError))
+         showPopup2Unboxed.Invoke(Tabbles_decl.sd(TaggerLibCSharp.Resource1.sqlError))
                      .Invoke(message)
                      .Invoke(lh)
-                     .Invoke(Sytador_decl.popupKind.PkNormal)
+                     .Invoke(Tabbles_decl.popupKind.PkNormal)
                      .Invoke(Misc.popupColor.PopupColorError)
                      .Invoke(null)
-                     .Invoke(FSharpList<Sytador_decl.phTag>.Empty);
+                     .Invoke(FSharpList<Tabbles_decl.phTag>.Empty);
 
          return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
@@ -176,7 +176,7 @@ public static partial class retry
           // rethrown with their original stack trace.
           if (error is NullReferenceException)
           {
-              Sytador_decl.fail2<Unit>("NullReferenceException  in handleError");
+              Tabbles_decl.fail2<Unit>("NullReferenceException  in handleError");
 
               return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
@@ -296,7 +296,7 @@ public static partial class retry
 
                     // Every attempt, retries included, awaits Background() before calling
                     // funcToCall.
-                    var part0 = Sytador_decl.Background();
+                    var part0 = Tabbles_decl.bg();
 
                     return builder.Bind(part0, Fun<Unit, FSharpAsync<Unit>>(unitVar2 =>
                         builder.TryWith(
@@ -323,7 +323,7 @@ public static partial class retry
                       // The loop only exits once res is set, so this branch is a guard.
                       if (res0 == null)
                       {
-                          var ret0 = Sytador_decl.fail2<T>("ljkfk4rn49f49fj");
+                          var ret0 = Tabbles_decl.fail2<T>("ljkfk4rn49f49fj");
                           return builder.Return(ret0);
                       }
 

@@ -194,7 +194,7 @@ public static partial class sqlServerInterop
         {
             // The Background computation is bound before the row is evaluated, so reading the row
             // and running its filters happens only after Background completes.
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> evaluate = new EvaluateCtFilters(searchInFileContent, patterns, patternsNeg, ctOfIdCtChePassaFiltri, dicCtPassesPatternServerSide, dicCtPassesPatternServerSideNeg, dicCtPassesOtherFilterServerSide, dicFilesCheMatchanoIlPattern_lower, dicFilesCheMatchanoIlPatternNeg_lower, allCtsInDbEvenIfTheyDontPassFilters, SourceRow);
             return AsyncPrimitives.MakeAsync<Unit>(new BindCtFilterStep(background, evaluate));
         }

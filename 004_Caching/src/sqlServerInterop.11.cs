@@ -23,7 +23,7 @@ public static partial class sqlServerInterop
 
         public override FSharpAsync<Unit> Invoke(Unit _arg33)
         {
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> collect = new CollectTagAssignment(idCtNelDbChePassanoIFiltri, tagAndWhos, Row);
             // The Background computation from Tabbles_decl runs first, and the row is collected
             // only after it completes.
@@ -243,7 +243,7 @@ public static partial class sqlServerInterop
 
         public override FSharpAsync<Unit> Invoke(int idCt)
         {
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             // Every CtProcessingState receives the same dictionaries and sets, and only idCt
             // differs from one instance to the next.
             FSharpFunc<Unit, FSharpAsync<Unit>> process = new CtProcessingState(ctOfIdCtChePassaFiltri, tabbleOfIdTag, tabbleWithInitDataOfTabble, commentsOfIdCt, tagInfoOfIdCt, ctInfoOfCtLowerThatPassesFilters, allCtsThatPassFiltersToOutput, allCtsThatPassFiltersInDbLower, idCt);

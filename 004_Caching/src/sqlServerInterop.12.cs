@@ -177,11 +177,11 @@ public static partial class sqlServerInterop
     }
 
     /// <summary>
-    /// Each candidate item first runs Tabbles_decl.Background() and only then its filter step.
+    /// Each candidate item first runs Tabbles_decl.bg() and only then its filter step.
     /// </summary>
     public override FSharpAsync<Unit> Invoke(ctInDbFormat ct)
     {
-      FSharpAsync<Unit> background = Tabbles_decl.Background();
+      FSharpAsync<Unit> background = Tabbles_decl.bg();
       // This step captures the item together with the shared filter settings and output
       // collections.
       FSharpFunc<Unit, FSharpAsync<Unit>> filterStep = new FileFilterContext(this.isGen, this.isNotUrl, this.isNotGen, this.extName, this.negExts, this.isUrlIsOpen, this.isAFolderIsOpen, this.isNotAFolderIsOpen, this.patterns, this.patternsNeg, this.dicFilesCheMatchanoIlPattern_lower, this.allCtsInDbEvenIfTheyDontPassFilters, this.ctInfoOfCtLowerThatPassesFilters, this.allCtsThatPassFiltersToOutput, ct);

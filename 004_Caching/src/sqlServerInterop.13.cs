@@ -138,7 +138,7 @@ public static partial class sqlServerInterop
             // Dispatch runs before the next step, which receives fp_lblStatusBar, a WPF TextBlock;
             // WPF controls may only be touched from their owning thread, so this ordering must be
             // kept.
-            FSharpAsync<Unit> item = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> item = Tabbles_decl.disp();
             // dicFilesCheMatchanoIlPatternNeg_lower and the server-side pass dictionaries are not
             // forwarded here; the next step only gets the positive pattern dictionary.
             FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> item2 = 

@@ -197,7 +197,7 @@ public static partial class sqlServerInterop {
             // fp_lblStatusBar is a WPF TextBlock, and WPF elements may only be touched from the
             // thread that owns them. Moving filterFiles ahead of this bind would run it without
             // that switch.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             // Receives the same dictionary and table references as this object, not copies.
             // Changes made by the filter step are visible to every holder of them.
             FSharpFunc<Unit, FSharpAsync<sqlServerInterop.suggestedTabblesAndCts1>> filterFiles =

@@ -175,7 +175,7 @@ public static partial class sqlServerInterop
     }
 
     /// <summary>
-    /// Entry stage. It sets the status message, awaits Tabbles_decl.Background(), and then hands
+    /// Entry stage. It sets the status message, awaits Tabbles_decl.bg(), and then hands
     /// over to a new SearchRunner.
     /// </summary>
     internal sealed class QueryIndexStep : FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>>
@@ -248,8 +248,8 @@ public static partial class sqlServerInterop
             // This assignment happens as soon as Invoke is called, before backgroundSwitch runs.
             // WPF only allows a TextBlock to be changed from the thread that owns it, so the
             // assignment must stay ahead of the Background step.
-            fp_lblStatusBar.Text = Tabbles_decl.Localize(Resource1.queryingTheWindowsSearchIndex);
-            FSharpAsync<Unit> backgroundSwitch = Tabbles_decl.Background();
+            fp_lblStatusBar.Text = Tabbles_decl.sd(Resource1.queryingTheWindowsSearchIndex);
+            FSharpAsync<Unit> backgroundSwitch = Tabbles_decl.bg();
             // The argument order must match the SearchRunner constructor exactly. runner.Invoke is
             // called once per run of this async, after backgroundSwitch completes, so every run
             // gets its own myCollection.

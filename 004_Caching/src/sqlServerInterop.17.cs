@@ -34,8 +34,8 @@ public static partial class sqlServerInterop {
             // WPF controls have thread affinity, so this write must come before the switch to the
             // background thread below. Moved after it, the write would throw, because it would
             // then run off the dispatcher thread.
-            fp_lblStatusBar.Text = Tabbles_decl.Localize(Resource1.buildingFileList);
-            FSharpAsync<Unit> toBackground = Tabbles_decl.Background();
+            fp_lblStatusBar.Text = Tabbles_decl.sd(Resource1.buildingFileList);
+            FSharpAsync<Unit> toBackground = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> loadTables = new TablesLoadStarter(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp_lblStatusBar, searchInFileContent, openTags, isGen, isNotUrl, isNotGen, extName, negExts, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, originalCtsFromFolder, DataTables);
             // TablesLoadStarter only starts once Background has completed. It therefore begins on
             // a background thread and receives the same captured arguments unchanged.
@@ -109,7 +109,7 @@ public static partial class sqlServerInterop {
         public override FSharpAsync<suggestedTabblesAndCts1> Invoke(Unit unitVar) {
             // Switches to the UI dispatcher first, so that FileListBuilder can write the status
             // bar text from its Invoke.
-            FSharpAsync<Unit> toDispatcher = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> toDispatcher = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> buildFileList = new FileListBuilder(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp_lblStatusBar, searchInFileContent, openTags, isGen, isNotUrl, isNotGen, extName, negExts, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, originalCtsFromFolder, DataTables);
             return AsyncPrimitives.MakeAsync<suggestedTabblesAndCts1>(new AsyncBindStep4(toDispatcher, buildFileList));
         }
@@ -218,7 +218,7 @@ public static partial class sqlServerInterop {
         public override FSharpAsync<suggestedTabblesCalculationOutputIntermediate> Invoke(Unit unitVar) {
             // Switches to the background again before the suggestion computation, so that
             // calculation also runs off the dispatcher thread.
-            FSharpAsync<Unit> toBackground = Tabbles_decl.Background();
+            FSharpAsync<Unit> toBackground = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<suggestedTabblesCalculationOutputIntermediate>> compute = new SuggestionComputer(tabblesDirectlyAssociatedToSomeCt, dtAllTabblesIHaveAccessToWithInitData, dtTabbleIsChildOfTag, tabbleOfIdTag);
             return AsyncPrimitives.MakeAsync<suggestedTabblesCalculationOutputIntermediate>(new AsyncBindSuggestion(toBackground, compute));
         }
@@ -321,7 +321,7 @@ public static partial class sqlServerInterop {
         public override FSharpAsync<suggestedTabblesCalculationOutputIntermediate> Invoke(Unit unitVar) {
             // Switches to a background thread before the row loop starts, so building the
             // dictionary does not run on the dispatcher.
-            FSharpAsync<Unit> toBackground = Tabbles_decl.Background();
+            FSharpAsync<Unit> toBackground = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<suggestedTabblesCalculationOutputIntermediate>> buildLookup = new TabbleLookupBuilder(tabblesDirectlyAssociatedToSomeCt, DataTables);
             return AsyncPrimitives.MakeAsync<suggestedTabblesCalculationOutputIntermediate>(new AsyncBindLookup(toBackground, buildLookup));
         }

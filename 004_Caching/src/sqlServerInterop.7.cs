@@ -428,7 +428,7 @@ public static partial class sqlServerInterop
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit _arg1)
         {
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = sqlServerInterop.StartEmptyAsync.Instance;
             return AsyncPrimitives.MakeAsync<Unit>(new sqlServerInterop.BindAsyncContinuation(computation, binder));
         }
@@ -566,7 +566,7 @@ public static partial class sqlServerInterop
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit _arg6)
         {
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new sqlServerInterop.AddPassRowAsync(this.ctpassesList, this.row);
             return AsyncPrimitives.MakeAsync<Unit>(new sqlServerInterop.BindAsyncChain(computation, binder));
         }

@@ -99,7 +99,7 @@ public static partial class sqlServerInterop
       {
         // The row is added only after Background completes. An exception there skips the Add for
         // this row.
-        FSharpAsync<Unit> computation = Tabbles_decl.Background();
+        FSharpAsync<Unit> computation = Tabbles_decl.bg();
         FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new sqlServerInterop.NegPatternRowAdder(this.ctpassesListNeg, this.Row);
         sqlServerInterop.NegPatternBindRunner bindRunner = new sqlServerInterop.NegPatternBindRunner(computation, fSharpFunc);
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) bindRunner);
@@ -246,7 +246,7 @@ public static partial class sqlServerInterop
 
       public override FSharpAsync<Unit> Invoke(Unit _arg12)
       {
-        FSharpAsync<Unit> computation = Tabbles_decl.Background();
+        FSharpAsync<Unit> computation = Tabbles_decl.bg();
         FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new sqlServerInterop.OtherFilterRowAdder(this.ctpassesOtherList, this.Row);
         sqlServerInterop.OtherFilterBindRunner bindRunner = new sqlServerInterop.OtherFilterBindRunner(computation, fSharpFunc);
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) bindRunner);
@@ -388,7 +388,7 @@ public static partial class sqlServerInterop
       {
         // Unlike the pattern and filter handlers, there is no per-row check step here. Each
         // comment row is bound directly after Background.
-        FSharpAsync<Unit> computation = Tabbles_decl.Background();
+        FSharpAsync<Unit> computation = Tabbles_decl.bg();
         FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new sqlServerInterop.CommentRowAdder2(this.ccos, r);
         sqlServerInterop.CommentBindRunner bindRunner = new sqlServerInterop.CommentBindRunner(computation, fSharpFunc);
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) bindRunner);

@@ -170,7 +170,7 @@ public static partial class sqlServerInterop
         {
             // The matcher is bound after the Background computation, so the matcher's work runs in
             // whatever context that computation finishes in.
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> matcher = new PatternFileMatcher(searchInFileContent, dicFilesCheMatchanoIlPattern_lower, pn);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep(background, matcher));
         }
@@ -234,7 +234,7 @@ public static partial class sqlServerInterop
 
         public override FSharpAsync<Unit> Invoke(string pn)
         {
-            FSharpAsync<Unit> background = Tabbles_decl.Background();
+            FSharpAsync<Unit> background = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> matcher = new NegPatternFileMatcher(searchInFileContent, dicFilesCheMatchanoIlPatternNeg_lower, pn);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStepNeg(background, matcher));
         }

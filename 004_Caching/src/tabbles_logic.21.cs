@@ -47,7 +47,7 @@ public static partial class Tabbles_logic
       IList selectedItems = (IList) Globals.gWndRules.lbRules.SelectedItems;
       if (selectedItems.Count == 0)
       {
-        MessageBoxUtils.showWithOwner((Window) Globals.gWndRules, Localize(Resource1.noRuleSelected), Localize(Resource1.infoLong));
+        MessageBoxUtils.showWithOwner((Window) Globals.gWndRules, sd(Resource1.noRuleSelected), sd(Resource1.infoLong));
         // Returns an already completed async, so nothing is deleted or refreshed when the
         // selection is empty.
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

@@ -456,7 +456,7 @@ public static partial class Tabbles_logic
             // reached.
             if (mUid == null)
             {
-                FSharpAsync<Unit> a = Tabbles_decl.Dispatch();
+                FSharpAsync<Unit> a = Tabbles_decl.disp();
                 FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>> b = NoUserDataAfterDispatch.Instance;
                 return AsyncPrimitives.MakeAsync(new BindDispatchThenNoUserData(a, b));
             }
@@ -468,7 +468,7 @@ public static partial class Tabbles_logic
 
             // The splash text is set before the startResult check, so it reads "logged in" even
             // when that check then fails.
-            gSplashScreen.txt.Text = Tabbles_decl.Localize(Resource1.weAreLoggedIn);
+            gSplashScreen.txt.Text = Tabbles_decl.sd(Resource1.weAreLoggedIn);
 
             // This branch only runs after a login result exists. It reports through fail2 and then
             // still returns None, so callers get no user data rather than an exception from this
@@ -479,7 +479,7 @@ public static partial class Tabbles_logic
                 return AsyncPrimitives.MakeAsync(new ReturnUserDataOption(null));
             }
 
-            gSplashScreen.txt.Text = Tabbles_decl.Localize(Resource1.gettingYourDataAndDbVer);
+            gSplashScreen.txt.Text = Tabbles_decl.sd(Resource1.gettingYourDataAndDbVer);
 
             // The fetch uses the adbm and adbn values from the login result. Its outcome is handed
             // to AuthContinuation, which also keeps startResult for the next step.

@@ -22,7 +22,7 @@ public static partial class Tabbles_logic
         /// </summary>
         public override FSharpAsync<FSharpOption<TabbleResult>> Invoke(Unit unit)
         {
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<FSharpOption<TabbleResult>>> loadTabble = new LoadTabbleForPath(uid, pathFull, letter);
             return AsyncPrimitives.MakeAsync<FSharpOption<TabbleResult>>(new SequenceDispAndLoad(dispatch, loadTabble));
         }
@@ -310,7 +310,7 @@ public static partial class Tabbles_logic
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unit)
         {
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> next = LogDrivesCreated.Instance;
             return AsyncPrimitives.MakeAsync<Unit>(new BindDispThenLog(dispatch, next));
         }

@@ -470,8 +470,8 @@ public static partial class usersDialog
 
                 TaggerLibCSharp.MessageBoxUtils.showWithOwner(
                     (System.Windows.Window)Window,
-                    Tabbles_decl.Localize(TaggerLibCSharp.Resource1.yourLicenseKeyIsUsedByUserU.Replace("{U}", username)),
-                    Tabbles_decl.Localize(TaggerLibCSharp.Resource1.warning));
+                    Tabbles_decl.sd(TaggerLibCSharp.Resource1.yourLicenseKeyIsUsedByUserU.Replace("{U}", username)),
+                    Tabbles_decl.sd(TaggerLibCSharp.Resource1.warning));
 
                 usersDialog.licenseWasChangedAndNotAppliedAndDidntNotify.contents = false;
 

@@ -22,7 +22,7 @@ public static partial class usersDialog
       // Misc.getUid runs in the caller's context.
       Tabbles_decl.userData uid = Misc.getUid();
       // Switching to a background thread first keeps the database query off the UI thread.
-      FSharpAsync<Unit> computation = Tabbles_decl.Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<FSharpList<summarizeActivationKeysOfUsersResult>>> binder = (FSharpFunc<Unit, FSharpAsync<FSharpList<summarizeActivationKeysOfUsersResult>>>) new usersDialog.SummaryFetchAsync(this.Database, uid);
       return AsyncPrimitives.MakeAsync<FSharpList<summarizeActivationKeysOfUsersResult>>((FSharpFunc<AsyncActivation<FSharpList<summarizeActivationKeysOfUsersResult>>, AsyncReturn>) new usersDialog.SummaryAsyncBind(computation, binder));
     }
@@ -312,7 +312,7 @@ public static partial class usersDialog
     {
       // The result list arrives from a background thread, so the workflow switches back to the
       // dispatcher before touching the window.
-      FSharpAsync<Unit> computation = Tabbles_decl.Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new usersDialog.LoadUsersContinuation(this.Window, summ);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new usersDialog.BindUnitStep(computation, binder));
     }

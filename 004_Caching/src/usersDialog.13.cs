@@ -84,7 +84,7 @@ public static partial class usersDialog
         {
             // The box is owned by the dialog, so it stays in front of it; the message is shown
             // synchronously before the empty async is returned.
-            MessageBoxUtils.showWithOwner((Window)Owner, Tabbles_decl.Localize(Resource1.youAreNotSupervisor2), Tabbles_decl.Localize(Resource1.error));
+            MessageBoxUtils.showWithOwner((Window)Owner, Tabbles_decl.sd(Resource1.youAreNotSupervisor2), Tabbles_decl.sd(Resource1.error));
             // The message is shown when Invoke runs, not when the returned async is awaited; the
             // async itself does nothing.
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -132,8 +132,8 @@ public static partial class usersDialog
             // empty async.
             MessageBoxUtils.showWithOwner(
                 (Window)Owner,
-                Tabbles_decl.Localize(Resource1.someUsersYouTriedToModifyAreNotInYourOrg),
-                Tabbles_decl.Localize(Resource1.error)
+                Tabbles_decl.sd(Resource1.someUsersYouTriedToModifyAreNotInYourOrg),
+                Tabbles_decl.sd(Resource1.error)
             );
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
@@ -385,10 +385,10 @@ public static partial class usersDialog
 
         public override FSharpAsync<Tuple<int, int, int>> Invoke(Unit unitVar)
         {
-            // The database call runs only after Tabbles_decl.Background() completes, so the
+            // The database call runs only after Tabbles_decl.bg() completes, so the
             // blocking activateUserSubordinate call is sequenced after that step instead of
             // running at build time.
-            FSharpAsync<Unit> computation = Tabbles_decl.Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Tuple<int, int, int>>> binder = new ActivateSubordinateUser(UserCode, SerialCode, UserData, Entities);
             return AsyncPrimitives.MakeAsync(new AsyncBindActivation(computation, binder));
         }

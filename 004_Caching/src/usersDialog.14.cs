@@ -97,7 +97,7 @@ public static partial class usersDialog {
         public override FSharpAsync<Unit> Invoke(Misc.activationResult activResult){
             // Dispatch is bound before the result is handled, so the handling in
             // ActivationResultHandler2 runs only after Dispatch completes.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> next = new ActivationResultHandler2(ud, activResult);
             return AsyncPrimitives.MakeAsync(new BindAfterDisposeStep(dispatch, next));
         }
@@ -177,7 +177,7 @@ public static partial class usersDialog {
             MessageBoxResult result;
             // The box has a single OK button and its result is not read; the step always completes
             // with Zero whatever the user clicks.
-            result = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationKeyNotFreedOtherError), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.warning), null, MessageBoxButton.OK, true);
+            result = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationKeyNotFreedOtherError), Tabbles_decl.sd(TaggerLibCSharp.Resource1.warning), null, MessageBoxButton.OK, true);
             return (ExtraTopLevelOperators.DefaultAsyncBuilder.Zero());
         }
         /// <summary>
@@ -211,7 +211,7 @@ public static partial class usersDialog {
             MessageBoxResult result;
             // Same as the other-error step but with the no-internet text; the result is ignored
             // and the step completes with Zero.
-            result = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.Localize(TaggerLibCSharp.Resource1.activationKeyNotFreedInternet), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.warning), null, MessageBoxButton.OK, true);
+            result = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationKeyNotFreedInternet), Tabbles_decl.sd(TaggerLibCSharp.Resource1.warning), null, MessageBoxButton.OK, true);
             return (ExtraTopLevelOperators.DefaultAsyncBuilder.Zero());
         }
         /// <summary>
@@ -253,12 +253,12 @@ public static partial class usersDialog {
             if(flags.Item2){
                 // Dispatch is bound before the message box, so the warning is shown only after
                 // Dispatch completes.
-                dispatch = Tabbles_decl.Dispatch();
+                dispatch = Tabbles_decl.disp();
                 next = OtherErrorMessageStep.OtherErrorInstance;
                 return (AsyncPrimitives.MakeAsync(new BindDisposeStep(dispatch, next)));
             }
             if(flags.Item1){
-                dispatch = Tabbles_decl.Dispatch();
+                dispatch = Tabbles_decl.disp();
                 next = InternetErrorMessageStep.InternetErrorInstance;
                 return (AsyncPrimitives.MakeAsync(new BindWarningStep(dispatch, next)));
             }

@@ -101,18 +101,18 @@ public static partial class usersDialog
             switch (this.res.Tag)
             {
                 case 0:
-                    MessageBoxUtils.showWithOwner(this.w2, Sytador_decl.Localize(Resource1.changesApplied), Sytador_decl.Localize(Resource1.success));
+                    MessageBoxUtils.showWithOwner(this.w2, Tabbles_decl.sd(Resource1.changesApplied), Tabbles_decl.sd(Resource1.success));
                     // Only a fully applied batch clears this shared flag; any error leaves it as
                     // it was, so a pending licence change stays marked.
                     usersDialog.licenseWasChangedAndNotAppliedAndDidntNotify.contents = false;
                     value = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     break;
                 case 1:
-                    MessageBoxUtils.showWithOwner(this.w2, Sytador_decl.Localize(Resource1.youAreNotSupervisor2), Sytador_decl.Localize(Resource1.error));
+                    MessageBoxUtils.showWithOwner(this.w2, Tabbles_decl.sd(Resource1.youAreNotSupervisor2), Tabbles_decl.sd(Resource1.error));
                     value = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     break;
                 case 3:
-                    MessageBoxUtils.showWithOwner(this.w2, Sytador_decl.Localize(Resource1.youTriedToChangeUsersOfAGroupOfWhichYouAreNotAdmin), Sytador_decl.Localize(Resource1.error));
+                    MessageBoxUtils.showWithOwner(this.w2, Tabbles_decl.sd(Resource1.youTriedToChangeUsersOfAGroupOfWhichYouAreNotAdmin), Tabbles_decl.sd(Resource1.error));
                     value = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     break;
                 case 4:
@@ -122,15 +122,15 @@ public static partial class usersDialog
                     // The placeholder {U} is replaced before localization, so Localize receives
                     // the text that already holds the user name.
                     string value2 = Resource1.yourLicenseKeyIsUsedByUserU.Replace("{U}", item);
-                    MessageBoxUtils.showWithOwner(this.w2, Sytador_decl.Localize(value2), Sytador_decl.Localize(Resource1.error));
+                    MessageBoxUtils.showWithOwner(this.w2, Tabbles_decl.sd(value2), Tabbles_decl.sd(Resource1.error));
                     value = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     break;
                 case 5:
-                    MessageBoxUtils.showWithOwner(this.w2, Sytador_decl.Localize(Resource1.authenticationErrorWhileSettingActivationKey), Sytador_decl.Localize(Resource1.error));
+                    MessageBoxUtils.showWithOwner(this.w2, Tabbles_decl.sd(Resource1.authenticationErrorWhileSettingActivationKey), Tabbles_decl.sd(Resource1.error));
                     value = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     break;
                 default:
-                    MessageBoxUtils.showWithOwner(this.w2, Sytador_decl.Localize(Resource1.youTriedToAlterUserNotInYourOrganization), Sytador_decl.Localize(Resource1.error));
+                    MessageBoxUtils.showWithOwner(this.w2, Tabbles_decl.sd(Resource1.youTriedToAlterUserNotInYourOrganization), Tabbles_decl.sd(Resource1.error));
                     value = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     break;
             }
@@ -215,7 +215,7 @@ public static partial class usersDialog
         {
             // The message boxes below touch the window, so the flow first switches to the UI
             // thread through Dispatch before binding the message step.
-            FSharpAsync<Unit> computation = Sytador_decl.Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> part = new usersDialog.ShowUserUpdateResultMessage<c, d, e, f, g, h, i>(computeOrderedSytadorForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, w2, newUserNameEmail, res);
             return AsyncPrimitives.MakeAsync<Unit>(new usersDialog.BindComputationActivation(computation, part));
         }
@@ -327,7 +327,7 @@ public static partial class usersDialog
                 if (adcz != null)
                 {
                     string value = adcz.Value;
-                    Sytador_decl.userData uid = Misc.getUid();
+                    Tabbles_decl.userData uid = Misc.getUid();
                     FSharpAsync<Tuple<bool, bool>> deactivation = activation.disattivaLicenzaServerCentrale(FSharpOption<string>.Some(value), FSharpOption<string>.Some(uid.udUserName), item.adda);
                     // The two flags returned by the server call go to a shared handler, so the
                     // release outcome does not decide whether the result message is shown.
@@ -430,10 +430,10 @@ public static partial class usersDialog
 
         public FSharpOption<string> newUserNameEmail;
 
-        public Sytador_decl.userData ud;
+        public Tabbles_decl.userData ud;
 
         [DebuggerNonUserCode]
-        internal UserDataResultHandler(c computeOrderedSytadorForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2, FSharpList<string> usernames, FSharpOption<string> maybeNewSerial, FSharpOption<string> newPwd, FSharpOption<string> newUserNameEmail, Sytador_decl.userData ud)
+        internal UserDataResultHandler(c computeOrderedSytadorForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2, FSharpList<string> usernames, FSharpOption<string> maybeNewSerial, FSharpOption<string> newPwd, FSharpOption<string> newUserNameEmail, Tabbles_decl.userData ud)
         {
             this.computeOrderedSytadorForQuickFlat = computeOrderedSytadorForQuickFlat;
             this.size_quick_open = size_quick_open;

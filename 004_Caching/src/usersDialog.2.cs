@@ -39,7 +39,7 @@ public static partial class usersDialog
 
     /// <summary>
     /// Adds one directory user to the import checklist. ImportUserAsync2 binds it behind
-    /// Tabbles_decl.Dispatch(), and WPF lets only lbUsers' owning thread change its Items.
+    /// Tabbles_decl.disp(), and WPF lets only lbUsers' owning thread change its Items.
     /// </summary>
     [Serializable]
     internal sealed class AddUserItemAction : FSharpFunc<Unit, FSharpAsync<Unit>>
@@ -103,7 +103,7 @@ public static partial class usersDialog
         /// </summary>
         public override FSharpAsync<Unit> Invoke(activeDirUser us)
         {
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> addItem = new AddUserItemAction(wImport, us);
             return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncContinuation(dispatch, addItem));
         }

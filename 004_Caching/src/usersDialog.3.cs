@@ -26,7 +26,7 @@ public static partial class usersDialog
             builder.Delay(FSharpFunc<Unit, FSharpAsync<Tuple<int, int>>>.FromConverter(delayed =>
             {
               var q = Misc.getUid();
-              FSharpAsync<Unit> backg = Tabbles_decl.Background();
+              FSharpAsync<Unit> backg = Tabbles_decl.bg();
 
               // Switch to the background thread before the blocking stored procedure call.
               // Dispatch below returns to the UI thread before the result is built.
@@ -71,7 +71,7 @@ public static partial class usersDialog
           var errorAddUser = addResult.Item1;
           var errorNotSupervisor = addResult.Item2;
 
-          return builder.Bind(Tabbles_decl.Dispatch(), FSharpFunc<Unit, FSharpAsync<FSharpOption<Misc.importUserResult>>>.FromConverter(afterDispatch =>
+          return builder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<FSharpOption<Misc.importUserResult>>>.FromConverter(afterDispatch =>
           {
             Misc.importUserResult z;
             FSharpOption<Misc.importUserResult> z2;

@@ -29,7 +29,7 @@ public static partial class usersDialog
 
             // Dispatch is bound ahead of the import of this item, so the import of each checked
             // item runs only after it.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
 
             FSharpFunc<Unit, FSharpAsync<FSharpOption<importUserResult>>> continuation = new ImportCheckedUserAsync(this.usaEmail, item);
 
@@ -216,7 +216,7 @@ public static partial class usersDialog
         {
             // The result box is shown with the import window as owner, so it must run before that
             // window is closed below; shown after Close, it would lose its owner.
-            MessageBoxUtils.showWithOwner(this.wImport, this.str, Tabbles_decl.Localize(Resource1.importResult));
+            MessageBoxUtils.showWithOwner(this.wImport, this.str, Tabbles_decl.sd(Resource1.importResult));
 
             this.wImport.Close();
 
@@ -334,7 +334,7 @@ public static partial class usersDialog
         {
             // Each import result list is followed by a Dispatch step before the completion handler
             // runs, so that handler starts only after Dispatch has run.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
 
             // The result list from the import is passed on unchanged to the completion handler,
             // which keeps it for reporting.

@@ -60,8 +60,8 @@ public static partial class usersDialog
             string details = Tabbles_decl.stringOfException(comException);
             myLog.logPrint("active directory error: COMException " + details, null, false);
             MessageBoxUtils.showWithOwner(ownerWindow,
-                Tabbles_decl.Localize(Resource1.serverCouldNotBeContacted2),
-                Tabbles_decl.Localize(Resource1.error));
+                Tabbles_decl.sd(Resource1.serverCouldNotBeContacted2),
+                Tabbles_decl.sd(Resource1.error));
             // Re-enabled only after the message box returns, so the user can start another import
             // once the error has been read.
             ownerWindow.btnImportUsersFromActiveDir.IsEnabled = true;
@@ -112,8 +112,8 @@ public static partial class usersDialog
             string details = Tabbles_decl.stringOfException(serverDownException);
             myLog.logPrint("active directory error: System.DirectoryServices.AccountManagement.PrincipalServerDownException:  " + details, null, false);
             MessageBoxUtils.showWithOwner(ownerWindow,
-                Tabbles_decl.Localize(Resource1.serverCouldNotBeContacted2),
-                Tabbles_decl.Localize(Resource1.error));
+                Tabbles_decl.sd(Resource1.serverCouldNotBeContacted2),
+                Tabbles_decl.sd(Resource1.error));
             // As in the COM case, the import button becomes usable again only after the message
             // box is closed.
             ownerWindow.btnImportUsersFromActiveDir.IsEnabled = true;

@@ -307,7 +307,7 @@ public static partial class usersDialog
 		public override FSharpAsync<Unit> Invoke(Unit unitVar) {
 			// This shows a box owned by the users window, then returns a computation that has
 			// already completed, so whatever is bound after it continues straight away.
-			TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.youHaventSelectedAnyUser), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+			TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.sd(TaggerLibCSharp.Resource1.youHaventSelectedAnyUser), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
 			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
 
@@ -349,20 +349,20 @@ public static partial class usersDialog
 			// the default branch and show the not-a-supervisor text.
 			switch (res.Tag) {
 				case 1:
-					TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.someUsersYouTriedToModifyAreNotInYourOrg), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+					TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.sd(TaggerLibCSharp.Resource1.someUsersYouTriedToModifyAreNotInYourOrg), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
 					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 				case 2:
 					// Every branch, this one included, uses the same localized caption resource.
-					TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.selectedTagsCloned), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+					TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.sd(TaggerLibCSharp.Resource1.selectedTagsCloned), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
 					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 				case 3:
-					TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.noValidTagFoundInInput), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+					TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.sd(TaggerLibCSharp.Resource1.noValidTagFoundInInput), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
 					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 				case 4:
-					TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.noValidUserFoundInInput), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+					TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.sd(TaggerLibCSharp.Resource1.noValidUserFoundInInput), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
 					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 				default:
-					TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.youAreNotSupervisor2), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+					TaggerLibCSharp.MessageBoxUtils.showWithOwner(w2, Tabbles_decl.sd(TaggerLibCSharp.Resource1.youAreNotSupervisor2), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
 					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 		}
@@ -403,7 +403,7 @@ public static partial class usersDialog
 		public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.result_cloneTagsForSubordinateUsers res) {
 			// Dispatch runs first and the message box is shown only after it completes. Keep this
 			// order so the box is not raised before that step finishes.
-			FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+			FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
 			FSharpFunc<Unit, FSharpAsync<Unit>> showMessage = new CloneResultMessageAsync(w2, res);
 			// The result is captured now, but it is not shown until the returned computation is
 			// started and Dispatch has completed.

@@ -67,7 +67,7 @@ public static partial class usersDialog
             {
                 if (errorAddUser == 1)
                 {
-                    TaggerLibCSharp.MessageBoxUtils.showWithOwner(CreateSupervisorWindow, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+                    TaggerLibCSharp.MessageBoxUtils.showWithOwner(CreateSupervisorWindow, Tabbles_decl.sd(TaggerLibCSharp.Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
                     // Zero finishes the workflow without doing anything else; the create window
                     // stays open with its input intact.
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -76,14 +76,14 @@ public static partial class usersDialog
                 {
                     if (errorAddUser == 2)
                     {
-                        TaggerLibCSharp.MessageBoxUtils.showWithOwner(CreateSupervisorWindow, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+                        TaggerLibCSharp.MessageBoxUtils.showWithOwner(CreateSupervisorWindow, Tabbles_decl.sd(TaggerLibCSharp.Resource1.thereIsAlreadyAUserWithThatEmail), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
                         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     }
                     else
                     {
                         // This branch catches every remaining code combination, not just a
                         // non-supervisor result.
-                        TaggerLibCSharp.MessageBoxUtils.showWithOwner(CreateSupervisorWindow, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.onlySupervisorsCanCreateUsers2), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+                        TaggerLibCSharp.MessageBoxUtils.showWithOwner(CreateSupervisorWindow, Tabbles_decl.sd(TaggerLibCSharp.Resource1.onlySupervisorsCanCreateUsers2), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
                         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                     }
                 }
@@ -154,7 +154,7 @@ public static partial class usersDialog
             // The Dispatch computation is bound before the result handler, so none of the window,
             // search box or message box work in CloseAndRefreshUsers runs until Dispatch has
             // completed.
-            var dispatch = Tabbles_decl.Dispatch();
+            var dispatch = Tabbles_decl.disp();
             var handleResult = new CloseAndRefreshUsers<TComputeOrdered, TSizeQuickOpen, TInitCombo, TRebuildList, TKeyDownQuick, TContextMenu, TCreateTabble>(computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, UsersWindow, CreateSupervisorWindow, errorNotSupervisor, errorAddUser);
             return AsyncPrimitives.MakeAsync(new AsyncBindComputation(dispatch, handleResult));
         }
@@ -223,7 +223,7 @@ public static partial class usersDialog
             // message.
             if (password.Length == 0 || email.Length == 0)
             {
-                TaggerLibCSharp.MessageBoxUtils.showWithOwner(CreateSupervisorWindow, Tabbles_decl.Localize(TaggerLibCSharp.Resource1.emailAndPwdCannotBeEmpty), Tabbles_decl.Localize(TaggerLibCSharp.Resource1.error));
+                TaggerLibCSharp.MessageBoxUtils.showWithOwner(CreateSupervisorWindow, Tabbles_decl.sd(TaggerLibCSharp.Resource1.emailAndPwdCannotBeEmpty), Tabbles_decl.sd(TaggerLibCSharp.Resource1.error));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             else

@@ -13,7 +13,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using TaggerDecl;
 using TaggerLibCSharp;
 
 [CompilationMapping(SourceConstructFlags.Module)]
@@ -29,11 +28,11 @@ public static partial class usersDialog
     {
         get
         {
-            return Caching.UserDialogState.gThreadRebuildingUserList;
+            return Caching.UserDialogState.PendingCancellation;
         }
         set
         {
-            Caching.UserDialogState.gThreadRebuildingUserList = value;
+            Caching.UserDialogState.PendingCancellation = value;
         }
     }
 
@@ -45,7 +44,7 @@ public static partial class usersDialog
     {
         get
         {
-            return Caching.UserDialogState.groupsAltered;
+            return Caching.UserDialogState.SelectedUsers;
         }
     }
 
@@ -54,7 +53,7 @@ public static partial class usersDialog
     {
         get
         {
-            return Caching.UserDialogState.usernameEmailOriginal;
+            return Caching.UserDialogState.SelectedGroupName;
         }
     }
 
@@ -66,7 +65,7 @@ public static partial class usersDialog
     {
         get
         {
-            return Caching.UserDialogState.licenseWasChangedAndNotAppliedAndDidntNotify;
+            return Caching.UserDialogState.IsBusy;
         }
     }
 
@@ -75,7 +74,7 @@ public static partial class usersDialog
     {
         get
         {
-            return Caching.UserDialogState.nameOfLastSelectedUser;
+            return Caching.UserDialogState.FilterText;
         }
     }
 
@@ -84,7 +83,7 @@ public static partial class usersDialog
     {
         get
         {
-            return Caching.UserDialogState.handlerTextChangedLicenza;
+            return Caching.UserDialogState.TextChangedHandler;
         }
     }
 
@@ -271,14 +270,14 @@ public static partial class usersDialog
         if (error is COMException)
         {
             COMException comException = (COMException)error;
-            FSharpAsync<Unit> dispatchAsync = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatchAsync = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new ActiveDirectoryComErrorHandler(w2, comException);
             return AsyncPrimitives.MakeAsync(new AsyncBindFirst(dispatchAsync, continuation));
         }
         if (error is PrincipalServerDownException)
         {
             PrincipalServerDownException serverDownException = (PrincipalServerDownException)error;
-            FSharpAsync<Unit> dispatchAsync2 = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatchAsync2 = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> continuation2 = new ServerDownHandler(w2, serverDownException);
             return AsyncPrimitives.MakeAsync(new AsyncBindSecond(dispatchAsync2, continuation2));
         }

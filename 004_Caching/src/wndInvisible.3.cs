@@ -354,7 +354,7 @@ public static partial class wndInvisible
     }
 
     [Serializable]
-    internal sealed partial class CurriedHandlerFactory : FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>, FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>
+    internal sealed partial class CurriedHandlerFactory : FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>, FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>
     {
         [DebuggerNonUserCode]
         internal CurriedHandlerFactory()

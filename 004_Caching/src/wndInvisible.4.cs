@@ -5,13 +5,13 @@ using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 
 public static partial class wndInvisible {
   [Serializable]
-  internal sealed class CurriedHandlerFactory : FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>, 
-                      FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>> {
+  internal sealed class CurriedHandlerFactory : FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>, 
+                      FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>> {
     /// <summary>
     /// Turns the ref to an optional curried handler into the handler itself via
     /// MiscBeforeDb.callRef.
     /// </summary>
-    public override FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> Invoke(FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>> mf) {
+    public override FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> Invoke(FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>> mf) {
       return MiscBeforeDb.callRef(mf);
     }
     /// <summary>
@@ -111,13 +111,13 @@ public static partial class wndInvisible {
         // gactivateSearchDesktop is dereferenced through CurriedHandlerFactory only when Enter is
         // handled, so whichever handler is stored in the ref at that moment gets the search text,
         // the tabble, Htwa_from_dialog, no highlight and then uid.
-        FSharpAsync<Unit> computation = FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>, FSharpOption<string>>.InvokeFast(
-        (FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>, FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.GroundFloorTabble, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>)
+        FSharpAsync<Unit> computation = FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>, FSharpOption<string>>.InvokeFast(
+        (FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>, FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>)
         CurriedHandlerFactory.Instance, 
         gactivateSearchDesktop,
         FSharpOption<string>.Some(search_string),
         new Tabbles_decl.logicalTabbleWithInitData(tab, folder),
-        Tabbles_decl.GroundFloorTabble.Htwa_from_dialog, 
+        Tabbles_decl.TabOrigin.Htwa_from_dialog, 
         ctToHighlight).Invoke(uid);
 
         FSharpFunc<Unit, FSharpAsync<Unit>> binder = UnitAsyncFactory.Instance;

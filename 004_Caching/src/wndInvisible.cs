@@ -124,7 +124,7 @@ public static partial class wndInvisible
         {
             // The popup has no buttons and no tags, and its close action does nothing, so showing
             // it changes no state; it returns at once without waiting for the user.
-            popup.showPopup3(Localize(TaggerLibCSharp.Resource1.infoLong), this.msg, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty,
+            popup.showPopup3(sd(TaggerLibCSharp.Resource1.infoLong), this.msg, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty,
               popupKind.PkNormal, Misc.popupColor.PopupColorNormal, ic, FSharpList<phTag>.Empty, NoActionAsync.Instance);
 
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -260,7 +260,7 @@ public static partial class wndInvisible
             {
                 // Every "[1]" in the localized text is replaced with the disk's aavu value; if the
                 // text has no "[1]", the message is shown unchanged.
-                string msg = Localize(TaggerLibCSharp.Resource1.drive_detected).Replace("[1]", DiskInfo.aavu);
+                string msg = sd(TaggerLibCSharp.Resource1.drive_detected).Replace("[1]", DiskInfo.aavu);
 
                 // Wrapping the icon lookup in Delay means it does not start until the popup step
                 // itself runs, and never runs at startup.

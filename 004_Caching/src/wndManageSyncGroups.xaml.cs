@@ -163,7 +163,7 @@ public static partial class SyncHandlers {
         public override FSharpAsync<Unit> Invoke(Unit unit) {
             // The list box is touched only inside the continuation that runs after Dispatch
             // completes.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> clearAndLoad = new ClearAndLoadFolders(Window, uid, myUniqueId, folders);
             return AsyncPrimitives.MakeAsync<Unit>(new BindAfterDispose(dispatch, clearAndLoad));
         }
@@ -314,7 +314,7 @@ public static partial class SyncHandlers {
         public override FSharpAsync<Unit> Invoke(Unit unit) {
             // The sequence is Dispatch, then the last-call check, then reading the selection,
             // querying, checking again, Dispatch again, clearing, and adding one item per folder.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> refresh = new RefreshGroupFoldersStep(Window, uid, myUniqueId);
             return AsyncPrimitives.MakeAsync<Unit>(new BindAfterDisposeAlt(dispatch, refresh));
         }

@@ -9,8 +9,8 @@ namespace Caching
         /// A null FSharpOption is F# None, so no record is set at start; readonly fixes only the
         /// reference cell, whose Contents stay writable.
         /// </summary>
-        internal static readonly FSharpRef<FSharpOption<Sytador_decl.fileInDbFormat>> DbFileFormat = new FSharpRef<FSharpOption<Sytador_decl.fileInDbFormat>>((FSharpOption<Sytador_decl.fileInDbFormat>) null);
-        internal static readonly FSharpRef<FSharpList<Sytador_decl.phTag>> PendingTags = new FSharpRef<FSharpList<Sytador_decl.phTag>>(FSharpList<Sytador_decl.phTag>.Empty);
+        internal static readonly FSharpRef<FSharpOption<Tabbles_decl.fileInDbFormat>> DbFileFormat = new FSharpRef<FSharpOption<Tabbles_decl.fileInDbFormat>>((FSharpOption<Tabbles_decl.fileInDbFormat>) null);
+        internal static readonly FSharpRef<FSharpList<Tabbles_decl.phTag>> PendingTags = new FSharpRef<FSharpList<Tabbles_decl.phTag>>(FSharpList<Tabbles_decl.phTag>.Empty);
         internal static readonly FSharpRef<FSharpList<string>> PathList = new FSharpRef<FSharpList<string>>(FSharpList<string>.Empty);
         internal static readonly FSharpRef<FSharpList<string>> TagNames = new FSharpRef<FSharpList<string>>(FSharpList<string>.Empty);
         /// <summary>

@@ -128,7 +128,7 @@ namespace Caching
             IsReady = true;
             // Localized once at type init; being readonly, this text keeps that value for the life
             // of the process.
-            CanceledMessage = Tabbles_decl.Localize(TaggerLibCSharp.Resource1.canceled);
+            CanceledMessage = Tabbles_decl.sd(TaggerLibCSharp.Resource1.canceled);
             ActionButton = null;
             ScrollLimit = 15500d;
             ClipboardState = Tabbles_logic.clipboard.Cl_empty;

@@ -35,4 +35,16 @@ namespace Caching
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         internal static int Counter = default(int);
     }
+
+    internal static class ObjectExtensions
+    {
+        /// <summary>
+        /// handlerTextChangedLicenza: an edit of the activation key marks the license as changed
+        /// and not yet applied, so closing the dialog can warn about it.
+        /// </summary>
+        internal static void ibh(object sender, System.Windows.Controls.TextChangedEventArgs e)
+        {
+            UserDialogState.IsBusy.contents = true;
+        }
+    }
 }

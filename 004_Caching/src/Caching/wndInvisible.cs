@@ -43,7 +43,7 @@ namespace Caching
         /// case where no handler has been stored yet.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<logicalTabbleWithInitData, FSharpFunc<GroundFloorTabble, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>> QuickOpenHandler = new FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<logicalTabbleWithInitData, FSharpFunc<GroundFloorTabble, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>>(null);
+        internal static readonly FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<logicalTabbleWithInitData, FSharpFunc<TabOrigin, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>> QuickOpenHandler = new FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<logicalTabbleWithInitData, FSharpFunc<TabOrigin, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>>(null);
 
         /// <summary>
         /// Delay defers the body, so nothing runs when this class is initialised. Each start of

@@ -75,7 +75,7 @@ public override FSharpAsync<Unit> Invoke(FSharpList<String> fsw) {
 if( Microsoft.FSharp.Collections.SeqModule.Exists<String>(new DriveLetterMatchIgnoreCase(this.driveLetter), fsw) ) { return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
  // Background() is bound before DriveWatchStep runs, so the drive-type and IsReady checks happen
  // after that step rather than on the caller's thread.
- var new_arg = Tabbles_decl.Background();
+ var new_arg = Tabbles_decl.bg();
 FSharpFunc<Unit, FSharpAsync<Unit>> gen = new DriveWatchStep(this.Drive, this.path, this.driveLetter, fsw);
 return AsyncPrimitives.MakeAsync<Unit>(new BindUnitStep2(new_arg, gen));}}
 
@@ -127,7 +127,7 @@ internal DriveStartStep(DriveInfo dri){
 this.Drive = dri;}
 public override FSharpAsync<Unit> Invoke(Unit unitVar) {
  // Like StartWatcherForList, this binds Background() before any drive work is done.
- var new_arg = Tabbles_decl.Background();
+ var new_arg = Tabbles_decl.bg();
 FSharpFunc<Unit, FSharpAsync<Unit>> gen = new DriveRootStep(this.Drive);
 return AsyncPrimitives.MakeAsync<Unit>(new BindDriveStep(new_arg, gen));}}
 
