@@ -52,6 +52,63 @@ public static partial class SyncHandlers
 
         internal static readonly RoutedEventHandlerFactory Instance = new RoutedEventHandlerFactory();
     }
+    [Serializable]
+    internal sealed class ButtonClickAdder : FSharpFunc<System.Windows.RoutedEventHandler, Unit>
+    {
+        public Button eventTarget;
+
+        internal ButtonClickAdder(Button eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(System.Windows.RoutedEventHandler eventDelegate)
+        {
+            eventTarget.Click += eventDelegate;
+            return null;
+        }
+    }
+
+    [Serializable]
+    internal sealed class ButtonClickRemover : FSharpFunc<System.Windows.RoutedEventHandler, Unit>
+    {
+        public Button eventTarget;
+
+        internal ButtonClickRemover(Button eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(System.Windows.RoutedEventHandler eventDelegate)
+        {
+            eventTarget.Click -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// The "..." button: the folder the user picks goes into the folder box.
+    /// </summary>
+    [Serializable]
+    internal sealed class PickFolderClickHandler
+    {
+        public wndAddPathTranslationRuleItem Window;
+
+        public PickFolderClickHandler(wndAddPathTranslationRuleItem w)
+        {
+            this.Window = w;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            System.Windows.Forms.FolderBrowserDialog fbd = new System.Windows.Forms.FolderBrowserDialog();
+            if (fbd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            {
+                Window.txtFolder.Text = fbd.SelectedPath;
+            }
+        }
+    }
+
     [CompilationMapping(SourceConstructFlags.Closure)]
     [Serializable]
     internal sealed class CloseWindowOkHandler
@@ -382,9 +439,9 @@ public static partial class SyncHandlers
             // closes with it.
             Misc.setOwnerSafe(wndAddPathTranslationRuleItem, ManageGroupsWindow);
             Button element = wndAddPathTranslationRuleItem.btnPickFolder;
-            RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new oca(element), new ocb(element), ocd.abpm).AddHandler(new RoutedEventHandler(new oce(wndAddPathTranslationRuleItem).Invoke));
+            RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickAdder(element), new ButtonClickRemover(element), RoutedEventHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new PickFolderClickHandler(wndAddPathTranslationRuleItem).Invoke));
             element = wndAddPathTranslationRuleItem.btnOk;
-            RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ocf(element), new ocg(element), RoutedEventHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new CloseWindowOkHandler(wndAddPathTranslationRuleItem).Invoke));
+            RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickAdder(element), new ButtonClickRemover(element), RoutedEventHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new CloseWindowOkHandler(wndAddPathTranslationRuleItem).Invoke));
             bool? flag = wndAddPathTranslationRuleItem.ShowDialog();
             // The rule is saved only when the dialog returned true. That happens when OK is
             // pressed, through CloseWindowOkHandler; closing the window any other way leaves the

@@ -15,6 +15,14 @@ using TaggerLibCSharp;
 
 public static partial class SyncHandlers {
     internal sealed partial class AsyncBindUnitCompute : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+        internal AsyncBindUnitCompute(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
             return AsyncPrimitives.Bind<Unit, Unit>(ctxt, this.computation, this.binder);
         }

@@ -17,7 +17,7 @@ public static partial class SyncHandlers
             wnd.txtSearch.PreviewKeyDown += new System.Windows.Input.KeyEventHandler(new ReturnKeyHandler(uid, wnd).Invoke);
             wnd.txtSearch.TextChanged += new System.Windows.Controls.TextChangedEventHandler(new EmptySearchHandler(uid, wnd).Invoke);
             wnd.chkShowAutoRules.Checked += new RoutedEventHandler(new RebuildGroupsRoutedHandler(uid, wnd).Invoke);
-            wnd.chkShowAutoRules.Unchecked += new RoutedEventHandler(new UncheckedRebuildGroupsHandler(uid, wnd).Invoke);
+            wnd.chkShowAutoRules.Unchecked += new RoutedEventHandler(new RebuildGroupsRoutedHandler(uid, wnd).Invoke);
             Misc.setOwnerSafe(wnd, wndOwner);
             wnd.lbGroups.SelectionChanged += new System.Windows.Controls.SelectionChangedEventHandler(new GroupSelectionChangedHandler(wnd).Invoke);
             wnd.lblAddFolder.MouseLeftButtonDown += new System.Windows.Input.MouseButtonEventHandler(new AddRuleClickHandler(uid, wnd).Invoke);

@@ -19,10 +19,40 @@ using Microsoft.FSharp.Collections;
 public static partial class SyncHandlers {
 
     internal sealed partial class FoldersInGroupFromDb : FSharpFunc<tabblesEntities, FSharpAsync<FSharpList<getFoldersInSyncGroupResult>>> {
+        public Tabbles_decl.userData uid;
+        public SimpleListItem<getSyncGroupsOfUserResult> selectedGroupItem;
+
+        internal FoldersInGroupFromDb(Tabbles_decl.userData uid, SimpleListItem<getSyncGroupsOfUserResult> selectedGroupItem) {
+            this.uid = uid;
+            this.selectedGroupItem = selectedGroupItem;
+        }
+
         public override FSharpAsync<FSharpList<getFoldersInSyncGroupResult>> Invoke(tabblesEntities entities) {
             // Delay makes the loader run each time the returned async is started, with the
             // entities instance passed in here.
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<getFoldersInSyncGroupResult>>(new FolderListLoader(uid, selectedGroupItem, entities));
+        }
+    }
+
+    /// <summary>
+    /// Reads the folders of the selected sync group from the database.
+    /// </summary>
+    internal sealed class FolderListLoader : FSharpFunc<Unit, FSharpAsync<FSharpList<getFoldersInSyncGroupResult>>> {
+        public Tabbles_decl.userData uid;
+        public SimpleListItem<getSyncGroupsOfUserResult> selectedGroupItem;
+        public tabblesEntities entities;
+
+        internal FolderListLoader(Tabbles_decl.userData uid, SimpleListItem<getSyncGroupsOfUserResult> selectedGroupItem, tabblesEntities entities) {
+            this.uid = uid;
+            this.selectedGroupItem = selectedGroupItem;
+            this.entities = entities;
+        }
+
+        public override FSharpAsync<FSharpList<getFoldersInSyncGroupResult>> Invoke(Unit unitVar) {
+            int? noAuth = null;
+            FSharpList<getFoldersInSyncGroupResult> folders = ListModule.OfSeq(entities.getFoldersInSyncGroup(uid.udUserName, uid.udPassword, ref noAuth, selectedGroupItem.Data.name));
+            Misc.failIfNoAuth(noAuth);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(folders);
         }
     }
 

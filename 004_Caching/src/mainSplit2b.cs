@@ -1,7 +1,6 @@
 using System;
 using Microsoft.FSharp.Core;
 
-[assembly: System.Reflection.AssemblyVersionAttribute("6.0.1.0")]
 
 public static partial class mainSplit2b {
   /// <summary>

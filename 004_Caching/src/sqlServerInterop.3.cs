@@ -782,6 +782,22 @@ public static partial class sqlServerInterop
         {
             this.dts = dts;
         }
+
+        /// <summary>
+        /// The first table holds the files (fiPath, fiMachineName, fiOrg, fiIsDir and the idFile
+        /// that the tag rows refer to), the second one their tags (tagName, tagIdOwner, idFile).
+        /// Each file comes back once, in row order, with its tags in row order; a file without
+        /// tag rows gets an empty list.
+        /// </summary>
+        public override FSharpAsync<FSharpList<fileAndTags>> Invoke(Unit unitVar)
+        {
+            IEnumerable<global::System.Data.DataRow> fileRows = RuntimeHelpers.EnumerateFromFunctions<IEnumerator, global::System.Data.DataRow>(new RowEnumeratorFactory2(this.dts[0].Rows), MoveNextFunction.Instance, CurrentRowSelector.Instance);
+            List<fileWithId> files = fileRows.Select(r => new fileWithId(new fileInDbFormat((string)r["fiPath"], (string)r["fiMachineName"], (int)r["fiOrg"], (bool)r["fiIsDir"]), (int)r["idFile"])).ToList();
+            IEnumerable<global::System.Data.DataRow> tagRows = RuntimeHelpers.EnumerateFromFunctions<IEnumerator, global::System.Data.DataRow>(new RowEnumeratorSource(this.dts[1].Rows), MoveNextSelector.Instance, CurrentRowExtractor.Instance);
+            ILookup<int, tagWithIdFile> tagsOfFile = tagRows.Select(r => new tagWithIdFile((string)r["tagName"], (int)r["tagIdOwner"], (int)r["idFile"])).ToLookup(t => TagKeySelector.Instance.Invoke(t));
+            FSharpList<fileAndTags> ret = ListModule.OfSeq(files.Select(f => new fileAndTags(f.fidFile, ListModule.OfSeq(tagsOfFile[f.fidId].Select(t => new phTag(t.twiTagName, t.twiTagIdOwner))))));
+            return AsyncPrimitives.MakeAsync<FSharpList<fileAndTags>>(new FileTagsAsyncResult(ret));
+        }
     }
 
     /// <summary>
@@ -907,6 +923,21 @@ public static partial class sqlServerInterop
             this.fo = fo;
             this.dts = dts;
         }
+
+        /// <summary>
+        /// One item for each row of the first table, read by ctOfDataRow; with no table at all the
+        /// list is empty.
+        /// </summary>
+        public override FSharpAsync<FSharpList<ctInDbFormat>> Invoke(Unit unitVar)
+        {
+            if (this.dts.Length == 0)
+            {
+                return AsyncPrimitives.MakeAsync<FSharpList<ctInDbFormat>>(new CtInDbFormatAsyncResult(FSharpList<ctInDbFormat>.Empty));
+            }
+            IEnumerable<global::System.Data.DataRow> rows = RuntimeHelpers.EnumerateFromFunctions<IEnumerator, global::System.Data.DataRow>(new RowEnumeratorProvider(this.dts[0].Rows), MoveNextInvoker.Instance, CurrentRowGetter.Instance);
+            FSharpList<ctInDbFormat> value = ListModule.OfSeq(rows.Select(r => ctOfDataRow(this.fo, r)));
+            return AsyncPrimitives.MakeAsync<FSharpList<ctInDbFormat>>(new CtInDbFormatAsyncSuccess(value));
+        }
     }
 
     /// <summary>
@@ -1000,5 +1031,10 @@ public static partial class sqlServerInterop
         /// </summary>
         [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
         public FSharpList<FSharpOption<pathUpdated>> value;
+
+        public override AsyncReturn Invoke(AsyncActivation<FSharpList<FSharpOption<pathUpdated>>> ctxt)
+        {
+            return AsyncActivation<FSharpList<FSharpOption<pathUpdated>>>.Success(ctxt, this.value);
+        }
     }
 }

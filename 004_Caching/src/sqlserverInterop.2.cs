@@ -8,6 +8,8 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
+using Microsoft.FSharp.Core.CompilerServices;
 
 public static partial class sqlServerInterop {
     /// <summary>
@@ -265,9 +267,9 @@ public static partial class sqlServerInterop {
         /// output parameters and start time.
         /// </summary>
         public override FSharpAsync<storedProcResult> Invoke(Unit _arg1) {
-            FSharpAsync<int> computation = Misc0.tryFinallyDispNotAsync<int>(new ubz(this.fakeSqlException, this.ds, this.da));
-            FSharpFunc<int, FSharpAsync<storedProcResult>> binder = new uce(this.procName, this.outputPars, this.ds, this.t0);
-            return AsyncPrimitives.MakeAsync<storedProcResult>(new ucf(computation, binder));
+            FSharpAsync<int> computation = Misc0.tryFinallyDispNotAsync<int>(new FillDataSet(this.fakeSqlException, this.ds, this.da));
+            FSharpFunc<int, FSharpAsync<storedProcResult>> binder = new StoredProcResultOfDataSet(this.procName, this.outputPars, this.ds, this.t0);
+            return AsyncPrimitives.MakeAsync<storedProcResult>(new BindFillThenResult(computation, binder));
         }
     }
 
@@ -305,6 +307,49 @@ public static partial class sqlServerInterop {
             this.procName = procName;
             this.parameters = parameters;
             this.con = con;
+        }
+
+        /// <summary>
+        /// Builds the command for the procedure with one SqlParameter per param: a table parameter
+        /// gets a table filled by its function, and an output parameter is sent with its initial
+        /// value and kept, so that its value can be read back after the call.
+        /// </summary>
+        public override FSharpAsync<storedProcResult> Invoke(Unit unitVar) {
+            SqlCommand cmd = new SqlCommand(this.procName, this.con);
+            cmd.CommandType = CommandType.StoredProcedure;
+            List<SqlParameter> outputPars = new List<SqlParameter>();
+            foreach (param p in this.parameters) {
+                if (p is param.ParScalar) {
+                    paramScalar ps = ((param.ParScalar)p).Item;
+                    cmd.Parameters.AddWithValue(ps.psName, ps.psValue ?? DBNull.Value);
+                }
+                else if (p is param.ParScalarOut) {
+                    paramScalar ps = ((param.ParScalarOut)p).Item;
+                    SqlParameter sp = new SqlParameter(ps.psName, ps.psValue ?? DBNull.Value);
+                    sp.Direction = ParameterDirection.InputOutput;
+                    if (ps.psValue is string) {
+                        sp.Size = -1;
+                    }
+                    cmd.Parameters.Add(sp);
+                    outputPars.Add(sp);
+                }
+                else if (p is param.ParTable) {
+                    paramTable pt = ((param.ParTable)p).Item;
+                    DataTable dt = new DataTable();
+                    pt.ptFill.Invoke(dt);
+                    SqlParameter sp = cmd.Parameters.AddWithValue(pt.ptName, dt);
+                    sp.SqlDbType = SqlDbType.Structured;
+                }
+                else {
+                    paramScalarBinary pb = ((param.ParScalarBinary)p).Item;
+                    SqlParameter sp = new SqlParameter(pb.psbName, SqlDbType.VarBinary, -1);
+                    sp.Value = (pb.psbValue == null) ? (object)DBNull.Value : pb.psbValue.Value;
+                    cmd.Parameters.Add(sp);
+                }
+            }
+            SqlDataAdapter da = new SqlDataAdapter(cmd);
+            DataSet ds = new DataSet();
+            return new ExecuteStoredProcAsync(this.fakeSqlException, this.procName, ListModule.OfSeq(outputPars), ds, da, DateTime.Now).Invoke(null);
         }
     }
 
@@ -546,6 +591,15 @@ public static partial class sqlServerInterop {
         [DebuggerNonUserCode]
         internal DataTableArrayHolder(DataTable[] dts) {
             this.dts = dts;
+        }
+
+        /// <summary>
+        /// One tabble for each row of the first table, in row order.
+        /// </summary>
+        public override FSharpAsync<FSharpList<Tabbles_decl.phTabble>> Invoke(Unit unitVar) {
+            IEnumerable<DataRow> rows = RuntimeHelpers.EnumerateFromFunctions<IEnumerator, DataRow>(new RowEnumeratorFactory(this.dts[0].Rows), MoveNextFunc.Instance, CurrentRowFunc.Instance);
+            FSharpList<Tabbles_decl.phTabble> value = ListModule.OfSeq(rows.Select(r => PhTabbleFromDataRow(r, null)));
+            return AsyncPrimitives.MakeAsync<FSharpList<Tabbles_decl.phTabble>>(new ListSuccess(value));
         }
     }
 

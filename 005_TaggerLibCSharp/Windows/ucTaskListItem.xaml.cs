@@ -13,8 +13,8 @@ namespace TaggerLibCSharp
             InitializeComponent();
         }
 
-        /// <summary>The task this entry stands for: a Tabbles_decl.WorkTask.</summary>
-        public object Task;
+        /// <summary>The task this entry stands for.</summary>
+        public Tabbles_decl.task Task;
 
         /// <summary>What the task does, as the entry shows it.</summary>
         public string Text
