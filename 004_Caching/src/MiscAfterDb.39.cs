@@ -15,7 +15,6 @@ using atrule_tag = Db4.atrule_tag;
 using atrulePath2 = Db4.atrulePath2;
 using atrule_pattern = Db4.atrule_pattern;
 using tag = Db4.tag;
-using Tabbles_decl.task = Tabbles_decl.task;
 using userData = Tabbles_decl.userData;
 
 public static partial class MiscAfterDb

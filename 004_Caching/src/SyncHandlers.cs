@@ -49,10 +49,12 @@ public static partial class SyncHandlers {
         }
 
         public override FSharpAsync<FSharpList<getFoldersInSyncGroupResult>> Invoke(Unit unitVar) {
-            int? noAuth = null;
-            FSharpList<getFoldersInSyncGroupResult> folders = ListModule.OfSeq(entities.getFoldersInSyncGroup(uid.udUserName, uid.udPassword, ref noAuth, selectedGroupItem.Data.name));
-            Misc.failIfNoAuth(noAuth);
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(folders);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.Background(), FSharpFunc<Unit, FSharpAsync<FSharpList<getFoldersInSyncGroupResult>>>.FromConverter(_ => {
+                int? noAuth = null;
+                FSharpList<getFoldersInSyncGroupResult> folders = ListModule.OfSeq(entities.getFoldersInSyncGroup(uid.udUserName, uid.udPassword, ref noAuth, selectedGroupItem.Data.name));
+                Misc.failIfNoAuth(noAuth);
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(folders);
+            }));
         }
     }
 

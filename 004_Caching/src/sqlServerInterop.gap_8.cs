@@ -381,12 +381,12 @@ public static partial class sqlServerInterop
         public class ParScalar : param
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            internal readonly paramScalar _item;
+            internal readonly paramScalar item;
 
             [DebuggerNonUserCode]
             internal ParScalar(paramScalar item)
             {
-                _item = item;
+                this.item = item;
             }
 
             public override int Tag
@@ -398,7 +398,7 @@ public static partial class sqlServerInterop
             public paramScalar Item
             {
                 [DebuggerNonUserCode]
-                get { return _item; }
+                get { return item; }
             }
         }
 
@@ -407,12 +407,12 @@ public static partial class sqlServerInterop
         public class ParScalarOut : param
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            internal readonly paramScalar _item;
+            internal readonly paramScalar item;
 
             [DebuggerNonUserCode]
             internal ParScalarOut(paramScalar item)
             {
-                _item = item;
+                this.item = item;
             }
 
             public override int Tag
@@ -424,7 +424,7 @@ public static partial class sqlServerInterop
             public paramScalar Item
             {
                 [DebuggerNonUserCode]
-                get { return _item; }
+                get { return item; }
             }
         }
 
@@ -433,12 +433,12 @@ public static partial class sqlServerInterop
         public class ParTable : param
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            internal readonly paramTable _item;
+            internal readonly paramTable item;
 
             [DebuggerNonUserCode]
             internal ParTable(paramTable item)
             {
-                _item = item;
+                this.item = item;
             }
 
             public override int Tag
@@ -450,7 +450,7 @@ public static partial class sqlServerInterop
             public paramTable Item
             {
                 [DebuggerNonUserCode]
-                get { return _item; }
+                get { return item; }
             }
         }
 
@@ -459,12 +459,12 @@ public static partial class sqlServerInterop
         public class ParScalarBinary : param
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            internal readonly paramScalarBinary _item;
+            internal readonly paramScalarBinary item;
 
             [DebuggerNonUserCode]
             internal ParScalarBinary(paramScalarBinary item)
             {
-                _item = item;
+                this.item = item;
             }
 
             public override int Tag
@@ -476,7 +476,7 @@ public static partial class sqlServerInterop
             public paramScalarBinary Item
             {
                 [DebuggerNonUserCode]
-                get { return _item; }
+                get { return item; }
             }
         }
     }
