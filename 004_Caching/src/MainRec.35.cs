@@ -273,12 +273,12 @@ public static partial class mainRec {
       if (aks.TailOrNull != null) {
         if (aks.TailOrNull.TailOrNull == null) {
           var matchValue = aks.HeadOrDefault;
-          var s = matchValue.apAk;
-          if (s is Tabbles_decl.phTabble.PtsTabble) {
+          var s = matchValue.Tabble;
+          if (s is Tabbles_decl.phTabble.PhysicalSetCase) {
             // Tag 1 is the case that the next line casts to physicalSytaDoret.PtsFolder. Any other
             // tag, or an apAk that is not a PtsTabble, yields None without touching the database.
-            if (((Tabbles_decl.phTabble.PtsTabble)s).Item.Tag == 1) {
-              var fo = ((Tabbles_decl.physicalSytaDoret.PtsFolder)((Tabbles_decl.phTabble.PtsTabble) s).Item).Item;
+            if (((Tabbles_decl.phTabble.PhysicalSetCase)s).Item.Tag == 1) {
+              var fo = ((Tabbles_decl.physicalSytaDoret.PtsFolder)((Tabbles_decl.phTabble.PhysicalSetCase) s).Item).Item;
               // The check is delayed, so it runs only when the resulting async is started, not
               // when this method returns.
               var computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(

@@ -30,7 +30,7 @@ public static partial class mainSplit4
             // The quoted tag names are joined with ", ". For example, two added tags give the two
             // quoted names with one ", " between them. The same string goes to the undo state and
             // to the popup.
-            string addedTagNames = ListUtils.aggregateStringList(", ", ListModule.Map<Tabbles_decl.logicalTagWithColor, string>(QuotedTagNameSelector.Instance, arg.argAddedTabbles));
+            string addedTagNames = ListUtils.aggregateStringList(", ", ListModule.Map<Tabbles_decl.logicalTagWithColor, string>(QuotedTagNameSelector.Instance, arg.argAddedSytador));
             string path = arg.argFi.fiPath;
 
             var undo = SingleButton(TaggerLibCSharp.Resource1.undoThisAction_2, new PendingUntagState(arg, nome, addedTagNames));
@@ -171,7 +171,7 @@ public static partial class mainSplit4
                 }
                 // TailOrNull is null only on an empty F# list, so this is the case where the rules
                 // added no tags at all.
-                if (ShowAddedMode.Tag == Misc.onlyShowAddedTags.Tags.FALSE && arg.argAddedTabbles.TailOrNull == null)
+                if (ShowAddedMode.Tag == Misc.onlyShowAddedTags.Tags.FALSE && arg.argAddedSytador.TailOrNull == null)
                 {
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
@@ -181,7 +181,7 @@ public static partial class mainSplit4
 
             var fileName = System.IO.Path.GetFileName(arg.argFi.fiPath);
             // No tags were added here. A popup still appears, but only when ShowAddedMode is TRUE.
-            if (arg.argAddedTabbles.TailOrNull == null)
+            if (arg.argAddedSytador.TailOrNull == null)
             {
                 if (ShowAddedMode.Tag == Misc.onlyShowAddedTags.Tags.TRUE)
                 {

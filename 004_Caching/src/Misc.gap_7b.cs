@@ -723,3 +723,86 @@ public static partial class Misc
         public FSharpOption<string> ConnectionStringToSqlDirect => cifConnectionStringToSqlDirect;
     }
 }
+
+/// <summary>
+/// Helpers of Misc shared by the activation and the database modules.
+/// </summary>
+public static partial class Misc
+{
+    /// <summary>
+    /// The colour of a popup: normal, an error, or a one-click-tagging proposal.
+    /// </summary>
+    public sealed class popupColor : FsStructural<popupColor>
+    {
+        private popupColor(int tag) : base(tag)
+        {
+        }
+
+        public static popupColor PopupColorNormal { get; } = new popupColor(0);
+        public static popupColor PopupColorError { get; } = new popupColor(1);
+        public static popupColor PopupColorOneClickTagging { get; } = new popupColor(2);
+    }
+
+    /// <summary>
+    /// None for null, Some otherwise.
+    /// </summary>
+    public static FSharpOption<a> optionOfObj<a>(a x) where a : class
+    {
+        return x == null ? null : FSharpOption<a>.Some(x);
+    }
+
+    /// <summary>
+    /// The stored procedures report through this code whether the user was allowed to do what
+    /// was asked: null or 0 means yes, anything else raises an error.
+    /// </summary>
+    public static void failIfNoAuth(int? noAuth)
+    {
+        if (noAuth.HasValue && noAuth.Value != 0)
+        {
+            throw new UnauthorizedAccessException("the user is not authorized to do this (code " + noAuth.Value + ")");
+        }
+    }
+
+    /// <summary>
+    /// Ends the program, starting it again first when asked to restart. With exitProcess the
+    /// process ends even when no WPF application runs it.
+    /// </summary>
+    public static void shutdown2(restartOrShutdown mode, bool exitProcess)
+    {
+        if (mode.IsRosRestart)
+        {
+            System.Diagnostics.Process.Start(System.Reflection.Assembly.GetEntryAssembly().Location);
+        }
+        if (System.Windows.Application.Current != null)
+        {
+            System.Windows.Application.Current.Shutdown();
+        }
+        else if (exitProcess)
+        {
+            Environment.Exit(0);
+        }
+    }
+}
+
+public static partial class Misc
+{
+    /// <summary>
+    /// What the program keeps about a file extension, in Globals.g_data_of_extension.
+    /// </summary>
+    public sealed class extension_data : FsStructural<extension_data>
+    {
+        public extension_data() : base(0)
+        {
+        }
+    }
+
+    /// <summary>
+    /// What the program keeps about a program that opens files, in Globals.g_data_of_program.
+    /// </summary>
+    public sealed class program_data : FsStructural<program_data>
+    {
+        public program_data() : base(0)
+        {
+        }
+    }
+}

@@ -153,7 +153,7 @@ public static partial class MiscAfterDb {
 
     public override bool Invoke(Tabbles_decl.activeTabbleAndData at) {
       // F# generic equality compares the tabble structurally, not by reference.
-      return at.atdAt.at_ak.Equals((object)Tabble, LanguagePrimitives.GenericEqualityComparer);
+      return at.atdAt.CurrentTab.Equals((object)Tabble, LanguagePrimitives.GenericEqualityComparer);
     }
   }
 
@@ -173,7 +173,7 @@ public static partial class MiscAfterDb {
         FSharpList<FSharpList<Tabbles_decl.phTabble>>.Empty);
       // Ancestry is resolved from the children map held in the suggestion result, without reading
       // the database.
-      return Misc.tabbleIsAncestorOfTabbleNoDbAccess(ancestors, at.atdAt.at_ak, sugg.stcrChildrenOf2);
+      return Misc.tabbleIsAncestorOfTabbleNoDbAccess(ancestors, at.atdAt.CurrentTab, sugg.stcrChildrenOf2);
     }
   }
 

@@ -122,10 +122,10 @@ public static partial class MiscAfterDb2 {
     /// True only for a Pts whose case is tag 3.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
-      if (tabble.IsPts) {
+      if (tabble.IsSet) {
         // The cast is guarded by IsPts. Without that test a non-Pts value would throw
         // InvalidCastException.
-        Tabbles_decl.phTabble.PtsTabble pts = ((Tabbles_decl.phTabble.PtsTabble)tabble);
+        Tabbles_decl.phTabble.PhysicalSetCase pts = ((Tabbles_decl.phTabble.PhysicalSetCase)tabble);
         if ((pts.Item.Tag == 3)) {
           return true;
         }
@@ -147,8 +147,8 @@ public static partial class MiscAfterDb2 {
     }
     
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
-      if (tabble.IsPts) {
-        Tabbles_decl.phTabble.PtsTabble pts = ((Tabbles_decl.phTabble.PtsTabble)tabble);
+      if (tabble.IsSet) {
+        Tabbles_decl.phTabble.PhysicalSetCase pts = ((Tabbles_decl.phTabble.PhysicalSetCase)tabble);
         if ((pts.Item.Tag == 3)) {
           return true;
         }
@@ -170,8 +170,8 @@ public static partial class MiscAfterDb2 {
     /// True only for a Pts whose case is tag 2.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
-      if (tabble.IsPts) {
-        Tabbles_decl.phTabble.PtsTabble pts = ((Tabbles_decl.phTabble.PtsTabble)tabble);
+      if (tabble.IsSet) {
+        Tabbles_decl.phTabble.PhysicalSetCase pts = ((Tabbles_decl.phTabble.PhysicalSetCase)tabble);
         if ((pts.Item.Tag == 2)) {
           return true;
         }
@@ -194,8 +194,8 @@ public static partial class MiscAfterDb2 {
     /// false.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
-      if (tabble.IsPtw) {
-        Tabbles_decl.phTabble.TabblePhaseWindow ptw = ((Tabbles_decl.phTabble.TabblePhaseWindow)tabble);
+      if (tabble.IsFilter) {
+        Tabbles_decl.phTabble.PhysicalWhereCase ptw = ((Tabbles_decl.phTabble.PhysicalWhereCase)tabble);
         if ((ptw.Item.Tag == 1)) {
           // This cast is valid only because Tag 1 was checked just above. Reordering these tests
           // would make it throw for other cases.
@@ -244,8 +244,8 @@ public static partial class MiscAfterDb2 {
     /// split a list with no overlap and no gaps.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
-      if (tabble.IsPts) {
-        Tabbles_decl.phTabble.PtsTabble pts = ((Tabbles_decl.phTabble.PtsTabble)tabble);
+      if (tabble.IsSet) {
+        Tabbles_decl.phTabble.PhysicalSetCase pts = ((Tabbles_decl.phTabble.PhysicalSetCase)tabble);
         if ((pts.Item.Tag == 2)) {
           return false;
         }
@@ -330,8 +330,8 @@ public static partial class MiscAfterDb2 {
     /// a folder item passes.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
-      if (tabble.IsPtw) {
-        Tabbles_decl.phTabble.TabblePhaseWindow ptw = ((Tabbles_decl.phTabble.TabblePhaseWindow)tabble);
+      if (tabble.IsFilter) {
+        Tabbles_decl.phTabble.PhysicalWhereCase ptw = ((Tabbles_decl.phTabble.PhysicalWhereCase)tabble);
         if ((ptw.Item.Tag == 1)) {
           Tabbles_decl.physicalTabbleWhere.PtwExtensionIs ext = ((Tabbles_decl.physicalTabbleWhere.PtwExtensionIs)(ptw.Item));
           if (ext.Item.IsLftFolder) {

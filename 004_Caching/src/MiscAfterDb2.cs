@@ -204,8 +204,8 @@ public static partial class MiscAfterDb2 {
     var x3 = fkTabble9.Item;
     // A phase-window tabble is not expected here. It goes to fail2, and an empty list is returned
     // only if fail2 returns at all.
-    if (!(x3 is phTabble.TabblePhaseWindow)) {
-      var pts = (phTabble.PtsTabble)x3;
+    if (!(x3 is phTabble.PhysicalWhereCase)) {
+      var pts = (phTabble.PhysicalSetCase)x3;
       switch (pts.Item.Tag) {
         case (3): {
           var run6 = new Run(sd(Resource1.String2_2));

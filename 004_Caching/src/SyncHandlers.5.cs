@@ -99,7 +99,7 @@ public static partial class SyncHandlers
         {
             string filter = wnd.txtSearch.Text.Trim();
             FSharpAsync<FSharpList<getSyncGroupsOfUserResult>> groups = sqlServerInterop.ccr_toDel(FSharpFunc<tabblesEntities, FSharpAsync<FSharpList<getSyncGroupsOfUserResult>>>.FromConverter(dd =>
-                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Background(), FSharpFunc<Unit, FSharpAsync<FSharpList<getSyncGroupsOfUserResult>>>.FromConverter(_ =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(bg(), FSharpFunc<Unit, FSharpAsync<FSharpList<getSyncGroupsOfUserResult>>>.FromConverter(_ =>
                 {
                     int? noAuth = null;
                     FSharpList<getSyncGroupsOfUserResult> result = ListModule.OfSeq(dd.getSyncGroupsOfUser(uid.udUserName, uid.udPassword, ref noAuth, filter));
@@ -107,7 +107,7 @@ public static partial class SyncHandlers
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(result);
                 }))));
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(groups, FSharpFunc<FSharpList<getSyncGroupsOfUserResult>, FSharpAsync<Unit>>.FromConverter(gs =>
-                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Dispatch(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
                 {
                     wnd.lbGroups.Items.Clear();
                     foreach (getSyncGroupsOfUserResult g in gs)
@@ -144,7 +144,7 @@ public static partial class SyncHandlers
             }
             string uncPath = fbd.SelectedPath;
             FSharpAsync<int?> add = sqlServerInterop.ccr_toDel(FSharpFunc<tabblesEntities, FSharpAsync<int?>>.FromConverter(dd =>
-                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Background(), FSharpFunc<Unit, FSharpAsync<int?>>.FromConverter(_ =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(bg(), FSharpFunc<Unit, FSharpAsync<int?>>.FromConverter(_ =>
                 {
                     int? noAuth = null;
                     int? error = null;
@@ -153,7 +153,7 @@ public static partial class SyncHandlers
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(error);
                 }))));
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(add, FSharpFunc<int?, FSharpAsync<Unit>>.FromConverter(error =>
-                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Dispatch(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
                 {
                     if (error.HasValue && error.Value != 0)
                     {
@@ -171,7 +171,7 @@ public static partial class SyncHandlers
     internal static FSharpAsync<Unit> abos(userData uid, wndManageSyncGroups wndg, string groupName)
     {
         FSharpAsync<Unit> resync = sqlServerInterop.ccr_toDel(FSharpFunc<tabblesEntities, FSharpAsync<Unit>>.FromConverter(dd =>
-            ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Background(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(bg(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
             {
                 int? noAuth = null;
                 int? error = null;
@@ -180,7 +180,7 @@ public static partial class SyncHandlers
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }))));
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(resync, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
-            ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Dispatch(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(__ =>
+            ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(__ =>
             {
                 popup.showPopup(sd(Resource1.infoLong), sd(Resource1.resyncCompleted2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -232,7 +232,7 @@ public static partial class SyncHandlers
         public override FSharpAsync<int?> Invoke(Unit unitVar)
         {
             return sqlServerInterop.ccr_toDel(FSharpFunc<tabblesEntities, FSharpAsync<int?>>.FromConverter(dd =>
-                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Background(), FSharpFunc<Unit, FSharpAsync<int?>>.FromConverter(_ =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(bg(), FSharpFunc<Unit, FSharpAsync<int?>>.FromConverter(_ =>
                 {
                     int? noAuth = null;
                     int? error = null;

@@ -49,7 +49,7 @@ public static partial class SyncHandlers {
         }
 
         public override FSharpAsync<FSharpList<getFoldersInSyncGroupResult>> Invoke(Unit unitVar) {
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.Background(), FSharpFunc<Unit, FSharpAsync<FSharpList<getFoldersInSyncGroupResult>>>.FromConverter(_ => {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.bg(), FSharpFunc<Unit, FSharpAsync<FSharpList<getFoldersInSyncGroupResult>>>.FromConverter(_ => {
                 int? noAuth = null;
                 FSharpList<getFoldersInSyncGroupResult> folders = ListModule.OfSeq(entities.getFoldersInSyncGroup(uid.udUserName, uid.udPassword, ref noAuth, selectedGroupItem.Data.name));
                 Misc.failIfNoAuth(noAuth);

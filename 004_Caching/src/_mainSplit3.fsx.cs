@@ -266,7 +266,7 @@
                     // PtsTabble case with an inner tag of 0, and never for the computer or
                     // favorites tag. The workspace tag is not excluded here, so it can be shared,
                     // which matches the share-all header chosen above.
-                    mi.IsEnabled = (((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? ((this.ists_non_neg.HeadOrDefault.aeda is Tabbles_decl.phTabble.PtsTabble pts && pts.Item.Tag == 0) ? ((!this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udComputerTabble, LanguagePrimitives.GenericEqualityComparer)) && (!this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udFavoritesTabble, LanguagePrimitives.GenericEqualityComparer))) : false) : false);
+                    mi.IsEnabled = (((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? ((this.ists_non_neg.HeadOrDefault.aeda is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item.Tag == 0) ? ((!this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udComputerTabble, LanguagePrimitives.GenericEqualityComparer)) && (!this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udFavoritesTabble, LanguagePrimitives.GenericEqualityComparer))) : false) : false);
                     // The sharing entry opens the same tag properties dialog through a handler
                     // that also receives the user data, unlike the properties entry handler below.
                     mi.AddHandler(System.Windows.Controls.MenuItem.ClickEvent, new System.Windows.RoutedEventHandler(new TabblePropertiesClickHandler(this.uid, this.akas, this.FilePanel, this.cleanupCode, this.close_dialog_if_open, this.ists_non_neg).Invoke));

@@ -240,7 +240,7 @@ public static partial class activation
         return activation.aclj(this.uid, this.License, this.licComprata, this.serialScrambled, (FSharpOption<string>) null);
       FSharpOption<string> fsharpOption = activationResponseInDb;
       string arsResponse = fsharpOption.Value;
-      FSharpAsync<bool> computation = activation.aclf(this.License, this.licComprata, this.serialScrambled, arsResponse);
+      FSharpAsync<bool> computation = activation.isResponseValid0ASYNC(this.License, this.licComprata, this.serialScrambled, arsResponse);
       FSharpFunc<bool, FSharpAsync<Misc.activationResult>> binder = (FSharpFunc<bool, FSharpAsync<Misc.activationResult>>) new activation.ValidationOutcome(this.uid, this.License, this.licComprata, this.serialScrambled);
       return AsyncPrimitives.MakeAsync<Misc.activationResult>((FSharpFunc<AsyncActivation<Misc.activationResult>, AsyncReturn>) new activation.ValidationBind(computation, binder));
     }

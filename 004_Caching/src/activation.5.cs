@@ -42,7 +42,7 @@ public static partial class activation
             FSharpAsync<Unit> parameter = activation.updateUidFromDb(uid.udUserName, uid.udPassword);
             // The continuation is taken from a class in another part of this partial class; it
             // receives the unit result of the reload.
-            FSharpFunc<Unit, FSharpAsync<Unit>> binder = activation.DispatchMakeStep.DispatchMakeStepInstance;
+            FSharpFunc<Unit, FSharpAsync<Unit>> binder = activation.DispatchMakeStep.DispatchMakeInstance;
             // MakeAsync only wraps the step; nothing runs until the returned async is started or
             // bound by a caller.
             return AsyncPrimitives.MakeAsync<Unit>(new BindActivation(parameter, binder));

@@ -103,7 +103,7 @@ public static partial class activation
                 case Misc.activationResult.Tags.activationResultDataProblem:
                     // No message is shown here, unlike the other failure cases; work is
                     // dispatched, then the app shuts down.
-                    return AsyncPrimitives.MakeAsync<Unit>(new BindStepSecond(Tabbles_decl.disp(), ShutdownStep.ShutdownStepInstance));
+                    return AsyncPrimitives.MakeAsync<Unit>(new BindStepSecond(Tabbles_decl.disp(), ShutdownStep.ShutdownInstance));
 
                 case Misc.activationResult.Tags.activationResultActivatedByBulk:
                     TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.activationFailedUsedBySomeoneElse),

@@ -28,7 +28,7 @@ public static partial class activation
     {
       if (ret.errorDuplicate) {
         myLog.logPrint("deactivate license error: duplicate", null, false);
-        FSharpAsync<Tuple<bool, bool>> fSharpAsync = AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new rig(new Tuple<bool, bool>(false, true)));
+        FSharpAsync<Tuple<bool, bool>> fSharpAsync = AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new TupleResult(new Tuple<bool, bool>(false, true)));
 
         return fSharpAsync;
       }
@@ -37,7 +37,7 @@ public static partial class activation
         // check.
         if (!string.IsNullOrWhiteSpace(ret.errorInternal)) {
           myLog.logPrint(string.Concat("deactivate license error: internal : ", ret.errorInternal), null, false);
-          FSharpAsync<Tuple<bool, bool>> fSharpAsync = AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new rih(new Tuple<bool, bool>(false, true)));
+          FSharpAsync<Tuple<bool, bool>> fSharpAsync = AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new TupleResult(new Tuple<bool, bool>(false, true)));
 
           return fSharpAsync;
         }
@@ -46,12 +46,12 @@ public static partial class activation
           // the two apart. The only difference is the log line.
           if (ret.errorNotFound) {
             myLog.logPrint("deactivate license error: not found", null, false);
-            FSharpAsync<Tuple<bool, bool>> fSharpAsync = AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new rii(new Tuple<bool, bool>(false, false)));
+            FSharpAsync<Tuple<bool, bool>> fSharpAsync = AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new TupleResult(new Tuple<bool, bool>(false, false)));
 
             return fSharpAsync;
           }
           else {
-            FSharpAsync<Tuple<bool, bool>> fSharpAsync = AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new rij(new Tuple<bool, bool>(false, false)));
+            FSharpAsync<Tuple<bool, bool>> fSharpAsync = AsyncPrimitives.MakeAsync<Tuple<bool, bool>>(new TupleResult(new Tuple<bool, bool>(false, false)));
 
             return fSharpAsync;
           }

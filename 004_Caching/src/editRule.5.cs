@@ -281,7 +281,7 @@ public static partial class editRule
 
         public override Tabbles_decl.phTag Invoke(Tabbles_decl.phTabble tabble)
         {
-            Tabbles_decl.phTabble.PtsTabble btnT = tabble as Tabbles_decl.phTabble.PtsTabble;
+            Tabbles_decl.phTabble.PhysicalSetCase btnT = tabble as Tabbles_decl.phTabble.PhysicalSetCase;
             if (btnT != null)
             {
                 Tabbles_decl.physicalTabbleSet.PtsTag ptsTag = btnT.Item as Tabbles_decl.physicalTabbleSet.PtsTag;

@@ -452,6 +452,21 @@ public static partial class groupsDialog
             this.win = win;
             this.idGroup = idGroup;
         }
+
+        /// <summary>
+        /// OK in the window of a group's users: the ticks made in the dialog are saved, then
+        /// PermissionResultHandler closes the window or tells the user who may not change them.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            List<Tuple<int, bool, bool>> users = new List<Tuple<int, bool, bool>>();
+            foreach (KeyValuePair<int, Tuple<adminState, memberState>> kv in stateOfUserInGui)
+            {
+                users.Add(new Tuple<int, bool, bool>(kv.Key, kv.Value.Item1.IsIsAdmin, kv.Value.Item2.IsIsMember));
+            }
+            FSharpAsync<bool> save = dbFunctionsWithTransactions.setUsersOfGroup(idGroup, users, uid.udUid);
+            return AsyncPrimitives.MakeAsync<Unit>(new PermissionBindStep(save, new PermissionResultHandler(win)));
+        }
     }
 
     internal sealed class RefreshClickHandler
@@ -538,6 +553,52 @@ public static partial class groupsDialog
     {
         internal KeyEventHandlerFactory()
         {
+        }
+
+        public override KeyEventHandler Invoke(FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>> callback)
+        {
+            return new KeyEventHandler(new KeyEventCallbackInvoker(callback).Invoke);
+        }
+    }
+
+    /// <summary>
+    /// The rebuild of the group's user list that may still fill it; a newer rebuild cancels it.
+    /// </summary>
+    internal static FSharpOption<CancellationTokenSource> gThreadRebuildingUserList;
+
+    /// <summary>
+    /// Reads the users whose name matches filter, with their admin and member flags in the group.
+    /// </summary>
+    internal sealed class UserGroupQuery : FSharpFunc<Unit, FSharpAsync<FSharpList<userIsInGroup>>>
+    {
+        public Tabbles_decl.userData uid;
+        public FSharpOption<int> groupId;
+        public Tabbles_decl.userData targetUser;
+        public string filter;
+
+        internal UserGroupQuery(Tabbles_decl.userData uid, FSharpOption<int> groupId, Tabbles_decl.userData targetUser, string filter)
+        {
+            this.uid = uid;
+            this.groupId = groupId;
+            this.targetUser = targetUser;
+            this.filter = filter;
+        }
+
+        public override FSharpAsync<FSharpList<userIsInGroup>> Invoke(Unit unitVar)
+        {
+            return sqlServerInterop.ccr_toDel(FSharpFunc<Db.tabblesEntities, FSharpAsync<FSharpList<userIsInGroup>>>.FromConverter(dd =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.bg(), FSharpFunc<Unit, FSharpAsync<FSharpList<userIsInGroup>>>.FromConverter(_ =>
+                {
+                    int? noAuth = null;
+                    int? idGroup = groupId == null ? (int?)null : groupId.Value;
+                    List<userIsInGroup> users = new List<userIsInGroup>();
+                    foreach (Db.getUsersOfGroupResult u in dd.getUsersOfGroup(idGroup, filter, targetUser.udUserName, targetUser.udPassword, ref noAuth))
+                    {
+                        users.Add(new userIsInGroup(u.idUser, u.userName, u.admin == 1, u.member == 1));
+                    }
+                    Misc.failIfNoAuth(noAuth);
+                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(ListModule.OfSeq(users));
+                }))));
         }
     }
 }

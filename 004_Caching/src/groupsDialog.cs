@@ -276,4 +276,127 @@ public static partial class groupsDialog
         public string filter;
         public CancellationToken cancToken;
     }
+
+    /// <summary>
+    /// Runs when the admin checkbox is checked: admin is always recorded as on and membership
+    /// follows the member checkbox.
+    /// </summary>
+    [Serializable]
+    internal sealed class AdminCheckedStateHandler
+    {
+        public Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui;
+        public userIsInGroup userInGroup;
+        public ucGroupUser groupUserControl;
+
+        public AdminCheckedStateHandler(Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui, userIsInGroup userInGroup, ucGroupUser groupUserControl)
+        {
+            this.stateOfUserInGui = stateOfUserInGui;
+            this.userInGroup = userInGroup;
+            this.groupUserControl = groupUserControl;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            adminState isAdmin = adminState.IsAdmin;
+            memberState canWrite;
+            if (Misc.nullableIsTrue(groupUserControl.chkMember.IsChecked)) canWrite = memberState.IsMember; else canWrite = memberState.IsNotMember;
+
+            stateOfUserInGui[userInGroup.idUser] = new Tuple<adminState, memberState>(isAdmin, canWrite);
+        }
+    }
+
+    /// <summary>
+    /// Whether a user administers a group: IsAdmin (tag 0) or IsNotAdmin (tag 1).
+    /// </summary>
+    [Serializable]
+    public sealed class adminState : IEquatable<adminState>, System.Collections.IStructuralEquatable, IComparable<adminState>, IComparable, System.Collections.IStructuralComparable
+    {
+        private readonly int _tag;
+
+        private adminState(int tag)
+        {
+            _tag = tag;
+        }
+
+        public static adminState IsAdmin { get; } = new adminState(0);
+        public static adminState IsNotAdmin { get; } = new adminState(1);
+        public int Tag => _tag;
+        public bool IsIsAdmin => _tag == 0;
+        public bool IsIsNotAdmin => _tag == 1;
+
+        public override string ToString() => IsIsAdmin ? "IsAdmin" : "IsNotAdmin";
+        public bool Equals(adminState obj) => obj != null && obj._tag == _tag;
+        public override bool Equals(object obj) => Equals(obj as adminState);
+        public bool Equals(object obj, System.Collections.IEqualityComparer comp) => Equals(obj as adminState);
+        public override int GetHashCode() => _tag;
+        public int GetHashCode(System.Collections.IEqualityComparer comp) => _tag;
+        public int CompareTo(adminState obj) => obj == null ? 1 : _tag.CompareTo(obj._tag);
+        public int CompareTo(object obj) => CompareTo((adminState)obj);
+        public int CompareTo(object obj, System.Collections.IComparer comp) => CompareTo((adminState)obj);
+    }
+
+    /// <summary>
+    /// Whether a user belongs to a group: IsMember (tag 0) or IsNotMember (tag 1).
+    /// </summary>
+    [Serializable]
+    public sealed class memberState : IEquatable<memberState>, System.Collections.IStructuralEquatable, IComparable<memberState>, IComparable, System.Collections.IStructuralComparable
+    {
+        private readonly int _tag;
+
+        private memberState(int tag)
+        {
+            _tag = tag;
+        }
+
+        public static memberState IsMember { get; } = new memberState(0);
+        public static memberState IsNotMember { get; } = new memberState(1);
+        public int Tag => _tag;
+        public bool IsIsMember => _tag == 0;
+        public bool IsIsNotMember => _tag == 1;
+
+        public override string ToString() => IsIsMember ? "IsMember" : "IsNotMember";
+        public bool Equals(memberState obj) => obj != null && obj._tag == _tag;
+        public override bool Equals(object obj) => Equals(obj as memberState);
+        public bool Equals(object obj, System.Collections.IEqualityComparer comp) => Equals(obj as memberState);
+        public override int GetHashCode() => _tag;
+        public int GetHashCode(System.Collections.IEqualityComparer comp) => _tag;
+        public int CompareTo(memberState obj) => obj == null ? 1 : _tag.CompareTo(obj._tag);
+        public int CompareTo(object obj) => CompareTo((memberState)obj);
+        public int CompareTo(object obj, System.Collections.IComparer comp) => CompareTo((memberState)obj);
+    }
+
+    /// <summary>
+    /// One user as the database lists it for a group: whether the user administers the group and
+    /// whether the user is a member of it.
+    /// </summary>
+    [Serializable]
+    public sealed class userIsInGroup : IEquatable<userIsInGroup>, System.Collections.IStructuralEquatable, IComparable<userIsInGroup>, IComparable, System.Collections.IStructuralComparable
+    {
+        internal int idUser_;
+        internal string username_;
+        internal bool isAdmin_;
+        internal bool isVisible_;
+
+        public userIsInGroup(int idUser, string username, bool isAdmin, bool isVisible)
+        {
+            idUser_ = idUser;
+            username_ = username;
+            isAdmin_ = isAdmin;
+            isVisible_ = isVisible;
+        }
+
+        public int idUser => idUser_;
+        public string username => username_;
+        public bool isAdmin => isAdmin_;
+        public bool isVisible => isVisible_;
+
+        public bool Equals(userIsInGroup obj) => StructuralUnion.Equals(this, obj, LanguagePrimitives.GenericEqualityComparer);
+        public override bool Equals(object obj) => StructuralUnion.Equals(this, obj as userIsInGroup, LanguagePrimitives.GenericEqualityComparer);
+        public bool Equals(object obj, System.Collections.IEqualityComparer comp) => StructuralUnion.Equals(this, obj as userIsInGroup, comp);
+        public override int GetHashCode() => StructuralUnion.GetHashCode(this, LanguagePrimitives.GenericEqualityComparer);
+        public int GetHashCode(System.Collections.IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
+        public int CompareTo(userIsInGroup obj) => StructuralUnion.CompareTo(this, obj, LanguagePrimitives.GenericComparer);
+        public int CompareTo(object obj) => StructuralUnion.CompareTo(this, obj, LanguagePrimitives.GenericComparer);
+        public int CompareTo(object obj, System.Collections.IComparer comp) => StructuralUnion.CompareTo(this, obj, comp);
+    }
 }

@@ -80,9 +80,9 @@ public static class mainAfterRec
     /// </summary>
     public override bool Invoke(phTabble ak)
     {
-      if (ak is phTabble.TabblePhaseWindow)
+      if (ak is phTabble.PhysicalWhereCase)
       {
-        var ptw = (phTabble.TabblePhaseWindow)ak;
+        var ptw = (phTabble.PhysicalWhereCase)ak;
 
         // TabblePhaseWindow kinds 0, 1, 2 and 4 are client-side, while 3, 5 and any kind not
         // listed go to the server.
@@ -112,7 +112,7 @@ public static class mainAfterRec
       }
       else
       {
-        var pts = (phTabble.PtsTabble)ak;
+        var pts = (phTabble.PhysicalSetCase)ak;
 
         // PtsTabble kinds 1 and 2 are client-side, while 3 and unlisted kinds go to the server;
         // kind 0 depends on which tag it holds.
@@ -391,7 +391,7 @@ public static class mainAfterRec
     /// <summary>
     /// Takes the tabble out of each active-tabble entry, keeping the entries' order.
     /// </summary>
-    public override phTabble Invoke(activeTabbleAndData at) => at.atdAt.at_ak;
+    public override phTabble Invoke(activeTabbleAndData at) => at.atdAt.CurrentTab;
     internal static readonly TabbleOfActiveTabbleGetter TabbleGetterInstance = new TabbleOfActiveTabbleGetter();
   }
   [Serializable]
@@ -422,9 +422,9 @@ public static class mainAfterRec
     /// </summary>
     public override bool Invoke(phTabble ak)
     {
-      if (ak is phTabble.PtsTabble)
+      if (ak is phTabble.PhysicalSetCase)
       {
-        var pts = (phTabble.PtsTabble)ak;
+        var pts = (phTabble.PhysicalSetCase)ak;
 
         if (pts.Item.Tag == 1)
           return true;
@@ -457,9 +457,9 @@ public static class mainAfterRec
     /// </summary>
     public override bool Invoke(phTabble ak)
     {
-      if (ak is phTabble.TabblePhaseWindow)
+      if (ak is phTabble.PhysicalWhereCase)
       {
-        var ptw = (phTabble.TabblePhaseWindow)ak;
+        var ptw = (phTabble.PhysicalWhereCase)ak;
 
         switch (ptw.Item.Tag)
         {
@@ -487,7 +487,7 @@ public static class mainAfterRec
       }
       else
       {
-        var pts = (phTabble.PtsTabble)ak;
+        var pts = (phTabble.PhysicalSetCase)ak;
 
         switch (pts.Item.Tag)
         {
@@ -531,9 +531,9 @@ public static class mainAfterRec
     /// </summary>
     public override bool Invoke(phTabble ak)
     {
-      if (ak is phTabble.TabblePhaseWindow)
+      if (ak is phTabble.PhysicalWhereCase)
       {
-        var ptw = (phTabble.TabblePhaseWindow)ak;
+        var ptw = (phTabble.PhysicalWhereCase)ak;
 
         switch (ptw.Item.Tag)
         {
@@ -561,7 +561,7 @@ public static class mainAfterRec
       }
       else
       {
-        var pts = (phTabble.PtsTabble)ak;
+        var pts = (phTabble.PhysicalSetCase)ak;
 
         switch (pts.Item.Tag)
         {
@@ -763,11 +763,11 @@ public static class mainAfterRec
     /// </summary>
     public override bool Invoke(activeTabbleAndData at)
     {
-      phTabble _ak = at.atdAt.at_ak;
+      phTabble _ak = at.atdAt.CurrentTab;
 
-      if (_ak is phTabble.PtsTabble)
+      if (_ak is phTabble.PhysicalSetCase)
       {
-        var pts = (phTabble.PtsTabble)_ak;
+        var pts = (phTabble.PhysicalSetCase)_ak;
 
         if (pts.Item.Tag == 1)
           return true;
@@ -791,11 +791,11 @@ public static class mainAfterRec
     /// </summary>
     public override bool Invoke(activeTabbleAndData at)
     {
-      phTabble _ak = at.atdAt.at_ak;
+      phTabble _ak = at.atdAt.CurrentTab;
 
-      if (_ak is phTabble.PtsTabble)
+      if (_ak is phTabble.PhysicalSetCase)
       {
-        var pts = (phTabble.PtsTabble)_ak;
+        var pts = (phTabble.PhysicalSetCase)_ak;
 
         if (pts.Item.Tag == 1)
           return true;
@@ -1042,11 +1042,11 @@ public static class mainAfterRec
     /// </summary>
     public override bool Invoke(activeTabbleAndData at)
     {
-      phTabble _ak = at.atdAt.at_ak;
+      phTabble _ak = at.atdAt.CurrentTab;
 
-      if (_ak is phTabble.PtsTabble)
+      if (_ak is phTabble.PhysicalSetCase)
       {
-        var pts = (phTabble.PtsTabble)_ak;
+        var pts = (phTabble.PhysicalSetCase)_ak;
 
         if (pts.Item.Tag == 1)
           return true;
@@ -1512,9 +1512,9 @@ public static class mainAfterRec
     /// </summary>
     internal bool Invoke(phTabble ak)
     {
-      if (ak is phTabble.PtsTabble)
+      if (ak is phTabble.PhysicalSetCase)
       {
-        var pts = (phTabble.PtsTabble)ak;
+        var pts = (phTabble.PhysicalSetCase)ak;
 
         switch (pts.Item.Tag)
         {

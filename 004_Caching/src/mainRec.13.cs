@@ -258,9 +258,9 @@ public static partial class mainRec
 
         public override phTag Invoke(phTabble tabble)
         {
-            if ((object)tabble is phTabble.PtsTabble)
+            if ((object)tabble is phTabble.PhysicalSetCase)
             {
-                phTabble.PtsTabble pts = (phTabble.PtsTabble)(object)tabble;
+                phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase)(object)tabble;
                 // Tag is the F# union case index. The cast below depends on case 0 being PtsTag,
                 // so reordering the cases of physicalTabbleSet breaks this check.
                 if (pts.Item.Tag == 0)

@@ -37,7 +37,7 @@ public static partial class mainRec
             FSharpAsync<Unit> notifyPlugins;
             // Plugins are notified only when the handle is a tag inside a tabble set; folder
             // shortcuts and other kinds skip notification and fall through to an empty async.
-            if (TabbleHandle is Tabbles_decl.phTabble.PtsTabble pts &&
+            if (TabbleHandle is Tabbles_decl.phTabble.PhysicalSetCase pts &&
                 pts.Item is Tabbles_decl.physicalTabbleSet.PtsTag ptsTag)
             {
                 // For runs the notifier over every plugin in turn, so one plugin's notification
@@ -137,7 +137,7 @@ public static partial class mainRec
 
             FSharpAsync<Unit> act;
 
-            if (pt is Tabbles_decl.phTabble.PtsTabble pts &&
+            if (pt is Tabbles_decl.phTabble.PhysicalSetCase pts &&
                 pts.Item is Tabbles_decl.physicalTabbleSet.PtsTag ptsTag)
             {
                 Tabbles_decl.phTag ak = ptsTag.Item;

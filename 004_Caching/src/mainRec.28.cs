@@ -84,7 +84,7 @@ internal sealed partial class CreateTabbleResultHandler : FSharpFunc<Unit, FShar
         color tabbleColor = created.item.Item2;
 
         phTag tag;
-        phTabble.PtsTabble pts = tabble as phTabble.PtsTabble;
+        phTabble.PhysicalSetCase pts = tabble as phTabble.PhysicalSetCase;
 
         // The caller is told about a normal tag. Any other physical shape is reported through
         // fail2, and whatever fail2 returns is passed on as the tag.

@@ -73,7 +73,7 @@ public static partial class mainRec
     Point p_canvas = ist.ist_uiel.TranslatePoint(Misc.p00, (UIElement) fp.canvas_anim);
     // A folder tag (item tag 1) opens its folder in the panel, animated from the tag's position on
     // the canvas, and skips the search logic entirely.
-    if (ak is phTabble.PtsTabble pts)
+    if (ak is phTabble.PhysicalSetCase pts)
     {
       if (pts.Item.Tag == 1)
       {
@@ -145,7 +145,7 @@ public static partial class mainRec
     Unit unitVar)
   {
     // None of the phase-window kinds show a hint dialog.
-    if (t_cliccato.ak is phTabble.TabblePhaseWindow ptw)
+    if (t_cliccato.ak is phTabble.PhysicalWhereCase ptw)
     {
       switch (ptw.Item.Tag)
       {
@@ -162,7 +162,7 @@ public static partial class mainRec
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
     }
-    else if (t_cliccato.ak is phTabble.PtsTabble pts)
+    else if (t_cliccato.ak is phTabble.PhysicalSetCase pts)
     {
       switch (pts.Item.Tag)
       {

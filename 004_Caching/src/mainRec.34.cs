@@ -468,7 +468,7 @@ public static partial class mainRec
 
         public override bool Invoke(akAndParent akp)
         {
-            phTabble apAk = akp.apAk;
+            phTabble apAk = akp.Tabble;
             return !apAk.Equals(TargetTabble, LanguagePrimitives.GenericEqualityComparer);
         }
     }

@@ -413,7 +413,7 @@ public static partial class mainRec
     {
       // Keeps only tags whose key is a child of this folder shortcut. The test is delegated
       // entirely to Misc.
-      return Misc.folderTabbleIsParentOfTabble(this.fol, at.atdAt.at_ak);
+      return Misc.folderTabbleIsParentOfTabble(this.fol, at.atdAt.CurrentTab);
     }
   }
 

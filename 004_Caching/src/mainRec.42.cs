@@ -89,7 +89,7 @@ public static partial class mainRec
     {
       // F# generic equality compares keys by structure, not reference. Two distinct phTabble
       // values with equal contents match.
-      return at.atdAt.at_ak.Equals(this.ak, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
+      return at.atdAt.CurrentTab.Equals(this.ak, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
     }
   }
 
@@ -164,7 +164,7 @@ public static partial class mainRec
 
     public override bool Invoke(Tabbles_decl.activeTabbleAndData at)
     {
-      Tabbles_decl.phTabble at_ak = at.atdAt.at_ak;
+      Tabbles_decl.phTabble at_ak = at.atdAt.CurrentTab;
       // The workspace key is read on each call, not at construction. If the same userData instance
       // changes its workspace tag, later calls use the new value.
       Tabbles_decl.phTabble udWorkspaceTabble = this.uid.udWorkspaceTabble;

@@ -125,9 +125,9 @@ public static partial class mainRec
 
     public override FSharpAsync<FSharpList<Tabbles_decl.activeTabbleAndData>> Invoke(Unit unitVar)
     {
-      if (Tabble is Tabbles_decl.phTabble.PtsTabble)
+      if (Tabble is Tabbles_decl.phTabble.PhysicalSetCase)
       {
-        Tabbles_decl.phTabble.PtsTabble pts = (Tabbles_decl.phTabble.PtsTabble)Tabble;
+        Tabbles_decl.phTabble.PhysicalSetCase pts = (Tabbles_decl.phTabble.PhysicalSetCase)Tabble;
         // Only a folder set (tag 1) is expanded into its parent chain; any other Pts item, and any
         // non-Pts tabble, falls through to the single-element list below.
         if (pts.Item.Tag == 1)

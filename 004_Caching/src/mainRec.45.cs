@@ -114,7 +114,7 @@ public static partial class mainRec {
     }
 
     public override bool Invoke(Tabbles_decl.activeTabbleAndData at) {
-      Tabbles_decl.phTabble a = at.atdAt.at_ak;
+      Tabbles_decl.phTabble a = at.atdAt.CurrentTab;
       Tabbles_decl.phTabble b = this.Tabble.ak;
       // GenericEqualityComparer gives structural comparison, so two distinct phTabble instances
       // with equal contents still match.
@@ -181,7 +181,7 @@ public static partial class mainRec {
     }
 
     public override bool Invoke(Tabbles_decl.activeTabbleAndData at) {
-      Tabbles_decl.phTabble a = at.atdAt.at_ak;
+      Tabbles_decl.phTabble a = at.atdAt.CurrentTab;
       Tabbles_decl.phTabble b = this.uid.udWorkspaceTabble;
       return a.Equals(b, LanguagePrimitives.GenericEqualityComparer);
     }

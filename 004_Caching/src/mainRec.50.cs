@@ -98,7 +98,7 @@ public static partial class mainRec
     public override FSharpAsync<Tuple<nucleusKind, string>> Invoke(Unit unitVar)
     {
       Tuple<nucleusKind, string> value;
-      phTabble.PtsTabble pts = this.Tabble as phTabble.PtsTabble;
+      phTabble.PhysicalSetCase pts = this.Tabble as phTabble.PhysicalSetCase;
       if (pts != null)
       {
         switch (pts.Item.Tag)
@@ -148,7 +148,7 @@ public static partial class mainRec
 
       // Any phTabble that is not a PtsTabble must be a TabblePhaseWindow. A third case would throw
       // InvalidCastException here.
-      phTabble.TabblePhaseWindow ptw = (phTabble.TabblePhaseWindow)this.Tabble;
+      phTabble.PhysicalWhereCase ptw = (phTabble.PhysicalWhereCase)this.Tabble;
       bool isFolder;
       switch (ptw.Item.Tag)
       {
@@ -370,7 +370,7 @@ public static partial class mainRec
     public override FSharpAsync<Unit> Invoke(Unit _arg241)
     {
       bool useNucleus;
-      phTabble.TabblePhaseWindow ptw = this.Tabble as phTabble.TabblePhaseWindow;
+      phTabble.PhysicalWhereCase ptw = this.Tabble as phTabble.PhysicalWhereCase;
       if (ptw != null)
       {
         physicalTabbleWhere item = ptw.Item;
@@ -382,7 +382,7 @@ public static partial class mainRec
       {
         // The cast assumes a non-window tabble is a PtsTabble. Any other case throws
         // InvalidCastException.
-        useNucleus = ((phTabble.PtsTabble)this.Tabble).Item is physicalTabbleSet.PtsFolder;
+        useNucleus = ((phTabble.PhysicalSetCase)this.Tabble).Item is physicalTabbleSet.PtsFolder;
       }
       if (useNucleus)
       {

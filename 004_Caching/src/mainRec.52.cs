@@ -39,7 +39,7 @@ public static partial class mainRec
 				folderText = (PhysicalTabble.Equals(workspaceTabble, LanguagePrimitives.GenericEqualityComparer) ? sd(Resource1.youHaventOpenedAnyTag) : Misc.removeTrailingSlash(Misc.stringOfTabbleWithInitData2(Misc.whatNameForFolderTabble.WhatNameForFolderTabble_fileName, d)));
 			}
 			mainSplit1.drawingbrush_type brushType;
-			if (PhysicalTabble is phTabble.TabblePhaseWindow ptw)
+			if (PhysicalTabble is phTabble.PhysicalWhereCase ptw)
 			{
 				switch (ptw.Item.Tag)
 				{
@@ -56,7 +56,7 @@ public static partial class mainRec
 			}
 			else
 			{
-				phTabble.PtsTabble pts = (phTabble.PtsTabble)PhysicalTabble;
+				phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase)PhysicalTabble;
 				switch (pts.Item.Tag)
 				{
 				case 0:
@@ -102,7 +102,7 @@ public static partial class mainRec
 				{
 					// Only TabblePhaseWindow tabbles can carry an extension filter. For every
 					// other tabble "where" is null and the abbreviated folder text is used.
-					physicalTabbleWhere where = (PhysicalTabble is phTabble.TabblePhaseWindow whereTabble) ? whereTabble.Item : null;
+					physicalTabbleWhere where = (PhysicalTabble is phTabble.PhysicalWhereCase whereTabble) ? whereTabble.Item : null;
 					logicalFileType fileType;
 					if (where is physicalTabbleWhere.PtwExtensionIs extensionIs)
 					{

@@ -221,8 +221,8 @@ public static partial class mainRec {
 
       // Only a PtsTabble whose inner set is the PtsTag case yields a tag. Any other tabble, or a
       // PtsTabble holding a different set case, falls through to fail2 below.
-      if (tabble is global::Tabbles_decl.phTabble.PtsTabble) {
-        global::Tabbles_decl.phTabble.PtsTabble pts = (global::Tabbles_decl.phTabble.PtsTabble)tabble;
+      if (tabble is global::Tabbles_decl.phTabble.PhysicalSetCase) {
+        global::Tabbles_decl.phTabble.PhysicalSetCase pts = (global::Tabbles_decl.phTabble.PhysicalSetCase)tabble;
         // The cast on the next line depends on Tag 0 being the PtsTag case of physicalTabbleSet.
         // If the cases of that union are reordered or a new case is put first, this test and the
         // cast stop matching.

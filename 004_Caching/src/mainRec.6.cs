@@ -134,7 +134,7 @@ public static partial class mainRec
       /// Matching uses F# structural equality on the tabble value, not reference equality, so an
       /// equal but separately built tabble still matches.
       /// </summary>
-      public override bool Invoke(Tabbles_decl.activeTabbleAndData at) { return at.atdAt.at_ak.Equals(this.TargetAka.aeda, LanguagePrimitives.GenericEqualityComparer); }
+      public override bool Invoke(Tabbles_decl.activeTabbleAndData at) { return at.atdAt.CurrentTab.Equals(this.TargetAka.aeda, LanguagePrimitives.GenericEqualityComparer); }
     }
 
     [Serializable]
@@ -323,9 +323,9 @@ public static partial class mainRec
         // Only a tabble whose set case has tag 0 (a plain tag) can be renamed here. Tag 1, any
         // other tag, and a tabble that is not a set all go to fail2 instead of building a renamed
         // value.
-        if (phTabble1 is Tabbles_decl.phTabble.PtsTabble)
+        if (phTabble1 is Tabbles_decl.phTabble.PhysicalSetCase)
         {
-          Tabbles_decl.phTabble.PtsTabble pt = (Tabbles_decl.phTabble.PtsTabble) phTabble1;
+          Tabbles_decl.phTabble.PhysicalSetCase pt = (Tabbles_decl.phTabble.PhysicalSetCase) phTabble1;
           switch (pt.Item.Tag)
           {
             case 0:

@@ -313,9 +313,9 @@ public static partial class mainRec
     /// false.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble ak) {
-      if (ak is Tabbles_decl.phTabble.PtsTabble) {
-        Tabbles_decl.phTabble.PtsTabble zghb =
-          ((Tabbles_decl.phTabble.PtsTabble)ak);
+      if (ak is Tabbles_decl.phTabble.PhysicalSetCase) {
+        Tabbles_decl.phTabble.PhysicalSetCase zghb =
+          ((Tabbles_decl.phTabble.PhysicalSetCase)ak);
 
         // Union case tag 0 is PtsTag, as the cast below requires.
         if (zghb.Item.Tag == 0) {
@@ -356,9 +356,9 @@ public static partial class mainRec
     }
 
     public override bool Invoke(Tabbles_decl.phTabble ak) {
-      if (ak is Tabbles_decl.phTabble.PtsTabble) {
-        Tabbles_decl.phTabble.PtsTabble zghb =
-          ((Tabbles_decl.phTabble.PtsTabble)ak);
+      if (ak is Tabbles_decl.phTabble.PhysicalSetCase) {
+        Tabbles_decl.phTabble.PhysicalSetCase zghb =
+          ((Tabbles_decl.phTabble.PhysicalSetCase)ak);
 
         // True only for a PtsTabble whose inner union case tag is 1; the inner value is not
         // examined.
@@ -384,9 +384,9 @@ public static partial class mainRec
     /// values, for example ones already passed by a matching filter; anything else reaches fail2.
     /// </summary>
     public override Tabbles_decl.phTag Invoke(Tabbles_decl.phTabble _arg260) {
-      if (_arg260 is Tabbles_decl.phTabble.PtsTabble) {
-        Tabbles_decl.phTabble.PtsTabble zghb =
-          ((Tabbles_decl.phTabble.PtsTabble)_arg260);
+      if (_arg260 is Tabbles_decl.phTabble.PhysicalSetCase) {
+        Tabbles_decl.phTabble.PhysicalSetCase zghb =
+          ((Tabbles_decl.phTabble.PhysicalSetCase)_arg260);
         if (zghb.Item.Tag == 0) {
           Tabbles_decl.phTag zghh =
             ((Tabbles_decl.physicalTabbleSet.PtsTag)(zghb.Item)).Item;

@@ -406,9 +406,9 @@ public static partial class mainRec
 		/// </summary>
 		public override bool Invoke(phTabble ak)
 		{
-			if (ak is phTabble.PtsTabble)
+			if (ak is phTabble.PhysicalSetCase)
 			{
-				phTabble.PtsTabble pts = (phTabble.PtsTabble)(ak);
+				phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase)(ak);
 				if (pts.Item.Tag == 0)
 				{
 					return true;

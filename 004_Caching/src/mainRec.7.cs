@@ -210,7 +210,7 @@ public static partial class mainRec
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             Tabbles_decl.phTabble aeda = this.AkaInfo.aeda;
-            Tabbles_decl.phTabble.PtsTabble pts = aeda as Tabbles_decl.phTabble.PtsTabble;
+            Tabbles_decl.phTabble.PhysicalSetCase pts = aeda as Tabbles_decl.phTabble.PhysicalSetCase;
             bool flag;
             // Only a PtsTabble whose inner Tag is 0 goes on to rework the panels. Tag 1 ends the
             // workflow with no effect, and any other case, including a non-PtsTabble, goes to

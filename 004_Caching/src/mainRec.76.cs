@@ -344,7 +344,7 @@ public static partial class mainRec
         {
             // Only PtsTag tabbles can be the favourites, computer or workspace tag; any other
             // tabble kind skips straight to the expansion.
-            var ptsTabble = Tabble as Tabbles_decl.phTabble.PtsTabble;
+            var ptsTabble = Tabble as Tabbles_decl.phTabble.PhysicalSetCase;
             var ptsTag = ptsTabble == null ? null : ptsTabble.Item as Tabbles_decl.physicalTabbleSet.PtsTag;
             if (ptsTag != null)
             {

@@ -81,7 +81,7 @@ public static partial class mainRec
 		/// </summary>
 		public override bool Invoke(activeTabbleAndData at2)
 		{
-			return folderTabbleIsParentOfTabble(fPath, at2.atdAt.at_ak);
+			return folderTabbleIsParentOfTabble(fPath, at2.atdAt.CurrentTab);
 		}
 	}
 

@@ -79,7 +79,7 @@ public static partial class mainRec
         {
             // Only a tabble that wraps a physical tag set holding a single tag is accepted; the
             // chooser is opened in the rule-picking mode, which is expected to offer nothing else.
-            if (tabble is Tabbles_decl.phTabble.PtsTabble pts && pts.Item is Tabbles_decl.physicalTabbleSet.PtsTag ptsTag)
+            if (tabble is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item is Tabbles_decl.physicalTabbleSet.PtsTag ptsTag)
             {
                 return ptsTag.Item;
             }

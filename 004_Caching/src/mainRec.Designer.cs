@@ -408,7 +408,7 @@ public static partial class mainRec
     }
     public override global::System.Boolean Invoke(global::Tabbles_decl.activeTabbleAndData at)
     {
-      return global::Misc.folderTabbleIsParentOfTabble(this.FolderShortcut, at.atdAt.at_ak);
+      return global::Misc.folderTabbleIsParentOfTabble(this.FolderShortcut, at.atdAt.CurrentTab);
     }
   }
 

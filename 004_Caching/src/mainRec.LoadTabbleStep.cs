@@ -45,7 +45,7 @@ public static partial class mainRec
             FSharpList<Tabbles_decl.activeTabbleAndData> vals;
             // A folder tag expands into one entry per path in its chain, built with the path's
             // index. Any other tag yields a single entry carrying its own init data.
-            if (Tabble.ltiLt is Tabbles_decl.phTabble.PtsTabble _pv
+            if (Tabble.ltiLt is Tabbles_decl.phTabble.PhysicalSetCase _pv
                 && _pv.Item is Tabbles_decl.physicalTabbleSet.PtsFolder _pv1)
             {
                 var folder = _pv1.Item;

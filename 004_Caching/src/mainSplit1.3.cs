@@ -350,7 +350,7 @@ public static partial class mainSplit1
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
       myLog.logPrint("checking for update...", null, false);
-      FSharpAsync<Unit> computation = Tabbles_decl.critSec<Unit>(SetLastVersionCheck.aapl);
+      FSharpAsync<Unit> computation = Tabbles_decl.critSec<Unit>(SetLastVersionCheck.Instance);
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new DelayedUpdateCheck<T>(initiatedManually, MaybeValue);
       return AsyncPrimitives.MakeAsync<Unit>(new SequenceUnitStep(computation, binder));
     }

@@ -234,7 +234,7 @@ public static partial class mainSplit1
         internal static readonly EmptyAsyncThunk Instance = new EmptyAsyncThunk();
     }
     [Serializable]
-    internal sealed class FilePanelAsyncHolder : FSharpFunc<_Unit, FSharpAsync<_Unit>>
+    internal sealed partial class FilePanelAsyncHolder : FSharpFunc<_Unit, FSharpAsync<_Unit>>
     {
         public _wnd_file_panel FilePanel;
         [DebuggerNonUserCode]

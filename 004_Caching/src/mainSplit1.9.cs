@@ -71,7 +71,7 @@ public static partial class mainSplit1
         {
             // The returned Process is not used; a path with no registered program or a missing
             // file makes Process.Start throw, which the enclosing TryWithAsync turns into
-            // fatal_startup_error.
+            // HandleWin32Exception.
             Process process = Process.Start(this.file0.fiPath);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
@@ -89,10 +89,10 @@ public static partial class mainSplit1
         [DebuggerNonUserCode]
         internal ExceptionToAsyncHandler() { }
         /// <summary>
-        /// Always returns Some, so every exception counts as handled and the workflow continues
-        /// with fatal_startup_error instead of rethrowing.
+        /// Always returns Some, so every exception goes to HandleWin32Exception, which shows a
+        /// Win32Exception in a popup and rethrows any other.
         /// </summary>
-        public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x) { return FSharpOption<FSharpAsync<Unit>>.Some(mainSplit1.fatal_startup_error(x)); }
+        public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x) { return FSharpOption<FSharpAsync<Unit>>.Some(mainSplit1.HandleWin32Exception(x)); }
         internal static readonly ExceptionToAsyncHandler Instance = new ExceptionToAsyncHandler();
     }
 

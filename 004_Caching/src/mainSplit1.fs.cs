@@ -202,7 +202,7 @@ public static partial class mainSplit1
   }
 
   [Serializable]
-  internal sealed class BitmapValueContinuation : FSharpFunc<AsyncActivation<FSharpOption<BitmapImage>>, AsyncReturn>
+  internal sealed partial class BitmapValueContinuation : FSharpFunc<AsyncActivation<FSharpOption<BitmapImage>>, AsyncReturn>
   {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public FSharpOption<BitmapImage> value;

@@ -300,7 +300,7 @@ public static partial class mainSplit1
     }
 
     [global::System.Serializable]
-    internal sealed class ShadowFilesDeferred : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class ShadowFilesDeferred : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
       public FSharpList<fileInDbFormat> files;
       public FSharpFunc<FSharpList<fileInDbFormat>, FSharpAsync<Unit>> code_to_execute;

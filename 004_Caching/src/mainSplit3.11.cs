@@ -32,7 +32,7 @@ public static partial class mainSplit3
                     mil_folder.IsEnabled = false;
                     computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
-                else if (item.aeda is phTabble.PtsTabble pts && pts.Item.Tag == physicalSytaDoret.Tags.PtsFolder) {
+                else if (item.aeda is phTabble.PhysicalSetCase pts && pts.Item.Tag == physicalSytaDoret.Tags.PtsFolder) {
                     var folder = ((physicalSytaDoret.PtsFolder)pts.Item).Item;
                     // This wraps the folder as a directory file record (last argument true), so
                     // the shared file menu filler treats it as a folder in the user's
@@ -289,7 +289,7 @@ public static partial class mainSplit3
                     case what_canvas_to_put_tabble_into.Tags.Wctpti_file_panel:
                     case what_canvas_to_put_tabble_into.Tags.Wctpti_tag:
 
-                        if (x9x.aeda is phTabble.PtsTabble pts && pts.Item.Tag == physicalSytaDoret.Tags.PtsTag) {
+                        if (x9x.aeda is phTabble.PhysicalSetCase pts && pts.Item.Tag == physicalSytaDoret.Tags.PtsTag) {
                             L__3 = true;
                         }
                         else {

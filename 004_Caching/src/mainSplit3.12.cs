@@ -127,9 +127,9 @@ using phTabble = Tabbles_decl.phTabble;
                     phTabble pHtB = hd.aeda;
                     // Any phTabble that is not a TabblePhaseWindow is cast to PtsTabble, so a
                     // third case would throw InvalidCastException here.
-                    if (pHtB is phTabble.TabblePhaseWindow)
+                    if (pHtB is phTabble.PhysicalWhereCase)
                     {
-                        phTabble.TabblePhaseWindow ptw = (phTabble.TabblePhaseWindow)pHtB;
+                        phTabble.PhysicalWhereCase ptw = (phTabble.PhysicalWhereCase)pHtB;
                         // Every TabblePhaseWindow case maps to 0, so rename is always disabled for
                         // these tags whatever the tag value.
                         if (ptw.Item.Tag == 2)
@@ -163,7 +163,7 @@ using phTabble = Tabbles_decl.phTabble;
                     }
                     else
                     {
-                        phTabble.PtsTabble pts = (phTabble.PtsTabble)pHtB;
+                        phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase)pHtB;
                         // For PtsTabble only tags 0 and 1 allow rename; 2, 3 and any other value
                         // leave it disabled.
                         if (pts.Item.Tag == 0)

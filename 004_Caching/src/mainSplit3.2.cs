@@ -104,7 +104,7 @@ public static partial class mainSplit3 {
       this.aka = aka;
     }
     public override bool Invoke(Tabbles_decl.activeTabbleAndData at2) {
-      Tabbles_decl.phTabble a = at2.atdAt.at_ak;
+      Tabbles_decl.phTabble a = at2.atdAt.CurrentTab;
       Tabbles_decl.phTabble b = aka.Tabble;
       return a.Equals(b, LanguagePrimitives.GenericEqualityComparer);
     }
@@ -135,8 +135,8 @@ public static partial class mainSplit3 {
     internal PtsTagOneChecker() {}
     public override bool Invoke(Misc.AkaEntry aka) {
       Tabbles_decl.phTabble a = aka.Tabble;
-      if ((object)a is Tabbles_decl.phTabble.PtsTabble) {
-        Tabbles_decl.phTabble.PtsTabble b = (Tabbles_decl.phTabble.PtsTabble)(object)a;
+      if ((object)a is Tabbles_decl.phTabble.PhysicalSetCase) {
+        Tabbles_decl.phTabble.PhysicalSetCase b = (Tabbles_decl.phTabble.PhysicalSetCase)(object)a;
         if (b.Item.Tag == 1) {
           return true;
         }

@@ -145,7 +145,7 @@ public static partial class mainSplit3
       {
         // The flag is set only if that single element's at_ak is a PtsTabble whose Item.Tag is 3.
         // Any other case, or a null cast, leaves the flag false.
-        var pts = list.HeadOrDefault.atdAt.at_ak as Tabbles_decl.phTabble.PtsTabble;
+        var pts = list.HeadOrDefault.atdAt.CurrentTab as Tabbles_decl.phTabble.PhysicalSetCase;
         if (pts != null && pts.Item.Tag == 3)
           areThereAtLeastTwoAtsIncludingTag3_6 = true;
       }

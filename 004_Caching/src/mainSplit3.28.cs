@@ -127,9 +127,9 @@ public static partial class mainSplit3 {
 		/// that equals a special tag by value is excluded even if it is a different instance.
 		/// </summary>
 		public override bool Invoke(Tabbles_decl.activeTabbleAndData at) {
-			Tabbles_decl.phTabble a = at.atdAt.at_ak;
-			if (a is Tabbles_decl.phTabble.PtsTabble) {
-				var t2 = (Tabbles_decl.phTabble.PtsTabble)a;
+			Tabbles_decl.phTabble a = at.atdAt.CurrentTab;
+			if (a is Tabbles_decl.phTabble.PhysicalSetCase) {
+				var t2 = (Tabbles_decl.phTabble.PhysicalSetCase)a;
 				switch (t2.Item.Tag) {
 				case 0:
 					Tabbles_decl.phTag tag = ((Tabbles_decl.physicalTabbleSet.PtsTag)t2.Item).Item;
@@ -168,11 +168,11 @@ public static partial class mainSplit3 {
 		/// tags, give false.
 		/// </summary>
 		internal bool Invoke(Tabbles_decl.activeTabbleAndData at) {
-			Tabbles_decl.phTabble a = at.atdAt.at_ak;
-			if (a is Tabbles_decl.phTabble.TabblePhaseWindow) {
+			Tabbles_decl.phTabble a = at.atdAt.CurrentTab;
+			if (a is Tabbles_decl.phTabble.PhysicalWhereCase) {
 				return true;
 			}
-			var t1 = (Tabbles_decl.phTabble.PtsTabble)a;
+			var t1 = (Tabbles_decl.phTabble.PhysicalSetCase)a;
 			if (t1.Item.Tag != 0) { return false; }
 			Tabbles_decl.phTag tag = ((Tabbles_decl.physicalTabbleSet.PtsTag)t1.Item).Item;
 			if (tag.Equals(this.UserData.udWorkspaceTag, LanguagePrimitives.GenericEqualityComparer)) { return true; }
@@ -199,9 +199,9 @@ public static partial class mainSplit3 {
 		/// </summary>
 		public override bool Invoke(Tabbles_decl.activeTabbleAndData at) {
 			bool b;
-			Tabbles_decl.phTabble a = at.atdAt.at_ak;
-			if (a is Tabbles_decl.phTabble.PtsTabble) {
-				var t1 = (Tabbles_decl.phTabble.PtsTabble)a;
+			Tabbles_decl.phTabble a = at.atdAt.CurrentTab;
+			if (a is Tabbles_decl.phTabble.PhysicalSetCase) {
+				var t1 = (Tabbles_decl.phTabble.PhysicalSetCase)a;
 				if (t1.Item.Tag == 3) {
 					b = true;
 				} else { b = false; }

@@ -111,11 +111,11 @@ public static partial class mainSplit3
             // form Misc.negaAk builds from it for this user. Both tests use F# structural
             // equality.
             var negated = Misc.negaAk(aka.aeda, uid.udUid);
-            if (at.atdAt.at_ak.Equals((object)negated, LanguagePrimitives.GenericEqualityComparer))
+            if (at.atdAt.CurrentTab.Equals((object)negated, LanguagePrimitives.GenericEqualityComparer))
             {
                 return true;
             }
-            return at.atdAt.at_ak.Equals((object)aka.aeda, LanguagePrimitives.GenericEqualityComparer);
+            return at.atdAt.CurrentTab.Equals((object)aka.aeda, LanguagePrimitives.GenericEqualityComparer);
         }
     }
 
@@ -156,7 +156,7 @@ public static partial class mainSplit3
         {
             // Only a PtsTabble whose Item has union case index 1 passes. Any other case of aeda
             // gives false.
-            var pts = aka.aeda as Tabbles_decl.phTabble.PtsTabble;
+            var pts = aka.aeda as Tabbles_decl.phTabble.PhysicalSetCase;
             return pts != null && pts.Item.Tag == 1;
         }
 
@@ -178,14 +178,14 @@ public static partial class mainSplit3
         public override bool Invoke(Misc.AkaEntry aka)
         {
             var tabble = aka.aeda;
-            var ptw = tabble as Tabbles_decl.phTabble.TabblePhaseWindow;
+            var ptw = tabble as Tabbles_decl.phTabble.PhysicalWhereCase;
             if (ptw != null)
             {
                 return ptw.Item.Tag == 1;
             }
             // Every case other than TabblePhaseWindow must be PtsTabble. For any other case the
             // cast throws InvalidCastException.
-            var pts = (Tabbles_decl.phTabble.PtsTabble)tabble;
+            var pts = (Tabbles_decl.phTabble.PhysicalSetCase)tabble;
             // Tag is the F# union case index of Item. Cases 0, 2 and 3 pass and every other case
             // fails.
             switch (pts.Item.Tag)

@@ -214,7 +214,7 @@ public static partial class mainSplit3
 
         public override phTabble Invoke(activeTabbleAndData at)
         {
-            return at.atdAt.at_ak;
+            return at.atdAt.CurrentTab;
         }
 
         internal static readonly TabbleSelector2 Instance = new TabbleSelector2();

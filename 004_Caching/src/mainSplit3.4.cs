@@ -88,7 +88,7 @@ public static partial class mainSplit3
 
         public override bool Invoke(Tabbles_decl.activeTabbleAndData at2)
         {
-            Tabbles_decl.phTabble atAk = at2.atdAt.at_ak;
+            Tabbles_decl.phTabble atAk = at2.atdAt.CurrentTab;
             Tabbles_decl.phTabble akaTabble = TargetAlias.aeda;
             // Uses F# generic structural equality, so two distinct phTabble values with equal
             // contents match.
@@ -210,7 +210,7 @@ public static partial class mainSplit3
 
         public override bool Invoke(Tabbles_decl.activeTabbleAndData at)
         {
-            return Misc.folderTabbleIsParentOfTabble(FolderShortcut, at.atdAt.at_ak);
+            return Misc.folderTabbleIsParentOfTabble(FolderShortcut, at.atdAt.CurrentTab);
         }
     }
 

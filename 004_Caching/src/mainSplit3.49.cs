@@ -467,9 +467,9 @@ public static partial class mainSplit3
     {
       // Only the PtsTabble case whose item is a PtsTag passes this filter. Every other case
       // returns false.
-      if (tabble is phTabble.PtsTabble)
+      if (tabble is phTabble.PhysicalSetCase)
       {
-        var p = (phTabble.PtsTabble)tabble;
+        var p = (phTabble.PhysicalSetCase)tabble;
         if (p.Item.IsPtsTag)
         {
           return true;
@@ -493,7 +493,7 @@ public static partial class mainSplit3
     /// Projects an active entry to its phTabble, so it can be run through filters such as
     /// IsPtsTabbleFilter.
     /// </summary>
-    public override phTabble Invoke(activeTabbleAndData at) => at.atdAt.at_ak;
+    public override phTabble Invoke(activeTabbleAndData at) => at.atdAt.CurrentTab;
 
     internal static readonly ActiveTabbleSelector ActiveTabbleSelectorInstance = new ActiveTabbleSelector();
   }

@@ -43,12 +43,12 @@ public static partial class mainSplit3
         if (akAndParents.TailOrNull != null && (fSharpList = akAndParents).TailOrNull.TailOrNull == null)
         {
           akAndParent = fSharpList.HeadOrDefault;
-          phTabble apAk = akAndParent.apAk;
+          phTabble apAk = akAndParent.Tabble;
           // Only a set entry whose union tag is 1 is treated as a folder and cast to PtsFolder;
           // any other single entry is tagged like a multi-item drop.
-          if (apAk is phTabble.PtsTabble && ((phTabble.PtsTabble) apAk).Item.Tag == 1)
+          if (apAk is phTabble.PhysicalSetCase && ((phTabble.PhysicalSetCase) apAk).Item.Tag == 1)
           {
-            logicalFolderShortcut logicalFolderShortcut = ((physicalTabbleSet.PtsFolder) ((phTabble.PtsTabble) apAk).Item).Item;
+            logicalFolderShortcut logicalFolderShortcut = ((physicalTabbleSet.PtsFolder) ((phTabble.PhysicalSetCase) apAk).Item).Item;
             // Passing a null option means no extra argument is supplied; the folder path alone
             // selects what the panel enters.
             computation = mainSplit2b.enterDirectory(logicalFolderShortcut.lfPath, this.fp, (FSharpOption<string>) null, this.uid);

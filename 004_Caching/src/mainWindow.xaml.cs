@@ -106,7 +106,7 @@ public static partial class mainRec
         {
             // Generic equality compares the tag by structure rather than by reference, so a
             // separate but equal tag value still matches.
-            return at.atdAt.at_ak.Equals((object) akToDel, LanguagePrimitives.GenericEqualityComparer);
+            return at.atdAt.CurrentTab.Equals((object) akToDel, LanguagePrimitives.GenericEqualityComparer);
         }
     }
 

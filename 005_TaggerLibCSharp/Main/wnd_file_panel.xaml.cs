@@ -45,6 +45,14 @@ namespace TaggerLibCSharp
             InitializeComponent();
             UcStartNewSearch.Visibility = Visibility.Collapsed;
             borderStartNewSearch.Child = UcStartNewSearch;
+            // The drag explanations belong to this panel: they go when it closes.
+            Closed += (s, e) =>
+            {
+                wnd_drag_atb.Close();
+                wnd_drag_file.Close();
+                wnd_drag_file_panel.Close();
+                wnd_drag_tabble.Close();
+            };
         }
 
         public TreeView treeView => tv;

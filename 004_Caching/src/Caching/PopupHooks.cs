@@ -15,14 +15,14 @@ namespace Caching
         /// Mutable F# ref cell starting at zero, shared by all callers.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly FSharpRef<int> PopupCount = new FSharpRef<int>(0);
+        internal static readonly FSharpRef<int> Counter = new FSharpRef<int>(0);
 
         /// <summary>
         /// Starts as None. The field is readonly, but the cell's Contents can still be replaced
         /// with a handler.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly FSharpRef<FSharpOption<FSharpFunc<FSharpOption<userData>, FSharpAsync<bool>>>> ConfirmUser = new FSharpRef<FSharpOption<FSharpFunc<FSharpOption<userData>, FSharpAsync<bool>>>>(FSharpOption<FSharpFunc<FSharpOption<userData>, FSharpAsync<bool>>>.None);
+        internal static readonly FSharpRef<FSharpOption<FSharpFunc<FSharpOption<userData>, FSharpAsync<bool>>>> SaveDbBlocking = new FSharpRef<FSharpOption<FSharpFunc<FSharpOption<userData>, FSharpAsync<bool>>>>(FSharpOption<FSharpFunc<FSharpOption<userData>, FSharpAsync<bool>>>.None);
 
         /// <summary>
         /// Curried F# function taking two strings, a list of (label, action) pairs, kind, colour,

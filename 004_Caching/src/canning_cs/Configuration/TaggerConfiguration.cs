@@ -10,4 +10,5 @@ namespace canning_cs.Configuration;
 /// </summary>
 public class TaggerConfiguration : INotifyPropertyChanged
 {
+    public event PropertyChangedEventHandler PropertyChanged;
 }

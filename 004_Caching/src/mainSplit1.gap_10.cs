@@ -1,0 +1,389 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Imaging;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Microsoft.Win32;
+using TaggerLibCSharp;
+using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
+
+/// <summary>
+/// Functions, values and closures of mainSplit1 that no file held, written from their callers.
+/// </summary>
+public static partial class mainSplit1
+{
+    /// <summary>
+    /// The hints shown the first time the user clicks a tabble, a folder tabble or the navigator
+    /// arrow; true until the hint has been shown (the saved value is loaded at start-up).
+    /// </summary>
+    public static bool g_never_clicked_on_folder_tabble { get; set; } = true;
+
+    public static bool g_never_clicked_on_navigator_arrow { get; set; } = true;
+
+    public static bool g_never_clicked_on_tabble { get; set; } = true;
+
+    /// <summary>
+    /// Until this time the one-click tagging popups stay off; None while they are on.
+    /// </summary>
+    public static FSharpOption<DateTime> gDisableOneClickPopupsUntil { get; set; } = null;
+
+    /// <summary>
+    /// Whether the Explorer context menu of Tabbles shows its commands grouped in one submenu.
+    /// </summary>
+    public static FSharpAsync<Unit> setContextMenuGrouped(bool grouped, Window owner) =>
+        DefaultAsyncBuilder.Delay<Unit>(new SetGroupedMenuAsync(grouped, owner));
+
+    /// <summary>
+    /// Removes the entry that starts Tabbles with Windows; a missing entry is no error. The
+    /// callback runs once the entry is gone.
+    /// </summary>
+    public static void unregisterAutoStart(FSharpFunc<Unit, Unit> onRemoved)
+    {
+        RegistryKey rkApp = Registry.CurrentUser.OpenSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run", true);
+        rkApp.DeleteValue("Tabbles", false);
+        rkApp.Close();
+        onRemoved.Invoke(null);
+    }
+
+    /// <summary>
+    /// Runs code_to_execute on the files when all of them exist; otherwise the missing ones (the
+    /// "shadow files") go to the dialog that displays and solves them.
+    /// </summary>
+    public static FSharpAsync<Unit> wrapper_file_inesistenti(FSharpOption<wnd_file_panel> fp, FSharpList<Tabbles_decl.fileInDbFormat> files, FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>> code_to_execute, FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>> showDialogWhichDisplaysAndSolvesShadowFiles) =>
+        DefaultAsyncBuilder.Delay<Unit>(new ShadowFilesDeferred(files, code_to_execute, showDialogWhichDisplaysAndSolvesShadowFiles));
+
+    /// <summary>
+    /// The files of the list that are not on disk, in the order of the list.
+    /// </summary>
+    internal static FSharpAsync<FSharpList<Tabbles_decl.fileInDbFormat>> MissingFiles(FSharpList<Tabbles_decl.fileInDbFormat> files)
+    {
+        if (files.IsEmpty)
+        {
+            return DefaultAsyncBuilder.Return(FSharpList<Tabbles_decl.fileInDbFormat>.Empty);
+        }
+        Tabbles_decl.fileInDbFormat fi = files.Head;
+        FSharpAsync<bool> exists = fi.fiIsDir ? DriveLogger.directoryExists(fi.fiPath) : DriveLogger.fileExists(fi.fiPath);
+        return DefaultAsyncBuilder.Bind(exists, FSharpFunc<bool, FSharpAsync<FSharpList<Tabbles_decl.fileInDbFormat>>>.FromConverter(found =>
+            DefaultAsyncBuilder.Bind(MissingFiles(files.Tail), FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<FSharpList<Tabbles_decl.fileInDbFormat>>>.FromConverter(rest =>
+                DefaultAsyncBuilder.Return(found ? rest : FSharpList<Tabbles_decl.fileInDbFormat>.Cons(fi, rest))))));
+    }
+
+    internal sealed partial class ShadowFilesDeferred
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsync<FSharpList<Tabbles_decl.fileInDbFormat>> computation = MissingFiles(files);
+            FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>> binder = new ShadowFilesGate(files, code_to_execute, showDialogWhichDisplaysAndSolvesShadowFiles);
+            return AsyncPrimitives.MakeAsync(new BindShadowFileList(computation, binder));
+        }
+    }
+
+    /// <summary>
+    /// The row i of the applied-rules window belongs to the rule.
+    /// </summary>
+    internal sealed partial class AppliedRuleFilter
+    {
+        public override bool Invoke(int i)
+        {
+            ucRuleListItem item = MiscAfterDb.gWndAppliedRules.lbRules.Items[i] as ucRuleListItem;
+            return item != null && item.AppliedRule != null
+                && LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(item.AppliedRule.Value, AppliedRule);
+        }
+    }
+
+    /// <summary>
+    /// Removes the rows of the applied rule from the applied-rules window and adds the rule again
+    /// on top, with a fresh icon.
+    /// </summary>
+    internal static FSharpAsync<Unit> aaol(Tabbles_decl.appliedRuleGrouped ar, Unit unitVar) =>
+        DefaultAsyncBuilder.Delay<Unit>(new CollectRemovalIndices(ar));
+
+    /// <summary>
+    /// An entry that could not be added to the applied-rules window is logged and left out.
+    /// </summary>
+    internal static FSharpAsync<Unit> HandleRuleItemException(ucRuleListItem newItem, Exception x)
+    {
+        myLog.logPrint("error adding an entry to the applied rules window: " + Tabbles_decl.stringOfException(x), null, false);
+        return DefaultAsyncBuilder.Zero();
+    }
+
+    /// <summary>
+    /// A failed update check is logged; when the user asked for it, a popup says so.
+    /// </summary>
+    internal static FSharpAsync<Unit> aaoo(bool initiatedManually, Exception x)
+    {
+        myLog.logPrint("error checking for update: " + Tabbles_decl.stringOfException(x), null, false);
+        if (initiatedManually)
+        {
+            popup.showPopupNoLists(Tabbles_decl.sd(Resource1.error), x.Message, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+        }
+        return DefaultAsyncBuilder.Zero();
+    }
+
+    /// <summary>
+    /// What is sent to the update service to ask for the newest version: the version running.
+    /// </summary>
+    internal static object buildInputGetNewVersion() => myLog.code_version();
+
+    /// <summary>
+    /// An image that could not be decoded leaves no image.
+    /// </summary>
+    internal static FSharpAsync<FSharpOption<BitmapImage>> aaop(Exception x) =>
+        AsyncPrimitives.MakeAsync(new BitmapValueContinuation(null));
+
+    /// <summary>
+    /// A thumbnail that could not be loaded leaves no image.
+    /// </summary>
+    internal static FSharpAsync<FSharpOption<BitmapImage>> aaoq(Exception x) =>
+        AsyncPrimitives.MakeAsync(new SomeImageHolder(null));
+
+    internal sealed partial class BitmapValueContinuation
+    {
+        public override AsyncReturn Invoke(AsyncActivation<FSharpOption<BitmapImage>> ctxt) =>
+            AsyncActivation<FSharpOption<BitmapImage>>.Success(ctxt, value);
+    }
+
+    internal sealed partial class SomeImageHolder
+    {
+        public override AsyncReturn Invoke(AsyncActivation<FSharpOption<BitmapImage>> ctxt) =>
+            AsyncActivation<FSharpOption<BitmapImage>>.Success(ctxt, value);
+    }
+
+    /// <summary>
+    /// Decodes the image in the stream, which is disposed once the image is read.
+    /// </summary>
+    public static FSharpAsync<FSharpOption<BitmapImage>> icon_from_memorystream<TPayload>(MemoryStream ms, int wt, TPayload dp) =>
+        DefaultAsyncBuilder.TryFinally(DefaultAsyncBuilder.Delay(new DisposeThenDecodeBitmap(ms, wt)),
+            FSharpFunc<Unit, Unit>.FromConverter(u => { ms.Dispose(); return null; }));
+
+    /// <summary>
+    /// Writing to the registry was refused: the user is told; any other error goes on.
+    /// </summary>
+    internal static FSharpAsync<Unit> aaor(Window owner, Exception x)
+    {
+        if (x is UnauthorizedAccessException || x is System.Security.SecurityException)
+        {
+            return DefaultAsyncBuilder.Delay(new ShowRegistryError(owner));
+        }
+        System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(x).Throw();
+        return null;
+    }
+
+    /// <summary>
+    /// The fields of two url_data_frozen1 after their description, in declaration order.
+    /// </summary>
+    internal static int aaou(url_data_frozen1 x, url_data_frozen1 y, Unit unitVar) =>
+        aaov(LanguagePrimitives.GenericComparer, x, y, unitVar);
+
+    internal static int aaov(IComparer comp, url_data_frozen1 x, url_data_frozen1 y, Unit unitVar)
+    {
+        object[] a = { x.usageCount, x.lastUsageTime, x.tables, x.lastModificationDate, x.dateAddedLatestTabble };
+        object[] b = { y.usageCount, y.lastUsageTime, y.tables, y.lastModificationDate, y.dateAddedLatestTabble };
+        for (int i = 0; i < a.Length; i++)
+        {
+            int c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, a[i], b[i]);
+            if (c != 0)
+            {
+                return c;
+            }
+        }
+        return 0;
+    }
+
+    /// <summary>
+    /// A folder that could not be created is reported in a popup.
+    /// </summary>
+    internal static FSharpAsync<Unit> aaoz(Exception x)
+    {
+        popup.showPopupNoLists(Tabbles_decl.sd(Resource1.error), x.Message, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+        return DefaultAsyncBuilder.Zero();
+    }
+
+    /// <summary>
+    /// Asks for a name and creates that folder in the folder that the panel shows; without a
+    /// folder among the panel's active tabbles there is nowhere to create it.
+    /// </summary>
+    internal sealed partial class FilePanelAsyncHolder
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            string folder = null;
+            foreach (Tabbles_decl.activeTabbleAndData at in FilePanel.ats)
+            {
+                Tabbles_decl.phTabble.PhysicalSetCase pts = at.atdAt.at_ak as Tabbles_decl.phTabble.PhysicalSetCase;
+                if (pts != null && pts.Item is Tabbles_decl.physicalTabbleSet.PtsFolder)
+                {
+                    folder = ((Tabbles_decl.physicalTabbleSet.PtsFolder)pts.Item).Item.lfPath;
+                }
+            }
+            if (folder == null)
+            {
+                return DefaultAsyncBuilder.Zero();
+            }
+            wnd_rename_file wnd = new wnd_rename_file();
+            wnd.Owner = FilePanel;
+            wnd.KeyDown += new EnterKeyCloser(wnd).Invoke;
+            wnd.btnOk.Click += new DialogConfirmHandler(wnd).Invoke;
+            bool? ok = wnd.ShowDialog();
+            string name = wnd.txt_name.Text.Trim();
+            if (ok != true || name == "")
+            {
+                return DefaultAsyncBuilder.Zero();
+            }
+            FSharpAsync<Unit> create = DefaultAsyncBuilder.Delay(new DirectoryCreator(Path.Combine(folder, name)));
+            return AsyncPrimitives.MakeAsync(new TryWithAsyncRunner(create));
+        }
+    }
+
+    /// <summary>
+    /// The action of the export error popups: clicking them does nothing more.
+    /// </summary>
+    internal sealed class ErrorPopupCallback : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly ErrorPopupCallback Instance = new ErrorPopupCallback();
+
+        public override FSharpAsync<Unit> Invoke(Unit a) => Misc.noActionA();
+    }
+
+    internal sealed class DirectoryMissingCallback : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly DirectoryMissingCallback Instance = new DirectoryMissingCallback();
+
+        public override FSharpAsync<Unit> Invoke(Unit a) => Misc.noActionA();
+    }
+
+    /// <summary>
+    /// A save that failed reports false.
+    /// </summary>
+    internal sealed class UnauthorizedCallback : FSharpFunc<AsyncActivation<bool>, AsyncReturn>
+    {
+        internal static readonly UnauthorizedCallback Instance = new UnauthorizedCallback();
+
+        public override AsyncReturn Invoke(AsyncActivation<bool> ctxt) => AsyncActivation<bool>.Success(ctxt, false);
+    }
+
+    internal sealed class ExportFailureCallback : FSharpFunc<AsyncActivation<bool>, AsyncReturn>
+    {
+        internal static readonly ExportFailureCallback Instance = new ExportFailureCallback();
+
+        public override AsyncReturn Invoke(AsyncActivation<bool> ctxt) => AsyncActivation<bool>.Success(ctxt, false);
+    }
+
+    internal sealed class ExportLogCallback : FSharpFunc<AsyncActivation<bool>, AsyncReturn>
+    {
+        internal static readonly ExportLogCallback Instance = new ExportLogCallback();
+
+        public override AsyncReturn Invoke(AsyncActivation<bool> ctxt) => AsyncActivation<bool>.Success(ctxt, false);
+    }
+
+    /// <summary>
+    /// When the registry cannot be read, the menus count as grouped, as they are by default.
+    /// </summary>
+    internal sealed class MenuGroupingCallback : FSharpFunc<AsyncActivation<bool>, AsyncReturn>
+    {
+        internal static readonly MenuGroupingCallback Instance = new MenuGroupingCallback();
+
+        public override AsyncReturn Invoke(AsyncActivation<bool> ctxt) => AsyncActivation<bool>.Success(ctxt, true);
+    }
+
+    /// <summary>
+    /// Saves what the program keeps of the session (the configuration file) unless saving was
+    /// turned off after an error; true when it saved. A failed save of the configuration is only
+    /// logged; the other errors go to HandleExportException.
+    /// </summary>
+    internal sealed class SaveDbComputation : FSharpFunc<Unit, FSharpAsync<bool>>
+    {
+        public FSharpOption<Tabbles_decl.userData> ud;
+
+        internal SaveDbComputation(FSharpOption<Tabbles_decl.userData> ud)
+        {
+            this.ud = ud;
+        }
+
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            if (Misc.g_disable_db_saving_due_to_error)
+            {
+                return DefaultAsyncBuilder.Return(false);
+            }
+            FSharpAsync<Unit> save = DefaultAsyncBuilder.TryWith(configFile.saveBlocking(ud), FSharpFunc<Exception, FSharpAsync<Unit>>.FromConverter(LogConfigSaveError));
+            FSharpAsync<bool> saved = DefaultAsyncBuilder.Bind(save, FSharpFunc<Unit, FSharpAsync<bool>>.FromConverter(u => DefaultAsyncBuilder.Return(true)));
+            return DefaultAsyncBuilder.TryWith(saved, FSharpFunc<Exception, FSharpAsync<bool>>.FromConverter(HandleExportException));
+        }
+    }
+
+    internal sealed class AutoStartCallback : FSharpFunc<Unit, Unit>
+    {
+        internal static readonly AutoStartCallback Instance = new AutoStartCallback();
+
+        public override Unit Invoke(Unit a)
+        {
+            myLog.logPrint("Tabbles unregistered for autostart with Windows", null, false);
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns the one-click tagging popups off for an hour.
+    /// </summary>
+    internal sealed class DisablePopupsCallback : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly DisablePopupsCallback Instance = new DisablePopupsCallback();
+
+        public override FSharpAsync<Unit> Invoke(Unit a)
+        {
+            gDisableOneClickPopupsUntil = FSharpOption<DateTime>.Some(DateTime.Now.AddHours(1.0));
+            return DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    /// <summary>
+    /// Closes every file panel.
+    /// </summary>
+    internal sealed class CloseAllFpsCallback : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly CloseAllFpsCallback Instance = new CloseAllFpsCallback();
+
+        public override FSharpAsync<Unit> Invoke(Unit a)
+        {
+            FSharpList<wnd_file_panel> fps = Misc.g_fps;
+            Misc.g_fps = FSharpList<wnd_file_panel>.Empty;
+            foreach (wnd_file_panel fp in fps)
+            {
+                fp.Close();
+            }
+            return DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    /// <summary>
+    /// Opens the options menu of a file panel: the submenu of its options menu item.
+    /// </summary>
+    internal sealed class OpenOptionsMenuComputation : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public MenuItem me;
+        public wnd_file_panel fp;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> closeAllFps;
+        public FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>> createOrActivateFp;
+        public Tabbles_decl.userData uid;
+
+        internal OpenOptionsMenuComputation(MenuItem me, wnd_file_panel fp, FSharpFunc<Unit, FSharpAsync<Unit>> closeAllFps, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>> createOrActivateFp, Tabbles_decl.userData uid)
+        {
+            this.me = me;
+            this.fp = fp;
+            this.closeAllFps = closeAllFps;
+            this.createOrActivateFp = createOrActivateFp;
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            me.IsSubmenuOpen = true;
+            return DefaultAsyncBuilder.Zero();
+        }
+    }
+}
