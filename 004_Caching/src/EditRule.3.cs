@@ -10,20 +10,20 @@ using TaggerLibCSharp;
 
 public static partial class editRule
 {
-    internal sealed partial class CallbackHandlerFactoryFifth : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed partial class CallbackHandlerFactory2 : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         /// <summary>
-        /// Each call creates a new CallbackInvokerSixth, so the returned delegate never equals one
+        /// Each call creates a new GenericCallbackForwarder, so the returned delegate never equals one
         /// from an earlier call, even for the same callback.
         /// </summary>
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
-            return new RoutedEventHandler(new editRule.CallbackInvokerSixth(callback).Invoke);
+            return new RoutedEventHandler(new editRule.GenericCallbackForwarder(callback).Invoke);
         }
         /// <summary>
         /// The factory holds no fields, so one shared instance serves every caller.
         /// </summary>
-        internal static readonly editRule.CallbackHandlerFactoryFifth Instance = new editRule.CallbackHandlerFactoryFifth();
+        internal static readonly editRule.CallbackHandlerFactory2 Instance = new editRule.CallbackHandlerFactory2();
     }
 
     /// <summary>

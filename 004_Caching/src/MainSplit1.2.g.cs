@@ -350,7 +350,7 @@ public static partial class mainSplit1 {
     }
     
     public override bool Invoke(Tabbles_decl.activeTabbleAndData at) {
-      Tabbles_decl.phTabble left = at.atdAt.at_ak;
+      Tabbles_decl.phTabble left = at.atdAt.CurrentTab;
       Tabbles_decl.phTabble right = this.Target.sa_ak;
       return left.Equals(right, Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
     }

@@ -32,7 +32,7 @@ public static partial class mainSplit2
                 // Sign-in runs in cloud mode, with the credentials captured from the window before
                 // the web-service call started.
                 FSharpAsync<resultTryLoginCommon> resTryLoginCommon =
-                    tryLoginCommonLanAndCloudAfterLoginBtnClicked_silent2(cs, tabblesUserNameEmail, tabblesPassword, Tabbles_decl.tabblesMode.TmCloud);
+                    tryLoginCommonLanAndCloudAfterLoginBtnClicked_silent2(cs, sytadorUserNameEmail, sytadorPassword, Tabbles_decl.tabblesMode.TmCloud);
                 FSharpFunc<resultTryLoginCommon, FSharpAsync<Unit>> onLoginResult = new LoginResultHandler3(lUid, wndLog);
                 // The sign-in result is passed to LoginResultHandler3 only after the sign-in async
                 // finishes.

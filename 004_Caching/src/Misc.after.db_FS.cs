@@ -345,5 +345,14 @@ public static partial class MiscAfterDb {
          this.fp = fp;
          this.rebuildFilePanel = rebuildFilePanel;
       }
+
+      /// <summary>
+      /// The normal view: one file per row, in the stack panel.
+      /// </summary>
+      public override FSharpAsync<Unit> Invoke(Unit unitVar) {
+         Misc.gFileViewMode = Misc.file_view_mode.FvmSingleColumn;
+         MiscAfterDb.fpShowCorrectPanel(fp);
+         return FSharpFunc<Misc.file_panel_rebuild_option, bool>.InvokeFast(rebuildFilePanel, Misc.file_panel_rebuild_option.Fpr_recalc_files_no, false, fp, FSharpOption<T>.None);
+      }
    }
 }

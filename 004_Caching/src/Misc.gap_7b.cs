@@ -806,3 +806,69 @@ public static partial class Misc
         }
     }
 }
+
+public static partial class Misc
+{
+    /// <summary>
+    /// A regular or a jumbo (very large) icon.
+    /// </summary>
+    public sealed class regularJumbo : FsStructural<regularJumbo>
+    {
+        private regularJumbo(int tag) : base(tag)
+        {
+        }
+
+        public static regularJumbo Regular { get; } = new regularJumbo(0);
+        public static regularJumbo Jumbo { get; } = new regularJumbo(1);
+        public bool IsJumbo => Tag == 1;
+    }
+
+    /// <summary>
+    /// The folder where the thumbnails of the files are kept.
+    /// </summary>
+    public static string getThumbnailFolder2()
+    {
+        return Path.Combine(g_config_dir, "thumbnails");
+    }
+
+    /// <summary>
+    /// Paths whose changes the Explorer integration does not report: the program's own folder,
+    /// the temporary folder and the recycle bin.
+    /// </summary>
+    public static bool pathMustBeIgnoredByExplorerIntegration(string path)
+    {
+        string p = path.ToLowerInvariant();
+        return p.StartsWith(g_config_dir.ToLowerInvariant())
+            || p.StartsWith(Path.GetTempPath().ToLowerInvariant())
+            || p.Contains("\\$recycle.bin");
+    }
+
+    /// <summary>
+    /// Shows the enlarge button of a file item while the mouse is over the item.
+    /// </summary>
+    public static void aggiorna_vis_enlarge(i_file_item ifi)
+    {
+        FSharpOption<System.Windows.Controls.Image> img = ifi.ifi_img_enlarge;
+        FSharpOption<UIElement> over = ifi.ifi_elemento_mouseover_enlarge;
+        if (img == null || over == null)
+        {
+            return;
+        }
+        img.Value.Visibility = over.Value.IsMouseOver ? Visibility.Visible : Visibility.Collapsed;
+    }
+}
+
+public static partial class Misc
+{
+    public abstract partial class xmlReadSuccessFailure
+    {
+        internal xmlReadSuccessFailure()
+        {
+        }
+
+        internal static readonly xmlReadSuccessFailure _unique_XFailureCorruptDb = new _XFailureCorruptDb();
+        public static xmlReadSuccessFailure NewXSuccess(System.Xml.Linq.XElement item) => new XSuccess(item);
+        public static xmlReadSuccessFailure NewXFailureNoAccessRights(Exception item) => new XFailureNoAccessRights(item);
+        public static xmlReadSuccessFailure XFailureCorruptDb => _unique_XFailureCorruptDb;
+    }
+}

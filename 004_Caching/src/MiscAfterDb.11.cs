@@ -14,8 +14,71 @@ using static Tabbles_decl;
 /// </summary>
 public static partial class MiscAfterDb
 {
+    /// <summary>
+    /// Whether moving a file wakes the thread that updates the file panels at once.
+    /// </summary>
+    public sealed class wakeUpThreads : FsStructural<wakeUpThreads>
+    {
+        private wakeUpThreads(int tag) : base(tag)
+        {
+        }
+
+        public static wakeUpThreads WakeUpThreadsYes { get; } = new wakeUpThreads(0);
+        public static wakeUpThreads DoNotWakeUpThreads { get; } = new wakeUpThreads(1);
+        public bool IsWakeUpThreadsYes => _tag == 0;
+        public bool IsDoNotWakeUpThreads => _tag == 1;
+    }
+
+    /// <summary>
+    /// Moves the record of a file, with its tags, from lfOld to lfNew (or only checks it, with
+    /// simulate).
+    /// </summary>
+    public static FSharpAsync<moveFileInDbResult> dbMoveSingleCtWithTags(movedOrRenamed mor, wakeUpThreads wakeUpThread, fileInDbFormat lfOld, fileInDbFormat lfNew, bool simulate)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<moveFileInDbResult>(new MoveFileAsyncFunc(mor, wakeUpThread, lfOld, lfNew, simulate));
+    }
+
+    /// <summary>
+    /// The stored procedure: whether the record was moved, and its error code (1: the new path is
+    /// too long).
+    /// </summary>
+    internal sealed class MoveFileCheckBody : FSharpFunc<Unit, FSharpAsync<Tuple<bool, int>>>
+    {
+        public fileInDbFormat lfOld;
+        public fileInDbFormat lfNew;
+        public bool simulate;
+        public userData UserData;
+        public tabblesEntities dd;
+
+        internal MoveFileCheckBody(fileInDbFormat lfOld, fileInDbFormat lfNew, bool simulate, userData ud, tabblesEntities dd)
+        {
+            this.lfOld = lfOld;
+            this.lfNew = lfNew;
+            this.simulate = simulate;
+            this.UserData = ud;
+            this.dd = dd;
+        }
+
+        public override FSharpAsync<Tuple<bool, int>> Invoke(Unit unitVar)
+        {
+            int? noAuth = null;
+            bool? moved = null;
+            int? error = null;
+            foreach (moveSingleCtWithTagsResult r in dd.moveSingleCtWithTags(UserData.udUserName, UserData.udPassword, ref noAuth, lfOld.fiPath, lfNew.fiPath, lfOld.fiMachineName, lfNew.fiMachineName, lfOld.fiOrganization, lfNew.fiOrganization, simulate, ref moved, ref error))
+            {
+            }
+            Misc.failIfNoAuth(noAuth);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new Tuple<bool, int>(moved.HasValue && moved.Value, error.HasValue ? error.Value : 0));
+        }
+    }
+
     internal sealed partial class MoveFileCheck : FSharpFunc<tabblesEntities, FSharpAsync<Tuple<bool, int>>>
     {
+        public fileInDbFormat lfOld;
+        public fileInDbFormat lfNew;
+        public bool simulate;
+        public userData UserData;
+
         [DebuggerNonUserCode]
         internal MoveFileCheck(fileInDbFormat lfOld, fileInDbFormat lfNew, bool simulate, userData ud)
         {
@@ -92,7 +155,7 @@ public static partial class MiscAfterDb
         {        
             // Moves and renames go into separate lists so that open panels can handle each kind
             // apart. The pair is always stored as (old, new).
-            if (this.mor.IsMoved)        
+            if (this.mor.IsMorMoved)        
             {
                 // Cons puts the newest entry at the head, so the list is in reverse order of
                 // arrival. Any code that needs arrival order has to reverse it.

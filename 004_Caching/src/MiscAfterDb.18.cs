@@ -407,5 +407,11 @@ internal sealed partial class BoolAsyncFunction : FSharpFunc<bool, FSharpAsync<b
     [DebuggerNonUserCode]
     internal BoolAsyncFunction() {
     }
+    /// <summary>
+    /// Hands the flag on as the result of an async that completes at once.
+    /// </summary>
+    public override FSharpAsync<bool> Invoke(bool value) {
+    return AsyncPrimitives.MakeAsync<bool>(new ReturnBoolContinuation(value));
+}
 }
 }

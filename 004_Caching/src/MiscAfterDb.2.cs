@@ -8,6 +8,8 @@ public static partial class MiscAfterDb
 {
     internal sealed partial class BindCompactStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         internal BindCompactStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
         {
@@ -59,7 +61,7 @@ public static partial class MiscAfterDb
               (FSharpOption<T>)null);
             // The continuation does nothing further, so the whole handler finishes as soon as the
             // rebuild does.
-            FSharpFunc<Unit, FSharpAsync<Unit>> continuation = global::MiscAfterDb.CompactCompletedAsyncFactory.Instance;
+            FSharpFunc<Unit, FSharpAsync<Unit>> continuation = global::MiscAfterDb.DeferredUnitAsyncFactory.Instance;
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(
               new global::MiscAfterDb.BindCompactStep(
                 arg00, 

@@ -254,7 +254,7 @@ public static partial class MiscAfterDb
     {
       // Gets the cancel flag as an async bool and feeds it to the abort step, so each run of this
       // preflight re-reads the flag instead of using a cached value.
-      FSharpAsync<bool> cancelCheck = MiscAfterDb.abxl(null);
+      FSharpAsync<bool> cancelCheck = MiscAfterDb.currentTaskCancelRequested(null);
       FSharpFunc<bool, FSharpAsync<Unit>> abortIfRequested = MiscAfterDb.AbortIfRequestedStep.AbortIfRequestedInstance;
       // The check happens only when the returned async is run, not when Invoke is called.
       return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.BoolToUnitBindStep(cancelCheck, abortIfRequested));
@@ -272,7 +272,7 @@ public static partial class MiscAfterDb
     {
       // Delegates entirely; this class exists so the step can be passed where an FSharpFunc value
       // is required.
-      return MiscAfterDb.abxm(unitVar0);
+      return MiscAfterDb.stopIfCurrentTaskCanceled(unitVar0);
     }
     internal static readonly DbImportPrelude ImportRunnerInstance = new DbImportPrelude();
   }

@@ -46,9 +46,9 @@ public static partial class MiscAfterDb
 
 		public override FSharpAsync<FSharpOption<dbFunctionsWithTransactions.tagResult>> Invoke(Unit unitVar)
 		{
-			// abxm(null) must finish before the chunk is tagged, because the Bind below starts the
+			// stopIfCurrentTaskCanceled(null) must finish before the chunk is tagged, because the Bind below starts the
 			// continuation only after it completes.
-			FSharpAsync<Unit> first = abxm(null);
+			FSharpAsync<Unit> first = stopIfCurrentTaskCanceled(null);
 			FSharpFunc<Unit, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.tagResult>>> rest = new TagChunkStep(uid, tt, tag, chunk);
 			return AsyncPrimitives.MakeAsync<FSharpOption<dbFunctionsWithTransactions.tagResult>>(new TagResultBindStep(first, rest));
 		}
@@ -268,8 +268,8 @@ public static partial class MiscAfterDb
 
 		public override FSharpAsync<Unit> Invoke(Db.FromTabbles3.tagWithItsTaggables tt)
 		{
-			// abxm(null) must finish before this tag's state is built and imported.
-			FSharpAsync<Unit> first = abxm(null);
+			// stopIfCurrentTaskCanceled(null) must finish before this tag's state is built and imported.
+			FSharpAsync<Unit> first = stopIfCurrentTaskCanceled(null);
 			FSharpFunc<Unit, FSharpAsync<Unit>> rest = new TagImportState(uid, progressBar, pathOfDiskId, idNewUserOfIdOldUser, fileOfId, genOfId, urlOfId, iTag, countCtsF, tt);
 			return AsyncPrimitives.MakeAsync<Unit>(new TagImportBindStep(first, rest));
 		}
@@ -424,5 +424,10 @@ public static partial class MiscAfterDb
 	{
 		public FSharpAsync<Unit> computation;
 		public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-	}
+	
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+        {
+            return AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
+        }
+}
 }

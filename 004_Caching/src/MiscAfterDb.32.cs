@@ -104,9 +104,9 @@ public static partial class MiscAfterDb
 
     public override FSharpAsync<Unit> Invoke(Unit unit)
     {
-      // abxp yields true when cancellation was requested; the result is passed to
+      // currentTaskCancelRequested yields true when cancellation was requested; the result is passed to
       // AbortIfRequested, which throws in that case.
-      FSharpAsync<bool> check = MiscAfterDb.abxp(null);
+      FSharpAsync<bool> check = MiscAfterDb.currentTaskCancelRequested(null);
       return AsyncPrimitives.MakeAsync<Unit>(new BindAbortActivation(check, AbortIfRequested.Instance));
     }
   }

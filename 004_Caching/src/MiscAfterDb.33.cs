@@ -364,6 +364,19 @@ public static partial class MiscAfterDb
             this.idNewUserOfIdOldUser = idNewUserOfIdOldUser;
             this.user = user;
         }
+
+        /// <summary>
+        /// Gets (error adding the user, not a supervisor, id of the new user) and records the new id
+        /// of this user before updating its flags.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Tuple<int, int, int?> created)
+        {
+            if (created.Item1 != 0 || created.Item2 != 0)
+            {
+                myLog.logPrint("user not created: " + user.id + " error " + created.Item1 + " not supervisor " + created.Item2, null, false);
+            }
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new MapNewUserId(uid, idNewUserOfIdOldUser, user, created.Item3));
+        }
     }
 
     /// <summary>

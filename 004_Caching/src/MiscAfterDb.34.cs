@@ -33,9 +33,9 @@ public static partial class MiscAfterDb {
 
       public override FSharpAsync<Unit> Invoke(Db4.user2 u) {
           FSharpAsync<Unit> curr_not_need;
-          // The value is discarded (unit). Binding on it only makes sure abxq has completed before
+          // The value is discarded (unit). Binding on it only makes sure stopIfCurrentTaskCanceled has completed before
           // the user id mapping is created.
-          curr_not_need = MiscAfterDb.abxq(null);
+          curr_not_need = MiscAfterDb.stopIfCurrentTaskCanceled(null);
           // The mapping step is given the shared dictionary of new user id keyed by old user id,
           // so every user copied through this instance writes into the same map.
           FSharpFunc<Unit, FSharpAsync<Unit>> _arg161 = new MiscAfterDb.CreateUserIdMapping(uid, idNewUserOfIdOldUser, u);
@@ -350,9 +350,9 @@ public static partial class MiscAfterDb {
       }
 
       public override FSharpAsync<Unit> Invoke(Db.FromTabbles4.groupAndUsers x) {
-        // abxq(null) runs before the group step and its result is discarded. Only its completion
+        // stopIfCurrentTaskCanceled(null) runs before the group step and its result is discarded. Only its completion
         // orders the steps.
-        var _arg146 = MiscAfterDb.abxq(null);
+        var _arg146 = MiscAfterDb.stopIfCurrentTaskCanceled(null);
 
         var _then21 = new MiscAfterDb.AddGroupUserAsync(uid, x);
 

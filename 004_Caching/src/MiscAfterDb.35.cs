@@ -186,8 +186,8 @@ public static partial class MiscAfterDb
     }
     public override FSharpAsync<Unit> Invoke(Db4.color col)
     {
-      // abxq runs before each colour is saved and mapped.
-      FSharpAsync<Unit> computation = MiscAfterDb.abxq(null);
+      // stopIfCurrentTaskCanceled runs before each colour is saved and mapped.
+      FSharpAsync<Unit> computation = MiscAfterDb.stopIfCurrentTaskCanceled(null);
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new MiscAfterDb.MapColorIdAsync(colIndexOfOldIndex, col);
       return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.BindUnitToUnit(computation, binder));
     }

@@ -300,8 +300,8 @@ public static partial class MiscAfterDb
         /// </summary>
         public override FSharpAsync<Unit> Invoke(FromTabbles4.tabble_is_child_of_tag2 tc)
         {
-            // abxq runs before each row's link is built, so whatever it does happens once per row.
-            FSharpAsync<Unit> computation = MiscAfterDb.abxq(null);
+            // stopIfCurrentTaskCanceled runs before each row's link is built, so whatever it does happens once per row.
+            FSharpAsync<Unit> computation = MiscAfterDb.stopIfCurrentTaskCanceled(null);
             var binder = new ParentLinkBuilder(uid, progressBar, idNewUserOfIdOldUser, iTag, countTagsF, tc);
             return AsyncPrimitives.MakeAsync<Unit>(new DelayedBindAsync(computation, binder));
         }

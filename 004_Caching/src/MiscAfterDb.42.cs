@@ -21,7 +21,7 @@ public static partial class MiscAfterDb
     {
         // Dispatch is awaited before the check because the check shows a MessageBox and the
         // progress window, which are WPF UI objects.
-        await Dispatch();
+        await disp();
         await SuperUserCheckStep(
             rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
             nextTask,
@@ -56,7 +56,7 @@ public static partial class MiscAfterDb
         popup.showPopupNoLists(sd(Resource1.infoShort), sd(Resource1.startedImportingDb2), popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
         // Background is awaited only after the progress window and popup are shown, so the import
         // itself runs away from the UI.
-        await Background();
+        await bg();
         await SuperUserImportStep(
             rebuildAllFilePanelsAndSideTrees_updateCacheBefore,
             nextTask,

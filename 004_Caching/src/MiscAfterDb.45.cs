@@ -75,7 +75,7 @@ public static partial class MiscAfterDb
     public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x)
     {
       // Always Some: every exception type is handled, none is passed on to the outer handler.
-      return FSharpOption<FSharpAsync<Unit>>.Some(abxv(nextTask, removeTaskFromWnd, x));
+      return FSharpOption<FSharpAsync<Unit>>.Some(removeTaskAndShowException(nextTask, removeTaskFromWnd, x));
     }
   }
 
@@ -338,7 +338,7 @@ public static partial class MiscAfterDb
 
     public override FSharpAsync<bool> Invoke(Unit unitVar)
     {
-      return abxw(unitVar);
+      return currentTaskCancelRequested(unitVar);
     }
 
     internal static readonly ForwardBoolAsync Instance = new ForwardBoolAsync();

@@ -172,7 +172,7 @@ public static partial class MiscAfterDb
     }
 
     /// <summary>
-    /// Binds the cancel flag from abxw(null) to ChunkTagContinuation.
+    /// Binds the cancel flag from currentTaskCancelRequested(null) to ChunkTagContinuation.
     /// </summary>
     [Serializable]
     internal sealed class BoolBindTagOption : FSharpFunc<AsyncActivation<FSharpOption<tagResult>>, AsyncReturn>
@@ -221,19 +221,19 @@ public static partial class MiscAfterDb
 
         public override FSharpAsync<FSharpOption<tagResult>> Invoke(Unit _arg190)
         {
-            // The bar is set before abxw(null) is asked whether to stop, so a cancelled run still
+            // The bar is set before currentTaskCancelRequested(null) is asked whether to stop, so a cancelled run still
             // leaves the bar at this chunk's fraction.
             TaskFolder.taPb.Value = progressBarValue;
-            // The bool from abxw(null) goes to ChunkTagContinuation, and true aborts the run
+            // The bool from currentTaskCancelRequested(null) goes to ChunkTagContinuation, and true aborts the run
             // before this chunk is tagged.
-            FSharpAsync<bool> computation = abxw(null);
+            FSharpAsync<bool> computation = currentTaskCancelRequested(null);
             FSharpFunc<bool, FSharpAsync<FSharpOption<tagResult>>> binder = new ChunkTagContinuation(TaskFolder, chunks, i, chunk);
             return AsyncPrimitives.MakeAsync(new BoolBindTagOption(computation, binder));
         }
     }
 
     /// <summary>
-    /// Binds Dispatch() to ProgressReportStep.
+    /// Binds Tabbles_decl.disp() to ProgressReportStep.
     /// </summary>
     [Serializable]
     internal sealed class UnitBindTagOption : FSharpFunc<AsyncActivation<FSharpOption<tagResult>>, AsyncReturn>
@@ -295,10 +295,10 @@ public static partial class MiscAfterDb
                 progressBarValue = (double)i / numChunksFloat;
             }
 
-            // The progress step is bound after Dispatch(), so the progress bar is written only
+            // The progress step is bound after Tabbles_decl.disp(), so the progress bar is written only
             // once that async has completed. Swapping the order would set the bar before
-            // Dispatch() finishes.
-            FSharpAsync<Unit> computation = Dispatch();
+            // Tabbles_decl.disp() finishes.
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<FSharpOption<tagResult>>> binder = new ProgressReportStep(TaskFolder, chunks, i, chunk, progressBarValue);
             return AsyncPrimitives.MakeAsync(new UnitBindTagOption(computation, binder));
         }

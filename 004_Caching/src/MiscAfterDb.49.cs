@@ -336,5 +336,10 @@ public static partial class MiscAfterDb
         public FSharpAsync<bool> computation;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public FSharpFunc<bool, FSharpAsync<FSharpOption<ctInDbFormat>>> binder;
-    }
+    
+        public override AsyncReturn Invoke(AsyncActivation<FSharpOption<ctInDbFormat>> ctxt)
+        {
+            return AsyncPrimitives.Bind<FSharpOption<ctInDbFormat>, bool>(ctxt, computation, binder);
+        }
+}
 }

@@ -25,7 +25,7 @@ public static partial class MiscAfterDb
         try
         {
             // Moves the rest off the UI thread before the pause and the flag check.
-            await nagStep(Background()).ConfigureAwait(false);
+            await nagStep(bg()).ConfigureAwait(false);
             await nagStep(FSharpAsync.Sleep(1000)).ConfigureAwait(false);
 
             // Lock is so (default) access is unique wrt updates/reads

@@ -72,7 +72,7 @@ public static partial class MiscAfterDb
         var assignTmp = Misc.gFileViewMode;
         // The TL, compact and very compact modes all use the wrap panel; every other mode uses the
         // stack panel.
-        if (assignTmp.IsTL || assignTmp.IsCompactGrid || assignTmp.IsVCompactGrid)
+        if (assignTmp.IsFvmGallery || assignTmp.IsFvmCompact || assignTmp.IsFvmVeryCompact)
         {
             TaggerLibCSharp.wnd_file_panel other = fp;
             var children = other.spFiles.Children;
@@ -92,7 +92,7 @@ public static partial class MiscAfterDb
         var assignTmp2 = Misc.gFileViewMode;
         // Very compact fills columns top to bottom, so only horizontal scrolling is allowed. Every
         // other mode fills rows and scrolls vertically.
-        if (assignTmp2.IsVCompactGrid)
+        if (assignTmp2.IsFvmVeryCompact)
         {
             fp.wpFiles.Orientation = Orientation.Vertical;
             fp.svFiles.VerticalScrollBarVisibility = ScrollBarVisibility.Disabled;
@@ -116,7 +116,7 @@ public static partial class MiscAfterDb
         string header = Tabbles_decl.sd(TaggerLibCSharp.Resource1.normal);
         mi.Header = header;
         var assignTmp = Misc.gFileViewMode;
-        bool bool1 = assignTmp.IsNormal;
+        bool bool1 = assignTmp.IsFvmSingleColumn;
         mi.IsChecked = bool1;
         // The current mode is checked and disabled, so choosing it again cannot trigger a needless
         // rebuild.
@@ -127,7 +127,7 @@ public static partial class MiscAfterDb
         string header2 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.compact);
         mi2.Header = header2;
         var assignTmp2 = Misc.gFileViewMode;
-        bool bool2 = assignTmp2.IsCompactGrid;
+        bool bool2 = assignTmp2.IsFvmCompact;
         mi2.IsChecked = bool2;
         mi2.IsEnabled = !bool2;
         mi2.Click += new RoutedEventHandler(new CompactItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
@@ -136,7 +136,7 @@ public static partial class MiscAfterDb
         string header3 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.veryCompact);
         mi3.Header = header3;
         var assignTmp3 = Misc.gFileViewMode;
-        bool bool3 = assignTmp3.IsVCompactGrid;
+        bool bool3 = assignTmp3.IsFvmVeryCompact;
         mi3.IsChecked = bool3;
         mi3.IsEnabled = !bool3;
         mi3.Click += new RoutedEventHandler(new CompactViewHandler<a>(fp, rebuildFilePanel).Invoke);
@@ -145,7 +145,7 @@ public static partial class MiscAfterDb
         string header4 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.gallery);
         mi4.Header = header4;
         var assignTmp4 = Misc.gFileViewMode;
-        bool bool4 = assignTmp4.IsTL;
+        bool bool4 = assignTmp4.IsFvmGallery;
         mi4.IsChecked = bool4;
         mi4.IsEnabled = !bool4;
         mi4.Click += new RoutedEventHandler(new GalleryItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
@@ -164,7 +164,7 @@ public static partial class MiscAfterDb
         var assignTmp5 = Misc.gFileViewMode;
         // Shown checked only in the normal mode; in any other mode it appears unchecked whatever
         // the stored flag says.
-        bool bool5 = assignTmp5.IsNormal ? Misc.gShowTabblesBelowFiles : false;
+        bool bool5 = assignTmp5.IsFvmSingleColumn ? Misc.gShowTabblesBelowFiles : false;
         mi6.IsChecked = bool5;
         mi6.Click += new RoutedEventHandler(new TabblesBelowItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         int i7 = me.Items.Add(mi6);
@@ -172,7 +172,7 @@ public static partial class MiscAfterDb
         string header7 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.showFilePath);
         mi7.Header = header7;
         var assignTmp6 = Misc.gFileViewMode;
-        bool bool6 = assignTmp6.IsNormal ? Misc.gShowFilePaths : false;
+        bool bool6 = assignTmp6.IsFvmSingleColumn ? Misc.gShowFilePaths : false;
         mi7.IsChecked = bool6;
         mi7.Click += new RoutedEventHandler(new FilePathItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         int i8 = me.Items.Add(mi7);
@@ -183,10 +183,10 @@ public static partial class MiscAfterDb
         var assignTmp7 = Misc.gFileViewMode;
         // In the normal mode date and size are always shown, so these items are disabled and
         // forced on. The stored flags count only in the grid and gallery modes.
-        mi9.IsEnabled = !assignTmp7.IsNormal;
+        mi9.IsEnabled = !assignTmp7.IsFvmSingleColumn;
         var assignTmp8 = Misc.gFileViewMode;
         // Example: normal mode with gShowFileDate false still shows the item checked.
-        bool bool7 = assignTmp8.IsNormal ? true : Misc.gShowFileDate;
+        bool bool7 = assignTmp8.IsFvmSingleColumn ? true : Misc.gShowFileDate;
         mi9.IsChecked = bool7;
         mi9.Click += new RoutedEventHandler(new FileDateItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         int i9 = me.Items.Add(mi9);
@@ -195,9 +195,9 @@ public static partial class MiscAfterDb
         mi10.Header = header9;
         var mi11 = mi10;
         var assignTmp9 = Misc.gFileViewMode;
-        mi11.IsEnabled = !assignTmp9.IsNormal;
+        mi11.IsEnabled = !assignTmp9.IsFvmSingleColumn;
         var assignTmp10 = Misc.gFileViewMode;
-        bool bool8 = assignTmp10.IsNormal ? true : Misc.gShowFileSize;
+        bool bool8 = assignTmp10.IsFvmSingleColumn ? true : Misc.gShowFileSize;
         mi11.IsChecked = bool8;
         mi11.Click += new RoutedEventHandler(new FileSizeItemClickHandler<a>(fp, rebuildFilePanel).Invoke);
         int i10 = me.Items.Add(mi11);
@@ -231,4 +231,101 @@ public static partial class MiscAfterDb
     public static System.Windows.Media.SolidColorBrush gScbTransparent { get => Caching.AppResources.ScbTransparent; set => Caching.AppResources.ScbTransparent = value; }
 
     public static Microsoft.FSharp.Collections.FSharpList<string> suffissiDirsAssociateAiFileHtm => Caching.AppResources.SuffissiDirsAssociateAiFileHtm;
+
+    /// <summary>
+    /// Applies a change of the file view chosen in the menu, then redraws the panel.
+    /// </summary>
+    internal static void changeFileView<a>(TaggerLibCSharp.wnd_file_panel fp, FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel, Action change)
+    {
+        change();
+        fpShowCorrectPanel(fp);
+        FSharpAsync<Unit> rebuild = FSharpFunc<Misc.file_panel_rebuild_option, bool>.InvokeFast(rebuildFilePanel, Misc.file_panel_rebuild_option.Fpr_recalc_files_no, false, fp, (FSharpOption<a>)null);
+        FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(rebuild), null);
+    }
+
+    internal sealed class NormalItemClickHandler<a>
+    {
+        public TaggerLibCSharp.wnd_file_panel fp;
+        public FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel;
+
+        public NormalItemClickHandler(TaggerLibCSharp.wnd_file_panel fp, FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel)
+        {
+            this.fp = fp;
+            this.rebuildFilePanel = rebuildFilePanel;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            FSharpAsync<Unit> normal = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new ToggleFilePanelClosure<a>(fp, rebuildFilePanel));
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(normal), null);
+        }
+    }
+
+    internal sealed class CompactItemClickHandler<a>
+    {
+        public TaggerLibCSharp.wnd_file_panel fp;
+        public FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel;
+
+        public CompactItemClickHandler(TaggerLibCSharp.wnd_file_panel fp, FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel)
+        {
+            this.fp = fp;
+            this.rebuildFilePanel = rebuildFilePanel;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            changeFileView(fp, rebuildFilePanel, () => Misc.gFileViewMode = Misc.file_view_mode.FvmCompact);
+        }
+    }
+
+    internal sealed class FileDateItemClickHandler<a>
+    {
+        public TaggerLibCSharp.wnd_file_panel fp;
+        public FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel;
+
+        public FileDateItemClickHandler(TaggerLibCSharp.wnd_file_panel fp, FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel)
+        {
+            this.fp = fp;
+            this.rebuildFilePanel = rebuildFilePanel;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            changeFileView(fp, rebuildFilePanel, () => Misc.gShowFileDate = !Misc.gShowFileDate);
+        }
+    }
+
+    internal sealed class FileSizeItemClickHandler<a>
+    {
+        public TaggerLibCSharp.wnd_file_panel fp;
+        public FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel;
+
+        public FileSizeItemClickHandler(TaggerLibCSharp.wnd_file_panel fp, FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel)
+        {
+            this.fp = fp;
+            this.rebuildFilePanel = rebuildFilePanel;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            changeFileView(fp, rebuildFilePanel, () => Misc.gShowFileSize = !Misc.gShowFileSize);
+        }
+    }
+
+    internal sealed class ThumbnailsItemClickHandler<a>
+    {
+        public TaggerLibCSharp.wnd_file_panel fp;
+        public FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel;
+
+        public ThumbnailsItemClickHandler(TaggerLibCSharp.wnd_file_panel fp, FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<TaggerLibCSharp.wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpAsync<Unit>>>>> rebuildFilePanel)
+        {
+            this.fp = fp;
+            this.rebuildFilePanel = rebuildFilePanel;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            changeFileView(fp, rebuildFilePanel, () => MiscBeforeDb.gShowThumbnails = !MiscBeforeDb.gShowThumbnails);
+        }
+    }
 }

@@ -236,7 +236,7 @@ public static partial class MiscAfterDb2
         {
             // Yields to the UI dispatcher before the result step runs, so that step runs only
             // after the yield completes.
-            FSharpAsync<Unit> computation = Dispatch();
+            FSharpAsync<Unit> computation = Tabbles_decl.disp();
             // The same ref cells are handed on so the result step reads the window and result
             // written by earlier steps.
             FSharpFunc<Unit, FSharpAsync<FSharpOption<FSharpList<phTabble>>>> binder = new QuickDialogAsyncState(parent, TabbleSelectorWindow, DialogWindow, result);

@@ -277,7 +277,7 @@ public static partial class MiscAfterDb2
 
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
 		{
-			FSharpAsync<Unit> computation = Background();
+			FSharpAsync<Unit> computation = Tabbles_decl.bg();
 			FSharpFunc<Unit, FSharpAsync<Unit>> binder = new MoveGenericEntryOp(ud, oldCmdLine, newCmdLine, dd);
 			return AsyncPrimitives.MakeAsync<Unit>(new UnitAsyncBind(computation, binder));
 		}

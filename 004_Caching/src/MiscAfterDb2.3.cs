@@ -15,6 +15,13 @@ using Microsoft.FSharp.Control;
 public static partial class MiscAfterDb2
 {
     internal sealed partial class RecursiveFileScanner : FSharpFunc<Unit, FSharpAsync<Unit>> {
+      public wnd_searching_for_moved_files progressWin;
+      public FSharpRef<bool> cancelPressed;
+      public Dictionary<fileInDbFormat, fileInDbFormat> found;
+      public userData UserData;
+      public FSharpFunc<             FSharpList<DirectoryInfo>             , FSharpFunc<FSharpFunc<string, FSharpAsync<Unit>>, FSharpFunc<FSharpFunc<string, FSharpAsync<Unit>>, FSharpFunc<FSharpFunc<Unit, bool>, FSharpFunc<FSharpFunc<Unit, FSharpAsync<bool>>, FSharpAsync<Unit>>>>>> iterFilesInDirRecursively;
+      public DirectoryInfo Directory;
+      public FSharpList<fileInDbFormat> files_not_found;
       [DebuggerNonUserCode]
       internal RecursiveFileScanner(FSharpList<fileInDbFormat> files_not_found, FSharpFunc<
             FSharpList<DirectoryInfo>

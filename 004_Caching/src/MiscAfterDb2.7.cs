@@ -9,6 +9,8 @@ using Microsoft.FSharp.Core;
 public static partial class MiscAfterDb2 {
   
   internal partial class AsyncInlineBind : FSharpFunc<AsyncActivation<FSharpList<Inline>>,AsyncReturn> {
+    public FSharpAsync<FSharpList<Inline>> computation;
+    public FSharpFunc<FSharpList<Inline>,FSharpAsync<FSharpList<Inline>>> binder;
     [DebuggerNonUserCode()]
     internal AsyncInlineBind(FSharpAsync<FSharpList<Inline>> computation, FSharpFunc<FSharpList<Inline>,FSharpAsync<FSharpList<Inline>>> binder) {
       this.computation = computation;

@@ -9,6 +9,15 @@ public static partial class MiscAfterDb
 {
   internal sealed partial class AbortFlagBindActivation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
   {
+    public FSharpAsync<bool> computation;
+    public FSharpFunc<bool, FSharpAsync<Unit>> binder;
+
+    internal AbortFlagBindActivation(FSharpAsync<bool> computation, FSharpFunc<bool, FSharpAsync<Unit>> binder)
+    {
+      this.computation = computation;
+      this.binder = binder;
+    }
+
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
     {
       return AsyncPrimitives.Bind(ctxt, this.computation, this.binder);
@@ -37,12 +46,75 @@ public static partial class MiscAfterDb
     {
       // The cancel flag is read inside critSec, so the check is serialised with other code that
       // uses the same critical section. It is done before each file is processed.
-      FSharpAsync<bool> computation = Tabbles_decl.critSec<bool>(CancelRequestedCheck.achu);
+      FSharpAsync<bool> computation = Tabbles_decl.critSec<bool>(CancelRequestedCheck2.Instance);
       // Each file gets its own step that carries the shared counter and the shared folder. The
       // step receives the cancel check's result and decides whether to go on.
       FSharpFunc<bool,FSharpAsync<Unit>> binder = new AbortCheckStep(this.ResyncTask,this.sharedFolder,this.curIndex,fi);
       return AsyncPrimitives.MakeAsync(new AbortFlagBindActivation(computation, binder));
     }
+  }
+
+  /// <summary>
+  /// One file of the resync of the xml cache: stops the task when the user cancelled it, else
+  /// writes the file's tags into its xml in the shared folder and moves the progress bar on.
+  /// </summary>
+  [Serializable]
+  internal sealed class AbortCheckStep : FSharpFunc<bool, FSharpAsync<Unit>>
+  {
+    public taskResyncXmlCacheOfDb ResyncTask;
+    public string sharedFolder;
+    public FSharpRef<int> curIndex;
+    public fileAndTags fi;
+
+    internal AbortCheckStep(taskResyncXmlCacheOfDb ta, string sharedFolder, FSharpRef<int> curIndex, fileAndTags fi)
+    {
+      this.ResyncTask = ta;
+      this.sharedFolder = sharedFolder;
+      this.curIndex = curIndex;
+      this.fi = fi;
+    }
+
+    public override FSharpAsync<Unit> Invoke(bool mustAbort)
+    {
+      if (mustAbort)
+      {
+        throw new UserAbortedGenericTask();
+      }
+      FSharpList<phTag> tags = fi.fatTags;
+      FSharpAsync<Unit> write = MiscBeforeDb.doSomethingWithXml(FSharpFunc<System.Xml.Linq.XElement, Unit>.FromConverter(x =>
+      {
+        System.Xml.Linq.Extensions.Remove(x.Elements("tag"));
+        foreach (phTag t in tags)
+        {
+          x.Add(new System.Xml.Linq.XElement("tag", new System.Xml.Linq.XAttribute("name", t.pgName)));
+        }
+        return null;
+      }), fi.fatFile.fiPath, sharedFolder);
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(write, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+        ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(__ =>
+        {
+          curIndex.contents = curIndex.contents + 1;
+          ResyncTask.trcPb.Value = curIndex.contents;
+          return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }))));
+    }
+  }
+
+  /// <summary>
+  /// A task that failed leaves the task window; a cancel by the user ends there, any other error
+  /// goes on to the crash report.
+  /// </summary>
+  internal static FSharpAsync<Unit> removeTaskAndShowException(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<Unit>> removeTaskFromWnd, Exception x)
+  {
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(removeTaskFromWnd.Invoke(nextTask), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+    {
+      if (x is UserAbortedGenericTask)
+      {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+      }
+      System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(x).Throw();
+      return null;
+    }));
   }
 
   [Serializable]
@@ -328,7 +400,7 @@ public static partial class MiscAfterDb
     }
     public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x)
     {
-      return FSharpOption<FSharpAsync<Unit>>.Some(MiscAfterDb.abxu(this.nextTask, this.removeTaskFromWnd, x));
+      return FSharpOption<FSharpAsync<Unit>>.Some(MiscAfterDb.removeTaskAndShowException(this.nextTask, this.removeTaskFromWnd, x));
     }
   }
 
@@ -433,5 +505,28 @@ public static partial class MiscAfterDb
       this.curIndex = curIndex;
       this.FileEntry = fi;
     }
+  }
+
+  /// <summary>
+  /// True when the user asked to cancel the running task.
+  /// </summary>
+  internal static FSharpAsync<bool> currentTaskCancelRequested(Unit unitVar)
+  {
+    return Tabbles_decl.critSec<bool>(CancelRequestedCheck2.Instance);
+  }
+
+  /// <summary>
+  /// Ends the running task with UserAbortedGenericTask once the user has asked to cancel it.
+  /// </summary>
+  internal static FSharpAsync<Unit> stopIfCurrentTaskCanceled(Unit unitVar)
+  {
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(currentTaskCancelRequested(null), FSharpFunc<bool, FSharpAsync<Unit>>.FromConverter(canceled =>
+    {
+      if (canceled)
+      {
+        throw new UserAbortedGenericTask();
+      }
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+    }));
   }
 }

@@ -208,7 +208,7 @@ public static partial class MiscBeforeDb
       if (FileEntry.fiIsDir)
       {
         result = thumb_trovato.Tt_no;
-        return AsyncPrimitives.MakeAsync<thumb_trovato>(new ReturnDirectoryNoThumb(result));
+        return AsyncPrimitives.MakeAsync<thumb_trovato>(new MissingThumbnailResult(result));
       }
       // The path lookup runs synchronously here, wrapped by warnIfTakesTooLong, before any async
       // work is built.
@@ -217,7 +217,7 @@ public static partial class MiscBeforeDb
       if (maybeThumbPath == null)
       {
         result = thumb_trovato.Tt_no;
-        return AsyncPrimitives.MakeAsync<thumb_trovato>(new ReturnNoThumbPath(result));
+        return AsyncPrimitives.MakeAsync<thumb_trovato>(new MissingThumbnailResult(result));
       }
       string thpath = maybeThumbPath.Value;
       // Delay defers the existence check until the async runs, so any exception it throws is

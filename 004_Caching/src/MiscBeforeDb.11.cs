@@ -8,7 +8,6 @@ using System.Windows.Media.Imaging;
 using static Tabbles_decl;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Microsoft.FSharp.Core.Operators;
-using static myLib.misc;
 
 public static partial class MiscBeforeDb
 {
@@ -49,8 +48,8 @@ public static partial class MiscBeforeDb
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
 		{
 			FSharpAsync<Unit> write = MiscBeforeDb.createThumbnailOnDisk(FileEntry, Bitmap);
-			// Once the write finishes, control continues with ThumbnailAsyncSteps.advk.
-			FSharpFunc<Unit, FSharpAsync<Unit>> next = MiscBeforeDb.ThumbnailAsyncSteps.advk;
+			// Once the write finishes, control continues with ReturnUnitAsync2.
+			FSharpFunc<Unit, FSharpAsync<Unit>> next = MiscBeforeDb.ReturnUnitAsync2.Instance;
 			return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindContinuation(write, next));
 		}
 	}

@@ -156,7 +156,7 @@ public static partial class MiscBeforeDb
 
     public static FSharpAsync<ImageSource> iconOfPathAuto2
       (
-          Misc.iconSize size,
+          iconSize size,
           string pathFull,
           bool accedoAlDisco
           )
@@ -183,7 +183,7 @@ public static partial class MiscBeforeDb
 
     public static FSharpAsync<ImageSource> icon_of_file_from_registry_
         (
-        Misc.iconSize purpose,
+        iconSize purpose,
         Tabbles_decl.fileInDbFormat fi)
     {
         return Misc0.tryFinallyDisp<ImageSource>

@@ -34,7 +34,7 @@ public static partial class MiscBeforeDb
             // isFileDuplicated stays false without scanning.
             if (string.Equals(hResult_orig, "2555915"))
             {
-                isFileDuplicated = SeqModule.Exists((FSharpFunc<XElement, bool>)new vfd(path), sourcL);
+                isFileDuplicated = SeqModule.Exists((FSharpFunc<XElement, bool>)new MatchFailedPath(path), sourcL);
             }
             else
             {
@@ -50,16 +50,16 @@ public static partial class MiscBeforeDb
                 {
                     fileInDbFormat value = new fileInDbFormat(path, Environment.MachineName, UserInfo.udOrganization, isDirectory);
                     result = FSharpOption<fileInDbFormat>.Some(value);
-                    FSharpFunc<AsyncActivation<FSharpOption<fileInDbFormat>>, AsyncReturn> createMethod2 = new vfe(result);
+                    FSharpFunc<AsyncActivation<FSharpOption<fileInDbFormat>>, AsyncReturn> createMethod2 = new OptionFileAsyncOne(result);
                     return AsyncPrimitives.MakeAsync<FSharpOption<fileInDbFormat>>(createMethod2);
                 }
                 // A null FSharpOption is None.
                 result = null;
-                FSharpFunc<AsyncActivation<FSharpOption<fileInDbFormat>>, AsyncReturn> createMethod = new vff(result);
+                FSharpFunc<AsyncActivation<FSharpOption<fileInDbFormat>>, AsyncReturn> createMethod = new OptionFileAsyncTwo(result);
                 return AsyncPrimitives.MakeAsync<FSharpOption<fileInDbFormat>>(createMethod);
             }
             result = null;
-            FSharpFunc<AsyncActivation<FSharpOption<fileInDbFormat>>, AsyncReturn> createMethod3 = new vfg(result);
+            FSharpFunc<AsyncActivation<FSharpOption<fileInDbFormat>>, AsyncReturn> createMethod3 = new OptionFileAsyncThree(result);
             return AsyncPrimitives.MakeAsync<FSharpOption<fileInDbFormat>>(createMethod3);
         }
     }

@@ -289,10 +289,10 @@ public static partial class MiscBeforeDb
           break;
         default:
           // Even with no directory, Dispatch is still awaited before the result from
-          // EmptyPairAsync.aduf. The continuation therefore passes through the same step as on the
+          // EmptyPairAsync.Instance. The continuation therefore passes through the same step as on the
           // found-directory path.
           a = Tabbles_decl.disp();
-          b = EmptyPairAsync.aduf;
+          b = EmptyPairAsync.Instance;
           return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)new BindPairAsync(a, b));
       }
       var c = dinfo;

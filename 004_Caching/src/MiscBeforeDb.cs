@@ -464,7 +464,7 @@ public static partial class MiscBeforeDb
             // Each handled error first awaits Tabbles_decl.disp() and then runs the
             // continuation that produces the result pair.
             FSharpAsync<Unit> fileDisposeHandle = Tabbles_decl.disp();
-            FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>> k_res = MiscBeforeDb.DelayedDirectoryPairAsync.Instance;
+            FSharpFunc<Unit, FSharpAsync<Tuple<FSharpOption<string>, FSharpOption<string>>>> k_res = MiscBeforeDb.EmptyPairAsync2.Instance;
             return AsyncPrimitives.MakeAsync(((FSharpFunc<AsyncActivation<Tuple<FSharpOption<string>, FSharpOption<string>>>, AsyncReturn>)(new BindUnitPairAsync(fileDisposeHandle, k_res))));
         }
         else

@@ -45,7 +45,7 @@ public static partial class SyncHandlers {
         public override FSharpAsync<Unit> Invoke(int? error) {
             // The result handler touches the window, so it is chained after Dispatch() rather than
             // run directly on whatever thread the delete query completed on.
-            FSharpAsync<Unit> a = Dispatch();
+            FSharpAsync<Unit> a = disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> b = new SyncGroupDeleteResultHandler(uid, wndg, error);
             return AsyncPrimitives.MakeAsync(new AsyncBindUnitCompute(a, b));
         }

@@ -8,6 +8,19 @@ public static partial class Tabbles_logic
 {
     internal sealed partial class AsyncBindRunner : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        public FSharpAsync<Unit> computation1;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
+
+        [DebuggerNonUserCode]
+        internal AsyncBindRunner(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
+        {
+            this.computation1 = computation1;
+            this.part2 = part2;
+        }
+
         /// <summary>
         /// Starts computation1 and calls part2 only after it completes, so the stage after the
         /// gensRenamed loop never starts early.
@@ -61,7 +74,7 @@ public static partial class Tabbles_logic
             FSharpAsync<Unit> part = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new Tabbles_logic.TabbleChangeWorkflow(this.uid, this.ctusChangedTabblesOps, this.aksToProcessBecauseTheyWereCreated, this.aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc, this.aksToProcessBecauseTheyWereDeleted, this.aksToUpdateInFilePanelsBecauseTheyWereRenamed));
             // Bind calls AsyncDelayWrapper only after every GenRenameStep has completed, so the
             // tag update always sees all renames applied.
-            return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.AsyncBindRunner(computation1, new Tabbles_logic.AsyncDelayWrapper(part)));
+            return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.AsyncBindRunner(computation1, new Tabbles_logic.AsyncDelayHolder(part)));
         }
     }
 
@@ -372,5 +385,16 @@ public static partial class Tabbles_logic
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public FSharpAsync<Unit> computation2;
+
+        [DebuggerNonUserCode]
+        internal AsyncDelayHolder(FSharpAsync<Unit> computation2)
+        {
+            this.computation2 = computation2;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar0)
+        {
+            return this.computation2;
+        }
     }
 }

@@ -68,7 +68,7 @@ public static partial class Tabbles_logic
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> dispatchStep = Dispatch();
+            FSharpAsync<Unit> dispatchStep = disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> hideStep = HideProgressWindowAction.Instance;
             // Dispatch must complete before the window is hidden.
             return AsyncPrimitives.MakeAsync<Unit>(new BindStepActivation(dispatchStep, hideStep));
@@ -128,7 +128,7 @@ public static partial class Tabbles_logic
         {
             // Folder tasks run one at a time in list order. An empty list still leads on to the
             // dispatch and hide steps.
-            FSharpAsync<Unit> taskLoop = ExtraTopLevelOperators.DefaultAsyncBuilder.For<Tabbles_decl.task>(folderTasksIAmAboutToProcess, new acv(this.uid));
+            FSharpAsync<Unit> taskLoop = ExtraTopLevelOperators.DefaultAsyncBuilder.For<Tabbles_decl.task>(folderTasksIAmAboutToProcess, new ProcessFolderTaskAsync(this.uid));
             // Delay defers DispatchThenHideProgress.Invoke until the folder loop has finished, so
             // Dispatch() is called only then and not while the chain is being built. Calling
             // Dispatch() directly here would start it before any folder task is processed.
@@ -174,7 +174,7 @@ public static partial class Tabbles_logic
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<FSharpList<Tabbles_decl.task>> fetchTasks = critSec<FSharpList<Tabbles_decl.task>>(acn.xip);
+            FSharpAsync<FSharpList<Tabbles_decl.task>> fetchTasks = critSec<FSharpList<Tabbles_decl.task>>(TakePendingFolderTasks.TakeFolderTasksHandler);
             FSharpFunc<FSharpList<Tabbles_decl.task>, FSharpAsync<Unit>> processTasks = new ProcessFolderTasks(this.uid);
             return AsyncPrimitives.MakeAsync<Unit>(new BindFolderTasksStep(fetchTasks, processTasks));
         }
@@ -235,7 +235,7 @@ public static partial class Tabbles_logic
         {
             // The async For runs the body once per entry, in list order, awaiting each before the
             // next. An empty list goes straight on to the folder tasks.
-            FSharpAsync<Unit> fileLoop = ExtraTopLevelOperators.DefaultAsyncBuilder.For<Tuple<fileInDbFormat, bool, DateTime>>(fileCreatiCheStoPerProcessare, new acm(this.uid));
+            FSharpAsync<Unit> fileLoop = ExtraTopLevelOperators.DefaultAsyncBuilder.For<Tuple<fileInDbFormat, bool, DateTime>>(fileCreatiCheStoPerProcessare, new ApplyRulesToTupleAsync(this.uid));
             // Delay makes the folder-task fetch start only after every file entry has been
             // handled. Without it the folder list would be read too early and would miss tasks
             // queued meanwhile.
@@ -283,7 +283,7 @@ public static partial class Tabbles_logic
             // This runs only after every rename task has finished, and before pending file entries
             // are fetched.
             Misc.wakeUpThreadWhoUpdatesFilePanel();
-            FSharpAsync<FSharpList<Tuple<fileInDbFormat, bool, DateTime>>> fetchEntries = critSec<FSharpList<Tuple<fileInDbFormat, bool, DateTime>>>(acf.xij);
+            FSharpAsync<FSharpList<Tuple<fileInDbFormat, bool, DateTime>>> fetchEntries = critSec<FSharpList<Tuple<fileInDbFormat, bool, DateTime>>>(TakePendingRuleFiles.TakeRuleFilesHandler);
             FSharpFunc<FSharpList<Tuple<fileInDbFormat, bool, DateTime>>, FSharpAsync<Unit>> processEntries = new ProcessPendingFileEntries(this.uid);
             return AsyncPrimitives.MakeAsync<Unit>(new BindPendingFileEntriesStep(fetchEntries, processEntries));
         }
@@ -330,7 +330,7 @@ public static partial class Tabbles_logic
         {
             // Each pair is mapped to its own async in list order. An empty list gives an empty
             // task list.
-            FSharpList<FSharpAsync<Unit>> renameTasks = ListModule.Map<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<Unit>>(ace.xii, this.renamedFilesIAmAboutToProcess);
+            FSharpList<FSharpAsync<Unit>> renameTasks = ListModule.Map<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<Unit>>(MovePairAsync.MovePairHandler, this.renamedFilesIAmAboutToProcess);
             // This step builds one async per renamed pair and hands the whole list over. The
             // results are awaited together before the file panel step runs.
             FSharpAsync<FSharpList<Unit>> runRenames = Misc.execTasks<Unit>(renameTasks);

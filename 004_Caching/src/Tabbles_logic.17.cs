@@ -190,7 +190,7 @@ public static partial class Tabbles_logic
     {
       // A second Dispatch is reached only after every popup and history entry above has been
       // handled, and the database step waits on it.
-      FSharpAsync<Unit> dispatched = Dispatch();
+      FSharpAsync<Unit> dispatched = disp();
       var next = new DeleteFilesFromDbStep(uid, filesDeletedFromFileSystemIAmAboutToDeleteFromDb);
       return AsyncPrimitives.MakeAsync<Unit>(new BindUnitStepAsync(dispatched, next));
     }
@@ -278,7 +278,7 @@ public static partial class Tabbles_logic
     {
       // Dispatch comes before the history step so the popup and history removals go through the UI
       // thread.
-      FSharpAsync<Unit> dispatched = Dispatch();
+      FSharpAsync<Unit> dispatched = disp();
       var next = new RemoveFilesFromHistoryStep(uid, fileCheStoPerTogliereDallaHistoryEDaiPopup);
       return AsyncPrimitives.MakeAsync<Unit>(new BindHistoryRemovalAsync(dispatched, next));
     }

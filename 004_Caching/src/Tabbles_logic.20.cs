@@ -404,7 +404,7 @@ public static partial class Tabbles_logic
         dbFunctionsWithTransactions.clearRulesCache.Invoke(null);
         // Everything bound after this value runs on a background thread, so the cache clear above
         // is the only step here that stays on the caller's thread.
-        var toBackground = Background();
+        var toBackground = bg();
         return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep4(toBackground, new DeleteRulesCriticalSection(uid, deletedRules)));
       }
     }

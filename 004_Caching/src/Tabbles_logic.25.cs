@@ -1,7 +1,5 @@
 using System;
 using Microsoft.FSharp.Core;
-using D = TaggerDecl.AllD;
-using Utils;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using System.Windows.Threading;

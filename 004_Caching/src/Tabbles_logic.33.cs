@@ -7,7 +7,6 @@ using System.Windows.Controls;
 
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Misc_module;
 using static Tabbles_decl;
 
 public static partial class Tabbles_logic
@@ -57,7 +56,7 @@ public static partial class Tabbles_logic
         {
             // The Italian text is a caller label passed through as the first argument.
             FSharpAsync<suggestedTabblesComputationResult> computation =
-                Misc_module.MiscAfterDb.computeSuggestedTabblesForWorkspace2("chiamato da continueAfterValidLoginAndDbVersion", showTagsOfSubord, uid, null);
+                MiscAfterDb.computeSuggestedTabblesForWorkspace2("chiamato da continueAfterValidLoginAndDbVersion", showTagsOfSubord, uid, null);
 
             FSharpFunc<suggestedTabblesComputationResult, FSharpAsync<Unit>> binder = new SuggestedTabblesComputation(uid);
 
@@ -159,7 +158,7 @@ public static partial class Tabbles_logic
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> computation = Dispatch();
+            FSharpAsync<Unit> computation = disp();
 
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new RetrieveTagsStep(uid);
 
@@ -389,7 +388,7 @@ public static partial class Tabbles_logic
 
             // The import that follows runs after the switch to a background thread made by
             // Background, so the splash text above is set before the thread changes.
-            FSharpAsync<Unit> computation = Background();
+            FSharpAsync<Unit> computation = bg();
 
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new DeleteThenImport(uid, progressBar);
 
@@ -436,7 +435,7 @@ public static partial class Tabbles_logic
 
         public override FSharpAsync<Unit> Invoke(Unit _arg4)
         {
-            FSharpAsync<Unit> computation = Dispatch();
+            FSharpAsync<Unit> computation = disp();
 
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new CreateSampleTagsStep(uid);
 
@@ -478,7 +477,7 @@ public static partial class Tabbles_logic
         public Misc.activationResult activResult;
 
         [DebuggerNonUserCode]
-        internal ActivationStep(userData uid, Misc_module.Misc.activationResult activResult)
+        internal ActivationStep(userData uid, Misc.activationResult activResult)
         {
             this.uid = uid;
             this.activResult = activResult;

@@ -9,17 +9,11 @@ using System.Collections.Generic;
 using System.Windows.Markup;
 using System.Linq.Expressions;
 using Microsoft.FSharp.Control;
-using mylib;
 using System.Windows.Controls;
 using Microsoft.FSharp.Collections;
-using TaggerLib;
 using TaggerLibCSharp;
 using System.Windows;
 using static Tabbles_decl;
-using static mylib.postgres;
-using static TaggerLib.classDataBase;
-using static TaggerLib.my_cons;
-using static TaggerLib.Tcommon;
 
 public static partial class Tabbles_logic
 {

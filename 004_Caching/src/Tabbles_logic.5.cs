@@ -10,30 +10,17 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
 using Db;
-using Dt = Tabbles_decl.Dt;
 using dbComment = Db.comment;
 using ICSharpCode.SharpZipLib.Tar;
 using ICSharpCode.SharpZipLib.GZip;
 using Path = System.IO.Path;
-using findSuggestedTagValueResult = Tabbles_decl.findSuggestedTagValueResult;
-using user = Tabbles_decl.user;
 using userData = Tabbles_decl.userData;
-using tableRow = Tabbles_decl.tableRow;
-using workTimeMissionTag = Tabbles_decl.workTimeMissionTag;
-using contactTypeForWorktimeCategory = Tabbles_decl.contactTypeForWorktimeCategory;
 using suggestedTabblesComputationResult = Tabbles_decl.suggestedTabblesComputationResult;
-using FileItem = Tabbles_decl.FileItem;
-using SendFileToOtherUserResultPackage = Tabbles_decl.SendFileToOtherUserResultPackage;
-using addNewVersionOfFileResult = Tabbles_decl.addNewVersionOfFileResult;
 using static Misc;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using static Tabbles_decl.track;
-using static Tabbles_decl.skipped;
 using TaggerLibCSharp;
-using static Tabbles_decl.trackChange;
-using static Tabbles_decl.moveTrack.detachAttachTrackChange;
 
 public static partial class Tabbles_logic
 {

@@ -186,7 +186,7 @@ public static partial class Tabbles_logic
             FSharpList<DriveInfo> dinfos = DriveLogger.warnIfTakesTooLong(EnumerateDrivesClosure.Instance);
             // Dispatch comes after the drive list is taken, so the scan that follows runs on the
             // UI thread with the list already in hand.
-            FSharpAsync<Unit> computation = Dispatch();
+            FSharpAsync<Unit> computation = disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new DriveScanState(uid, wndInvisibleHwnd, dinfos);
 
             return AsyncPrimitives.MakeAsync(new BindUnit(computation, binder));
@@ -240,7 +240,7 @@ public static partial class Tabbles_logic
 
             // Background is bound first so that the drive enumeration in the next step does not
             // block the UI thread.
-            FSharpAsync<Unit> computation = Background();
+            FSharpAsync<Unit> computation = bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new DriveScanWorkflow(uid, wndInvisibleHwnd);
 
             return AsyncPrimitives.MakeAsync(new BindThenRun(computation, binder));

@@ -13,6 +13,15 @@ public static partial class Tabbles_logic
 
   public sealed partial class cat_title_saturation : IEquatable<cat_title_saturation>, IStructuralEquatable, IComparable<cat_title_saturation>, IComparable, IStructuralComparable
   {
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal readonly int _tag;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly cat_title_saturation _unique_Cts_high = new cat_title_saturation(0);
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly cat_title_saturation _unique_Cts_medium = new cat_title_saturation(1);
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    internal static readonly cat_title_saturation _unique_Cts_low = new cat_title_saturation(2);
+
     /// <summary>
     /// Only code in this assembly can build an instance. Everyone else gets one of the shared case
     /// objects through the static properties, so each case has one value and the tag is its only

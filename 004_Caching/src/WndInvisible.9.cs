@@ -352,7 +352,7 @@ public static partial class wndInvisible
   }
 
   [Serializable]
-  internal sealed partial class DeferredRebuildStep<TItem> : FSharpFunc<FSharpOption<Tuple<Tabbles_decl.phTabble, FSharpOption<TItem>, Misc.bringIntoView>>, FSharpAsync<FSharpOption<Tuple<Tabbles_decl.phTabble, FSharpOption<TItem>, Misc.bringIntoView>>>>
+  internal sealed partial class DeferredRebuildStep<a> : FSharpFunc<FSharpOption<Tuple<Tabbles_decl.phTabble, FSharpOption<a>, Misc.bringIntoView>>, FSharpAsync<FSharpOption<Tuple<Tabbles_decl.phTabble, FSharpOption<a>, Misc.bringIntoView>>>>
   {
   }
 }

@@ -58,9 +58,9 @@ public static partial class dbFunctionsWithTransactions
                     FSharpFunc<sqlServerInterop.storedProcResult, Microsoft.FSharp.Control.FSharpAsync<resultDeactivateForUsers>>.FromConverter(l =>
                     {
                         var noAuthOut =
-                            ListUtils.pickUnico(FSharpFunc<SqlParameter, bool>.FromConverter(pa => { return pa.ParameterName.Equals("@noAuth"); }), l.adiu);
+                            ListUtils.pickUnico(FSharpFunc<SqlParameter, bool>.FromConverter(pa => { return pa.ParameterName.Equals("@noAuth"); }), l.outParams);
                         var errOut =
-                            ListUtils.pickUnico(FSharpFunc<SqlParameter, bool>.FromConverter(pa => { return pa.ParameterName.Equals("@error"); }), l.adiu);
+                            ListUtils.pickUnico(FSharpFunc<SqlParameter, bool>.FromConverter(pa => { return pa.ParameterName.Equals("@error"); }), l.outParams);
                         // The auth check runs before @error is read, so a failed login is reported
                         // that way even when @error was also set.
                         Misc.failIfNoAuth((int) noAuthOut.Value);
@@ -81,7 +81,7 @@ public static partial class dbFunctionsWithTransactions
                         // The returned tables are read only on success, so the two error cases
                         // never parse them.
                         return builder.Bind(
-                            sqlServerInterop.winusernameEtcOfDataTables(l.adit),
+                            sqlServerInterop.winusernameEtcOfDataTables(l.tables),
                             FSharpFunc<Microsoft.FSharp.Collections.FSharpList<sqlServerInterop.winusernameNameAndActKey>,
                                 Microsoft.FSharp.Control.FSharpAsync<resultDeactivateForUsers>>.FromConverter(x =>
                             {
@@ -140,12 +140,12 @@ public static partial class dbFunctionsWithTransactions
                         Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Collections.FSharpList<Misc.logicalFileWithTagInfo>>>.FromConverter(l =>
                     {
                         var noAuthOut =
-                            ListUtils.pickUnico(FSharpFunc<SqlParameter, bool>.FromConverter(pa => { return pa.ParameterName.Equals("@noAuth"); }), l.adiu);
+                            ListUtils.pickUnico(FSharpFunc<SqlParameter, bool>.FromConverter(pa => { return pa.ParameterName.Equals("@noAuth"); }), l.outParams);
                         // This check runs before the result tables are converted.
                         Misc.failIfNoAuth((int) noAuthOut.Value);
                         // The converted list is returned unchanged.
                         return builder.Bind(
-                            sqlServerInterop.logicalFilesWithTagInfoOfDataTables(l.adit),
+                            sqlServerInterop.logicalFilesWithTagInfoOfDataTables(l.tables),
                             FSharpFunc<Microsoft.FSharp.Collections.FSharpList<Misc.logicalFileWithTagInfo>,
                                 Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Collections.FSharpList<Misc.logicalFileWithTagInfo>>>.FromConverter(
                                 x => builder.Return(x)));

@@ -323,12 +323,12 @@ public static partial class dbFunctionsWithTransactions
         public override FSharpAsync<ctInfo> Invoke(sqlServerInterop.storedProcResult l)
         {
             // The @noAuth output value is checked before any data table is read.
-            int noAuth = (int)ListUtils.pickUnico<SqlParameter>(NoAuthParamMatcher3.Instance, l.adiu).Value;
+            int noAuth = (int)ListUtils.pickUnico<SqlParameter>(NoAuthParamMatcher3.Instance, l.outParams).Value;
             Misc.failIfNoAuth(new int?(noAuth));
 
             // The item details and who tagged it are read from the data tables the procedure
             // returned.
-            FSharpAsync<ctInfo> ctInfoAsync = sqlServerInterop.tabbleInitDataAndWhoTaggedOfDataTables(l.adit);
+            FSharpAsync<ctInfo> ctInfoAsync = sqlServerInterop.tabbleInitDataAndWhoTaggedOfDataTables(l.tables);
             FSharpFunc<ctInfo, FSharpAsync<ctInfo>> fAfterCtInfo = new CtInfoAfterLoad(ct);
 
             return AsyncPrimitives.MakeAsync<ctInfo>(new BindCtInfo(ctInfoAsync, fAfterCtInfo));

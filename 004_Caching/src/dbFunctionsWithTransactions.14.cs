@@ -116,7 +116,7 @@ public static partial class dbFunctionsWithTransactions
 			// Only file extensions, tags and folder shortcuts are deletable. The tuple holds (tag
 			// name, tag owner, folder path, machine name, folder owner, extension, extension
 			// owner), and each kind fills only its own fields, leaving the rest null.
-			var ptw = akToDel as Tabbles_decl.phTabble.TabblePhaseWindow;
+			var ptw = akToDel as Tabbles_decl.phTabble.PhysicalWhereCase;
 			if (ptw != null)
 			{
 				var extensionIs = ptw.Item as Tabbles_decl.physicalTabbleWhere.PtwExtensionIs;
@@ -142,7 +142,7 @@ public static partial class dbFunctionsWithTransactions
 			}
 			else
 			{
-				var pts = (Tabbles_decl.phTabble.PtsTabble)akToDel;
+				var pts = (Tabbles_decl.phTabble.PhysicalSetCase)akToDel;
 				var ptsTag = pts.Item as Tabbles_decl.physicalTabbleSet.PtsTag;
 				var ptsFolder = pts.Item as Tabbles_decl.physicalTabbleSet.PtsFolder;
 				if (ptsTag != null)
@@ -209,7 +209,7 @@ public static partial class dbFunctionsWithTransactions
 
 			FSharpAsync<Unit> rspR;
 			FSharpOption<string> sharedDataFolder = uid.udSharedDataFolder;
-			var tabbleSet = akToDel as Tabbles_decl.phTabble.PtsTabble;
+			var tabbleSet = akToDel as Tabbles_decl.phTabble.PhysicalSetCase;
 			var tagSet = (tabbleSet == null) ? null : tabbleSet.Item as Tabbles_decl.physicalTabbleSet.PtsTag;
 			// Cleanup runs only when the user has a shared data folder (None is null here) and the
 			// deleted item is a tag. Extension and folder deletions skip it.

@@ -119,7 +119,7 @@ public static partial class dbFunctionsWithTransactions
                                // the procedure sets it to an integer; a DBNull value here would
                                // make the cast throw.
                                int noAuth_value =
-                               (int) pickUnico(FuncConvert.ToFSharpFunc((SqlParameter pa) => string.Equals(pa.ParameterName, "@noAuth")), x.adiu).Value;
+                               (int) pickUnico(FuncConvert.ToFSharpFunc((SqlParameter pa) => string.Equals(pa.ParameterName, "@noAuth")), x.outParams).Value;
 
                              // The authorisation check runs before the result tables are
                              // converted, so a failed check stops the workflow without building
@@ -127,7 +127,7 @@ public static partial class dbFunctionsWithTransactions
                              failIfNoAuth(noAuth_value);
                              // The favourites come only from the returned data tables. The output
                              // parameters in adiu are used just for the @noAuth check.
-                             return sqlServerInterop.phTabbleOfDataTables(x.adit); 
+                             return sqlServerInterop.phTabbleOfDataTables(x.tables); 
                            })
                         );}));
 
@@ -165,11 +165,11 @@ public static partial class dbFunctionsWithTransactions
                             // The same lookup and int cast as in getTabblesInFav: "@noAuth" is
                             // matched exactly and must hold an integer.
                             int noAuth_value =
-                            (int) pickUnico(FuncConvert.ToFSharpFunc((SqlParameter pa) => string.Equals(pa.ParameterName, "@noAuth")), x.adiu).Value;
+                            (int) pickUnico(FuncConvert.ToFSharpFunc((SqlParameter pa) => string.Equals(pa.ParameterName, "@noAuth")), x.outParams).Value;
                           // The authorisation check must stay before the conversion so that no
                           // items are built for an unauthorised user.
                           failIfNoAuth(noAuth_value);
-                          return sqlServerInterop.phTabbleOfDataTables(x.adit); 
+                          return sqlServerInterop.phTabbleOfDataTables(x.tables); 
                           })
                    );
         }));
@@ -205,11 +205,11 @@ public static partial class dbFunctionsWithTransactions
                                 // missing or non-integer value throws here rather than reaching
                                 // the check.
                                 int noAuth_value =
-                                 (int) pickUnico(FuncConvert.ToFSharpFunc((SqlParameter pa) => string.Equals(pa.ParameterName, "@noAuth")), x.adiu).Value;
+                                 (int) pickUnico(FuncConvert.ToFSharpFunc((SqlParameter pa) => string.Equals(pa.ParameterName, "@noAuth")), x.outParams).Value;
                               failIfNoAuth(noAuth_value);
                               // Unlike the touple readers, the categories are built with
                               // ctsOfDataTables, whose first argument is passed as null.
-                              return sqlServerInterop.ctsOfDataTables(null, x.adit); 
+                              return sqlServerInterop.ctsOfDataTables(null, x.tables); 
                               })
                         );}));
 }

@@ -26,8 +26,8 @@ public static partial class dbFunctionsWithTransactions
         {
             // Both casts unbox to int, so the procedure must set these output parameters to an
             // integer. Their names must match the ones declared in GetFilesInOrgAsync.
-            int noAuth = (int)ListUtils.pickUnico<SqlParameter>(NoAuthParamKey.Instance, l.adiu).Value;
-            int err = (int)ListUtils.pickUnico<SqlParameter>(ErrorParamKey.Instance, l.adiu).Value;
+            int noAuth = (int)ListUtils.pickUnico<SqlParameter>(NoAuthParamKey.Instance, l.outParams).Value;
+            int err = (int)ListUtils.pickUnico<SqlParameter>(ErrorParamKey.Instance, l.outParams).Value;
 
             // Runs before the error flag is checked, so a refused login stops here even when the
             // procedure also reports an error.
@@ -45,7 +45,7 @@ public static partial class dbFunctionsWithTransactions
                 return
                     AsyncPrimitives.MakeAsync<Tuple<int, FSharpList<Tabbles_decl.fileAndTags>>>(
                         new FilesWithTagsBinder(
-                            sqlServerInterop.filesAndTagsOfDataTables(l.adit),
+                            sqlServerInterop.filesAndTagsOfDataTables(l.tables),
                             new ErrorAndFilesReturner(err)));
         }
 

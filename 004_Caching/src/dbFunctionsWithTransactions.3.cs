@@ -267,20 +267,20 @@ public static partial class dbFunctionsWithTransactions
     Unit unitVar)
   {
     int hash = 0;
-    // Combines the eight optional flags in reverse order, flag8 first and flag1 last, so two
+    // Combines the eight optional flags in reverse order, the last (addi) first and the first (addb) last, so two
     // values with the same flags in different positions hash differently. Each step adds the
     // golden-ratio constant -1640531527 (0x9E3779B9 as a signed int) to the field hash plus the
     // shifted running hash. Overflow wraps silently because the code is unchecked. Changing the
     // order or the constant changes every hash, so anything that stores these hashes or compares
     // them across builds would no longer match.
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.flag8) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.flag7) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.flag6) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.flag5) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.flag4) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.flag3) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.flag2) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.flag1) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addi) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addh) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addg) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addf) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.adde) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addd) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addc) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addb) + ((hash << 6) + (hash >> 2)));
     return hash;
   }
 

@@ -274,9 +274,9 @@ public static partial class dbFunctionsWithTransactions
         {
             // noAuth and error are cast straight to int, so each output parameter must come back
             // holding an integer. A DBNull here throws InvalidCastException before any check runs.
-            int noAuth = (int)ListUtils.pickUnico<SqlParameter>(NoAuthParamMatcher.adad, l.adiu).Value;
-            int error = (int)ListUtils.pickUnico<SqlParameter>(ErrorParamMatcher.adae, l.adiu).Value;
-            object noPermission = ListUtils.pickUnico<SqlParameter>(NoPermissionParamMatcher.adaf, l.adiu).Value;
+            int noAuth = (int)ListUtils.pickUnico<SqlParameter>(NoAuthParamMatcher.adad, l.outParams).Value;
+            int error = (int)ListUtils.pickUnico<SqlParameter>(ErrorParamMatcher.adae, l.outParams).Value;
+            object noPermission = ListUtils.pickUnico<SqlParameter>(NoPermissionParamMatcher.adaf, l.outParams).Value;
             // The authorisation value is handed over before either permission branch is looked at.
             Misc.failIfNoAuth(noAuth);
 
@@ -298,7 +298,7 @@ public static partial class dbFunctionsWithTransactions
 
             // Reached only when neither refusal applies. The tables in adit become containers,
             // which go to UntagAfterTags together with the original arguments.
-            FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> ctsOfTables = sqlServerInterop.ctsOfDataTables(null, l.adit);
+            FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> ctsOfTables = sqlServerInterop.ctsOfDataTables(null, l.tables);
             FSharpFunc<FSharpList<Tabbles_decl.ctInDbFormat>, FSharpAsync<untagResultSingleFile>> continuation = new UntagAfterTags(tagsToRemove, cts, uid);
             return AsyncPrimitives.MakeAsync<untagResultSingleFile>(new BindTagList(ctsOfTables, continuation));
         }

@@ -240,7 +240,7 @@ public static partial class dbFunctionsWithTransactions
         public override FSharpAsync<authResult> Invoke(sqlServerInterop.storedProcResult l)
         {
 
-            int idUser = (int)ListUtils.pickUnico<SqlParameter>(dbFunctionsWithTransactions.IdUserParamMatcher.Instance, l.adiu).Value;
+            int idUser = (int)ListUtils.pickUnico<SqlParameter>(dbFunctionsWithTransactions.IdUserParamMatcher.Instance, l.outParams).Value;
 
             if (idUser == 0)
             {

@@ -80,7 +80,7 @@ public static partial class dbFunctionsWithTransactions
             }
 
             FSharpList<Tabbles_decl.phTabble> children = FSharpList<Tabbles_decl.phTabble>.Empty;
-            if (current is Tabbles_decl.phTabble.PtsTabble tabbleSet && tabbleSet.Item.IsPtsTag)
+            if (current is Tabbles_decl.phTabble.PhysicalSetCase tabbleSet && tabbleSet.Item.IsPtsTag)
             {
                 // A tag with no entry in stcrChildrenOf2 gets an empty set, so leaves add nothing
                 // to the frontier.
@@ -116,7 +116,7 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public static int getOwnerOfLogicalTabble(Tabbles_decl.phTabble lt)
     {
-        if (lt is Tabbles_decl.phTabble.TabblePhaseWindow where)
+        if (lt is Tabbles_decl.phTabble.PhysicalWhereCase where)
         {
             switch (where.Item)
             {
@@ -134,7 +134,7 @@ public static partial class dbFunctionsWithTransactions
                     return isNotTagged.Item;
             }
         }
-        else if (lt is Tabbles_decl.phTabble.PtsTabble tabbleSet)
+        else if (lt is Tabbles_decl.phTabble.PhysicalSetCase tabbleSet)
         {
             switch (tabbleSet.Item)
             {
@@ -191,14 +191,14 @@ public static partial class dbFunctionsWithTransactions
 
     /// <summary>
     /// Turns the stored procedure's output parameters into a user-facing result. Each flag must
-    /// appear exactly once in res.Parameters, and the casts assume both values are non-null
+    /// appear exactly once in res.outParams, and the casts assume both values are non-null
     /// booleans.
     /// </summary>
     internal static FSharpAsync<resultRemoveTabblesFromParent> ResolveRemoveFromParent(Tabbles_decl.phTabble tabbleChild, Tabbles_decl.phTag tagParent, sqlServerInterop.storedProcResult res, Unit unitVar)
     {
-        SqlParameter removedParam = ListUtils.pickUnico<SqlParameter>(RemovedParamFilter.Instance, res.Parameters);
+        SqlParameter removedParam = ListUtils.pickUnico<SqlParameter>(RemovedParamFilter.Instance, res.outParams);
         bool removed = (bool)removedParam.Value;
-        SqlParameter movedToDesktopParam = ListUtils.pickUnico<SqlParameter>(MovedToDesktopParamFilter.Instance, res.Parameters);
+        SqlParameter movedToDesktopParam = ListUtils.pickUnico<SqlParameter>(MovedToDesktopParamFilter.Instance, res.outParams);
         bool movedToDesktop = (bool)movedToDesktopParam.Value;
 
         // Not removed means the workspace is the child's only parent, so the removal was refused.

@@ -218,10 +218,10 @@ public static partial class dbFunctionsWithTransactions
         {
             // The int casts unbox directly, so @noAuth, @error and @errorActivate must come back
             // as integers. A NULL output arrives as DBNull and makes the cast throw.
-            int noAuth = (int)ListUtils.pickUnico(NoAuthParamMatcher2.NoAuthFilter, l.adiu).Value;
-            int error = (int)ListUtils.pickUnico(ErrorParamMatcher2.ErrorFilter, l.adiu).Value;
-            object errorInfo = ListUtils.pickUnico(ErrorInfo1ParamMatcher.ErrorInfo1Filter, l.adiu).Value;
-            int errorActivate = (int)ListUtils.pickUnico(ErrorActivateParamMatcher.ErrorActivateFilter, l.adiu).Value;
+            int noAuth = (int)ListUtils.pickUnico(NoAuthParamMatcher2.NoAuthFilter, l.outParams).Value;
+            int error = (int)ListUtils.pickUnico(ErrorParamMatcher2.ErrorFilter, l.outParams).Value;
+            object errorInfo = ListUtils.pickUnico(ErrorInfo1ParamMatcher.ErrorInfo1Filter, l.outParams).Value;
+            int errorActivate = (int)ListUtils.pickUnico(ErrorActivateParamMatcher.ErrorActivateFilter, l.outParams).Value;
             // This runs before @error is looked at, so a noAuth outcome is dealt with ahead of
             // every error branch.
             Misc.failIfNoAuth(noAuth);
@@ -260,8 +260,8 @@ public static partial class dbFunctionsWithTransactions
             else
             {
                 // The deactivated-user outputs are read only when no error code matched.
-                object errorInfo1 = ListUtils.pickUnico(WindowsUsernameParamMatcher.WindowsUsernameFilter, l.adiu).Value;
-                object errorInfo2 = ListUtils.pickUnico(OldActivationKeyParamMatcher.OldActivationKeyFilter, l.adiu).Value;
+                object errorInfo1 = ListUtils.pickUnico(WindowsUsernameParamMatcher.WindowsUsernameFilter, l.outParams).Value;
+                object errorInfo2 = ListUtils.pickUnico(OldActivationKeyParamMatcher.OldActivationKeyFilter, l.outParams).Value;
                 var windowsUsernameOfDeactivatedUser = sqlServerInterop.stringOptionOfObj(errorInfo1);
                 // rsudOk takes the old activation key first and the Windows user name second,
                 // which is the reverse of the order they are read above.

@@ -12,7 +12,7 @@ public static partial class dbImportExport {
         public string fix3DiskId {
             [DebuggerNonUserCode]
             get {
-                return acrx;
+                return detail;
             }
         }
 
@@ -20,14 +20,14 @@ public static partial class dbImportExport {
         public bool fix3IsDir {
             [DebuggerNonUserCode]
             get {
-                return acry;
+                return flag;
             }
         }
 
         public fileDaXmlTabbles3(string fix3PartialPath, string fix3DiskId, bool fix3IsDir) {
-            acrw = fix3PartialPath;
-            acrx = fix3DiskId;
-            acry = fix3IsDir;
+            partialPath = fix3PartialPath;
+            detail = fix3DiskId;
+            flag = fix3IsDir;
         }
 
         public override string ToString() {
@@ -44,7 +44,7 @@ public static partial class dbImportExport {
                 if (obj != null) {
                     int pathOrder;
                     IComparer genericComparer = LanguagePrimitives.GenericComparer;
-                    pathOrder = string.CompareOrdinal(acrw, obj.acrw);
+                    pathOrder = string.CompareOrdinal(partialPath, obj.partialPath);
                     if (pathOrder < 0) {
                         return pathOrder;
                     }
@@ -52,7 +52,7 @@ public static partial class dbImportExport {
                         return pathOrder;
                     }
                     genericComparer = LanguagePrimitives.GenericComparer;
-                    int diskIdOrder = string.CompareOrdinal(acrx, obj.acrx);
+                    int diskIdOrder = string.CompareOrdinal(detail, obj.detail);
                     if (diskIdOrder < 0) {
                         return diskIdOrder;
                     }
@@ -60,8 +60,8 @@ public static partial class dbImportExport {
                         return diskIdOrder;
                     }
                     genericComparer = LanguagePrimitives.GenericComparer;
-                    bool isDir = acry;
-                    bool otherIsDir = obj.acry;
+                    bool isDir = flag;
+                    bool otherIsDir = obj.flag;
                     return (isDir ? 1 : 0) - (otherIsDir ? 1 : 0);
                 }
                 // A null argument sorts before any entry.
@@ -86,22 +86,22 @@ public static partial class dbImportExport {
             fileDaXmlTabbles3 other = (fileDaXmlTabbles3)obj;
             if (this != null) {
                 if ((fileDaXmlTabbles3)obj != null) {
-                    int pathOrder = string.CompareOrdinal(acrw, other.acrw);
+                    int pathOrder = string.CompareOrdinal(partialPath, other.partialPath);
                     if (pathOrder < 0) {
                         return pathOrder;
                     }
                     if (pathOrder > 0) {
                         return pathOrder;
                     }
-                    int diskIdOrder = string.CompareOrdinal(acrx, other.acrx);
+                    int diskIdOrder = string.CompareOrdinal(detail, other.detail);
                     if (diskIdOrder < 0) {
                         return diskIdOrder;
                     }
                     if (diskIdOrder > 0) {
                         return diskIdOrder;
                     }
-                    bool isDir = acry;
-                    bool otherIsDir = other.acry;
+                    bool isDir = flag;
+                    bool otherIsDir = other.flag;
                     return (isDir ? 1 : 0) - (otherIsDir ? 1 : 0);
                 }
                 return 1;
@@ -122,9 +122,9 @@ public static partial class dbImportExport {
                 int hash = 0;
                 // Since hash starts at 0, both shift terms are 0, so a folder entry gives
                 // -1640531527 + 1 = -1640531526 and a file entry gives -1640531527.
-                hash = -1640531527 + ((acry ? 1 : 0) + ((hash << 6) + (hash >> 2)));
+                hash = -1640531527 + ((flag ? 1 : 0) + ((hash << 6) + (hash >> 2)));
                 int diskIdHash = -1640531527;
-                string text = acrx;
+                string text = detail;
                 // A null disk id contributes 0, so null and any string whose hash is 0 collide
                 // here. Equals still tells them apart.
                 if (text == null) {
@@ -134,7 +134,7 @@ public static partial class dbImportExport {
                 }
                 hash = diskIdHash;
                 int pathHash = -1640531527;
-                text = acrw;
+                text = partialPath;
                 // A null path contributes 0 in the same way as a null disk id.
                 if (text == null) {
                     pathHash += 0 + ((hash << 6) + (hash >> 2));
@@ -159,9 +159,9 @@ public static partial class dbImportExport {
             if (this != null) {
                 fileDaXmlTabbles3 other;
                 if ((other = (obj as fileDaXmlTabbles3)) != null) {
-                    if (string.Equals(acrw, other.acrw)) {
-                        if (string.Equals(acrx, other.acrx)) {
-                            if (acry == other.acry) {
+                    if (string.Equals(partialPath, other.partialPath)) {
+                        if (string.Equals(detail, other.detail)) {
+                            if (flag == other.flag) {
                                 return true;
                             }
                             return false;
@@ -181,9 +181,9 @@ public static partial class dbImportExport {
         public bool Equals(fileDaXmlTabbles3 obj) {
             if (this != null) {
                 if (obj != null) {
-                    if (string.Equals(acrw, obj.acrw)) {
-                        if (string.Equals(acrx, obj.acrx)) {
-                            if (acry == obj.acry) {
+                    if (string.Equals(partialPath, obj.partialPath)) {
+                        if (string.Equals(detail, obj.detail)) {
+                            if (flag == obj.flag) {
                                 return true;
                             }
                             return false;

@@ -11,12 +11,12 @@ using TaggerLibCSharp;
 
 public static partial class editRule {
 
-    internal partial class AsyncTabbleChooser<a, b, c> : FSharpFunc<Unit, FSharpAsync<Unit>> {
+    internal partial class AsyncTabbleChooser<TQuickFillTree, TRecentTabbles, TMenuTarget> : FSharpFunc<Unit, FSharpAsync<Unit>> {
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar) {
             // The result is None when the user closes the picker without choosing and Some list
             // otherwise; SelectedTabblesHandler receives either case and must handle both.
-            FSharpAsync<FSharpOption<FSharpList<phTabble>>> d = MiscAfterDb2.uiChooseTabblesGeneralPurpose<a, b, userData, c>(
+            FSharpAsync<FSharpOption<FSharpList<phTabble>>> d = MiscAfterDb2.uiChooseTabblesGeneralPurpose<TQuickFillTree, TRecentTabbles, userData, TMenuTarget>(
                                                     quickFillTreeBg,
                                                     riempi_lista_tabble_recenti_per_dialog_bg,
                                                     Misc.uiChooseTabblesGeneralPurposeWindowType.GpwPickTabblesForRule,

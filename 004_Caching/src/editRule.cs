@@ -22,31 +22,31 @@ public static partial class editRule
 	[CompilationMapping(SourceConstructFlags.Value)]
 	public static FSharpRef<FSharpOption<fileInDbFormat>> currentPath
 	{
-		get { return Caching.RuleState.abdn; }
+		get { return Caching.RuleState.DbFileFormat; }
 	}
 
 	[CompilationMapping(SourceConstructFlags.Value)]
 	public static FSharpRef<FSharpList<phTag>> currentLabels
 	{
-		get { return Caching.RuleState.abdo; }
+		get { return Caching.RuleState.PendingTags; }
 	}
 
 	[CompilationMapping(SourceConstructFlags.Value)]
 	public static FSharpRef<FSharpList<string>> currentPatterns
 	{
-		get { return Caching.RuleState.abdp; }
+		get { return Caching.RuleState.PathList; }
 	}
 
 	[CompilationMapping(SourceConstructFlags.Value)]
 	public static FSharpRef<FSharpList<string>> currentPatternsNeg
 	{
-		get { return Caching.RuleState.abdq; }
+		get { return Caching.RuleState.TagNames; }
 	}
 
 	[CompilationMapping(SourceConstructFlags.Value)]
 	public static FSharpRef<FSharpOption<string>> currentPatternEnd
 	{
-		get { return Caching.RuleState.abdr; }
+		get { return Caching.RuleState.CurrentText; }
 	}
 
 	internal static void SetDefaultPatternEnd(wndEditRule wed, Unit unitVar0)
@@ -215,7 +215,7 @@ public static partial class editRule
 		// runs until the returned async is started.
 		FSharpAsync<bool> fSharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new editRule.FolderPathValidator(requiresFolder));
 		FSharpFunc<bool, FSharpAsync<Unit>> fSharpFunc = new editRule.EditRuleBoolState(wed, ruleToEdit, uiEditRuleWithDialog, uid, labelsChosen, requiresFolder);
-		return AsyncPrimitives.MakeAsync(new editRule.AsyncBoolBind(fSharpAsync, fSharpFunc));
+		return AsyncPrimitives.MakeAsync(new MiscAfterDb.AsyncBoolBind(fSharpAsync, fSharpFunc));
 	}
 
 	/// <summary>
@@ -604,5 +604,234 @@ public static partial class editRule
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		public FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback;
+	}
+
+	/// <summary>
+	/// Wires the rule editor: each option box enables its own fields, the help buttons open their
+	/// popups, the folder and tag buttons open their pickers, the pattern boxes keep the current
+	/// patterns, and OK checks the form and saves the rule. With a rule to edit, the form is filled
+	/// from it.
+	/// </summary>
+	public static void initEditSingleRuleDialog<a, b, c>(a quickFillTreeBg, b riempi_lista_tabble_recenti_per_dialog_bg, FSharpFunc<compact_sort, FSharpFunc<userData, FSharpAsync<Unit>>> computeOrderedTabblesForQuickFlat, FSharpRef<Size> size_quick_open, wndEditRule wed, FSharpOption<logicalRule> ruleToEdit,
+		FSharpFunc<uc_quick_tabble_selector, FSharpFunc<Misc.che_cosa_sto_digitando_da_tastiera, FSharpFunc<Window, Unit>>> initComboArrangeQuick,
+		FSharpFunc<a, FSharpFunc<b, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<Misc.QuickOpenDisableDropDownMenu, FSharpAsync<Unit>>>>>>> onTextChangedInQuickDialog_RebuildList,
+		FSharpFunc<System.Windows.Input.KeyEventArgs, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<bool, FSharpFunc<bool, FSharpFunc<Window, FSharpFunc<FSharpAsync<Unit>, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>>>> onTextBoxKeyDownQuick,
+		FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<FSharpOption<Button>, FSharpFunc<Misc.tabble_menu_kind, FSharpFunc<FSharpOption<c>, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>> openTabbleContextMenu2,
+		FSharpFunc<bool, FSharpFunc<FSharpOption<string>, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<userData, FSharpAsync<Unit>>>>>>> ui_create_tabble_on_the_fly,
+		FSharpFunc<logicalRule, FSharpFunc<userData, FSharpAsync<Unit>>> uiEditRuleWithDialog, userData uid)
+	{
+		// Content searches are not offered in the Tabbles 4 form of the product.
+		bool sonoTabbles4 = gProdForm.IsPfTabbles;
+		currentPath.contents = null;
+		currentLabels.contents = FSharpList<phTag>.Empty;
+		currentPatterns.contents = FSharpList<string>.Empty;
+		currentPatternsNeg.contents = FSharpList<string>.Empty;
+		currentPatternEnd.contents = null;
+		CheckBox dates = wed.fileDateAndTheFileWas;
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckedAttacher(dates), new CheckedDetacher(dates), RoutedHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new EnableDateFiltersHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new UncheckedAttacher(dates), new UncheckedDetacher(dates), RoutedHandlerFactory2.Instance).AddHandler(new RoutedEventHandler(new DisableDateFiltersHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new DateFilterCheckedAttacher(wed.chkFolder), new DateFilterCheckedDetacher(wed.chkFolder), RoutedHandlerFactory3.Instance).AddHandler(new RoutedEventHandler(new FolderControlsHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new FolderCheckedAttacher(wed.chkPattern), new FolderCheckedDetacher(wed.chkPattern), CallbackHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new FileSearchControlsUpdater(wed, sonoTabbles4).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedAdder(wed.chkRegExp), new CheckBoxCheckedRemover(wed.chkRegExp), ForwarderHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new RegExpControlsUpdater(wed, sonoTabbles4).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxUncheckedAdder(wed.chkRegExp), new CheckBoxUncheckedRemover(wed.chkRegExp), DelegateForwarderFactory.Instance).AddHandler(new RoutedEventHandler(new RegExpControlsDisabler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckedHandlerAttacher(wed.chkPatternNeg), new CheckedHandlerDetacher(wed.chkPatternNeg), AltForwarderFactory.Instance).AddHandler(new RoutedEventHandler(new NegatedFileSearchControlsUpdater(wed, sonoTabbles4).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new RadioButtonCheckedAdder(wed.rbTagTheFile), new RadioButtonCheckedRemover(wed.rbTagTheFile), CheckedForwarderFactory.Instance).AddHandler(new RoutedEventHandler(new BtnTargetEnabler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new RadioButtonUncheckedAdder(wed.rbTagTheFile), new RadioButtonUncheckedRemover(wed.rbTagTheFile), UncheckedForwarderFactory.Instance).AddHandler(new RoutedEventHandler(new BtnTargetDisabler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedHandlerAdder(wed.chkInFilePath), new CheckBoxCheckedHandlerRemover(wed.chkInFilePath), CallbackHandlerFactory2.Instance).AddHandler(new RoutedEventHandler(new InFileNameEnabler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxUncheckedAttacher(wed.chkPatternNeg), new CheckBoxUncheckedDetacher(wed.chkPatternNeg), RoutedCallbackHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new NegativeFiltersDisabler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxUncheckedBinder(wed.chkPatternEnd), new CheckBoxUncheckedUnbinder(wed.chkPatternEnd), RoutedArgsHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new PatternEndDisabler(wed).Invoke));
+		// Looking inside the files needs an extension, so each content search sets the default one.
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedAttacher(wed.chkInFileContentNeg), new CheckBoxCheckedDetacher(wed.chkInFileContentNeg), SenderArgsHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new NegativeFilterResetHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedBinder(wed.chkInFileContent), new CheckBoxCheckedUnbinder(wed.chkInFileContent), CallbackRoutedHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new FilterResetHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedSubscriber(wed.chkRegexpInContent), new CheckBoxCheckedUnsubscriber(wed.chkRegexpInContent), RoutedEventTrampolineFactory.Instance).AddHandler(new RoutedEventHandler(new ApplyRuleClickHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickAttacher(wed.btnHelpPatternNeg), new ButtonClickDetacher(wed.btnHelpPatternNeg), RoutedEventInvokerFactory.Instance).AddHandler(new RoutedEventHandler(new OpenNegPatternPopupHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new EventHandlerAttacher(wed.btnHelpFileNameContains), new EventHandlerDetacher(wed.btnHelpFileNameContains), RoutedEventRelayFactory.Instance).AddHandler(new RoutedEventHandler(new OpenFileNameContainsPopupHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ClickSubscriber(wed.btnHelpRegExp), new ClickUnsubscriber(wed.btnHelpRegExp), RoutedEventDispatcherFactory.Instance).AddHandler(new RoutedEventHandler(new OpenRegExpPopupHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ClickBinder(wed.btnHelpFileType), new ClickUnbinder(wed.btnHelpFileType), RoutedEventBridgeFactory.Instance).AddHandler(new RoutedEventHandler(new OpenFileTypePopupHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ClickWiring(wed.btnHelpFolder), new ClickUnwiring(wed.btnHelpFolder), RoutedEventTrampolineFactory2.Instance).AddHandler(new RoutedEventHandler(new OpenFolderPopupHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickSubscriber(wed.btnHelpOneClickTag), new ButtonClickUnsubscriber(wed.btnHelpOneClickTag), RoutedEventConnectorFactory.Instance).AddHandler(new RoutedEventHandler(new OpenOneClickTagPopupHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickBinder(wed.btnHelpTabbles), new ClickHandlerDetacher(wed.btnHelpTabbles), RoutedEventHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new OpenPopupHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ClickHandlerAttacher(wed.btnFolder), new ClickHandlerRemover(wed.btnFolder), RoutedEventHandlerFactoryTwo.Instance).AddHandler(new RoutedEventHandler(new FolderBrowseStarter(wed, uid).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ClickHandlerSubscriber(wed.btnTargetTabble), new ClickHandlerUnsubscriber(wed.btnTargetTabble), RoutedEventHandlerBuilder.Instance).AddHandler(new RoutedEventHandler(new QuickDialogClickHandler<a, b, c>(quickFillTreeBg, riempi_lista_tabble_recenti_per_dialog_bg, computeOrderedTabblesForQuickFlat, size_quick_open, wed, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, uid).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<TextChangedEventHandler, TextChangedEventArgs>(new TextChangedAttacher(wed.txtFileNamePattern), new TextChangedDetacher(wed.txtFileNamePattern), TextChangedHandlerFactory.Instance).AddHandler(new TextChangedEventHandler(new FileNamePatternUpdater(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<TextChangedEventHandler, TextChangedEventArgs>(new TextChangedAttacher2(wed.txtFileNamePatternNeg), new TextChangedDetacher2(wed.txtFileNamePatternNeg), TextChangedHandlerFactory2.Instance).AddHandler(new TextChangedEventHandler(new NegativePatternUpdater(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<TextChangedEventHandler, TextChangedEventArgs>(new TextChangedAttacher3(wed.txtFileNamePatternEnd), new TextChangedDetacher3(wed.txtFileNamePatternEnd), TextChangedHandlerFactory3.Instance).AddHandler(new TextChangedEventHandler(new EndPatternUpdater(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AddClickHandler(wed.btnOk), new DetachClickHandler(wed.btnOk), ToRoutedEventHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new RuleOkClickHandler(wed, ruleToEdit, uiEditRuleWithDialog, uid).Invoke));
+		if (ruleToEdit != null)
+		{
+			FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(fillEditDialogFromRule(wed, ruleToEdit.Value)), null);
+		}
+	}
+
+	/// <summary>
+	/// OK in the rule editor: works out which checks fail and hands them to ShowEditValidationAsync,
+	/// which shows the first one or saves the rule.
+	/// </summary>
+	internal sealed class RuleOkClickHandler
+	{
+		public wndEditRule wed;
+		public FSharpOption<logicalRule> ruleToEdit;
+		public FSharpFunc<logicalRule, FSharpFunc<userData, FSharpAsync<Unit>>> uiEditRuleWithDialog;
+		public userData uid;
+
+		public RuleOkClickHandler(wndEditRule wed, FSharpOption<logicalRule> ruleToEdit, FSharpFunc<logicalRule, FSharpFunc<userData, FSharpAsync<Unit>>> uiEditRuleWithDialog, userData uid)
+		{
+			this.wed = wed;
+			this.ruleToEdit = ruleToEdit;
+			this.uiEditRuleWithDialog = uiEditRuleWithDialog;
+			this.uid = uid;
+		}
+
+		internal void Invoke(object s, RoutedEventArgs ea)
+		{
+			bool hasExtension = Misc.nullableIsTrue(wed.chkPatternEnd.IsChecked) && currentPatternEnd.contents != null;
+			bool patternNeg = Misc.nullableIsTrue(wed.chkPatternNeg.IsChecked);
+			bool errMancaIlSottoPatternNeg = patternNeg && !(Misc.nullableIsTrue(wed.chkInFileNameNeg.IsChecked) || Misc.nullableIsTrue(wed.chkInFilePathNeg.IsChecked) || Misc.nullableIsTrue(wed.chkInFileContentNeg.IsChecked));
+			bool insideFile = Misc.nullableIsTrue(wed.chkPattern.IsChecked) && Misc.nullableIsTrue(wed.chkInFileContent.IsChecked) && !hasExtension;
+			bool insideFileNeg = patternNeg && Misc.nullableIsTrue(wed.chkInFileContentNeg.IsChecked) && !hasExtension;
+			bool insideFileRegexp = Misc.nullableIsTrue(wed.chkRegExp.IsChecked) && Misc.nullableIsTrue(wed.chkRegexpInContent.IsChecked) && !hasExtension;
+			FSharpAsync<Unit> validate = ShowEditValidationAsync(wed, ruleToEdit, uiEditRuleWithDialog, uid, errMancaIlSottoPatternNeg, insideFile, insideFileNeg, insideFileRegexp, null);
+			FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(validate), null);
+		}
+	}
+
+	/// <summary>
+	/// Runs with the folder check: a folder that was asked for must be valid, and "tag the file"
+	/// needs tags; then the rule is read from the form, saved, and the list of rules refreshed.
+	/// </summary>
+	internal sealed class EditRuleBoolState : FSharpFunc<bool, FSharpAsync<Unit>>
+	{
+		public wndEditRule wed;
+		public FSharpOption<logicalRule> ruleToEdit;
+		public FSharpFunc<logicalRule, FSharpFunc<userData, FSharpAsync<Unit>>> uiEditRuleWithDialog;
+		public userData uid;
+		public bool labelsChosen;
+		public bool requiresFolder;
+
+		internal EditRuleBoolState(wndEditRule wed, FSharpOption<logicalRule> ruleToEdit, FSharpFunc<logicalRule, FSharpFunc<userData, FSharpAsync<Unit>>> uiEditRuleWithDialog, userData uid, bool labelsChosen, bool requiresFolder)
+		{
+			this.wed = wed;
+			this.ruleToEdit = ruleToEdit;
+			this.uiEditRuleWithDialog = uiEditRuleWithDialog;
+			this.uid = uid;
+			this.labelsChosen = labelsChosen;
+			this.requiresFolder = requiresFolder;
+		}
+
+		public override FSharpAsync<Unit> Invoke(bool folderIsValid)
+		{
+			if (Misc.nullableIsTrue(wed.chkFolder.IsChecked) && !folderIsValid)
+			{
+				TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.needToSelectAFolder), Tabbles_decl.sd(Resource1.error), wed, MessageBoxButton.OK, false);
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+			}
+			if (Misc.nullableIsTrue(wed.rbTagTheFile.IsChecked) && !labelsChosen)
+			{
+				TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.pleaseChooseOne), Tabbles_decl.sd(Resource1.error), wed, MessageBoxButton.OK, false);
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+			}
+			FSharpOption<string> name = ruleToEdit == null ? null : ruleToEdit.Value.ruName;
+			FSharpList<string> patterns = Misc.nullableIsTrue(wed.chkPattern.IsChecked) ? currentPatterns.contents : FSharpList<string>.Empty;
+			FSharpList<string> patternsNeg = Misc.nullableIsTrue(wed.chkPatternNeg.IsChecked) ? currentPatternsNeg.contents : FSharpList<string>.Empty;
+			FSharpOption<rulePath> path = null;
+			if (requiresFolder && folderIsValid)
+			{
+				fileInDbFormat folder = currentPath.contents.Value;
+				path = FSharpOption<rulePath>.Some(new rulePath(folder.fiPath, folder.fiMachineName, Misc.nullableIsTrue(wed.chkSubfolders.IsChecked)));
+			}
+			FSharpOption<string> regExp = Misc.nullableIsTrue(wed.chkRegExp.IsChecked) && !string.IsNullOrWhiteSpace(wed.txtRegExp.Text) ? FSharpOption<string>.Some(wed.txtRegExp.Text) : null;
+			FSharpList<phTag> tags = labelsChosen ? currentLabels.contents : FSharpList<phTag>.Empty;
+			FSharpOption<string> patternEnd = Misc.nullableIsTrue(wed.chkPatternEnd.IsChecked) ? currentPatternEnd.contents : null;
+			FSharpAsync<Unit> save = EditRuleAsync(wed, uid, name, patterns, patternsNeg, path, regExp, tags, patternEnd, ruleToEdit);
+			return AsyncPrimitives.MakeAsync<Unit>(new BindRefreshRulesStep(save, new CloseEditWindowAndRefresh(wed, uiEditRuleWithDialog, uid)));
+		}
+	}
+
+	/// <summary>
+	/// Shows a stored rule in the editor: its folder, patterns, extension, regular expression,
+	/// dates and tags.
+	/// </summary>
+	internal sealed class RuleEditorStepFour : FSharpFunc<Unit, FSharpAsync<Unit>>
+	{
+		public wndEditRule wed;
+		public logicalRule ru;
+
+		internal RuleEditorStepFour(wndEditRule wed, logicalRule ru)
+		{
+			this.wed = wed;
+			this.ru = ru;
+		}
+
+		private static void showPattern(ruPattern p, CheckBox chk, TextBox txt, CheckBox wholeWord, CheckBox inPath, CheckBox inName, CheckBox inContent)
+		{
+			chk.IsChecked = !p.rpnPatterns.IsEmpty;
+			txt.Text = string.Join(", ", p.rpnPatterns);
+			wholeWord.IsChecked = p.rpnWholeWord;
+			inPath.IsChecked = p.rpnSearchInPath;
+			inName.IsChecked = p.rpnSearchInName;
+			inContent.IsChecked = p.rpnSearchInContent;
+		}
+
+		private static void selectNumber(ComboBox combo, FSharpOption<int> n)
+		{
+			combo.SelectedItem = null;
+			if (n == null)
+			{
+				return;
+			}
+			foreach (object item in combo.Items)
+			{
+				ComboBoxItem cbi = item as ComboBoxItem;
+				if (cbi != null && string.Equals(cbi.Content as string, n.Value.ToString()))
+				{
+					combo.SelectedItem = cbi;
+				}
+			}
+		}
+
+		public override FSharpAsync<Unit> Invoke(Unit unitVar)
+		{
+			if (ru.ruPath != null)
+			{
+				rulePath rp = ru.ruPath.Value;
+				currentPath.contents = FSharpOption<fileInDbFormat>.Some(new fileInDbFormat(rp.rpPath, rp.rpMachineName, ru.ruIdUserOwner, true));
+				wed.chkFolder.IsChecked = true;
+				wed.btnFolder.Content = rp.rpPath;
+				wed.chkSubfolders.IsChecked = rp.rpSubfolders;
+			}
+			showPattern(ru.ruPatterns, wed.chkPattern, wed.txtFileNamePattern, wed.chkWholeWord, wed.chkInFilePath, wed.chkInFileName, wed.chkInFileContent);
+			showPattern(ru.ruPatternsNeg, wed.chkPatternNeg, wed.txtFileNamePatternNeg, wed.chkWholeWordNeg, wed.chkInFilePathNeg, wed.chkInFileNameNeg, wed.chkInFileContentNeg);
+			if (ru.ruPatternEnd != null)
+			{
+				wed.chkPatternEnd.IsChecked = true;
+				wed.txtFileNamePatternEnd.Text = ru.ruPatternEnd.Value;
+			}
+			if (ru.ruRegExp != null)
+			{
+				wed.chkRegExp.IsChecked = true;
+				wed.txtRegExp.Text = ru.ruRegExp.Value;
+			}
+			wed.chkRegexpInContent.IsChecked = ru.ruRegExpInContent != null && ru.ruRegExpInContent.Value;
+			bool hasDates = ru.ruStartYear != null || ru.ruStartMonth != null || ru.ruStartDay != null || ru.ruEndYear != null || ru.ruEndMonth != null || ru.ruEndDay != null;
+			wed.fileDateAndTheFileWas.IsChecked = hasDates;
+			selectNumber(wed.cmbFileDateStartDay, ru.ruStartDay);
+			selectNumber(wed.cmbFileDateStartMonth, ru.ruStartMonth);
+			selectNumber(wed.cmbFileDateEndDay, ru.ruEndDay);
+			selectNumber(wed.cmbFileDateEndMonth, ru.ruEndMonth);
+			wed.txtFileDateStartYear.Text = ru.ruStartYear == null ? "" : ru.ruStartYear.Value.ToString();
+			wed.txtFileDateEndYear.Text = ru.ruEndYear == null ? "" : ru.ruEndYear.Value.ToString();
+			if (ru.ruShowPopup)
+			{
+				wed.rbOneClickTag.IsChecked = true;
+			}
+			else
+			{
+				wed.rbTagTheFile.IsChecked = true;
+			}
+			FSharpList<phTag> tags = ListModule.Map<logicalTagWithColor, phTag>(FSharpFunc<logicalTagWithColor, phTag>.FromConverter(t => t.ltcLt), ru.ruTags);
+			currentLabels.contents = tags;
+			wed.btnTargetTabble.Content = ListUtils.aggregateStringList(", ", ListModule.Map<phTag, string>(FSharpFunc<phTag, string>.FromConverter(t => t.pgName), tags));
+			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+		}
 	}
 }

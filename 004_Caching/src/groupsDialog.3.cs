@@ -383,6 +383,21 @@ public static partial class groupsDialog
 		{
 			this.owner4 = owner4;
 		}
+
+		/// <summary>
+		/// Deletes the selected group, then CheckPermissionAsync reports a refusal and reloads the
+		/// list. With no group selected nothing happens.
+		/// </summary>
+		public override FSharpAsync<Unit> Invoke(Unit unitVar)
+		{
+			SimpleListItem<getGroupsOfUserResult> item = owner4.lbGroups.SelectedItem as SimpleListItem<getGroupsOfUserResult>;
+			if (item == null)
+			{
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+			}
+			FSharpAsync<FSharpOption<int>> delete = sqlServerInterop.ccr_toDel<FSharpOption<int>>(new DeleteGroupDelay(item.Data.id));
+			return AsyncPrimitives.MakeAsync<Unit>(new BindOptionAsync(delete, new CheckPermissionAsync(owner4)));
+		}
 	}
 
 	internal sealed class DeleteGroupClickHandler
@@ -414,5 +429,31 @@ public static partial class groupsDialog
 			this.uid = uid;
 			this.Dialog = dialog;
 		}
+	}
+
+	/// <summary>
+	/// Fills the list with the groups of the current user.
+	/// </summary>
+	internal static FSharpAsync<Unit> reloadGroups(wndManageUserGroups owner, Unit unitVar)
+	{
+		Tabbles_decl.userData uid = Misc.getUid();
+		FSharpAsync<Microsoft.FSharp.Collections.FSharpList<getGroupsOfUserResult>> groups = sqlServerInterop.ccr_toDel(FSharpFunc<tabblesEntities, FSharpAsync<Microsoft.FSharp.Collections.FSharpList<getGroupsOfUserResult>>>.FromConverter(dd =>
+			ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.bg(), FSharpFunc<Unit, FSharpAsync<Microsoft.FSharp.Collections.FSharpList<getGroupsOfUserResult>>>.FromConverter(_ =>
+			{
+				int? noAuth = null;
+				var result = Microsoft.FSharp.Collections.ListModule.OfSeq(dd.getGroupsOfUser(uid.udUserName, uid.udPassword, ref noAuth));
+				Misc.failIfNoAuth(noAuth);
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(result);
+			}))));
+		return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(groups, FSharpFunc<Microsoft.FSharp.Collections.FSharpList<getGroupsOfUserResult>, FSharpAsync<Unit>>.FromConverter(gs =>
+			ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+			{
+				owner.lbGroups.Items.Clear();
+				foreach (getGroupsOfUserResult g in gs)
+				{
+					owner.lbGroups.Items.Add(new SimpleListItem<getGroupsOfUserResult>(g, g.name));
+				}
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+			}))));
 	}
 }

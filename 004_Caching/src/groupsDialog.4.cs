@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;
@@ -16,7 +17,7 @@ public static partial class groupsDialog
 		public override FSharpAsync<Unit> Invoke(Unit _arg4)
 		{
 			Button btnOk = Dialog.btnOk;
-			IDelegateEvent<RoutedEventHandler> arg_0_0 = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new OkButtonAddHandler(btnOk), new OkButtonRemoveHandler(btnOk), OkButtonEventFactory.Instance);
+			IDelegateEvent<RoutedEventHandler> arg_0_0 = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AddClickHandler(btnOk), new RemoveClickHandler(btnOk), RoutedEventHandlerFactory.Instance);
 			RoutedEventHandler @delegate = new RoutedEventHandler(new OkClickForwarder(Dialog).Invoke);
 			arg_0_0.AddHandler(@delegate);
 			// The edit and new group handlers get this same dictionary instance, so state one
@@ -29,11 +30,11 @@ public static partial class groupsDialog
 			// The variable is reused for each label. Every handler object has already captured the
 			// label it was built with, so reassigning it leaves earlier subscriptions untouched.
 			lblEditGroup = Dialog.lblSeeSharedTabblesInGroup;
-			IDelegateEvent<MouseButtonEventHandler> arg_2_0 = RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new SharedTabblesAddHandler(lblEditGroup), new SharedTabblesRemoveHandler(lblEditGroup), SharedTabblesEventFactory.Instance);
+			IDelegateEvent<MouseButtonEventHandler> arg_2_0 = RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new AddMouseLeftButtonHandler(lblEditGroup), new EditGroupRemoveHandler(lblEditGroup), EditGroupEventFactory.Instance);
 			MouseButtonEventHandler delegate3 = new MouseButtonEventHandler(new SharedTabblesClickHandler(Dialog).Invoke);
 			arg_2_0.AddHandler(delegate3);
 			lblEditGroup = Dialog.lblNewGroup;
-			IDelegateEvent<MouseButtonEventHandler> arg_3_0 = RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new NewGroupAddHandler(lblEditGroup), new NewGroupRemoveHandler(lblEditGroup), NewGroupEventFactory.Instance);
+			IDelegateEvent<MouseButtonEventHandler> arg_3_0 = RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new AddMouseLeftButtonHandler(lblEditGroup), new EditGroupRemoveHandler(lblEditGroup), EditGroupEventFactory.Instance);
 			MouseButtonEventHandler delegate4 = new MouseButtonEventHandler(new NewGroupClickHandler(uid, Dialog, dictionary).Invoke);
 			arg_3_0.AddHandler(delegate4);
 			lblEditGroup = Dialog.lblDeleteGroup;
@@ -93,9 +94,169 @@ public static partial class groupsDialog
 			// Loading must finish before the handlers are wired and the window is shown, so the
 			// load is bound ahead of the initializer rather than run alongside it. Nothing here
 			// runs until the returned async is started.
-			FSharpAsync<Unit> computation = LoadDialogAsync(obj, null);
+			FSharpAsync<Unit> computation = reloadGroups(obj, null);
 			FSharpFunc<Unit, FSharpAsync<Unit>> binder = new GroupsDialogInitializer(this.uid, obj);
 			return AsyncPrimitives.MakeAsync<Unit>(new BoundAsyncStep(computation, binder));
+		}
+	}
+
+	/// <summary>
+	/// The window of the user's groups: new, edit, delete, and the tags shared in a group.
+	/// </summary>
+	public static FSharpAsync<Unit> showManageGroupsWindow(Window owner, Tabbles_decl.userData uid)
+	{
+		return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new GroupsDialogStarter(owner, uid));
+	}
+
+	/// <summary>
+	/// OK closes the window: every change is saved as it is made.
+	/// </summary>
+	internal sealed class OkClickForwarder
+	{
+		public wndManageUserGroups Dialog;
+
+		public OkClickForwarder(wndManageUserGroups dialog)
+		{
+			this.Dialog = dialog;
+		}
+
+		internal void Invoke(object s, RoutedEventArgs ea)
+		{
+			Dialog.Close();
+		}
+	}
+
+	/// <summary>
+	/// Opens the users of a group, each with a member and an admin checkbox; OK saves the ticks.
+	/// </summary>
+	internal static void editUsersOfGroup(Tabbles_decl.userData uid, wndManageUserGroups dialog, Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui, int idGroup)
+	{
+		// The ticks are kept per group, so the ones of a group edited before are dropped.
+		stateOfUserInGui.Clear();
+		wndEditGroupUsers win = new wndEditGroupUsers();
+		Misc.setOwnerSafe(win, dialog);
+		Button btnOk = win.btnOk;
+		RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AddClickHandler(btnOk), new RemoveClickHandler(btnOk), RoutedEventHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new RefreshClickHandler(uid, stateOfUserInGui, win, idGroup).Invoke));
+		FSharpAsync<Unit> rebuild = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new UserListRebuilder(uid, stateOfUserInGui, "", FSharpOption<int>.Some(idGroup), win));
+		FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(rebuild), null);
+		win.ShowDialog();
+	}
+
+	internal sealed class EditGroupClickHandler
+	{
+		public Tabbles_decl.userData uid;
+		public wndManageUserGroups Dialog;
+		public Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui;
+
+		public EditGroupClickHandler(Tabbles_decl.userData uid, wndManageUserGroups dialog, Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui)
+		{
+			this.uid = uid;
+			this.Dialog = dialog;
+			this.stateOfUserInGui = stateOfUserInGui;
+		}
+
+		internal void Invoke(object s, MouseButtonEventArgs ea)
+		{
+			SimpleListItem<Db.getGroupsOfUserResult> item = Dialog.lbGroups.SelectedItem as SimpleListItem<Db.getGroupsOfUserResult>;
+			if (item != null)
+			{
+				editUsersOfGroup(uid, Dialog, stateOfUserInGui, item.Data.id);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Asks the name of the new group, creates it, reloads the list and opens its users.
+	/// </summary>
+	internal sealed class NewGroupClickHandler
+	{
+		public Tabbles_decl.userData uid;
+		public wndManageUserGroups Dialog;
+		public Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui;
+
+		public NewGroupClickHandler(Tabbles_decl.userData uid, wndManageUserGroups dialog, Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui)
+		{
+			this.uid = uid;
+			this.Dialog = dialog;
+			this.stateOfUserInGui = stateOfUserInGui;
+		}
+
+		internal void Invoke(object s, MouseButtonEventArgs ea)
+		{
+			wnd_rename_file w = new wnd_rename_file();
+			Misc.setOwnerSafe(w, Dialog);
+			w.btnOk.Click += (sender, e) => w.DialogResult = true;
+			if (!Misc.nullableIsTrue(w.ShowDialog()) || string.IsNullOrWhiteSpace(w.txt_name.Text))
+			{
+				return;
+			}
+			string groupName = w.txt_name.Text.Trim();
+			FSharpAsync<FSharpOption<int>> create = sqlServerInterop.ccr_toDel(FSharpFunc<Db.tabblesEntities, FSharpAsync<FSharpOption<int>>>.FromConverter(dd =>
+				ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.bg(), FSharpFunc<Unit, FSharpAsync<FSharpOption<int>>>.FromConverter(_ =>
+				{
+					int? noAuth = null;
+					int? idGroup = null;
+					int? error = null;
+					dd.createGroup(uid.udUserName, uid.udPassword, ref noAuth, false, groupName, ref idGroup, ref error);
+					Misc.failIfNoAuth(noAuth);
+					return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(error.HasValue && error.Value != 0 ? null : Misc.optionOfNullable<int>(idGroup));
+				}))));
+			FSharpAsync<Unit> flow = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(create, FSharpFunc<FSharpOption<int>, FSharpAsync<Unit>>.FromConverter(idGroup =>
+				ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(reloadGroups(Dialog, null), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+				{
+					if (idGroup == null)
+					{
+						MessageBoxUtils.showWithOwner(Dialog, Tabbles_decl.sd(Resource1.noPermissionToPerformAction), Tabbles_decl.sd(Resource1.error));
+					}
+					else
+					{
+						editUsersOfGroup(uid, Dialog, stateOfUserInGui, idGroup.Value);
+					}
+					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+				}))));
+			FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(flow), null);
+		}
+	}
+
+	/// <summary>
+	/// Lists the tags shared in the selected group, with their owner and permission.
+	/// </summary>
+	internal sealed class SharedTabblesClickHandler
+	{
+		public wndManageUserGroups Dialog;
+
+		public SharedTabblesClickHandler(wndManageUserGroups dialog)
+		{
+			this.Dialog = dialog;
+		}
+
+		internal void Invoke(object s, MouseButtonEventArgs ea)
+		{
+			SimpleListItem<Db.getGroupsOfUserResult> item = Dialog.lbGroups.SelectedItem as SimpleListItem<Db.getGroupsOfUserResult>;
+			if (item == null)
+			{
+				return;
+			}
+			Tabbles_decl.userData uid = Misc.getUid();
+			FSharpAsync<FSharpList<string>> tags = sqlServerInterop.ccr_toDel(FSharpFunc<Db.tabblesEntities, FSharpAsync<FSharpList<string>>>.FromConverter(dd =>
+				ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.bg(), FSharpFunc<Unit, FSharpAsync<FSharpList<string>>>.FromConverter(_ =>
+				{
+					int? noAuth = null;
+					List<string> lines = new List<string>();
+					foreach (Db.getTagsSharedInGroupResult t in dd.getTagsSharedInGroup(uid.udUserName, uid.udPassword, ref noAuth, item.Data.id))
+					{
+						lines.Add(t.tagName + " (" + t.tagOwnerName + ", " + t.permission + ")");
+					}
+					Misc.failIfNoAuth(noAuth);
+					return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(ListModule.OfSeq(lines));
+				}))));
+			FSharpAsync<Unit> flow = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(tags, FSharpFunc<FSharpList<string>, FSharpAsync<Unit>>.FromConverter(lines =>
+				ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+				{
+					MessageBoxUtils.showWithOwner(Dialog, string.Join(Environment.NewLine, lines), item.Data.name);
+					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+				}))));
+			FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(flow), null);
 		}
 	}
 }

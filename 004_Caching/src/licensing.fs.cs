@@ -133,7 +133,7 @@ public static class Licensing
     })]
     public static serial_parse_result serial_parse_part_4(string rest, tabbles_version_you_have_bought version_bought, string ser_minus_prefix, string serial_version)
     {
-      FSharpOption<Tuple<string, string>> fSharpOption = Tabbles_logic.eat_next(rest);
+      FSharpOption<Tuple<string, string>> fSharpOption = Tabbles_decl.eat_next(rest);
       string suffix;
       string text;
       if (fSharpOption != null)
@@ -146,12 +146,12 @@ public static class Licensing
       {
         if (!string.Equals(rest, ""))
         {
-          return serial_parse_result.NewSpr_ill_formed("9434i/Jkhjh");
+          return serial_parse_result.Spr_ill_formed;
         }
         suffix = "";
         text = "";
       }
-      FSharpOption<Tuple<string, string>> fSharpOption2 = Tabbles_logic.eat_next(text);
+      FSharpOption<Tuple<string, string>> fSharpOption2 = Tabbles_decl.eat_next(text);
       int num;
       string head;
       string rest2;
@@ -166,7 +166,7 @@ public static class Licensing
       {
         if (!string.Equals(text, ""))
         {
-          return serial_parse_result.NewSpr_ill_formed("8frjf447&HJ");
+          return serial_parse_result.Spr_ill_formed;
         }
         num = 2;
         head = "";
@@ -180,7 +180,7 @@ public static class Licensing
         FSharpOption<string> fSharpOption3 = Licensing.serial_generate_suffix3(str, serial_version);
         if (fSharpOption3 == null)
         {
-          return serial_parse_result.SprMd5NotSupportedOnThisMachine;
+          return serial_parse_result.Spr_ill_formed;
         }
         FSharpOption<string> generated = fSharpOption3;
         string value = generated.Value;
@@ -188,10 +188,10 @@ public static class Licensing
         {
           return serial_parse_result.NewSpr_good(version_bought);
         }
-        return serial_parse_result.NewSpr_ill_formed(string.Concat("suffix-incorrect. provided = ", head, ", serial ver = ", serial_version));
+        return serial_parse_result.Spr_ill_formed;
       }
       default:
-        return serial_parse_result.NewSpr_ill_formed(suffix);
+        return serial_parse_result.Spr_ill_formed;
       }
     }
 

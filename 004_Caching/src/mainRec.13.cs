@@ -12,9 +12,7 @@ using TaggerLibCSharp;
 using System.Windows.Threading;
 using static Tabbles_decl;
 using static MiscBeforeDb;
-using static Logic;
 using static Misc;
-using static Shell;
 
 public static partial class mainRec
 {

@@ -1,4 +1,3 @@
-using static dbFunctionsNoTrans;
 using static dbFunctionsWithTransactions;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;

@@ -11,18 +11,8 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Text;
 using Newtonsoft.Json;
 using PdfiumViewer;
-using static global::TaggerDecl.Decl;
 using static global::Tabbles_decl.Tabbles_decl;
 using static global::Misc;
-using static global::Tabbles_var.Tabbles_var;
-using static global::Tabbles_registry.Tabbles_registry;
-using static global::Tabbles;
-using static global::Tabbles_pres;
-using static global::Tabbles_main;
-using static global::Db_tabbles.Db_tabbles;
-using static global::TaggerLogic.Global;
-using static global::TaggerLogic.pres;
-using static global::TaggerLogic.TLog;
 
 public static partial class mainRec
   { 

@@ -7,17 +7,10 @@ using System.Diagnostics;
 using System.Windows;
 using static Tabbles_decl;
 using static dbFunctionsWithTransactions;
-using static DocLink;
-using static DTOmod;
 using static MiscAfterDb;
-using static ProReCron;
 using static Tabbles_decl.__;
 using static Tabbles_decl.phTabble;
 using static Tabbles_decl.userData;
-using static TorPrLib.Pr_lib;
-using static lib;
-using static userFuns;
-using static wcfClient;
 
 public static partial class mainRec
 {

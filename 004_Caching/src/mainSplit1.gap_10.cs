@@ -214,7 +214,7 @@ public static partial class mainSplit1
             string folder = null;
             foreach (Tabbles_decl.activeTabbleAndData at in FilePanel.ats)
             {
-                Tabbles_decl.phTabble.PhysicalSetCase pts = at.atdAt.at_ak as Tabbles_decl.phTabble.PhysicalSetCase;
+                Tabbles_decl.phTabble.PhysicalSetCase pts = at.atdAt.CurrentTab as Tabbles_decl.phTabble.PhysicalSetCase;
                 if (pts != null && pts.Item is Tabbles_decl.physicalTabbleSet.PtsFolder)
                 {
                     folder = ((Tabbles_decl.physicalTabbleSet.PtsFolder)pts.Item).Item.lfPath;

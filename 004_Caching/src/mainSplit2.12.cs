@@ -308,7 +308,7 @@ public static partial class mainSplit2
             uc.itnSelected = false;
             // The short text is collapsed, not hidden, so it takes no room at this size.
             uc.gridShortText.Visibility = Visibility.Collapsed;
-            uc.itnColor = windowsColorOfColor(dat.uiuTextColor);
+            uc.itnColor = Tabbles_decl.windowsColorOfColor(dat.uiuTextColor);
 
             // The icon is checked here, before the brush is built, so a missing icon is reported
             // when the badge is created, not later.

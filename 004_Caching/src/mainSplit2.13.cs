@@ -119,7 +119,7 @@ public static partial class mainSplit2
 
     public override FSharpAsync<FrameworkElement> Invoke(Unit unitVar)
     {
-      if (this.Tabble is Tabbles_decl.phTabble.PtsTabble pts)
+      if (this.Tabble is Tabbles_decl.phTabble.PhysicalSetCase pts)
       {
         if (pts.Item is Tabbles_decl.physicalTabbleSet.PtsTag ptsTag)
         {
@@ -158,7 +158,7 @@ public static partial class mainSplit2
         return AsyncPrimitives.MakeAsync<FrameworkElement>(new FolderElementBind(check, folderBinder));
       }
 
-      var ptw = (Tabbles_decl.phTabble.TabblePhaseWindow)this.Tabble;
+      var ptw = (Tabbles_decl.phTabble.PhysicalWhereCase)this.Tabble;
       // Tag is the F# union case index, so this matches the case at index 1 of the union's
       // declaration. Any other index falls through to the generic element.
       if (ptw.Item.Tag == 1)

@@ -523,7 +523,7 @@ public static partial class mainSplit2 {
 
     public override bool Invoke(activeTabbleAndData at) {
       // Keeps every entry except those whose at_ak is a TabblePhaseWindow.
-      return at.atdAt.at_ak is phTabble.TabblePhaseWindow == false;
+      return at.atdAt.CurrentTab is phTabble.PhysicalWhereCase == false;
     }
 
     internal static readonly ExcludePtwTabbles Instance = new ExcludePtwTabbles();

@@ -54,7 +54,7 @@ public static partial class mainSplit2
         /// </summary>
         public override bool Invoke(Tg.phTabble ak)
         {
-            Tg.phTabble.PtsTabble pts = ak as Tg.phTabble.PtsTabble;
+            Tg.phTabble.PhysicalSetCase pts = ak as Tg.phTabble.PhysicalSetCase;
             return pts != null && pts.Item.Tag == 0;
         }
 
@@ -77,7 +77,7 @@ public static partial class mainSplit2
         /// </summary>
         public override bool Invoke(Tg.phTabble ak)
         {
-            Tg.phTabble.PtsTabble pts = ak as Tg.phTabble.PtsTabble;
+            Tg.phTabble.PhysicalSetCase pts = ak as Tg.phTabble.PhysicalSetCase;
             return pts != null && pts.Item.Tag == 1;
         }
 
@@ -116,7 +116,7 @@ public static partial class mainSplit2
         /// </summary>
         public override bool Invoke(Tg.phTabble tabble)
         {
-            Tg.phTabble.PtsTabble pts = tabble as Tg.phTabble.PtsTabble;
+            Tg.phTabble.PhysicalSetCase pts = tabble as Tg.phTabble.PhysicalSetCase;
             if (pts == null)
             {
                 return true;
@@ -356,7 +356,7 @@ public static partial class mainSplit2
 
         public override FSharpAsync<Unit> Invoke(FrameworkElement ball)
         {
-            Tg.phTabble.TabblePhaseWindow ptw = Tabble.ltiaLt as Tg.phTabble.TabblePhaseWindow;
+            Tg.phTabble.PhysicalWhereCase ptw = Tabble.ltiaLt as Tg.phTabble.PhysicalWhereCase;
             // A divider goes in only when the tag is a TabblePhaseWindow whose item has Tag 1 and
             // the file carries more than one tag, so a lone tag never gets one. The divider is
             // added at once, when Invoke runs, while the item for this tag is only added when the

@@ -11,7 +11,7 @@ public static partial class mainSplit2
     {
         /// <summary>
         /// Chooses the lookup by case: a url entry and a generic entry each run their builder after
-        /// Dispatch(), and anything else is treated as a file entry, so a new case added to
+        /// Tabbles_decl.disp(), and anything else is treated as a file entry, so a new case added to
         /// ctInDbFormat falls through to the file path and its cast throws.
         /// </summary>
         public override FSharpAsync<Tuple<ctInDbFormat, FSharpOption<DateTime>, string>> Invoke(Microsoft.FSharp.Core.Unit unitVar)
@@ -27,7 +27,7 @@ public static partial class mainSplit2
                 {
                     ctInDbFormat.CtGen j = (ctInDbFormat.CtGen)this.Entry;
                     logicalGeneric k = j.Item;
-                    FSharpAsync<Microsoft.FSharp.Core.Unit> l = Dispatch();
+                    FSharpAsync<Microsoft.FSharp.Core.Unit> l = Tabbles_decl.disp();
                     FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Tuple<ctInDbFormat, FSharpOption<DateTime>, string>>> m = new GenericEntryBuilder(this.Entry, k);
                     return AsyncPrimitives.MakeAsync<Tuple<ctInDbFormat, FSharpOption<DateTime>, string>>(new UnitBinder(l, m));
                 }
@@ -46,8 +46,8 @@ public static partial class mainSplit2
             ctInDbFormat.CtUrl f = (ctInDbFormat.CtUrl)this.Entry;
             logicalUrl g = f.Item;
             // The url branch binds with UnitBindContinuation2 while the generic branch uses
-            // UnitBinder; both run their builder only after Dispatch() completes.
-            FSharpAsync<Microsoft.FSharp.Core.Unit> h = Dispatch();
+            // UnitBinder; both run their builder only after Tabbles_decl.disp() completes.
+            FSharpAsync<Microsoft.FSharp.Core.Unit> h = Tabbles_decl.disp();
             FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Tuple<ctInDbFormat, FSharpOption<DateTime>, string>>> i = new UrlEntryBuilder(this.Entry, g);
             return AsyncPrimitives.MakeAsync<Tuple<ctInDbFormat, FSharpOption<DateTime>, string>>(new UnitBindContinuation2(h, i));
         }
@@ -328,7 +328,7 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// Continuation after the existence check, so a missing file costs no Background() switch and
+    /// Continuation after the existence check, so a missing file costs no Tabbles_decl.bg() switch and
     /// no FileInfo work.
     /// </summary>
     [global::System.Serializable]
@@ -344,11 +344,11 @@ public static partial class mainSplit2
 
         public override FSharpAsync<long> Invoke(bool exi)
         {
-            // Only an existing file switches to Background() before its FileInfo is built and its
+            // Only an existing file switches to Tabbles_decl.bg() before its FileInfo is built and its
             // length read.
             if (exi)
             {
-                FSharpAsync<Microsoft.FSharp.Core.Unit> a = Background();
+                FSharpAsync<Microsoft.FSharp.Core.Unit> a = Tabbles_decl.bg();
                 FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<long>> b = new FileLengthAsync(fi);
                 return AsyncPrimitives.MakeAsync<long>(new BindLengthAfterDisp(a, b));
             }
@@ -473,7 +473,7 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// Receives the computed length and switches back with Dispatch() before building the result,
+    /// Receives the computed length and switches back with Tabbles_decl.disp() before building the result,
     /// so the name read and the completion of the async happen after that switch.
     /// </summary>
     [global::System.Serializable]
@@ -492,7 +492,7 @@ public static partial class mainSplit2
 
         public override FSharpAsync<Tuple<ctInDbFormat, long, string>> Invoke(long len)
         {
-            FSharpAsync<Microsoft.FSharp.Core.Unit> a = Dispatch();
+            FSharpAsync<Microsoft.FSharp.Core.Unit> a = Tabbles_decl.disp();
             FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Tuple<ctInDbFormat, long, string>>> b = new CtFileNameResult(this.ct, this.fi, len);
             return AsyncPrimitives.MakeAsync<Tuple<ctInDbFormat, long, string>>(new BindCtFileResult(a, b));
         }

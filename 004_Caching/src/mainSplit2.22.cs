@@ -198,7 +198,7 @@ public static partial class mainSplit2
 
 		public override FSharpAsync<FSharpList<ctInDbFormat>> Invoke(Unit unitVar)
 		{
-			// The binder starts only after Background() completes, so the list work never runs
+			// The binder starts only after Tabbles_decl.bg() completes, so the list work never runs
 			// before that step.
 			FSharpAsync<Unit> computation = Tabbles_decl.bg();
 			FSharpFunc<Unit, FSharpAsync<FSharpList<ctInDbFormat>>> binder = new DeferredCtListState<a>(funThatThrowsIfYouLostAccessToThisFp, dp, cts);
@@ -278,7 +278,7 @@ public static partial class mainSplit2
 		public override phTabble Invoke(activeTabbleAndData at)
 		{
 			// Projects each active entry to its at_ak tabble. Other data in the entry is dropped.
-			return at.atdAt.at_ak;
+			return at.atdAt.CurrentTab;
 		}
 
 		internal static readonly ActiveTabbleSelector Instance = new ActiveTabbleSelector();
@@ -296,9 +296,9 @@ public static partial class mainSplit2
 		{
 			// Tag is the case index of Item's union. Only case 1 matches, and every other phTabble
 			// gives false, including a PtsTabble with another case.
-			if (_arg2 is phTabble.PtsTabble)
+			if (_arg2 is phTabble.PhysicalSetCase)
 			{
-				phTabble.PtsTabble pts = (phTabble.PtsTabble)_arg2;
+				phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase)_arg2;
 				if (pts.Item.Tag == 1)
 				{
 					return true;

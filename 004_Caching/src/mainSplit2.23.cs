@@ -84,20 +84,20 @@ public static partial class mainSplit2
     public override FSharpAsync<ctsFromFolders> Invoke(FSharpList<ctInDbFormat> ctsFromFolder)
     {
       // When the ad hoc folder pipeline is active this branch is empty, so control falls through
-      // to the Background() path below. Otherwise the list is handed on after Dispatch() and this
+      // to the Tabbles_decl.bg() path below. Otherwise the list is handed on after Tabbles_decl.disp() and this
       // method returns early.
       if (adHocPipelineForFoldersIsActive)
       {
       }
       else
       {
-        FSharpAsync<Unit> arg00 = Dispatch();
+        FSharpAsync<Unit> arg00 = Tabbles_decl.disp();
         FSharpFunc<Unit, FSharpAsync<ctsFromFolders>> arg10 = new CtsFromFolderHolder(ctsFromFolder);
         return AsyncPrimitives.MakeAsync(new BindCtsFromFoldersAsync2(arg00, arg10));
       }
       // Reached only when adHocPipelineForFoldersIsActive is true. The folder scan runs after
-      // Background() completes, and ctsFromFolder is passed along unchanged.
-      FSharpAsync<Unit> arg0 = Background();
+      // Tabbles_decl.bg() completes, and ctsFromFolder is passed along unchanged.
+      FSharpAsync<Unit> arg0 = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<ctsFromFolders>> arg1 = new FolderScanContinuation<a>(funThatThrowsIfYouLostAccessToThisFp, fp, dp, uid, faiIlSortingDeiFile, ctsFromFolder);
       return AsyncPrimitives.MakeAsync(new AsyncBindContinuation2(arg0, arg1));
     }
@@ -275,7 +275,7 @@ public static partial class mainSplit2
     public override FSharpAsync<int> Invoke(Unit _arg1)
     {
       // This check runs before the head comparison of every step that reaches this method.
-      verificaCheLaGuiNonSiaBloccata();
+      Tabbles_decl.verificaCheLaGuiNonSiaBloccata();
       if (!li.IsEmpty)
       {
         FSharpList<b> tailOrNull = (li).TailOrNull;
@@ -337,9 +337,9 @@ public static partial class mainSplit2
 
     public override FSharpAsync<int> Invoke(Unit unitVar)
     {
-      // Background() is bound first, so the list walk and every compare call start only after it
+      // Tabbles_decl.bg() is bound first, so the list walk and every compare call start only after it
       // has completed.
-      FSharpAsync<Unit> arg0 = Background();
+      FSharpAsync<Unit> arg0 = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<int>> arg1 = new InsertPositionComputation<a, b>(newEl, compare, li, curPos);
       return AsyncPrimitives.MakeAsync(new PositionBindUnitStep(arg0, arg1));
     }
@@ -381,9 +381,9 @@ public static partial class mainSplit2
     /// </summary>
     public override bool Invoke(phTabble ak)
     {
-      if (ak is phTabble.TabblePhaseWindow)
+      if (ak is phTabble.PhysicalWhereCase)
       {
-        phTabble.TabblePhaseWindow ptw = (phTabble.TabblePhaseWindow)ak;
+        phTabble.PhysicalWhereCase ptw = (phTabble.PhysicalWhereCase)ak;
         if ((ptw).Item.Tag == 0)
         {
           return true;
@@ -409,7 +409,7 @@ public static partial class mainSplit2
     /// </summary>
     public override bool Invoke(activeTabbleAndData at2)
     {
-      return Misc.folderTabbleIsParentOfTabble(fok, at2.atdAt.at_ak);
+      return Misc.folderTabbleIsParentOfTabble(fok, at2.atdAt.CurrentTab);
     }
   }
 
@@ -426,7 +426,7 @@ public static partial class mainSplit2
 
     public override bool Invoke(activeTabbleAndData at)
     {
-      return Misc.tabbleEqualIgnoringFolderName(at.atdAt.at_ak, ak1);
+      return Misc.tabbleEqualIgnoringFolderName(at.atdAt.CurrentTab, ak1);
     }
   }
 

@@ -44,7 +44,7 @@ public static partial class mainSplit2
   internal sealed partial class GroupsFetchBinder : FSharpFunc<Unit, FSharpAsync<FSharpList<getGroupsThatUserCanAssignToTabbleResult>>>
   {
     /// <summary>
-    /// Holds tag, ud and dd so the query bound after Background() has them when it runs.
+    /// Holds tag, ud and dd so the query bound after Tabbles_decl.bg() has them when it runs.
     /// </summary>
     public phTag tag;
 
@@ -106,9 +106,9 @@ public static partial class mainSplit2
 
     public override FSharpAsync<FSharpList<getGroupsThatUserCanAssignToTabbleResult>> Invoke(Unit unitVar)
     {
-      // Background() is bound first, so the query captured in GroupsFetchBinder starts only after
+      // Tabbles_decl.bg() is bound first, so the query captured in GroupsFetchBinder starts only after
       // that step completes.
-      FSharpAsync<Unit> computation = Background();
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<FSharpList<getGroupsThatUserCanAssignToTabbleResult>>> binder = new GroupsFetchBinder(tag, ud, dd);
       return AsyncPrimitives.MakeAsync(new BindGroupsContinuation(computation, binder));
     }
@@ -129,7 +129,7 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// Delay means Background() and the query run when the workflow is started, not when dd is
+    /// Delay means Tabbles_decl.bg() and the query run when the workflow is started, not when dd is
     /// supplied.
     /// </summary>
     public override FSharpAsync<FSharpList<getGroupsThatUserCanAssignToTabbleResult>> Invoke(tabblesEntities dd)
@@ -377,7 +377,7 @@ public static partial class mainSplit2
   internal sealed partial class UserGroupsFetch : FSharpFunc<Unit, FSharpAsync<FSharpList<getGroupsOfUserResult>>>
   {
     /// <summary>
-    /// Holds ud and dd for the query bound after Background().
+    /// Holds ud and dd for the query bound after Tabbles_decl.bg().
     /// </summary>
     public userData ud;
 
@@ -429,8 +429,8 @@ public static partial class mainSplit2
 
     public override FSharpAsync<FSharpList<getGroupsOfUserResult>> Invoke(Unit unitVar)
     {
-      // Same order as the tag groups query: Background() first, then UserGroupsFetch.
-      FSharpAsync<Unit> computation = Background();
+      // Same order as the tag groups query: Tabbles_decl.bg() first, then UserGroupsFetch.
+      FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<FSharpList<getGroupsOfUserResult>>> binder = new UserGroupsFetch(ud, dd);
       return AsyncPrimitives.MakeAsync(new BindUserGroupsContinuation(computation, binder));
     }

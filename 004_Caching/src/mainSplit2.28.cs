@@ -465,10 +465,10 @@ public static partial class mainSplit2
                     AsyncPrimitives.MakeAsync(mainSplit2.FalseAsyncReturn.Instance);
             }
             Tabbles_decl.categOptWithData.Cow_some a = (Tabbles_decl.categOptWithData.Cow_some)(object)this.cat_des;
-            // The bool returned here comes from setColorOfLogicalTabbleIfAppliable for aka.aeda
+            // The bool returned here comes from setColorOfLogicalTabbleIfAppliable for aka.Tabble
             // and the chosen category.
             return
-                dbFunctionsWithTransactions.setColorOfLogicalTabbleIfAppliable(this.aka.aeda, a.Item1);
+                dbFunctionsWithTransactions.setColorOfLogicalTabbleIfAppliable(this.aka.Tabble, a.Item1);
         }
     }
 

@@ -21,7 +21,7 @@ public static partial class mainSplit2 {
     }
     /// <summary>
     /// Continuation that turns the bool from the category test into this step's result: Some of
-    /// Source.aeda when true, None when false.
+    /// Source.Tabble when true, None when false.
     /// </summary>
     [Serializable]
     internal sealed class ColorChangedTabbleSelector : Microsoft.FSharp.Core.FSharpFunc<bool,Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.FSharpOption<Tabbles_decl.phTabble>>> {
@@ -38,9 +38,9 @@ public static partial class mainSplit2 {
             Tabbles_decl.phTabble tabble;
             Microsoft.FSharp.Core.FSharpOption<Tabbles_decl.phTabble> result;
             if (colorChanged) {
-                // Source.aeda is read when the bool arrives, not when the selector was built, so
+                // Source.Tabble is read when the bool arrives, not when the selector was built, so
                 // the tag reported is whatever Source holds at that moment.
-                tabble = Source.aeda;
+                tabble = Source.Tabble;
                 result = Microsoft.FSharp.Core.FSharpOption<Tabbles_decl.phTabble>.Some(tabble);
                 return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.FSharpOption<Tabbles_decl.phTabble>>(new mainSplit2.OptionalTabbleReturn(result));
             }

@@ -100,7 +100,7 @@ public static partial class mainSplit2
 			this.uid = uid;
 		}
 		/// <summary>
-		/// Dispatch() is awaited first, so TabbleUpdateState only runs after it completes, on
+		/// Tabbles_decl.disp() is awaited first, so TabbleUpdateState only runs after it completes, on
 		/// whatever context Dispatch leaves the continuation on.
 		/// </summary>
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
@@ -225,7 +225,7 @@ public static partial class mainSplit2
 		}
 		public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
 		{
-			// Sequencing point between Dispatch() and the tree rebuild.
+			// Sequencing point between Tabbles_decl.disp() and the tree rebuild.
 			return AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
 		}
 	}
@@ -250,7 +250,7 @@ public static partial class mainSplit2
 			this.uid = uid;
 		}
 		/// <summary>
-		/// Same pattern as TabbleUpdateRunner: await Dispatch(), then hand off to
+		/// Same pattern as TabbleUpdateRunner: await Tabbles_decl.disp(), then hand off to
 		/// TreeRebuildAndDispatch. The four captured values are passed through unchanged.
 		/// </summary>
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
@@ -272,7 +272,7 @@ public static partial class mainSplit2
 		{
 			// Keeps only aliases whose aedd.uiuIsInDb is false, the ones not yet saved. An empty
 			// input list yields an empty result.
-			return !entry.aedd.uiuIsInDb;
+			return !entry.InitData.uiuIsInDb;
 		}
 
 		/// <summary>
@@ -348,7 +348,7 @@ public static partial class mainSplit2
 		public phTag tag;
 
 		/// <summary>
-		/// Database context passed in as dd. The query uses it after the switch to Background().
+		/// Database context passed in as dd. The query uses it after the switch to Tabbles_decl.bg().
 		/// </summary>
 		public tabblesEntities Context;
 
@@ -398,7 +398,7 @@ public static partial class mainSplit2
 		}
 		public override FSharpAsync<FSharpOption<FSharpList<getGroupsThatUserCanAssignToTabbleResult>>> Invoke(Unit unitVar)
 		{
-			// Background() is awaited before GroupsQuery is invoked, so the group lookup runs only
+			// Tabbles_decl.bg() is awaited before GroupsQuery is invoked, so the group lookup runs only
 			// after that switch has completed.
 			FSharpAsync<Unit> computation = Tabbles_decl.bg();
 			// The tag and the tabblesEntities context are captured here and used by the query

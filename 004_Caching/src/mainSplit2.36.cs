@@ -296,7 +296,7 @@ public static partial class mainSplit2
       // The cleanup runs only after Dispatch completes, because it is bound as the continuation of
       // the dispatch step. If Dispatch fails, the cleanup is skipped and the failure propagates to
       // the caller.
-      FSharpAsync<Unit> computation = Dispatch();
+      FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit,FSharpAsync<Unit>> binder = (FSharpFunc<Unit,FSharpAsync<Unit>>) new CleanupThenZero(cleanupCode);
       return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>,AsyncReturn>) new CleanupBindActivation(computation, binder));
     }

@@ -26,8 +26,8 @@ public static partial class mainSplit2 {
         }
 
         public override bool Invoke(activeTabbleAndData at) {
-            phTabble a = at.atdAt.at_ak;
-            phTabble b = targetAka.aeda;
+            phTabble a = at.atdAt.CurrentTab;
+            phTabble b = targetAka.Tabble;
             // GenericEqualityComparer gives F# structural equality, so equal keys match even when
             // they are different instances.
             return a.Equals(b, GenericEqualityComparer);
@@ -61,8 +61,8 @@ public static partial class mainSplit2 {
         }
 
         public override bool Invoke(activeTabbleAndData at) {
-            phTabble a = at.atdAt.at_ak;
-            phTabble b = targetAka.aeda;
+            phTabble a = at.atdAt.CurrentTab;
+            phTabble b = targetAka.Tabble;
             // Same comparison as AkaTabbleMatchPredicate. A change to one should be mirrored in
             // the other, or the two filters stop being complements.
             return a.Equals(b, GenericEqualityComparer);
@@ -199,7 +199,7 @@ public static partial class mainSplit2 {
         {
             // The selectable-tabble list is produced only after Dispatch has completed, since the
             // thunk is bound after it.
-            FSharpAsync<Unit> a = Dispatch();
+            FSharpAsync<Unit> a = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<FSharpList<ISelectableTabble>>> b = new SelectableTabbleListThunk(filePanel);
             return AsyncPrimitives.MakeAsync(new BindTabbleListFunc(a, b));
         }
@@ -219,7 +219,7 @@ public static partial class mainSplit2 {
             // Both keys go through makePositive with the same uid before comparing. Two tabbles
             // whose raw keys differ can still match here, unlike in AkaTabbleMatchPredicate.
             phTabble a = makePositive(ist.ist_ak, this.uid);
-            phTabble b = makePositive(activeTabble.atdAt.at_ak, this.uid);
+            phTabble b = makePositive(activeTabble.atdAt.CurrentTab, this.uid);
             return a.Equals(b, GenericEqualityComparer);
         }
 
@@ -300,7 +300,7 @@ public static partial class mainSplit2 {
         public override FSharpAsync<System.Windows.Point> Invoke(Unit unitVar) {
             // The point is computed only after the Dispatch computation completes, because the
             // thunk is bound after it.
-            FSharpAsync<Unit> fSharpAsync = Dispatch();
+            FSharpAsync<Unit> fSharpAsync = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<System.Windows.Point>> func = new TabblePointThunk(filePanel, selectableTabble);
             return AsyncPrimitives.MakeAsync(new BindPointFunc(fSharpAsync, func));
         }
@@ -339,7 +339,7 @@ public static partial class mainSplit2 {
         {
             // The entry takes at_ak from the active tabble, not ist_ak from the matched selectable
             // tabble, so it keeps the active tabble's own key.
-            AkaEntry value = new AkaEntry(activeTabble.atdAt.at_ak, selectableTabble.ist_wctpti, ListItemOrigin.NewAkpFilePanel(posFp), selectableTabble.ist_dat, false);
+            AkaEntry value = new AkaEntry(activeTabble.atdAt.CurrentTab, selectableTabble.ist_wctpti, ListItemOrigin.NewAkpFilePanel(posFp), selectableTabble.ist_dat, false);
             return AsyncPrimitives.MakeAsync(new SuccessAkaFunc(value));
         }
 

@@ -138,7 +138,7 @@ public static partial class mainSplit2 {
   }
 
   /// <summary>
-  /// Sets the progress bar, awaits Background(), and only then starts CreateDatabaseWorkflow2.
+  /// Sets the progress bar, awaits Tabbles_decl.bg(), and only then starts CreateDatabaseWorkflow2.
   /// </summary>
   [Serializable]
   internal sealed class InitializeProgressStep : FSharpFunc<Unit, FSharpAsync<createDbResult>> {
@@ -177,12 +177,12 @@ public static partial class mainSplit2 {
     }
     
     public override FSharpAsync<createDbResult> Invoke(Unit unitVar) {
-      // This setter runs after Dispatch() and before Background(). WPF throws when a control is
+      // This setter runs after Tabbles_decl.disp() and before Tabbles_decl.bg(). WPF throws when a control is
       // used from a thread other than the one that created it, so moving this line past the
       // Background bind would touch the bar from whatever thread that step resumes on.
       ProgressIndicator.Value = 1;
       // Everything in CreateDatabaseWorkflow2, including the script pieces, starts only after
-      // Background() completes.
+      // Tabbles_decl.bg() completes.
       FSharpAsync<Unit> background = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<createDbResult>> next = new CreateDatabaseWorkflow2(this.createDbWhere, justFillDbNotCreate, dbnameChosen, createLoginWithRestrictedPermissions, pieces, ProgressIndicator, conNoDbTimeoutLungo, conNoDbTimeoutBreve, mConConDbTimeoutLungo, mConConDbTimeoutBreve);
       return AsyncPrimitives.MakeAsync<createDbResult>(new BindAsyncStep7(background, next));
@@ -190,7 +190,7 @@ public static partial class mainSplit2 {
   }
 
   /// <summary>
-  /// Runs the Dispatch() computation, then the progress-initialisation step, within the same
+  /// Runs the Tabbles_decl.disp() computation, then the progress-initialisation step, within the same
   /// activation context.
   /// </summary>
   [Serializable]
@@ -325,7 +325,7 @@ public static partial class mainSplit2 {
   }
 
   /// <summary>
-  /// Runs the Dispatch() computation, then HandleCreateDbError, within the same activation context.
+  /// Runs the Tabbles_decl.disp() computation, then HandleCreateDbError, within the same activation context.
   /// </summary>
   [Serializable]
   internal sealed class BindDisposeThenHandleError : FSharpFunc<AsyncActivation<createDbResult>, AsyncReturn> {
@@ -347,7 +347,7 @@ public static partial class mainSplit2 {
   }
 
   /// <summary>
-  /// Entry step for an earlier createDbResult. It awaits Dispatch() before HandleCreateDbError
+  /// Entry step for an earlier createDbResult. It awaits Tabbles_decl.disp() before HandleCreateDbError
   /// looks at the result, so the CdeOk path sets the progress bar only after that await.
   /// </summary>
   [Serializable]
@@ -387,7 +387,7 @@ public static partial class mainSplit2 {
     }
     
     public override FSharpAsync<createDbResult> Invoke(createDbResult errCreateDbPart1) {
-      // Dispatch() is awaited on every path, including the error paths that return at once.
+      // Tabbles_decl.disp() is awaited on every path, including the error paths that return at once.
       FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<createDbResult>> next = new HandleCreateDbError(this.createDbWhere, justFillDbNotCreate, dbnameChosen, createLoginWithRestrictedPermissions, pieces, ProgressIndicator, conNoDbTimeoutLungo, conNoDbTimeoutBreve, mConConDbTimeoutLungo, mConConDbTimeoutBreve, errCreateDbPart1);
       return AsyncPrimitives.MakeAsync<createDbResult>(new BindDisposeThenHandleError(dispatch, next));

@@ -16,7 +16,7 @@ public static partial class mainSplit2
     public override FSharpAsync<FSharpOption<FSharpOption<Exception>>> Invoke(Unit _arg11)
     {
       // Result encoding: None means exit code 0. Some(None) means the tool ran but exited with a
-      // non-zero code. aaec builds the value for an exception.
+      // non-zero code. WrapExceptionAsync builds the value for an exception.
       if (LaunchedProcess.ExitCode == 0)
       {
         var t0 = (FSharpOption<FSharpOption<Exception>>)null;
@@ -161,7 +161,7 @@ public static partial class mainSplit2
     public override FSharpOption<FSharpAsync<FSharpOption<FSharpOption<Exception>>>> Invoke(Exception x)
     {
       // Always returns Some, so every exception is handled here and none is rethrown by TryWith.
-      return FSharpOption<FSharpAsync<FSharpOption<FSharpOption<Exception>>>>.Some(aaec(x));
+      return FSharpOption<FSharpAsync<FSharpOption<FSharpOption<Exception>>>>.Some(WrapExceptionAsync(x));
     }
   }
 
@@ -180,7 +180,7 @@ public static partial class mainSplit2
     public override AsyncReturn Invoke(AsyncActivation<FSharpOption<FSharpOption<Exception>>> ctxt)
     {
       // Any exception thrown while starting or monitoring the tool, including a failed Start,
-      // becomes the async produced by aaec rather than propagating.
+      // becomes the async produced by WrapExceptionAsync rather than propagating.
       return AsyncPrimitives.TryWith<FSharpOption<FSharpOption<Exception>>>(ctxt, computation, (FSharpFunc<Exception, FSharpOption<FSharpAsync<FSharpOption<FSharpOption<Exception>>>>>)ExceptionHandler.Instance);
     }
   }
@@ -204,7 +204,7 @@ public static partial class mainSplit2
       // redirected streams.
       var p = new Process();
       // The tool path is fixed to one install folder; if the tool lives elsewhere, Start throws
-      // and the surrounding TryWith turns that into the aaec result.
+      // and the surrounding TryWith turns that into the WrapExceptionAsync result.
       p.StartInfo.FileName = "C:\\Program Files\\Microsoft SQL Server\\120\\Tools\\Binn\\SqlLocalDB.exe";
       p.StartInfo.Arguments = arg;
       // Redirecting output and error requires UseShellExecute to be false; with it true, Start
@@ -323,9 +323,9 @@ public static partial class mainSplit2
 
     public override FSharpAsync<FSharpOption<FSharpOption<Exception>>> Invoke(string arg)
     {
-      // Each argument string gets its own run through aaed with the same window; the window is not
+      // Each argument string gets its own run through TryLoginAsync with the same window; the window is not
       // disabled here.
-      return aaed(wndLog, arg);
+      return TryLoginAsync(wndLog, arg);
     }
   }
 

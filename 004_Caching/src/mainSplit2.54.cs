@@ -149,7 +149,7 @@ public static partial class mainSplit2
                 // Any SqlException from the login is treated as a probably missing database. The
                 // handler gets the exception as Some, plus the catalog-free connection string from
                 // LocalConnectionStep, not the one used for the login attempt.
-                handled = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindAfterFolderPrepare(contLoginFailedProbablyDbDoesNotExist<string, Exception>(FSharpOption<Exception>.Some(ex), this.wndLog, this.connStringLocalForCreateDb, "", this.doCommand, this.nameEmail, this.nameEmail, this.lUid), RetryStep.aame));
+                handled = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindAfterFolderPrepare(contLoginFailedProbablyDbDoesNotExist<string, Exception>(FSharpOption<Exception>.Some(ex), this.wndLog, this.connStringLocalForCreateDb, "", this.doCommand, this.nameEmail, this.nameEmail, this.lUid), RetryStep.Instance));
             }
             else if (res is resultTryLoginCommon.RtlAuthFinished)
             {

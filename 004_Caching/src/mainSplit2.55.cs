@@ -162,7 +162,7 @@ public static partial class mainSplit2
       FSharpFunc<string, FSharpAsync<FSharpOption<FSharpOption<Exception>>>> doCommand = new RunLocalDbCommand(wndLog);
       // Creates the LocalDB instance named by dNomeIstanzaLocalDb. The "-s" flag also starts it,
       // so the later connection step can use it right away.
-      FSharpAsync<FSharpOption<FSharpOption<Exception>>> createInstance = mainSplit2.aaed(wndLog, "create " + mainSplit2.dNomeIstanzaLocalDb + " -s");
+      FSharpAsync<FSharpOption<FSharpOption<Exception>>> createInstance = mainSplit2.TryLoginAsync(wndLog, "create " + mainSplit2.dNomeIstanzaLocalDb + " -s");
       FSharpFunc<FSharpOption<FSharpOption<Exception>>, FSharpAsync<Unit>> binder = new CreateErrorHandler(lUid, wndLog, nameEmail, doCommand);
       return AsyncPrimitives.MakeAsync<Unit>(new BindStep4(createInstance, binder));
     }

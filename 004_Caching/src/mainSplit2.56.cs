@@ -255,7 +255,7 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// Continuation bound after the login attempt: passes the result to aaeb, then finishes with a
+    /// Continuation bound after the login attempt: passes the result to HandleLoginResultAsync, then finishes with a
     /// unit async.
     /// </summary>
     [System.Serializable]
@@ -274,11 +274,11 @@ public static partial class mainSplit2
 
       public override FSharpAsync<Unit> Invoke(mainSplit2.resultTryLoginCommon res) {
         // The same lUid reference is forwarded rather than its current value, so updates made in
-        // aaeb land in the shared cell.
-        FSharpAsync<Unit> c1 = mainSplit2.aaeb(this.lUid, this.wndLog, res);
+        // HandleLoginResultAsync land in the shared cell.
+        FSharpAsync<Unit> c1 = mainSplit2.HandleLoginResultAsync(this.lUid, this.wndLog, res);
         FSharpFunc<Unit, FSharpAsync<Unit>> c2 = mainSplit2.MakeUnitAsyncFactory.Instance;
-        // aaeb runs first and the unit factory after it, so the whole chain completes with unit
-        // only once aaeb's async has finished.
+        // HandleLoginResultAsync runs first and the unit factory after it, so the whole chain completes with unit
+        // only once HandleLoginResultAsync's async has finished.
         return AsyncPrimitives.MakeAsync<Unit>(new mainSplit2.BindAsyncStep4(c1, c2));
       }
     }
@@ -393,7 +393,7 @@ public static partial class mainSplit2
         // differs between the two tabs.
         FSharpAsync<mainSplit2.resultTryLoginCommon> fa = mainSplit2.tryLoginCommonLanAndCloudAfterLoginBtnClicked_silent2(dbConStr, exsistingUsername, password, Tabbles_decl.tabblesMode.TmLan);
         // The continuation runs only after the login attempt completes, handing its result, the
-        // shared lUid reference and the window to aaeb.
+        // shared lUid reference and the window to HandleLoginResultAsync.
         FSharpFunc<mainSplit2.resultTryLoginCommon, FSharpAsync<Unit>> a = new mainSplit2.LoginResultContinuation(this.lUid, this.wndLog);
         // Nothing runs until the returned async is started; the bind chains the login attempt to
         // the result continuation.

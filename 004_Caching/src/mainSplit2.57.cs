@@ -33,14 +33,14 @@ public static partial class mainSplit2
             // while this login attempt is running. Nothing shown here enables it again; that is
             // left to the login steps that follow.
             wndLog.IsEnabled = false;
-            // The mode is set to TmLan before aaef is called, so the login steps built by aaef
+            // The mode is set to TmLan before CreateLoginForUserAsync is called, so the login steps built by CreateLoginForUserAsync
             // already see shared-database mode when they run.
-            Tabbles_decl.gSytadorMode = FSharpOption<Tabbles_decl.sytadorMode>.Some(Tabbles_decl.sytadorMode.TmLan);
+            Tabbles_decl.gTabblesMode = FSharpOption<Tabbles_decl.tabblesMode>.Some(Tabbles_decl.tabblesMode.TmLan);
             // The only differences from LoginStartFuncAlt are this false argument and the
             // continuation bound after it.
-            FSharpAsync<Unit> computation = mainSplit2.aaef(lUid, wndLog, false);
-            FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainSplit2.MakeUnitAsyncFactoryB.aamo;
-            // Bind runs aaef's computation first and only then calls the binder. If aaef throws or
+            FSharpAsync<Unit> computation = mainSplit2.CreateLoginForUserAsync(lUid, wndLog, false);
+            FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainSplit2.MakeUnitAsyncFactoryB.Instance;
+            // Bind runs CreateLoginForUserAsync's computation first and only then calls the binder. If CreateLoginForUserAsync throws or
             // is cancelled, the binder is skipped and the failure goes on to the caller.
             return AsyncPrimitives.MakeAsync<Unit>(new mainSplit2.BindAsyncStep5(computation, binder));
         }
@@ -207,7 +207,7 @@ public static partial class mainSplit2
 
         /// <summary>
         /// Same shape as BindAsyncStep5, but here the binder is always ReturnUnitAsyncStep, so the
-        /// result is just aaef's computation followed by a plain finish.
+        /// result is just CreateLoginForUserAsync's computation followed by a plain finish.
         /// </summary>
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
         {
@@ -231,10 +231,10 @@ public static partial class mainSplit2
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             wndLog.IsEnabled = false;
-            Tabbles_decl.gSytadorMode = FSharpOption<Tabbles_decl.sytadorMode>.Some(Tabbles_decl.sytadorMode.TmLan);
-            // Same sequence as LoginStartFunc, except aaef gets true and the chain ends with
-            // ReturnUnitAsyncStep instead of MakeUnitAsyncFactoryB.aamo.
-            FSharpAsync<Unit> computation = mainSplit2.aaef(lUid, wndLog, true);
+            Tabbles_decl.gTabblesMode = FSharpOption<Tabbles_decl.tabblesMode>.Some(Tabbles_decl.tabblesMode.TmLan);
+            // Same sequence as LoginStartFunc, except CreateLoginForUserAsync gets true and the chain ends with
+            // ReturnUnitAsyncStep instead of MakeUnitAsyncFactoryB.Instance.
+            FSharpAsync<Unit> computation = mainSplit2.CreateLoginForUserAsync(lUid, wndLog, true);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainSplit2.ReturnUnitAsyncStep.Instance;
             return AsyncPrimitives.MakeAsync<Unit>(new mainSplit2.BindAsyncStepAlt(computation, binder));
         }
@@ -401,13 +401,13 @@ public static partial class mainSplit2
         }
 
         /// <summary>
-        /// Passes the result of the shared login attempt to aaeb together with the same lUid
-        /// reference and window. Because lUid is an FSharpRef, a value aaeb writes to it is visible
+        /// Passes the result of the shared login attempt to HandleLoginResultAsync together with the same lUid
+        /// reference and window. Because lUid is an FSharpRef, a value HandleLoginResultAsync writes to it is visible
         /// to everyone else holding that reference.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(mainSplit2.resultTryLoginCommon res)
         {
-            FSharpAsync<Unit> computation = mainSplit2.aaeb(lUid, wndLog, res);
+            FSharpAsync<Unit> computation = mainSplit2.HandleLoginResultAsync(lUid, wndLog, res);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainSplit2.ReturnUnitAsyncStepAlt.Instance;
             return AsyncPrimitives.MakeAsync<Unit>(new mainSplit2.BindAsyncStepAlt2(computation, binder));
         }

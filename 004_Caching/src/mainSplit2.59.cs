@@ -189,7 +189,7 @@ public static partial class mainSplit2
 
         internal void Invoke(object s, RoutedEventArgs ea)
         {
-            FSharpAsync<Unit> upgrade = upgradeDb(wndLog, false);
+            FSharpAsync<Unit> upgrade = CreateUserDatabaseAsync(wndLog, false);
             // StartImmediate begins on the calling UI thread, so the UI access in upgradeDb before
             // its first await stays on that thread. Cancellation is not reported as a crash; other
             // exceptions are.
@@ -278,7 +278,7 @@ public static partial class mainSplit2
 
         internal void Invoke(object s, RoutedEventArgs ea)
         {
-            FSharpAsync<Unit> upgrade = upgradeDb(wndLog, true);
+            FSharpAsync<Unit> upgrade = CreateUserDatabaseAsync(wndLog, true);
             FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(upgrade), null);
         }
     }

@@ -53,7 +53,7 @@ public static partial class mainSplit2
             // wired.
             mainSplit1.init_cat_conf(editWindow.cat_conf, initialConfig, owner);
             Button btn_create = editWindow.cat_conf.btn_create;
-            ((IDelegateEvent<RoutedEventHandler>)RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>((FSharpFunc<RoutedEventHandler, Unit>)new AddCreateClickHandler(btn_create), new RemoveCreateClickHandler(btn_create), (FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>)RoutedEventHandlerRelayFactory.Instance)).AddHandler(new RoutedEventHandler(new CategoryEditConfirmHandler(editWindow).Invoke));
+            ((IDelegateEvent<RoutedEventHandler>)Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>((FSharpFunc<RoutedEventHandler, Unit>)new AddCreateClickHandler(btn_create), new RemoveCreateClickHandler(btn_create), (FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>)RoutedEventHandlerRelayFactory.Instance)).AddHandler(new RoutedEventHandler(new CategoryEditConfirmHandler(editWindow).Invoke));
             // ShowDialog blocks until the dialog closes. The color is saved only when it returns
             // true. The create button's handler is what sets that. Cancelling or closing the
             // window gives false or null, so nothing is written and the empty async at the end is

@@ -314,7 +314,7 @@ public static partial class mainSplit2
       }
       // The whole result is passed on, not the extracted string. Only tag 0 can reach this point,
       // since every other tag returned above.
-      return mainSplit2.CreateDbAzureWithConnectionString(this.wndLog, dbName, flag, connStrResult, (string) null);
+      return mainSplit2.CreateDatabaseWithConnectionAsync(this.wndLog, dbName, flag, connStrResult, null);
     }
   }
 

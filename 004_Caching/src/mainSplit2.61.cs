@@ -106,7 +106,7 @@ public static partial class mainSplit2
                 // login, not the new user's own password.
                 wndLog.txtLoginDatabaseLoginPwd.Password = wndLog.txtLanCreateUserSqlLoginWithRestrictedPermPwd.Password;
                 wndLog.tiLoginLan.IsSelected = true;
-                FSharpAsync<Unit> loginAsync = mainSplit2.login(lUid, wndLog, false);
+                FSharpAsync<Unit> loginAsync = mainSplit2.CreateLoginForUserAsync(lUid, wndLog, false);
                 // Binding login to MakeUnitAsync only continues with unit once login finishes. The
                 // created user is logged in before this handler's async completes.
                 return AsyncPrimitives.MakeAsync<Unit>(new BindUnitComputation3(loginAsync, MakeUnitAsync.Instance));
@@ -284,8 +284,8 @@ public static partial class mainSplit2
         public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x)
         {
             // Always returns Some, so every exception raised in the create-user flow is handled by
-            // handleCreateUserException and none propagates past this point.
-            return FSharpOption<FSharpAsync<Unit>>.Some(mainSplit2.handleCreateUserException(wndLog, x));
+            // HandleSqlExceptionAsync and none propagates past this point.
+            return FSharpOption<FSharpAsync<Unit>>.Some(mainSplit2.HandleSqlExceptionAsync(wndLog, x));
         }
     }
 
@@ -388,7 +388,7 @@ public static partial class mainSplit2
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // The last argument is passed as null.
-            return mainSplit2.createUserLanAsync(lUid, wndLog, nameEmail, pwd, null);
+            return mainSplit2.CreateRestrictedLoginAsync(lUid, wndLog, nameEmail, pwd, null);
         }
     }
 }

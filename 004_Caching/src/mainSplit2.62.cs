@@ -20,7 +20,7 @@ public static partial class mainSplit2
   internal sealed class LoginButtonHandler
   {
     /// <summary>
-    /// Shared mutable cell that the login step may fill. It is passed through every stage so aaef
+    /// Shared mutable cell that the login step may fill. It is passed through every stage so CreateLoginForUserAsync
     /// receives the same reference.
     /// </summary>
     public FSharpRef<FSharpOption<showWndLoginResult>> lUid;
@@ -359,12 +359,12 @@ public static partial class mainSplit2
                 // login used for signing in.
                 wndLog.txtLoginDatabaseLoginNameAzure.Text = wndLog.txtAzureCreateUserSqlLoginWithRestrictedPermName.Text;
                 wndLog.txtLoginDatabaseLoginPwdAzure.Password = wndLog.txtAzureCreateUserSqlLoginWithRestrictedPermPwd.Password;
-                // The login tab is selected before aaef runs, so the user sees the tab being used.
+                // The login tab is selected before CreateLoginForUserAsync runs, so the user sees the tab being used.
                 wndLog.tiLoginAzure.IsSelected = true;
-                FSharpAsync<Unit> login = mainSplit2.aaef(lUid, wndLog, true);
+                FSharpAsync<Unit> login = mainSplit2.CreateLoginForUserAsync(lUid, wndLog, true);
                 FSharpFunc<Unit, FSharpAsync<Unit>> afterLogin = UnitAsyncFactory4.Instance;
                 // Runs the login and then the no-op continuation, completing with unit. Any
-                // exception from aaef flows out to the outer crash wrapper.
+                // exception from CreateLoginForUserAsync flows out to the outer crash wrapper.
                 return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Unit>(new BindUnitAsync3(login, afterLogin));
             }
               else

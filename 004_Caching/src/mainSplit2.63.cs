@@ -46,9 +46,9 @@ public static partial class mainSplit2
         public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x)
         {
             // Always returns Some, so every exception is handled by
-            // loginButtonAzureClickHandlerExceptionFunc2 and none passes on to the caller's
+            // HandleSqlExceptionRetryAsync and none passes on to the caller's
             // handler.
-            return FSharpOption<FSharpAsync<Unit>>.Some(loginButtonAzureClickHandlerExceptionFunc2(wndLog, x));
+            return FSharpOption<FSharpAsync<Unit>>.Some(HandleSqlExceptionRetryAsync(wndLog, x));
         }
     }
 
@@ -147,7 +147,7 @@ public static partial class mainSplit2
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // The last argument is passed as null.
-            return createdbFunctionsWithTransactionsDproj(lUid, wndLog, email, passw, null);
+            return CreateRestrictedLoginAzureAsync(lUid, wndLog, email, passw, null);
         }
     }
 
@@ -343,7 +343,7 @@ public static partial class mainSplit2
             // The window is built inside ShowLoginWindowStep, which is bound after this
             // computation. Creating the window here instead would skip whatever Dispatch does
             // first.
-            var computation = Dispatch();
+            var computation = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.showWndLoginResult>>> f4 = new ShowLoginWindowStep(wndc);
 
             return AsyncPrimitives.MakeAsync<FSharpOption<dbFunctionsWithTransactions.showWndLoginResult>>(new BindLoginResultAsync2(computation, f4));

@@ -52,7 +52,7 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// Captures the unique id so the recent-tags fill, aaem, can be started later as a unit-taking
+    /// Captures the unique id so the recent-tags fill, QuickFillTreeAsync, can be started later as a unit-taking
     /// async step.
     /// </summary>
     [Serializable]
@@ -68,7 +68,7 @@ public static partial class mainSplit2
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar0)
         {
-            return aaem(myUniqueId, unitVar0);
+            return QuickFillTreeAsync(myUniqueId, unitVar0);
         }
     }
 

@@ -69,7 +69,7 @@ public static partial class mainSplit2
             FSharpAsync<Unit> fillList = FSharpFunc<Misc.matching_criterion, Window>.InvokeFast(withFilter, mc, dialog_win, arm, uid);
             // Chaining through the shared completion keeps the fill lazy: nothing is drawn until
             // the returned async is run.
-            return AsyncPrimitives.MakeAsync<Unit>(new AsyncChainedComputation(fillList, AsyncCompletionFactory.aanm));
+            return AsyncPrimitives.MakeAsync<Unit>(new AsyncChainedComputation(fillList, AsyncCompletionFactory.Instance));
         }
     }
 
@@ -157,7 +157,7 @@ public static partial class mainSplit2
             FSharpList<Tabbles_decl.logicalTabbleWithInitData> sorted = DriveLogger.warnIfTakesTooLong<FSharpList<Tabbles_decl.logicalTabbleWithInitData>>(new SortedTabbleListSupplier(uid, ccsddt, fksOrdinati));
             // The currency check for myUniqueId is built before drawing; bound below as the first
             // step, so the fill step runs only after it.
-            FSharpAsync<Unit> check = mainSplit2.aaem(myUniqueId, null);
+            FSharpAsync<Unit> check = mainSplit2.QuickFillTreeAsync(myUniqueId, null);
             FSharpFunc<Unit, FSharpAsync<Unit>> fill = new FillRecentTabblesDialogStep(riempi_lista_tabble_recenti_per_dialog_bg, ts, dialog_win, arm, terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, uid, ccsddt, pat, ho_digitato_qualcosa, mc, cs, sorted);
             // The check comes first and the fill step second; swapping them would let a stale
             // refresh draw on the dialog.

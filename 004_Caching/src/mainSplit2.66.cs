@@ -195,7 +195,7 @@ public static partial class mainSplit2
 			}
 			else
 			{
-				FSharpAsync<Unit> h = Dispatch();
+				FSharpAsync<Unit> h = Tabbles_decl.disp();
 				FSharpFunc<Unit, FSharpAsync<Unit>> i =
 				  new QuickFillTreeStep(quickFillTreeBg,
 					riempi_lista_tabble_recenti_per_dialog_bg, TabbleSelector, dialog_win, ArrangeMode,
@@ -294,7 +294,7 @@ public static partial class mainSplit2
 
 		public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x)
 		{
-			return FSharpOption<FSharpAsync<Unit>>.Some(HandleQuickDialogError(x));
+			return FSharpOption<FSharpAsync<Unit>>.Some(HandleQuickFillCancelAsync(x));
 		}
 	}
 

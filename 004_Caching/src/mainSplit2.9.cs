@@ -15,7 +15,6 @@ using Microsoft.FSharp.Linq;
 using static Tabbles_decl;
 using TaggerLibCSharp;
 
-[CompilationMapping(SourceConstructFlags.Module)]
 public static partial class mainSplit2
 {
     [Serializable]

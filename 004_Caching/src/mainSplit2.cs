@@ -85,9 +85,9 @@ public static partial class mainSplit2
         case 4:
           // A phase-window tabble is rejected first, so the cast below only sees the remaining
           // case.
-          if (ak is phTabble.TabblePhaseWindow)
+          if (ak is phTabble.PhysicalWhereCase)
             return false;
-          var pts = (phTabble.PtsTabble) ak;
+          var pts = (phTabble.PhysicalSetCase) ak;
           // Only the tag case (Tag 0) stays eligible; other sets are excluded.
           if (pts.Item.Tag != 0)
             return false;
@@ -166,7 +166,7 @@ public static partial class mainSplit2
           new Tuple<categOptWithData, categOpt, int>(categOptWithData.Cow_none, categOpt.Co_none, 0)));
 
       phTabble tabble = aks.HeadOrDefault.Tabble;
-      var ptw = tabble as phTabble.TabblePhaseWindow;
+      var ptw = tabble as phTabble.PhysicalWhereCase;
       // Only an extension-is tabble over a file type gets its category from a color lookup; other
       // phase-window tabbles fall through to the none result.
       if (ptw != null)
@@ -187,7 +187,7 @@ public static partial class mainSplit2
       {
         // Anything that is not a phase window is cast to PtsTabble, and only the tag case (Tag 0)
         // gets its category from the tag color.
-        var pts = (phTabble.PtsTabble) tabble;
+        var pts = (phTabble.PhysicalSetCase) tabble;
         if (pts.Item.Tag == 0)
         {
           phTag tag = ((physicalTabbleSet.PtsTag) pts.Item).Item;

@@ -207,15 +207,15 @@ public static partial class mainSplit2
           if (fSharpList.TailOrNull != null && fSharpList.TailOrNull.TailOrNull == null)
           {
             AkaEntry headOrDefault = fSharpList.HeadOrDefault;
-            phTabble aeda = headOrDefault.aeda;
-            phTabble.PtsTabble pts = aeda as phTabble.PtsTabble;
+            phTabble aeda = headOrDefault.Tabble;
+            phTabble.PhysicalSetCase pts = aeda as phTabble.PhysicalSetCase;
             // Only a tag, not any other tabble kind, supplies a name and owner; any other single
             // entry leaves both labels as "-".
             if (pts != null && pts.Item is physicalTabbleSet.PtsTag)
             {
               physicalTabbleSet.PtsTag ptsTag = (physicalTabbleSet.PtsTag)pts.Item;
               phTag item = ptsTag.Item;
-              FSharpOption<string> uiuOwnerName2 = headOrDefault.aedd.uiuOwnerName;
+              FSharpOption<string> uiuOwnerName2 = headOrDefault.InitData.uiuOwnerName;
               FSharpOption<string> fSharpOption = uiuOwnerName2;
               // A missing owner name means the tag belongs to the current user, so that user's
               // name is shown instead.
@@ -338,9 +338,9 @@ public static partial class mainSplit2
       categOpt categAttuale = _arg9.Item2;
 
 
-      // Dispatch() finishes before the dialog is built, so all window work that follows runs after
+      // Tabbles_decl.disp() finishes before the dialog is built, so all window work that follows runs after
       // that step.
-      return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new mainSplit2.BindDialogStep(Dispatch(), (FSharpFunc<Unit, FSharpAsync<Unit>>)new mainSplit2.TabbleInfoDialogAsync<TOwner, TExtra>(tabbles, close_dialog_if_open, mfp2, onAksModifiedInDbUpdateDesktopAndFps, cleanupCode, uid, isSingleTag, groupsThatUserCanAssignToTabbles, colorsInPaletteOfUserSorted, index, categAttuale)));
+      return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new mainSplit2.BindDialogStep(Tabbles_decl.disp(), (FSharpFunc<Unit, FSharpAsync<Unit>>)new mainSplit2.TabbleInfoDialogAsync<TOwner, TExtra>(tabbles, close_dialog_if_open, mfp2, onAksModifiedInDbUpdateDesktopAndFps, cleanupCode, uid, isSingleTag, groupsThatUserCanAssignToTabbles, colorsInPaletteOfUserSorted, index, categAttuale)));
     }
   }
 

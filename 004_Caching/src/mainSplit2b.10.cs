@@ -49,7 +49,7 @@ public static partial class mainSplit2b
     }
   }
   [Serializable]
-  internal sealed class RemoveTabblesFromAtbBody : FSharpFunc<Unit, FSharpAsync<Unit>>
+  internal sealed partial class RemoveTabblesFromAtbBody : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     public bool resetFilter;
     public FSharpList<phTabble> Tabbles;
@@ -239,7 +239,7 @@ public static partial class mainSplit2b
     {
       // The panel is passed as Some, so each mapped tabble is built against this panel. aedd is
       // carried through unchanged as the entry's data.
-      return new activeTabbleAndData(new active_tabble(aka.aeda, Misc.htwaOfAka(aka, FSharpOption<wnd_file_panel>.Some(this.FilePanel))), aka.aedd);
+      return new activeTabbleAndData(new active_tabble(aka.Tabble, Misc.htwaOfAka(aka, FSharpOption<wnd_file_panel>.Some(this.FilePanel))), aka.InitData);
     }
   }
   [Serializable]
@@ -308,7 +308,7 @@ public static partial class mainSplit2b
     }
   }
   [Serializable]
-  internal sealed class ResetTabbleArgs : FSharpFunc<Unit, FSharpAsync<Unit>>
+  internal sealed partial class ResetTabbleArgs : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     public FSharpList<Misc.AkaEntry> akas;
     public wnd_file_panel FilePanel;

@@ -47,7 +47,7 @@ public static partial class mainSplit2b {
       FSharpAsync<Unit> clearPreview = Misc0.clearPreviewSidePanel(fp);
       // The remaining work runs only after the preview pane has been cleared, because it is bound
       // as the continuation of clearPreview.
-      FSharpFunc<Unit, FSharpAsync<Unit>> rest = new ResetAndRunComboSearch(resetTextFilter, akas, fp, uid);
+      FSharpFunc<Unit, FSharpAsync<Unit>> rest = new ResetFiltersWorkflow(resetTextFilter, akas, fp, uid);
       return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(clearPreview, rest));
     }
   }
@@ -138,7 +138,7 @@ public static partial class mainSplit2b {
     /// entries for the same tag both match.
     /// </summary>
     public override bool Invoke(Tabbles_decl.activeTabbleAndData at) {
-      Tabbles_decl.phTabble activeTabble = at.atdAt.at_ak;
+      Tabbles_decl.phTabble activeTabble = at.atdAt.CurrentTab;
       Tabbles_decl.phTabble selectedTabble = ist.ist_ak;
       // Structural equality through the generic comparer, so distinct instances that hold equal
       // values count as the same tag.
@@ -349,9 +349,9 @@ public static partial class mainSplit2b {
 
   [Serializable]
   internal sealed partial class MouseDownContext : FSharpFunc<Unit, FSharpAsync<Unit>> {
-    public TaggerLibCSharp.ISelectableTabble ist;
-    public MouseButtonEventArgs ea;
-    public TaggerLibCSharp.wnd_file_panel fp;
+    public TaggerLibCSharp.ISelectableTabble Tabble;
+    public MouseButtonEventArgs MouseArgs;
+    public TaggerLibCSharp.wnd_file_panel FilePanel;
     public Tabbles_decl.userData uid;
 
     /// <summary>
@@ -359,9 +359,9 @@ public static partial class mainSplit2b {
     /// handling can use them after the handler returns.
     /// </summary>
     internal MouseDownContext(TaggerLibCSharp.ISelectableTabble ist, MouseButtonEventArgs ea, TaggerLibCSharp.wnd_file_panel fp, Tabbles_decl.userData uid) {
-      this.ist = ist;
-      this.ea = ea;
-      this.fp = fp;
+      this.Tabble = ist;
+      this.MouseArgs = ea;
+      this.FilePanel = fp;
       this.uid = uid;
     }
   }

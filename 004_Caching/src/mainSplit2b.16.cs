@@ -42,11 +42,11 @@ public static partial class mainSplit2b
             }
             // The drop step is delayed, so nothing in it runs until the bind below starts it after
             // the state branch above.
-            FSharpAsync<Unit> dropStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new iqn(uid, ifi, ea));
-            FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = new iqo(dropStep);
+            FSharpAsync<Unit> dropStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new DropFileContext(uid, ifi, ea));
+            FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = new ContinuationResult(dropStep);
             // Binds the state branch to the drop step: the state change happens first, then the
             // step that receives uid, ifi and the drag arguments.
-            return AsyncPrimitives.MakeAsync<Unit>(new iqp(fSharpAsync, fSharpFunc));
+            return AsyncPrimitives.MakeAsync<Unit>(new SequentialComputation(fSharpAsync, fSharpFunc));
         }
     }
 

@@ -244,7 +244,7 @@ public static partial class mainSplit2b
       {
         phTabble blockTabble = tabbleControl.ak;
         {
-          phTabble activeTabble = at.atdAt.at_ak;
+          phTabble activeTabble = at.atdAt.CurrentTab;
           {
             return blockTabble.Equals(activeTabble, LanguagePrimitives.GenericEqualityComparer);
           }

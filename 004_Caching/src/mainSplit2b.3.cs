@@ -241,7 +241,7 @@ public static partial class mainSplit2b
             // keeps whatever ab_set_plus_or_minus gave it.
             if (Index == 0)
             {
-                Tabbles_decl.phTabble.TabblePhaseWindow phaseWindow = ActiveTabbleData.atdAt.at_ak as Tabbles_decl.phTabble.TabblePhaseWindow;
+                Tabbles_decl.phTabble.PhysicalWhereCase phaseWindow = ActiveTabbleData.atdAt.CurrentTab as Tabbles_decl.phTabble.PhysicalWhereCase;
                 // Markers stay visible only when the tag's phase is a window phase whose case tag
                 // is 2, 3 or 4. Any other phase, including any non-window phase where the cast
                 // yields null, collapses all three markers.

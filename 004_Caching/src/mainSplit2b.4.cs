@@ -221,7 +221,7 @@ public static partial class mainSplit2b
         {
             // Both aks go through makePositive with the same uid, so they are compared in the same
             // form. GenericEqualityComparer compares them structurally, not by reference.
-            var a = Misc.makePositive(x.atdAt.at_ak, uid);
+            var a = Misc.makePositive(x.atdAt.CurrentTab, uid);
             var b = Misc.makePositive(Tabble.ak, uid);
             return a.Equals(b, LanguagePrimitives.GenericEqualityComparer);
         }

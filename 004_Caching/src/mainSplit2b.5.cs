@@ -347,7 +347,7 @@ public static partial class mainSplit2b
       // The hint is shown unless the panel has exactly one active tabble and it equals the user's
       // workspace tabble. An empty list, a list of two or more, or a single other tabble all set
       // the flag. The empty check comes first so that Head is never read on an empty list.
-      bool flag = ListModule.IsEmpty<activeTabbleAndData>(this.FilePanel.ats) || !ListModule.IsEmpty<activeTabbleAndData>(ListModule.Tail<activeTabbleAndData>(this.FilePanel.ats)) || !this.FilePanel.ats.Head.atdAt.at_ak.Equals((object) this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer);
+      bool flag = ListModule.IsEmpty<activeTabbleAndData>(this.FilePanel.ats) || !ListModule.IsEmpty<activeTabbleAndData>(ListModule.Tail<activeTabbleAndData>(this.FilePanel.ats)) || !this.FilePanel.ats.Head.atdAt.CurrentTab.Equals((object) this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer);
       FSharpAsync<Unit> fade;
       if (flag)
       {

@@ -388,7 +388,7 @@ public static partial class mainSplit2b
         public override bool Invoke(Tabbles_decl.phTabble ak2)
         {
             // Uses structural equality on the key, not reference identity.
-            return ActiveTabble.atdAt.at_ak.Equals(ak2, LanguagePrimitives.GenericEqualityComparer);
+            return ActiveTabble.atdAt.CurrentTab.Equals(ak2, LanguagePrimitives.GenericEqualityComparer);
         }
     }
 
@@ -449,7 +449,7 @@ public static partial class mainSplit2b
         /// </summary>
         public override Tabbles_decl.logicalTabbleWithInitData Invoke(Tabbles_decl.activeTabbleAndData ak)
         {
-            return new Tabbles_decl.logicalTabbleWithInitData(ak.atdAt.at_ak, ak.atdData);
+            return new Tabbles_decl.logicalTabbleWithInitData(ak.atdAt.CurrentTab, ak.atdData);
         }
 
         internal static readonly ToLogicalTabbleConverter Converter = new ToLogicalTabbleConverter();

@@ -20,7 +20,6 @@ using System.Windows.Threading;
 
 public static partial class mainSplit2b
 {
-  [Serializable]
   internal sealed partial class UpdateFormulaUsage2 : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     [DebuggerNonUserCode]

@@ -206,7 +206,7 @@ public static partial class mainSplit2b {
   /// unexpected case throws InvalidCastException.
   /// </summary>
   internal static System.Windows.Controls.Image CreateTabbleImage(TaggerLibCSharp.wnd_file_panel fp, Tabbles_decl.userData uid, Tabbles_decl.phTabble ak, Tabbles_decl.color text_color, TaggerLibCSharp.tabble_text_for_file_item but, Microsoft.FSharp.Core.Unit unit) {
-    var matches = (ak as Tabbles_decl.phTabble.TabblePhaseWindow);
+    var matches = (ak as Tabbles_decl.phTabble.PhysicalWhereCase);
     if (matches != null) {
       var extension = (matches.Item as Tabbles_decl.physicalTabbleWhere.PtwExtensionIs);
       if (extension == null) {
@@ -236,7 +236,7 @@ public static partial class mainSplit2b {
         return folderImg;
       }
     }
-    var pts = ((Tabbles_decl.phTabble.PtsTabble)ak);
+    var pts = ((Tabbles_decl.phTabble.PhysicalSetCase)ak);
     // Only tags 0 and 2 are drawn. Tag 1 and any later cases reach default and fail.
     switch (pts.Item.Tag) {
       case 0: {
@@ -308,12 +308,12 @@ public static partial class mainSplit2b {
   internal static Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> HandlePathError(System.Exception ex) {
     var w = (ex as System.ArgumentException);
     if (w != null) {
-      popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), w.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.PathErrorPopupHandler.Instance);
+      popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), w.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.PathErrorPopupHandler.NoActionInstance);
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     var tooLong = (ex as System.IO.PathTooLongException);
     if (tooLong != null) {
-      popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), tooLong.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.PathTooLongPopupHandler.Instance);
+      popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), tooLong.Message, Microsoft.FSharp.Collections.FSharpList<Tuple<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.phTag>.Empty, mainSplit2b.PathTooLongPopupHandler.NoActionInstance);
       return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex).Throw();

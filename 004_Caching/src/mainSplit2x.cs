@@ -101,9 +101,9 @@ public static partial class mainSplit2
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            // aaed yields an option of an option of an exception; the continuation ignores it, so
+            // TryLoginAsync yields an option of an option of an exception; the continuation ignores it, so
             // a failure reported here neither stops nor changes the rest of the sequence.
-            FSharpAsync<FSharpOption<FSharpOption<Exception>>> a = aaed(wndLog, "info " + dNomeIstanzaLocalDb);
+            FSharpAsync<FSharpOption<FSharpOption<Exception>>> a = TryLoginAsync(wndLog, "info " + dNomeIstanzaLocalDb);
             // Shared stateless instance; the result of the logging step is discarded and an empty
             // async is returned in its place.
             FSharpFunc<FSharpOption<FSharpOption<Exception>>, FSharpAsync<Unit>> b = EmptyAsyncContinuation.Instance;
@@ -173,7 +173,7 @@ public static partial class mainSplit2
 
     /// <summary>
     /// Handler for the try-with in TryWithErrorLogging; it always returns Some, so every exception
-    /// is treated as handled and the sequence continues with aaee's async instead of failing.
+    /// is treated as handled and the sequence continues with ShowLoginErrorAsync2's async instead of failing.
     /// </summary>
     [Serializable]
     internal sealed class TryWithLoggingHandler : FSharpFunc<Exception, FSharpOption<FSharpAsync<Unit>>>
@@ -189,8 +189,8 @@ public static partial class mainSplit2
         public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x)
         {
             // Returning None here would let the exception propagate to the caller; Some means the
-            // error is consumed after aaee runs.
-            return FSharpOption<FSharpAsync<Unit>>.Some(aaee(wndLog, x));
+            // error is consumed after ShowLoginErrorAsync2 runs.
+            return FSharpOption<FSharpAsync<Unit>>.Some(ShowLoginErrorAsync2(wndLog, x));
         }
     }
 

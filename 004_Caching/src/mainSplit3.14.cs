@@ -14,8 +14,6 @@ using Microsoft.FSharp.Text;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Reflection;
 using TaggerLibCSharp;
-using static OCamlEquivalents;
-using static OCamlExt;
 using static mainSplit2;
 using static Tabbles_decl;
 

@@ -9,12 +9,8 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Xml.XPath;
-using TaggerFs;
 using TaggerLibCSharp;
 using static Tabbles_decl;
-using static TaggerFs.file_decl;
-using static TaggerFs.Tag_exception;
-using static TaggerFs.Utils;
 
 public static partial class mainSplit3
 {

@@ -2,7 +2,6 @@ using System;
 
 using Microsoft.FSharp.Core;
 
-using g = vars;
 using Microsoft.FSharp.Collections;
 using TaggerLibCSharp;
 using static Tabbles_decl;

@@ -40,7 +40,7 @@ public static partial class mainSplit3
         if (aks.TailOrNull != null && aks.TailOrNull.TailOrNull == null)
         {
           Tabbles_decl.akAndParent headOrDefault = aks.HeadOrDefault;
-          Tabbles_decl.phTabble.PhysicalSetCase pts = headOrDefault.apAk as Tabbles_decl.phTabble.PhysicalSetCase;
+          Tabbles_decl.phTabble.PhysicalSetCase pts = headOrDefault.Tabble as Tabbles_decl.phTabble.PhysicalSetCase;
           // Only a single PtsTabble whose item has Tag 1 switches the hint to the open-folder
           // wording. Any other kind of item, or any other tag, falls through to combine.
           opensFolder = pts != null && pts.Item.Tag == 1;

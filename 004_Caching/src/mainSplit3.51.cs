@@ -4,10 +4,7 @@ using System.Windows;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using static Lib;
-using static MainModuleBase;
 using static mainRec;
-using static Pervasives;
 using static popup;
 using static Tabbles_decl.ctInDb;
 using static Tabbles_decl.ctInDbFormat;
@@ -15,10 +12,6 @@ using static Tabbles_decl.phTabble;
 using static Tabbles_decl;
 using static TaggerLibCSharp.Resource1;
 using static TaggerLibCSharp.wnd_file_panel;
-using static ToolTipX;
-using static Tuples;
-using static utt2;
-using static utt2XMLFunctions;
 
 public static partial class mainSplit3
 {

@@ -1,4 +1,3 @@
-using Aeda;
 using Db;
 using DocumentFormat.OpenXml.Packaging;
 using Microsoft.FSharp.Control;
@@ -16,12 +15,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Microsoft.FSharp.Collections;
-using static Aeda.E4;
-using static Dialogs1;
-using static InteropFSharp.InteropFSharp2;
-using static IO1;
-using static InteropFSharp.InteropFSharp5;
-using static ListT.ListM;
 using static Microsoft.VisualBasic.Conversion;
 using static Misc;
 using static Misc.Option;

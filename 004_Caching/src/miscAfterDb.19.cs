@@ -29,7 +29,7 @@ var computation1 = builder.For<string>(
            FSharpFunc<bool,FSharpAsync<Unit>>.FromConverter(_arg10 => { iTag.contents++;
   // The counter is already incremented here, so the first update reports 1.
   return builder.Bind<Unit, Unit>(
-           Dispatch(), new UpdateProgressStep(
+           Tabbles_decl.disp(), new UpdateProgressStep(
               uid, ud, task, iTag, countTagsF, 
         newTagName)); }))))));
 var computation2 = builder.Delay<Unit>(then(_unitVar =>

@@ -18,13 +18,13 @@ public static partial class sqlServerInterop
         {
             this.idCtNelDbChePassanoIFiltri = idCtNelDbChePassanoIFiltri;
             this.tagAndWhos = tagAndWhos;
-            this.Row = row;
+            this.r = row;
         }
 
         public override FSharpAsync<Unit> Invoke(Unit _arg33)
         {
             FSharpAsync<Unit> background = Tabbles_decl.bg();
-            FSharpFunc<Unit, FSharpAsync<Unit>> collect = new CollectTagAssignment(idCtNelDbChePassanoIFiltri, tagAndWhos, Row);
+            FSharpFunc<Unit, FSharpAsync<Unit>> collect = new CollectTagAssignment(idCtNelDbChePassanoIFiltri, tagAndWhos, r);
             // The Background computation from Tabbles_decl runs first, and the row is collected
             // only after it completes.
             return AsyncPrimitives.MakeAsync<Unit>(new BindTagCollection(background, collect));
@@ -257,7 +257,7 @@ public static partial class sqlServerInterop
     {
         internal static bool Invoke(Tabbles_decl.phTabble ta)
         {
-            var pts = ta as Tabbles_decl.phTabble.PtsTabble;
+            var pts = ta as Tabbles_decl.phTabble.PhysicalSetCase;
             if (pts != null)
             {
                 // The switch is on the union case index of pts.Item: cases 0 and 1 are hidden, and

@@ -61,7 +61,7 @@ public static partial class sqlServerInterop
 
         public DataTable dtTagsOfCts;
 
-        public DataTable dtAllSytadorIHaveAccessToWithInitData;
+        public DataTable dtAllTabblesIHaveAccessToWithInitData;
 
         public DataTable dtTabbleIsChildOfTag;
 
@@ -90,7 +90,7 @@ public static partial class sqlServerInterop
         public DateTime t0;
 
         [DebuggerNonUserCode]
-        internal TimedFilterCompletion(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, TextBlock fp_lblStatusBar, bool searchInFileContent, IEnumerable<phTabble> openTags, bool isGen, bool isNotUrl, bool isNotGen, FSharpOption<string> extName, FSharpList<string> negExts, bool isUrlIsOpen, bool isTaggedIsOpen, bool isAFolderIsOpen, bool isNotAFolderIsOpen, bool isNotTaggedIsOpen2, FSharpList<string> patterns, FSharpList<string> patternsNeg, FSharpList<ctInDbFormat> originalCtsFromFolder, DataTable dtTagsOfCts, DataTable dtAllSytadorIHaveAccessToWithInitData, DataTable dtTabbleIsChildOfTag, Dictionary<int, ctInDbFormat> ctOfIdCtChePassaFiltri, Dictionary<int, phTabble> tabbleOfIdTag, Dictionary<phTabble, logicalTabbleWithInitData> tabbleWithInitDataOfTabble, Dictionary<int, FSharpList<ctComment>> commentsOfIdCt, userData currentUser, Dictionary<string, HashSet<string>> dicFilesCheMatchanoIlPattern_lower, HashSet<ctInDbFormat> allCtsInDbEvenIfTheyDontPassFilters, DateTime t0)
+        internal TimedFilterCompletion(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, TextBlock fp_lblStatusBar, bool searchInFileContent, IEnumerable<phTabble> openTags, bool isGen, bool isNotUrl, bool isNotGen, FSharpOption<string> extName, FSharpList<string> negExts, bool isUrlIsOpen, bool isTaggedIsOpen, bool isAFolderIsOpen, bool isNotAFolderIsOpen, bool isNotTaggedIsOpen2, FSharpList<string> patterns, FSharpList<string> patternsNeg, FSharpList<ctInDbFormat> originalCtsFromFolder, DataTable dtTagsOfCts, DataTable dtAllTabblesIHaveAccessToWithInitData, DataTable dtTabbleIsChildOfTag, Dictionary<int, ctInDbFormat> ctOfIdCtChePassaFiltri, Dictionary<int, phTabble> tabbleOfIdTag, Dictionary<phTabble, logicalTabbleWithInitData> tabbleWithInitDataOfTabble, Dictionary<int, FSharpList<ctComment>> commentsOfIdCt, userData currentUser, Dictionary<string, HashSet<string>> dicFilesCheMatchanoIlPattern_lower, HashSet<ctInDbFormat> allCtsInDbEvenIfTheyDontPassFilters, DateTime t0)
         {
             this.terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp = terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp;
             this.fp_lblStatusBar = fp_lblStatusBar;
@@ -110,7 +110,7 @@ public static partial class sqlServerInterop
             this.patternsNeg = patternsNeg;
             this.originalCtsFromFolder = originalCtsFromFolder;
             this.dtTagsOfCts = dtTagsOfCts;
-            this.dtAllSytadorIHaveAccessToWithInitData = dtAllSytadorIHaveAccessToWithInitData;
+            this.dtAllTabblesIHaveAccessToWithInitData = dtAllTabblesIHaveAccessToWithInitData;
             this.dtTabbleIsChildOfTag = dtTabbleIsChildOfTag;
             this.ctOfIdCtChePassaFiltri = ctOfIdCtChePassaFiltri;
             this.tabbleOfIdTag = tabbleOfIdTag;
@@ -142,7 +142,7 @@ public static partial class sqlServerInterop
             // dicFilesCheMatchanoIlPatternNeg_lower and the server-side pass dictionaries are not
             // forwarded here; the next step only gets the positive pattern dictionary.
             FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> item2 = 
-                new sqlServerInterop.FilterFilesStep(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp_lblStatusBar, searchInFileContent, openTags, isGen, isNotUrl, isNotGen, extName, negExts, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, originalCtsFromFolder, dtTagsOfCts, dtAllSytadorIHaveAccessToWithInitData, dtTabbleIsChildOfTag, ctOfIdCtChePassaFiltri, tabbleOfIdTag, tabbleWithInitDataOfTabble, commentsOfIdCt, CurrentUser, dicFilesCheMatchanoIlPattern_lower, allCtsInDbEvenIfTheyDontPassFilters, idCtChePassaFiltri);
+                new sqlServerInterop.FilterFilesStep(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp_lblStatusBar, searchInFileContent, openTags, isGen, isNotUrl, isNotGen, extName, negExts, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, originalCtsFromFolder, dtTagsOfCts, dtAllTabblesIHaveAccessToWithInitData, dtTabbleIsChildOfTag, ctOfIdCtChePassaFiltri, tabbleOfIdTag, tabbleWithInitDataOfTabble, commentsOfIdCt, CurrentUser, dicFilesCheMatchanoIlPattern_lower, allCtsInDbEvenIfTheyDontPassFilters, idCtChePassaFiltri);
             // Runs Dispatch and then FilterFilesStep in order; FilterFilesStep gets the id set,
             // the full set of cts and the dictionaries produced by the filter loop.
             return AsyncPrimitives.MakeAsync<suggestedTabblesAndCts1>(new sqlServerInterop.SequenceAsync(item, item2));
@@ -246,7 +246,7 @@ public static partial class sqlServerInterop
 
         public DataTable dtTagsOfCts;
 
-        public DataTable dtAllSytadorIHaveAccessToWithInitData;
+        public DataTable dtAllTabblesIHaveAccessToWithInitData;
 
         public DataTable dtTabbleIsChildOfTag;
 
@@ -277,7 +277,7 @@ public static partial class sqlServerInterop
         public Dictionary<string, HashSet<string>> dicFilesCheMatchanoIlPatternNeg_lower;
 
         [DebuggerNonUserCode]
-        internal FilterFilesAsync(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, TextBlock fp_lblStatusBar, bool searchInFileContent, IEnumerable<phTabble> openTags, bool isGen, bool isNotUrl, bool isNotGen, FSharpOption<string> extName, FSharpList<string> negExts, bool isUrlIsOpen, bool isTaggedIsOpen, bool isAFolderIsOpen, bool isNotAFolderIsOpen, bool isNotTaggedIsOpen2, FSharpList<string> patterns, FSharpList<string> patternsNeg, FSharpList<ctInDbFormat> originalCtsFromFolder, DataTable dtCts, DataTable dtTagsOfCts, DataTable dtAllSytadorIHaveAccessToWithInitData, DataTable dtTabbleIsChildOfTag, Dictionary<int, ctInDbFormat> ctOfIdCtChePassaFiltri, Dictionary<int, phTabble> tabbleOfIdTag, Dictionary<phTabble, logicalTabbleWithInitData> tabbleWithInitDataOfTabble, Dictionary<int, FSharpList<ctPassesPatternServerSide>> dicCtPassesPatternServerSide, Dictionary<int, FSharpList<ctPassesPatternServerSideNeg>> dicCtPassesPatternServerSideNeg, Dictionary<int, FSharpList<ctPassesOtherFilterServerSide>> dicCtPassesOtherFilterServerSide, Dictionary<int, FSharpList<ctComment>> commentsOfIdCt, userData currentUser, Dictionary<string, HashSet<string>> dicFilesCheMatchanoIlPattern_lower, Dictionary<string, HashSet<string>> dicFilesCheMatchanoIlPatternNeg_lower)
+        internal FilterFilesAsync(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, TextBlock fp_lblStatusBar, bool searchInFileContent, IEnumerable<phTabble> openTags, bool isGen, bool isNotUrl, bool isNotGen, FSharpOption<string> extName, FSharpList<string> negExts, bool isUrlIsOpen, bool isTaggedIsOpen, bool isAFolderIsOpen, bool isNotAFolderIsOpen, bool isNotTaggedIsOpen2, FSharpList<string> patterns, FSharpList<string> patternsNeg, FSharpList<ctInDbFormat> originalCtsFromFolder, DataTable dtCts, DataTable dtTagsOfCts, DataTable dtAllTabblesIHaveAccessToWithInitData, DataTable dtTabbleIsChildOfTag, Dictionary<int, ctInDbFormat> ctOfIdCtChePassaFiltri, Dictionary<int, phTabble> tabbleOfIdTag, Dictionary<phTabble, logicalTabbleWithInitData> tabbleWithInitDataOfTabble, Dictionary<int, FSharpList<ctPassesPatternServerSide>> dicCtPassesPatternServerSide, Dictionary<int, FSharpList<ctPassesPatternServerSideNeg>> dicCtPassesPatternServerSideNeg, Dictionary<int, FSharpList<ctPassesOtherFilterServerSide>> dicCtPassesOtherFilterServerSide, Dictionary<int, FSharpList<ctComment>> commentsOfIdCt, userData currentUser, Dictionary<string, HashSet<string>> dicFilesCheMatchanoIlPattern_lower, Dictionary<string, HashSet<string>> dicFilesCheMatchanoIlPatternNeg_lower)
         {
             this.terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp = terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp;
             this.fp_lblStatusBar = fp_lblStatusBar;
@@ -298,7 +298,7 @@ public static partial class sqlServerInterop
             this.originalCtsFromFolder = originalCtsFromFolder;
             this.dtCts = dtCts;
             this.dtTagsOfCts = dtTagsOfCts;
-            this.dtAllSytadorIHaveAccessToWithInitData = dtAllSytadorIHaveAccessToWithInitData;
+            this.dtAllTabblesIHaveAccessToWithInitData = dtAllTabblesIHaveAccessToWithInitData;
             this.dtTabbleIsChildOfTag = dtTabbleIsChildOfTag;
             this.ctOfIdCtChePassaFiltri = ctOfIdCtChePassaFiltri;
             this.tabbleOfIdTag = tabbleOfIdTag;
@@ -328,7 +328,7 @@ public static partial class sqlServerInterop
             // Wrapped in Delay so TimedFilterCompletion is not invoked, and the elapsed time not
             // measured, until the row loop has completed; building it eagerly here would log a
             // near-zero time and snapshot ctOfIdCtChePassaFiltri before any row was processed.
-            FSharpAsync<suggestedTabblesAndCts1> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<suggestedTabblesAndCts1>(new sqlServerInterop.TimedFilterCompletion(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp_lblStatusBar, searchInFileContent, openTags, isGen, isNotUrl, isNotGen, extName, negExts, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, originalCtsFromFolder, dtTagsOfCts, dtAllSytadorIHaveAccessToWithInitData, dtTabbleIsChildOfTag, ctOfIdCtChePassaFiltri, tabbleOfIdTag, tabbleWithInitDataOfTabble, commentsOfIdCt, CurrentUser, dicFilesCheMatchanoIlPattern_lower, hashSet, t));
+            FSharpAsync<suggestedTabblesAndCts1> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<suggestedTabblesAndCts1>(new sqlServerInterop.TimedFilterCompletion(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp_lblStatusBar, searchInFileContent, openTags, isGen, isNotUrl, isNotGen, extName, negExts, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, originalCtsFromFolder, dtTagsOfCts, dtAllTabblesIHaveAccessToWithInitData, dtTabbleIsChildOfTag, ctOfIdCtChePassaFiltri, tabbleOfIdTag, tabbleWithInitDataOfTabble, commentsOfIdCt, CurrentUser, dicFilesCheMatchanoIlPattern_lower, hashSet, t));
             FSharpFunc<Unit, FSharpAsync<suggestedTabblesAndCts1>> item = new sqlServerInterop.ConstantAsyncStep(computation2);
             // Binds the row loop to the completion step so they run in strict sequence: the loop's
             // unit result is discarded and the delayed completion produces the final
@@ -385,7 +385,7 @@ public static partial class sqlServerInterop
         public FSharpList<ctInDbFormat> originalCtsFromFolder;
         public DataTable dtCts;
         public DataTable dtTagsOfCts;
-        public DataTable dtAllSytadorIHaveAccessToWithInitData;
+        public DataTable dtAllTabblesIHaveAccessToWithInitData;
         public DataTable dtTabbleIsChildOfTag;
         public Dictionary<int, ctInDbFormat> ctOfIdCtChePassaFiltri;
         public Dictionary<int, phTabble> tabbleOfIdTag;

@@ -11,7 +11,7 @@ public static partial class sqlServerInterop
     public sealed partial class phTabbleAndWhoAssignedIt : IEquatable<phTabbleAndWhoAssignedIt>, IStructuralEquatable, IComparable<phTabbleAndWhoAssignedIt>, IComparable, IStructuralComparable
     {
         /// <summary>
-        /// Orders by admy, then AssignedUser, then adna, all through comp. obj must be this type or
+        /// Orders by tabble, then AssignedUser, then taggedAt, all through comp. obj must be this type or
         /// null, or the cast throws InvalidCastException. A null obj sorts before this instance.
         /// </summary>
         public int CompareTo(object obj, IComparer comp)
@@ -21,7 +21,7 @@ public static partial class sqlServerInterop
             {
                 if ((phTabbleAndWhoAssignedIt)obj != null)
                 {
-                    var num = admy.CompareTo(tmp.admy, comp);
+                    var num = tabble.CompareTo(tmp.tabble, comp);
                     if (num < 0)
                     {
                         return num;
@@ -39,7 +39,7 @@ public static partial class sqlServerInterop
                     {
                         return num;
                     }
-                    return HashCompare.GenericComparisonWithComparerIntrinsic(comp, adna, tmp.adna);
+                    return HashCompare.GenericComparisonWithComparerIntrinsic(comp, taggedAt, tmp.taggedAt);
                 }
                 return 1;
             }
@@ -61,11 +61,11 @@ public static partial class sqlServerInterop
                 return 0;
             }
             var num = 0;
-            // With num at 0 the shift term is 0, so the first step is -1640531527 plus the adna
+            // With num at 0 the shift term is 0, so the first step is -1640531527 plus the taggedAt
             // hash. Later steps overflow and wrap, which needs unchecked arithmetic.
-            num = -1640531527 + (HashCompare.GenericHashWithComparerIntrinsic(comp, adna) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (HashCompare.GenericHashWithComparerIntrinsic(comp, taggedAt) + ((num << 6) + (num >> 2)));
             num = -1640531527 + (HashCompare.GenericHashWithComparerIntrinsic(comp, AssignedUser) + ((num << 6) + (num >> 2)));
-            return -1640531527 + (admy.GetHashCode(comp) + ((num << 6) + (num >> 2)));
+            return -1640531527 + (tabble.GetHashCode(comp) + ((num << 6) + (num >> 2)));
         }
 
         public sealed override int GetHashCode()
@@ -84,11 +84,11 @@ public static partial class sqlServerInterop
                 var phTabbleAndWhoAssignedIt = obj as phTabbleAndWhoAssignedIt;
                 if (phTabbleAndWhoAssignedIt != null)
                 {
-                    if (admy.Equals(phTabbleAndWhoAssignedIt.admy, comp))
+                    if (tabble.Equals(phTabbleAndWhoAssignedIt.tabble, comp))
                     {
                         if (HashCompare.GenericEqualityWithComparerIntrinsic(comp, AssignedUser, phTabbleAndWhoAssignedIt.AssignedUser))
                         {
-                            return HashCompare.GenericEqualityWithComparerIntrinsic(comp, adna, phTabbleAndWhoAssignedIt.adna);
+                            return HashCompare.GenericEqualityWithComparerIntrinsic(comp, taggedAt, phTabbleAndWhoAssignedIt.taggedAt);
                         }
                         return false;
                     }
@@ -105,11 +105,11 @@ public static partial class sqlServerInterop
             {
                 if (obj != null)
                 {
-                    if (admy.Equals(obj.admy))
+                    if (tabble.Equals(obj.tabble))
                     {
                         if (HashCompare.GenericEqualityERIntrinsic(AssignedUser, obj.AssignedUser))
                         {
-                            return HashCompare.GenericEqualityERIntrinsic(adna, obj.adna);
+                            return HashCompare.GenericEqualityERIntrinsic(taggedAt, obj.taggedAt);
                         }
                         return false;
                     }

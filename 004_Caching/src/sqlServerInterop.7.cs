@@ -492,7 +492,7 @@ public static partial class sqlServerInterop
         /// </summary>
         internal static int Invoke(sqlServerInterop.ctPassesPatternServerSide x)
         {
-            return x.idCt;
+            return x.IdCtNum;
         }
     }
 

@@ -256,11 +256,11 @@ public static partial class sqlServerInterop
         {
             // string.Equals is ordinal and case-sensitive, so the pattern must be spelled exactly
             // as it appears in the server result.
-            if (string.Equals(ris.adnf, TargetName))
+            if (string.Equals(ris.PatternText, TargetName))
             {
                 // An entry counts only if its name matches and its own flag is set. A matching
                 // name with a false flag does not pass.
-                return ris.adng;
+                return ris.PassesFlag;
             }
             return false;
         }
@@ -324,7 +324,7 @@ public static partial class sqlServerInterop
         internal static bool Invoke(ctPassesOtherFilterServerSide ris)
         {
             // This projection is used as a predicate over server-side other-filter results.
-            return ris.adnm;
+            return ris.passes;
         }
     }
 
@@ -338,7 +338,7 @@ public static partial class sqlServerInterop
         internal static bool Invoke(ctPassesPatternServerSideNeg ris)
         {
             // This projection is used as a predicate over server-side negative-pattern results.
-            return ris.adnj;
+            return ris.NegPassesFlag;
         }
     }
 

@@ -271,9 +271,9 @@ public static partial class sqlServerInterop
         // isAFolderIdOwner, isTaggedIdOwner, isUrlIdOwner, idLocal. Exactly one group is filled,
         // and idLocal is always last, so the row can be read back by checking which owner column
         // is non-null.
-        if (ak is Tabbles_decl.phTabble.TabblePhaseWindow)
+        if (ak is Tabbles_decl.phTabble.PhysicalWhereCase)
         {
-            Tabbles_decl.phTabble.TabblePhaseWindow a = (Tabbles_decl.phTabble.TabblePhaseWindow)ak;
+            Tabbles_decl.phTabble.PhysicalWhereCase a = (Tabbles_decl.phTabble.PhysicalWhereCase)ak;
             if (a.Item.Tag == 1)
             {
                 Tabbles_decl.physicalTabbleWhere.PtwExtensionIs b = (Tabbles_decl.physicalTabbleWhere.PtwExtensionIs)(object)a.Item;
@@ -294,7 +294,7 @@ public static partial class sqlServerInterop
         }
         else
         {
-            Tabbles_decl.phTabble.PtsTabble a = (Tabbles_decl.phTabble.PtsTabble)ak;
+            Tabbles_decl.phTabble.PhysicalSetCase a = (Tabbles_decl.phTabble.PhysicalSetCase)ak;
             switch (a.Item.Tag)
             {
                 case 0:
@@ -330,9 +330,9 @@ public static partial class sqlServerInterop
     // this is the copy of objArrOfAk to take care of the fact that server tabble has 7 columns, as opposed to 10 of logical tabble
     public static object[] objArrOfServerTabble(int idLocal, Tabbles_decl.phTabble ak)
     {
-        if (ak is Tabbles_decl.phTabble.TabblePhaseWindow)
+        if (ak is Tabbles_decl.phTabble.PhysicalWhereCase)
         {
-            Tabbles_decl.phTabble.TabblePhaseWindow a = (Tabbles_decl.phTabble.TabblePhaseWindow)ak;
+            Tabbles_decl.phTabble.PhysicalWhereCase a = (Tabbles_decl.phTabble.PhysicalWhereCase)ak;
             switch (a.Item.Tag)
             {
                 case 3:
@@ -372,7 +372,7 @@ public static partial class sqlServerInterop
         }
         else
         {
-            Tabbles_decl.phTabble.PtsTabble a = (Tabbles_decl.phTabble.PtsTabble)ak;
+            Tabbles_decl.phTabble.PhysicalSetCase a = (Tabbles_decl.phTabble.PhysicalSetCase)ak;
             switch (a.Item.Tag)
             {
                 case 0:

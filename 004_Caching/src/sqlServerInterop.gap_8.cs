@@ -371,6 +371,14 @@ public static partial class sqlServerInterop
             get { return this is ParScalarBinary; }
         }
 
+        public static class Tags
+        {
+            public const int ParScalar = 0;
+            public const int ParScalarOut = 1;
+            public const int ParTable = 2;
+            public const int ParScalarBinary = 3;
+        }
+
         public override string ToString()
         {
             return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<param, string>>(new PrintfFormat<FSharpFunc<param, string>, Unit, string, string, param>("%+A")).Invoke(this);
@@ -820,6 +828,89 @@ public static partial class sqlServerInterop
         public override AsyncReturn Invoke(AsyncActivation<storedProcResult> ctxt)
         {
             return AsyncPrimitives.Bind<storedProcResult, int>(ctxt, computation, binder);
+        }
+    }
+    /// <summary>
+    /// The fields of the record; its constructor, comparison and equality stand in
+    /// sqlServerInteropForSupervisor.cs.
+    /// </summary>
+    public sealed partial class userInfoForSupervisor
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal int userId;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal string adlo;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal bool adlp;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal bool canCreateTags;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal bool adlr;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal bool adls;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal bool adlt;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal bool adlu;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal bool canRenameTags;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal FSharpOption<string> activationKey;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal bool canMoveSharedTags;
+    }
+
+    /// <summary>
+    /// The fields and constructor of the record of who tagged an item with a tag, and when; its
+    /// comparison and equality stand in sqlServerInterop.4.cs.
+    /// </summary>
+    [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
+    public sealed partial class whoTagged
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal FSharpOption<string> UserNameEmail;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal FSharpOption<DateTime> WhenTagged;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal int TagId;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal int adky;
+
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
+        public FSharpOption<string> wtUserNameEmailWhoTagged
+        {
+            [DebuggerNonUserCode]
+            get { return UserNameEmail; }
+        }
+
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
+        public FSharpOption<DateTime> wtWhenTagged
+        {
+            [DebuggerNonUserCode]
+            get { return WhenTagged; }
+        }
+
+        [CompilationMapping(SourceConstructFlags.Field, 2)]
+        public int wtIdTag
+        {
+            [DebuggerNonUserCode]
+            get { return TagId; }
+        }
+
+        [CompilationMapping(SourceConstructFlags.Field, 3)]
+        public int wtIdCt
+        {
+            [DebuggerNonUserCode]
+            get { return adky; }
+        }
+
+        public whoTagged(FSharpOption<string> wtUserNameEmailWhoTagged, FSharpOption<DateTime> wtWhenTagged, int wtIdTag, int wtIdCt)
+        {
+            UserNameEmail = wtUserNameEmailWhoTagged;
+            WhenTagged = wtWhenTagged;
+            TagId = wtIdTag;
+            adky = wtIdCt;
         }
     }
 }

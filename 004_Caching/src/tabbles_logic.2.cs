@@ -67,7 +67,6 @@ public static partial class Tabbles_logic {
         }
         
         [EditorBrowsable(EditorBrowsableState.Never)]
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [CompilerGenerated]
         internal object __DebugDisplay() {
             // The debugger display text is built with F# structured formatting of the whole value.
@@ -441,7 +440,6 @@ public static partial class Tabbles_logic {
         }
         
         [EditorBrowsable(EditorBrowsableState.Never)]
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         [CompilerGenerated]
         internal object __DebugDisplay() {
             return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ActiveTabState, string>>(new PrintfFormat<FSharpFunc<ActiveTabState, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
@@ -449,6 +447,50 @@ public static partial class Tabbles_logic {
         
         public override string ToString() {
             return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ActiveTabState, string>>(new PrintfFormat<FSharpFunc<ActiveTabState, string>, Unit, string, string, ActiveTabState>("%+A")).Invoke(this);
+        }
+
+        public int GetHashCode(IEqualityComparer comp) {
+            return StructuralUnion.GetHashCode(this, comp);
+        }
+
+        public sealed override int GetHashCode() {
+            return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+        }
+
+        public bool Equals(object obj, IEqualityComparer comp) {
+            return StructuralUnion.Equals(this, obj as ActiveTabState, comp);
+        }
+
+        public bool Equals(ActiveTabState obj) {
+            return StructuralUnion.Equals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
+        }
+
+        public sealed override bool Equals(object obj) {
+            return this.Equals(obj as ActiveTabState);
+        }
+
+        [Serializable]
+        internal class _At_none : ActiveTabState {
+        }
+
+        /// <summary>
+        /// The open tabbles of the active tab, with the state of its picture preview.
+        /// </summary>
+        [Serializable]
+        public class At_some : ActiveTabState {
+            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+            internal readonly Tuple<FSharpList<active_tabble>, zoom_pic_visible> item;
+
+            internal At_some(Tuple<FSharpList<active_tabble>, zoom_pic_visible> item) {
+                this.item = item;
+            }
+
+            [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
+            public Tuple<FSharpList<active_tabble>, zoom_pic_visible> Item {
+                get {
+                    return this.item;
+                }
+            }
         }
     }
 }

@@ -318,10 +318,10 @@ public static partial class mainSplit2
       if (this.ists_non_neg.TailOrNull != null && this.ists_non_neg.TailOrNull.TailOrNull == null)
       {
         Misc.AkaEntry item = this.ists_non_neg.HeadOrDefault;
-        phTabble aeda = item.aeda;
-        if (aeda is phTabble.TabblePhaseWindow)
+        phTabble aeda = item.Tabble;
+        if (aeda is phTabble.PhysicalWhereCase)
         {
-          phTabble.TabblePhaseWindow ptw = (phTabble.TabblePhaseWindow) aeda;
+          phTabble.PhysicalWhereCase ptw = (phTabble.PhysicalWhereCase) aeda;
           physicalTabbleWhere.PtwExtensionIs ptwExtensionIs = ptw.Item as physicalTabbleWhere.PtwExtensionIs;
           if (ptwExtensionIs != null && ptwExtensionIs.Item is logicalFileType.LftFile)
           {
@@ -341,7 +341,7 @@ public static partial class mainSplit2
         {
           // Every aeda that is not a TabblePhaseWindow is cast to PtsTabble, so any further
           // phTabble case would throw InvalidCastException here.
-          phTabble.PtsTabble pts = (phTabble.PtsTabble) aeda;
+          phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase) aeda;
           physicalTabbleSet.PtsTag ptsTag = pts.Item as physicalTabbleSet.PtsTag;
           if (ptsTag != null)
           {

@@ -227,7 +227,7 @@ public static partial class usersDialog
                 // Dispatch runs before the loader, which touches WPF controls; this order assumes
                 // Dispatch switches to the UI context.
                 FSharpAsync<Unit> computation =
-                    Dispatch();
+                    Tabbles_decl.disp();
 
                 FSharpFunc<Unit, FSharpAsync<Unit>> binder =
                     new UserDialogLoader(

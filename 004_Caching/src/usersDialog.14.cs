@@ -7,6 +7,13 @@ using Microsoft.FSharp.Core;
 public static partial class usersDialog {
     internal sealed partial class StartAsyncStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
         internal static readonly StartAsyncStep Instance = new StartAsyncStep();
+
+        /// <summary>
+        /// Completes at once with unit.
+        /// </summary>
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+            return AsyncActivation<Unit>.Success(ctxt, null);
+        }
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ using TaggerLibCSharp;
 
 public static partial class usersDialog
 {
-    internal sealed partial class UserDataResultHandler<TComputeOrdered, TSizeQuickOpen, TInitCombo, TRebuildList, TKeyDownQuick, TContextMenu, TCreateOnTheFly>
+    internal sealed partial class UserDataResultHandler<c, d, e, f, g, h, i>
         : FSharpFunc<dbFunctionsWithTransactions.resultSetUserDataInBatch, FSharpAsync<Unit>>
     {
         public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.resultSetUserDataInBatch res)
@@ -41,7 +41,7 @@ public static partial class usersDialog
             // Delay defers building the deactivation workflow until updateOwnAccount has finished.
             // The whole res is passed in, so deactivation also runs when the save did not succeed.
             FSharpAsync<Unit> deactivate = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(
-                new DeactivateLicenseOnServer<TComputeOrdered, TSizeQuickOpen, TInitCombo, TRebuildList, TKeyDownQuick, TContextMenu, TCreateOnTheFly>(
+                new DeactivateLicenseOnServer<c, d, e, f, g, h, i>(
                     computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList,
                     onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, w2, newUserNameEmail, res));
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AsyncBinderWrapper(deactivate);
@@ -421,20 +421,20 @@ public static partial class usersDialog
     }
 
     [Serializable]
-    internal sealed partial class UserDialogState<TQuickFillTree, TRecentTabbles, TComputeOrdered, TSizeQuickOpen, TInitCombo, TRebuildList, TKeyDownQuick, TContextMenu, TCreateOnTheFly, TTabbles>
+    internal sealed partial class UserDialogState<a, b, c, d, e, f, g, h, i, j>
         : FSharpFunc<Unit, FSharpAsync<Unit>>
-        where TTabbles : IEnumerable<Tabbles_decl.phTabble>
+        where j : IEnumerable<Tabbles_decl.phTabble>
     {
-        public TQuickFillTree quickFillTreeBg;
-        public TRecentTabbles riempi_lista_tabble_recenti_per_dialog_bg;
-        public FSharpFunc<TQuickFillTree, FSharpFunc<TRecentTabbles, FSharpFunc<Misc.uiChooseTabblesGeneralPurposeWindowType, FSharpFunc<TComputeOrdered, FSharpFunc<TSizeQuickOpen, FSharpFunc<wndUsers, FSharpFunc<TInitCombo, FSharpFunc<TRebuildList, FSharpFunc<TKeyDownQuick, FSharpFunc<TContextMenu, FSharpFunc<TCreateOnTheFly, FSharpFunc<Tabbles_decl.userData, FSharpAsync<FSharpOption<TTabbles>>>>>>>>>>>>>> uiChooseTabblesGeneralPurpose;
-        public TComputeOrdered computeOrderedTabblesForQuickFlat;
-        public TSizeQuickOpen size_quick_open;
-        public TInitCombo initComboArrangeQuick;
-        public TRebuildList onTextChangedInQuickDialog_RebuildList;
-        public TKeyDownQuick onTextBoxKeyDownQuick;
-        public TContextMenu openTabbleContextMenu2;
-        public TCreateOnTheFly ui_create_tabble_on_the_fly;
+        public a quickFillTreeBg;
+        public b riempi_lista_tabble_recenti_per_dialog_bg;
+        public FSharpFunc<a, FSharpFunc<b, FSharpFunc<Misc.uiChooseTabblesGeneralPurposeWindowType, FSharpFunc<c, FSharpFunc<d, FSharpFunc<wndUsers, FSharpFunc<e, FSharpFunc<f, FSharpFunc<g, FSharpFunc<h, FSharpFunc<i, FSharpFunc<Tabbles_decl.userData, FSharpAsync<FSharpOption<j>>>>>>>>>>>>>> uiChooseTabblesGeneralPurpose;
+        public c computeOrderedTabblesForQuickFlat;
+        public d size_quick_open;
+        public e initComboArrangeQuick;
+        public f onTextChangedInQuickDialog_RebuildList;
+        public g onTextBoxKeyDownQuick;
+        public h openTabbleContextMenu2;
+        public i ui_create_tabble_on_the_fly;
         public Window owner;
         /// <summary>
         /// Invoked with unit. Nothing is passed back through it.

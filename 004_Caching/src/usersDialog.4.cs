@@ -11,6 +11,8 @@ public static partial class usersDialog
 {
     internal sealed partial class CheckListItemImportState : FSharpFunc<Unit, FSharpAsync<FSharpOption<importUserResult>>>
     {
+        public bool usaEmail;
+        public object checkListItem;
         /// <summary>
         /// This captures one list item and the email flag; each checked item needs its own
         /// instance.

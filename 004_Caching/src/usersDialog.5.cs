@@ -15,6 +15,17 @@ public static partial class usersDialog
     internal sealed partial class LoadUsersStep<TTabbles, TSizeQuickOpen, TInitCombo, TRebuildList, TKeyDownQuick, TContextMenu, TCreateOnTheFly>
         : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
+        public TTabbles computeOrderedTabblesForQuickFlat;
+        public TKeyDownQuick onTextBoxKeyDownQuick;
+        public string username;
+        public TSizeQuickOpen size_quick_open;
+        public TRebuildList onTextChangedInQuickDialog_RebuildList;
+        public TInitCombo initComboArrangeQuick;
+        public string domainName;
+        public wndUsers ownerWindow;
+        public TCreateOnTheFly ui_create_tabble_on_the_fly;
+        public string pwd;
+        public TContextMenu openTabbleContextMenu2;
         /// <summary>
         /// Only stores its arguments; the user loading runs later, when DefaultAsyncBuilder.Delay
         /// invokes this step.

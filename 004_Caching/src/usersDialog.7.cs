@@ -14,9 +14,9 @@ using static Misc;
 using static Tabbles_decl;
 
 public static partial class usersDialog {
-    internal sealed partial class BindOptionAsync<TTabbles> : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> where TTabbles : IEnumerable<phTabble> {
+    internal sealed partial class BindOptionAsync<j> : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> where j : IEnumerable<phTabble> {
         [DebuggerNonUserCode]
-        internal BindOptionAsync(FSharpAsync<FSharpOption<TTabbles>> computation, FSharpFunc<FSharpOption<TTabbles>, FSharpAsync<Unit>> binder) {
+        internal BindOptionAsync(FSharpAsync<FSharpOption<j>> computation, FSharpFunc<FSharpOption<j>, FSharpAsync<Unit>> binder) {
             this.computation = computation;
             this.binder = binder;
         }
@@ -342,10 +342,10 @@ public static partial class usersDialog {
         }
 
         public override FSharpAsync<Tuple<int, int>> Invoke(Unit unitVar) {
-            // The Background() step is bound first and the add-user call second. The database work
+            // The Tabbles_decl.bg() step is bound first and the add-user call second. The database work
             // therefore starts only after that step completes, never on the thread that began the
             // computation.
-            FSharpAsync<Unit> computation = Background();
+            FSharpAsync<Unit> computation = Tabbles_decl.bg();
             var binder = new AddSupervisedUserAsync2(pwd, nameEmail, database);
             return AsyncPrimitives.MakeAsync(new BindTupleAsync(computation, binder));
         }

@@ -204,7 +204,7 @@ public static partial class wndInvisible
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpAsync<Unit> computation = Dispatch();
+            FSharpAsync<Unit> computation = disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new LogQueryRemoveFailure(driveLetter);
             return AsyncPrimitives.MakeAsync(new BindUnitAsyncStep(computation, binder));
         }
@@ -378,14 +378,14 @@ public static partial class wndInvisible
     [Serializable]
     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     [CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed partial class QuickOpenState<a, b, c>
+    internal sealed partial class QuickOpenState<TOption, TParent, TContinuation>
     {
         /// <summary>
         /// This holds the captured state for quick-open: the refresh, save and per-drive removal
         /// functions, the quick-open UI function, the value passed on to continue after quick-open,
         /// and the user.
         /// </summary>
-        public FSharpFunc<aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni, FSharpFunc<FSharpList<Tuple<phTabble, FSharpOption<a>, bringIntoView>>, FSharpFunc<userData, FSharpAsync<Unit>>>> onAksModifiedInDbUpdateDesktopAndFps;
+        public FSharpFunc<aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni, FSharpFunc<FSharpList<Tuple<phTabble, FSharpOption<TOption>, bringIntoView>>, FSharpFunc<userData, FSharpAsync<Unit>>>> onAksModifiedInDbUpdateDesktopAndFps;
 
         public FSharpFunc<FSharpOption<userData>, FSharpAsync<bool>> saveDbBlocking;
 
@@ -395,9 +395,9 @@ public static partial class wndInvisible
         /// The curried arguments are an optional owner, an optional window, an optional file panel,
         /// the continuation value, the drop-down menu setting, and the user.
         /// </summary>
-        public FSharpFunc<FSharpOption<b>, FSharpFunc<FSharpOption<System.Windows.Window>, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<c, FSharpFunc<QuickOpenDisableDropDownMenu, FSharpFunc<userData, FSharpAsync<Unit>>>>>>> uiQuickOpenTabbles;
+        public FSharpFunc<FSharpOption<TParent>, FSharpFunc<FSharpOption<System.Windows.Window>, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<TContinuation, FSharpFunc<QuickOpenDisableDropDownMenu, FSharpFunc<userData, FSharpAsync<Unit>>>>>>> uiQuickOpenTabbles;
 
-        public c continueAfterQuickOpen;
+        public TContinuation continueAfterQuickOpen;
 
         public userData uid;
     }

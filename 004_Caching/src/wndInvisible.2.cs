@@ -385,7 +385,7 @@ public static partial class wndInvisible
     {
       // Drive probing and registration in DriveConnectAsync start only after Background()
       // completes.
-      FSharpAsync<Unit> computation = Background();
+      FSharpAsync<Unit> computation = bg();
       FSharpFunc<Unit, FSharpAsync<bool>> binder = new DriveConnectAsync(driveLetter, path, ud, maybeDriveHandle);
       return AsyncPrimitives.MakeAsync(new DelayBindAsync(computation, binder));
     }

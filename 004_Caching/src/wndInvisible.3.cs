@@ -86,7 +86,7 @@ public static partial class wndInvisible
                 // false is passed as the fourth argument of the slow build. The result is then fed
                 // to ElementBuildFinisher before being returned.
                 FSharpAsync<FSharpOption<Tuple<Tabbles_decl.phTabble, FSharpOption<b>, Misc.bringIntoView>>> computation = wndInvisible.build_element_for_new_drive_if_needed_and_show_popup_SLOW<a, b>(driveFile, this.driveJustAdded, this.driveLetter, false, this.UserData);
-                FSharpFunc<FSharpOption<Tuple<Tabbles_decl.phTabble, FSharpOption<b>, Misc.bringIntoView>>, FSharpAsync<FSharpOption<Tuple<Tabbles_decl.phTabble, FSharpOption<b>, Misc.bringIntoView>>>> binder = wndInvisible.ElementBuildFinisher<b>.Instance;
+                FSharpFunc<FSharpOption<Tuple<Tabbles_decl.phTabble, FSharpOption<b>, Misc.bringIntoView>>, FSharpAsync<FSharpOption<Tuple<Tabbles_decl.phTabble, FSharpOption<b>, Misc.bringIntoView>>>> binder = wndInvisible.ElementBuildFinisher<b>.OptionAsyncInstance;
                 result = AsyncPrimitives.MakeAsync<FSharpOption<Tuple<Tabbles_decl.phTabble, FSharpOption<b>, Misc.bringIntoView>>>(new wndInvisible.AsyncBindContinuation<b>(computation, binder));
             }
             return result;

@@ -4,8 +4,7 @@ using System;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 
 public static partial class wndInvisible {
-  [Serializable]
-  internal sealed class CurriedHandlerFactory : FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>, 
+  internal sealed partial class CurriedHandlerFactory : FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>, 
                       FSharpFunc<FSharpOption<string>, FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>> {
     /// <summary>
     /// Turns the ref to an optional curried handler into the handler itself via

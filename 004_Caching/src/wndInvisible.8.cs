@@ -198,7 +198,7 @@ public static partial class wndInvisible
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // The shown code always passes null as the second argument.
-            aavr(wndSearch, null);
+            showOrHideAdvancedSearchOptions(wndSearch, null);
             setFocus(wndSearch.txtSearch);
             // Zero is an already completed unit workflow. Returning it ends this step without
             // further waiting.
@@ -308,7 +308,7 @@ public static partial class wndInvisible
         {
             // Activate and setFocus touch a WPF window, which only its owning thread may do, so
             // Dispatch() is bound before ActivateSearchWindow runs.
-            FSharpAsync<Unit> toUiThread = Dispatch();
+            FSharpAsync<Unit> toUiThread = disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ActivateSearchWindow(wndSearch);
             return AsyncPrimitives.MakeAsync<Unit>(new ActivateSearchBind(toUiThread, binder));
         }
@@ -380,7 +380,7 @@ public static partial class wndInvisible
             // The steps run in a fixed order: Background(), then the 3000 ms sleep, then
             // Dispatch(), then Activate and focus. The wait is bound after Background() rather
             // than on the calling thread.
-            FSharpAsync<Unit> toBackground = Background();
+            FSharpAsync<Unit> toBackground = bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new DelayedActivateAsync(wndSearch);
             return AsyncPrimitives.MakeAsync<Unit>(new DelayedActivateBind(toBackground, binder));
         }

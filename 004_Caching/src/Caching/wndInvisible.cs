@@ -50,7 +50,7 @@ namespace Caching
         /// this async calls the delayed function again rather than reusing a result.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly FSharpAsync<Unit> DelayedStartup = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(wndInvisible.lls.aawb);
+        internal static readonly FSharpAsync<Unit> DelayedStartup = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(wndInvisible.NetworkDrivesRefresh.Instance);
 
         /// <summary>
         /// Null here is None, meaning no handle has been cached yet.

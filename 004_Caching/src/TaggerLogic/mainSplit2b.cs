@@ -180,10 +180,10 @@ using static Misc;
                     else
                     {
                         // In the calculated branch the access check is not run here. It is handed
-                        // to CalculatedInsertWorkflow, which runs after a second Background()
+                        // to CalculatedInsertWorkflow, which runs after a second Tabbles_decl.bg()
                         // switch. Any ordering rule for the check in this branch therefore lives
                         // in that class.
-                        FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Background();
+                        FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.bg();
                         FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = new CalculatedInsertWorkflow<b>(funThatThrowsIfYouLostAccessToThisFp, FilePanel, DataPayload, annotateCtWithName, FileItem, ActivePanel);
                         item = AsyncPrimitives.MakeAsync(new CalculatedInsertBindStep(computation, binder));
                     }
@@ -255,7 +255,7 @@ using static Misc;
         }
 
         /// <summary>
-        /// Resolves the active panel from FilePanel, then switches with Background() and hands the
+        /// Resolves the active panel from FilePanel, then switches with Tabbles_decl.bg() and hands the
         /// panel to InsertFileWorkflow.
         /// </summary>
         [Serializable]
@@ -292,11 +292,11 @@ using static Misc;
 
             public override FSharpAsync<i_file_item> Invoke(Microsoft.FSharp.Core.Unit _arg16)
             {
-                // The active panel is read here, before Background() is bound, so the lookup runs
-                // right after Dispatch() completes and on whatever context Dispatch() left. Moving
+                // The active panel is read here, before Tabbles_decl.bg() is bound, so the lookup runs
+                // right after Tabbles_decl.disp() completes and on whatever context Tabbles_decl.disp() left. Moving
                 // it into InsertFileWorkflow would run it after the switch to the background.
                 Panel activePanel = getActivePanel(FilePanel);
-                FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Background();
+                FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.bg();
                 FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<i_file_item>> binder = new InsertFileWorkflow<b>(funThatThrowsIfYouLostAccessToThisFp, ctToHighlight, ItemKey, FilePanel, InsertPosition, DataPayload, annotateCtWithName, FileItem, activePanel);
                 return AsyncPrimitives.MakeAsync(new BindStep(computation, binder));
             }
@@ -325,7 +325,7 @@ using static Misc;
         }
 
         /// <summary>
-        /// Entry step of the add-item workflow. It binds Dispatch() first so that every later step
+        /// Entry step of the add-item workflow. It binds Tabbles_decl.disp() first so that every later step
         /// runs after that switch.
         /// </summary>
         [Serializable]
@@ -362,11 +362,11 @@ using static Misc;
 
             public override FSharpAsync<i_file_item> Invoke(Microsoft.FSharp.Core.Unit _arg15)
             {
-                // Top of the chain: Dispatch(), then ActivePanelWorkflow (panel lookup,
-                // Background()), then InsertFileWorkflow (check, insert), then
+                // Top of the chain: Tabbles_decl.disp(), then ActivePanelWorkflow (panel lookup,
+                // Tabbles_decl.bg()), then InsertFileWorkflow (check, insert), then
                 // HighlightAndBringIntoView. Each step is started only after the previous one
                 // finishes.
-                FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Dispatch();
+                FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.disp();
                 FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<i_file_item>> binder = new ActivePanelWorkflow<b>(funThatThrowsIfYouLostAccessToThisFp, ctToHighlight, ItemKey, FilePanel, InsertPosition, DataPayload, annotateCtWithName, FileItem);
                 return AsyncPrimitives.MakeAsync(new DisposeBindStep(computation, binder));
             }

@@ -1,0 +1,972 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using TaggerLibCSharp;
+using static Tabbles_decl;
+
+/// <summary>
+/// Closures and values of mainSplit2b that no file held, written from their callers: the steps
+/// that put a file item in a panel, the drop of files on a folder item, the address bar of
+/// tabbles and the colours combo.
+/// </summary>
+public static partial class mainSplit2b
+{
+    // ---- generic steps of the workflows ----
+
+    /// <summary>
+    /// Runs the computation, then the binder, on the same activation.
+    /// </summary>
+    internal sealed class UnitBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+        internal UnitBind(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
+    }
+
+    internal sealed class CalculatedInsertBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+        internal CalculatedInsertBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
+    }
+
+    internal sealed class AsyncSequenceStep2 : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+        internal AsyncSequenceStep2(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
+    }
+
+    internal sealed class AsyncBindStep4 : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+        internal AsyncBindStep4(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
+    }
+
+    internal sealed class NewTabbleBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+        internal NewTabbleBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
+    }
+
+    internal sealed class FromPointBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+        internal FromPointBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
+    }
+
+    internal sealed class NoPointBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+        internal NoPointBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
+    }
+
+    /// <summary>
+    /// The step after an animation of the address bar: nothing more.
+    /// </summary>
+    internal sealed class NewTabbleUnitWrapper : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly NewTabbleUnitWrapper Instance = new NewTabbleUnitWrapper();
+
+        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+    }
+
+    internal sealed class FromPointUnitWrapper : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly FromPointUnitWrapper Instance = new FromPointUnitWrapper();
+
+        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+    }
+
+    internal sealed class NoPointUnitWrapper : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly NoPointUnitWrapper Instance = new NoPointUnitWrapper();
+
+        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+    }
+
+    /// <summary>
+    /// Ignores its unit argument and gives back the stored computation.
+    /// </summary>
+    internal sealed class ReturnComputationStep : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public FSharpAsync<Unit> computation2;
+
+        internal ReturnComputationStep(FSharpAsync<Unit> computation2)
+        {
+            this.computation2 = computation2;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit u) => computation2;
+    }
+
+    internal sealed class FileItemComputationThunk : FSharpFunc<Unit, FSharpAsync<i_file_item>>
+    {
+        public FSharpAsync<i_file_item> computation2;
+
+        internal FileItemComputationThunk(FSharpAsync<i_file_item> computation2)
+        {
+            this.computation2 = computation2;
+        }
+
+        public override FSharpAsync<i_file_item> Invoke(Unit u) => computation2;
+    }
+
+    /// <summary>
+    /// Completes with the file item.
+    /// </summary>
+    internal sealed class FileItemResultThunk : FSharpFunc<Unit, FSharpAsync<i_file_item>>
+    {
+        public i_file_item FileItem;
+
+        internal FileItemResultThunk(i_file_item ifi)
+        {
+            this.FileItem = ifi;
+        }
+
+        public override FSharpAsync<i_file_item> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(FileItem);
+    }
+
+    internal sealed class FileItemBindStep : FSharpFunc<AsyncActivation<i_file_item>, AsyncReturn>
+    {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<i_file_item>> binder;
+
+        internal FileItemBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<i_file_item>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<i_file_item> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
+    }
+
+    // ---- putting a file item in a panel ----
+
+    internal sealed partial class HighlightAndBringIntoView
+    {
+        public FSharpOption<Misc.ctToHighlight> ctToHighlight;
+        public ctInDbFormat ItemKey;
+        public i_file_item FileItem;
+
+        internal HighlightAndBringIntoView(FSharpOption<Misc.ctToHighlight> ctToHighlight, ctInDbFormat itemKey, i_file_item ifi)
+        {
+            this.ctToHighlight = ctToHighlight;
+            this.ItemKey = itemKey;
+            this.FileItem = ifi;
+        }
+    }
+
+    /// <summary>
+    /// Adds the item's element to the panel, on the thread of the panel.
+    /// </summary>
+    internal sealed class PanelAddChild : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public i_file_item FileItem;
+        public Panel Panel;
+
+        internal PanelAddChild(i_file_item ifi, Panel pan)
+        {
+            this.FileItem = ifi;
+            this.Panel = pan;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit u)
+        {
+            Panel.Children.Add(FileItem.ifi_fwel);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    /// <summary>
+    /// Inserts the item's element at the index (at the end when the panel holds fewer).
+    /// </summary>
+    internal sealed class PanelInsertWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public i_file_item FileItem;
+        public Panel Panel;
+        public int Index;
+
+        internal PanelInsertWorkflow(i_file_item ifi, Panel pan, int index)
+        {
+            this.FileItem = ifi;
+            this.Panel = pan;
+            this.Index = index;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit u)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(v =>
+            {
+                Panel.Children.Insert(Math.Min(Index, Panel.Children.Count), FileItem.ifi_fwel);
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }));
+        }
+    }
+
+    /// <summary>
+    /// Puts the item where its name sorts among the items already in the panel, after checking
+    /// (when asked) that the panel is still the user's.
+    /// </summary>
+    internal sealed class CalculatedInsertWorkflow<b> : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp;
+        public wnd_file_panel FilePanel;
+        public b DataPayload;
+        public FSharpFunc<ctInDbFormat, Tuple<ctInDbFormat, string>> annotateCtWithName;
+        public i_file_item FileItem;
+        public Panel ActivePanel;
+
+        internal CalculatedInsertWorkflow(FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp, wnd_file_panel fp, b dp, FSharpFunc<ctInDbFormat, Tuple<ctInDbFormat, string>> annotateCtWithName, i_file_item ifi, Panel pan)
+        {
+            this.funThatThrowsIfYouLostAccessToThisFp = funThatThrowsIfYouLostAccessToThisFp;
+            this.FilePanel = fp;
+            this.DataPayload = dp;
+            this.annotateCtWithName = annotateCtWithName;
+            this.FileItem = ifi;
+            this.ActivePanel = pan;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit u)
+        {
+            FSharpAsync<Unit> check = funThatThrowsIfYouLostAccessToThisFp != null ? funThatThrowsIfYouLostAccessToThisFp.Value.Invoke(null) : ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(check, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(v =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(w =>
+                {
+                    Tuple<ctInDbFormat, string> mine = annotateCtWithName.Invoke(FileItem.ifi_ct);
+                    int index = 0;
+                    foreach (UIElement child in ActivePanel.Children)
+                    {
+                        i_file_item other = child as i_file_item;
+                        if (other != null)
+                        {
+                            Tuple<ctInDbFormat, string> theirs = annotateCtWithName.Invoke(other.ifi_ct);
+                            if (Misc.ct_comparison_alphabetic(theirs.Item1, theirs.Item2, mine.Item1, mine.Item2) > 0)
+                            {
+                                break;
+                            }
+                        }
+                        index++;
+                    }
+                    ActivePanel.Children.Insert(index, FileItem.ifi_fwel);
+                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+                }))));
+        }
+    }
+
+    /// <summary>
+    /// Makes the element of the file item: one column with its name and where it is.
+    /// </summary>
+    internal sealed class PreviewLookupAsync : FSharpFunc<Unit, FSharpAsync<i_file_item>>
+    {
+        public ctInDbFormat TabbleCt;
+        public wnd_file_panel FilePanel;
+
+        internal PreviewLookupAsync(ctInDbFormat ct, wnd_file_panel fp)
+        {
+            this.TabbleCt = ct;
+            this.FilePanel = fp;
+        }
+
+        public override FSharpAsync<i_file_item> Invoke(Unit u)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<i_file_item>>.FromConverter(v =>
+            {
+                ucFileItemSingleColumn item = new ucFileItemSingleColumn(TabbleCt);
+                item.ifiLblFileName.Text = Misc.getNameOfLogicalTaggable(TabbleCt);
+                ctInDbFormat.CtFile file = TabbleCt as ctInDbFormat.CtFile;
+                if (file != null)
+                {
+                    item.ifiLblFilePath.Text = Path.GetDirectoryName(file.Item.fiPath) ?? file.Item.fiPath;
+                }
+                else if (TabbleCt is ctInDbFormat.CtUrl)
+                {
+                    item.ifiLblFilePath.Text = ((ctInDbFormat.CtUrl)TabbleCt).Item.luUrl;
+                }
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Return<i_file_item>(item);
+            }));
+        }
+    }
+
+    /// <summary>
+    /// Whether the file or folder of the item is on disk (web links and generic items are not).
+    /// </summary>
+    internal sealed class CtExistenceCheck : FSharpFunc<Unit, FSharpAsync<bool>>
+    {
+        public ctInDbFormat Ct;
+
+        internal CtExistenceCheck(ctInDbFormat ct)
+        {
+            this.Ct = ct;
+        }
+
+        public override FSharpAsync<bool> Invoke(Unit u)
+        {
+            ctInDbFormat.CtFile file = Ct as ctInDbFormat.CtFile;
+            if (file == null)
+            {
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(false);
+            }
+            return file.Item.fiIsDir ? DriveLogger.directoryExists(file.Item.fiPath) : DriveLogger.fileExists(file.Item.fiPath);
+        }
+    }
+
+    /// <summary>
+    /// The tabble of the file item, as the text beside it shows it.
+    /// </summary>
+    internal sealed class TextTabbleMapper : FSharpFunc<logicalTabbleWithInitDataAndWhoAssignedIt, ISelectableTabble>
+    {
+        public wnd_file_panel FilePanel;
+        public ctInDbFormat Ct;
+        public userData uid;
+
+        internal TextTabbleMapper(wnd_file_panel fp, ctInDbFormat ct0, userData uid)
+        {
+            this.FilePanel = fp;
+            this.Ct = ct0;
+            this.uid = uid;
+        }
+
+        public override ISelectableTabble Invoke(logicalTabbleWithInitDataAndWhoAssignedIt lt)
+        {
+            tabble_text_for_file_item but = new tabble_text_for_file_item(lt.ltiaLt, false, what_canvas_to_put_tabble_into.NewWctpti_file_panel(Ct),
+                Tabbles_decl.windowsColorOfColor(lt.ltiaDat.uiuTextColor), labParentsForMoving.LpNotAvailable, lt.ltiaDat);
+            but.lbl.Text = lt.ltiaDat.uiuName;
+            CreateTabbleImage(FilePanel, uid, lt.ltiaLt, lt.ltiaDat.uiuTextColor, but, null);
+            return but;
+        }
+    }
+
+    /// <summary>
+    /// The active tabble of the panel that a tabble control of its address bar shows.
+    /// </summary>
+    internal sealed class ActiveTabbleOfControlPicker : FSharpFunc<activeTabbleAndData, FSharpOption<activeTabbleAndData>>
+    {
+        public userData uid;
+        public TabbleControl Control;
+
+        internal ActiveTabbleOfControlPicker(userData uid, TabbleControl tc)
+        {
+            this.uid = uid;
+            this.Control = tc;
+        }
+
+        public override FSharpOption<activeTabbleAndData> Invoke(activeTabbleAndData at) =>
+            LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(at.atdAt.CurrentTab, Control.ak) ? FSharpOption<activeTabbleAndData>.Some(at) : null;
+    }
+
+    /// <summary>
+    /// A selected item is the same as the item the files are dropped on.
+    /// </summary>
+    internal sealed class ips : FSharpFunc<ctInDbFormat, bool>
+    {
+        public i_file_item ifi;
+
+        internal ips(i_file_item ifi)
+        {
+            this.ifi = ifi;
+        }
+
+        public override bool Invoke(ctInDbFormat ct) => LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(ct, ifi.ifi_ct);
+    }
+
+    /// <summary>
+    /// The path resolved to a file or folder of this machine.
+    /// </summary>
+    internal sealed class ipu : FSharpFunc<bool, FSharpAsync<fileInDbFormat>>
+    {
+        public userData uid;
+        public string f;
+
+        internal ipu(userData uid, string f)
+        {
+            this.uid = uid;
+            this.f = f;
+        }
+
+        public override FSharpAsync<fileInDbFormat> Invoke(bool isDir) =>
+            ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new fileInDbFormat(f, Environment.MachineName, uid.udOrganization, isDir));
+    }
+
+    /// <summary>
+    /// Files dropped on a folder item are moved into it (copied when they come from another
+    /// drive); a drop on anything else does nothing.
+    /// </summary>
+    internal sealed partial class DropFileContext
+    {
+        public override FSharpAsync<Unit> Invoke(Unit u)
+        {
+            ctInDbFormat.CtFile dest = ifi.ifi_ct as ctInDbFormat.CtFile;
+            if (dest == null || !dest.Item.fiIsDir || !ea.Data.GetDataPresent(DataFormats.FileDrop))
+            {
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
+            FSharpList<string> paths = ListModule.OfArray((string[])ea.Data.GetData(DataFormats.FileDrop));
+            FSharpAsync<FSharpList<fileInDbFormat>> files = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(
+                FSharpAsync.Parallel(ListModule.Map(new DirectoryCheckFactory(uid), paths)),
+                FSharpFunc<fileInDbFormat[], FSharpAsync<FSharpList<fileInDbFormat>>>.FromConverter(a => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(ListModule.OfArray(a))));
+            return AsyncPrimitives.MakeAsync(new FileListBindContinuation(files, new PasteFilesHandler(dest.Item, paths)));
+        }
+    }
+
+    /// <summary>
+    /// Copies or moves the files into the folder; a move is then recorded in the database.
+    /// </summary>
+    internal sealed partial class CopyFilesState
+    {
+        public override FSharpAsync<Unit> Invoke(Unit u)
+        {
+            foreach (fileInDbFormat fi in filesSrc)
+            {
+                string dest = Path.Combine(dir_dest.fiPath, Path.GetFileName(fi.fiPath.TrimEnd('\\')));
+                if (fi.fiIsDir)
+                {
+                    if (copy)
+                    {
+                        Microsoft.VisualBasic.FileIO.FileSystem.CopyDirectory(fi.fiPath, dest);
+                    }
+                    else
+                    {
+                        Directory.Move(fi.fiPath, dest);
+                    }
+                }
+                else if (copy)
+                {
+                    File.Copy(fi.fiPath, dest);
+                }
+                else
+                {
+                    File.Move(fi.fiPath, dest);
+                }
+            }
+            return copy ? ExtraTopLevelOperators.DefaultAsyncBuilder.Zero() : Misc.pasteFilesToDirPart2UpdateDb_noCrashIfDiskDetached(filesSrc, dir_dest);
+        }
+    }
+
+    // ---- the address bar of tabbles ----
+
+    /// <summary>
+    /// Makes the tabble control of an active tabble and puts it, in a block, at its place in the
+    /// address bar.
+    /// </summary>
+    internal sealed partial class TabbleAnimationStep
+    {
+        public override FSharpAsync<Unit> Invoke(Unit u)
+        {
+            FSharpFunc<phTabble, FSharpFunc<labParentsForMoving, FSharpFunc<what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<TabbleControl>>>>>>>> create = gUiCreateTabbleElementOfAk.contents.Value;
+            FSharpAsync<TabbleControl> tc = create.Invoke(ActiveTabbleData.atdAt.CurrentTab).Invoke(labParentsForMoving.LpNotAvailable).Invoke(what_canvas_to_put_tabble_into.Wctpti_atb)
+                .Invoke(false).Invoke(FSharpOption<wnd_file_panel>.Some(FilePanel)).Invoke(uid).Invoke(ActiveTabbleData.atdData);
+            return AsyncPrimitives.MakeAsync(new BindTabbleStep(tc, new TabbleSwitchHandler(FilePanel, durata_animaz, Index, ActiveTabbleData)));
+        }
+    }
+
+    /// <summary>
+    /// Empties the address bar and builds it again from the panel's active tabbles.
+    /// </summary>
+    internal sealed partial class TaggingContext
+    {
+        public override FSharpAsync<Unit> Invoke(Unit u)
+        {
+            fp.sp_atb.Children.Clear();
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new AnimateTabblesAsync(fp, ctToHighlight, uid));
+        }
+    }
+
+    /// <summary>
+    /// Takes the tabbles out of the panel's address bar (and, when asked, clears the text
+    /// filter), then shows the panel again.
+    /// </summary>
+    internal sealed partial class RemoveTabblesFromAtbBody
+    {
+        public override FSharpAsync<Unit> Invoke(Unit u)
+        {
+            FilePanel.ats = ListModule.Filter(FSharpFunc<activeTabbleAndData, bool>.FromConverter(at =>
+                !ListModule.Exists(FSharpFunc<phTabble, bool>.FromConverter(ak => LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(ak, at.atdAt.CurrentTab)), Tabbles)), FilePanel.ats);
+            FSharpAsync<Unit> reset = resetFilter ? AsyncPrimitives.MakeAsync(new BindBoolAsyncStep(Misc.reset_filter_fp(FilePanel), ZeroBoolStep.Instance)) : ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            return AsyncPrimitives.MakeAsync(new UnitBind(reset, new ReturnComputationStep(RebuildPanel(FilePanel))));
+        }
+    }
+
+    /// <summary>
+    /// Makes the tabbles the panel's address bar, records the location as visited, then shows
+    /// the panel again.
+    /// </summary>
+    internal sealed partial class ResetTabbleArgs
+    {
+        public override FSharpAsync<Unit> Invoke(Unit u)
+        {
+            FilePanel.ats = ListModule.Map(new AkaToActiveTabbleMapper(FilePanel), akas);
+            FSharpAsync<Unit> history = akas.IsEmpty ? ExtraTopLevelOperators.DefaultAsyncBuilder.Zero()
+                : ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new UpdateVisitedHistoryStep(uid, FormulaOfAkas(akas)));
+            return AsyncPrimitives.MakeAsync(new UnitBind(history, new ReturnComputationStep(RebuildPanel(FilePanel))));
+        }
+    }
+
+    /// <summary>
+    /// The formula of the tabbles: the tabble itself when it is one, their combination otherwise.
+    /// </summary>
+    internal static formulaWithData FormulaOfAkas(FSharpList<Misc.AkaEntry> akas)
+    {
+        FSharpList<logicalTabbleWithInitData> ltis = ListModule.Map(FSharpFunc<Misc.AkaEntry, logicalTabbleWithInitData>.FromConverter(a => new logicalTabbleWithInitData(a.Tabble, a.InitData)), akas);
+        return ltis.Tail.IsEmpty ? formulaWithData.NewFkdTabble(ltis.Head) : formulaWithData.NewFkdCombo(ltis);
+    }
+
+    /// <summary>
+    /// Shows the selection and the contents of the panel again.
+    /// </summary>
+    internal static FSharpAsync<Unit> RebuildPanel(wnd_file_panel fp)
+    {
+        FSharpAsync<Unit> refresh = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new RefreshAppearanceStep2(fp));
+        FSharpOption<FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpAsync<Unit>>>>>> rebuild = gRebuildFilePanel.contents;
+        if (rebuild == null)
+        {
+            return refresh;
+        }
+        FSharpAsync<Unit> again = rebuild.Value.Invoke(Misc.file_panel_rebuild_option.Fpr_recalc_files_yes).Invoke(true).Invoke(fp).Invoke(null);
+        return AsyncPrimitives.MakeAsync(new UnitBind(refresh, new ReturnComputationStep(again)));
+    }
+
+    // ---- the colours combo ----
+
+    /// <summary>
+    /// The colours of the user's palette, read from the database.
+    /// </summary>
+    internal sealed partial class CategoryQueryBinder
+    {
+        public override FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> Invoke(Unit u) =>
+            ExtraTopLevelOperators.DefaultAsyncBuilder.Return(SeqModule.ToList(dbContext.getColorsInPaletteOfUserSorted(uid.udUid)));
+    }
+
+    /// <summary>
+    /// Fills the combo with the colours of the palette.
+    /// </summary>
+    internal sealed partial class ColorComboFiller
+    {
+        public override FSharpAsync<Unit> Invoke(Unit u)
+        {
+            cmbColori.Items.Clear();
+            foreach (Db.getColorsInPaletteOfUserSortedResult c in categsWithData)
+            {
+                cat_combo_item_color item = new cat_combo_item_color();
+                item.cat = c.id;
+                item.rect.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(c.r, c.g, c.b));
+                item.lbl.Text = c.name;
+                cmbColori.Items.Add(item);
+            }
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    // ---- events of the file items ----
+
+    internal sealed class DragEnterAdder : FSharpFunc<DragEventHandler, Unit>
+    {
+        public FrameworkElement x;
+
+        internal DragEnterAdder(FrameworkElement x)
+        {
+            this.x = x;
+        }
+
+        public override Unit Invoke(DragEventHandler h)
+        {
+            x.DragEnter += h;
+            return null;
+        }
+    }
+
+    internal sealed class DragEnterRemover : FSharpFunc<DragEventHandler, Unit>
+    {
+        public FrameworkElement x;
+
+        internal DragEnterRemover(FrameworkElement x)
+        {
+            this.x = x;
+        }
+
+        public override Unit Invoke(DragEventHandler h)
+        {
+            x.DragEnter -= h;
+            return null;
+        }
+    }
+
+    internal sealed class FileItemDragEnterAdder : FSharpFunc<DragEventHandler, Unit>
+    {
+        public FrameworkElement x;
+
+        internal FileItemDragEnterAdder(FrameworkElement x)
+        {
+            this.x = x;
+        }
+
+        public override Unit Invoke(DragEventHandler h)
+        {
+            x.DragEnter += h;
+            return null;
+        }
+    }
+
+    internal sealed class FileItemDragEnterRemover : FSharpFunc<DragEventHandler, Unit>
+    {
+        public FrameworkElement x;
+
+        internal FileItemDragEnterRemover(FrameworkElement x)
+        {
+            this.x = x;
+        }
+
+        public override Unit Invoke(DragEventHandler h)
+        {
+            x.DragEnter -= h;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// The files are dropped, not only dragged away: the drop handler is hooked to Drop.
+    /// </summary>
+    internal sealed class DragLeaveAdder : FSharpFunc<DragEventHandler, Unit>
+    {
+        public FrameworkElement x;
+
+        internal DragLeaveAdder(FrameworkElement x)
+        {
+            this.x = x;
+        }
+
+        public override Unit Invoke(DragEventHandler h)
+        {
+            x.Drop += h;
+            return null;
+        }
+    }
+
+    internal sealed class DragLeaveRemover : FSharpFunc<DragEventHandler, Unit>
+    {
+        public FrameworkElement x;
+
+        internal DragLeaveRemover(FrameworkElement x)
+        {
+            this.x = x;
+        }
+
+        public override Unit Invoke(DragEventHandler h)
+        {
+            x.Drop -= h;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns an F# handler into the drag event's delegate.
+    /// </summary>
+    internal sealed class DragEnterEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
+    {
+        internal static readonly DragEnterEventFactory Instance = new DragEnterEventFactory();
+
+        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> f) =>
+            (s, e) => FSharpFunc<object, DragEventArgs>.InvokeFast(f, s, e);
+    }
+
+    internal sealed class DragLeaveEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
+    {
+        internal static readonly DragLeaveEventFactory Instance = new DragLeaveEventFactory();
+
+        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> f) =>
+            (s, e) => FSharpFunc<object, DragEventArgs>.InvokeFast(f, s, e);
+    }
+
+    internal sealed class FileItemDragEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
+    {
+        internal static readonly FileItemDragEventFactory Instance = new FileItemDragEventFactory();
+
+        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> f) =>
+            (s, e) => FSharpFunc<object, DragEventArgs>.InvokeFast(f, s, e);
+    }
+
+    /// <summary>
+    /// Files dragged over a folder item may be dropped there: moved, or copied from another
+    /// drive; over any other item they may not.
+    /// </summary>
+    internal static void ShowDropEffect(i_file_item ifi, DragEventArgs ea)
+    {
+        ctInDbFormat.CtFile dest = ifi.ifi_ct as ctInDbFormat.CtFile;
+        if (dest != null && dest.Item.fiIsDir && ea.Data.GetDataPresent(DataFormats.FileDrop))
+        {
+            string[] paths = (string[])ea.Data.GetData(DataFormats.FileDrop);
+            bool sameRoot = Array.TrueForAll(paths, p => string.Equals(Path.GetPathRoot(p), Path.GetPathRoot(dest.Item.fiPath), StringComparison.OrdinalIgnoreCase));
+            ea.Effects = sameRoot ? DragDropEffects.Move : DragDropEffects.Copy;
+        }
+        else
+        {
+            ea.Effects = DragDropEffects.None;
+        }
+        ea.Handled = true;
+    }
+
+    internal sealed class DragEnterForwarder
+    {
+        public wnd_file_panel FilePanel;
+        public i_file_item FileItem;
+
+        internal DragEnterForwarder(wnd_file_panel fp, i_file_item ifi)
+        {
+            this.FilePanel = fp;
+            this.FileItem = ifi;
+        }
+
+        internal void Invoke(object s, DragEventArgs ea) => ShowDropEffect(FileItem, ea);
+    }
+
+    internal sealed class FileItemDragForwarder
+    {
+        public wnd_file_panel FilePanel;
+        public i_file_item FileItem;
+
+        internal FileItemDragForwarder(wnd_file_panel fp, i_file_item ifi)
+        {
+            this.FilePanel = fp;
+            this.FileItem = ifi;
+        }
+
+        internal void Invoke(object s, DragEventArgs ea) => ShowDropEffect(FileItem, ea);
+    }
+
+    internal sealed class TabbleBallEnterAdder : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public UIElement x;
+
+        internal TabbleBallEnterAdder(UIElement x)
+        {
+            this.x = x;
+        }
+
+        public override Unit Invoke(MouseEventHandler h)
+        {
+            x.MouseEnter += h;
+            return null;
+        }
+    }
+
+    internal sealed class TabbleBallEnterRemover : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public UIElement x;
+
+        internal TabbleBallEnterRemover(UIElement x)
+        {
+            this.x = x;
+        }
+
+        public override Unit Invoke(MouseEventHandler h)
+        {
+            x.MouseEnter -= h;
+            return null;
+        }
+    }
+
+    internal sealed class TabbleBallLeaveAdder : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public UIElement x;
+
+        internal TabbleBallLeaveAdder(UIElement x)
+        {
+            this.x = x;
+        }
+
+        public override Unit Invoke(MouseEventHandler h)
+        {
+            x.MouseLeave += h;
+            return null;
+        }
+    }
+
+    internal sealed class TabbleBallLeaveRemover : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public UIElement x;
+
+        internal TabbleBallLeaveRemover(UIElement x)
+        {
+            this.x = x;
+        }
+
+        public override Unit Invoke(MouseEventHandler h)
+        {
+            x.MouseLeave -= h;
+            return null;
+        }
+    }
+
+    internal sealed class TabbleBallEnterEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
+    {
+        internal static readonly TabbleBallEnterEventFactory Instance = new TabbleBallEnterEventFactory();
+
+        public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> f) =>
+            (s, e) => FSharpFunc<object, MouseEventArgs>.InvokeFast(f, s, e);
+    }
+
+    internal sealed class TabbleBallLeaveEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
+    {
+        internal static readonly TabbleBallLeaveEventFactory Instance = new TabbleBallLeaveEventFactory();
+
+        public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> f) =>
+            (s, e) => FSharpFunc<object, MouseEventArgs>.InvokeFast(f, s, e);
+    }
+
+    /// <summary>
+    /// The ball of the item's tags grows while the mouse is on it.
+    /// </summary>
+    internal sealed class TabbleBallEnterForwarder
+    {
+        public ucTabbleBall Ball;
+
+        internal TabbleBallEnterForwarder(ucTabbleBall ball)
+        {
+            this.Ball = ball;
+        }
+
+        internal void Invoke(object s, MouseEventArgs ea)
+        {
+            Ball.scaleTransf.ScaleX = 1.3;
+            Ball.scaleTransf.ScaleY = 1.3;
+        }
+    }
+
+    internal sealed class TabbleBallLeaveForwarder
+    {
+        public ucTabbleBall Ball;
+
+        internal TabbleBallLeaveForwarder(ucTabbleBall ball)
+        {
+            this.Ball = ball;
+        }
+
+        internal void Invoke(object s, MouseEventArgs ea)
+        {
+            Ball.scaleTransf.ScaleX = 1.0;
+            Ball.scaleTransf.ScaleY = 1.0;
+        }
+    }
+
+    // ---- the comments window ----
+
+    internal sealed class CommentsKeyDownHandler : FSharpFunc<KeyEventHandler, Unit>
+    {
+        public Window wnd;
+
+        internal CommentsKeyDownHandler(Window wnd)
+        {
+            this.wnd = wnd;
+        }
+
+        public override Unit Invoke(KeyEventHandler h)
+        {
+            wnd.KeyDown += h;
+            return null;
+        }
+    }
+
+    internal sealed class CommentsKeyUpHandler : FSharpFunc<KeyEventHandler, Unit>
+    {
+        public Window wnd;
+
+        internal CommentsKeyUpHandler(Window wnd)
+        {
+            this.wnd = wnd;
+        }
+
+        public override Unit Invoke(KeyEventHandler h)
+        {
+            wnd.KeyDown -= h;
+            return null;
+        }
+    }
+
+    internal sealed class CommentsKeyEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>>, KeyEventHandler>
+    {
+        internal static readonly CommentsKeyEventFactory Instance = new CommentsKeyEventFactory();
+
+        public override KeyEventHandler Invoke(FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>> f) =>
+            (s, e) => FSharpFunc<object, KeyEventArgs>.InvokeFast(f, s, e);
+    }
+
+    /// <summary>
+    /// Escape closes the comments window.
+    /// </summary>
+    internal sealed class CommentsKeyEventInvoker
+    {
+        public Window wnd;
+
+        internal CommentsKeyEventInvoker(Window wnd)
+        {
+            this.wnd = wnd;
+        }
+
+        internal void Invoke(object s, KeyEventArgs ea)
+        {
+            if (ea.Key == Key.Escape)
+            {
+                wnd.Close();
+            }
+        }
+    }
+}
