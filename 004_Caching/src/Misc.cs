@@ -270,12 +270,12 @@ public static partial class Misc {
 					return sd(Resource1.String20);
 				}
 				else {
-					phTabble tabble = single.atdAt.at_ak;
-					if (tabble is phTabble.TabblePhaseWindow) {
+					phTabble tabble = single.atdAt.CurrentTab;
+					if (tabble is phTabble.PhysicalWhereCase) {
 						return fail2<string>("c9c8d9 a");
 					}
 					else {
-						phTabble.PtsTabble pts = (phTabble.PtsTabble)tabble;
+						phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase)tabble;
 						switch (pts.Item.Tag) {
 							case 0: {
 								if (stoVedendoIlWorkspace) {
@@ -318,7 +318,7 @@ public static partial class Misc {
 		// label shows even when files are present.
 		bool stoVedendoIlWorkspace =
 			fp.ats.TailOrNull != null && fp.ats.TailOrNull.TailOrNull == null
-			&& uid.udWorkspaceTabble.Equals(fp.ats.HeadOrDefault.atdAt.at_ak, LanguagePrimitives.GenericEqualityComparer);
+			&& uid.udWorkspaceTabble.Equals(fp.ats.HeadOrDefault.atdAt.CurrentTab, LanguagePrimitives.GenericEqualityComparer);
 		fp.lbl_no_files_here.Visibility = ((stoVedendoIlWorkspace || noFilesInQueue)
 			? Visibility.Visible
 			: Visibility.Collapsed);

@@ -455,7 +455,7 @@ public static partial class Misc
 
         public override bool Invoke(activeTabbleAndData at)
         {
-            return at.atdAt.at_ak is phTabble.PtsTabble && ((phTabble.PtsTabble)at.atdAt.at_ak).Item.IsPtsIsTagged;
+            return at.atdAt.CurrentTab is phTabble.PhysicalSetCase && ((phTabble.PhysicalSetCase)at.atdAt.CurrentTab).Item.IsPtsIsTagged;
         }
     }
 

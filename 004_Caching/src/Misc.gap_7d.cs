@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Windows;
 using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
 
 /// <summary>
 /// What reading the custom properties of an Office file gives, and the extension test its
@@ -30,6 +34,110 @@ public static partial class Misc
             ext = dot < 0 ? "" : path.Substring(dot);
         }
         return string.Equals(ext, extensionWithDot, StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>
+    /// The items whose tags changed, for the thread that updates the file panels to show
+    /// again; it is woken with wakeUpThreadWhoUpdatesFilePanel after an enqueue.
+    /// </summary>
+    public static ConcurrentQueue<operationUpdateTagsOfCts> gCtsToUpdateInFpanelsBecauseTheyChangedTabbles { get; } = new ConcurrentQueue<operationUpdateTagsOfCts>();
+
+    /// <summary>
+    /// Wakes the background thread that carries out the queued file panel updates (the thread of
+    /// the categorization tasks, which otherwise looks at its queues every few seconds).
+    /// </summary>
+    public static void wakeUpThreadWhoUpdatesFilePanel()
+    {
+        gAwakeThreadCategorizationTasks.Set();
+    }
+
+    /// <summary>
+    /// Milliseconds a computation may take before asyncShowProgressAndResizeWindow puts up its
+    /// progress window; quicker ones show none.
+    /// </summary>
+    internal const int progressWindowDelayMs = 400;
+
+    /// <summary>
+    /// Runs the computation; when it takes longer than progressWindowDelayMs, a progress window
+    /// with the message, sized to its content and centred on owner (on the screen when there is
+    /// none), stays up until it ends. The window has no cancel button; it closes when the
+    /// computation returns or fails.
+    /// </summary>
+    public static FSharpAsync<T> asyncShowProgressAndResizeWindow<T>(string message, Window owner, FSharpAsync<T> computation)
+    {
+        FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        return builder.Delay(FSharpFunc<Unit, FSharpAsync<T>>.FromConverter(_ =>
+        {
+            System.Windows.Threading.Dispatcher dispatcher = owner != null ? owner.Dispatcher
+                : (Application.Current != null ? Application.Current.Dispatcher : null);
+            object gate = new object();
+            bool finished = false;
+            TaggerLibCSharp.wnd_progress w = null;
+            if (dispatcher != null)
+            {
+                System.Threading.Tasks.Task.Delay(progressWindowDelayMs).ContinueWith(t =>
+                    dispatcher.BeginInvoke(new Action(() =>
+                    {
+                        lock (gate)
+                        {
+                            if (finished)
+                            {
+                                return;
+                            }
+                            w = new TaggerLibCSharp.wnd_progress();
+                        }
+                        w.lblMessage.Text = message;
+                        w.pb.IsIndeterminate = true;
+                        w.btn_cancel1.Visibility = Visibility.Collapsed;
+                        w.SizeToContent = SizeToContent.WidthAndHeight;
+                        if (owner != null && owner.IsVisible)
+                        {
+                            setOwnerSafe(w, owner);
+                            w.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                        }
+                        else
+                        {
+                            w.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+                        }
+                        w.Show();
+                    })));
+            }
+            return builder.TryFinally(computation, FSharpFunc<Unit, Unit>.FromConverter(__ =>
+            {
+                TaggerLibCSharp.wnd_progress shown;
+                lock (gate)
+                {
+                    finished = true;
+                    shown = w;
+                }
+                if (shown != null)
+                {
+                    shown.Dispatcher.BeginInvoke(new Action(() => shown.Close()));
+                }
+                return null;
+            }));
+        }));
+    }
+
+    /// <summary>
+    /// The item a file panel brings into view when it is rebuilt (aecd), and whether it also
+    /// becomes the selection, with its preview shown (aece). Structural equality and ordering as
+    /// F# gives a record.
+    /// </summary>
+    [Serializable]
+    public sealed class ctToHighlight : FsStructural<ctToHighlight>
+    {
+        internal readonly Tabbles_decl.ctInDbFormat aecd_;
+        internal readonly bool aece_;
+
+        public ctToHighlight(Tabbles_decl.ctInDbFormat aecd, bool aece) : base(0)
+        {
+            aecd_ = aecd;
+            aece_ = aece;
+        }
+
+        public Tabbles_decl.ctInDbFormat aecd => aecd_;
+        public bool aece => aece_;
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ public static partial class MiscAfterDb
         internal ImmediateUnitAsync() { }
         public override FSharpAsync<Unit> Invoke(Unit _arg31)
             {
-            return AsyncPrimitives.MakeAsync<Unit>(LastRunUnitActivation.Instance);
+            return AsyncPrimitives.MakeAsync<Unit>(CompletedStepAlt.Instance);
             }
         internal static readonly ImmediateUnitAsync ImmediateUnitInstance = new ImmediateUnitAsync();
         }
@@ -56,9 +56,9 @@ public static partial class MiscAfterDb
                 // Unit is passed as null. This only builds the continuation's async; it executes
                 // when the bind step is started.
                 computation = contIfItIsTime.Invoke(null);
-                binder = LastRunUnitAsync.Instance;
+                binder = ImmediateUnitAsync.ImmediateUnitInstance;
 
-                return AsyncPrimitives.MakeAsync<Unit>(new BindLastRunUnit(computation, binder));
+                return AsyncPrimitives.MakeAsync<Unit>(new BindUnitToAsync(computation, binder));
                 }
             else
                 {
@@ -111,7 +111,7 @@ public static partial class MiscAfterDb
         public override FSharpAsync<Unit> Invoke(Unit _arg28)
             {
             // The last-run time is read through critSec, not directly.
-            var computation = Tabbles_decl.critSec(ReadLastRunTime.Instance);
+            var computation = Tabbles_decl.critSec(FSharpFunc<Unit, FSharpOption<DateTime>>.FromConverter(_ => gLastShownNag));
 
             FSharpFunc<FSharpOption<DateTime>,FSharpAsync<Unit>> binder = new LastRunCheck(contIfItIsTime);
             return AsyncPrimitives.MakeAsync<Unit>(new BindLastRunTime(computation, binder));

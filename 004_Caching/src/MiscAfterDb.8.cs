@@ -537,7 +537,7 @@ public static partial class MiscAfterDb
         public override FSharpAsync<Unit> Invoke (Unit unitVar)
         {
             // Dispatch is bound first, so the display step starts only after that async completes.
-            FSharpAsync<Unit> dispatch = Tabbles_decl.Dispatch ();
+            FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> display = new MiscAfterDb.NagDisplayAsync<TParent> (nagTitle, showHideBtnBuyAndEnterSerial, parent, text);
             // The display closure gets its own copy of the four captured values. It does not read
             // them back from this instance.

@@ -58,4 +58,44 @@ public static partial class MiscAfterDb
     /// </summary>
     private static Task<T> nagStep<T>(FSharpAsync<T> computation) =>
         FSharpAsync.StartAsTask(computation, null, null);
+
+    /// <summary>
+    /// Whether the nag window offers the buttons to buy a license and to enter a serial.
+    /// </summary>
+    public sealed class showHideBtnBuyAndEnterSerial : FsStructural<showHideBtnBuyAndEnterSerial>
+    {
+        private showHideBtnBuyAndEnterSerial(int tag) : base(tag)
+        {
+        }
+
+        public static showHideBtnBuyAndEnterSerial ShowBtnBuyAndEnterSerial { get; } = new showHideBtnBuyAndEnterSerial(0);
+        public static showHideBtnBuyAndEnterSerial HideBtnBuyAndEnterSerial { get; } = new showHideBtnBuyAndEnterSerial(1);
+        public bool IsShowBtnBuyAndEnterSerial => _tag == 0;
+        public bool IsHideBtnBuyAndEnterSerial => _tag == 1;
+    }
+
+    /// <summary>
+    /// A license has expired when it has an expiration date and that date is past.
+    /// </summary>
+    internal static bool licenseExpired(DateTime now, licenseData d)
+    {
+        return d.ldExpiration != null && d.ldExpiration.Value < now;
+    }
+
+    /// <summary>
+    /// maybeShowNag as an F# async.
+    /// </summary>
+    internal static FSharpAsync<Unit> showNagIfNotVisible<TWindow>(nagTitle nagTitle, showHideBtnBuyAndEnterSerial showHideBtnBuyAndEnterSerial, FSharpFunc<Unit, FSharpAsync<Unit>> contIfNotShown, FSharpOption<TWindow> parent, string text) where TWindow : Window
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            FSharpAsync.AwaitTask(maybeShowNag(nagTitle, showHideBtnBuyAndEnterSerial, contIfNotShown, parent, text))));
+    }
+
+    /// <summary>
+    /// Shows the nag window with the given title and text.
+    /// </summary>
+    internal static FSharpAsync<Unit> showNagWindow<TWindow>(nagTitle nagTitle, showHideBtnBuyAndEnterSerial showHideBtnBuyAndEnterSerial, FSharpOption<TWindow> parent, string text) where TWindow : Window
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new NagDisplayAsync<TWindow>(nagTitle, showHideBtnBuyAndEnterSerial, parent, text));
+    }
 }

@@ -8,6 +8,16 @@ using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 
 public static partial class MiscAfterDb
   {
+    /// <summary>
+    /// True while a nag window is open, so a second one is not shown over it.
+    /// </summary>
+    public static bool gNagVisible;
+
+    /// <summary>
+    /// When the last nag window was shown; None before the first one.
+    /// </summary>
+    public static Microsoft.FSharp.Core.FSharpOption<DateTime> gLastShownNag;
+
     public sealed partial class nagTitle : System.IEquatable<MiscAfterDb.nagTitle>, System.Collections.IStructuralEquatable, System.IComparable<MiscAfterDb.nagTitle>, System.IComparable, System.Collections.IStructuralComparable
       {
         /// <summary>
@@ -17,6 +27,9 @@ public static partial class MiscAfterDb
         [System.Diagnostics.CodeAnalysis.DynamicDependency(System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicFields | System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicFields | System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicNestedTypes | System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicNestedTypes | System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicProperties | System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicProperties, typeof (MiscAfterDb.nagTitle))]
         [System.Diagnostics.DebuggerNonUserCode]
         internal nagTitle(int _tag) => this._tag = _tag;
+        internal readonly int _tag;
+        internal static readonly MiscAfterDb.nagTitle _unique_NtLicenseViolation = new MiscAfterDb.nagTitle(0);
+        internal static readonly MiscAfterDb.nagTitle _unique_NtReminder = new MiscAfterDb.nagTitle(1);
         [System.Diagnostics.DebuggerNonUserCode]
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.UnionCase, 0)]

@@ -11,9 +11,9 @@ public static partial class MiscAfterDb2 {
 
     internal sealed partial class EdgeMembershipPredicate : FSharpFunc<Misc.Edge, bool> {
         public override bool Invoke(Misc.Edge e1) {
-            // Builds a four-element list of the stored edges and returns true when e1 equals any
+            // Builds a four-element list of the stored edges and returns true when e1 crosses any
             // of them.
-            return ListModule.Exists<Misc.Edge>(new EdgeEqualityPredicate(e1),
+            return ListModule.Exists<Misc.Edge>(new EdgeCrossingTest(e1),
                          FSharpList<Misc.Edge>.Cons(EdgeLeft,
                          FSharpList<Misc.Edge>.Cons(EdgeRight,
                          FSharpList<Misc.Edge>.Cons(EdgeTop,

@@ -29,42 +29,42 @@ internal static FSharpAsync<FSharpList<Inline>> BuildInlinesOfFormulaKey(formula
     // If a tagged atom is present, every atom matched by TaggedAtomRemover is dropped and one
     // IsTagged atom for the current user is appended at the end. This replaces it rather than
     // adding a duplicate.
-    if (ListModule.Exists<phTabble>(TaggedAtomExists.Instance, chosen)) {
-      l_1 = Operators.op_Append<phTabble>(ListUtils.rimuoviDallaLista<phTabble>(chosen, TaggedAtomRemover.Instance), FSharpList<phTabble>.Cons(phTabble.NewPts(physicalTabbleSet.NewPtsIsTagged ((uid).udUid)), FSharpList<phTabble>.Empty));
+    if (ListModule.Exists<phTabble>(IsPtsTagThree.PtsTagThreeFilter, chosen)) {
+      l_1 = Operators.op_Append<phTabble>(ListUtils.rimuoviDallaLista<phTabble>(chosen, IsPtsTagThreeCopy.PtsTagThreeFilterCopy), FSharpList<phTabble>.Cons(phTabble.NewPts(physicalTabbleSet.NewPtsIsTagged ((uid).udUid)), FSharpList<phTabble>.Empty));
     } else {
       l_1 = chosen;
     }
     atomsInFormula = l_1;
   }
-  var positive = ListModule.Exists<phTabble>(PositiveAtomPredicate.Instance, atomsInFormula);
-  var negative = ListModule.Exists<phTabble>(NegativeAtomPredicate.Instance, atomsInFormula);
+  var positive = ListModule.Exists<phTabble>(IsPtsTagTwo.PtsTagTwoFilter, atomsInFormula);
+  var negative = ListModule.Exists<phTabble>(IsPtwFolderExtension.PtwFolderFilter, atomsInFormula);
   var and_ = sd(TaggerLibCSharp.Resource1.and_);
   // The localized "and" is padded with two spaces on each side, and InlineJoiner places it between
   // the inlines of consecutive atoms.
   var sep = "  " + and_ + "  ";
-  FSharpFunc<FSharpList<Inline>, FSharpFunc<FSharpList<Inline>, FSharpList<Inline>>> f10_1 = new InlineJoiner(sep);
+  FSharpFunc<FSharpList<Inline>, FSharpFunc<FSharpList<Inline>, FSharpList<Inline>>> f10_1 = new JoinInlinesWithAnd(sep);
   // Positive atoms take precedence. When any exist, only atoms passing PositiveAtomFilter are
   // rendered and the rest are left out of the text.
   if (positive) {
-    var l2 = ListModule.Filter<phTabble>(PositiveAtomFilter.Instance, atomsInFormula);
+    var l2 = ListModule.Filter<phTabble>(IsNotPtsTagTwo.NotPtsTagTwoFilter, atomsInFormula);
     var tasks_1 = ListModule.Map<phTabble, FSharpAsync<FSharpList<Inline>>>(inlinesOfAtom, l2);
     var c8 = Misc.execTasks<FSharpList<Inline>>(tasks_1);
-    FSharpFunc<FSharpList<FSharpList<Inline>>, FSharpAsync<FSharpList<Inline>>> refreshFun_1 = new PositiveInlinesBuilder(sort_string, f10_1);
-    return AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new PositiveInlinesBind(c8, refreshFun_1));
+    FSharpFunc<FSharpList<FSharpList<Inline>>, FSharpAsync<FSharpList<Inline>>> refreshFun_1 = new AggregateInlinesAsync(sort_string, f10_1);
+    return AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new AsyncInlineListsBind(c8, refreshFun_1));
   }
   // This branch runs only when no positive atom exists.
   if (negative) {
-    var l2_1 = ListModule.Filter<phTabble>(NegativeAtomFilter.Instance, atomsInFormula);
+    var l2_1 = ListModule.Filter<phTabble>(IsNotPtwFolderExtension.NotPtwFolderFilter, atomsInFormula);
     var tasks_2 = ListModule.Map<phTabble, FSharpAsync<FSharpList<Inline>>>(inlinesOfAtom, l2_1);
     var c8_1 = Misc.execTasks<FSharpList<Inline>>(tasks_2);
-    FSharpFunc<FSharpList<FSharpList<Inline>>, FSharpAsync<FSharpList<Inline>>> refreshFun_2 = new NegativeInlinesBuilder(sort_string, f10_1);
-    return AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new NegativeInlinesBind(c8_1, refreshFun_2));
+    FSharpFunc<FSharpList<FSharpList<Inline>>, FSharpAsync<FSharpList<Inline>>> refreshFun_2 = new AggregateInlinesAltAsync(sort_string, f10_1);
+    return AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new AsyncInlineListsRebind(c8_1, refreshFun_2));
   }
   {
     var tasks_3 = ListModule.Map<phTabble, FSharpAsync<FSharpList<Inline>>>(inlinesOfAtom, atomsInFormula);
     var c8_2 = Misc.execTasks<FSharpList<Inline>>(tasks_3);
     FSharpFunc<FSharpList<FSharpList<Inline>>, FSharpAsync<FSharpList<Inline>>> refreshFun_3 = new AllInlinesBuilder(sort_string, f10_1);
-    return AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new AllInlinesBind(c8_2, refreshFun_3));
+    return AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new AsyncInlineListsBind(c8_2, refreshFun_3));
   }
 }
 
@@ -177,7 +177,7 @@ internal static FSharpAsync<Unit> ApplyRenameFromDialog(ctInDbFormat ct0, FSharp
     var g = ((ctInDbFormat.CtGen)ct0).Item;
     e_1 = dbFunctionsWithTransactions.setGenDescription(g, name_new);
     f11_1 = new GenRenamedContinuation(name_new, g);
-    return AsyncPrimitives.MakeAsync<Unit>(new GenRenameBind(e_1, f11_1));
+    return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep(e_1, f11_1));
     }
     if (match_0 is ctInDbFormat.CtFile) {
     var fi0 = ((ctInDbFormat.CtFile)ct0).Item;
@@ -202,14 +202,14 @@ internal static FSharpAsync<Unit> ApplyRenameFromDialog(ctInDbFormat ct0, FSharp
       }
     }
     e_1 = MiscAfterDb2.uiRenameFileAndGIveErrorPopupsNonBlocking(fi0, newPath, mfp);
-    f11_1 = FileRenamedContinuation.Instance;
-    return AsyncPrimitives.MakeAsync<Unit>(new FileRenameBind(e_1, f11_1));
+    f11_1 = ZeroAsyncFactory.Shared;
+    return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep(e_1, f11_1));
     }
     {
     var url = ((ctInDbFormat.CtUrl)ct0).Item;
     e_1 = dbFunctionsWithTransactions.setUrlDescription(url, name_new);
     f11_1 = new UrlRenamedContinuation(name_new, url);
-    return AsyncPrimitives.MakeAsync<Unit>(new UrlRenameBind(e_1, f11_1));
+    return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep(e_1, f11_1));
     }
   }
 }
@@ -262,7 +262,7 @@ public static FSharpAsync<left_mouse_button_state_fp> calcNewStateLeft(
   System.Windows.Input.MouseEventArgs e
 )
   {
-  return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<left_mouse_button_state_fp>(new CalcNewStateLeftClosure(
+  return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<left_mouse_button_state_fp>(new CriticalSectionMouseHandler(
   new_pos_fp, fp, e
   ));
 }
@@ -316,9 +316,9 @@ internal static bool IsSelectionIntersectingFrame(
   var p13 = new Edge(p21, p23);
   var p11 = new Edge(p22, p24);
   var ls14 = FSharpList<Point>.Cons(p21, FSharpList<Point>.Cons(p23, FSharpList<Point>.Cons(p22, FSharpList<Point>.Cons(p24, FSharpList<Point>.Empty))));
-  if (!SeqModule.Exists<Point>(new PointInSelectionPredicate(rect), ls14)) {
+  if (!SeqModule.Exists<Point>(new RectHitTest(rect), ls14)) {
     var ls = FSharpList<Point>.Cons(rtl, FSharpList<Point>.Cons(rtr, FSharpList<Point>.Cons(rbl, FSharpList<Point>.Cons(rbr, FSharpList<Point>.Empty))));
-    if (!SeqModule.Exists<Point>(new PointInFramePredicate(frame_rect), ls)) {
+    if (!SeqModule.Exists<Point>(new RectFileHitTest(frame_rect), ls)) {
       var ls_1 = FSharpList<Edge>.Cons(p12, FSharpList<Edge>.Cons(p14, FSharpList<Edge>.Cons(p13, FSharpList<Edge>.Cons(p11, FSharpList<Edge>.Empty))));
       return SeqModule.Exists<Edge>(new EdgeMembershipPredicate(r_e_l, r_e_r, r_e_t, r_e_b), ls_1);
     }

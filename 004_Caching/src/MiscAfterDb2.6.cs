@@ -29,13 +29,13 @@ public static partial class MiscAfterDb2
                 // The tag name is carried into a new UrNoPermission wrapped in UfNonRec, so the
                 // caller can report which tag blocked the untag.
                 dbFunctionsWithTransactions.untagFolderResult z = dbFunctionsWithTransactions.untagFolderResult.NewUfNonRec(dbFunctionsWithTransactions.untagResultSingleFile.NewUrNoPermission(tagForWhichYouDontHavePermission));
-                return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.untagFolderResult>(new ReturnNoPermissionResult(z));
+                return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.untagFolderResult>(new ReturnUntagFolderResult(z));
             }
             if (res.IsUrNoPermissionToUntagInGeneral)
             {
                 // No tag name is available in this case; only the general refusal is passed on.
                 dbFunctionsWithTransactions.untagFolderResult z = dbFunctionsWithTransactions.untagFolderResult.NewUfNonRec(dbFunctionsWithTransactions.untagResultSingleFile.UrNoPermissionToUntagInGeneral);
-                return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.untagFolderResult>(new ReturnNoUntagPermissionResult(z));
+                return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.untagFolderResult>(new ReturnUntagFolderResult(z));
             }
             // Any result that is neither UrNoPermission nor UrNoPermissionToUntagInGeneral is cast
             // to UrOk, so a new union case added later would fail here with InvalidCastException.
@@ -45,7 +45,7 @@ public static partial class MiscAfterDb2
             // AfterUntagContinuation runs only after this step has finished.
             Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> ca1 = MiscAfterDb.afterUntagTaggables(Misc.recalculateSuggestedAndUpdateAks.DoNotUpdateAks, akStrL);
             Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<dbFunctionsWithTransactions.untagFolderResult>> ca2 = new AfterUntagContinuation(_ctsWhichLostTags);
-            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.untagFolderResult>(new BindAfterUntag(ca1, ca2));
+            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.untagFolderResult>(new BindUnitThenUntag(ca1, ca2));
         }
     }
 

@@ -114,7 +114,7 @@ public static partial class MiscAfterDb2
             {
             }
             else
-                popup.showPopup3(sd(Resource1.error), sd(Resource1.dragDropFailed), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, nfq.abjv);
+                popup.showPopup3(sd(Resource1.error), sd(Resource1.dragDropFailed), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, ZeroAsyncFactory.Shared);
 
             d = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             FSharpAsync<Unit> a = d;
@@ -215,7 +215,7 @@ public static partial class MiscAfterDb2
                 {
                     left_mouse_button_state_fp value4 = left_mouse_button_state_fp.Lmf_released;
 
-                    return AsyncPrimitives.MakeAsync(new ner(value4));
+                    return AsyncPrimitives.MakeAsync(new ReturnStateSuccess(value4));
                 }
 
                 case 1:
@@ -243,7 +243,7 @@ public static partial class MiscAfterDb2
                         // A tag already in fp.sas keeps the whole current selection for the drag.
                         // Otherwise the selection is replaced by that single tag, and the visuals
                         // refresh before the delayed drag step runs.
-                        if (SeqModule.Exists(new net(item8), fp.sas))
+                        if (SeqModule.Exists(new SelectionMatchesTabble(item8), fp.sas))
                         {
                             a2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                         }
@@ -255,27 +255,27 @@ public static partial class MiscAfterDb2
 
                             FSharpAsync<Unit> computation4 = aggiorna_aspetto_grafico_selezionato_di_tutti_i_tabble_fp<bool>(fp.sas, false, fp);
 
-                            FSharpFunc<Unit, FSharpAsync<Unit>> part3 = nev.abjr;
+                            FSharpFunc<Unit, FSharpAsync<Unit>> part3 = ZeroAsyncFactory.Shared;
 
-                            a2 = AsyncPrimitives.MakeAsync(new nex(computation4, part3));
+                            a2 = AsyncPrimitives.MakeAsync(new AsyncBindStep(computation4, part3));
                         }
 
                         FSharpAsync<Unit> computation5 = a2;
 
                         // The delayed computation is bound after computation5, so it sees fp.sas
                         // only after any replacement and refresh have finished.
-                        FSharpAsync<left_mouse_button_state_fp> computation6 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new nfk(fp, e, item7, item8));
+                        FSharpAsync<left_mouse_button_state_fp> computation6 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new DragTabblesStart(fp, e, item7, item8));
 
-                        FSharpFunc<Unit, FSharpAsync<left_mouse_button_state_fp>> part4 = new nfl(computation6);
+                        FSharpFunc<Unit, FSharpAsync<left_mouse_button_state_fp>> part4 = new ConstantAsyncProvider(computation6);
 
-                        return AsyncPrimitives.MakeAsync(new nfm(computation5, part4));
+                        return AsyncPrimitives.MakeAsync(new BindUnitAsyncContinuation(computation5, part4));
                     }
 
                     // Below the threshold the state is rebuilt with the original press point, so
                     // small moves add up against the press position instead of resetting it.
                     left_mouse_button_state_fp value6 = left_mouse_button_state_fp.NewLmf_pressed_maybe_dragging_tabble(new Tuple<ISelectableTabble, what_canvas_to_put_tabble_into, System.Windows.Point>(item8, item7, point3));
 
-                    return AsyncPrimitives.MakeAsync(new nfn(value6));
+                    return AsyncPrimitives.MakeAsync(new ReturnStateValue(value6));
                 }
 
                 case 2:
@@ -295,7 +295,7 @@ public static partial class MiscAfterDb2
                     // state values and changes no UI.
                     left_mouse_button_state_fp value5 = left_mouse_button_state_fp.NewLmf_pressed_drawing_file_sel_volatile(item5, item6);
 
-                    return AsyncPrimitives.MakeAsync(new nes(value5));
+                    return AsyncPrimitives.MakeAsync(new ReturnStateSuccess(value5));
                 }
 
                 case 5:
@@ -317,7 +317,7 @@ public static partial class MiscAfterDb2
                         // Same rule as for tags: dragging an already selected file keeps the
                         // multi-file selection. Dragging an unselected one makes it the only
                         // selected file first.
-                        if (SeqModule.Exists(new ndk(item4), fp.selected_cts))
+                        if (SeqModule.Exists(new CtEqualityPredicate(item4.ifi_ct), fp.selected_cts))
                         {
                             a = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                         }
@@ -333,23 +333,23 @@ public static partial class MiscAfterDb2
 
                             FSharpAsync<Unit> computation1 = setta_stato_selected_di_tutti_i_ct_item(FSharpList<ctInDbFormat>.Cons(item4.ifi_ct, FSharpList<ctInDbFormat>.Empty), fp);
 
-                            FSharpFunc<Unit, FSharpAsync<Unit>> part = ndm.abjl;
+                            FSharpFunc<Unit, FSharpAsync<Unit>> part = ZeroAsyncFactory.Shared;
 
-                            a = AsyncPrimitives.MakeAsync(new ndn(computation1, part));
+                            a = AsyncPrimitives.MakeAsync(new AsyncBindStep(computation1, part));
                         }
 
                         FSharpAsync<Unit> computation2 = a;
 
-                        FSharpAsync<left_mouse_button_state_fp> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new nen(fp, e, item4));
+                        FSharpAsync<left_mouse_button_state_fp> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new DragFilesStart(fp, e, item4));
 
-                        FSharpFunc<Unit, FSharpAsync<left_mouse_button_state_fp>> part2 = new neo(computation3);
+                        FSharpFunc<Unit, FSharpAsync<left_mouse_button_state_fp>> part2 = new ConstantAsyncProvider(computation3);
 
-                        return AsyncPrimitives.MakeAsync(new nep(computation2, part2));
+                        return AsyncPrimitives.MakeAsync(new BindUnitAsyncContinuation(computation2, part2));
                     }
 
                     left_mouse_button_state_fp value3 = left_mouse_button_state_fp.NewLmf_pressed_maybe_dragging_file(new Tuple<i_file_item, System.Windows.Point, what_to_do_if_i_dont_drag_file2>(item4, point2, item3));
 
-                    return AsyncPrimitives.MakeAsync(new neq(value3));
+                    return AsyncPrimitives.MakeAsync(new ReturnStateSuccess(value3));
                 }
 
                 default:
@@ -377,12 +377,12 @@ public static partial class MiscAfterDb2
 
                         left_mouse_button_state_fp value = left_mouse_button_state_fp.NewLmf_pressed_drawing_file_sel_volatile(point, item2);
 
-                        return AsyncPrimitives.MakeAsync(new ndi(value));
+                        return AsyncPrimitives.MakeAsync(new ReturnStateValue(value));
                     }
 
                     left_mouse_button_state_fp value2 = left_mouse_button_state_fp.NewLmf_pressed_maybe_drawing_file_and_tabble_sel(point, item);
 
-                    return AsyncPrimitives.MakeAsync(new ndj(value2));
+                    return AsyncPrimitives.MakeAsync(new ReturnStateValue(value2));
                 }
             }
         }
@@ -433,7 +433,7 @@ public static partial class MiscAfterDb2
         {
             // The transition handler runs only after the critSec computation produces the current
             // state. Its result is the next state.
-            return AsyncPrimitives.MakeAsync(new BindStateContinuation(Tabbles_decl.critSec(ndh.abjj), new MouseStateTransitionHandler(new_pos_fp, fp, e)));
+            return AsyncPrimitives.MakeAsync(new BindStateContinuation(Tabbles_decl.critSec(GetLeftMouseStateFunc.Instance), new MouseStateTransitionHandler(new_pos_fp, fp, e)));
         }
     }
 

@@ -26,20 +26,20 @@ public static partial class MiscAfterDb2 {
     }
     var e = ex;
     var monad2 = Misc.showCrashDialog(e, null,@"categorizing thread crashed - ");
-    var fSharpFunc4 = CrashDialogContinuation.Instance;
-    return AsyncPrimitives.MakeAsync<Unit>(new CrashDialogBind(monad2, fSharpFunc4));
+    var fSharpFunc4 = ZeroAsyncFactory.Shared;
+    return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep(monad2, fSharpFunc4));
   }
   /// <summary>
   /// Work is deferred through Delay, so nothing runs until the returned async is started.
   /// </summary>
   public static FSharpAsync<Unit> buttonSpecifyLocationClicked(FSharpList<fileInDbFormat> files_not_found, FSharpFunc<FSharpList<DirectoryInfo>, FSharpFunc<FSharpFunc<string, FSharpAsync<Unit>>, FSharpFunc<FSharpFunc<string, FSharpAsync<Unit>>, FSharpFunc<FSharpFunc<Unit, bool>, FSharpFunc<FSharpFunc<Unit, FSharpAsync<bool>>, FSharpAsync<Unit>>>>>> iterFilesInDirRecursively, Window wnd) {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new SpecifyLocationClosure(files_not_found, iterFilesInDirRecursively, wnd));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new MovedFileSearchState(files_not_found, iterFilesInDirRecursively, wnd));
   }
   internal static FSharpFunc<a, FSharpFunc<ProgressBar, FSharpAsync<Unit>>> MakeCtProgressHandler<a>(FSharpList<ctInDbFormat> cts) {
     return new CtProgressHandler<a>(cts);
   }
   public static FSharpAsync<Unit> showDialogWhichDisplaysAndSolvesShadowFiles(FSharpList<fileInDbFormat> files_not_found) {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new ShadowFilesDialogClosure(files_not_found));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new MissingFilesWindowAsync(files_not_found));
   }
   /// <summary>
   /// These properties only forward to the shared cached state, so every reader sees the same value.
@@ -48,7 +48,7 @@ public static partial class MiscAfterDb2 {
     Caching.GlobalState.lastCheckForNewVersion = value;
 } }
   internal static FSharpFunc<a, FSharpFunc<ProgressBar, FSharpAsync<Unit>>> MakeDownloadProgressHandler<a>(String urlDownload, String localPath) {
-    return new DownloadProgressHandler<a>(urlDownload, localPath);
+    return new DownloadWithProgressFactory<a>(urlDownload, localPath);
   }
   public static FSharpAsync<Unit> downloadAndInstallTabbles(FSharpOption<Window> owner, String urlDownload) {
     // The download-and-install body is wrapped in tryFinallyDisp, so its cleanup runs even when
@@ -173,7 +173,7 @@ public static partial class MiscAfterDb2 {
     return 1;
   }
   internal static FSharpAsync<dbFunctionsWithTransactions.untagFolderResult> UntagFolderAsync(fileInDbFormat folder, FSharpList<phTag> akStrL, UntagDialog.preference dc) {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.untagFolderResult>(new UntagFolderClosure(folder, akStrL, dc));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.untagFolderResult>(new DelayedUntagFolder(folder, akStrL, dc));
   }
   public static FSharpAsync<FSharpOption<Tuple<dbFunctionsWithTransactions.untagFolderResult, FSharpOption<UntagDialog.preference>>>> maybeShowDialogUntagRecursivelyForFolder(fileInDbFormat folder, FSharpOption<UntagDialog.preference> whatToDoForThisFolder, int howManyFoldersRemain, FSharpList<phTag> akStrL, Window owner) {
     return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<Tuple<dbFunctionsWithTransactions.untagFolderResult, FSharpOption<UntagDialog.preference>>>>(new UntagRecursivelyDialogClosure(folder, whatToDoForThisFolder, howManyFoldersRemain, akStrL, owner));
@@ -210,13 +210,13 @@ public static partial class MiscAfterDb2 {
         case (3): {
           var run6 = new Run(sd(Resource1.String2_2));
           var monad7 = Operators.op_Append(FSharpList<Inline>.Cons(run6, FSharpList<Inline>.Empty), sort_string);
-          var value8 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new ReturnInlinesWithLabel2(monad7));
+          var value8 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new AsyncInlineSuccess(monad7));
           return value8;
         }
         case (1): {
           var subOrNull4 = LoadInlinesForTabble(uid, x3);
-          var convertTheToolIntoNormalFs9 = new PrependTabbleInlines(sort_string);
-          var value10 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new BindTabbleInlines(subOrNull4, convertTheToolIntoNormalFs9));
+          var convertTheToolIntoNormalFs9 = new PrefixedInlinesAsync(sort_string);
+          var value10 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new AsyncInlineBind(subOrNull4, convertTheToolIntoNormalFs9));
           return value10;
         }
         case (0): {
@@ -226,12 +226,12 @@ public static partial class MiscAfterDb2 {
           // left out.
           if (computeConvertSubExprToAdd5.Equals(opt6, LanguagePrimitives.GenericEqualityComparer)) {
             var empty7 = FSharpList<Inline>.Empty;
-            var value8 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new ReturnNoInlines(empty7));
+            var value8 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new AsyncInlineResult(empty7));
             return value8;
           }
           var subOrNull9 = LoadInlinesForTabble(uid, x3);
-          var subOrNull10 = new PrependTagInlines(sort_string);
-          var value11 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new BindTagInlines(subOrNull9, subOrNull10));
+          var subOrNull10 = new PrefixedInlinesAsync(sort_string);
+          var value11 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new AsyncInlineRebind(subOrNull9, subOrNull10));
           return value11;
         }
         // Tag 2 and any unknown tag get the generic label.
@@ -239,14 +239,14 @@ public static partial class MiscAfterDb2 {
         default: {
           var run11 = new Run(sd(Resource1.String1));
           var monad4 = Operators.op_Append(FSharpList<Inline>.Cons(run11, FSharpList<Inline>.Empty), sort_string);
-          var value5 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new ReturnInlinesWithLabel(monad4));
+          var value5 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new AsyncInlineSuccess(monad4));
           return value5;
         }
       }
     }
     Tabbles_decl.fail2<Unit>(@"134vjifk3r4");
     var empty12 = FSharpList<Inline>.Empty;
-    var value13 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new ReturnEmptyInlines(empty12));
+    var value13 = AsyncPrimitives.MakeAsync<FSharpList<Inline>>(new InlineListHolder(empty12));
     return value13;
   }
 }

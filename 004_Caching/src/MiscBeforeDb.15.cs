@@ -449,7 +449,8 @@ public static partial class MiscBeforeDb
             Tabbles_decl.fileInDbFormat file = ((Tabbles_decl.ctInDbFormat.CtFile)Target).Item;
             // For a file, the folder part of fiPath is returned, with "" passed to the helper as
             // its default.
-            string directory = Tabbles_decl.GetDirectoryNameOrDefault(file.fiPath, "");
+            FSharpOption<string> parent = Tabbles_decl.GetDirectoryNameSafe(file.fiPath);
+            string directory = parent == null ? "" : parent.Value;
             return AsyncPrimitives.MakeAsync<string>(new MiscBeforeDb.ReturnFilePathAsync(directory));
         }
     }

@@ -339,6 +339,35 @@ public static partial class MiscBeforeDb
             this.createTextTabbles = createTextTabbles;
         }
 
+        private const string tabblesPanelTag = "ifiTabbles";
+
+        /// <summary>
+        /// The panel that holds the item's tags: a WrapPanel placed right after the item's tags
+        /// title, made on first use. Null when the title is not in a panel.
+        /// </summary>
+        internal static System.Windows.Controls.Panel tabblesPanelOf(i_file_item ifi)
+        {
+            System.Windows.Controls.TextBlock title = ifi.ifiLblTabblesTitle;
+            System.Windows.Controls.Panel parent = title == null ? null : title.Parent as System.Windows.Controls.Panel;
+            if (parent == null)
+            {
+                return null;
+            }
+            int at = parent.Children.IndexOf(title);
+            if (at + 1 < parent.Children.Count)
+            {
+                System.Windows.Controls.WrapPanel next = parent.Children[at + 1] as System.Windows.Controls.WrapPanel;
+                if (next != null && tabblesPanelTag.Equals(next.Tag))
+                {
+                    return next;
+                }
+            }
+            System.Windows.Controls.WrapPanel wp = new System.Windows.Controls.WrapPanel();
+            wp.Tag = tabblesPanelTag;
+            parent.Children.Insert(at + 1, wp);
+            return wp;
+        }
+
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u =>
@@ -347,10 +376,14 @@ public static partial class MiscBeforeDb
                 if (use != null)
                 {
                     FSharpList<ISelectableTabble> tabbles = createTextTabbles.Invoke(use.item.ctiTags).Invoke(fp).Invoke(ct1).Invoke(uid);
-                    ifi.ifiWpTabbles.Children.Clear();
-                    foreach (ISelectableTabble t in tabbles)
+                    System.Windows.Controls.Panel wp = tabblesPanelOf(ifi);
+                    if (wp != null)
                     {
-                        ifi.ifiWpTabbles.Children.Add((UIElement)t);
+                        wp.Children.Clear();
+                        foreach (ISelectableTabble t in tabbles)
+                        {
+                            wp.Children.Add(t.ist_uiel);
+                        }
                     }
                 }
                 string path = ct1 is ctInDbFormat.CtFile ? ((ctInDbFormat.CtFile)ct1).Item.fiPath : "";
@@ -556,7 +589,8 @@ public static partial class MiscBeforeDb
                 .AddHandler(new MouseEventHandler(new EnlargeVisibilityRelay(FileItem).Invoke));
             RuntimeHelpers.CreateEvent<MouseEventHandler, MouseEventArgs>(new MouseLeaveAttach(el), new MouseLeaveDetach(el), MouseLeaveHandlerFactory.Instance)
                 .AddHandler(new MouseEventHandler(new EnlargeVisibilityWatcher(FileItem).Invoke));
-            FSharpAsync<Unit> tagsStep = mtags == null ? ExtraTopLevelOperators.DefaultAsyncBuilder.Zero() : new TabbleTagsUpdateStep(FileItem.ifiTabbleBall, mtags.Value).Invoke(null);
+            // An item laid out without a tabble ball has nowhere to show its tags.
+            FSharpAsync<Unit> tagsStep = mtags == null || FileItem.ifiTabbleBall == null ? ExtraTopLevelOperators.DefaultAsyncBuilder.Zero() : new TabbleTagsUpdateStep(FileItem.ifiTabbleBall.Value, mtags.Value).Invoke(null);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncChainStep(tagsStep, new FileItemTypeStep(FileItem, CtFormat)));
         }
     }

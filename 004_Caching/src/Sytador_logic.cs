@@ -11,7 +11,7 @@ using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
 using static Tabbles_decl;
 
-public static partial class Sytador_logic
+public static partial class Tabbles_logic
 {
     /// <summary>
     /// Detaches a given handler from the captured button's Click event and returns unit.
@@ -105,7 +105,7 @@ public static partial class Sytador_logic
 
         static UnitAsyncStarter() { Instance = new UnitAsyncStarter(); }
 
-        public override FSharpAsync<Unit> Invoke(Unit _arg147) { return AsyncPrimitives.MakeAsync<Unit>(Sytador_logic.UnitAsyncSuccess.Instance); }
+        public override FSharpAsync<Unit> Invoke(Unit _arg147) { return AsyncPrimitives.MakeAsync<Unit>(Tabbles_logic.UnitAsyncSuccess.Instance); }
     }
 
     /// <summary>
@@ -157,9 +157,9 @@ public static partial class Sytador_logic
                 : fail2<appliedRuleGrouped>("vdedf44gfrf9u38jfixc");
             // The locate result is unit and is discarded. Binding to UnitAsyncStarter only
             // finishes this step with unit.
-            FSharpAsync<Unit> part002345 = mainRec.locateFileInSytadorNewWin(ar.argFi, uid);
+            FSharpAsync<Unit> part002345 = mainRec.locateFileInTabblesNewWin(ar.argFi, uid);
             return AsyncPrimitives.MakeAsync<Unit>(
-                new BindUnitComputation(part002345, Sytador_logic.UnitAsyncStarter.Instance));
+                new BindUnitComputation(part002345, Tabbles_logic.UnitAsyncStarter.Instance));
         }
     }
 
@@ -417,7 +417,7 @@ public static partial class Sytador_logic
 
         static UnitAsyncStarterFactory() { Instance = new UnitAsyncStarterFactory(); }
 
-        public override FSharpAsync<Unit> Invoke(Unit _arg150) { return AsyncPrimitives.MakeAsync<Unit>(Sytador_logic.UnitAsyncSuccessReturn.Instance);}
+        public override FSharpAsync<Unit> Invoke(Unit _arg150) { return AsyncPrimitives.MakeAsync<Unit>(Tabbles_logic.UnitAsyncSuccessReturn.Instance);}
     }
 
     [Serializable]

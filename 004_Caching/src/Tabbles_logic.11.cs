@@ -62,7 +62,7 @@ public static partial class Tabbles_logic
         Microsoft.FSharp.Collections.FSharpList<phTabble> aksToProcessBecauseTheyWereDeleted
     ) =>
         Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(
-            critSec(Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Collections.FSharpList<Tuple<phTabble, phTabble>>>.FromConverter(takeRenamedTabblesForFilePanels)),
+            critSec(TakeRenamedTabbles.Instance),
             Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collections.FSharpList<Tuple<phTabble, phTabble>>, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>.FromConverter(aksToUpdateInFilePanelsBecauseTheyWereRenamed =>
                 ProcessMovedCtsAsync(uid, ctusCreatedByUserOrProgram, ctusDeletedManually, ctusRenamed, ctusMovedManually, ctusChangedTabblesOps, urlsRenamed, gensRenamed, aksToProcessBecauseTheyWereCreated, aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc, aksToProcessBecauseTheyWereDeleted, aksToUpdateInFilePanelsBecauseTheyWereRenamed)));
 
@@ -94,5 +94,5 @@ public static partial class Tabbles_logic
                     processCreatedCtuAsync(uid, createdctu))),
             Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
                 Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>.FromConverter(_unitVar =>
-                    CtuDeletedWorkflow(uid, ctusDeletedManually, ctusRenamed, ctusChangedTabblesOps, urlsRenamed, gensRenamed, aksToProcessBecauseTheyWereCreated, aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc, aksToProcessBecauseTheyWereDeleted, aksToUpdateInFilePanelsBecauseTheyWereRenamed))));
+                    new CtuDeletedWorkflow(uid, ctusDeletedManually, ctusRenamed, ctusChangedTabblesOps, urlsRenamed, gensRenamed, aksToProcessBecauseTheyWereCreated, aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc, aksToProcessBecauseTheyWereDeleted, aksToUpdateInFilePanelsBecauseTheyWereRenamed).Invoke(null))));
 }

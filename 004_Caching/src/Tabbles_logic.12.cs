@@ -6,6 +6,28 @@ using Microsoft.FSharp.Control;
 public static partial class Tabbles_logic {
 
     internal sealed partial class CreatedTabblesState : FSharpFunc<FSharpList<Tabbles_decl.phTag>, FSharpAsync<Unit>> {
+        public Tabbles_decl.userData uid;
+        public FSharpList<Misc.ctUnknown> ctusCreatedByUserOrProgram;
+        public FSharpList<Misc.ctUnknown> ctusDeletedManually;
+        public FSharpList<Misc.ctUnknown> ctusRenamed;
+        public FSharpList<Misc.ctUnknown> ctusMovedManually;
+        public FSharpList<Misc.operationUpdateTagsOfCts> ctusChangedTabblesOps;
+        public FSharpList<Misc.urlRenameData> urlsRenamed;
+        public FSharpList<Misc.genRenameData> gensRenamed;
+        public FSharpList<Tabbles_decl.phTabble> aksToProcessBecauseTheyWereCreated;
+
+        internal CreatedTabblesState(Tabbles_decl.userData uid, FSharpList<Misc.ctUnknown> ctusCreatedByUserOrProgram, FSharpList<Misc.ctUnknown> ctusDeletedManually, FSharpList<Misc.ctUnknown> ctusRenamed, FSharpList<Misc.ctUnknown> ctusMovedManually, FSharpList<Misc.operationUpdateTagsOfCts> ctusChangedTabblesOps, FSharpList<Misc.urlRenameData> urlsRenamed, FSharpList<Misc.genRenameData> gensRenamed, FSharpList<Tabbles_decl.phTabble> aksToProcessBecauseTheyWereCreated) {
+            this.uid = uid;
+            this.ctusCreatedByUserOrProgram = ctusCreatedByUserOrProgram;
+            this.ctusDeletedManually = ctusDeletedManually;
+            this.ctusRenamed = ctusRenamed;
+            this.ctusMovedManually = ctusMovedManually;
+            this.ctusChangedTabblesOps = ctusChangedTabblesOps;
+            this.urlsRenamed = urlsRenamed;
+            this.gensRenamed = gensRenamed;
+            this.aksToProcessBecauseTheyWereCreated = aksToProcessBecauseTheyWereCreated;
+        }
+
         /// <summary>
         /// Last stage before the deleted-tabble step. It holds every list taken so far, plus the
         /// tag list passed in here.
@@ -14,11 +36,11 @@ public static partial class Tabbles_logic {
             // This is a second phTabble source, separate from rx.xfn in GenRenameProcessor. Both
             // have the same type, so swapping them would compile but hand the created list to the
             // deleted-tabble step.
-            FSharpAsync<FSharpList<Tabbles_decl.phTabble>> takeTabbles = Tabbles_decl.critSec<FSharpList<Tabbles_decl.phTabble>>(rz.xfp);
-            // The argument order must match ProcessDeletedTabblesAsync's constructor. Most of the
+            FSharpAsync<FSharpList<Tabbles_decl.phTabble>> takeTabbles = Tabbles_decl.critSec<FSharpList<Tabbles_decl.phTabble>>(TakeDeletedTabbles.Instance);
+            // The argument order must match ProcessDeletedTabblesAsync's parameters. Most of the
             // list arguments share a type, so a swap would still compile.
-            FSharpFunc<FSharpList<Tabbles_decl.phTabble>, FSharpAsync<Unit>> next = new ProcessDeletedTabblesAsync(uid, ctusCreatedByUserOrProgram, ctusDeletedManually, ctusRenamed, ctusMovedManually, ctusChangedTabblesOps, urlsRenamed, gensRenamed, aksToProcessBecauseTheyWereCreated, aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc);
-            return AsyncPrimitives.MakeAsync<Unit>(new DeletedTabblesBind(takeTabbles, next));
+            FSharpFunc<FSharpList<Tabbles_decl.phTabble>, FSharpAsync<Unit>> next = FSharpFunc<FSharpList<Tabbles_decl.phTabble>, FSharpAsync<Unit>>.FromConverter(aksToProcessBecauseTheyWereDeleted => ProcessDeletedTabblesAsync(uid, ctusCreatedByUserOrProgram, ctusDeletedManually, ctusRenamed, ctusMovedManually, ctusChangedTabblesOps, urlsRenamed, gensRenamed, aksToProcessBecauseTheyWereCreated, aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc, aksToProcessBecauseTheyWereDeleted));
+            return AsyncPrimitives.MakeAsync<Unit>(new TabbleListBinder(takeTabbles, next));
         }
     }
 
@@ -77,7 +99,7 @@ public static partial class Tabbles_logic {
         /// </summary>
         public override FSharpAsync<Unit> Invoke(FSharpList<Tabbles_decl.phTabble> aksToProcessBecauseTheyWereCreated) {
             // This takes from ry.xfo, not from the two tabble sources used before and after it.
-            FSharpAsync<FSharpList<Tabbles_decl.phTag>> takeTags = Tabbles_decl.critSec<FSharpList<Tabbles_decl.phTag>>(ry.xfo);
+            FSharpAsync<FSharpList<Tabbles_decl.phTag>> takeTags = Tabbles_decl.critSec<FSharpList<Tabbles_decl.phTag>>(TakeAksToUpdateInSuggestedArea.Instance);
             // The list from this step is passed on under the name
             // aksToProcessBecauseTheyWereCreated.
             FSharpFunc<FSharpList<Tabbles_decl.phTag>, FSharpAsync<Unit>> next = new CreatedTabblesState(uid, ctusCreatedByUserOrProgram, ctusDeletedManually, ctusRenamed, ctusMovedManually, ctusChangedTabblesOps, urlsRenamed, gensRenamed, aksToProcessBecauseTheyWereCreated);
@@ -129,7 +151,7 @@ public static partial class Tabbles_logic {
         /// already fixed copies held in fields.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(FSharpList<Misc.genRenameData> gensRenamed) {
-            FSharpAsync<FSharpList<Tabbles_decl.phTabble>> takeTabbles = Tabbles_decl.critSec<FSharpList<Tabbles_decl.phTabble>>(rx.xfn);
+            FSharpAsync<FSharpList<Tabbles_decl.phTabble>> takeTabbles = Tabbles_decl.critSec<FSharpList<Tabbles_decl.phTabble>>(TakeCreatedTabbles.Instance);
             FSharpFunc<FSharpList<Tabbles_decl.phTabble>, FSharpAsync<Unit>> next = new CreatedTabblesProcessor(uid, ctusCreatedByUserOrProgram, ctusDeletedManually, ctusRenamed, ctusMovedManually, ctusChangedTabblesOps, urlsRenamed, gensRenamed);
             return AsyncPrimitives.MakeAsync<Unit>(new TabbleListBinder(takeTabbles, next));
         }
@@ -177,7 +199,7 @@ public static partial class Tabbles_logic {
         /// is not taken again.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(FSharpList<Misc.urlRenameData> urlsRenamed) {
-            FSharpAsync<FSharpList<Misc.genRenameData>> takeGenRenames = Tabbles_decl.critSec<FSharpList<Misc.genRenameData>>(rw.xfm);
+            FSharpAsync<FSharpList<Misc.genRenameData>> takeGenRenames = Tabbles_decl.critSec<FSharpList<Misc.genRenameData>>(TakeGensRenamed.Instance);
             FSharpFunc<FSharpList<Misc.genRenameData>, FSharpAsync<Unit>> next = new GenRenameProcessor(uid, ctusCreatedByUserOrProgram, ctusDeletedManually, ctusRenamed, ctusMovedManually, ctusChangedTabblesOps, urlsRenamed);
             return AsyncPrimitives.MakeAsync<Unit>(new GenRenameBinder(takeGenRenames, next));
         }
@@ -224,7 +246,7 @@ public static partial class Tabbles_logic {
         /// the URL-rename list is taken in this step.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(FSharpList<Misc.operationUpdateTagsOfCts> ctusChangedTabblesOps) {
-            FSharpAsync<FSharpList<Misc.urlRenameData>> takeUrlRenames = Tabbles_decl.critSec<FSharpList<Misc.urlRenameData>>(rv.xfl);
+            FSharpAsync<FSharpList<Misc.urlRenameData>> takeUrlRenames = Tabbles_decl.critSec<FSharpList<Misc.urlRenameData>>(TakeUrlsRenamed.Instance);
             FSharpFunc<FSharpList<Misc.urlRenameData>, FSharpAsync<Unit>> next = new UrlRenameProcessor(uid, ctusCreatedByUserOrProgram, ctusDeletedManually, ctusRenamed, ctusMovedManually, ctusChangedTabblesOps);
             return AsyncPrimitives.MakeAsync<Unit>(new UrlRenameBinder(takeUrlRenames, next));
         }

@@ -41,7 +41,7 @@ public static partial class Tabbles_logic
     {
       // Only the dequeue runs inside critSec. RemoveDeletedFilesAsync gets the list after that
       // step has finished, outside it.
-      FSharpAsync<FSharpList<Tabbles_decl.fileInDbFormat>> computation = Tabbles_decl.critSec((FSharpFunc<Unit, FSharpList<Tabbles_decl.fileInDbFormat>>) Tabbles_logic.TakeQueuedFiles.Instance);
+      FSharpAsync<FSharpList<Tabbles_decl.fileInDbFormat>> computation = Tabbles_decl.critSec((FSharpFunc<Unit, FSharpList<Tabbles_decl.fileInDbFormat>>) Tabbles_logic.TakeFilesToRemoveFromHistory.Instance);
       FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>> binder = (FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>>) new Tabbles_logic.RemoveDeletedFilesAsync(uid);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.BindDeletedFileListAsync(computation, binder));
     }
@@ -189,9 +189,9 @@ public static partial class Tabbles_logic
 
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      // PollLoopCondition is checked before each pass. Delay makes every pass call
+      // The loop runs for as long as the program does. Delay makes every pass call
       // BackgroundStart.Invoke again, which builds a fresh wait-and-process chain.
-      return ExtraTopLevelOperators.DefaultAsyncBuilder.While((FSharpFunc<Unit, bool>) Tabbles_logic.PollLoopCondition.Instance, ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new Tabbles_logic.BackgroundStart(uid)));
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.While((FSharpFunc<Unit, bool>) Tabbles_logic.AlwaysTrue.Instance, ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new Tabbles_logic.BackgroundStart(uid)));
     }
   }
 
@@ -239,6 +239,11 @@ public static partial class Tabbles_logic
     {
       this.computation = computation;
       this.binder = binder;
+    }
+
+    public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+    {
+      return AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
     }
   }
 
@@ -498,6 +503,12 @@ public static partial class Tabbles_logic
     internal SearchTextChangedSubscriber(TextBox eventTarget)
     {
       this.eventTarget = eventTarget;
+    }
+
+    public override Unit Invoke(TextChangedEventHandler eventDelegate)
+    {
+      eventTarget.TextChanged += eventDelegate;
+      return (Unit) null;
     }
   }
 }

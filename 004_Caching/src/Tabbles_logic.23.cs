@@ -215,7 +215,7 @@ public static partial class Tabbles_logic
         {
             // Only the file name is shown, without its directory.
             string strFn = Path.GetFileName(this.AppliedRuleGroup.argFi.fiPath);
-            string str = ListUtils.aggregateStringList(", ", ListModule.Map<Tabbles_decl.logicalTagWithColor, string>(QuotedPgNameSelector.Instance, this.AppliedRuleGroup.argAddedTabbles));
+            string str = ListUtils.aggregateStringList(", ", ListModule.Map<Tabbles_decl.logicalTagWithColor, string>(QuotedPgNameSelector.Instance, this.AppliedRuleGroup.argAddedSytador));
             // The "(F)" placeholder gets the bare file name and "(T)" gets the quoted tag list.
             // For example, with "C:\docs\a.txt" and tags x and y, the text shows a.txt and "x",
             // "y". The popup has no extra buttons because the list is empty.

@@ -16,19 +16,19 @@ public static partial class Tabbles_logic
 			switch (res)
 			{
 				case Misc.createPipeServerResult.CpsrOkFirstTry firstTry:
-					wyy(firstTry.Item);
+					receiveOneMessageFromOutlook(firstTry.Item);
 					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 				case Misc.createPipeServerResult.CpsrOkSecondTry secondTry:
 					// The server was made on the second try; the first attempt's error text is
-					// only logged and the server is still handed to wyy.
+					// only logged and the server is still used.
 					myLog.logPrint(string.Concat(">> failed creating pipe server for receiving from outlook: failed first attempt to create pipe server : ", secondTry.Item2), null, false);
-					wyy(secondTry.Item1);
+					receiveOneMessageFromOutlook(secondTry.Item1);
 					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 				case Misc.createPipeServerResult.CpsrOkThirdTry thirdTry:
 					// Same as the second try, but logs the error from the second attempt before
 					// using the server from the third.
 					myLog.logPrint(string.Concat(">> failed creating pipe server for receiving from outlook: failed 2nd attempt to create pipe server : ", thirdTry.Item2), null, false);
-					wyy(thirdTry.Item1);
+					receiveOneMessageFromOutlook(thirdTry.Item1);
 					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 				case Misc.createPipeServerResult.CpsrInternalErrorAfterCreatingPipeServer internalError:
 				{
@@ -283,12 +283,12 @@ public static partial class Tabbles_logic
 		}
 
 		/// <summary>
-		/// Always returns Some, so every exception from an attempt is handled by wyz and none
-		/// escapes to end the loop, unless the async from wyz fails itself.
+		/// Always returns Some, so every exception from an attempt is logged and none
+		/// escapes to end the loop.
 		/// </summary>
 		public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x)
 		{
-			return FSharpOption<FSharpAsync<Unit>>.Some(wyz(x));
+			return FSharpOption<FSharpAsync<Unit>>.Some(logAndGoOn("pipe server from Outlook", x));
 		}
 
 		internal static readonly TryWithExceptionHandler TryWithHandlerInstance = new TryWithExceptionHandler();

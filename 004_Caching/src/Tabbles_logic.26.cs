@@ -205,7 +205,7 @@ public static partial class Tabbles_logic
 
             // Each pass runs inside its own try/with, so a failure ends only that pass's work and
             // not the loop construct itself.
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.While(LoopCondition.Instance, ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new LoopBodyStep(rnd, ud)));
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.While(AlwaysTrue2.Instance, ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new LoopBodyStep(rnd, ud)));
         }
     }
 

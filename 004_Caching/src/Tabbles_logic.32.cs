@@ -202,9 +202,9 @@ public static partial class Tabbles_logic
             // Both startup tasks run detached and concurrently with the rest of this chain, so
             // nothing after this point may assume they have finished; failures other than
             // cancellation are reported as crashes.
-            FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FirstStartupTask.Instance);
+            FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(WhileLoopStep.WhileLoopStepInstance);
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(computation), null);
-            FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(SecondStartupTask.Instance);
+            FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(ShellRefreshLoop.Instance);
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(computation2), null);
             dbFunctionsWithTransactions.gSplashScreen.txt.Text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.loadingSettings);
             FSharpOption<object> fSharpOption = configFile.loadVar("g_text_with_tabbles_visible");
@@ -270,7 +270,7 @@ public static partial class Tabbles_logic
         {
             // Images are loaded before the splash settings step, which runs only once loadImages
             // completes.
-            return AsyncPrimitives.Bind(ctxt, Tabbles_logic.loadImages, binder);
+            return AsyncPrimitives.Bind(ctxt, Caching.UiStateHolder.DelayedStartup, binder);
         }
     }
     [Serializable]
@@ -375,7 +375,7 @@ public static partial class Tabbles_logic
         {
             // Applying the suggested tabbles runs inside the critical section; the network-drive
             // step starts only after it completes, so they never overlap.
-            FSharpAsync<Unit> item = Tabbles_decl.critSec<Unit>(new ApplySuggestedTabblesAction(allTabblesWithTheirParentChildRels));
+            FSharpAsync<Unit> item = Tabbles_decl.critSec<Unit>(new StoreAllTabbles(allTabblesWithTheirParentChildRels));
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new StartNetworkDriveComputation(uid);
             return AsyncPrimitives.MakeAsync(new BindCritSecComputation(item, binder));
         }

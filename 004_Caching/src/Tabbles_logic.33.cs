@@ -112,7 +112,7 @@ public static partial class Tabbles_logic
             dbFunctionsWithTransactions.gSplashScreen.txt.Text = sd(Resource1.retrievingYourTags);
 
             // The boolean result becomes showTagsOfSubord for the suggestion computation.
-            FSharpAsync<bool> computation = critSec<bool>(mg.xcw);
+            FSharpAsync<bool> computation = critSec<bool>(ShowTagsFlagGetter.Instance);
 
             FSharpFunc<bool, FSharpAsync<Unit>> binder = new TagSuggestionStarter(uid);
 
@@ -260,11 +260,11 @@ public static partial class Tabbles_logic
 
                 FSharpAsync<Unit> computation =
                     dbImportExport.importXmlIntoSqlServer(
-                        lq.xcm, ls.xcn, wyq<dbImportExport.xmlDb>(), lz.xcs, dataSource, progressBar);
+                        LogNoAccessRights.Instance, LogCorruptedXml.Instance, DefaultXmlImporter<dbImportExport.xmlDb>.Instance, DelayedFalse.Instance, dataSource, progressBar);
 
-                FSharpFunc<Unit, FSharpAsync<Unit>> binder = mb.xcv;
+                FSharpFunc<Unit, FSharpAsync<Unit>> binder = AsyncUnitRunner.Instance;
 
-                part1 = AsyncPrimitives.MakeAsync<Unit>(new md(computation, binder));
+                part1 = AsyncPrimitives.MakeAsync<Unit>(new BindUnitAsync5(computation, binder));
             }
             else
             {
@@ -331,7 +331,7 @@ public static partial class Tabbles_logic
         public override FSharpAsync<Unit> Invoke(Unit _arg6)
         {
             // The integer produced here decides in XmlImportStep whether the sample import runs.
-            FSharpAsync<int> computation = sqlServerInterop.ccr_toDel<int>(new lp(uid));
+            FSharpAsync<int> computation = sqlServerInterop.ccr_toDel<int>(new UserCountDelay(uid));
 
             FSharpFunc<int, FSharpAsync<Unit>> binder = new XmlImportStep(uid, this.progressBar);
 

@@ -19,6 +19,12 @@ public static partial class Tabbles_logic
 {
     internal sealed partial class UnitThenResultBind : FSharpFunc<AsyncActivation<manageCommandLineResult>, AsyncReturn>
     {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        public FSharpAsync<Unit> computation;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        public FSharpFunc<Unit, FSharpAsync<manageCommandLineResult>> binder;
+
         [DebuggerNonUserCode]
         internal UnitThenResultBind(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<manageCommandLineResult>> binder)
         {

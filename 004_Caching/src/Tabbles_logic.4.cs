@@ -27,24 +27,24 @@ public static partial class Tabbles_logic
             // path.
             if (a == null)
             {
-                b = Tabbles_logic.wyp(null);
-                return AsyncPrimitives.MakeAsync<System.Windows.Media.Imaging.BitmapSource>(new Tabbles_logic.BrowserFallbackIconContinuation(b));
+                b = Tabbles_logic.internetIconNoBrowser(null);
+                return AsyncPrimitives.MakeAsync<System.Windows.Media.Imaging.BitmapSource>(new Tabbles_logic.IconResult(b));
             }
             FSharpOption<string> c = a;
             string d = c.Value;
             // The lowercase comparison makes the match case-insensitive. A browser command
-            // containing "launchwinapp" gets the dedicated icon from wyk, because it has no usable
+            // containing "launchwinapp" gets the dedicated store-app icon, because it has no usable
             // executable path to read an icon from.
             if (d.ToLower().Contains("launchwinapp"))
             {
-                b = Tabbles_logic.wyk(null);
-                return AsyncPrimitives.MakeAsync<System.Windows.Media.Imaging.BitmapSource>(new Tabbles_logic.WinAppIconContinuation(b));
+                b = Tabbles_logic.internetIconStoreAppBrowser(null);
+                return AsyncPrimitives.MakeAsync<System.Windows.Media.Imaging.BitmapSource>(new Tabbles_logic.IconResult(b));
             }
-            // This looks up the icon of the browser path. OptionIconUnwrapper.xcf turns the
+            // This looks up the icon of the browser path. OptionIconUnwrapper turns the
             // optional result into a plain BitmapSource, so a failed lookup does not reach the
             // later steps as an option.
             FSharpAsync<FSharpOption<System.Windows.Media.Imaging.BitmapSource>> e = Misc0.iconOfPath(d, true, true, false);
-            FSharpFunc<FSharpOption<System.Windows.Media.Imaging.BitmapSource>,FSharpAsync<System.Windows.Media.Imaging.BitmapSource>> f = Tabbles_logic.OptionIconUnwrapper.xcf;
+            FSharpFunc<FSharpOption<System.Windows.Media.Imaging.BitmapSource>,FSharpAsync<System.Windows.Media.Imaging.BitmapSource>> f = Tabbles_logic.OptionIconUnwrapper.Instance;
             return AsyncPrimitives.MakeAsync<System.Windows.Media.Imaging.BitmapSource>(new Tabbles_logic.OptionIconBindContinuation(e, f));
         }
     }
@@ -64,10 +64,10 @@ public static partial class Tabbles_logic
         public override FSharpAsync<Unit> Invoke(System.Windows.Media.Imaging.BitmapSource iconInternetSmall)
         {
             Globals.gIconInternetSmall = iconInternetSmall;
-            SolidColorBrush a = new SolidColorBrush(Tabbles_logic.gColorBgTreeItemMouseOver);
+            SolidColorBrush a = new SolidColorBrush(Caching.UiStateHolder.HighlightColor);
             ((Freezable)a).Freeze();
             MiscAfterDb.gScbBgTreeItemMouseOver = a;
-            a = new SolidColorBrush(Tabbles_logic.gColorTransparent);
+            a = new SolidColorBrush(Caching.UiStateHolder.TransparentColor);
             ((Freezable)a).Freeze();
             MiscAfterDb.gScbTransparent = a;
             // FindResource throws if the key is absent from the window's resources. The cast
@@ -256,7 +256,7 @@ public static partial class Tabbles_logic
             Globals.gIconInternetJumbo = iconInternetJumbo;
             // The value produced here is what ExtraLargeIconLoader stores as
             // gIconInternetExtraLarge.
-            FSharpAsync<System.Windows.Media.Imaging.BitmapSource> a = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<System.Windows.Media.Imaging.BitmapSource>(Tabbles_logic.JumboIconSource.xce);
+            FSharpAsync<System.Windows.Media.Imaging.BitmapSource> a = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<System.Windows.Media.Imaging.BitmapSource>(Tabbles_logic.InternetIconOfSize.ExtraLarge);
             FSharpFunc<System.Windows.Media.Imaging.BitmapSource, FSharpAsync<Unit>> b = Tabbles_logic.ExtraLargeIconLoader.Instance;
             return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.ExtraLargeIconBindContinuation(a, b));
         }
@@ -297,11 +297,10 @@ public static partial class Tabbles_logic
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            // This step starts a fixed order: the result of LargeIconSource.xcc is stored as the
-            // jumbo icon, then JumboIconSource.xce as the extra-large icon, then the
+            // This step starts a fixed order: the jumbo internet icon is stored first, then the extra-large icon, then the
             // default-browser icon as the small icon. After that, the shared resources are frozen.
             // Each binder runs only after the previous icon is produced.
-            FSharpAsync<System.Windows.Media.Imaging.BitmapSource> a = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<System.Windows.Media.Imaging.BitmapSource>(Tabbles_logic.LargeIconSource.xcc);
+            FSharpAsync<System.Windows.Media.Imaging.BitmapSource> a = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<System.Windows.Media.Imaging.BitmapSource>(Tabbles_logic.InternetIconOfSize.Jumbo);
             FSharpFunc<System.Windows.Media.Imaging.BitmapSource, FSharpAsync<Unit>> b = Tabbles_logic.JumboIconLoader.Instance;
             return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.JumboIconBindContinuation(a, b));
         }

@@ -225,6 +225,14 @@ public static partial class Tabbles_logic
 
         }
 
+        /// <summary>
+        /// The drives that are ready now; a drive without a medium is left out.
+        /// </summary>
+        public override FSharpList<DriveInfo> Invoke(Unit unitVar0)
+        {
+            return ListModule.Filter(FSharpFunc<DriveInfo, bool>.FromConverter(d => d.IsReady), ListModule.OfArray(DriveInfo.GetDrives()));
+        }
+
         internal static readonly Tabbles_logic.DriveInfoListProvider DriveInfoListInstance = new Tabbles_logic.DriveInfoListProvider();
     }
 

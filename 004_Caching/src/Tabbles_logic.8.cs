@@ -137,6 +137,19 @@ public static partial class Tabbles_logic
             this.wndInvisibleHwnd = wndInvisibleHwnd;
             this.dinfos = dinfos;
         }
+
+        /// <summary>
+        /// Sets up each drive in turn (its handle, its watcher and its folder element), then
+        /// rebuilds the tabbles of the drives that were found.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            userData uid = this.uid;
+            nint hwnd = wndInvisibleHwnd;
+            FSharpList<FSharpAsync<FSharpOption<Tuple<phTabble, FSharpOption<phTabble>, bringIntoView>>>> steps = ListModule.Map(FSharpFunc<DriveInfo, FSharpAsync<FSharpOption<Tuple<phTabble, FSharpOption<phTabble>, bringIntoView>>>>.FromConverter(d => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CreateDriveHandleStep(uid, hwnd, d))), dinfos);
+            FSharpAsync<FSharpList<Tuple<phTabble, FSharpOption<phTabble>, bringIntoView>>> found = Misc.selsomAsync(Misc.execTasks(steps));
+            return AsyncPrimitives.MakeAsync(new BindTableList(found, new RebuildCachedTables(uid)));
+        }
     }
 
     /// <summary>
@@ -183,7 +196,7 @@ public static partial class Tabbles_logic
         {
             // Drive enumeration runs here, after the switch to the background, and is wrapped so
             // that a slow enumeration gets a warning instead of passing unnoticed.
-            FSharpList<DriveInfo> dinfos = DriveLogger.warnIfTakesTooLong(EnumerateDrivesClosure.Instance);
+            FSharpList<DriveInfo> dinfos = DriveLogger.warnIfTakesTooLong(DriveInfoListProvider.DriveInfoListInstance);
             // Dispatch comes after the drive list is taken, so the scan that follows runs on the
             // UI thread with the list already in hand.
             FSharpAsync<Unit> computation = disp();
@@ -284,7 +297,7 @@ public static partial class Tabbles_logic
     }
 
     /// <summary>
-    /// Holds a computation and its continuation; it defines no Invoke of its own.
+    /// Holds a computation and its continuation.
     /// </summary>
     [Serializable]
     internal sealed class BindContinuation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
@@ -300,6 +313,11 @@ public static partial class Tabbles_logic
         {
             this.computation = computation;
             this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation, binder);
         }
     }
 

@@ -438,5 +438,10 @@ public static partial class Tabbles_logic
         internal EmptyUnitStep()
         {
         }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
     }
 }

@@ -168,6 +168,11 @@ public static partial class Tabbles_logic
             this.computation = computation;
             this.binder = binder;
         }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation, binder);
+        }
     }
 
     [Serializable]

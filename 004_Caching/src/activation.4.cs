@@ -144,7 +144,7 @@ public static partial class activation
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit arg) {
             // Dispatch is called here, when the binder runs, not when the chain is built, so the
             // switch to the UI thread happens only after updateUidFromDb has completed.
-            global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation = Dispatch();
+            global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.disp();
             global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> binder = MakeSucceedStep.MakeSucceedInstance;
             // Everything that runs after Dispatch, including the final success, continues wherever
             // Dispatch resumes.
@@ -282,7 +282,7 @@ public static partial class activation
             // If Dispatch throws while building its async, the exception leaves Invoke from inside
             // Bind's continuation and is handled by the async machinery, not by the caller that
             // started the chain.
-            global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation = Dispatch();
+            global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.disp();
             global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> binder = MakeEmptyStep.MakeEmptyInstance;
             return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new BindStepSixth(computation, binder));
         }
@@ -414,7 +414,7 @@ public static partial class activation
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit arg) {
             // Dispatch is called only when this binder runs, which happens after the computation
             // bound before it has succeeded.
-            global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation = Dispatch();
+            global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation = Tabbles_decl.disp();
             global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> binder = MakeSucceedUnitStep.MakeSucceedUnitInstance;
             return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new BindStepNinth(computation, binder));
         }

@@ -1,6 +1,7 @@
 using System;
 using System.ServiceModel;
 using System.Windows;
+using System.Windows.Controls;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;
@@ -153,9 +154,15 @@ public static partial class activation
             wndActiv.txtRequest.Text = string.Join("§", serialScrambled, Environment.MachineName, Environment.UserName, fingerpr, licComprata.ToString());
             RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AttachClickHandler(wndActiv.btnOk), new DetachClickHandler(wndActiv.btnOk), RoutedEventHandlerFactory.Instance)
                 .AddHandler(new RoutedEventHandler(new ValidateResponseClickHandler(uid, ld, licComprata, serialScrambled, wndActiv, activatedSuccessfully).Invoke));
-            RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AttachButtonClickHandler(wndActiv.btnRemoveActivations), new DetachButtonClickHandler(wndActiv.btnRemoveActivations), CallbackHandlerFactory.Instance)
-                .AddHandler(new RoutedEventHandler(new ActivationRemoveHandler(wndActiv).Invoke));
-            RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AttachButtonClickSubscriber(wndActiv.btnCancel), new DetachButtonClickSubscriber(wndActiv.btnCancel), DelegateCallbackHandlerFactory.Instance)
+            // The button that removes the activations of the account is looked up by name: a
+            // window without it offers no removal.
+            Button btnRemoveActivations = wndActiv.FindName("btnRemoveActivations") as Button;
+            if (btnRemoveActivations != null)
+            {
+                RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AttachButtonClickHandler(btnRemoveActivations), new DetachButtonClickHandler(btnRemoveActivations), CallbackHandlerFactory.Instance)
+                    .AddHandler(new RoutedEventHandler(new ActivationRemoveHandler(wndActiv).Invoke));
+            }
+            RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AttachButtonClickSubscriber(wndActiv.btnQuit), new DetachButtonClickSubscriber(wndActiv.btnQuit), DelegateCallbackHandlerFactory.Instance)
                 .AddHandler(new RoutedEventHandler(new CloseWindowHandler(wndActiv).Invoke));
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<activationResult>(new ShowActivationDialogAsync(wndActiv, activatedSuccessfully));
         })));

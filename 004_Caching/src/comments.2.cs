@@ -57,7 +57,7 @@ public static partial class comments
         {
             // The tag update is wrapped in critSec, so it runs inside that critical section rather
             // than concurrently with other work guarded by it.
-            FSharpAsync<Unit> updateTags = critSec<Unit>(new EnqueueTagsUpdateAfterDelete(CommentTarget));
+            FSharpAsync<Unit> updateTags = critSec<Unit>(new EnqueueTagUpdate(CommentTarget));
             FSharpFunc<Unit, FSharpAsync<Unit>> wakePanel = WakeFilePanelAfterDelete.WakeFilePanelAfterDeleteInstance;
             // This binds the tag update to the shared wake-panel continuation, so the wake-up
             // happens only after the tag update finishes.
@@ -432,7 +432,7 @@ public static partial class comments
     /// rebuild the control from them.
     /// </summary>
     [Serializable]
-    internal sealed class CommentsQueryResultHandler : FSharpFunc<ISingleResult<Db.getCommentsOfTaggableResult>, FSharpAsync<Unit>>
+    internal sealed partial class CommentsQueryResultHandler : FSharpFunc<ISingleResult<Db.getCommentsOfTaggableResult>, FSharpAsync<Unit>>
     {
         public ctInDbFormat CommentTarget;
 

@@ -111,17 +111,9 @@ static public partial class comments
 
             async Task addComment()
             {
-                FSharpAsync<Unit> addToDb = dbAlways(FSharpFunc<tabblesEntities, FSharpAsync<Unit>>.FromConverter(dd =>
-                {
-                    Nullable<int> auth = null;
-                    // The text is read from the box when the query runs. The control is disabled,
-                    // so it cannot change in between.
-                    dd.addComment(uc.txtNewComment.Text.TrimAnyUnsafe(), ct2.getFiMachineName, ct2.getFiPath, ct2.getFiIsDir, ct2.getFiOrganization,
-                            ct2.getFiUrl, ct2.getLuDesc, ct2.getLuIdUserOwner, ct2.getLgDesc, ct2.getLgCommandLine,
-                            ct2.getLgIdUserOwner, uid.udUserName, uid.udPassword, ref auth);
-                    Misc.failIfNoAuth(auth);
-                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-                }));
+                // The text is read from the box now; the control is disabled, so it cannot change
+                // before the insert runs.
+                FSharpAsync<Unit> addToDb = dbAlways(new DelayedAddComment(ct2, uid, uc.txtNewComment.Text.TrimAnyUnsafe()));
                 await FSharpAsync.StartImmediateAsTask(
                     parentElementToDisableWhileQueryingDb.asyncDisableElementWhileRunningAsync(
                         Misc.asyncShowProgressAndResizeWindow(TaggerLibCSharp.Resource1.loading + " ...", winOwnerToCenterSubwindowEditComment, addToDb)),

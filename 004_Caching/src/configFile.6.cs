@@ -233,7 +233,7 @@ public static partial class configFile
 	}
 	
 	/// <summary>
-	/// Writes sytador_mode as "cloud", "lan" or "local" from Tabbles_decl.gSytadorMode, then goes
+	/// Writes sytador_mode as "cloud", "lan" or "local" from Tabbles_decl.gTabblesMode, then goes
 	/// on to the date steps.
 	/// </summary>
 	[Serializable]
@@ -252,13 +252,13 @@ public static partial class configFile
 	public override FSharpAsync<Unit> Invoke(Unit unitVar)
 	{
 		FSharpAsync<Unit> computation;
-		FSharpOption<Tabbles_decl.sytadorMode> fSharpOption = Tabbles_decl.gSytadorMode;
+		FSharpOption<Tabbles_decl.tabblesMode> fSharpOption = Tabbles_decl.gTabblesMode;
 		// When no mode is set, nothing is written, and because the old attribute was already
 		// removed, the file ends up with no sytador_mode at all.
 		if (fSharpOption != null)
 		{
-			FSharpOption<Tabbles_decl.sytadorMode> fSharpOption2 = fSharpOption;
-			Tabbles_decl.sytadorMode sytadorMode = fSharpOption2.Value;
+			FSharpOption<Tabbles_decl.tabblesMode> fSharpOption2 = fSharpOption;
+			Tabbles_decl.tabblesMode sytadorMode = fSharpOption2.Value;
 			string str;
 			// Any case that is neither cloud nor lan is saved as "local", so a new mode case added
 			// later would be written as "local" unless it gets its own branch.

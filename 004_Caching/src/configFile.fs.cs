@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.Xml.Schema;
 using System.Xml.Linq;
 using Microsoft.FSharp.Collections;
-using Uc = Tabbles_decl.UTF8codes;
 using static Tabbles_decl;
 using Control = Microsoft.FSharp.Control;
 

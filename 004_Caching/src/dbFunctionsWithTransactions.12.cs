@@ -119,7 +119,7 @@ public static partial class dbFunctionsWithTransactions
             // The moved info carries the child's apAk, two flags that are always true on this
             // path, and the list from the bound computation as plost. If that computation yields
             // two parents, exactly those two are reported.
-            dbFunctionsWithTransactions.moveOrCopyTabblesResult a = dbFunctionsWithTransactions.moveOrCopyTabblesResult.NewMocrTabbleMoved(new dbFunctionsWithTransactions.tabbleMovedInfo(akChild.apAk, true, true, plost));
+            dbFunctionsWithTransactions.moveOrCopyTabblesResult a = dbFunctionsWithTransactions.moveOrCopyTabblesResult.NewMocrTabbleMoved(new dbFunctionsWithTransactions.tabbleMovedInfo(akChild.Tabble, true, true, plost));
             return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.moveOrCopyTabblesResult>(new dbFunctionsWithTransactions.ReturnMovedTabbleResult(a));
         }
     }
@@ -311,9 +311,9 @@ public static partial class dbFunctionsWithTransactions
             // tag, so the new parent is never attached after the removal refuses.
             if (resRemove.Tag != 1)
             {
-                // The child is identified by akChild.apAk, the same value later stored in the
+                // The child is identified by akChild.Tabble, the same value later stored in the
                 // moved-info result. uid.udUid is passed through unchanged.
-                a = dbFunctionsWithTransactions.dbAddParentToAkE<int>(ltagParentDest, akChild.apAk, uid.udUid);
+                a = dbFunctionsWithTransactions.dbAddParentToAkE<int>(ltagParentDest, akChild.Tabble, uid.udUid);
                 b = new dbFunctionsWithTransactions.AddParentResultHandler(akChild, curParents);
                 return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.moveOrCopyTabblesResult>(new dbFunctionsWithTransactions.BindAddParentResult(a, b));
             }

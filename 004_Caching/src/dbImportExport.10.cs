@@ -11,8 +11,8 @@ using System.Runtime.InteropServices;
         public sealed partial class FolderData : IEquatable<dbImportExport.FolderData>
         {
             /// <summary>
-            /// Compares the fields in the order acri, Common, acrk, acrl and stops at the first
-            /// mismatch. acrk is compared with ordinal string equality, under which two null
+            /// Compares the fields in the order lastUsedInCombo, Common, readableName, category and stops at the first
+            /// mismatch. readableName is compared with ordinal string equality, under which two null
             /// strings are equal.
             /// </summary>
             public bool Equals(dbImportExport.FolderData obj)
@@ -21,9 +21,9 @@ using System.Runtime.InteropServices;
                 {
                     if (obj != null)
                     {
-                        // acri is an optional DateTime. Two None values are equal, and Some values
+                        // lastUsedInCombo is an optional DateTime. Two None values are equal, and Some values
                         // are equal when their DateTime values are equal.
-                        return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<DateTime>>(this.acri, obj.acri) && this.Common.Equals(obj.Common) && string.Equals(this.acrk, obj.acrk) && this.acrl == obj.acrl;
+                        return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<DateTime>>(this.lastUsedInCombo, obj.lastUsedInCombo) && this.Common.Equals(obj.Common) && string.Equals(this.readableName, obj.readableName) && this.category == obj.category;
                     }
                     return false;
                 }

@@ -363,7 +363,7 @@ public static partial class dbImportExport {
         public override string ToString() {
             // The "%+A" format prints the record with its field names through F# structured
             // formatting. On a large database this can be slow and produce long output.
-            return PrintfModule.PrintFormatToString<Microsoft.FSharp.Core.FSharpFunc<xmlDb, string>>(new PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<xmlDb, string>, Unit, string, string>("%+A")).Invoke(this);
+            return ExtraTopLevelOperators.PrintFormatToString<Microsoft.FSharp.Core.FSharpFunc<xmlDb, string>>(new PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<xmlDb, string>, Unit, string, string>("%+A")).Invoke(this);
         }
         /// <summary>
         /// Hashing uses the generic equality comparer so that equal records, as judged by Equals,
@@ -442,7 +442,7 @@ public static partial class dbImportExport {
         }
 
         public override string ToString() {
-            return PrintfModule.PrintFormatToString<Microsoft.FSharp.Core.FSharpFunc<ImportContext, string>>(new PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<ImportContext, string>, Unit, string, string>("%+A")).Invoke(this);
+            return ExtraTopLevelOperators.PrintFormatToString<Microsoft.FSharp.Core.FSharpFunc<ImportContext, string>>(new PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<ImportContext, string>, Unit, string, string>("%+A")).Invoke(this);
         }
         public override int GetHashCode() {
             return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);

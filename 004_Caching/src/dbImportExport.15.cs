@@ -261,7 +261,7 @@ public static partial class dbImportExport
       // attribute is absent.
       if (attribute == null)
       {
-        if (assu.IsEncr)
+        if (assu.IsAssumeEncryptedIfNotSpecified)
         {
           nameTransform = EncodingPickerAssumed.Instance;
         }

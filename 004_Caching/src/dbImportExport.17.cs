@@ -194,7 +194,7 @@ public static partial class dbImportExport
 
         public override FSharpAsync<xmlExtractDiskIdResult> Invoke(FSharpList<fileDaXmlTabbles3> fileList)
         {
-            xmlExtractDiskIdResult value = xmlExtractDiskIdResult.NewSuccessResult(fileList);
+            xmlExtractDiskIdResult value = xmlExtractDiskIdResult.NewXir3_ok(fileList);
             return AsyncPrimitives.MakeAsync(new OkResultAsync(value));
         }
 
@@ -361,7 +361,7 @@ public static partial class dbImportExport
             Tabbles_decl.userData ud = Misc.getUid();
             // ConvertFromString accepts named colours and "#RRGGBB" or "#AARRGGBB" strings, and
             // throws on anything else. Only R, G and B reach the database, so alpha is dropped.
-            System.Windows.Media.Color co = (System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(col.Value.color);
+            System.Windows.Media.Color co = (System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(col.Value.acpk);
             // The database call is bound after this computation, so it starts only once Background
             // completes.
             FSharpAsync<Unit> computation = Tabbles_decl.bg();

@@ -392,9 +392,9 @@ public static partial class dbImportExport
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            // The child is taken out of the owner's workspace tag only when ImportFlags.acqf.acps
+            // The child is taken out of the owner's workspace tag only when ImportFlags.CommonData.inWorkspace
             // is false. When it is true, the item stays in the workspace.
-            if (!this.ImportFlags.acqf.acps)
+            if (!this.ImportFlags.CommonData.inWorkspace)
             {
                 // The removal uses OwnerData's workspace tag but uid's user id, so the two may
                 // refer to different users.

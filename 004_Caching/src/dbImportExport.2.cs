@@ -178,23 +178,23 @@ public static partial class dbImportExport {
         if (fk is xTabble.Xtag xtag && fd is atom_data.AdLabel label) {
             xTag tag = xtag.Item;
             ImportFlags flags = label.Item;
-            myLog.logPrint("importing tag: " + tag.Name, null, false);
+            myLog.logPrint("importing tag: " + tag.xtaName, null, false);
             // Colours are remapped from the exported palette index to the local one; the old index
             // has to be present in colIndexOfOldIndex.
-            int colorIndex = Misc.itemDic<int, int>(colIndexOfOldIndex, flags.ColorIndex);
-            fields = new TabbleFields(tag.Name, FSharpOption<int>.Some(uid.udUid), flags.Group, FSharpOption<int>.Some(colorIndex),
+            int colorIndex = Misc.itemDic<int, int>(colIndexOfOldIndex, flags.adl_cat);
+            fields = new TabbleFields(tag.xtaName, FSharpOption<int>.Some(uid.udUid), flags.adlConfidLevel, FSharpOption<int>.Some(colorIndex),
                 null, null, null, new Tuple<string, string, FSharpOption<int>>(null, null, null));
         } else if (fk is xTabble.Xfolder xfolder && fd is atom_data.AdFolder folder) {
             xFolder folderShortcut = xfolder.Item;
             FolderData folderData = folder.Item;
-            myLog.logPrint("importing folder shortcut: " + folderShortcut.Path, null, false);
+            myLog.logPrint("importing folder shortcut: " + folderShortcut.xfoPath, null, false);
             fields = new TabbleFields(null, null, null, null,
-                folderData.Name, FSharpOption<int>.Some(uid.udUid), folderShortcut.Path, new Tuple<string, string, FSharpOption<int>>(folderShortcut.Machine, null, null));
+                folderData.adfReadableName, FSharpOption<int>.Some(uid.udUid), folderShortcut.xfoPath, new Tuple<string, string, FSharpOption<int>>(folderShortcut.xfoMachineName, null, null));
         } else if (fk is xTabble.Xext xext && fd is atom_data.AdExtension extension) {
             string extensionName = xext.Item;
             ComboUsageRecord usage = extension.Item;
             myLog.logPrint("importing tabble ext: " + extensionName, null, false);
-            int colorIndex = Misc.itemDic<int, int>(colIndexOfOldIndex, usage.ColorIndex);
+            int colorIndex = Misc.itemDic<int, int>(colIndexOfOldIndex, usage.ade_cat);
             fields = new TabbleFields(null, null, null, FSharpOption<int>.Some(colorIndex),
                 null, null, null, new Tuple<string, string, FSharpOption<int>>(null, extensionName, FSharpOption<int>.Some(uid.udUid)));
         } else {
@@ -211,17 +211,17 @@ public static partial class dbImportExport {
         bool skip;
         if (fk is xTabble.Xtag xtag) {
             xTag tag = xtag.Item;
-            FSharpOption<string> firstTagName = dat2.TagNames.FirstTagName;
-            FSharpOption<string> secondTagName = dat2.TagNames.SecondTagName;
+            FSharpOption<string> firstTagName = dat2.Database.dbtTabbleMyComputer;
+            FSharpOption<string> secondTagName = dat2.Database.dbtTabbleWorkspace;
             // The first and second tag names must be both set or both unset; exactly one set goes
             // to the failure branch below.
             if (firstTagName != null && secondTagName != null) {
-                if (string.Equals(tag.Name, firstTagName.Value) || string.Equals(tag.Name, secondTagName.Value)) {
+                if (string.Equals(tag.xtaName, firstTagName.Value) || string.Equals(tag.xtaName, secondTagName.Value)) {
                     skip = true;
                 } else if (fd is atom_data.AdLabel label) {
                     // A tag is also skipped when any of its parent tags has the second tag name,
                     // so children of that special tag are left out as well.
-                    skip = SeqModule.Exists<string>(new TagNameMatcher(secondTagName.Value), label.Item.ParentTags.Names);
+                    skip = SeqModule.Exists<string>(new TagNameMatcher(secondTagName.Value), label.Item.adlCd.cdParents);
                 } else {
                     skip = Tabbles_decl.fail2<bool>("cdsdfg95if95firnshnss");
                 }
@@ -249,7 +249,7 @@ public static partial class dbImportExport {
     /// with ordinal, case-sensitive equality.
     /// </summary>
     internal static bool MatchesSecondTagName(ImportContext dat2, string tagName) {
-        var l = dat2.TagNames.SecondTagName;
+        var l = dat2.Database.dbtTabbleWorkspace;
         Microsoft.FSharp.Core.FSharpOption<string> r = null;
         if (object.Equals(l, r)) {
             return false;
@@ -260,7 +260,7 @@ public static partial class dbImportExport {
     }
 
     internal static bool MatchesFirstTagName(ImportContext dat2, string tagName) {
-        var l = dat2.TagNames.FirstTagName;
+        var l = dat2.Database.dbtTabbleMyComputer;
         Microsoft.FSharp.Core.FSharpOption<string> r = null;
         if (object.Equals(l, r)) {
             return false;
@@ -271,7 +271,7 @@ public static partial class dbImportExport {
     }
 
     internal static bool MatchesThirdTagName(ImportContext dat2, string tagName) {
-        var l = dat2.TagNames.ThirdTagName;
+        var l = dat2.Database.dbtTabbleFavorites;
         Microsoft.FSharp.Core.FSharpOption<string> r = null;
         if (object.Equals(l, r)) {
             return false;

@@ -106,7 +106,7 @@ public static partial class dbImportExport
         {
             // When the flag is set, the tabble stays under the workspace tag and the step does
             // nothing.
-            if (!parentAccess.acrj.acps)
+            if (!parentAccess.Common.inWorkspace)
             {
                 FSharpAsync<dbFunctionsWithTransactions.resultRemoveTabblesFromParent> remove = dbFunctionsWithTransactions.uiRemoveTabbleFromParent(tabble, userDetails.udWorkspaceTag, uid.udUid);
                 // The removal result is discarded, so a failed or partial removal is neither
@@ -296,7 +296,7 @@ public static partial class dbImportExport
         {
             // Same rule as the folder variant, but the flag is read from the tag-access record
             // instead.
-            if (!tagAccess.acqt.acps)
+            if (!tagAccess.Common.inWorkspace)
             {
                 FSharpAsync<dbFunctionsWithTransactions.resultRemoveTabblesFromParent> remove = dbFunctionsWithTransactions.uiRemoveTabbleFromParent(tabble, userDetails.udWorkspaceTag, uid.udUid);
                 // The removal result is ignored here too, so a failed removal does not halt the

@@ -81,8 +81,8 @@ If you leave this field empty, then this file will be discarded from the DMS sub
                     diskId,
                     filesOfDiskId[diskId].Select(xmle => 
                         new {
-                            nomeFile = CommonFileItemFileName.get(xmle.relPath),
-                            path = xmle.relPath
+                            nomeFile = CommonFileItemFileName.get(xmle.fix3PartialPath),
+                            path = xmle.fix3PartialPath
                         }))
                 { Owner = wnd }.ShowDialog();
             wnd.dpDiskIds.Children.Add(ucDiskIdTranslationItem);

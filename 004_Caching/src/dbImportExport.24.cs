@@ -289,7 +289,7 @@ public static partial class dbImportExport
     /// </summary>
     public override string Invoke(fileDaXmlTabbles3 f)
     {
-      return f.path;
+      return f.fix3PartialPath;
     }
   }
 

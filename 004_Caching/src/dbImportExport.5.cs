@@ -16,7 +16,7 @@ public static partial class dbImportExport
     [Serializable]
     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
-    [CompilationMapping(SourceConstructFlags.UnionType)]
+    [CompilationMapping(SourceConstructFlags.SumType)]
     public abstract class ContentKind : IEquatable<ContentKind>, IStructuralEquatable, IComparable<ContentKind>, IComparable, IStructuralComparable
     {
         /// <summary>
@@ -554,7 +554,7 @@ public static partial class dbImportExport
     [Serializable]
     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
-    [CompilationMapping(SourceConstructFlags.UnionType)]
+    [CompilationMapping(SourceConstructFlags.SumType)]
     public abstract partial class xctMaybeUntranslatable : IEquatable<xctMaybeUntranslatable>, IStructuralEquatable, IComparable<xctMaybeUntranslatable>, IComparable, IStructuralComparable
     {
         [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields |

@@ -39,14 +39,14 @@ public static partial class dbImportExport
         public int Category
         {
             [DebuggerNonUserCode]
-            get { return acra; }
+            get { return Count; }
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 5)]
         public FSharpOption<DateTime> adu_last_used_in_combo
         {
             [DebuggerNonUserCode]
-            get { return acrb; }
+            get { return Updated; }
         }
 
         /// <summary>
@@ -62,14 +62,14 @@ public static partial class dbImportExport
             int adu_usage_count, int adu_cat, FSharpOption<DateTime> adu_last_used_in_combo)
         {
             // The properties read these backing members: IsFlagged for the workspace flag, Stamp
-            // for the usage time, Code for the count, acra for the category and acrb for the combo
+            // for the usage time, Code for the count, Count for the category and Updated for the combo
             // time.
             this.Parents = aduParents;
             this.IsFlagged = aduInWorkspace;
             this.Stamp = adu_last_usage_time;
             this.Code = adu_usage_count;
-            this.acra = adu_cat;
-            this.acrb = adu_last_used_in_combo;
+            this.Count = adu_cat;
+            this.Updated = adu_last_used_in_combo;
         }
 
         public override string ToString()
@@ -174,14 +174,14 @@ public static partial class dbImportExport
             }
 
             int num = 0;
-            // Fields are mixed in reverse of field order, from acrb back to Parents. Each step
+            // Fields are mixed in reverse of field order, from Updated back to Parents. Each step
             // adds a constant, the field hash and the shifted previous value. Starting from 0, a
-            // record whose acrb is None (hash 0) gives -1640531527 after this step. Sums wrap on
+            // record whose Updated is None (hash 0) gives -1640531527 after this step. Sums wrap on
             // overflow, which relies on unchecked arithmetic; a checked build would throw here.
             // Every field that Equals compares is hashed, so equal records hash alike. A new field
             // must join both.
-            num = -1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.acrb) + ((num << 6) + (num >> 2));
-            num = -1640531527 + this.acra + ((num << 6) + (num >> 2));
+            num = -1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.Updated) + ((num << 6) + (num >> 2));
+            num = -1640531527 + this.Count + ((num << 6) + (num >> 2));
             num = -1640531527 + this.Code + ((num << 6) + (num >> 2));
             num = -1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.Stamp) + ((num << 6) + (num >> 2));
             num = -1640531527 + (this.IsFlagged ? 1 : 0) + ((num << 6) + (num >> 2));
@@ -203,8 +203,8 @@ public static partial class dbImportExport
 
             return obj is UsageRecord other && this.Parents.Equals(other.Parents, comp) && this.IsFlagged == other.IsFlagged &&
                    LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.Stamp, other.Stamp) &&
-                   this.Code == other.Code && this.acra == other.acra &&
-                   LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.acrb, other.acrb);
+                   this.Code == other.Code && this.Count == other.Count &&
+                   LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.Updated, other.Updated);
         }
 
         public bool Equals(UsageRecord obj)
@@ -223,9 +223,9 @@ public static partial class dbImportExport
             // hold.
             if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.Parents, obj.Parents) && this.IsFlagged == obj.IsFlagged &&
                 LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.Stamp, obj.Stamp) &&
-                this.Code == obj.Code && this.acra == obj.acra)
+                this.Code == obj.Code && this.Count == obj.Count)
             {
-                return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.acrb, obj.acrb);
+                return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.Updated, obj.Updated);
             }
 
             return false;

@@ -66,7 +66,7 @@ public static partial class mainRec
           FSharpFunc<Unit, FSharpAsync<Unit>> afterAdd = new RefreshQuickSelector(ts);
           // In tree mode the selector is refreshed after the add. The recent-list branch below
           // runs no refresh.
-          return AsyncPrimitives.MakeAsync<Unit>(new BindUnitE(addTabble, afterAdd));
+          return AsyncPrimitives.MakeAsync<Unit>(new BindUnitStep2(addTabble, afterAdd));
         }
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }

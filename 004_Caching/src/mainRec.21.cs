@@ -13,7 +13,6 @@ using static Tabbles_decl;
 using static Tabbles_decl.ctInDbFormat;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 
-[CompilationMapping(SourceConstructFlags.Module)]
 public static partial class mainRec
 {
     internal sealed partial class AsyncBindHolder : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>

@@ -47,9 +47,9 @@ public static partial class mainRec
             FSharpAsync<Unit> computation1 = a;
             // Delay defers fnp until the preceding step completes. fnp is the only step that
             // receives cont.
-            FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new fnp(this.uid, this.cont, this.Window));
-            FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new fnq(computation2);
-            return AsyncPrimitives.MakeAsync<Unit>(new fnr(computation1, part2));
+            FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CreateTabbleDialogStep(this.uid, this.cont, this.Window));
+            FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnLastComputation(computation2);
+            return AsyncPrimitives.MakeAsync<Unit>(new BindStep(computation1, part2));
         }
     }
 
@@ -101,15 +101,15 @@ public static partial class mainRec
             // control that label holds when that pair is constructed, so reassigning label later
             // does not move earlier registrations.
             TextBlock label = Window.lblManageAutoTaggingRules;
-            ((IDelegateEvent<MouseButtonEventHandler>)RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new flm(label), new fln(label), flp.zbt)).AddHandler(new MouseButtonEventHandler(new flq(uid).Invoke));
+            ((IDelegateEvent<MouseButtonEventHandler>)RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new AddLeftClickHandler2(label), new RemoveLeftClickHandler2(label), MouseButtonHandlerFactory4.Instance)).AddHandler(new MouseButtonEventHandler(new RulesDialogOpener(uid).Invoke));
             label = Window.lbl_manage_colors_ext;
-            ((IDelegateEvent<MouseButtonEventHandler>)RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new flr(label), new fls(label), flu.zbu)).AddHandler(new MouseButtonEventHandler(new fmb(uid, Window).Invoke));
+            ((IDelegateEvent<MouseButtonEventHandler>)RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new AttachMouseLeftHandler(label), new DetachMouseLeftHandler(label), MouseButtonRelayFactory.Instance)).AddHandler(new MouseButtonEventHandler(new ColorWindowClickHandler(uid, Window).Invoke));
             label = Window.lbl_manage_colors_normal;
-            ((IDelegateEvent<MouseButtonEventHandler>)RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new fmc(label), new fmd(label), fmf.zbx)).AddHandler(new MouseButtonEventHandler(new fmm(uid, Window).Invoke));
+            ((IDelegateEvent<MouseButtonEventHandler>)RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new MouseLeftDownAttacher(label), new MouseLeftDownDetacher(label), MouseButtonHandlerFactory5.Instance)).AddHandler(new MouseButtonEventHandler(new ManageColorClickHandler(uid, Window).Invoke));
             label = Window.lbl_manage_colors_folder;
-            ((IDelegateEvent<MouseButtonEventHandler>)RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new fmn(label), new fmo(label), fmq.zca)).AddHandler(new MouseButtonEventHandler(new fmx(uid, Window).Invoke));
+            ((IDelegateEvent<MouseButtonEventHandler>)RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new MouseLeftDownAttacherAlt(label), new MouseLeftDownDetacherAlt(label), MouseButtonHandlerFactoryAlt.Instance)).AddHandler(new MouseButtonEventHandler(new CreateTabbleClickHandler(uid, Window).Invoke));
             Button button = Window.btn_create_extension;
-            ((IDelegateEvent<RoutedEventHandler>)RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new fmy(button), new fmz(button), fnb.zcd)).AddHandler(new RoutedEventHandler(new fnc(Window).Invoke));
+            ((IDelegateEvent<RoutedEventHandler>)RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickSubscriber5(button), new ButtonClickUnsubscriber5(button), RoutedEventHandlerFactory12.Instance)).AddHandler(new RoutedEventHandler(new OkButtonHandler(Window).Invoke));
             // The tab hiding is bound after Dispatch, so it starts only once Dispatch completes,
             // and only after all five handlers are attached.
             FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
@@ -196,7 +196,7 @@ public static partial class mainRec
 
                 // This runs even when the extension and special tabs are collapsed later, so
                 // hidden combo boxes still receive the colour.
-                h = ExtraTopLevelOperators.DefaultAsyncBuilder.For<ComboBox>((IEnumerable<ComboBox>)fsharpList, new fll(color));
+                h = ExtraTopLevelOperators.DefaultAsyncBuilder.For<ComboBox>((IEnumerable<ComboBox>)fsharpList, new SelectCategoryInComboAsync(color));
             }
             else
                 h = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -252,7 +252,7 @@ public static partial class mainRec
         {
             // flh runs inside Delay, so the colour lookup happens only when this bind starts,
             // after the file-name fields are handled.
-            FSharpAsync<FSharpOption<int>> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<int>>(new flh(this.uid, this.Window));
+            FSharpAsync<FSharpOption<int>> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<int>>(new CreateTabbleThenFetchColor(this.uid, this.Window));
             FSharpFunc<FSharpOption<int>, FSharpAsync<Unit>> binder = new ApplyLastColorToComboBoxes(this.creating_tabble_in_quick_dialog, this.uid, this.cont, this.Window);
             return AsyncPrimitives.MakeAsync<Unit>(new BindLastColorStep(computation, binder));
         }

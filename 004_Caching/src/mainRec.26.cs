@@ -24,6 +24,25 @@ var computation = builder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverte
 return builder.Bind(builder.Zero(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(__ => computation));}));}
 
 /// <summary>
+/// Puts the prefilled name, if any, into the name box, then runs the set-up chain of the dialog
+/// that ends by showing it.
+/// </summary>
+internal static FSharpAsync<Unit> CreateTabbleState(bool hideFileNamePattern, FSharpOption<string> prefillName, bool creating_tabble_in_quick_dialog, userData uid, FSharpFunc<mainSplit1.resCreateTabble, FSharpAsync<Unit>> cont, win_create_tabble d){
+if (prefillName != null) {
+d.txt_normal_name.Text = prefillName.Value;
+d.txt_normal_name.SelectAll();}
+d.txt_normal_name.Focus();
+return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ToggleFileNamePatternVisibility(hideFileNamePattern, creating_tabble_in_quick_dialog, uid, cont, d));}
+
+/// <summary>
+/// Escape closes the dialog without creating anything.
+/// </summary>
+internal static void KeyDownInvoker(win_create_tabble d, object sender, System.Windows.Input.KeyEventArgs e){
+if (e.Key == System.Windows.Input.Key.Escape) {
+e.Handled = true;
+d.Close();}}
+
+/// <summary>
 /// Ignores res and always completes with unit.
 /// </summary>
 internal static FSharpAsync<Unit> DelayUnitAsync<T>(T res){

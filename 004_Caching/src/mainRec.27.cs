@@ -53,11 +53,11 @@ public static partial class mainRec
             // the caller receives the creation result only after every plugin was told.
             FSharpAsync<dbFunctionsWithTransactions.createTabbleRes> result =
                 ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.createTabbleRes>(new MakeTabbleResultAsync(res));
-            FSharpFunc<Unit, FSharpAsync<dbFunctionsWithTransactions.createTabbleRes>> rest = new ReturnTabbleResultComputation(result);
+            FSharpFunc<Unit, FSharpAsync<dbFunctionsWithTransactions.createTabbleRes>> rest = new ConstantAsyncThunk(result);
 
             // Binds plugin notification to the result step; if notification fails, the result is
             // never returned to the caller.
-            return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.createTabbleRes>(new BindTabbleResultAsync(notifyPlugins, rest));
+            return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.createTabbleRes>(new BindThenContinueAsync(notifyPlugins, rest));
         }
     }
 

@@ -338,7 +338,7 @@ public static partial class mainRec {
             global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> part2 = global::mainRec.ContinuationFactory.Instance;
             // The create step runs first and the continuation from ContinuationFactory runs only
             // after it completes, so the ordering of the two is fixed by this bind.
-            return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::mainRec.BindUnitD(computation1, part2));
+            return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::mainRec.CloseDialogBinder(computation1, part2));
         }
     }
 

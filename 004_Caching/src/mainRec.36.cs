@@ -369,7 +369,7 @@ public static partial class mainRec
             }
 
             finder = new mainRec.fwv(this.Explorer, this.TreeItem);
-            return AsyncPrimitives.MakeAsync<TreeViewItem>(new mainRec.fww(this.maybeCanc, finder));
+            return AsyncPrimitives.MakeAsync<TreeViewItem>(new mainRec.BindSequence(this.maybeCanc, finder));
         }
     }
 

@@ -174,7 +174,7 @@ public static partial class mainRec
 			{
 				FSharpAsync<Tuple<nucleusKind, string>> nucleus = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Tuple<nucleusKind, string>>(new TabbleNucleusKindAsync(PhysicalTabble, uid));
 				FSharpFunc<Tuple<nucleusKind, string>, FSharpAsync<Unit>> drawNucleus = new DrawNucleusLabelContinuation(Control, PhysicalTabble, labParent, CanvasTarget, selected, uid, labelText, labelBrush, textColor, foreground);
-				drawStep = AsyncPrimitives.MakeAsync<Unit>(new BindNucleusLabelAsync(nucleus, drawNucleus));
+				drawStep = AsyncPrimitives.MakeAsync<Unit>(new BindNucleusKindAsync(nucleus, drawNucleus));
 				break;
 			}
 			case 0:
@@ -185,7 +185,7 @@ public static partial class mainRec
 			{
 				FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
 				FSharpFunc<Unit, FSharpAsync<Unit>> drawLabel = new DrawLabelContinuation(Control, PhysicalTabble, labParent, CanvasTarget, selected, labelText, labelBrush, textColor, foreground);
-				drawStep = AsyncPrimitives.MakeAsync<Unit>(new BindDrawLabelAsync(dispatch, drawLabel));
+				drawStep = AsyncPrimitives.MakeAsync<Unit>(new BindUnitStep2(dispatch, drawLabel));
 				break;
 			}
 			default:
@@ -196,8 +196,8 @@ public static partial class mainRec
 			// The finish step always runs after drawStep completes, and its bool becomes the
 			// result of the whole label computation.
 			FSharpAsync<bool> finish = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new FinishTabbleLabelAsync(Control, PhysicalTabble, CanvasTarget, uid, InitData, isUnwatchedDir, folderText));
-			FSharpFunc<Unit, FSharpAsync<bool>> finishThunk = new FinishTabbleLabelThunk(finish);
-			return AsyncPrimitives.MakeAsync<bool>(new BindFinishTabbleLabelAsync(drawStep, finishThunk));
+			FSharpFunc<Unit, FSharpAsync<bool>> finishThunk = new ConstantAsync(finish);
+			return AsyncPrimitives.MakeAsync<bool>(new BindBoolAsync2(drawStep, finishThunk));
 		}
 	}
 

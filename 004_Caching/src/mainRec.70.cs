@@ -24,7 +24,7 @@ public static partial class mainRec {
       // rebuild finishes.
       FSharpAsync<Unit> a = mainSplit2.onTextChangedInQuickDialog_RebuildList<Misc.QuickOpenDisableDropDownMenu>(QuickDialogTreeFiller.TreeFillerInstance, QuickDialogListFiller.ListFillerInstance, this.wnd.ts, this.wnd, Misc.gArrangeModeQuickOpen, this.disableDropdownMenu);
       FSharpFunc<Unit, FSharpAsync<Unit>> b = RebuildListContinuation.ContinuationInstance;
-      return AsyncPrimitives.MakeAsync<Unit>(new RebuildListBindStep(a, b));
+      return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindContinuation7(a, b));
     }
   }
 

@@ -39,8 +39,8 @@ public static partial class mainRec
             // shower and the continuation read what the handlers wrote.
             FSharpAsync<Unit> showStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(
                 new QuickCombineWindowShower(mfp, continuationAfterUserClosesDialog, uid, wnd, result));
-            FSharpFunc<Unit, FSharpAsync<Unit>> rest = new ComputationProvider(showStep);
-            return AsyncPrimitives.MakeAsync<Unit>(new AsyncSequenceStep8(ownerStep, rest));
+            FSharpFunc<Unit, FSharpAsync<Unit>> rest = new ConstantAsync4(showStep);
+            return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep17(ownerStep, rest));
         }
     }
 

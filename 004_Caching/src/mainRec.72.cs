@@ -130,7 +130,7 @@ public static partial class mainRec
                 // bound to run after this async completes.
                 FSharpAsync<Unit> asyncVar = mainSplit2.computeOrderedTabblesForQuickFlat(mode, uid);
                 FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainRec.OrderedTabblesContinuation.Instance;
-                async = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new mainRec.OrderedTabblesBind(asyncVar, binder));
+                async = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new mainRec.SetupBind(asyncVar, binder));
             }
             else
             {

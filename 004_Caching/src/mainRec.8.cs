@@ -56,10 +56,10 @@ public static partial class mainRec
 			// Delay keeps the dialog body from running until the returned async is started.
 			// Creating this closure or calling Invoke does not show the dialog.
 			FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new enh(Target, uid, rename_tabble_or_file));
-			FSharpFunc<Unit, FSharpAsync<Unit>> binder = new eni(computation2);
+			FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ContinueWithComputation2(computation2);
 			// The placement step runs first and the delayed dialog body is bound after it, so
 			// owner or centring is always settled before the body runs.
-			return AsyncPrimitives.MakeAsync<Unit>(new enj(computation, binder));
+			return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncFirst(computation, binder));
 		}
 	}
 

@@ -7,7 +7,6 @@ using TaggerLibCSharp;
 
 public static partial class mainRec
 {
-    [Serializable]
     internal sealed partial class MenuClickAttacher : FSharpFunc<RoutedEventHandler, Unit>
     {
         public override Unit Invoke(RoutedEventHandler eventDelegate)

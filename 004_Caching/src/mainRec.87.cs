@@ -17,7 +17,7 @@ public static partial class mainRec
             // then builds the returned result from fp.
             FSharpAsync<Unit> computation = FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<wnd_file_panel, FSharpFunc<userData, FSharpAsync<Unit>>>>>, wnd_file_panel>.InvokeFast<userData, FSharpAsync<Unit>>(FilePanelInitializers.Instance, gFilePanelInit, fp, uid);
             FSharpFunc<Unit, FSharpAsync<FSharpOption<Tuple<wnd_file_panel, bool>>>> binder = new ReturnFilePanelAsync(fp);
-            return AsyncPrimitives.MakeAsync<FSharpOption<Tuple<wnd_file_panel, bool>>>(new AsyncBindContinuation8(computation, binder));
+            return AsyncPrimitives.MakeAsync<FSharpOption<Tuple<wnd_file_panel, bool>>>(new AsyncBindFirst3(computation, binder));
         }
     }
 

@@ -15,7 +15,7 @@ using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Misc;
 using static Misc0;
 using static Tabbles_decl;
-using static Db;
+using Db;
 using static System.Net.Mime.MediaTypeNames;
 using static System.Windows.Visibility;
 
@@ -110,28 +110,28 @@ public static FSharpAsync<Unit> renameTagAndShowPopup(phTag ltOld, string nome_d
 [CompilationArgumentCounts(new int[] { 1, 1, 1 })]
 public static FSharpAsync<Unit> uiRenameTabbleWithDialog<a>(AkaEntry aka, FSharpOption<a> mfp2, userData uid) where a : Window
 {
-  return DefaultAsyncBuilder.Delay(new RenameTabbleWithDialogBody<a>(aka, mfp2, uid));
+  return DefaultAsyncBuilder.Delay(new RenameDialogClosure<a>(aka, mfp2, uid));
 }
 
 
 [CompilationArgumentCounts(new int[] { 1, 1, 1 })]
 public static FSharpAsync<Unit> go_to_parent_dir(wnd_file_panel fp, userData uid, FSharpFunc<phTabble, FSharpFunc<TabOrigin, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<ctToHighlight>, FSharpFunc<reset_file_filter, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp)
 {
-  return DefaultAsyncBuilder.Delay<Unit>(new GoToParentDirBody(fp, uid, activateSearchFp));
+  return DefaultAsyncBuilder.Delay<Unit>(new SearchPanelArgs(fp, uid, activateSearchFp));
 }
 
 
 [CompilationArgumentCounts(new int[] { 1, 1, 1 })]
 public static FSharpAsync<Unit> onAksModifiedInDbUpdateDesktopAndFps(aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni primaRicalcolaTuttiITabbleELeLoroRelazioni, FSharpList<Tuple<phTabble, FSharpOption<phTabble>, bringIntoView>> aksActions, userData uid)
 {
-  return DefaultAsyncBuilder.Delay<Unit>(new AksModifiedInDbBody(primaRicalcolaTuttiITabbleELeLoroRelazioni, aksActions, uid));
+  return DefaultAsyncBuilder.Delay<Unit>(new AksActionsAsync(primaRicalcolaTuttiITabbleELeLoroRelazioni, aksActions, uid));
 }
 
 
 [CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1 })]
 public static FSharpAsync<Unit> quickFillTreeBg(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, che_cosa_sto_digitando_da_tastiera ccsddt, suggestedTabblesComputationResult treeData, userData uid, DispatcherPriority dp, TreeView tv, Panel wp_tabbles, uc_quick_tabble_selector ts, bool ho_digitato_qualcosa, string pat, matching_criterion mc, Window dialog_win, arrange_mode_quick_dialog arm, Style tviStyle, QuickOpenDisableDropDownMenu disableDropdownMenu)
 {
-  return DefaultAsyncBuilder.Delay<Unit>(new QuickFillTreeBgBody(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, ccsddt, treeData, uid, dp, tv, wp_tabbles, ts, ho_digitato_qualcosa, pat, mc, dialog_win, arm, tviStyle, disableDropdownMenu));
+  return DefaultAsyncBuilder.Delay<Unit>(new BackgroundLoadStep2(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, ccsddt, treeData, uid, dp, tv, wp_tabbles, ts, ho_digitato_qualcosa, pat, mc, dialog_win, arm, tviStyle, disableDropdownMenu));
 }
 
 
@@ -189,7 +189,7 @@ internal static string FormatRootPath(string pa)
 
 internal static FSharpAsync<StringBuilder> BuildPathStringAsync(StringBuilder stringa_attuale, FSharpList<string> pathsRimasti)
 {
-  return DefaultAsyncBuilder.Delay<StringBuilder>(new BuildPathStringBody(stringa_attuale, pathsRimasti));
+  return DefaultAsyncBuilder.Delay<StringBuilder>(new RemainingPathsAppender(stringa_attuale, pathsRimasti));
 }
 
 internal static FSharpAsync<StringBuilder> AppendRemainingPathsAsync(StringBuilder stringa_attuale, FSharpList<string> pathsRimasti)
@@ -232,15 +232,10 @@ public static FSharpAsync<Unit> uiOpenRulesDialog(FSharpOption<logicalRule> mRul
   return DefaultAsyncBuilder.Delay<Unit>(new OpenRulesDialogBody(mRuleToEdit, uid));
 }
 
-[CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1, 1 })]
-public static FSharpAsync<Unit> uiCreateNewTabbleWithDialog(bool hideFileNamePattern, FSharpOption<string> prefillName, bool creating_tabble_in_quick_dialog, Window owner, userData uid, FSharpFunc<mainSplit1.resCreateTabble, FSharpAsync<Unit>> cont)
-{
-  return DefaultAsyncBuilder.Delay<Unit>(new CreateTabbleWindowAsync(hideFileNamePattern, prefillName, creating_tabble_in_quick_dialog, owner, uid, cont));
-}
 
 internal static FSharpAsync<Unit> CreateTabbleFromWindow(userData uid, win_create_tabble d, Unit unitVar0)
 {
-  return DefaultAsyncBuilder.Delay<Unit>(new CreateTabbleFromWindowBody(uid, d));
+  return DefaultAsyncBuilder.Delay<Unit>(new PaletteColorLoader(uid, d));
 }
 
 /// <summary>
@@ -276,7 +271,7 @@ internal static FSharpAsync<Unit> SubmitNewTabbleDialog(userData uid, FSharpFunc
     continuation = uiCreateNewTabbleWithDialogPart2ChecksFolder_2(lsi, colorDesired, uid, dbFunctionsWithTransactions.parent.ParWorkspace, cont);
     // The continuation returned above is delayed, so the folder checks run only when this async is
     // started.
-    return AsyncPrimitives.MakeAsync<Unit>(new FolderShortcutBind(continuation, FolderShortcutStep.Instance));
+    return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindAfterDelay(continuation, UnitToCompletedAsyncThree.Instance));
   }
   else if (d.ti_extension.IsSelected)
   {
@@ -307,7 +302,7 @@ internal static FSharpAsync<Unit> SubmitNewTabbleDialog(userData uid, FSharpFunc
     }
     num = num2;
     continuation = uiCreateNewTabbleWithDialogPart2ChecksExt(extensionDesired, num, uid, cont);
-    return AsyncPrimitives.MakeAsync<Unit>(new ExtensionBind(continuation, ExtensionStep.Instance));
+    return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindAfterFlow(continuation, UnitToCompletedAsyncFour.Instance));
   }
   // Neither tab is selected. fail2 reports this with its code, and an empty async is returned in
   // case fail2 returns.
@@ -316,17 +311,17 @@ internal static FSharpAsync<Unit> SubmitNewTabbleDialog(userData uid, FSharpFunc
 }
 
 /// <summary>
-/// This returns a shared instance, separate from the one IgnoreResultAsync returns.
+/// This returns the same shared instance as IgnoreResultAsync.
 /// </summary>
 internal static FSharpFunc<T, FSharpAsync<Unit>> IgnoreResultAsyncFunc<T>()
 {
-  return DelayUnitAsync<T>.Instance ;
+  return DelayedEmptyAsync<T>.Instance ;
 }
 
 [CompilationArgumentCounts(new int[] { 1, 1 })]
 public static FSharpAsync<Unit> uiCreateNewTabbleInWorkspaceAndScrollTreeToShowIt(wnd_file_panel fp, userData uid)
 {
-  return DefaultAsyncBuilder.Delay<Unit>(new UiCreateTabbleAsync(fp, uid));
+  return DefaultAsyncBuilder.Delay<Unit>(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => UiCreateTabbleAsync(fp, uid)));
 }
 
 /// <summary>

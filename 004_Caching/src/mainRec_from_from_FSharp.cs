@@ -27,10 +27,10 @@ public static partial class mainRec {
           // Clean-up for folders that lost tags is delayed and runs only after every panel has
           // been processed.
           Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> computation = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new mainRec.UntagPanelsBody(akStrL, foldersThatDecreasedTabbles, resFile));
-          Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> part2 = new mainRec.ConstantAsyncFunc(computation);
+          Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> part2 = new mainRec.ReturnUntagStep(computation);
           // The panel loop runs first, then the delayed clean-up body; the unit result of the loop
           // is discarded.
-          return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new mainRec.BindAsyncBody(k, part2));
+          return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new mainRec.SequenceUnitAsync2(k, part2));
       }
   }
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Windows;
 using System.Windows.Controls;
@@ -171,27 +170,6 @@ public static partial class mainSplit1
         }
         System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(x).Throw();
         return null;
-    }
-
-    /// <summary>
-    /// The fields of two url_data_frozen1 after their description, in declaration order.
-    /// </summary>
-    internal static int aaou(url_data_frozen1 x, url_data_frozen1 y, Unit unitVar) =>
-        aaov(LanguagePrimitives.GenericComparer, x, y, unitVar);
-
-    internal static int aaov(IComparer comp, url_data_frozen1 x, url_data_frozen1 y, Unit unitVar)
-    {
-        object[] a = { x.usageCount, x.lastUsageTime, x.tables, x.lastModificationDate, x.dateAddedLatestTabble };
-        object[] b = { y.usageCount, y.lastUsageTime, y.tables, y.lastModificationDate, y.dateAddedLatestTabble };
-        for (int i = 0; i < a.Length; i++)
-        {
-            int c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, a[i], b[i]);
-            if (c != 0)
-            {
-                return c;
-            }
-        }
-        return 0;
     }
 
     /// <summary>

@@ -123,8 +123,8 @@ public static partial class mainSplit2
                 // Zero() is a no-op step; binding it before the delayed result keeps the image
                 // handed out only when the async runs, not when it is built.
                 FSharpAsync<Unit> favoritesStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-                FSharpAsync<FrameworkElement> favoritesImage = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FrameworkElement>(new FavoritesImageReturn(GIFimage));
-                return AsyncPrimitives.MakeAsync<FrameworkElement>(new FavoritesImageBind(favoritesStep, new FavoritesImagePassThrough(favoritesImage)));
+                FSharpAsync<FrameworkElement> favoritesImage = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FrameworkElement>(new ImageAsyncWrapper(GIFimage));
+                return AsyncPrimitives.MakeAsync<FrameworkElement>(new BindAsyncContinuation(favoritesStep, new ComputationPassThrough(favoritesImage)));
             }
 
             // The same local is reused for each special tag in turn; favorites is checked first,
@@ -143,8 +143,8 @@ public static partial class mainSplit2
                 }
 
                 FSharpAsync<Unit> computerStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-                FSharpAsync<FrameworkElement> computerImage = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FrameworkElement>(new ComputerImageReturn(GIFimage));
-                return AsyncPrimitives.MakeAsync<FrameworkElement>(new ComputerImageBind(computerStep, new ComputerImagePassThrough(computerImage)));
+                FSharpAsync<FrameworkElement> computerImage = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FrameworkElement>(new ImageAsyncProvider(GIFimage));
+                return AsyncPrimitives.MakeAsync<FrameworkElement>(new BindAsyncContinuation(computerStep, new ComputationPassThrough(computerImage)));
             }
 
             labTabbleFavorites = uid.udWorkspaceTag;
@@ -163,7 +163,7 @@ public static partial class mainSplit2
                 }
 
                 FSharpAsync<Unit> workspaceStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-                FSharpAsync<FrameworkElement> workspaceImage = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FrameworkElement>(new WorkspaceImageReturn(GIFimage));
+                FSharpAsync<FrameworkElement> workspaceImage = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FrameworkElement>(new ImageAsyncWrapper(GIFimage));
                 return AsyncPrimitives.MakeAsync<FrameworkElement>(new BindAsyncContinuation(workspaceStep, new ComputationPassThrough(workspaceImage)));
             }
 

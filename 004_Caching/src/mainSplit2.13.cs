@@ -153,9 +153,9 @@ public static partial class mainSplit2
         }
         else
           check = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-        FSharpAsync<FrameworkElement> delayed = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FrameworkElement>(new FolderElementFactory(this.InitData, lfs));
-        FSharpFunc<Unit, FSharpAsync<FrameworkElement>> folderBinder = new FolderElementPassThrough(delayed);
-        return AsyncPrimitives.MakeAsync<FrameworkElement>(new FolderElementBind(check, folderBinder));
+        FSharpAsync<FrameworkElement> delayed = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FrameworkElement>(new FolderLoadStarter(this.InitData, lfs));
+        FSharpFunc<Unit, FSharpAsync<FrameworkElement>> folderBinder = new ElementAsyncPassthrough(delayed);
+        return AsyncPrimitives.MakeAsync<FrameworkElement>(new UnitBindStep4(check, folderBinder));
       }
 
       var ptw = (Tabbles_decl.phTabble.PhysicalWhereCase)this.Tabble;
@@ -164,8 +164,8 @@ public static partial class mainSplit2
       if (ptw.Item.Tag == 1)
       {
         FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
-        FSharpFunc<Unit, FSharpAsync<FrameworkElement>> part2 = new PtwElementFactory(this.InitData);
-        return AsyncPrimitives.MakeAsync<FrameworkElement>(new PtwElementBind(computation1, part2));
+        FSharpFunc<Unit, FSharpAsync<FrameworkElement>> part2 = new TabbleSquareBuilder(this.InitData);
+        return AsyncPrimitives.MakeAsync<FrameworkElement>(new UnitBindSequence(computation1, part2));
       }
       FSharpAsync<Unit> fallback = Tabbles_decl.disp();
       // This fallback covers every TabblePhaseWindow item whose Tag is not 1.

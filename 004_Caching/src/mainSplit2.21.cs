@@ -229,7 +229,7 @@ public static partial class mainSplit2
     }
 
     [Serializable]
-    internal sealed class DeferredCtSnapshot<a> : FSharpFunc<Unit, FSharpAsync<FSharpList<ctInDbFormat>>>
+    internal sealed partial class DeferredCtSnapshot<a> : FSharpFunc<Unit, FSharpAsync<FSharpList<ctInDbFormat>>>
     {
         public a Payload;
         public FSharpList<ctInDbFormat> CtItems;

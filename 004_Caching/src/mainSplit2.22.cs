@@ -140,7 +140,7 @@ public static partial class mainSplit2
 	}
 
 	[Serializable]
-	internal sealed class DeferredCtListState<a> : FSharpFunc<Unit, FSharpAsync<FSharpList<ctInDbFormat>>>
+	internal sealed partial class DeferredCtListState<a> : FSharpFunc<Unit, FSharpAsync<FSharpList<ctInDbFormat>>>
 	{
 		public FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp;
 
@@ -414,7 +414,7 @@ public static partial class mainSplit2
 	}
 
 	[Serializable]
-	internal sealed class LoadTabblesClosure : FSharpFunc<Unit, FSharpAsync<FSharpList<ctInDbFormat>>>
+	internal sealed partial class LoadTabblesClosure : FSharpFunc<Unit, FSharpAsync<FSharpList<ctInDbFormat>>>
 	{
 		/// <summary>
 		/// Captured state for a deferred load. The fields are read only when the closure is

@@ -25,7 +25,7 @@ public static partial class mainSplit2
       FSharpFunc<FSharpList<ctInDbFormat>, FSharpAsync<ctsFromFolders>> arg10 = FoldersWorkflowStarter.Instance;
       // FoldersWorkflowStarter receives the list produced by the sorting workflow, not the
       // original ctsFromFolder.
-      return AsyncPrimitives.MakeAsync(new BindSortedToFoldersAsync(arg00, arg10));
+      return AsyncPrimitives.MakeAsync(new AsyncBindListContinuation(arg00, arg10));
     }
   }
 
@@ -93,7 +93,7 @@ public static partial class mainSplit2
       {
         FSharpAsync<Unit> arg00 = Tabbles_decl.disp();
         FSharpFunc<Unit, FSharpAsync<ctsFromFolders>> arg10 = new CtsFromFolderHolder(ctsFromFolder);
-        return AsyncPrimitives.MakeAsync(new BindCtsFromFoldersAsync2(arg00, arg10));
+        return AsyncPrimitives.MakeAsync(new AsyncBindContinuation2(arg00, arg10));
       }
       // Reached only when adHocPipelineForFoldersIsActive is true. The folder scan runs after
       // Tabbles_decl.bg() completes, and ctsFromFolder is passed along unchanged.
@@ -129,7 +129,7 @@ public static partial class mainSplit2
   }
 
   [Serializable]
-  internal sealed class FileFilterContext<a> : FSharpFunc<Unit, FSharpAsync<ctsFromFolders>>
+  internal sealed partial class FileFilterContext<a> : FSharpFunc<Unit, FSharpAsync<ctsFromFolders>>
   {
     public FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp;
 

@@ -12,13 +12,13 @@ using Microsoft.FSharp.Core.CompilerServices;
 
 public static partial class mainSplit2
 {
-    internal sealed partial class SearchClickState<a, b, c>
+    internal sealed partial class SearchClickState<TDesktopParent, TDesktopExtra, TPanelExtra>
     {
         internal void Invoke(object s, RoutedEventArgs ea)
         {
             // The click work is wrapped in Delay so that nothing runs until StartImmediate starts
             // it below; the event arguments are captured so the search can still see them.
-            FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay((FSharpFunc<Unit, FSharpAsync<Unit>>)new SearchClickClosure<a, b, c>(activateSearchDesktop, activateSearchFp, createComboSearchFp, FilePanelOption, uid, HistoryData, ea));
+            FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay((FSharpFunc<Unit, FSharpAsync<Unit>>)new SearchClickClosure<TDesktopParent, TDesktopExtra, TPanelExtra>(activateSearchDesktop, activateSearchFp, createComboSearchFp, FilePanelOption, uid, HistoryData, ea));
             // StartImmediate runs the first part synchronously on the UI thread that raised the
             // click, which keeps any WPF access before the first await on the dispatcher thread.
             // Exceptions other than cancellation are reported through the crash handler, because a
@@ -226,7 +226,7 @@ public static partial class mainSplit2
     }
 
     [Serializable]
-    internal sealed class MenuPopulateAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class MenuPopulateAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public ItemsControl MenuContainer;
 
@@ -284,7 +284,7 @@ public static partial class mainSplit2
     }
 
     [Serializable]
-    internal sealed class SearchDictionaryClosure<a, b, c> : FSharpFunc<Dictionary<Tabbles_decl.formula_key, Misc.historyData>, FSharpAsync<Unit>>
+    internal sealed partial class SearchDictionaryClosure<a, b, c> : FSharpFunc<Dictionary<Tabbles_decl.formula_key, Misc.historyData>, FSharpAsync<Unit>>
     {
         public ItemsControl MenuContainer;
 

@@ -326,6 +326,6 @@ public static partial class mainSplit2
   {
     // A new workflow is built on each call, so each text change gets its own restart of the list.
     return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(
-        new mainSplit2.QuickFillWorkflow(quickFillTreeBg, riempi_lista_tabble_recenti_per_dialog_bg, ts, dialog_win, arm));
+        new mainSplit2.QuickFillWithNextId(quickFillTreeBg, riempi_lista_tabble_recenti_per_dialog_bg, ts, dialog_win, arm));
   }
 }

@@ -244,7 +244,7 @@ static public partial class mainSplit2
     }
     [Serializable]
     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
-    internal sealed class WindowHolder
+    internal sealed partial class WindowHolder
     {
       public wnd_change_category wnd;
 

@@ -129,7 +129,7 @@ public static partial class mainSplit2
   /// snapshot. Its Invoke is inherited and not overridden here, so it only stores state.
   /// </summary>
   [Serializable]
-  internal sealed class TabbleTreeUpdater<TItem> : FSharpFunc<FSharpOption<suggestedTabblesComputationResult>,FSharpAsync<Unit>>
+  internal sealed partial class TabbleTreeUpdater<TItem> : FSharpFunc<FSharpOption<suggestedTabblesComputationResult>,FSharpAsync<Unit>>
   {
     /// <summary>
     /// This is a curried routine: tree argument, then a list of (tabble, optional item,

@@ -143,7 +143,7 @@ using TaggerLibCSharp;
       public override FSharpAsync<mainSplit2.createUserLocalRet> Invoke(Unit _arg1)
       {
         FSharpAsync<int> computation;
-        FSharpFunc<Db.tabblesEntities, FSharpAsync<int>> generator = new mainSplit2.kfy(nameEmail, pwd);
+        FSharpFunc<Db.tabblesEntities, FSharpAsync<int>> generator = new mainSplit2.AddUserFactory(nameEmail, pwd);
         // The first argument is passed as true. Its meaning is defined in sqlServerInterop and is
         // not shown here.
         computation = sqlServerInterop.execStoredProcWithLinqAux<int>(true, configFile.getConnectionStringSqlDirect(), generator);

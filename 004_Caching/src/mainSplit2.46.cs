@@ -396,11 +396,11 @@ public static partial class mainSplit2
         }
     }
 
-    internal sealed partial class CreateInstanceStep<TException> : FSharpFunc<FSharpOption<FSharpOption<TException>>, FSharpAsync<Unit>>
-        where TException : Exception
+    internal sealed partial class CreateInstanceStep<b> : FSharpFunc<FSharpOption<FSharpOption<b>>, FSharpAsync<Unit>>
+        where b : Exception
     {
         public wndLogin wndLog;
-        public FSharpFunc<string, FSharpAsync<FSharpOption<FSharpOption<TException>>>> doCommand;
+        public FSharpFunc<string, FSharpAsync<FSharpOption<FSharpOption<b>>>> doCommand;
         public string nameEmail;
         public string pwd;
         public LoginSlot lUid;

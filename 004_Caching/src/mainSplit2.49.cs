@@ -11,7 +11,7 @@ public static partial class mainSplit2
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
     {
       // Completes at once with a unit result. It does no work and has no side effects.
-      return ctxt.Success(null);
+      return ctxt.OnSuccess(null);
     }
 
     /// <summary>
@@ -181,8 +181,8 @@ public static partial class mainSplit2
       if (res.Tag == 0)
       {
         FSharpAsync<Unit> computation2 = Tabbles_decl.disp();
-        FSharpFunc<Unit, FSharpAsync<Unit>> part = new kio<TError>(wndLog, doCommand, nameEmail, pwd, lUid);
-        computation = AsyncPrimitives.MakeAsync<Unit>(new kip(computation2, part));
+        FSharpFunc<Unit, FSharpAsync<Unit>> part = new LogDbCreatedStep<TError>(wndLog, doCommand, nameEmail, pwd, lUid);
+        computation = AsyncPrimitives.MakeAsync<Unit>(new BindToUnitAsync(computation2, part));
       }
       else if (res.Tag == 4)
       {
@@ -274,9 +274,9 @@ public static partial class mainSplit2
 
     public override FSharpAsync<Unit> Invoke(Unit unitArg)
     {
-      // throw is false, so failures come back as a createDbResult and are not raised as
-      // exceptions. doDetach is true, and the handler below decides what to do with each outcome.
-      FSharpAsync<createDbResult> computation = createDbCommon(createDbWhere.NewCdbwLocal(Misc.gFolderContainingMdfTabblesLocal), @throw: false, connStringLocalForCreateDb, gDbNameTabblesLocal, wndLog, doDetach: true);
+      // The local database is created, not only filled (false), with a login of restricted
+      // permissions (true); the handler below decides what to do with each outcome.
+      FSharpAsync<createDbResult> computation = createDbCommon(createDbWhere.NewCdbwLocal(Misc.gFolderContainingMdfTabblesLocal), false, connStringLocalForCreateDb, gDbNameTabblesLocal, wndLog, true);
       // The handler gets the same login window, command runner, credentials and shared lUid
       // reference, so whatever it writes into lUid is seen by the caller.
       FSharpFunc<createDbResult, FSharpAsync<Unit>> binder = new CreateDbResultHandler<TError>(wndLog, doCommand, nameEmail, pwd, lUid);

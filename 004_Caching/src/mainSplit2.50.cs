@@ -325,11 +325,11 @@ public static partial class mainSplit2 {
         }
     }
 
-    internal sealed partial class ContLoginFailedDelayed<TException> : FSharpFunc<Unit, FSharpAsync<Unit>> where TException : Exception {
+    internal sealed partial class ContLoginFailedDelayed<b> : FSharpFunc<Unit, FSharpAsync<Unit>> where b : Exception {
         public FSharpOption<Exception> maybeExc;
         public wndLogin wndLog;
         public string connStringLocalForCreateDb;
-        public FSharpFunc<string, FSharpAsync<FSharpOption<FSharpOption<TException>>>> doCommand;
+        public FSharpFunc<string, FSharpAsync<FSharpOption<FSharpOption<b>>>> doCommand;
         public string nameEmail;
         public string pwd;
         public FSharpRef<FSharpOption<dbFunctionsWithTransactions.showWndLoginResult>> lUid;

@@ -190,7 +190,7 @@ public static partial class mainSplit2
         {
             // The token argument is not passed on. The refresh is not cancelled through this
             // parameter.
-            return aacy(uid, ManageColorsWindow, null);
+            return color_editing_bottom_panel(uid, ManageColorsWindow, null);
         }
     }
 
@@ -487,7 +487,7 @@ public static partial class mainSplit2
         public override FSharpAsync<Unit> Invoke(Unit _arg4)
         {
             // This is the same refresh that ManageColorsStarter performs.
-            FSharpAsync<Unit> computation = aacy(uid, ManageColorsWindow, null);
+            FSharpAsync<Unit> computation = color_editing_bottom_panel(uid, ManageColorsWindow, null);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = CompletedAsyncFactory.Instance;
 
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new UnitAsyncBind(computation, binder));

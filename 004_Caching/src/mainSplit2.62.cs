@@ -10,7 +10,6 @@ using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
 using static dbFunctionsWithTransactions;
 
-[CompilationMapping(SourceConstructFlags.Module)]
 public static partial class mainSplit2
 {
   [Serializable]
@@ -533,7 +532,7 @@ public static partial class mainSplit2
   }
 
   [Serializable]
-  internal sealed class ShowSqlErrorAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
+  internal sealed partial class ShowSqlErrorAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
       public wndLogin wndLog;
       public System.Data.SqlClient.SqlException e;

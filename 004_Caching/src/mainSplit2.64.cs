@@ -280,7 +280,7 @@ public static partial class mainSplit2
     }
 
     [Serializable]
-    internal sealed class SortedTabbleListSupplier : FSharpFunc<Unit, FSharpList<Tabbles_decl.logicalTabbleWithInitData>>
+    internal sealed partial class SortedTabbleListSupplier : FSharpFunc<Unit, FSharpList<Tabbles_decl.logicalTabbleWithInitData>>
     {
         public Tabbles_decl.userData uid;
 

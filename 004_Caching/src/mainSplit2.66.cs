@@ -77,7 +77,7 @@ public static partial class mainSplit2
 					// The refill continuation runs only after the dispatch for this dialog id
 					// completes. It gets the prepared list, the chosen rule and the sort mode from
 					// the flat arrangement.
-					FSharpAsync<Unit> l = DispatchForQuickDialog(myUniqueId, null);
+					FSharpAsync<Unit> l = QuickFillTreeAsync(myUniqueId, null);
 					FSharpFunc<Unit, FSharpAsync<Unit>> m =
 					  new RecentTabblesFillContinuation(riempi_lista_tabble_recenti_per_dialog_bg, ts, dialog_win, arm, myUniqueId,
 					  terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, uid, ccsddt, a, b, c, h, k);
@@ -245,7 +245,7 @@ public static partial class mainSplit2
 		{
 			FSharpFunc<Unit, FSharpAsync<Unit>> d =
 			  new RecentTabblesClosure(myUniqueId);
-			FSharpAsync<Unit> e = DispatchForQuickDialog(myUniqueId, null);
+			FSharpAsync<Unit> e = QuickFillTreeAsync(myUniqueId, null);
 			FSharpFunc<Unit, FSharpAsync<Unit>> f =
 			  new RecentTabblesFillWorkflow(quickFillTreeBg, riempi_lista_tabble_recenti_per_dialog_bg, TabbleSelector,
 			  dialog_win, ArrangeMode, myUniqueId,

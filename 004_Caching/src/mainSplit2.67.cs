@@ -116,7 +116,7 @@ public static partial class mainSplit2
         {
             // The fill workflow gets its first crash-report wrapper here; it is wrapped again on
             // the next line before starting.
-            FSharpAsync<Unit> a = Misc.catchAsyncExcAndShowCrashExceptCanceled(mainSplit2.aaeo(quickFillTreeBg, riempi_lista_tabble_recenti_per_dialog_bg, ts, dialog_win, arm, idOfNewAsync));
+            FSharpAsync<Unit> a = Misc.catchAsyncExcAndShowCrashExceptCanceled(mainSplit2.RebuildQuickDialogListAsync(quickFillTreeBg, riempi_lista_tabble_recenti_per_dialog_bg, ts, dialog_win, arm, idOfNewAsync));
             // The workflow from the previous line is wrapped a second time before being started,
             // so a failure is caught and shown as a crash report unless it is a cancellation. The
             // job runs detached: this method does not wait for it and returns Zero at once, so the

@@ -50,7 +50,7 @@ public static partial class mainSplit2
   }
   
   [Serializable]
-  internal sealed class DelayedColorQuery : FSharpFunc<Unit, FSharpAsync<FSharpList<getColorDataResult>>>
+  internal sealed partial class DelayedColorQuery : FSharpFunc<Unit, FSharpAsync<FSharpList<getColorDataResult>>>
   {
     public int CategoryId;
     
@@ -378,7 +378,7 @@ public static partial class mainSplit2
     {
       // aacy receives null as its third argument; the refresh runs only after the preceding save
       // step is bound.
-      FSharpAsync<Unit> computation = aacy(uid, ColorsWindow, null);
+      FSharpAsync<Unit> computation = color_editing_bottom_panel(uid, ColorsWindow, null);
       // The binder only completes with unit, so the result of the whole flow is the end of the
       // refresh.
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = UnitAsyncFactory.Instance;

@@ -16,7 +16,7 @@ public static partial class mainSplit2
       FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp, wnd_file_panel fp, a dp,
       FSharpList<ctInDbFormat> cts, userData uid)
         => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
-               new SortCtsWorkflow<a>(funThatThrowsIfYouLostAccessToThisFp, dp, cts));
+               new DeferredCtListAsync<a>(funThatThrowsIfYouLostAccessToThisFp, dp, cts));
 
     /// <summary>
     /// The file filter is passed untrimmed, so the workflow receives it exactly as typed.
@@ -24,7 +24,7 @@ public static partial class mainSplit2
     public static global::Microsoft.FSharp.Control.FSharpAsync<dbFunctionsWithTransactions.ctsFromFolders> calcCtsFromFolders<a>(
       FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp, wnd_file_panel fp, a dp,
       userData uid, string file_filter_untrimmed, bool faiIlSortingDeiFile)
-        => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CalcCtsFromFoldersWorkflow<a>(funThatThrowsIfYouLostAccessToThisFp, fp,
+        => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new FileFilterContext<a>(funThatThrowsIfYouLostAccessToThisFp, fp,
                dp, uid, file_filter_untrimmed, faiIlSortingDeiFile));
 
     /// <summary>
@@ -71,7 +71,7 @@ public static partial class mainSplit2
 
     public static global::Microsoft.FSharp.Control.FSharpAsync<Unit> computeOrderedTabblesForQuickFlat(
       compact_sort sm, userData uid)
-        => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ComputeOrderedTabblesWorkflow(sm, uid));
+        => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new DelayedSortAsync(sm, uid));
 
     public static bool akIsCompatibleWithUsersGoalOfTaggingOrOpening(userData uid, Misc.che_cosa_sto_digitando_da_tastiera ccsddt, phTabble ak)
     {
@@ -107,16 +107,16 @@ public static partial class mainSplit2
     public static global::Microsoft.FSharp.Control.FSharpAsync<Unit> rebuild_cat_list_wnd(
       FSharpOption<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> colorsInPaletteOfUser, wnd_change_category wnd, FSharpList<Misc.AkaEntry> ists_non_neg,
       int confidAttuale, categOpt categAttuale)
-        => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new RebuildCategoryListWorkflow(colorsInPaletteOfUser, wnd, ists_non_neg,
+        => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ComboInitializer(colorsInPaletteOfUser, wnd, ists_non_neg,
                categAttuale));
 
     public static global::Microsoft.FSharp.Control.FSharpAsync<Unit> rebuildGroupListWhenSingleTagWasSelected(
       FSharpOption<FSharpList<Db.getGroupsThatUserCanAssignToTabbleResult>> groupsThatUserCanAssignToTabble, phTag tag,
       wnd_change_category wnd) => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
-        new RebuildGroupsForTagWorkflow(groupsThatUserCanAssignToTabble, tag, wnd));
+        new LoadGroupsIntoWindow(groupsThatUserCanAssignToTabble, tag, wnd));
 
     public static global::Microsoft.FSharp.Control.FSharpAsync<Unit> rebuildGroupListWhenWorkspaceWasSelected(FSharpOption<FSharpList<Db.getGroupsOfUserResult>> groupsThatUserCanAssignToTabble, wnd_change_category wnd)
-        => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new RebuildGroupsForWorkspaceWorkflow(groupsThatUserCanAssignToTabble, wnd));
+        => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new LoadGroupsIntoPanelWorkflow(groupsThatUserCanAssignToTabble, wnd));
 
     internal static global::Microsoft.FSharp.Control.FSharpAsync<Unit> DelayUnitAsync(Unit unitVar0)
     {
@@ -126,7 +126,7 @@ public static partial class mainSplit2
     }
 
     internal static global::Microsoft.FSharp.Control.FSharpAsync<bool> IsAkaInCategory(categOptWithData cat_des, Misc.AkaEntry aka) =>
-      ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new IsAkaInCategoryBody(cat_des, aka));
+      ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new SetColorIfAppliable(cat_des, aka));
 
     /// <summary>
     /// unitVar0 is unused.
@@ -178,7 +178,7 @@ public static partial class mainSplit2
           if (lftFile != null)
           {
             var colorLookup = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new DeferredColorLookup(lftFile.Item));
-            var toCategory = ColorToCategoryMapper.Instance;
+            var toCategory = ColorToCategoryMapper;
             return AsyncPrimitives.MakeAsync(new CategoryToColorBind(colorLookup, toCategory));
           }
         }

@@ -68,7 +68,7 @@ public static partial class mainSplit2
       ((DbCommand) Command).CommandTimeout = this.ipiece.contents != 1 ? 60 : 8;
       // Every retry attempt gets the same command object, with its connection, transaction and
       // timeout.
-      FSharpAsync<Unit> computation = retry.retryOnSqlError<Unit>(null, "upgrade-db-piece", (FSharpFunc<Unit, Unit>) new mainSplit2.PieceExecutor(ProgressBar, piece, Command));
+      FSharpAsync<Unit> computation = retry.retryOnSqlError<Unit>(null, "upgrade-db-piece", new mainSplit2.PieceExecutor(ProgressBar, piece, Command));
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainSplit2.PieceSteps.aakk;
       return AsyncPrimitives.MakeAsync<Unit>(
         (FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit2.BindStep5(computation, binder));

@@ -39,7 +39,7 @@ public static partial class mainSplit3 {
           // is reset and undo information is recorded.
           g = mainSplit2b.createComboSearchFp(true, f, true, d, uid);
           h = ComboSearchDoneStep.Instance;
-          l = AsyncPrimitives.MakeAsync<Unit>(new ComboSearchBind(g, h));
+          l = AsyncPrimitives.MakeAsync<Unit>(new BindComputation(g, h));
         }
       } else {
         // This cast is valid only because the condition above sent every other kind to the first
@@ -51,16 +51,16 @@ public static partial class mainSplit3 {
         FSharpList<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>> k = ListModule.Map<Tabbles_decl.logicalTabbleWithInitData, Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>>(PairWithGroundFloor.Instance, j.Tabbles);
         g = mainRec.createComboSearchDesktop(null, k, uid);
         h = DesktopSearchDoneStep.Instance;
-        l = AsyncPrimitives.MakeAsync<Unit>(new DesktopSearchBind(g, h));
+        l = AsyncPrimitives.MakeAsync<Unit>(new BindComputation(g, h));
       }
       a = l;
       // Cleanup is wrapped in Delay so it runs only after the search computation finishes, not
       // while this body is being built.
       g = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CleanupStep(cleanupCode));
-      h = new CleanupContinuation(g);
+      h = new ReturnComputation(g);
       // The search runs first and cleanup is bound after it, so both branches, including the
       // failure path, end with the same cleanup.
-      return AsyncPrimitives.MakeAsync<Unit>(new CleanupBind(a, h));
+      return AsyncPrimitives.MakeAsync<Unit>(new BindComputation(a, h));
     }
   }
 

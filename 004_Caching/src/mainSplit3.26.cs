@@ -55,7 +55,7 @@ public static partial class mainSplit3
             // ReceiveFilesAsync gets no extra value for this refresh.
             FSharpAsync<Unit> receive = mainSplit3.ReceiveFilesAsync(fp, myUniqueId, null);
             FSharpFunc<Unit, FSharpAsync<Unit>> next = new mainSplit3.AfterReceiveFilesStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders);
-            return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindReceiveFilesStep(receive, next));
+            return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindComputationStep(receive, next));
         }
     }
 
@@ -224,7 +224,7 @@ public static partial class mainSplit3
                 // rather than the union value.
                 FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
                 FSharpFunc<Unit, FSharpAsync<Unit>> next = new mainSplit3.OpenFoldersContinuation(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, folderCts);
-                first = AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindOpenFoldersStep(dispatch, next));
+                first = AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindComputationStep(dispatch, next));
             }
             else
             {

@@ -64,7 +64,7 @@ public static partial class mainSplit3
           FSharpList<FSharpAsync<Tabbles_decl.ctInDbFormat>> list = ListModule.Map<string, FSharpAsync<Tabbles_decl.ctInDbFormat>>(new mainSplit3.DelayedFileEntry(this.uid), ArrayModule.ToList<string>(array));
           FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> computation = Misc.execTasks<Tabbles_decl.ctInDbFormat>(list);
           FSharpFunc<FSharpList<Tabbles_decl.ctInDbFormat>, FSharpAsync<Unit>> binder = new mainSplit3.DroppedCtsAsync(this.uid, this.tabble);
-          result = AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.AsyncBindCtList(computation, binder));
+          result = AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindSortedCtsStep(computation, binder));
         }
       }
       else
@@ -73,7 +73,7 @@ public static partial class mainSplit3
         // move was chosen by the drop.
         FSharpAsync<Unit> computation = mainRec.onAksDroppedOnAk(this.tabble.ak, akDataObject.aks, Misc.copyOrMove.CmUnspecified, this.uid);
         FSharpFunc<Unit, FSharpAsync<Unit>> part = mainSplit3.AsyncUnitFactory2.Instance;
-        result = AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.AsyncBindUnitStep(computation, part));
+        result = AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindStep4(computation, part));
       }
       return result;
     }

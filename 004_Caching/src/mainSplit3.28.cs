@@ -50,7 +50,7 @@ public static partial class mainSplit3 {
 			// the same control t.
 			FSharpFunc<bool, FSharpAsync<TaggerLibCSharp.TabbleControl>> b = new mainSplit3.dac(this.FilePanel, this.uid, t);
 			// MakeAsync only wraps; neither a nor b runs until the returned async is started.
-			return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<TaggerLibCSharp.TabbleControl>(new mainSplit3.dad(a, b));
+			return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<TaggerLibCSharp.TabbleControl>(new mainSplit3.BindTabbleControl(a, b));
 		}
 	}
 

@@ -294,7 +294,6 @@ public static partial class mainSplit3
     internal sealed class ActivateSearchClosure: OptimizedClosures.FSharpFunc<Misc.reset_file_filter, Tabbles_decl.userData, Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [DebuggerNonUserCode]
         public ActivateSearchFunc owner;
         
         public Tabbles_decl.phTabble ak;

@@ -9,7 +9,6 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
 
-[Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.Module)]
 public static partial class mainSplit3
 {
   /// <summary>
@@ -17,8 +16,7 @@ public static partial class mainSplit3
   /// instance fields, so every value captured for one dialog lives in the QuickDialogBindings2
   /// object returned by Invoke.
   /// </summary>
-  [Serializable]
-  internal sealed class QuickDialogContext : OptimizedClosures.FSharpFunc<
+  internal sealed partial class QuickDialogContext : OptimizedClosures.FSharpFunc<
     FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>,
     FSharpFunc<Misc.che_cosa_sto_digitando_da_tastiera,
     FSharpFunc<Tabbles_decl.suggestedTabblesComputationResult,

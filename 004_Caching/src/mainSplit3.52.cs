@@ -53,15 +53,15 @@ public static partial class mainSplit3
             // selects what the panel enters.
             computation = mainSplit2b.enterDirectory(logicalFolderShortcut.lfPath, this.fp, (FSharpOption<string>) null, this.uid);
             fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.EnterDirectoryContinuation.Instance;
-            return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.EnterDirectoryBind(computation, fSharpFunc));
+            return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
           }
           computation = mainSplit3.DropAksOnPanel(this.fp, this.uid, akDataObject, (FSharpOption<TaggerLibCSharp.t_pts_null_gifcol>) null);
           fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.SingleAkDropContinuation.Instance;
-          return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.SingleAkDropBind(computation, fSharpFunc));
+          return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
         }
         computation = mainSplit3.DropAksOnPanel(this.fp, this.uid, akDataObject, (FSharpOption<TaggerLibCSharp.t_pts_null_gifcol>) null);
         fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.MultiAkDropContinuation.Instance;
-        return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.MultiAkDropBind(computation, fSharpFunc));
+        return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
       }
       // The destination tags are taken from the panel's active entries at drop time, so changing
       // the active set during a drag affects which tags are applied.
@@ -76,7 +76,7 @@ public static partial class mainSplit3
         FSharpList<FSharpAsync<ctInDbFormat>> tasks = ListModule.Map<string, FSharpAsync<ctInDbFormat>>((FSharpFunc<string, FSharpAsync<ctInDbFormat>>) new mainSplit3.PathToCtAsync(this.uid), ArrayModule.ToList<string>(data1));
         source = Misc.execTasks<ctInDbFormat>(tasks);
         fSharpFunc1 = (FSharpFunc<FSharpList<ctInDbFormat>, FSharpAsync<Unit>>) new mainSplit3.TagDroppedFilesContinuation(this.uid, destTab);
-        computation = AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.TagDroppedFilesBind(source, fSharpFunc1));
+        computation = AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindSortedCtsStep(source, fSharpFunc1));
       }
       else
       {
@@ -94,7 +94,7 @@ public static partial class mainSplit3
         {
           FSharpAsync<string> urlComputation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<string>((FSharpFunc<Unit, FSharpAsync<string>>) new mainSplit3.DroppedUrlTitleAsync(data2));
           FSharpFunc<string, FSharpAsync<Unit>> fSharpFunc2 = (FSharpFunc<string, FSharpAsync<Unit>>) new mainSplit3.TagDroppedUrlContinuation(this.uid, destTab, data2);
-          computation = AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.TagDroppedUrlBind(urlComputation, fSharpFunc2));
+          computation = AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindNameStep(urlComputation, fSharpFunc2));
         }
         else
         {
@@ -106,8 +106,8 @@ public static partial class mainSplit3
       // work completes; the internal-entry branches above return early and skip it.
       FSharpAsync<Unit> innerTask = computation;
       FSharpAsync<Unit> computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.DropFinishedStep(this.ea));
-      fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.DropFinishedContinuation(computation1);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.DropFinishedBind(innerTask, fSharpFunc));
+      fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.ReturnComputation2(computation1);
+      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(innerTask, fSharpFunc));
     }
   }
 

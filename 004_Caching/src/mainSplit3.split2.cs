@@ -9,7 +9,6 @@ using TaggerLibCSharp;
 using static Misc;
 using static Tabbles_decl;
 
-[CompilationMapping(SourceConstructFlags.Module)]
 public static partial class mainSplit3
   {
     /// <summary>

@@ -9,15 +9,15 @@ using Microsoft.FSharp.Collections;
 
 public static partial class mainRec
 {
-    internal sealed partial class AddCtToFilePanelArgs<TDp, TDict> : FSharpFunc<Unit, FSharpAsync<Unit>>
-        where TDict : Dictionary<Tabbles_decl.ctInDbFormat, Tabbles_decl.ctInfo>
+    internal sealed partial class AddCtToFilePanelArgs<TDp, TTabblesOfCt> : FSharpFunc<Unit, FSharpAsync<Unit>>
+        where TTabblesOfCt : Dictionary<Tabbles_decl.ctInDbFormat, Tabbles_decl.ctInfo>
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // The Background step runs first so the panel check and the tag update that follow do
             // not run on the caller's thread.
             FSharpAsync<Unit> background = Tabbles_decl.bg();
-            FSharpFunc<Unit, FSharpAsync<Unit>> next = new CheckFilePanelThenAddCt<TDp, TDict>(funThatThrowsIfYouLostAccessToThisFp, fp, ctToHighlight, thereIsAFolderInAtb, file_filter_untrimmed, dp, uid, aTabblesOfCtLower, ct);
+            FSharpFunc<Unit, FSharpAsync<Unit>> next = new CheckFilePanelThenAddCt<TDp, TTabblesOfCt>(funThatThrowsIfYouLostAccessToThisFp, fp, ctToHighlight, thereIsAFolderInAtb, file_filter_untrimmed, dp, uid, aTabblesOfCtLower, ct);
             // The background step runs before the check-and-add step; reversing them would do the
             // panel check on the calling thread.
             return AsyncPrimitives.MakeAsync<Unit>(new ChainedUnitBindStep(background, next));

@@ -220,7 +220,7 @@ public static partial class mainRec
                     // The drop runs first, and AfterDropFunc is bound to run only after it
                     // completes.
                     FSharpFunc<Unit, FSharpAsync<Unit>> binder = AfterDropFunc.AfterDropInstance;
-                    return AsyncPrimitives.MakeAsync<Unit>(new AfterDropBindStep(element, binder));
+                    return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncFunc(element, binder));
                 }
             }
         }

@@ -12,9 +12,9 @@ public static partial class Misc
     {
       // Anything that is not a where-phase filter is cast to PtsTabble. A third phTabble case
       // would throw InvalidCastException.
-      if (tabble is phTabble.TabblePhaseWindow)
+      if (tabble is phTabble.PhysicalWhereCase)
       {
-        var condition = ((phTabble.TabblePhaseWindow)tabble).Item;
+        var condition = ((phTabble.PhysicalWhereCase)tabble).Item;
         logicalFileType fileType;
         switch (condition.Tag)
         {
@@ -44,7 +44,7 @@ public static partial class Misc
       }
       else
       {
-        var set = ((phTabble.PtsTabble)tabble).Item;
+        var set = ((phTabble.PhysicalSetCase)tabble).Item;
         switch (set.Tag)
         {
           case physicalTabbleSet.Tags.PtsTag: return ((physicalTabbleSet.PtsTag)set).Item.pgName;
@@ -75,9 +75,9 @@ public static partial class Misc
     public static bool tabbleMatchesTextFilterLeafInQuickDialog(phTabble at, string pat, Misc.matching_criterion mc)
     {
       string described;
-      if (at is phTabble.TabblePhaseWindow)
+      if (at is phTabble.PhysicalWhereCase)
       {
-        var condition = ((phTabble.TabblePhaseWindow)at).Item;
+        var condition = ((phTabble.PhysicalWhereCase)at).Item;
         string text;
         if (condition.IsPtwExtensionIsNot || condition.IsPtwExtensionIs)
         {
@@ -113,7 +113,7 @@ public static partial class Misc
       }
       else
       {
-        var set = ((phTabble.PtsTabble)at).Item;
+        var set = ((phTabble.PhysicalSetCase)at).Item;
         string text2;
         if (set.IsPtsTag)
         {
@@ -142,9 +142,9 @@ public static partial class Misc
     /// </summary>
     public static bool ak_is_neg(phTabble ak)
     {
-      if (ak is phTabble.TabblePhaseWindow)
+      if (ak is phTabble.PhysicalWhereCase)
       {
-        var condition = ((phTabble.TabblePhaseWindow)ak).Item;
+        var condition = ((phTabble.PhysicalWhereCase)ak).Item;
         if (!(condition.IsPtwTaggableNameContains || condition.IsPtwExtensionIs))
         {
           return true;
@@ -160,24 +160,24 @@ public static partial class Misc
     /// </summary>
     public static phTabble makePositive<T>(phTabble ak, T uid)
     {
-      if ((ak is phTabble.TabblePhaseWindow) && (((phTabble.TabblePhaseWindow)ak).Item.IsPtwDoesNotHaveTag))
+      if ((ak is phTabble.PhysicalWhereCase) && (((phTabble.PhysicalWhereCase)ak).Item.IsPtwDoesNotHaveTag))
       {
-        var t = ((physicalTabbleWhere.PtwDoesNotHaveTag)((phTabble.TabblePhaseWindow)ak).Item).Item1;
+        var t = ((physicalTabbleWhere.PtwDoesNotHaveTag)((phTabble.PhysicalWhereCase)ak).Item).Item1;
         return phTabble.NewPts(physicalTabbleSet.NewPtsTag(t));
       }
-      else if ((ak is phTabble.TabblePhaseWindow) && (((phTabble.TabblePhaseWindow)ak).Item.IsPtwExtensionIsNot))
+      else if ((ak is phTabble.PhysicalWhereCase) && (((phTabble.PhysicalWhereCase)ak).Item.IsPtwExtensionIsNot))
       {
-        logicalFileType t = ((physicalTabbleWhere.PtwExtensionIsNot)((phTabble.TabblePhaseWindow)ak).Item).Item;
+        logicalFileType t = ((physicalTabbleWhere.PtwExtensionIsNot)((phTabble.PhysicalWhereCase)ak).Item).Item;
         return phTabble.NewPtw(physicalTabbleWhere.NewPtwExtensionIs(t));
       }
-      else if (ak is phTabble.TabblePhaseWindow && ((phTabble.TabblePhaseWindow)ak).Item.IsPtwIsNotAnUrl)
+      else if (ak is phTabble.PhysicalWhereCase && ((phTabble.PhysicalWhereCase)ak).Item.IsPtwIsNotAnUrl)
       {
-        int t = ((physicalTabbleWhere.PtwIsNotAnUrl)((phTabble.TabblePhaseWindow)ak).Item).Item;
+        int t = ((physicalTabbleWhere.PtwIsNotAnUrl)((phTabble.PhysicalWhereCase)ak).Item).Item;
         return phTabble.NewPts(physicalTabbleSet.NewPtsIsUrl(t));
       }
-      else if (ak is phTabble.TabblePhaseWindow && ((phTabble.TabblePhaseWindow)ak).Item.IsPtwIsNotTagged)
+      else if (ak is phTabble.PhysicalWhereCase && ((phTabble.PhysicalWhereCase)ak).Item.IsPtwIsNotTagged)
       {
-        int t = ((physicalTabbleWhere.PtwIsNotTagged)((phTabble.TabblePhaseWindow)ak).Item).Item;
+        int t = ((physicalTabbleWhere.PtwIsNotTagged)((phTabble.PhysicalWhereCase)ak).Item).Item;
         return phTabble.NewPts(physicalTabbleSet.NewPtsIsTagged(t));
       }
       else
@@ -437,7 +437,7 @@ public static partial class Misc
     {
       // Cloud is tested before Lan, and any other mode that is set is reported as "Local". An
       // unset mode is reported as "unknown".
-      string tipoDeRete = gTabblesMode == null ? "unknown" : gTabblesMode.Value.IsTabblesModeCloud ? "Cloud" : gTabblesMode.Value.IsTabblesModeLan ? "Lan" : "Local";
+      string tipoDeRete = gTabblesMode == null ? "unknown" : gTabblesMode.Value.IsTmCloud ? "Cloud" : gTabblesMode.Value.IsTmLan ? "Lan" : "Local";
       string v = myLog.code_version();
       // The user is not known before login, so a placeholder text is used instead.
       string userName = gUid2 == null ? "not yet available" : gUid2.Value.udUserName;

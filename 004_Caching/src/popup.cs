@@ -11,7 +11,16 @@ using static Tabbles_decl;
 /// </summary>
 public static class popup
 {
-    public static void showPopup3(string title, string text, FSharpList<Tuple<string, FSharpAsync<Unit>>> actions, popupKind kind, Misc.popupColor color, FSharpOption<ImageSource> image, FSharpList<phTag> tags)
+    private static readonly FSharpFunc<Unit, FSharpAsync<Unit>> noAction =
+        FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero());
+
+    /// <summary>
+    /// Shows a popup with a title, a text, buttons (label and action), its kind and colour, an
+    /// optional image and the tags it is about. onClick is what clicking the popup itself does;
+    /// the popup window registered in retry.showPopup2 takes no such action, so it is not
+    /// offered there (every caller passes an action that does nothing).
+    /// </summary>
+    public static void showPopup3(string title, string text, FSharpList<Tuple<string, FSharpAsync<Unit>>> actions, popupKind kind, Misc.popupColor color, FSharpOption<ImageSource> image, FSharpList<phTag> tags, FSharpFunc<Unit, FSharpAsync<Unit>> onClick)
     {
         FSharpOption<FSharpFunc<string, FSharpFunc<string, FSharpFunc<FSharpList<Tuple<string, FSharpAsync<Unit>>>, FSharpFunc<popupKind, FSharpFunc<Misc.popupColor, FSharpFunc<FSharpOption<ImageSource>, FSharpFunc<FSharpList<phTag>, Unit>>>>>>>> show = retry.showPopup2.contents;
         if (show == null)
@@ -24,12 +33,12 @@ public static class popup
 
     public static void showPopup(string title, string text, FSharpList<Tuple<string, FSharpAsync<Unit>>> actions)
     {
-        showPopup3(title, text, actions, popupKind.PkNormal, Misc.popupColor.PopupColorNormal, null, FSharpList<phTag>.Empty);
+        showPopup3(title, text, actions, popupKind.PkNormal, Misc.popupColor.PopupColorNormal, null, FSharpList<phTag>.Empty, noAction);
     }
 
     public static void showPopupNoLists(string title, string text, popupKind kind, Misc.popupColor color)
     {
-        showPopup3(title, text, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, kind, color, null, FSharpList<phTag>.Empty);
+        showPopup3(title, text, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, kind, color, null, FSharpList<phTag>.Empty, noAction);
     }
 }
 

@@ -267,7 +267,7 @@ public static partial class sqlServerInterop
         {
             // This computation is bound ahead of the filter evaluation. If it raises or cancels,
             // the row is never evaluated and nothing is stored for it.
-            FSharpAsync<Unit> checkStillAllowed = adip(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, null);
+            FSharpAsync<Unit> checkStillAllowed = ApplyDefaultAsync(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, null);
             FSharpFunc<Unit, FSharpAsync<Unit>> start = new StartCtFilterEvaluation(searchInFileContent, patterns, patternsNeg, ctOfIdCtChePassaFiltri, dicCtPassesPatternServerSide, dicCtPassesPatternServerSideNeg, dicCtPassesOtherFilterServerSide, dicFilesCheMatchanoIlPattern_lower, dicFilesCheMatchanoIlPatternNeg_lower, allCtsInDbEvenIfTheyDontPassFilters, r);
             // The order is fixed: the permission check runs first, then background, then row
             // evaluation, then storing.

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -76,6 +77,22 @@ public static partial class sqlServerInterop
         internal DataTablesUsersAsync(DataTable[] dts)
         {
             this.DataTables = dts;
+        }
+
+        /// <summary>
+        /// The first table holds the users (idUser, usernameEmail, their permission flags and
+        /// activationKey), the second which user belongs to which group (idUser, idGroup, admin)
+        /// and the third the groups (idGroup, name).
+        /// </summary>
+        public override FSharpAsync<usersInfoForSupervisor> Invoke(Unit unitVar)
+        {
+            FSharpList<userInfoForSupervisor> users = ListModule.OfSeq(Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.EnumerateFromFunctions<IEnumerator, DataRow>(new RowEnumeratorFactory4(DataTables[0].Rows), EnumeratorMoveNext2.Instance, CurrentRowAccessor.Instance).Select(r =>
+                new userInfoForSupervisor((int)r["idUser"], (string)r["usernameEmail"], boolOfObjIntOrByte(r, "isSupervisor"), boolOfObjIntOrByte(r, "canCreateTags"), boolOfObjIntOrByte(r, "canShareTags"), boolOfObjIntOrByte(r, "canTagFiles"), boolOfObjIntOrByte(r, "canUntagFiles"), boolOfObjIntOrByte(r, "canDeleteTags"), boolOfObjIntOrByte(r, "canRenameTags"), stringOptionOfObj(r["activationKey"]), boolOfObjIntOrByte(r, "canMoveSharedTags"))));
+            FSharpList<userGroupPair> pairs = ListModule.OfSeq(Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.EnumerateFromFunctions<IEnumerator, DataRow>(new RowEnumeratorSource2(DataTables[1].Rows), EnumeratorAdvance.Instance, CurrentRowSelector3.Instance).Select(r =>
+                new userGroupPair((int)r["idUser"], (int)r["idGroup"], boolOfObjIntOrByte(r, "admin"))));
+            FSharpList<groupInfoForSupervisor> groups = ListModule.OfSeq(Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.EnumerateFromFunctions<IEnumerator, DataRow>(new RowEnumeratorProvider2(DataTables[2].Rows), RowSeqAdvancer.Instance, RowSeqSelector.Instance).Select(r =>
+                new groupInfoForSupervisor((string)r["name"], (int)r["idGroup"])));
+            return AsyncPrimitives.MakeAsync(new UsersInfoAsyncResult(new usersInfoForSupervisor(users, pairs, groups)));
         }
 
         public readonly DataTable[] DataTables;
@@ -368,6 +385,63 @@ public static partial class sqlServerInterop
         internal DataTablesLogicalRulesAsync(DataTable[] dts)
         {
             this.DataTables = dts;
+        }
+
+        /// <summary>
+        /// The five tables of the rules: the rules themselves (the columns of
+        /// datatableAddColumnsForAtrule4), their paths, their patterns and their tags (the columns of
+        /// datatableAddColumnsForAtrulePath, ...Pattern and ...Tag, joined on id_atrule), and the
+        /// colours of those tags (datatableAddColumnsForTagWithColor). Rules come back in the order
+        /// of the first table.
+        /// </summary>
+        public override FSharpAsync<FSharpList<logicalRule>> Invoke(Unit unitVar)
+        {
+            IEnumerable<DataRow> rules = Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.EnumerateFromFunctions<IEnumerator, DataRow>(new RowCollectionEnumerable(DataTables[0].Rows), RowSeqMoveNext.Instance, RowSeqCurrent.Instance);
+            ILookup<int, DataRow> pathsOfRule = Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.EnumerateFromFunctions<IEnumerator, DataRow>(new RowCollectionEnumerableAlt(DataTables[1].Rows), RowSeqMoveNextAlt.Instance, RowSeqCurrentAlt.Instance).ToLookup(r => (int)r["id_atrule"]);
+            ILookup<int, DataRow> patternsOfRule = Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.EnumerateFromFunctions<IEnumerator, DataRow>(new RowCollectionEnumerableAlt2(DataTables[2].Rows), RowSeqMoveNextAlt2.Instance, RowSeqCurrentAlt2.Instance).ToLookup(r => (int)r["id_atrule"]);
+            ILookup<int, DataRow> tagsOfRule = Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.EnumerateFromFunctions<IEnumerator, DataRow>(new RowCollectionEnumerableAlt3(DataTables[3].Rows), RowSeqMoveNextAlt3.Instance, RowSeqCurrentAlt3.Instance).ToLookup(r => (int)r["id_atrule"]);
+            Dictionary<phTag, System.Windows.Media.Color> colorOfTag = new Dictionary<phTag, System.Windows.Media.Color>();
+            foreach (DataRow r in Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.EnumerateFromFunctions<IEnumerator, DataRow>(new RowCollectionEnumerableAlt4(DataTables[4].Rows), RowSeqMoveNextAlt4.Instance, RowSeqCurrentAlt4.Instance))
+            {
+                colorOfTag[new phTag((string)r["tagName"], (int)r["tagIdOwner"])] = System.Windows.Media.Color.FromRgb((byte)r["r"], (byte)r["g"], (byte)r["b"]);
+            }
+            List<logicalRule> result = new List<logicalRule>();
+            foreach (DataRow r in rules)
+            {
+                int id = (int)r["id"];
+                FSharpOption<rulePath> path = null;
+                foreach (DataRow p in pathsOfRule[id])
+                {
+                    path = FSharpOption<rulePath>.Some(new rulePath((string)p["path"], (string)p["diskId"], boolOfObjIntOrByte(p, "match_subfolders")));
+                }
+                FSharpList<string> patterns = ListModule.OfSeq(patternsOfRule[id].Where(p => !boolOfObjIntOrByte(p, "neg")).Select(p => (string)p["pattern"]));
+                FSharpList<string> patternsNeg = ListModule.OfSeq(patternsOfRule[id].Where(p => boolOfObjIntOrByte(p, "neg")).Select(p => (string)p["pattern"]));
+                FSharpList<logicalTagWithColor> tags = ListModule.OfSeq(tagsOfRule[id].Select(t =>
+                {
+                    phTag tag = new phTag((string)t["tagName"], (int)t["tagIdOwner"]);
+                    System.Windows.Media.Color col;
+                    return new logicalTagWithColor(tag, colorOfTag.TryGetValue(tag, out col) ? col : System.Windows.Media.Colors.Gray);
+                }));
+                result.Add(new logicalRule(
+                    (int)r["id_user_owner"],
+                    path,
+                    stringOptionOfObj(r["regexp"]),
+                    tags,
+                    new ruPattern(patterns, boolOfObjIntOrByte(r, "pattern_match_whole_word"), boolOfObjIntOrByte(r, "pattern_search_in_file_path"), boolOfObjIntOrByte(r, "pattern_search_in_file_name"), boolOfObjIntOrByte(r, "pattern_search_in_file_content")),
+                    new ruPattern(patternsNeg, boolOfObjIntOrByte(r, "pattern_neg_match_whole_word"), boolOfObjIntOrByte(r, "pattern_neg_search_in_file_path"), boolOfObjIntOrByte(r, "pattern_neg_search_in_file_name"), boolOfObjIntOrByte(r, "pattern_neg_search_in_file_content")),
+                    stringOptionOfObj(r["pattern_end"]),
+                    boolOfObjIntOrByte(r, "show_popup"),
+                    stringOptionOfObj(r["name"]),
+                    r.IsNull("regexp_in_content") ? null : FSharpOption<bool>.Some(boolOfObjIntOrByte(r, "regexp_in_content")),
+                    IntOption(r, "startYear"), IntOption(r, "startMonth"), IntOption(r, "startDay"),
+                    IntOption(r, "endYear"), IntOption(r, "endMonth"), IntOption(r, "endDay")));
+            }
+            return AsyncPrimitives.MakeAsync(new LogicalRulesAsyncResult(ListModule.OfSeq(result)));
+        }
+
+        private static FSharpOption<int> IntOption(DataRow r, string column)
+        {
+            return r.IsNull(column) ? null : FSharpOption<int>.Some((int)r[column]);
         }
 
         public readonly DataTable[] DataTables;

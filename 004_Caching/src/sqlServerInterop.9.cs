@@ -40,7 +40,7 @@ public static partial class sqlServerInterop
                 // init data replaces the earlier one.
                 tabbleWithInitDataOfTabble[informazioneCompleta.ltiLt] = informazioneCompleta;
 
-                logicalTabble tabble = informazioneCompleta.ltiLt;
+                phTabble tabble = informazioneCompleta.ltiLt;
                 // A row whose idTag is DBNull is still recorded in tabbleWithInitDataOfTabble but
                 // cannot be looked up by id. IsNull throws if the row has no idTag column at all.
                 if (!Row.IsNull("idTag"))
@@ -98,7 +98,7 @@ public static partial class sqlServerInterop
         {
             // The check is built first and bound ahead of registration. The row is written into
             // the tables only after that computation completes without error or cancellation.
-            FSharpAsync<Unit> check = sqlServerInterop.adip(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, null);
+            FSharpAsync<Unit> check = sqlServerInterop.ApplyDefaultAsync(terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, null);
             FSharpFunc<Unit, FSharpAsync<Unit>> registerTabble = new RegisterTabbleFromRow(tabbleOfIdTag, tabbleWithInitDataOfTabble, r);
             // This is the same as async { do! check; return! registerTabble () }, one step per
             // row.

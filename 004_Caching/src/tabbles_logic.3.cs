@@ -404,7 +404,7 @@ public static partial class Tabbles_logic
     {
         /// <summary>
         /// These fields are state captured for the step after the user data fetch: the startup
-        /// result, the login result and its ArOk form.
+        /// result, the login result and its AuthOk form.
         /// </summary>
         public tabblesStartupResult startResult;
         public showWndLoginResult LoginResult;
@@ -415,6 +415,14 @@ public static partial class Tabbles_logic
             this.startResult = startResult;
             this.LoginResult = swl;
             this.newAuthResult = newAuthResult;
+        }
+
+        /// <summary>
+        /// The user's data, as fetched for the login; None when there is no such user.
+        /// </summary>
+        public override FSharpAsync<FSharpOption<userData>> Invoke(FSharpOption<userData> ud)
+        {
+            return AsyncPrimitives.MakeAsync(new ReturnUserDataOption(ud));
         }
     }
 
@@ -462,9 +470,9 @@ public static partial class Tabbles_logic
             }
 
             showWndLoginResult value = mUid.Value;
-            // The login result is wrapped as an ArOk authResult here so that AuthContinuation
+            // The login result is wrapped as an AuthOk authResult here so that AuthContinuation
             // receives both the raw login result and its authResult form.
-            authResult swlAsAuthResult = authResult.NewArOk(value);
+            authResult swlAsAuthResult = authResult.NewAuthOk(value);
 
             // The splash text is set before the startResult check, so it reads "logged in" even
             // when that check then fails.

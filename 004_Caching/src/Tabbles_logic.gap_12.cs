@@ -1,0 +1,681 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Controls;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using TaggerLibCSharp;
+using static Tabbles_decl;
+
+/// <summary>
+/// Types, values and closures of Tabbles_logic that no file of the module held, written from their
+/// callers.
+/// </summary>
+public static partial class Tabbles_logic
+{
+    /// <summary>
+    /// What handling the command line decided: go on (MclOk), or the launch only handed its
+    /// arguments on and the program ends (MclQuit).
+    /// </summary>
+    public sealed class manageCommandLineResult : FsStructural<manageCommandLineResult>
+    {
+        private manageCommandLineResult(int tag) : base(tag)
+        {
+        }
+
+        public static manageCommandLineResult MclOk { get; } = new manageCommandLineResult(0);
+        public static manageCommandLineResult MclQuit { get; } = new manageCommandLineResult(1);
+        public bool IsMclOk => Tag == 0;
+    }
+
+    /// <summary>
+    /// Whether the start-up checks passed, so the program goes on to the login.
+    /// </summary>
+    public sealed class tabblesStartupResult : FsStructural<tabblesStartupResult>
+    {
+        private tabblesStartupResult(int tag) : base(tag)
+        {
+        }
+
+        public static tabblesStartupResult Success { get; } = new tabblesStartupResult(0);
+        public static tabblesStartupResult Failure { get; } = new tabblesStartupResult(1);
+        public bool IsSuccess => Tag == 0;
+    }
+
+    /// <summary>
+    /// What the program's own clipboard holds; it starts empty.
+    /// </summary>
+    public sealed class clipboard : FsStructural<clipboard>
+    {
+        private clipboard(int tag) : base(tag)
+        {
+        }
+
+        public static clipboard Cl_empty { get; } = new clipboard(0);
+    }
+
+    /// <summary>
+    /// The animation state of the cross on the ground floor: at rest it is not animated and the
+    /// mouse is not over it.
+    /// </summary>
+    public sealed class stato_animazione_croce_1_piano : FsStructural<stato_animazione_croce_1_piano>
+    {
+        private stato_animazione_croce_1_piano(int tag) : base(tag)
+        {
+        }
+
+        public static stato_animazione_croce_1_piano Sac_non_animato_non_mouse_over { get; } = new stato_animazione_croce_1_piano(0);
+    }
+
+    // ---- The internet icons (Tabbles_logic.4) ----
+
+    /// <summary>
+    /// The program's own internet icons are pictures that this source does not hold: each is a
+    /// blank placeholder of its size.
+    /// </summary>
+    private static BitmapSource blankIcon(int size)
+    {
+        BitmapSource b = BitmapSource.Create(size, size, 96, 96, PixelFormats.Bgra32, null, new byte[size * size * 4], size * 4);
+        b.Freeze();
+        return b;
+    }
+
+    /// <summary>
+    /// The small internet icon when no default browser is known.
+    /// </summary>
+    internal static BitmapSource internetIconNoBrowser(Unit unitVar)
+    {
+        return blankIcon(16);
+    }
+
+    /// <summary>
+    /// The small internet icon when the default browser is a store app, whose executable has no
+    /// icon to read.
+    /// </summary>
+    internal static BitmapSource internetIconStoreAppBrowser(Unit unitVar)
+    {
+        return blankIcon(16);
+    }
+
+    internal sealed class IconResult : FSharpFunc<AsyncActivation<BitmapSource>, AsyncReturn>
+    {
+        public BitmapSource value;
+
+        internal IconResult(BitmapSource value)
+        {
+            this.value = value;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<BitmapSource> ctxt)
+        {
+            return AsyncActivation<BitmapSource>.Success(ctxt, value);
+        }
+    }
+
+    /// <summary>
+    /// The browser's own icon, or the no-browser icon when it cannot be read.
+    /// </summary>
+    internal sealed class OptionIconUnwrapper : FSharpFunc<FSharpOption<BitmapSource>, FSharpAsync<BitmapSource>>
+    {
+        internal static readonly OptionIconUnwrapper Instance = new OptionIconUnwrapper();
+
+        public override FSharpAsync<BitmapSource> Invoke(FSharpOption<BitmapSource> icon)
+        {
+            return AsyncPrimitives.MakeAsync(new IconResult(icon == null ? internetIconNoBrowser(null) : icon.Value));
+        }
+    }
+
+    internal sealed class OptionIconBindContinuation : FSharpFunc<AsyncActivation<BitmapSource>, AsyncReturn>
+    {
+        public FSharpAsync<FSharpOption<BitmapSource>> computation;
+        public FSharpFunc<FSharpOption<BitmapSource>, FSharpAsync<BitmapSource>> binder;
+
+        internal OptionIconBindContinuation(FSharpAsync<FSharpOption<BitmapSource>> computation, FSharpFunc<FSharpOption<BitmapSource>, FSharpAsync<BitmapSource>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<BitmapSource> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation, binder);
+        }
+    }
+
+    /// <summary>
+    /// The large internet icons, for the views that show big icons.
+    /// </summary>
+    internal sealed class InternetIconOfSize : FSharpFunc<Unit, FSharpAsync<BitmapSource>>
+    {
+        internal static readonly InternetIconOfSize Jumbo = new InternetIconOfSize(256);
+        internal static readonly InternetIconOfSize ExtraLarge = new InternetIconOfSize(48);
+
+        public int size;
+
+        internal InternetIconOfSize(int size)
+        {
+            this.size = size;
+        }
+
+        public override FSharpAsync<BitmapSource> Invoke(Unit unitVar)
+        {
+            return AsyncPrimitives.MakeAsync(new IconResult(blankIcon(size)));
+        }
+    }
+
+    // ---- Login (tabbles_logic.3) ----
+
+    internal sealed class ReturnUserDataOption : FSharpFunc<AsyncActivation<FSharpOption<userData>>, AsyncReturn>
+    {
+        public FSharpOption<userData> value;
+
+        internal ReturnUserDataOption(FSharpOption<userData> value)
+        {
+            this.value = value;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<FSharpOption<userData>> ctxt)
+        {
+            return AsyncActivation<FSharpOption<userData>>.Success(ctxt, value);
+        }
+    }
+
+    /// <summary>
+    /// No login came back: there is no user.
+    /// </summary>
+    internal sealed class NoUserDataAfterDispatch : FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>>
+    {
+        internal static readonly NoUserDataAfterDispatch Instance = new NoUserDataAfterDispatch();
+
+        public override FSharpAsync<FSharpOption<userData>> Invoke(Unit unitVar)
+        {
+            return AsyncPrimitives.MakeAsync(new ReturnUserDataOption(null));
+        }
+    }
+
+    internal sealed class BindDispatchThenNoUserData : FSharpFunc<AsyncActivation<FSharpOption<userData>>, AsyncReturn>
+    {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>> binder;
+
+        internal BindDispatchThenNoUserData(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<FSharpOption<userData>> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation, binder);
+        }
+    }
+
+    /// <summary>
+    /// A login that already succeeded (with the credentials saved from the last session) is used
+    /// as it is; otherwise the login window is shown.
+    /// </summary>
+    internal sealed class LoginDialogOrCachedAuth : FSharpFunc<Unit, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.showWndLoginResult>>>
+    {
+        public FSharpOption<dbFunctionsWithTransactions.authResult> doNotShowWndLoginIfThisAuthResultIsOk;
+
+        internal LoginDialogOrCachedAuth(FSharpOption<dbFunctionsWithTransactions.authResult> doNotShowWndLoginIfThisAuthResultIsOk)
+        {
+            this.doNotShowWndLoginIfThisAuthResultIsOk = doNotShowWndLoginIfThisAuthResultIsOk;
+        }
+
+        public override FSharpAsync<FSharpOption<dbFunctionsWithTransactions.showWndLoginResult>> Invoke(Unit unitVar)
+        {
+            dbFunctionsWithTransactions.authResult.AuthOk ok = doNotShowWndLoginIfThisAuthResultIsOk == null ? null : doNotShowWndLoginIfThisAuthResultIsOk.Value as dbFunctionsWithTransactions.authResult.AuthOk;
+            if (ok != null)
+            {
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(FSharpOption<dbFunctionsWithTransactions.showWndLoginResult>.Some(ok.item));
+            }
+            return mainSplit2.showWndLoginAndReturnUid();
+        }
+    }
+
+    // ---- Background jobs that end on an exception (Tabbles_logic.8, .13, .18, .24, .26, .fs) ----
+
+    /// <summary>
+    /// A background job that stopped on an error shows the crash report; cancelling is not an
+    /// error.
+    /// </summary>
+    internal static FSharpAsync<Unit> crashOfBackgroundJob(string job, Exception e)
+    {
+        if (e is OperationCanceledException)
+        {
+            myLog.logPrint(job + " canceled", null, false);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+        return Misc.showCrashDialog(e, null, job + " crashed - ");
+    }
+
+    /// <summary>
+    /// A pass of a repeating job that failed is logged, and the job goes on with its next pass.
+    /// </summary>
+    internal static FSharpAsync<Unit> logAndGoOn(string job, Exception e)
+    {
+        myLog.logPrint(job + ": " + stringOfException(e), null, false);
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+    }
+
+    internal static FSharpAsync<Unit> HandleLoopException(Exception e) => crashOfBackgroundJob("thread removing deleted files", e);
+
+    internal static FSharpAsync<Unit> HandleProcessPathsException(Exception e) => crashOfBackgroundJob("thread updating the file panels", e);
+
+    internal static FSharpAsync<Unit> HandleExceptionAsync(Exception e) => logAndGoOn("probe of the user's data", e);
+
+    internal static FSharpAsync<Unit> HandleBackgroundException(Exception e) => logAndGoOn("database housekeeping", e);
+
+    internal static FSharpAsync<Unit> handleDriveScanException(Exception e) => logAndGoOn("scan of the drives", e);
+
+    // ---- The queues of changes shown in the file panels (Tabbles_logic.10 to .17) ----
+
+    /// <summary>
+    /// Takes a queue of changes and leaves it empty, so each change is handed out once.
+    /// </summary>
+    internal sealed class TakeAndClear<T> : FSharpFunc<Unit, FSharpList<T>>
+    {
+        public Func<FSharpList<T>> read;
+        public Action<FSharpList<T>> write;
+
+        internal TakeAndClear(Func<FSharpList<T>> read, Action<FSharpList<T>> write)
+        {
+            this.read = read;
+            this.write = write;
+        }
+
+        public override FSharpList<T> Invoke(Unit unitVar)
+        {
+            FSharpList<T> taken = read();
+            write(FSharpList<T>.Empty);
+            return taken;
+        }
+    }
+
+    internal static class TakeMovedPaths
+    {
+        internal static readonly TakeAndClear<Tuple<fileInDbFormat, fileInDbFormat>> Instance = new TakeAndClear<Tuple<fileInDbFormat, fileInDbFormat>>(() => Misc.gFilesToUpdateInFpanelsBecauseMovedManually, l => Misc.gFilesToUpdateInFpanelsBecauseMovedManually = l);
+    }
+
+    internal static class TakeCreatedPaths
+    {
+        internal static readonly TakeAndClear<fileInDbFormat> Instance = new TakeAndClear<fileInDbFormat>(() => Misc.gFilesToUpdateInFpanelsBecauseCreatedByUserOrProgram, l => Misc.gFilesToUpdateInFpanelsBecauseCreatedByUserOrProgram = l);
+    }
+
+    internal static class TakeDeletedPaths
+    {
+        internal static readonly TakeAndClear<ctInDbFormat> Instance = new TakeAndClear<ctInDbFormat>(() => Misc.gCtsToDeleteFromFpanelsBecauseDeletedManually, l => Misc.gCtsToDeleteFromFpanelsBecauseDeletedManually = l);
+    }
+
+    internal static class TakeRenamedPaths
+    {
+        internal static readonly TakeAndClear<Tuple<fileInDbFormat, fileInDbFormat>> Instance = new TakeAndClear<Tuple<fileInDbFormat, fileInDbFormat>>(() => Misc.gFilesToUpdateInFpanelsBecauseRenamed, l => Misc.gFilesToUpdateInFpanelsBecauseRenamed = l);
+    }
+
+    internal static class TakeCreatedTabbles
+    {
+        internal static readonly TakeAndClear<phTabble> Instance = new TakeAndClear<phTabble>(() => Misc.gAksToBuildInFilePanelsBecauseTheyWereCreated, l => Misc.gAksToBuildInFilePanelsBecauseTheyWereCreated = l);
+    }
+
+    internal static class TakeAksToUpdateInSuggestedArea
+    {
+        internal static readonly TakeAndClear<phTag> Instance = new TakeAndClear<phTag>(() => Misc.gAksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc, l => Misc.gAksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc = l);
+    }
+
+    internal static class TakeDeletedTabbles
+    {
+        internal static readonly TakeAndClear<phTabble> Instance = new TakeAndClear<phTabble>(() => Misc.gAksToRemoveFromFilePanelsBecauseTheyWereDeleted, l => Misc.gAksToRemoveFromFilePanelsBecauseTheyWereDeleted = l);
+    }
+
+    internal static class TakeRenamedTabbles
+    {
+        internal static readonly TakeAndClear<Tuple<phTabble, phTabble>> Instance = new TakeAndClear<Tuple<phTabble, phTabble>>(() => Misc.gAksToUpdateInFilePanelsBecauseTheyWereRenamed, l => Misc.gAksToUpdateInFilePanelsBecauseTheyWereRenamed = l);
+    }
+
+    internal static class TakeUrlsRenamed
+    {
+        internal static readonly TakeAndClear<Misc.urlRenameData> Instance = new TakeAndClear<Misc.urlRenameData>(() => Misc.gUrlsToUpdateInFpanelsBecauseRenamed, l => Misc.gUrlsToUpdateInFpanelsBecauseRenamed = l);
+    }
+
+    internal static class TakeGensRenamed
+    {
+        internal static readonly TakeAndClear<Misc.genRenameData> Instance = new TakeAndClear<Misc.genRenameData>(() => Misc.gGensToUpdateInFpanelsBecauseRenamed, l => Misc.gGensToUpdateInFpanelsBecauseRenamed = l);
+    }
+
+    internal static class TakeFilesToRemoveFromHistory
+    {
+        internal static readonly TakeAndClear<fileInDbFormat> Instance = new TakeAndClear<fileInDbFormat>(() => Misc.gFilesToRemoveFromAutoTaggingHistoryAndPopupIfPresent, l => Misc.gFilesToRemoveFromAutoTaggingHistoryAndPopupIfPresent = l);
+    }
+
+    /// <summary>
+    /// The tag changes queued so far, oldest first; the queue is left empty.
+    /// </summary>
+    internal sealed class TakeTagOperations : FSharpFunc<Unit, FSharpList<Misc.operationUpdateTagsOfCts>>
+    {
+        internal static readonly TakeTagOperations Instance = new TakeTagOperations();
+
+        public override FSharpList<Misc.operationUpdateTagsOfCts> Invoke(Unit unitVar)
+        {
+            System.Collections.Generic.List<Misc.operationUpdateTagsOfCts> ops = new System.Collections.Generic.List<Misc.operationUpdateTagsOfCts>();
+            Misc.operationUpdateTagsOfCts op;
+            while (Misc.gCtsToUpdateInFpanelsBecauseTheyChangedTabbles.TryDequeue(out op))
+            {
+                ops.Add(op);
+            }
+            return ListModule.OfSeq(ops);
+        }
+    }
+
+    /// <summary>
+    /// The updater of the file panels waits until a change is queued (or a few seconds have
+    /// passed) before each pass; it runs for as long as the program does.
+    /// </summary>
+    internal sealed class KeepProcessingPaths : FSharpFunc<Unit, bool>
+    {
+        internal static readonly KeepProcessingPaths Instance = new KeepProcessingPaths();
+
+        public override bool Invoke(Unit unitVar)
+        {
+            Misc.gAwakeThreadWhoUpdatesFilePanel.WaitOne(3000);
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// A file as the file panels know it: its path, machine and organization, whether it is a
+    /// folder, and the path it had before a move or rename, if any.
+    /// </summary>
+    internal static Misc.ctUnknown ctuOfFile(fileInDbFormat fi, FSharpOption<fileInDbFormat> before)
+    {
+        FSharpOption<Misc.pathAndMachineName> old = before == null ? null : FSharpOption<Misc.pathAndMachineName>.Some(new Misc.pathAndMachineName(before.Value.fiPath, before.Value.fiMachineName, before.Value.fiOrganization));
+        return Misc.ctUnknown.NewCtuFile(new Misc.fileKeyUnknown(new Misc.pathAndMachineName(fi.fiPath, fi.fiMachineName, fi.fiOrganization), fi.fiIsDir, old));
+    }
+
+    internal static Misc.ctUnknown ctuOfCt(ctInDbFormat ct)
+    {
+        ctInDbFormat.CtFile file = ct as ctInDbFormat.CtFile;
+        if (file != null)
+        {
+            return ctuOfFile(file.Item, null);
+        }
+        ctInDbFormat.CtUrl url = ct as ctInDbFormat.CtUrl;
+        if (url != null)
+        {
+            return Misc.ctUnknown.NewCtuUrl(new Misc.urlUnknown(url.Item));
+        }
+        return Misc.ctUnknown.NewCtuGen(new Misc.genUnknown(((ctInDbFormat.CtGen)ct).Item));
+    }
+
+    internal static class CreatedFileToUnknown
+    {
+        internal static readonly FSharpFunc<fileInDbFormat, Misc.ctUnknown> Instance = FSharpFunc<fileInDbFormat, Misc.ctUnknown>.FromConverter(fi => ctuOfFile(fi, null));
+    }
+
+    internal static class DeletedCtToUnknown
+    {
+        internal static readonly FSharpFunc<ctInDbFormat, Misc.ctUnknown> Instance = FSharpFunc<ctInDbFormat, Misc.ctUnknown>.FromConverter(ctuOfCt);
+    }
+
+    internal static class RenamedPairToUnknown
+    {
+        internal static readonly FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, Misc.ctUnknown> Instance = FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, Misc.ctUnknown>.FromConverter(p => ctuOfFile(p.Item2, FSharpOption<fileInDbFormat>.Some(p.Item1)));
+    }
+
+    internal static class MovedPairToUnknown
+    {
+        internal static readonly FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, Misc.ctUnknown> Instance = RenamedPairToUnknown.Instance;
+    }
+
+    internal static FSharpAsync<Unit> processMovedCtuAsync(userData uid, Misc.ctUnknown ctu) => mainAfterRec.onCtModifiedInDbUpdateFpsAndDesktop(FSharpOption<string>.Some("moved"), ctu, Misc.whyIsTheCtBeingUpdated.WctbuMoved, uid);
+
+    internal static FSharpAsync<Unit> processCreatedCtuAsync(userData uid, Misc.ctUnknown ctu) => mainAfterRec.onCtModifiedInDbUpdateFpsAndDesktop(FSharpOption<string>.Some("created"), ctu, Misc.whyIsTheCtBeingUpdated.WctbuCreated, uid);
+
+    /// <summary>
+    /// One item of a queue of changes, shown again in the file panels for the given reason.
+    /// </summary>
+    internal sealed class CtuUpdateStep<T> : FSharpFunc<T, FSharpAsync<Unit>>
+    {
+        public userData uid;
+        public Func<T, Misc.ctUnknown> ctuOf;
+        public Misc.whyIsTheCtBeingUpdated why;
+
+        internal CtuUpdateStep(userData uid, Func<T, Misc.ctUnknown> ctuOf, Misc.whyIsTheCtBeingUpdated why)
+        {
+            this.uid = uid;
+            this.ctuOf = ctuOf;
+            this.why = why;
+        }
+
+        public override FSharpAsync<Unit> Invoke(T item)
+        {
+            return mainAfterRec.onCtModifiedInDbUpdateFpsAndDesktop(null, ctuOf(item), why, uid);
+        }
+    }
+
+    /// <summary>
+    /// A file deleted by hand leaves the panels that show it.
+    /// </summary>
+    internal sealed class CtuDeleteStep : FSharpFunc<Misc.ctUnknown, FSharpAsync<Unit>>
+    {
+        public userData uid;
+
+        internal CtuDeleteStep(userData uid)
+        {
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Misc.ctUnknown ctu) => new CtuUpdateStep<Misc.ctUnknown>(uid, x => x, Misc.whyIsTheCtBeingUpdated.WctbuContentChanged).Invoke(ctu);
+    }
+
+    internal sealed class CtuRenameStep : FSharpFunc<Misc.ctUnknown, FSharpAsync<Unit>>
+    {
+        public userData uid;
+
+        internal CtuRenameStep(userData uid)
+        {
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Misc.ctUnknown ctu) => new CtuUpdateStep<Misc.ctUnknown>(uid, x => x, Misc.whyIsTheCtBeingUpdated.WctbuRenamed).Invoke(ctu);
+    }
+
+    internal sealed class UrlRenameStep : FSharpFunc<Misc.urlRenameData, FSharpAsync<Unit>>
+    {
+        public userData uid;
+
+        internal UrlRenameStep(userData uid)
+        {
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Misc.urlRenameData d) => new CtuUpdateStep<Misc.urlRenameData>(uid, x => Misc.ctUnknown.NewCtuUrl(new Misc.urlUnknown(x.urdUrl)), Misc.whyIsTheCtBeingUpdated.WctbuRenamed).Invoke(d);
+    }
+
+    internal sealed class GenRenameStep : FSharpFunc<Misc.genRenameData, FSharpAsync<Unit>>
+    {
+        public userData uid;
+
+        internal GenRenameStep(userData uid)
+        {
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Misc.genRenameData d) => new CtuUpdateStep<Misc.genRenameData>(uid, x => Misc.ctUnknown.NewCtuGen(new Misc.genUnknown(x.grdGen)), Misc.whyIsTheCtBeingUpdated.WctbuRenamed).Invoke(d);
+    }
+
+    /// <summary>
+    /// The last stage: items whose tags changed are shown again; tabbles created, deleted or
+    /// renamed are rebuilt in the desktop and the panels (the tree of tabbles is read again from
+    /// the database first); when tags were added or removed, the suggested tabbles are computed
+    /// again.
+    /// </summary>
+    internal sealed class TabbleChangeWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public userData uid;
+        public FSharpList<Misc.operationUpdateTagsOfCts> ctusChangedTabblesOps;
+        public FSharpList<phTabble> aksToProcessBecauseTheyWereCreated;
+        public FSharpList<phTag> aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc;
+        public FSharpList<phTabble> aksToProcessBecauseTheyWereDeleted;
+        public FSharpList<Tuple<phTabble, phTabble>> aksToUpdateInFilePanelsBecauseTheyWereRenamed;
+
+        internal TabbleChangeWorkflow(userData uid, FSharpList<Misc.operationUpdateTagsOfCts> ctusChangedTabblesOps, FSharpList<phTabble> aksToProcessBecauseTheyWereCreated, FSharpList<phTag> aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc, FSharpList<phTabble> aksToProcessBecauseTheyWereDeleted, FSharpList<Tuple<phTabble, phTabble>> aksToUpdateInFilePanelsBecauseTheyWereRenamed)
+        {
+            this.uid = uid;
+            this.ctusChangedTabblesOps = ctusChangedTabblesOps;
+            this.aksToProcessBecauseTheyWereCreated = aksToProcessBecauseTheyWereCreated;
+            this.aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc = aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc;
+            this.aksToProcessBecauseTheyWereDeleted = aksToProcessBecauseTheyWereDeleted;
+            this.aksToUpdateInFilePanelsBecauseTheyWereRenamed = aksToUpdateInFilePanelsBecauseTheyWereRenamed;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsyncBuilder b = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            FSharpList<ctInDbFormat> cts = ListModule.Collect(FSharpFunc<Misc.operationUpdateTagsOfCts, FSharpList<ctInDbFormat>>.FromConverter(op => op.ouCts), ctusChangedTabblesOps);
+            FSharpAsync<Unit> tagsChanged = b.For(cts, new CtuUpdateStep<ctInDbFormat>(uid, ctuOfCt, Misc.whyIsTheCtBeingUpdated.WctbuTagsChanged));
+            FSharpList<phTabble> aks = ListModule.Append(aksToProcessBecauseTheyWereCreated, ListModule.Append(aksToProcessBecauseTheyWereDeleted, ListModule.Map(FSharpFunc<Tuple<phTabble, phTabble>, phTabble>.FromConverter(p => p.Item2), aksToUpdateInFilePanelsBecauseTheyWereRenamed)));
+            return b.Bind(tagsChanged, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            {
+                FSharpAsync<Unit> tabbles = aks.IsEmpty ? b.Zero() : mainRec.onAksModifiedInDbUpdateDesktopAndFps(Misc.aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni.SLOW_AccedeAlDb_AggiornaPrimaAlberoDeiTabblesERelazioni, ListModule.Map(FSharpFunc<phTabble, Tuple<phTabble, FSharpOption<phTabble>, Misc.bringIntoView>>.FromConverter(ak => Tuple.Create<phTabble, FSharpOption<phTabble>, Misc.bringIntoView>(ak, null, Misc.bringIntoView.DoNotBringIntoView)), aks), uid);
+                return b.Bind(tabbles, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(__ =>
+                {
+                    if (aksToUpdateInSuggestedArea__SLOW__causesSuggestedRecalc.IsEmpty)
+                    {
+                        return b.Zero();
+                    }
+                    return b.Bind(MiscAfterDb.computeSuggestedTabblesForWorkspace2("tags of files changed", Misc.gShowTagsOfSubordinateUsers, uid, null), FSharpFunc<suggestedTabblesComputationResult, FSharpAsync<Unit>>.FromConverter(r => critSec(new StoreAllTabbles(r))));
+                }));
+            }));
+        }
+    }
+
+    internal sealed partial class DelayedAsyncBinding
+    {
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation, binder);
+        }
+    }
+
+    internal sealed partial class UserDataAsyncStep
+    {
+        /// <summary>
+        /// The updater of the file panels, which runs for as long as the program does; an error
+        /// that stops it is reported.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return AsyncPrimitives.MakeAsync(new TryWithAsync(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ProcessPathsLoop(uid))));
+        }
+    }
+
+    internal sealed partial class RenamedPairsHandler
+    {
+        /// <summary>
+        /// One group of moves done in the file system: each item is moved in the database in
+        /// turn, and one popup tells of the files whose new path was too long.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> pairs)
+        {
+            FSharpAsync<FSharpList<FSharpOption<Misc.resultChangePathFileOrFolder>>> moves = Misc.execTasks(ListModule.Map(FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<FSharpOption<Misc.resultChangePathFileOrFolder>>>.FromConverter(p => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new MoveOrRenameInDbAsync(p.Item1, p.Item2))), pairs));
+            FSharpAsync<FSharpList<Misc.resultChangePathFileOrFolder>> tooLong = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(moves, FSharpFunc<FSharpList<FSharpOption<Misc.resultChangePathFileOrFolder>>, FSharpAsync<FSharpList<Misc.resultChangePathFileOrFolder>>>.FromConverter(rs => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(ListModule.Choose(FSharpFunc<FSharpOption<Misc.resultChangePathFileOrFolder>, FSharpOption<Misc.resultChangePathFileOrFolder>>.FromConverter(r => r), rs))));
+            return AsyncPrimitives.MakeAsync(new BindResultListToUnit(tooLong, ReportPathTooLong.PathTooLongReporter));
+        }
+    }
+
+    internal sealed partial class DeleteFilesFromDbStep
+    {
+        /// <summary>
+        /// The files gone from the file system leave the database with their tags.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpList<ctInDbFormat> cts = ListModule.Map(FSharpFunc<fileInDbFormat, ctInDbFormat>.FromConverter(ctInDbFormat.NewCtFile), filesDeletedFromFileSystemIAmAboutToDeleteFromDb);
+            return MiscAfterDb.dbPurgeCtsWithOrWithoutDescendantsIntelligent_CAREFUL_removesTaggingMadeByOthers(Misc.recalculateSuggestedAndUpdateAks.RecalculateSuggestedAndUpdateAks_Slow, MiscAfterDb.whyAreWeDeletingTheCtFromTheDb.WeAreDeletingTheCtFromDbBecauseDeletedFromDisk, true, cts);
+        }
+    }
+
+    // ---- Messages from Outlook, and the refresh of Explorer's overlay icons (Tabbles_logic.24) ----
+
+    /// <summary>
+    /// Waits for the Outlook add-in to connect, reads its message (an XML document) and hands it
+    /// on; the pipe is closed afterwards, and the loop makes a new one for the next message.
+    /// </summary>
+    internal static void receiveOneMessageFromOutlook(System.IO.Pipes.NamedPipeServerStream server)
+    {
+        using (server)
+        {
+            server.WaitForConnection();
+            string text;
+            using (StreamReader reader = new StreamReader(server))
+            {
+                text = reader.ReadToEnd();
+            }
+            System.Xml.Linq.XDocument xdoc = System.Xml.Linq.XDocument.Parse(text);
+            FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new OutlookRealTimeHandler(xdoc))), null);
+        }
+    }
+
+    internal sealed partial class UnitBindActivation
+    {
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+        {
+            return AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
+        }
+    }
+
+    [System.Runtime.InteropServices.DllImport("shell32.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+    private static extern void SHChangeNotify(int eventId, uint flags, string item1, IntPtr item2);
+
+    /// <summary>
+    /// Every two seconds the files whose tags changed are announced to Explorer, which then draws
+    /// their overlay icons again; a short pause between files keeps Explorer responsive.
+    /// </summary>
+    internal sealed class ShellRefreshLoop : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly ShellRefreshLoop Instance = new ShellRefreshLoop();
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsyncBuilder b = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            FSharpAsync<Unit> pass = b.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+                AsyncPrimitives.MakeAsync(new UnitBindActivation(b.Delay(SleepTwoSecondsStep.SleepTwoSecondsStepInstance), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(__ =>
+                    b.Bind(critSec(DrainPendingFileNotifications.DrainPendingFileNotificationsInstance), FSharpFunc<FSharpList<string>, FSharpAsync<Unit>>.FromConverter(paths =>
+                        b.For(paths, FSharpFunc<string, FSharpAsync<Unit>>.FromConverter(path =>
+                        {
+                            // SHCNE_UPDATEITEM, SHCNF_PATHW | SHCNF_FLUSH
+                            SHChangeNotify(0x2000, 0x1005, path, IntPtr.Zero);
+                            return b.Delay(SleepFiftyMsStep.SleepFiftyMsStepInstance);
+                        })))))))));
+            return b.While(AlwaysTrueCondition.AlwaysTrueConditionInstance, pass);
+        }
+    }
+
+    // ---- The quick-tag window (Tabbles_logic.32) ----
+
+    /// <summary>
+    /// Creates the window in which files are tagged quickly (its pictures are read from it at
+    /// start) and connects its OK button and its "create tabble" link.
+    /// </summary>
+    internal static void initWndQuickTag(userData uid)
+    {
+        wnd_add_or_combine_tabbles w = new wnd_add_or_combine_tabbles();
+        Misc.gWndQuickTag = w;
+        new ButtonClickSubscriber2(w.ts.btn_ok).Invoke(new System.Windows.RoutedEventHandler(new OkButtonPressedHandler(uid).Invoke));
+        new MouseDownSubscriber2(w.ts.lblCreateNew).Invoke(new System.Windows.Input.MouseButtonEventHandler(new CreateTabbleClickHandler(uid).Invoke));
+    }
+
+    /// <summary>
+    /// A drive was taken away: the file panels are built again, so that its files show as out of
+    /// reach.
+    /// </summary>
+    internal static FSharpAsync<Unit> removeElementForDrive(string machineName, string path, string driveLetter, userData uid)
+    {
+        myLog.logPrint("drive removed: " + driveLetter + " (" + path + " on " + machineName + ")", null, false);
+        return mainRec.rebuildAllFilePanelsWithoutSideTrees_updateCacheBefore();
+    }
+}
