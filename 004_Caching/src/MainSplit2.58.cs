@@ -1,3 +1,4 @@
+using CrashReport.TabblesServ;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -279,6 +280,31 @@ public static partial class Misc
         return LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(ak1, ak2);
     }
 
+    /// <summary>
+    /// Whether the tabble is the folder tabble of a folder directly inside the folder of
+    /// <paramref name="parent"/>, on the same machine (paths compared without case and without
+    /// a trailing separator).
+    /// </summary>
+    public static bool folderTabbleIsParentOfTabble(logicalFolderShortcut parent, phTabble tabble)
+    {
+        logicalFolderShortcut child = folderOf(tabble);
+        if (child == null || !string.Equals(parent.lfMachineName, child.lfMachineName, StringComparison.OrdinalIgnoreCase))
+        {
+            return false;
+        }
+        string childPath = child.lfPath.TrimEnd('\\', '/');
+        string parentPath = parent.lfPath.TrimEnd('\\', '/');
+        // The folder that holds the child: its path up to the last separator, whichever of the
+        // two separators the path uses.
+        int cut = childPath.LastIndexOfAny(new[] { '\\', '/' });
+        if (cut <= 0)
+        {
+            return false;
+        }
+        string dirOfChild = childPath.Substring(0, cut).TrimEnd('\\', '/');
+        return string.Equals(dirOfChild, parentPath, StringComparison.OrdinalIgnoreCase);
+    }
+
     private static logicalFolderShortcut folderOf(phTabble ak)
     {
         phTabble.PhysicalSetCase pts = ak as phTabble.PhysicalSetCase;
@@ -315,12 +341,6 @@ public static partial class Misc
     }
 
     /// <summary>
-    /// The list without the elements that match.
-    /// </summary>
-    public static FSharpList<T> rimuoviDallaLista<T>(FSharpList<T> l, FSharpFunc<T, bool> pred) =>
-        ListModule.Filter(FSharpFunc<T, bool>.FromConverter(x => !pred.Invoke(x)), l);
-
-    /// <summary>
     /// Puts the data on the clipboard, trying again while another program holds it; false when
     /// it stayed busy.
     /// </summary>
@@ -328,16 +348,56 @@ public static partial class Misc
     {
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<bool>>.FromConverter(u =>
         {
-            try
+            // Ten tries, 100 ms apart.
+            for (int attempt = 1; ; attempt++)
             {
-                Clipboard.SetDataObject(data, true, 10, 100);
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(true);
-            }
-            catch (ExternalException e)
-            {
-                myLog.logPrint("cannot set the clipboard: " + stringOfException(e), null, false);
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(false);
+                try
+                {
+                    Clipboard.SetDataObject(data, true);
+                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(true);
+                }
+                catch (ExternalException e)
+                {
+                    if (attempt == 10)
+                    {
+                        myLog.logPrint("cannot set the clipboard: " + stringOfException(e), null, false);
+                        return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(false);
+                    }
+                    System.Threading.Thread.Sleep(100);
+                }
             }
         }));
+    }
+
+    /// <summary>
+    /// The tabbles that the properties dialog changes: the tabbles picked (Tabbles), those of
+    /// them that are not negated (aehs), and whether the dialog opens on its sharing tab (aeht,
+    /// set when a single ordinary tag is edited).
+    /// </summary>
+    [Serializable]
+    public sealed class theseTabbles : IEquatable<theseTabbles>, IStructuralEquatable
+    {
+        internal readonly FSharpList<AkaEntry> tabbles;
+        internal readonly FSharpList<AkaEntry> notNegated;
+        internal readonly bool openOnSharingTab;
+
+        public theseTabbles(FSharpList<AkaEntry> Tabbles, FSharpList<AkaEntry> aehs, bool aeht)
+        {
+            this.tabbles = Tabbles;
+            this.notNegated = aehs;
+            this.openOnSharingTab = aeht;
+        }
+
+        public FSharpList<AkaEntry> Tabbles => tabbles;
+
+        public FSharpList<AkaEntry> aehs => notNegated;
+
+        public bool aeht => openOnSharingTab;
+
+        public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
+        public override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+        public bool Equals(object obj, IEqualityComparer comp) => StructuralUnion.Equals(this, obj as theseTabbles, comp);
+        public bool Equals(theseTabbles obj) => StructuralUnion.Equals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
+        public override bool Equals(object obj) => Equals(obj as theseTabbles);
     }
 }

@@ -3,10 +3,11 @@ using System.Collections;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 
 /// <summary>
-/// Types of Misc that the data modules (sqlServerInterop, dbFunctionsWithTransactions,
+/// Types and members of Misc that the data modules (sqlServerInterop, dbFunctionsWithTransactions,
 /// dbImportExport) use and no other file holds.
 /// </summary>
 public static partial class Misc
@@ -1216,4 +1217,274 @@ public static partial class Misc
             return Equals(obj as operationUpdateTagsOfCts);
         }
     }
+
+    /// <summary>
+    /// Which name a folder tabble is shown by: its readable name or the file name of its path.
+    /// </summary>
+    [Serializable]
+    [CompilationMapping(SourceConstructFlags.SumType)]
+    public sealed partial class whatNameForFolderTabble : IEquatable<whatNameForFolderTabble>, IStructuralEquatable, IComparable<whatNameForFolderTabble>, IComparable, IStructuralComparable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal readonly int _tag;
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly whatNameForFolderTabble _unique_WhatNameForFolderTabble_readableName = new whatNameForFolderTabble(0);
+
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal static readonly whatNameForFolderTabble _unique_WhatNameForFolderTabble_fileName = new whatNameForFolderTabble(1);
+
+        [DebuggerNonUserCode]
+        internal whatNameForFolderTabble(int _tag)
+        {
+            this._tag = _tag;
+        }
+
+        public int Tag
+        {
+            [DebuggerNonUserCode]
+            get { return _tag; }
+        }
+
+        public static whatNameForFolderTabble WhatNameForFolderTabble_readableName
+        {
+            [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+            get { return _unique_WhatNameForFolderTabble_readableName; }
+        }
+
+        public bool IsWhatNameForFolderTabble_readableName
+        {
+            [DebuggerNonUserCode]
+            get { return _tag == 0; }
+        }
+
+        public static whatNameForFolderTabble WhatNameForFolderTabble_fileName
+        {
+            [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
+            get { return _unique_WhatNameForFolderTabble_fileName; }
+        }
+
+        public bool IsWhatNameForFolderTabble_fileName
+        {
+            [DebuggerNonUserCode]
+            get { return _tag == 1; }
+        }
+
+        public static class Tags
+        {
+            public const int WhatNameForFolderTabble_readableName = 0;
+            public const int WhatNameForFolderTabble_fileName = 1;
+        }
+
+        public override string ToString()
+        {
+            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<whatNameForFolderTabble, string>>(new PrintfFormat<FSharpFunc<whatNameForFolderTabble, string>, Unit, string, string, whatNameForFolderTabble>("%+A")).Invoke(this);
+        }
+
+        public int CompareTo(whatNameForFolderTabble obj)
+        {
+            return obj == null ? 1 : _tag - obj._tag;
+        }
+
+        public int CompareTo(object obj)
+        {
+            return CompareTo((whatNameForFolderTabble)obj);
+        }
+
+        public int CompareTo(object obj, IComparer comp)
+        {
+            return CompareTo((whatNameForFolderTabble)obj);
+        }
+
+        public int GetHashCode(IEqualityComparer comp)
+        {
+            return _tag;
+        }
+
+        public sealed override int GetHashCode()
+        {
+            return _tag;
+        }
+
+        public bool Equals(object obj, IEqualityComparer comp)
+        {
+            return Equals(obj as whatNameForFolderTabble);
+        }
+
+        public bool Equals(whatNameForFolderTabble obj)
+        {
+            return obj != null && _tag == obj._tag;
+        }
+
+        public sealed override bool Equals(object obj)
+        {
+            return Equals(obj as whatNameForFolderTabble);
+        }
+    }
+
+    /// <summary>
+    /// The name of a tabble as the menus and messages show it. A folder tabble is named by its
+    /// readable name or by the last part of its path, as whatName asks; any other tabble by the
+    /// text DescribeTabble gives it.
+    /// </summary>
+    public static string stringOfAkForTabble(whatNameForFolderTabble whatName, Tabbles_decl.phTabble ak)
+    {
+        if (whatName.IsWhatNameForFolderTabble_fileName
+            && ak is Tabbles_decl.phTabble.PhysicalSetCase set
+            && set.Item is Tabbles_decl.physicalTabbleSet.PtsFolder folder)
+        {
+            string path = removeTrailingSlash(folder.Item.lfPath);
+            string name = System.IO.Path.GetFileName(path);
+            // A drive root such as "D:\" has no file name, so the path itself names it.
+            return string.IsNullOrEmpty(name) ? folder.Item.lfPath : name;
+        }
+        return DescribeTabble(ak);
+    }
+
+    /// <summary>The text that stands for an item in the log: its path, address or command line.</summary>
+    public static string stringOfCtForDebug(Tabbles_decl.ctInDbFormat ct)
+    {
+        switch (ct)
+        {
+            case Tabbles_decl.ctInDbFormat.CtFile file:
+                return file.Item.fiPath + " (" + file.Item.fiMachineName + ")";
+            case Tabbles_decl.ctInDbFormat.CtUrl url:
+                return url.Item.luUrl;
+            default:
+                return ((Tabbles_decl.ctInDbFormat.CtGen)ct).Item.lgCommandLine;
+        }
+    }
+
+    /// <summary>The path without one trailing backslash or slash, if it ends with one.</summary>
+    public static string removeTrailingSlash(string path)
+    {
+        if (path.EndsWith("\\") || path.EndsWith("/"))
+        {
+            return path.Substring(0, path.Length - 1);
+        }
+        return path;
+    }
+
+    /// <summary>The root of the path (such as "C:\" or "\\server\share"), or None when it has none.</summary>
+    public static FSharpOption<string> getPathRootMaybe2(string path)
+    {
+        try
+        {
+            string root = System.IO.Path.GetPathRoot(path);
+            return string.IsNullOrEmpty(root) ? null : FSharpOption<string>.Some(root);
+        }
+        catch (ArgumentException)
+        {
+            return null;
+        }
+    }
+
+    public static bool fi_is_not_system_or_hidden(System.IO.FileInfo fi)
+    {
+        return (fi.Attributes & (System.IO.FileAttributes.System | System.IO.FileAttributes.Hidden)) == 0;
+    }
+
+    public static bool di_is_not_system_or_hidden(System.IO.DirectoryInfo di)
+    {
+        return (di.Attributes & (System.IO.FileAttributes.System | System.IO.FileAttributes.Hidden)) == 0;
+    }
+
+    /// <summary>A point written as "x,y".</summary>
+    public static System.Windows.Point point_of_string(string s)
+    {
+        return System.Windows.Point.Parse(s);
+    }
+
+    public static FSharpOption<T> optionOfNullable<T>(T? n) where T : struct
+    {
+        return n.HasValue ? FSharpOption<T>.Some(n.Value) : null;
+    }
+
+    /// <summary>True when the nullable holds a value equal to b.</summary>
+    public static bool nullEq<T>(T? a, T b) where T : struct
+    {
+        return a.HasValue && a.Value.Equals(b);
+    }
+
+    /// <summary>The value of the option for a stored procedure parameter, DBNull when it is None.</summary>
+    public static object dbnullOfOption<T>(FSharpOption<T> o)
+    {
+        return o == null ? (object)DBNull.Value : o.Value;
+    }
+
+    /// <summary>The value under the key; an absent key throws KeyNotFoundException.</summary>
+    public static V itemDic<K, V>(System.Collections.Generic.Dictionary<K, V> d, K k)
+    {
+        return d[k];
+    }
+
+    /// <summary>The value under the key, or def when the key is absent.</summary>
+    public static V itemDefault<K, V>(System.Collections.Generic.Dictionary<K, V> d, K k, V def)
+    {
+        V v;
+        return d.TryGetValue(k, out v) ? v : def;
+    }
+
+    /// <summary>
+    /// Runs the computations one after the other, in the order of the list, and gives their
+    /// results in the same order.
+    /// </summary>
+    public static FSharpAsync<FSharpList<T>> execTasks<T>(FSharpList<FSharpAsync<T>> tasks)
+    {
+        FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        if (tasks.IsEmpty)
+        {
+            return builder.Return(FSharpList<T>.Empty);
+        }
+        return builder.Bind(tasks.Head, FSharpFunc<T, FSharpAsync<FSharpList<T>>>.FromConverter(head =>
+            builder.Bind(execTasks(tasks.Tail), FSharpFunc<FSharpList<T>, FSharpAsync<FSharpList<T>>>.FromConverter(rest =>
+                builder.Return(FSharpList<T>.Cons(head, rest))))));
+    }
+
+    /// <summary>The values of the options that are Some, in their order.</summary>
+    public static FSharpAsync<FSharpList<T>> selsomAsync<T>(FSharpAsync<FSharpList<FSharpOption<T>>> computation)
+    {
+        FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        return builder.Bind(computation, FSharpFunc<FSharpList<FSharpOption<T>>, FSharpAsync<FSharpList<T>>>.FromConverter(options =>
+            builder.Return(ListModule.Choose(FSharpFunc<FSharpOption<T>, FSharpOption<T>>.FromConverter(o => o), options))));
+    }
+
+    /// <summary>Whether the tabble lists show, beside the user's own tags, those of the users he supervises.</summary>
+    public static bool gShowTagsOfSubordinateUsers { get; set; } = false;
+
+    /// <summary>
+    /// Paths whose change the shell is told of in one batch every three seconds; whoever reads
+    /// the queue empties it.
+    /// </summary>
+    public static System.Collections.Generic.Queue<string> gFilesToCallShChangeNotifyFlushEvery3Secs { get; } = new System.Collections.Generic.Queue<string>();
+
+    /// <summary>The folder the program runs from.</summary>
+    public static string g_tabbles_root_dir_common { get; } = AppDomain.CurrentDomain.BaseDirectory;
+
+    /// <summary>The user's pictures folder, written {PICS_DIR} in exported paths.</summary>
+    public static string g_tabbles_img_dir { get; } = Environment.GetFolderPath(Environment.SpecialFolder.MyPictures);
+
+    /// <summary>The user's documents folder, written {DOCS_DIR} in exported paths.</summary>
+    public static string g_tabbles_docs_dir { get; } = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+
+    /// <summary>The small window that floats over the others while a long categorization runs.</summary>
+    public sealed class catProgressWindow
+    {
+        public TaggerLibCSharp.wndFloatingProgress win;
+
+        /// <summary>Creates the window the first time, puts it at the bottom right of the work area and shows it.</summary>
+        public void posizionaEMostra()
+        {
+            if (win == null)
+            {
+                win = new TaggerLibCSharp.wndFloatingProgress();
+            }
+            win.Show();
+            System.Windows.Rect area = System.Windows.SystemParameters.WorkArea;
+            win.Left = area.Right - win.ActualWidth;
+            win.Top = area.Bottom - win.ActualHeight;
+        }
+    }
+
+    public static readonly catProgressWindow wndCatProgress = new catProgressWindow();
 }

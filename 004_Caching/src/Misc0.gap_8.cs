@@ -2,8 +2,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 
 /// <summary>
-/// The member of Misc0 that the stored-procedure steps of sqlServerInterop use and no other file
-/// holds.
+/// The members of Misc0 that the data modules use and no other file holds.
 /// </summary>
 public static partial class Misc0
 {
@@ -15,5 +14,15 @@ public static partial class Misc0
     {
         FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
         return tryFinallyDisp<a>(builder.Delay(FSharpFunc<Unit, FSharpAsync<a>>.FromConverter(unitVar => builder.Return(f.Invoke(null)))));
+    }
+
+    /// <summary>The string with its first letter in upper case, such as "C:\x" for "c:\x".</summary>
+    public static string firstLetterToUpper(string s)
+    {
+        if (string.IsNullOrEmpty(s))
+        {
+            return s;
+        }
+        return char.ToUpper(s[0]) + s.Substring(1);
     }
 }

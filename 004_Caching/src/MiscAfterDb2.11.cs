@@ -34,7 +34,7 @@ public static partial class MiscAfterDb2
         public override FSharpAsync<Unit> Invoke( Unit unitVar )
         {
             var computation = aggiorna_viewer_col_nextItem<a>( vi, fp, aggiorna_pic_nel_viewer, vi.ifi );
-            return AsyncPrimitives.MakeAsync<Unit>( new AsyncBindContinuation( computation, AsyncFinalizer.Instance ) );
+            return AsyncPrimitives.MakeAsync<Unit>( new AsyncBindContinuation( computation, AsyncSuccessUnitFactory.Instance ) );
         }
     }
 
@@ -345,11 +345,11 @@ public static partial class MiscAfterDb2
         }
     }
 
-    internal sealed partial class PreviewDecision<a> : FSharpFunc<bool, FSharpAsync<Unit>>
+    internal sealed partial class PreviewDecision<T> : FSharpFunc<bool, FSharpAsync<Unit>>
     {
         public wnd_image_viewer ImageViewer;
         public wnd_file_panel FilePanel;
-        public FSharpFunc<ctInDbFormat, FSharpFunc<FSharpOption<a>, FSharpFunc<DockPanel, FSharpFunc<ScrollViewer, FSharpFunc<FSharpOption<Window>, Unit>>>>> aggiorna_pic_nel_viewer;
+        public FSharpFunc<ctInDbFormat, FSharpFunc<FSharpOption<T>, FSharpFunc<DockPanel, FSharpFunc<ScrollViewer, FSharpFunc<FSharpOption<Window>, Unit>>>>> aggiorna_pic_nel_viewer;
         public i_file_item prevIfi;
         public fileInDbFormat FileEntry;
     }

@@ -8,16 +8,16 @@ using Microsoft.FSharp.Core;
 
 public static partial class MiscAfterDb2
 {
-    internal sealed partial class ViewerPictureRefresher<a>
+    internal sealed partial class ViewerPictureRefresher<T>
     {
         internal void Invoke ( object s, RoutedEventArgs ea )
         {
             // Delay defers the work until the async is started, so building it here touches
             // neither the viewer nor the file panel.
-            FSharpAsync<Unit> refresh = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new ViewerContext<a>(ImageViewer, FilePanel, aggiorna_pic_nel_viewer));
-            // StartImmediate begins on the calling thread, which is the UI thread for a routed
+            FSharpAsync<Unit> refresh = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new ViewerContext<T>(ImageViewer, FilePanel, aggiorna_pic_nel_viewer));
+            // StartImmediate begins on the calling thread, which is the UI thread for T routed
             // event, so the first step can touch WPF controls directly. The wrapper reports
-            // exceptions as a crash, except cancellation, so a cancelled refresh is dropped
+            // exceptions as T crash, except cancellation, so T cancelled refresh is dropped
             // silently. The event handler returns without waiting for the refresh to finish.
             FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(refresh), null);
         }

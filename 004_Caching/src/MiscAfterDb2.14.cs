@@ -10,8 +10,6 @@ using Microsoft.FSharp.Core;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Misc;
 using static Tabbles_decl;
-using static TaggerDefinizioni;
-using static Tpage;
 
 public static partial class MiscAfterDb2
 {
@@ -377,22 +375,22 @@ public static partial class MiscAfterDb2
     }
 
     [Serializable]
-    internal sealed partial class QuickOpenDialogInvoker<TQuickFill, TRecent, TUid, TMenuTarget> : FSharpFunc<Unit, FSharpAsync<FSharpOption<FSharpList<phTabble>>>>
+    internal sealed partial class QuickOpenDialogInvoker<a, b, c, d> : FSharpFunc<Unit, FSharpAsync<FSharpOption<FSharpList<phTabble>>>>
     {
         /// <summary>
         /// These collaborators are kept as curried F# functions and applied later, when the dialog
         /// steps run.
         /// </summary>
-        public TQuickFill quickFillTreeBg;
+        public a quickFillTreeBg;
 
-        public TRecent riempi_lista_tabble_recenti_per_dialog_bg;
+        public b riempi_lista_tabble_recenti_per_dialog_bg;
 
         public uiChooseTabblesGeneralPurposeWindowType purpose;
 
         /// <summary>
         /// Takes the sort kind and uid and produces an async that fills the flat ordered list.
         /// </summary>
-        public FSharpFunc<compact_sort, FSharpFunc<TUid, FSharpAsync<Unit>>> computeOrderedTabblesForQuickFlat;
+        public FSharpFunc<compact_sort, FSharpFunc<c, FSharpAsync<Unit>>> computeOrderedTabblesForQuickFlat;
 
         /// <summary>
         /// Shared ref cell, so a size written here is seen by every holder of the same cell.
@@ -403,17 +401,17 @@ public static partial class MiscAfterDb2
 
         public FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector, FSharpFunc<che_cosa_sto_digitando_da_tastiera, FSharpFunc<Window, Unit>>> initComboArrangeQuick;
 
-        public FSharpFunc<TQuickFill, FSharpFunc<TRecent, FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector, FSharpFunc<Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<QuickOpenDisableDropDownMenu, FSharpAsync<Unit>>>>>>> onTextChangedInQuickDialog_RebuildList;
+        public FSharpFunc<a, FSharpFunc<b, FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector, FSharpFunc<Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<QuickOpenDisableDropDownMenu, FSharpAsync<Unit>>>>>>> onTextChangedInQuickDialog_RebuildList;
 
-        public FSharpFunc<KeyEventArgs, FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector, FSharpFunc<bool, FSharpFunc<bool, FSharpFunc<Window, FSharpFunc<FSharpAsync<Unit>, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpFunc<TUid, FSharpAsync<Unit>>>>>>>>>> onTextBoxKeyDownQuick;
+        public FSharpFunc<KeyEventArgs, FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector, FSharpFunc<bool, FSharpFunc<bool, FSharpFunc<Window, FSharpFunc<FSharpAsync<Unit>, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpFunc<c, FSharpAsync<Unit>>>>>>>>>> onTextBoxKeyDownQuick;
 
-        public FSharpFunc<FSharpList<AkaEntry>, FSharpFunc<FSharpOption<Button>, FSharpFunc<tabble_menu_kind, FSharpFunc<FSharpOption<TMenuTarget>, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpFunc<TUid, FSharpAsync<Unit>>>>>>> openTabbleContextMenu2;
+        public FSharpFunc<FSharpList<AkaEntry>, FSharpFunc<FSharpOption<Button>, FSharpFunc<tabble_menu_kind, FSharpFunc<FSharpOption<d>, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpFunc<c, FSharpAsync<Unit>>>>>>> openTabbleContextMenu2;
 
-        public FSharpFunc<bool, FSharpFunc<FSharpOption<string>, FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector, FSharpFunc<Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<TUid, FSharpAsync<Unit>>>>>>> ui_create_tabble_on_the_fly;
+        public FSharpFunc<bool, FSharpFunc<FSharpOption<string>, FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector, FSharpFunc<Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<c, FSharpAsync<Unit>>>>>>> ui_create_tabble_on_the_fly;
 
         /// <summary>
         /// Passed as the last argument to several of the functions above.
         /// </summary>
-        public TUid uid;
+        public c uid;
     }
 }

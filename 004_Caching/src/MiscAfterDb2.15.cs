@@ -186,7 +186,7 @@ public static partial class MiscAfterDb2
 	}
 
 	[Serializable]
-	internal sealed class UserDataElementHandler : FSharpFunc<XElement, FSharpAsync<Unit>>
+	internal sealed partial class UserDataElementHandler : FSharpFunc<XElement, FSharpAsync<Unit>>
 	{
 		public userData ud;
 

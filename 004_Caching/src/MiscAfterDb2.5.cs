@@ -58,10 +58,10 @@ static public partial class MiscAfterDb2
       // when it was constructed, so it keeps the earlier button.
       btn = wnd.btn_purge;
 
-      Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AttachClickEvent(btn), new DetachClickEvent(btn), RoutedEventHandlerFactory4.Instance).AddHandler(new RoutedEventHandler(new FilesNotFoundClickHandler(files_not_found, wnd).Invoke));
+      Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AttachClickEvent(btn), new DetachClickEvent(btn), RoutedEventHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new FilesNotFoundClickHandler(files_not_found, wnd).Invoke));
       btn = wnd.btn_specify_location;
 
-      Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickSubscriber3(btn), new ButtonClickUnsubscriber3(btn), RoutedEventHandlerBuilder.Instance).AddHandler(new RoutedEventHandler(new FilesNotFoundState(files_not_found, wnd).Invoke));
+      Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickAdder2(btn), new ButtonClickRemover2(btn), RoutedHandlerFactory.RoutedHandlerFactoryInstance).AddHandler(new RoutedEventHandler(new FilesNotFoundState(files_not_found, wnd).Invoke));
 
       // WPF reads WindowStartupLocation only when the window is first shown, so this must be set
       // before ShowDialog.

@@ -40,7 +40,7 @@ public static partial class MiscAfterDb2
             // Any result that is neither UrNoPermission nor UrNoPermissionToUntagInGeneral is cast
             // to UrOk, so a new union case added later would fail here with InvalidCastException.
             dbFunctionsWithTransactions.untagResultSingleFile.UrOk b = (dbFunctionsWithTransactions.untagResultSingleFile.UrOk)res;
-            Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.ctInDbFormat> _ctsWhichLostTags = b._ctsWhichLostTags;
+            Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.ctInDbFormat> _ctsWhichLostTags = b.Item;
             // Aks are deliberately not updated on this path (DoNotUpdateAks);
             // AfterUntagContinuation runs only after this step has finished.
             Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> ca1 = MiscAfterDb.afterUntagTaggables(Misc.recalculateSuggestedAndUpdateAks.DoNotUpdateAks, akStrL);

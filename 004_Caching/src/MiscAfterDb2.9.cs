@@ -18,7 +18,6 @@ public static partial class MiscAfterDb2
     internal sealed class ReturnStateSuccess : FSharpFunc<AsyncActivation<left_mouse_button_state_fp>, AsyncReturn>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [DebuggerNonUserCode]
         public left_mouse_button_state_fp value;
 
         [DebuggerNonUserCode]
@@ -34,7 +33,7 @@ public static partial class MiscAfterDb2
     }
 
     [Serializable]
-    internal sealed class EmptyAsyncFactory : FSharpFunc<Unit, FSharpAsync<left_mouse_button_state_fp>>
+    internal sealed partial class EmptyAsyncFactory : FSharpFunc<Unit, FSharpAsync<left_mouse_button_state_fp>>
     {
         [DebuggerNonUserCode]
         internal EmptyAsyncFactory()
@@ -55,7 +54,6 @@ public static partial class MiscAfterDb2
     internal sealed class ConstantAsyncProvider : FSharpFunc<Unit, FSharpAsync<left_mouse_button_state_fp>>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [DebuggerNonUserCode]
         public FSharpAsync<left_mouse_button_state_fp> computation2;
 
         [DebuggerNonUserCode]
@@ -74,11 +72,9 @@ public static partial class MiscAfterDb2
     internal sealed class BindUnitAsyncContinuation : FSharpFunc<AsyncActivation<left_mouse_button_state_fp>, AsyncReturn>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [DebuggerNonUserCode]
         public FSharpAsync<Unit> computation1;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [DebuggerNonUserCode]
         public FSharpFunc<Unit, FSharpAsync<left_mouse_button_state_fp>> part2;
 
         [DebuggerNonUserCode]
@@ -138,11 +134,9 @@ public static partial class MiscAfterDb2
     internal sealed class BindSuccessOrFailureContinuation : FSharpFunc<AsyncActivation<left_mouse_button_state_fp>, AsyncReturn>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [DebuggerNonUserCode]
         public FSharpAsync<successOrFailure> computation;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [DebuggerNonUserCode]
         public FSharpFunc<successOrFailure, FSharpAsync<left_mouse_button_state_fp>> binder;
 
         [DebuggerNonUserCode]
@@ -167,7 +161,6 @@ public static partial class MiscAfterDb2
     internal sealed class ReturnStateValue : FSharpFunc<AsyncActivation<left_mouse_button_state_fp>, AsyncReturn>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [DebuggerNonUserCode]
         public left_mouse_button_state_fp value;
 
         [DebuggerNonUserCode]
@@ -392,11 +385,9 @@ public static partial class MiscAfterDb2
     internal sealed class BindStateContinuation : FSharpFunc<AsyncActivation<left_mouse_button_state_fp>, AsyncReturn>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [DebuggerNonUserCode]
         public FSharpAsync<left_mouse_button_state_fp> computation;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        [DebuggerNonUserCode]
         public FSharpFunc<left_mouse_button_state_fp, FSharpAsync<left_mouse_button_state_fp>> binder;
 
         [DebuggerNonUserCode]

@@ -321,6 +321,23 @@ public static partial class Tabbles_logic
         {
             this.selItems = selItems;
         }
+
+        /// <summary>
+        /// Undoes the automatic tagging of the i-th selected entry of the applied-rules window:
+        /// the tags the rule added are taken off the file again.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(int i)
+        {
+            FSharpOption<Tabbles_decl.appliedRuleGrouped> applied = ((TaggerLibCSharp.ucRuleListItem)selItems[i]).AppliedRule;
+            if (applied == null)
+            {
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
+            Tabbles_decl.appliedRuleGrouped ar = applied.Value;
+            FSharpList<Tabbles_decl.phTag> ltagsAdded = ListModule.Map(FSharpFunc<Tabbles_decl.logicalTagWithColor, Tabbles_decl.phTag>.FromConverter(t => t.ltcLt), ar.argAddedSytador);
+            FSharpAsync<dbFunctionsWithTransactions.untagResultSingleFile> untag = dbFunctionsWithTransactions.untagCtsInDbAndQueueForRemovingMetadata(ltagsAdded, FSharpList<Tabbles_decl.ctInDbFormat>.Cons(Tabbles_decl.ctInDbFormat.NewCtFile(ar.argFi), FSharpList<Tabbles_decl.ctInDbFormat>.Empty));
+            return AsyncPrimitives.MakeAsync<Unit>(new UntagResultBindContinuation(untag, new UntagResultHandler(ar, ltagsAdded)));
+        }
     }
 
     [Serializable]

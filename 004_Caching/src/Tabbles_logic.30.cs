@@ -8,7 +8,7 @@ public static partial class Tabbles_logic
 {
     /// <summary>
     /// Turns an F# curried callback (sender, then args) into a WPF RoutedEventHandler. It relies on
-    /// aww to forward each event.
+    /// RoutedEventForwarder to forward each event.
     /// </summary>
     internal sealed class RoutedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
@@ -20,7 +20,7 @@ public static partial class Tabbles_logic
         {
             // Each call wraps the callback in a new delegate instance. A later removal only works
             // if it is given that same delegate instance.
-            return new RoutedEventHandler(new aww(callback).Invoke);
+            return new RoutedEventHandler(new RoutedEventForwarder(callback).Invoke);
         }
 
         internal static readonly RoutedHandlerFactory Instance = new RoutedHandlerFactory();
@@ -283,12 +283,11 @@ public static partial class Tabbles_logic
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             myLog.logPrint("tray clicked", null, false);
-            // A right-click goes to wzk for the quick menu, and the main panel is not opened. Any
+            // A right-click opens the tray menu, and the main panel is not opened. Any
             // other button, including the middle one, falls through to createOrActivateFp.
             if (ea.Button == System.Windows.Forms.MouseButtons.Right)
             {
-                // wzk receives null as its second argument.
-                return wzk(uid, null);
+                return openTrayMenu(uid);
             }
             // Binding to a unit success completes the chain with no value once the panel call
             // finishes.

@@ -297,7 +297,7 @@ public static partial class Tabbles_logic
             FSharpAsync<Unit> first;
             if (uid.udIsSuperuser)
             {
-                FSharpAsync<Unit> superuserWork = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(SuperuserBackgroundWork.Instance);
+                FSharpAsync<Unit> superuserWork = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(CcrDeletionLoop.CcrDeletionLoopInstance);
                 FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(superuserWork), null);
                 first = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
@@ -362,11 +362,11 @@ public static partial class Tabbles_logic
             // The hidden window must be initialized before its handle is read below; mHwnd is null
             // until init has set it.
             wndInvisible.init<Tabbles_decl.phTabble, string, FSharpFunc<FSharpRef<Misc.quick_dialog_result>, FSharpFunc<wnd_quick_combine, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>(
-                InvisibleWndCallback1.Instance,
-                InvisibleWndCallback2.Instance,
-                InvisibleWndCallback3.Instance,
-                InvisibleWndCallback4.Instance,
-                InvisibleWndCallback5.Instance,
+                AksModifiedHandler.AksModifiedInstance,
+                SaveDbHandler.SaveDbInstance,
+                RemoveDriveElementHandler.RemoveDriveInstance,
+                QuickOpenDialogFactory2.QuickOpenFactoryInstance,
+                ContinueAfterQuickOpenHandler.ContinueAfterQuickOpenInstance,
                 uid);
 
             FSharpAsync<Unit> first;

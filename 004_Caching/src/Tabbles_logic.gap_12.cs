@@ -678,4 +678,96 @@ public static partial class Tabbles_logic
         myLog.logPrint("drive removed: " + driveLetter + " (" + path + " on " + machineName + ")", null, false);
         return mainRec.rebuildAllFilePanelsWithoutSideTrees_updateCacheBefore();
     }
+
+    internal sealed partial class RefreshDelay
+    {
+        /// <summary>
+        /// Undoes the last deletion in the rules window: each deleted rule is added again with all
+        /// its settings, then the rules list is refreshed.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            userData uid = this.uid;
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.For(rulesDialog.gLastDeletedRules, FSharpFunc<logicalRule, FSharpAsync<Unit>>.FromConverter(ru =>
+            {
+                FSharpAsync<dbFunctionsWithTransactions.addRuleResult> add = dbFunctionsWithTransactions.dbAddRule(
+                    ru.ruName, ru.ruRegExpInContent, ru.ruPath, ru.ruRegExp, ListModule.Map(FSharpFunc<logicalTagWithColor, phTag>.FromConverter(t => t.ltcLt), ru.ruTags),
+                    ru.ruPatterns.rpnPatterns, ru.ruPatternEnd, ru.ruPatternsNeg.rpnPatterns, ru.ruShowPopup, ru.ruIdUserOwner,
+                    ru.ruPatterns.rpnWholeWord, ru.ruPatterns.rpnSearchInPath, ru.ruPatterns.rpnSearchInName, ru.ruPatterns.rpnSearchInContent,
+                    ru.ruPatternsNeg.rpnWholeWord, ru.ruPatternsNeg.rpnSearchInPath, ru.ruPatternsNeg.rpnSearchInName, ru.ruPatternsNeg.rpnSearchInContent,
+                    ru.ruStartDay, ru.ruStartMonth, ru.ruStartYear, ru.ruEndDay, ru.ruEndMonth, ru.ruEndYear, null);
+                return AsyncPrimitives.MakeAsync(new AddRuleBindStep(add, new AddRuleResultHandler(uid)));
+            }));
+        }
+    }
+
+    // ---- Explorer's overlay icon handlers (Tabbles_logic.25) ----
+    // STAND-IN: the overlay icon handlers are shell extensions outside this repository, and how
+    // their cache messages reach them is not known. The message for handler n is written, under
+    // the named mutex the workflow holds, to overlay_handler_n.xml in the temporary folder.
+
+    /// <summary>
+    /// A message from one of Explorer's overlay icon handlers; the refresh only checks that there
+    /// was one.
+    /// </summary>
+    public sealed class messageFromOverlayHandler : FsStructural<messageFromOverlayHandler>
+    {
+        public messageFromOverlayHandler() : base(0)
+        {
+        }
+    }
+
+    internal sealed partial class FileElementWriter
+    {
+        public int idHandler;
+        public System.Xml.Linq.XElement xelMessaggioPerLOverlayHandler;
+
+        internal FileElementWriter(int idHandler, System.Xml.Linq.XElement xelMessaggioPerLOverlayHandler)
+        {
+            this.idHandler = idHandler;
+            this.xelMessaggioPerLOverlayHandler = xelMessaggioPerLOverlayHandler;
+        }
+    }
+
+    internal sealed partial class DelayedHandlerWork
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            xelMessaggioPerLOverlayHandler.Save(Path.Combine(Path.GetTempPath(), "overlay_handler_" + idHandler + ".xml"));
+            if (MiscBeforeDb.gLogOverlayHandlerEvents)
+            {
+                myLog.logPrint("cache update sent to overlay handler " + idHandler, null, false);
+            }
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    internal sealed partial class CacheStampUpdate
+    {
+        /// <summary>
+        /// Stamps the message with its time and group, then hands it on while holding the
+        /// handler's mutex.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            xelMessaggioPerLOverlayHandler.Add(new System.Xml.Linq.XAttribute("time", curTime.Ticks), new System.Xml.Linq.XAttribute("msg_group_id", msgGroupId));
+            System.Threading.Mutex mutex = new System.Threading.Mutex(false, "overlay_handler_" + idHandler);
+            mutex.WaitOne();
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new GuardedCacheUpdate(idHandler, xelMessaggioPerLOverlayHandler, mutex));
+        }
+    }
+
+    internal sealed partial class BindFinalStep
+    {
+        internal BindFinalStep(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
+        {
+            this.computation1 = computation1;
+            this.part2 = part2;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation1, part2);
+        }
+    }
 }

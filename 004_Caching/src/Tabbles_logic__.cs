@@ -34,8 +34,8 @@ public static partial class Tabbles_logic
                     // result's _tagsThatExistedInDb list. Its unit result is then bound to
                     // UnitSuccessAsyncInstance.
                     FSharpAsync<Unit> awaiter = MiscAfterDb.afterCtsTagged(Misc.recalculateSuggestedAndUpdateAks.DoNotUpdateAks, newTagsAdded);
-                    FSharpFunc<Unit, FSharpAsync<Unit>> binder = UnitSuccessAsync2.UnitSuccessAsyncInstance;
-                    return AsyncPrimitives.MakeAsync<Unit>(new UnitBindAsync2(awaiter, binder));
+                    FSharpFunc<Unit, FSharpAsync<Unit>> binder = UnitSuccessAsyncStep.UnitSuccessAsyncInstance;
+                    return AsyncPrimitives.MakeAsync<Unit>(new BindComputationStep(awaiter, binder));
                 case 1:
                     dbFunctionsWithTransactions.tagResult.NotTagged_TagWithoutPermission tagWithoutPermission = (dbFunctionsWithTransactions.tagResult.NotTagged_TagWithoutPermission)res;
                     string tagWithoutPermission_ = tagWithoutPermission.item;
@@ -225,7 +225,7 @@ public static partial class Tabbles_logic
             Tabbles_decl.phTabble tabble = mtabble.Value;
             // Delay keeps ResolvePathsAsync from running until this async is started, so path
             // resolution happens only after the tag lookup has succeeded.
-            FSharpAsync<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>>(new ResolvePathsAsync(uid, paths));
+            FSharpAsync<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>> computation = tagFilesAsSingleBlob(uid, paths);
             // The continuation receives the found tag together with the element and confidence
             // level captured here.
             FSharpFunc<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>, FSharpAsync<Unit>> binder = new TagListContinuation(elementoDaGestire, confidLevel, tabble);

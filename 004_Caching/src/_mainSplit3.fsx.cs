@@ -261,12 +261,12 @@
                     // selected and it is the workspace tag; an empty list, several tags, or any
                     // other tag get the plain sharing text. TailOrNull being non-null with a null
                     // tail is how a one-element F# list is recognised here.
-                    mi.Header = Tabbles_decl.sd((((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer) : false) ? TaggerLibCSharp.Resource1.shareAllTabbles2 : TaggerLibCSharp.Resource1.sharing);
+                    mi.Header = Tabbles_decl.sd((((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? this.ists_non_neg.HeadOrDefault.Tabble.Equals(this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer) : false) ? TaggerLibCSharp.Resource1.shareAllTabbles2 : TaggerLibCSharp.Resource1.sharing);
                     // Sharing is enabled only for exactly one selected tag whose value is the
                     // PtsTabble case with an inner tag of 0, and never for the computer or
                     // favorites tag. The workspace tag is not excluded here, so it can be shared,
                     // which matches the share-all header chosen above.
-                    mi.IsEnabled = (((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? ((this.ists_non_neg.HeadOrDefault.aeda is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item.Tag == 0) ? ((!this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udComputerTabble, LanguagePrimitives.GenericEqualityComparer)) && (!this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udFavoritesTabble, LanguagePrimitives.GenericEqualityComparer))) : false) : false);
+                    mi.IsEnabled = (((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? ((this.ists_non_neg.HeadOrDefault.Tabble is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item.Tag == 0) ? ((!this.ists_non_neg.HeadOrDefault.Tabble.Equals(this.uid.udComputerTabble, LanguagePrimitives.GenericEqualityComparer)) && (!this.ists_non_neg.HeadOrDefault.Tabble.Equals(this.uid.udFavoritesTabble, LanguagePrimitives.GenericEqualityComparer))) : false) : false);
                     // The sharing entry opens the same tag properties dialog through a handler
                     // that also receives the user data, unlike the properties entry handler below.
                     mi.AddHandler(System.Windows.Controls.MenuItem.ClickEvent, new System.Windows.RoutedEventHandler(new TabblePropertiesClickHandler(this.uid, this.akas, this.FilePanel, this.cleanupCode, this.close_dialog_if_open, this.ists_non_neg).Invoke));
@@ -281,7 +281,7 @@
                     // computer, favorites or workspace tags. Unlike sharing, any union case
                     // qualifies, so a tag can have properties enabled while sharing stays
                     // disabled.
-                    mi2.IsEnabled = (((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? ((!this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udComputerTabble, LanguagePrimitives.GenericEqualityComparer)) && (!this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udFavoritesTabble, LanguagePrimitives.GenericEqualityComparer)) && (!this.ists_non_neg.HeadOrDefault.aeda.Equals(this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer))) : false);
+                    mi2.IsEnabled = (((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? ((!this.ists_non_neg.HeadOrDefault.Tabble.Equals(this.uid.udComputerTabble, LanguagePrimitives.GenericEqualityComparer)) && (!this.ists_non_neg.HeadOrDefault.Tabble.Equals(this.uid.udFavoritesTabble, LanguagePrimitives.GenericEqualityComparer)) && (!this.ists_non_neg.HeadOrDefault.Tabble.Equals(this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer))) : false);
                     mi2.AddHandler(System.Windows.Controls.MenuItem.ClickEvent, new System.Windows.RoutedEventHandler(new PropertiesClickHandler(this.akas, this.FilePanel, this.cleanupCode, this.close_dialog_if_open, this.ists_non_neg).Invoke));
                     int idx = this.MenuContainer.Items.Add(mi2);
                 }

@@ -29,7 +29,7 @@ public static partial class dbFunctionsWithTransactions {
       // Each run gets a fresh UpdateShortcutNameAction with the same name, machine name, path and
       // connection.
       FSharpFunc<Unit, FSharpAsync<bool>> updateName = new UpdateShortcutNameAction(name, machineName, path, Connection, uid);
-      return AsyncPrimitives.MakeAsync<bool>(new BindUnitToBool(background, updateName));
+      return AsyncPrimitives.MakeAsync<bool>(new BindUnitThenBool(background, updateName));
     }
   }
 

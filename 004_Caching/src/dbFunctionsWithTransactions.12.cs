@@ -10,7 +10,7 @@ public static partial class dbFunctionsWithTransactions
     {
         /// <summary>
         /// Continuation for a removeParentsResult. It either stops with shared tags or re-reads the
-        /// parents from curParents and hands them to TabbleMovedAfterRemove with the same child.
+        /// parents from curParents and hands them to TabbleMovedFromLostParents with the same child.
         /// </summary>
         [DebuggerNonUserCode]
         internal RemoveParentsBinder(Tabbles_decl.akAndParent akChild, FSharpList<Tabbles_decl.phTabble> curParents)
@@ -24,17 +24,17 @@ public static partial class dbFunctionsWithTransactions
             FSharpFunc<FSharpList<Tabbles_decl.phTabble>, FSharpAsync<dbFunctionsWithTransactions.moveOrCopyTabblesResult>> b;
             // Same tag test as AddParentAfterRemoveHandler. Tag 1 ends with
             // MocrCannotMoveSharedTags without reading the parents again; any other tag goes on to
-            // TabbleMovedAfterRemove.
+            // TabbleMovedFromLostParents.
             if (resRemove.Tag != 1)
             {
                 // The second argument is null here and in AddParentResultHandler, so both success
                 // paths derive their parent lists the same way.
                 a = dbFunctionsWithTransactions.GetCurrentParentsAsync(curParents, null);
-                b = new dbFunctionsWithTransactions.TabbleMovedAfterRemove(akChild);
-                return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.moveOrCopyTabblesResult>(new dbFunctionsWithTransactions.BindCurrentParentsAfterRemove(a, b));
+                b = new dbFunctionsWithTransactions.TabbleMovedFromLostParents(akChild);
+                return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.moveOrCopyTabblesResult>(new dbFunctionsWithTransactions.BindLostParentsList(a, b));
             }
             dbFunctionsWithTransactions.moveOrCopyTabblesResult c = dbFunctionsWithTransactions.moveOrCopyTabblesResult.MocrCannotMoveSharedTags;
-            return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.moveOrCopyTabblesResult>(new dbFunctionsWithTransactions.ReturnCannotMoveSharedTags(c));
+            return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.moveOrCopyTabblesResult>(new dbFunctionsWithTransactions.ReturnRemoveParentsOutcome(c));
         }
     }
     /// <summary>

@@ -112,7 +112,7 @@ public static partial class dbFunctionsWithTransactions
     if (ex is OverflowException)
     {
       dbFunctionsWithTransactions.authResult authResult = dbFunctionsWithTransactions.authResult.ArErrorOverflowExceptionLocalDb;
-      return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.OverflowAuthResultReturn(authResult));
+      return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.ReturnCachedAuthResult(authResult));
     }
     if (ex is SqlException sqlException)
     {
@@ -121,12 +121,12 @@ public static partial class dbFunctionsWithTransactions
       if (sqlException.Number == 8144)
       {
         dbFunctionsWithTransactions.authResult authResult = dbFunctionsWithTransactions.authResult.ArTryingToConnectToTabbles3Db;
-        return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.Tabbles3DbAuthResultReturn(authResult));
+        return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.ReturnStoredAuthResult(authResult));
       }
       if (sqlException.Number == 349)
       {
         dbFunctionsWithTransactions.authResult authResult = dbFunctionsWithTransactions.authResult.ArTryingToConnectToTabbles3Db;
-        return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.Tabbles3DbAuthResultReturnAlt(authResult));
+        return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.ReturnRetriedAuthResult(authResult));
       }
     }
     else if (ex is retry.FakeSqlExceptionDebug fakeSqlException)
@@ -134,7 +134,7 @@ public static partial class dbFunctionsWithTransactions
       if (fakeSqlException.Data0 == 349)
       {
         dbFunctionsWithTransactions.authResult authResult1 = dbFunctionsWithTransactions.authResult.ArTryingToConnectToTabbles3Db;
-        return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.FakeSqlAuthResultReturn(authResult1));
+        return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.ReturnDefaultAuthResult(authResult1));
       }
     }
     else if (ex is NullReferenceException)
@@ -143,7 +143,7 @@ public static partial class dbFunctionsWithTransactions
       // goes through fail2 rather than being rethrown, and whatever fail2 does happens at this
       // point.
       dbFunctionsWithTransactions.authResult authResult2 = fail2<dbFunctionsWithTransactions.authResult>("beccato NullReferenceException  jdkfjdkjf");
-      return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.NullReferenceAuthResultReturn(authResult2));
+      return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.ReturnFallbackAuthResult(authResult2));
     }
     // Any exception not mapped above is rethrown with ExceptionDispatchInfo, which keeps the
     // original stack trace. The return after it is never reached, but the compiler requires it.
@@ -157,7 +157,7 @@ public static partial class dbFunctionsWithTransactions
     string tabblesUserPwd,
     tabblesMode tabblesMode)
   {
-    return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.TimeoutBreveAuthWorkflow(tabblesUsernameEmail, tabblesUserPwd, tabblesMode));
+    return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.authResult>(new dbFunctionsWithTransactions.DelayLookupUserId(tabblesUsernameEmail, tabblesUserPwd, tabblesMode));
   }
 
   [CompilationArgumentCounts(new int[] {1, 1, 1, 1})]
@@ -208,7 +208,7 @@ public static partial class dbFunctionsWithTransactions
     string machineName,
     string path)
   {
-    return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new dbFunctionsWithTransactions.UpdateNameOfDiskWorkflow(name, machineName, path));
+    return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new dbFunctionsWithTransactions.RunDeferredAsync(name, machineName, path));
   }
 
   [CompilationArgumentCounts(new int[] {1, 1})]
@@ -216,7 +216,7 @@ public static partial class dbFunctionsWithTransactions
   {
     // The delayed workflow is wrapped in Misc0.tryFinallyDisp, unlike the other entry points,
     // which return the bare delayed workflow.
-    return Misc0.tryFinallyDisp<bool>(Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new dbFunctionsWithTransactions.CanBeDeletedWorkflow(ak, uid)));
+    return Misc0.tryFinallyDisp<bool>(Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new dbFunctionsWithTransactions.TableUserRunner(ak, uid)));
   }
 
   [CompilationArgumentCounts(new int[] {1, 1, 1})]
@@ -310,19 +310,19 @@ public static partial class dbFunctionsWithTransactions
   {
     // Every option argument is passed through as given. Leaving one as None is how the caller says
     // that field should not be changed.
-    return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.resultSetUserDataInBatch>(new dbFunctionsWithTransactions.SetUserDataInBatchWorkflow<TAdminGroup, TMemberGroup, TRemovedGroup>(usernames, flags, groupsToAddAsAdmin, groupsToAddAsMember, groupsToRemove, newPwd, newPwdAlreadyHashed, newUserNameEmail, newActivationKey));
+    return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.resultSetUserDataInBatch>(new dbFunctionsWithTransactions.SetUserDataComputation<TAdminGroup, TMemberGroup, TRemovedGroup>(usernames, flags, groupsToAddAsAdmin, groupsToAddAsMember, groupsToRemove, newPwd, newPwdAlreadyHashed, newUserNameEmail, newActivationKey));
   }
 
   public static FSharpAsync<dbFunctionsWithTransactions.resultDeactivateForUsers> dbDeactivateTabblesForUsersSubordinate(
     FSharpList<string> usernames)
   {
-    return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.resultDeactivateForUsers>(new dbFunctionsWithTransactions.DeactivateForUsersWorkflow(usernames));
+    return dbFunctionsWithTransactions.deactivateTabblesForUsers(usernames);
   }
 
   public static FSharpAsync<FSharpList<Misc.logicalFileWithTagInfo>> dbFilesAreTaggedForUserGeneric2(
     FSharpList<fileInDbFormat> files)
   {
-    return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<Misc.logicalFileWithTagInfo>>(new dbFunctionsWithTransactions.FilesAreTaggedGeneric2Workflow(files));
+    return dbFunctionsWithTransactions.filesAreTaggedForUser(files);
   }
 
   public static FSharpAsync<FSharpList<Misc.logicalFileWithTagInfoAllTogether>> dbFilesAreTaggedForUserConfidentialAllTogether(

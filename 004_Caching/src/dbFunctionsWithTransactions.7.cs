@@ -274,9 +274,9 @@ public static partial class dbFunctionsWithTransactions
         {
             // noAuth and error are cast straight to int, so each output parameter must come back
             // holding an integer. A DBNull here throws InvalidCastException before any check runs.
-            int noAuth = (int)ListUtils.pickUnico<SqlParameter>(NoAuthParamMatcher.adad, l.outParams).Value;
-            int error = (int)ListUtils.pickUnico<SqlParameter>(ErrorParamMatcher.adae, l.outParams).Value;
-            object noPermission = ListUtils.pickUnico<SqlParameter>(NoPermissionParamMatcher.adaf, l.outParams).Value;
+            int noAuth = (int)ListUtils.pickUnico<SqlParameter>(NoAuthParamMatcher.Instance, l.outParams).Value;
+            int error = (int)ListUtils.pickUnico<SqlParameter>(ErrorParamMatcher.Instance, l.outParams).Value;
+            object noPermission = ListUtils.pickUnico<SqlParameter>(NoPermissionParamMatcher.Instance, l.outParams).Value;
             // The authorisation value is handed over before either permission branch is looked at.
             Misc.failIfNoAuth(noAuth);
 

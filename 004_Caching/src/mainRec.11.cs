@@ -36,6 +36,25 @@ public static partial class mainRec
             this.aksActions = aksActions;
             this.uid = uid;
         }
+
+        /// <summary>
+        /// Rebuilds the global tree of tabbles and their relations first when asked to, then
+        /// refreshes the desktop and the file panels for every action.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsync<Unit> recalc;
+            if (primaRicalcolaTuttiITabbleELeLoroRelazioni.Equals(Misc.aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni.SLOW_AccedeAlDb_AggiornaPrimaAlberoDeiTabblesERelazioni))
+            {
+                recalc = MiscAfterDb.aggiornaCacheGlobaleDiTuttiITabbleELeLoroRelazioni("onAksModifiedInDbUpdateDesktopAndFps");
+            }
+            else
+            {
+                recalc = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
+            FSharpAsync<Unit> refresh = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CriticalSectionRefresh(aksActions, uid));
+            return AsyncPrimitives.MakeAsync<Unit>(new AsyncSequenceStep6(recalc, new ReturnAsyncStep(refresh)));
+        }
     }
 
     /// <summary>

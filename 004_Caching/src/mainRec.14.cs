@@ -405,14 +405,14 @@ public static partial class mainRec
 	[Serializable]
 	internal sealed class TagFolderContinuation : FSharpFunc<Unit, FSharpAsync<MiscAfterDb2.increasedTabblesImmediately>>
 	{
-		public MiscAfterDb2.TagRules.TagRuleSet RuleSet;
+		public MiscAfterDb2.dct.t RuleSet;
 
 		public Tabbles_decl.fileInDbFormat folder;
 
 		public FSharpList<Tabbles_decl.phTag> akStrL;
 
 		[DebuggerNonUserCode]
-		internal TagFolderContinuation(MiscAfterDb2.TagRules.TagRuleSet RuleSet, Tabbles_decl.fileInDbFormat folder, FSharpList<Tabbles_decl.phTag> akStrL)
+		internal TagFolderContinuation(MiscAfterDb2.dct.t RuleSet, Tabbles_decl.fileInDbFormat folder, FSharpList<Tabbles_decl.phTag> akStrL)
 		{
 			this.RuleSet = RuleSet;
 			this.folder = folder;
@@ -424,16 +424,16 @@ public static partial class mainRec
 			// Three outcomes. _ArnYesSimple tags at once. NoRule reports a refusal. Every other
 			// case is cast to ArnYesRecursive below, so a new case in applyRuleNow must be handled
 			// before that cast.
-			MiscAfterDb2.TagRules.applyRuleNow abnf = this.RuleSet.abnf;
-			if (!(abnf is MiscAfterDb2.TagRules.applyRuleNow._ArnYesSimple))
+			MiscAfterDb2.dct.applyRuleNow abnf = this.RuleSet.abnf;
+			if (!(abnf is MiscAfterDb2.dct.applyRuleNow._ArnYesSimple))
 			{
-				if (abnf is MiscAfterDb2.TagRules.applyRuleNow.NoRule)
+				if (abnf is MiscAfterDb2.dct.applyRuleNow.NoRule)
 				{
 					MiscAfterDb2.increasedTabblesImmediately iti = MiscAfterDb2.increasedTabblesImmediately.ItiNoBecauseUserChoseNotToTag;
 					return AsyncPrimitives.MakeAsync<MiscAfterDb2.increasedTabblesImmediately>(new mainRec.ReturnUserDeclined(iti));
 				}
-				MiscAfterDb2.TagRules.applyRuleNow.ArnYesRecursive arnYesRecursive = (MiscAfterDb2.TagRules.applyRuleNow.ArnYesRecursive)abnf;
-				MiscAfterDb2.TagRules.tagFolderRecOptions tagFolderRecOptions = arnYesRecursive.item;
+				MiscAfterDb2.dct.applyRuleNow.ArnYesRecursive arnYesRecursive = (MiscAfterDb2.dct.applyRuleNow.ArnYesRecursive)abnf;
+				MiscAfterDb2.dct.tagFolderRecOptions tagFolderRecOptions = arnYesRecursive.item;
 				// These lines create and add WPF controls to gWndTasks. WPF objects belong to the
 				// thread that made them, so this branch must run on the thread that owns that
 				// window.

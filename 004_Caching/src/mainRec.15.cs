@@ -390,5 +390,82 @@ public static partial class mainRec
         public global::MiscAfterDb2.dct.t dbContext;
         public global::Tabbles_decl.fileInDbFormat folder;
         public global::MiscAfterDb2.increasedTabblesImmediately foldersWhichIncreasedTheirTabblesImmediately;
+
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal RuleOutcomeToTabblesAsync(global::Tabbles_decl.userData uid, global::MiscAfterDb2.dct.t dbContext, global::Tabbles_decl.fileInDbFormat folder, global::MiscAfterDb2.increasedTabblesImmediately foldersWhichIncreasedTheirTabblesImmediately) { this.uid = uid; this.dbContext = dbContext; this.folder = folder; this.foldersWhichIncreasedTheirTabblesImmediately = foldersWhichIncreasedTheirTabblesImmediately; }
+
+        /// <summary>
+        /// Receives (rule already existed, new rule) from AddRuleOnPathAsync and shows the outcome.
+        /// </summary>
+        public override FSharpAsync<global::MiscAfterDb2.increasedTabblesImmediately> Invoke(global::System.Tuple<bool, FSharpOption<global::Tabbles_decl.logicalRule>> outcome)
+        {
+            return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::MiscAfterDb2.increasedTabblesImmediately>(new ShowRuleDialogAsync(uid, folder, foldersWhichIncreasedTheirTabblesImmediately, outcome.Item2, outcome.Item1));
+        }
+    }
+
+    /// <summary>
+    /// Body of tagSingleFolderOrScheduleForTagging: tags the folder (or queues its recursive
+    /// tagging) as chosen, then creates the rule on it if asked, and yields what was tagged at once.
+    /// </summary>
+    [global::System.Serializable]
+    internal sealed class TagSingleFolderBody : FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<global::MiscAfterDb2.increasedTabblesImmediately>>
+    {
+        public global::Tabbles_decl.userData uid;
+        public global::MiscAfterDb2.dct.t dc;
+        public global::Tabbles_decl.fileInDbFormat folder;
+        public FSharpList<global::Tabbles_decl.phTag> akStrL;
+
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal TagSingleFolderBody(global::Tabbles_decl.userData uid, global::MiscAfterDb2.dct.t dc, global::Tabbles_decl.fileInDbFormat folder, FSharpList<global::Tabbles_decl.phTag> akStrL) { this.uid = uid; this.dc = dc; this.folder = folder; this.akStrL = akStrL; }
+
+        public override FSharpAsync<global::MiscAfterDb2.increasedTabblesImmediately> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
+        {
+            var b = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder;
+            FSharpAsync<global::MiscAfterDb2.increasedTabblesImmediately> tagFolder = b.Delay(new TagFolderContinuation(dc, folder, akStrL));
+            return b.Bind(tagFolder, FSharpFunc<global::MiscAfterDb2.increasedTabblesImmediately, FSharpAsync<global::MiscAfterDb2.increasedTabblesImmediately>>.FromConverter(increased =>
+                b.Bind(b.Delay(new AddRuleOnPathAsync(uid, dc, folder, akStrL)), new RuleOutcomeToTabblesAsync(uid, dc, folder, increased))));
+        }
+    }
+
+    /// <summary>
+    /// Body of maybeShowDialogThatAsksHowToTagThisFolder. A choice already made for the earlier
+    /// folders is reused without asking. Otherwise the user is asked whether the tags also go to
+    /// what the folder holds now (Yes: the whole folder, in a background task; No: only the
+    /// folder); either way a rule on the folder tags the files added later. Cancel gives None.
+    /// The answer is kept for the folders that follow.
+    /// </summary>
+    [global::System.Serializable]
+    internal sealed class AskHowToTagFolderBody : FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<FSharpOption<global::MiscAfterDb2.folderCatResult>>>
+    {
+        public global::Tabbles_decl.userData uid;
+        public FSharpOption<global::MiscAfterDb2.dct.t> whatToDoForThisFolder;
+        public int howManyFoldersRemain;
+        public global::Tabbles_decl.fileInDbFormat folder;
+        public FSharpList<global::Tabbles_decl.phTag> akStrL;
+
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal AskHowToTagFolderBody(global::Tabbles_decl.userData uid, FSharpOption<global::MiscAfterDb2.dct.t> whatToDoForThisFolder, int howManyFoldersRemain, global::Tabbles_decl.fileInDbFormat folder, FSharpList<global::Tabbles_decl.phTag> akStrL) { this.uid = uid; this.whatToDoForThisFolder = whatToDoForThisFolder; this.howManyFoldersRemain = howManyFoldersRemain; this.folder = folder; this.akStrL = akStrL; }
+
+        public override FSharpAsync<FSharpOption<global::MiscAfterDb2.folderCatResult>> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
+        {
+            global::MiscAfterDb2.dct.t choice;
+            if (whatToDoForThisFolder != null)
+            {
+                choice = whatToDoForThisFolder.Value;
+            }
+            else
+            {
+                global::System.Windows.MessageBoxResult answer = global::TaggerLibCSharp.MessageBox.Show(global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.doYouWantToApplyRuleNow), global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.applyRuleNow), null, global::System.Windows.MessageBoxButton.YesNoCancel, false);
+                if (answer == global::System.Windows.MessageBoxResult.Cancel)
+                {
+                    return DefaultAsyncBuilder.Return<FSharpOption<global::MiscAfterDb2.folderCatResult>>(null);
+                }
+                global::MiscAfterDb2.dct.applyRuleNow apply = answer == global::System.Windows.MessageBoxResult.Yes
+                    ? global::MiscAfterDb2.dct.applyRuleNow.NewArnYesRecursive(new global::MiscAfterDb2.dct.tagFolderRecOptions(null, null))
+                    : global::MiscAfterDb2.dct.applyRuleNow.ArnYesSimple;
+                choice = new global::MiscAfterDb2.dct.t(apply, global::MiscAfterDb2.dct.createRuleNow.NewCrnYes(false));
+            }
+            return DefaultAsyncBuilder.Return(FSharpOption<global::MiscAfterDb2.folderCatResult>.Some(new global::MiscAfterDb2.folderCatResult(folder, choice, FSharpOption<global::MiscAfterDb2.dct.t>.Some(choice))));
+        }
     }
 }

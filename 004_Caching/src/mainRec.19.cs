@@ -421,5 +421,17 @@ public static partial class mainRec
       this.wnd = wnd;
       this.commonL = commonL;
     }
+
+    /// <summary>
+    /// Shows the tags the items already have, then rebuilds the list of suggested tags and shows
+    /// the dialog.
+    /// </summary>
+    public override FSharpAsync<Unit> Invoke(Unit unitVar)
+    {
+      FSharpList<Tabbles_decl.phTabble> aks = ListModule.Map(FSharpFunc<Tabbles_decl.phTag, Tabbles_decl.phTabble>.FromConverter(t => Tabbles_decl.phTabble.NewPts(Tabbles_decl.physicalTabbleSet.NewPtsTag(t))), this.commonL);
+      FSharpAsync<bool> includeTagsOfSubord = Tabbles_decl.critSec<bool>(FSharpFunc<Unit, bool>.FromConverter(_ => Misc.gShowTagsOfSubordinateUsers));
+      FSharpAsync<Unit> alreadyIn = AsyncPrimitives.MakeAsync<Unit>(new mainRec.AsyncBindBoolFlag(includeTagsOfSubord, new mainRec.QuickTagOrUntagAsync(this.cts2, this.uid, this.wnd, aks)));
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(alreadyIn, new mainRec.RebuildListStep(this.wnd));
+    }
   }
 }

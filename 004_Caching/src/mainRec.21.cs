@@ -156,6 +156,65 @@ public static partial class mainRec
             this.uid = uid;
             this.wnd = wnd;
         }
+
+        /// <summary>
+        /// Records what the dialog is opened for, so its OK button acts on these items, then
+        /// reads the tags the items have in common and goes on with QuickTagCommonState.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            quickTagRequest = Tuple.Create(cts2, uncategorizing);
+            FSharpAsync<FSharpList<phTag>> common = dbFunctionsWithTransactions.getTagsOfCtsMerged("uiQuickTagOrUntagCts", cts2);
+            return DefaultAsyncBuilder.Bind(common, FSharpFunc<FSharpList<phTag>, FSharpAsync<Unit>>.FromConverter(commonL => DefaultAsyncBuilder.Delay(new QuickTagCommonState(cts2, uid, wnd, commonL))));
+        }
+    }
+
+    /// <summary>
+    /// The items the quick tag dialog was last opened for, and whether their tags are removed
+    /// instead of added. Its OK button applies to them.
+    /// </summary>
+    internal static Tuple<FSharpList<ctInDbFormat>, bool> quickTagRequest = Tuple.Create(FSharpList<ctInDbFormat>.Empty, false);
+
+    /// <summary>
+    /// Body of on_ok_button_pressed_in_wnd_quick_link: hides the quick tag dialog and adds the tags
+    /// chosen in it to the items it was opened for, or removes them when it was opened to untag.
+    /// </summary>
+    [Serializable]
+    internal sealed class QuickLinkOkButtonBody : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public bool secondaryButtonPressed;
+
+        public userData uid;
+
+        internal QuickLinkOkButtonBody(bool secondaryButtonPressed, userData uid)
+        {
+            this.secondaryButtonPressed = secondaryButtonPressed;
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            wnd_add_or_combine_tabbles wnd = Misc.gWndQuickTag;
+            FSharpList<phTag> akStrL = FSharpList<phTag>.Empty;
+            for (int i = wnd.ts.wp_tabbles.Children.Count - 1; i >= 0; i--)
+            {
+                if (wnd.ts.wp_tabbles.Children[i] is ucTabbleTree kit && kit.m_ak is phTabble.PhysicalSetCase pts && pts.Item is physicalTabbleSet.PtsTag tag)
+                {
+                    akStrL = FSharpList<phTag>.Cons(tag.Item, akStrL);
+                }
+            }
+            wnd.Hide();
+            FSharpList<ctInDbFormat> cts = quickTagRequest.Item1;
+            if (akStrL.IsEmpty || cts.IsEmpty)
+            {
+                return DefaultAsyncBuilder.Zero();
+            }
+            if (quickTagRequest.Item2)
+            {
+                return mainRec.untagCtsMaybeRecursiveAndPopup(cts, akStrL, wnd, uid);
+            }
+            return gTagCtsMaybeRecursiveAndCreateRulesAndPopup.Value.Value.Invoke(uid).Invoke(cts).Invoke(akStrL);
+        }
     }
 
     [Serializable]

@@ -16,7 +16,25 @@ public static partial class mainRec
     public static FSharpAsync<Unit> uiCreateNewTabbleOfType(logicalFolderShortcut lf, int colorDesired, userData uid, parent parent, FSharpFunc<resCreateTabble, FSharpAsync<Unit>> cont)
     {
         var lt = logiTabble.NewLts(logicalTabbleSet.NewLtsFolder(lf));
-        return bind(uiCreateNewTabbleWithDialogPart3_4(null, lt, colorDesired, uid, parent), CreateFolderShortcutHandler(lf, cont));
+        return bind(uiCreateNewTabbleWithDialogPart3_4(null, lt, colorDesired, uid, parent), new CreateFolderShortcutHandler(lf, cont));
+    }
+
+    /// <summary>
+    /// The async bind of F#: binder gets the result of computation once it completes.
+    /// </summary>
+    static FSharpAsync<U> bind<T, U>(FSharpAsync<T> computation, FSharpFunc<T, FSharpAsync<U>> binder)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(computation, binder);
+    }
+
+    static FSharpAsync<U> bind<T, U>(FSharpAsync<T> computation, Func<T, FSharpAsync<U>> binder)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(computation, FSharpFunc<T, FSharpAsync<U>>.FromConverter(new Converter<T, FSharpAsync<U>>(binder)));
+    }
+
+    static FSharpAsync<Unit> zero()
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
 
     public static FSharpAsync<Unit> uiCreateNewTabbleWithDialogPart2_5(string est_desiderata, int colorDesired, userData uid, FSharpFunc<resCreateTabble, FSharpAsync<Unit>> cont) // est_desiderata is the desired extension.

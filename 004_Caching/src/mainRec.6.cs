@@ -134,7 +134,7 @@ public static partial class mainRec
       /// Matching uses F# structural equality on the tabble value, not reference equality, so an
       /// equal but separately built tabble still matches.
       /// </summary>
-      public override bool Invoke(Tabbles_decl.activeTabbleAndData at) { return at.atdAt.CurrentTab.Equals(this.TargetAka.aeda, LanguagePrimitives.GenericEqualityComparer); }
+      public override bool Invoke(Tabbles_decl.activeTabbleAndData at) { return at.atdAt.CurrentTab.Equals(this.TargetAka.Tabble, LanguagePrimitives.GenericEqualityComparer); }
     }
 
     [Serializable]
@@ -319,7 +319,7 @@ public static partial class mainRec
       public override FSharpAsync<Unit> Invoke(Unit _)
       {
         Tabbles_decl.phTabble phTabble;
-        Tabbles_decl.phTabble phTabble1 = this.TargetAka.aeda;
+        Tabbles_decl.phTabble phTabble1 = this.TargetAka.Tabble;
         // Only a tabble whose set case has tag 0 (a plain tag) can be renamed here. Tag 1, any
         // other tag, and a tabble that is not a set all go to fail2 instead of building a renamed
         // value.
@@ -347,7 +347,7 @@ public static partial class mainRec
         // The single list entry pairs the new tabble with Some of the old one, so the update step
         // sees both sides of the rename. The global tree of tabbles and relations is not updated
         // here, and nothing is brought into view.
-        FSharpAsync<Unit> updateStep = mainRec.onAksModifiedInDbUpdateDesktopAndFps(Misc.aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni.NonAggiornareLAlberoDeiTabbleELoroRelazioni, FSharpList<Tuple<Tabbles_decl.phTabble, FSharpOption<Tabbles_decl.phTabble>, Misc.bringIntoView>>.Cons(new Tuple<Tabbles_decl.phTabble, FSharpOption<Tabbles_decl.phTabble>, Misc.bringIntoView>(phTabble2, FSharpOption<Tabbles_decl.phTabble>.Some(this.TargetAka.aeda), Misc.bringIntoView.DoNotBringIntoView), FSharpList<Tuple<Tabbles_decl.phTabble, FSharpOption<Tabbles_decl.phTabble>, Misc.bringIntoView>>.Empty), this.uid);
+        FSharpAsync<Unit> updateStep = mainRec.onAksModifiedInDbUpdateDesktopAndFps(Misc.aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni.NonAggiornareLAlberoDeiTabbleELoroRelazioni, FSharpList<Tuple<Tabbles_decl.phTabble, FSharpOption<Tabbles_decl.phTabble>, Misc.bringIntoView>>.Cons(new Tuple<Tabbles_decl.phTabble, FSharpOption<Tabbles_decl.phTabble>, Misc.bringIntoView>(phTabble2, FSharpOption<Tabbles_decl.phTabble>.Some(this.TargetAka.Tabble), Misc.bringIntoView.DoNotBringIntoView), FSharpList<Tuple<Tabbles_decl.phTabble, FSharpOption<Tabbles_decl.phTabble>, Misc.bringIntoView>>.Empty), this.uid);
         FSharpFunc<Unit, FSharpAsync<Unit>> rebuildStep = new mainRec.RebuildFilePanelsStep(this.fpsToKeep);
         // The order matters: the database-driven update of the desktop and panels runs first, then
         // the panel rebuild. Running the rebuild first would redraw the panels before the rename

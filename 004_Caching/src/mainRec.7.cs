@@ -209,7 +209,7 @@ public static partial class mainRec
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            Tabbles_decl.phTabble aeda = this.AkaInfo.aeda;
+            Tabbles_decl.phTabble aeda = this.AkaInfo.Tabble;
             Tabbles_decl.phTabble.PhysicalSetCase pts = aeda as Tabbles_decl.phTabble.PhysicalSetCase;
             bool flag;
             // Only a PtsTabble whose inner Tag is 0 goes on to rework the panels. Tag 1 ends the
@@ -456,5 +456,61 @@ public static partial class mainRec
         public string nome_des;
         public Misc.AkaEntry AkaInfo;
         public Tabbles_decl.userData uid;
+
+        /// <summary>
+        /// Receives (tag not found, name already taken, no permission, confidentiality level)
+        /// from dbRenameTag. A refusal is shown in a popup; a rename that went through is
+        /// confirmed and the panels showing the tag are updated.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Tuple<bool?, bool?, int?, int?> res)
+        {
+            string refusal = null;
+            if (res.Item3.HasValue && res.Item3.Value != 0)
+            {
+                refusal = Tabbles_decl.sd(TaggerLibCSharp.Resource1.noPermissionToPerformAction);
+            }
+            else if (res.Item1 == true)
+            {
+                refusal = Tabbles_decl.sd(TaggerLibCSharp.Resource1.someTabbleDoesNotExistAnymore2);
+            }
+            else if (res.Item2 == true)
+            {
+                refusal = Tabbles_decl.sd(TaggerLibCSharp.Resource1.cannotCreateTabble2).Replace("[1]", this.nome_des);
+            }
+            if (refusal != null)
+            {
+                popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), refusal, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
+            popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.changesApplied), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
+            return mainRec.updatePanelsAfterRenameTabble(this.AkaInfo, this.uid, this.nome_des);
+        }
+    }
+
+    /// <summary>
+    /// Body of renameTagAndShowPopup: renames the tag in the database, then hands the outcome to
+    /// TabbleFlagsReader.
+    /// </summary>
+    [Serializable]
+    internal sealed class RenameTagAndShowPopupBody : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public Tabbles_decl.phTag ltOld;
+        public string nome_des;
+        public Misc.AkaEntry aka;
+        public Tabbles_decl.userData uid;
+
+        [DebuggerNonUserCode]
+        internal RenameTagAndShowPopupBody(Tabbles_decl.phTag ltOld, string nome_des, Misc.AkaEntry aka, Tabbles_decl.userData uid)
+        {
+            this.ltOld = ltOld;
+            this.nome_des = nome_des;
+            this.aka = aka;
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(dbFunctionsWithTransactions.dbRenameTag(this.ltOld, this.nome_des), new TabbleFlagsReader(this.ltOld, this.nome_des, this.aka, this.uid));
+        }
     }
 }

@@ -16,6 +16,12 @@ public static partial class mainRec
 {
 	internal sealed partial class RenameDialogClosure<a> : FSharpFunc<Unit, FSharpAsync<Unit>> where a : Window
 	{
+		public AkaEntry Target;
+
+		public FSharpOption<a> OwnerWindow;
+
+		public userData uid;
+
 		[DebuggerNonUserCode]
 		internal RenameDialogClosure(AkaEntry target, FSharpOption<a> ownerWindow, userData uid)
 		{
@@ -29,7 +35,7 @@ public static partial class mainRec
 			rename_tabble_or_file rename_tabble_or_file = new rename_tabble_or_file();
 			// The prefilled text is the readable name of the target, so the dialog opens showing
 			// the current name rather than an empty box.
-			string text2 = (rename_tabble_or_file.tbox.Text = stringOfAkForTabble(whatNameForFolderTabble.WhatNameForFolderTabble_readableName, Target.aeda));
+			string text2 = (rename_tabble_or_file.tbox.Text = stringOfAkForTabble(whatNameForFolderTabble.WhatNameForFolderTabble_readableName, Target.Tabble));
 			setFocus(rename_tabble_or_file.tbox);
 			// The selection is set only after Text is assigned, so SelectionLength covers the
 			// whole prefilled name and the first keystroke replaces it.
@@ -60,6 +66,39 @@ public static partial class mainRec
 			// The placement step runs first and the delayed dialog body is bound after it, so
 			// owner or centring is always settled before the body runs.
 			return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncFirst(computation, binder));
+		}
+	}
+
+	/// <summary>
+	/// Body of the rename dialog: shows it, and on OK with a new, non-empty name renames the tag
+	/// through renameTagAndShowPopup. Other kinds of tabble have no name of their own to change.
+	/// </summary>
+	[Serializable]
+	internal sealed class enh : FSharpFunc<Unit, FSharpAsync<Unit>>
+	{
+		public AkaEntry Target;
+
+		public userData uid;
+
+		public rename_tabble_or_file Dialog;
+
+		[DebuggerNonUserCode]
+		internal enh(AkaEntry target, userData uid, rename_tabble_or_file dialog)
+		{
+			this.Target = target;
+			this.uid = uid;
+			this.Dialog = dialog;
+		}
+
+		public override FSharpAsync<Unit> Invoke(Unit unitVar)
+		{
+			bool? ok = Dialog.ShowDialog();
+			string newName = Dialog.tbox.Text.Trim();
+			if (nullableIsTrue(ok) && newName != "" && Target.Tabble is phTabble.PhysicalSetCase pts && pts.Item is physicalTabbleSet.PtsTag tag && !string.Equals(newName, tag.Item.pgName))
+			{
+				return mainRec.renameTagAndShowPopup(tag.Item, newName, Target, uid);
+			}
+			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
 	}
 
@@ -261,6 +300,25 @@ public static partial class mainRec
 			this.fp = fp;
 			this.uid = uid;
 			this.activateSearchFp = activateSearchFp;
+		}
+
+		/// <summary>
+		/// Body of go_to_parent_dir: only a panel showing exactly one folder tabble, whose folder
+		/// has a parent, moves up to that parent.
+		/// </summary>
+		public override FSharpAsync<Unit> Invoke(Unit unitVar)
+		{
+			if (fp.ats.TailOrNull != null && fp.ats.TailOrNull.TailOrNull == null
+				&& fp.ats.HeadOrDefault.atdAt.CurrentTab is phTabble.PhysicalSetCase pts && pts.Item is physicalTabbleSet.PtsFolder folder)
+			{
+				logicalFolderShortcut cur_dir = folder.Item;
+				DirectoryInfo parent_dir = new DirectoryInfo(cur_dir.lfPath).Parent;
+				if (parent_dir != null)
+				{
+					return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncSecond(disp(), new SearchFolderPanelActivation(fp, uid, activateSearchFp, cur_dir, parent_dir)));
+				}
+			}
+			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
 	}
 

@@ -205,7 +205,7 @@ internal static FSharpAsync<StringBuilder> ApplyPathChangesAsync(StringBuilder s
 [CompilationArgumentCounts(new int[] { 1, 1, 1 })]
 public static FSharpAsync<Unit> ui_riempi_tabble_da_clipboard(FSharpList<phTabble> aks, Window owner, userData uid)
 {
-  return DefaultAsyncBuilder.Delay(new FillTabblesFromClipboardBody(aks, uid));
+  return DefaultAsyncBuilder.Delay(new PasteAsyncFunc(aks, uid));
 }
 
 [CompilationArgumentCounts(new int[] { 1, 1, 1, 1 })]
@@ -343,7 +343,184 @@ public static FSharpAsync<Unit> uiCreateNewTabbleWithDialogPart2ChecksLabel2(str
 [CompilationArgumentCounts(new int[] { 1, 1, 1, 1, 1 })]
 public static FSharpAsync<Unit> uiCreateNewTabbleWithDialogPart2ChecksFolder_2(logicalFolderShortcut lf, int colorDesired, userData uid, dbFunctionsWithTransactions.parent parent, FSharpFunc<mainSplit1.resCreateTabble, FSharpAsync<Unit>> cont)
 {
-  return DefaultAsyncBuilder.Delay<Unit>(new FolderTabbleCreation(lf, colorDesired, uid, parent, cont));
+  return DefaultAsyncBuilder.Delay<Unit>(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => uiCreateNewTabbleOfType(lf, colorDesired, uid, parent, cont)));
+}
+
+/// <summary>
+/// Body of uiEditRuleWithDialog: the rule editor, filled from the rule, above the rules window.
+/// The editor's OK button saves the rule and refreshes the rules list.
+/// </summary>
+[Serializable]
+internal sealed class EditRuleWithDialogBody : FSharpFunc<Unit, FSharpAsync<Unit>>
+{
+  public logicalRule ru;
+  public userData uid;
+
+  internal EditRuleWithDialogBody(logicalRule ru, userData uid)
+  {
+    this.ru = ru;
+    this.uid = uid;
+  }
+
+  public override FSharpAsync<Unit> Invoke(Unit unitVar)
+  {
+    wndEditRule wed = new wndEditRule();
+    setOwnerSafe((Window)wed, Globals.gWndRules);
+    editRule.initEditSingleRuleDialog<FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>, FSharpFunc<che_cosa_sto_digitando_da_tastiera, FSharpFunc<suggestedTabblesComputationResult, FSharpFunc<userData, FSharpFunc<DispatcherPriority, FSharpFunc<TreeView, FSharpFunc<WrapPanel, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<bool, FSharpFunc<string, FSharpFunc<matching_criterion, FSharpFunc<Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<Style, FSharpFunc<QuickOpenDisableDropDownMenu, FSharpAsync<Unit>>>>>>>>>>>>>>>>,
+      FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>, FSharpFunc<DispatcherPriority, FSharpFunc<ListView, FSharpFunc<bool, FSharpFunc<WrapPanel, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<compact_sort, FSharpFunc<FSharpList<logicalTabbleWithInitData>, FSharpFunc<bool, FSharpFunc<string, FSharpFunc<matching_criterion, FSharpFunc<Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>>>>>>>>>,
+      wnd_file_panel>(TreeClosureFactory.Instance, ListClosureFactory.Instance, ComputeOrderedTabblesFunc.Instance, g_size_quick_open, wed, FSharpOption<logicalRule>.Some(ru), InitComboArrangeQuickFunc.Instance, QuickDialogBuilder.Instance, KeyDownHandlerFactory.Instance, TabbleContextMenuFactory.Instance, QuickDialogOpenerFactory.Instance, EditRuleFunc(), uid);
+    return DefaultAsyncBuilder.Bind(editRule.fillEditDialogFromRule(wed, ru), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+    {
+      wed.ShowDialog();
+      return DefaultAsyncBuilder.Zero();
+    }));
+  }
+}
+
+/// <summary>
+/// uiEditRuleWithDialog as a function value.
+/// </summary>
+internal static FSharpFunc<logicalRule, FSharpFunc<userData, FSharpAsync<Unit>>> EditRuleFunc()
+{
+  return FSharpFunc<logicalRule, FSharpFunc<userData, FSharpAsync<Unit>>>.FromConverter(r => FSharpFunc<userData, FSharpAsync<Unit>>.FromConverter(u => uiEditRuleWithDialog(r, u)));
+}
+
+/// <summary>
+/// Body of uiOpenRulesDialog: fills and shows the rules window, then opens the given rule, if
+/// any, in the rule editor.
+/// </summary>
+[Serializable]
+internal sealed class OpenRulesDialogBody : FSharpFunc<Unit, FSharpAsync<Unit>>
+{
+  public FSharpOption<logicalRule> mRuleToEdit;
+  public userData uid;
+
+  internal OpenRulesDialogBody(FSharpOption<logicalRule> mRuleToEdit, userData uid)
+  {
+    this.mRuleToEdit = mRuleToEdit;
+    this.uid = uid;
+  }
+
+  public override FSharpAsync<Unit> Invoke(Unit unitVar)
+  {
+    return DefaultAsyncBuilder.Bind(rulesDialog.fillListboxWithRules(EditRuleFunc(), uid), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+    {
+      Globals.gWndRules.Show();
+      Globals.gWndRules.Activate();
+      if (mRuleToEdit != null)
+      {
+        return uiEditRuleWithDialog(mRuleToEdit.Value, uid);
+      }
+      return DefaultAsyncBuilder.Zero();
+    }));
+  }
+}
+
+/// <summary>
+/// Body of openNewWindow: a new file panel (or an unused one) for the user who is logged in,
+/// shown in front.
+/// </summary>
+[Serializable]
+internal sealed class OpenNewWindowBody : FSharpFunc<Unit, FSharpAsync<Unit>>
+{
+  internal static readonly OpenNewWindowBody Instance = new OpenNewWindowBody();
+
+  public override FSharpAsync<Unit> Invoke(Unit unitVar)
+  {
+    FSharpAsync<FSharpOption<Tuple<wnd_file_panel, bool>>> panel = createNewFilePanelOrReuse(FSharpList<activeTabbleAndData>.Empty, getUid());
+    return DefaultAsyncBuilder.Bind(panel, FSharpFunc<FSharpOption<Tuple<wnd_file_panel, bool>>, FSharpAsync<Unit>>.FromConverter(res => DefaultAsyncBuilder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+    {
+      if (res != null)
+      {
+        res.Value.Item1.Show();
+        res.Value.Item1.Activate();
+      }
+      return DefaultAsyncBuilder.Zero();
+    }))));
+  }
+}
+
+/// <summary>
+/// The job that CreateSaveProgressHandler hands to a progress window: nothing in the program
+/// starts it, and no file tells what it wrote to the file chosen in dial1, so it only shows the
+/// bar busy and ends.
+/// </summary>
+[Serializable]
+internal sealed class SaveProgressHandler<T> : OptimizedClosures.FSharpFunc<T, ProgressBar, FSharpAsync<Unit>>
+{
+  public Microsoft.Win32.SaveFileDialog dial1;
+
+  internal SaveProgressHandler(Microsoft.Win32.SaveFileDialog dial1)
+  {
+    this.dial1 = dial1;
+  }
+
+  public override FSharpAsync<Unit> Invoke(T res, ProgressBar pb)
+  {
+    return DefaultAsyncBuilder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+    {
+      pb.IsIndeterminate = true;
+      return DefaultAsyncBuilder.Zero();
+    }));
+  }
+}
+
+/// <summary>
+/// Body of onAksDroppedOnAk: the dropped tabbles become children of the tag they were dropped on,
+/// moved away from their old parent when the clipboard or the drop says so and added otherwise.
+/// Only a tag can hold other tabbles. A refusal from the database is shown in a popup; the
+/// desktop and the file panels are then updated for every tabble moved.
+/// </summary>
+[Serializable]
+internal sealed class AksDroppedOnAkBody : FSharpFunc<Unit, FSharpAsync<Unit>>
+{
+  public phTabble akParentDesired;
+  public FSharpList<akAndParent> aksChild;
+  public copyOrMove copyMove;
+  public userData uid;
+
+  internal AksDroppedOnAkBody(phTabble akParentDesired, FSharpList<akAndParent> aksChild, copyOrMove copyMove, userData uid)
+  {
+    this.akParentDesired = akParentDesired;
+    this.aksChild = aksChild;
+    this.copyMove = copyMove;
+    this.uid = uid;
+  }
+
+  public override FSharpAsync<Unit> Invoke(Unit unitVar)
+  {
+    if (!(akParentDesired is phTabble.PhysicalSetCase pts && pts.Item is physicalTabbleSet.PtsTag tag))
+    {
+      popup.showPopupNoLists(sd(Resource1.error), sd(Resource1.cannotPasteTabbleInto2), popupKind.PkNormal, popupColor.PopupColorError);
+      return DefaultAsyncBuilder.Zero();
+    }
+    bool move = copyMove.Equals(copyOrMove.CmMove);
+    FSharpAsync<FSharpList<dbFunctionsWithTransactions.moveOrCopyTabblesResult>> moved = DefaultAsyncBuilder.Delay(new dbFunctionsWithTransactions.TransactionalMoveOrCopy(aksChild, tag.Item, uid, move));
+    return DefaultAsyncBuilder.Bind(moved, FSharpFunc<FSharpList<dbFunctionsWithTransactions.moveOrCopyTabblesResult>, FSharpAsync<Unit>>.FromConverter(results =>
+    {
+      FSharpList<Tuple<phTabble, FSharpOption<phTabble>, bringIntoView>> actions = FSharpList<Tuple<phTabble, FSharpOption<phTabble>, bringIntoView>>.Empty;
+      foreach (dbFunctionsWithTransactions.moveOrCopyTabblesResult r in results)
+      {
+        if (r is dbFunctionsWithTransactions.moveOrCopyTabblesResult.MocrTabbleMoved ok)
+        {
+          actions = FSharpList<Tuple<phTabble, FSharpOption<phTabble>, bringIntoView>>.Cons(Tuple.Create(ok.Item.tmiTabble, FSharpOption<phTabble>.Some(akParentDesired), bringIntoView.DoNotBringIntoView), actions);
+        }
+        else if (r.IsMocrCannotMoveSharedTags)
+        {
+          popup.showPopupNoLists(sd(Resource1.error), sd(Resource1.cannotMoveSharedTags), popupKind.PkNormal, popupColor.PopupColorError);
+        }
+        else
+        {
+          popup.showPopupNoLists(sd(Resource1.error), sd(Resource1.someTabbleDoesNotExistAnymore2), popupKind.PkNormal, popupColor.PopupColorError);
+        }
+      }
+      if (actions.IsEmpty)
+      {
+        return DefaultAsyncBuilder.Zero();
+      }
+      return onAksModifiedInDbUpdateDesktopAndFps(aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni.SLOW_AccedeAlDb_AggiornaPrimaAlberoDeiTabblesERelazioni, actions, uid);
+    }));
+  }
 }
 
 }

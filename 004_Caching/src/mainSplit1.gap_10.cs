@@ -364,4 +364,18 @@ public static partial class mainSplit1
             return DefaultAsyncBuilder.Zero();
         }
     }
+
+    /// <summary>
+    /// Fills the colour editor (the panel of the new-colour and edit-colour dialogs) with the
+    /// colour and the name given: the picker shows the colour, the name box the name, or stays
+    /// empty when the colour has none. The owner is the window the dialog opens over; the picker
+    /// is part of the panel itself, so nothing else needs it.
+    /// </summary>
+    public static void init_cat_conf<T>(category_config cc, MiscAfterDb.cad_dialog data, T owner)
+    {
+        cc.colorPicker.SelectedColor = data.abyl;
+        cc.txt_name.Text = data.abym == null ? "" : data.abym.Value;
+        cc.txt_name.SelectAll();
+        cc.txt_name.Focus();
+    }
 }

@@ -168,8 +168,8 @@ public static partial class mainSplit2
             }
 
             // Any tag that is none of the three special tags gets the default element, built right
-            // away with no notepad context.
-            FrameworkElement defaultElement = mainSplit2.create_defaultClickedFromUI(dat, (Notepad_datContext)null);
+            // away.
+            FrameworkElement defaultElement = mainSplit2.create_defaultClickedFromUI(dat, null);
             // The default element already exists, so it is wrapped as an immediate success with no
             // bind step.
             return AsyncPrimitives.MakeAsync<FrameworkElement>(new SuccessFrameworkElement(defaultElement));

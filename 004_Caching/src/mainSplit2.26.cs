@@ -199,16 +199,15 @@ public static partial class mainSplit2
                 ? dbFunctionsWithTransactions.sortMode.SmLastOpened
                 : dbFunctionsWithTransactions.sortMode.SmLastAddedToCt;
 
-            // The query always has author sorting turned off. Whether other users' public tags are
-            // included follows the flag read at run time, not a value fixed when this object was
-            // built.
+            // The last argument (toplevel) is always false. Whether the tags of subordinate users
+            // are included follows the flag read at run time, not a value fixed when this object
+            // was built.
             var data = dbFunctionsWithTransactions
                 .getLogicalTabblesVisibleToUserExceptWorkspaceWithInitData<int>(
-                    showPublicTabblesCreatedByOtherUsers: showTagsOfSubord,
-                    user: uid.udUid,
-                    orderByType: orderByType,
-                    qSortByAuther:
-                        false);
+                    showTagsOfSubord,
+                    uid.udUid,
+                    orderByType,
+                    false);
 
             return AsyncPrimitives.MakeAsync<Unit>(new BindTabbleListAsync(data, ApplyTabblesAsync.Instance));
         }

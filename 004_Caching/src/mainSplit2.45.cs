@@ -5,7 +5,7 @@ using System;
 using System.Data.SqlClient;
 using System.Windows;
 using TaggerLibCSharp;
-using static global::Sytador_decl;
+using static Tabbles_decl;
 
 public static partial class mainSplit2
 {

@@ -42,7 +42,7 @@ public static partial class mainSplit2
     /// </summary>
     public static global::Microsoft.FSharp.Control.FSharpAsync<int> calcPositionToInsert<a, b>(a newEl,
       FSharpFunc<a, FSharpFunc<b, FSharpAsync<int>>> compare, FSharpList<b> li, int curPos)
-        => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CalcPositionToInsertWorkflow<a, b>(newEl, compare, li, curPos));
+        => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new InsertPositionComputation<a, b>(newEl, compare, li, curPos));
 
     /// <summary>
     /// A formula that is not a combo always counts as having no matches.
@@ -177,7 +177,7 @@ public static partial class mainSplit2
           var lftFile = extensionIs.Item as logicalFileType.LftFile;
           if (lftFile != null)
           {
-            var colorLookup = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new DeferredColorLookup(lftFile.Item));
+            var colorLookup = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(DeferredColorLookup(lftFile.Item));
             var toCategory = ColorToCategoryMapper;
             return AsyncPrimitives.MakeAsync(new CategoryToColorBind(colorLookup, toCategory));
           }

@@ -1016,10 +1016,34 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// An item whose date or size cannot be read is sorted as if it had none.
+    /// The name a file is sorted by when its entry could not be read: the last part of its
+    /// path, or the whole path when the path holds characters that Path.GetFileName refuses.
     /// </summary>
-    internal static FSharpAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>> aadd(Tabbles_decl.ctInDbFormat ct, object fileEntry, Exception x) =>
-        ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>(ct, null, Misc.getNameOfLogicalTaggable(ct)));
+    internal static string sortNameOfUnreadableFile(Tabbles_decl.fileInDbFormat fi)
+    {
+        try
+        {
+            return System.IO.Path.GetFileName(fi.fiPath);
+        }
+        catch (ArgumentException)
+        {
+            return fi.fiPath;
+        }
+    }
+
+    /// <summary>
+    /// A file whose date cannot be read (sort by date) is sorted as if it had none, under its
+    /// file name.
+    /// </summary>
+    internal static FSharpAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>> aadd(Tabbles_decl.ctInDbFormat ct, Tabbles_decl.fileInDbFormat fi, Exception x) =>
+        ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>(ct, null, sortNameOfUnreadableFile(fi)));
+
+    /// <summary>
+    /// The same fallback for the other sorting pass: a file whose entry cannot be read gets no
+    /// date and its file name.
+    /// </summary>
+    internal static FSharpAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>> aade(Tabbles_decl.ctInDbFormat ct, Tabbles_decl.fileInDbFormat fi, Exception x) =>
+        aadd(ct, fi, x);
 
     // ---- the history menu ----
 
@@ -1450,5 +1474,71 @@ public static partial class mainSplit2
                 item.lbl.Text = c.name;
                 return item;
             }), colors));
+    }
+
+    /// <summary>
+    /// Opens the window that manages the user's colours over <paramref name="owner"/>: the
+    /// colours are loaded in the background, then the window is shown as a dialog with its new,
+    /// edit and delete buttons wired. Ends when the window closes.
+    /// </summary>
+    public static FSharpAsync<Unit> show_manage_color_window(Window owner, Tabbles_decl.userData uid) =>
+        ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new OpenColorWindowStep(owner, uid));
+
+    /// <summary>
+    /// The tag of a selection made of one tag only; None for several tabbles, for a tabble that
+    /// is not a tag, and for the other cases of tabblesToAlter.
+    /// </summary>
+    internal static FSharpOption<Tabbles_decl.phTag> singleTagOfTabblesToAlter(Misc.tabblesToAlter tabbles)
+    {
+        Misc.tabblesToAlter.TalTheseTabbles these = tabbles as Misc.tabblesToAlter.TalTheseTabbles;
+        if (these == null)
+        {
+            return null;
+        }
+        FSharpList<Misc.AkaEntry> aks = these.item.Tabbles;
+        if (aks.IsEmpty || !aks.Tail.IsEmpty)
+        {
+            return null;
+        }
+        Tabbles_decl.phTabble.PhysicalSetCase pts = aks.Head.Tabble as Tabbles_decl.phTabble.PhysicalSetCase;
+        Tabbles_decl.physicalTabbleSet.PtsTag tag = pts == null ? null : pts.Item as Tabbles_decl.physicalTabbleSet.PtsTag;
+        return tag == null ? null : FSharpOption<Tabbles_decl.phTag>.Some(tag.Item);
+    }
+
+    /// <summary>
+    /// The start of the tabble properties dialog: it finds the single tag of the selection, if
+    /// any, loads the groups that can be given to it and the user's colour palette, works out the
+    /// colour the selection has now, and then opens the dialog with all of it
+    /// (CategoryChangeHandler).
+    /// </summary>
+    internal sealed class TabblePropertiesDialogWorkflow<a, b> : FSharpFunc<Unit, FSharpAsync<Unit>> where a : Window
+    {
+        public Misc.tabblesToAlter tabbles;
+        public FSharpFunc<Unit, Unit> close_dialog_if_open;
+        public FSharpOption<a> mfp2;
+        public FSharpFunc<Misc.aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni, FSharpFunc<FSharpList<Tuple<Tabbles_decl.phTabble, FSharpOption<b>, Misc.bringIntoView>>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>> onAksModifiedInDbUpdateDesktopAndFps;
+        public FSharpFunc<Unit, Unit> cleanupCode;
+
+        internal TabblePropertiesDialogWorkflow(Misc.tabblesToAlter tabbles, FSharpFunc<Unit, Unit> close_dialog_if_open, FSharpOption<a> mfp2,
+            FSharpFunc<Misc.aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni, FSharpFunc<FSharpList<Tuple<Tabbles_decl.phTabble, FSharpOption<b>, Misc.bringIntoView>>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>> onAksModifiedInDbUpdateDesktopAndFps,
+            FSharpFunc<Unit, Unit> cleanupCode)
+        {
+            this.tabbles = tabbles;
+            this.close_dialog_if_open = close_dialog_if_open;
+            this.mfp2 = mfp2;
+            this.onAksModifiedInDbUpdateDesktopAndFps = onAksModifiedInDbUpdateDesktopAndFps;
+            this.cleanupCode = cleanupCode;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            Tabbles_decl.userData uid = Misc.getUid();
+            FSharpOption<Tabbles_decl.phTag> isSingleTag = singleTagOfTabblesToAlter(tabbles);
+            return builder.Bind(builder.Delay(new GroupsForOptionalTag(isSingleTag)), FSharpFunc<FSharpOption<FSharpList<Db.getGroupsThatUserCanAssignToTabbleResult>>, FSharpAsync<Unit>>.FromConverter(groups =>
+                builder.Bind(builder.Delay(new ColorsForUserCall(uid)), FSharpFunc<FSharpList<Db.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>>.FromConverter(colors =>
+                    builder.Bind(builder.Delay(TabblesCategoryResolver(tabbles, null)),
+                        new CategoryChangeHandler<a, b>(tabbles, close_dialog_if_open, mfp2, onAksModifiedInDbUpdateDesktopAndFps, cleanupCode, uid, isSingleTag, groups, colors))))));
+        }
     }
 }

@@ -371,7 +371,7 @@ public static partial class mainSplit2b
       this.Panel.sas = rimuoviDallaLista<TabbleSelection>(this.Panel.sas, (FSharpFunc<TabbleSelection, bool>) new ContainsTabbleKey(this.Keys));
       // The address bar and file view are rebuilt first, because the appearance refresh is bound
       // to run after this.
-      FSharpAsync<Unit> a = mainSplit2b.animateAddressBarAndRebuildFileWindow(this.Panel, (string) null, this.uid);
+      FSharpAsync<Unit> a = mainSplit2b.animateAddressBarAndRebuildFileWindow(this.Panel, null, this.uid);
       // The refresh reads Panel.sas when it runs, which is after the assignment above.
       FSharpFunc<Unit, FSharpAsync<Unit>> b = new RefreshSelectedAppearance(this.Panel);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new RefreshAppearanceStep(a, b));

@@ -399,7 +399,7 @@ public static partial class mainSplit2b
     /// <summary>
     /// The active tabble of the panel that a tabble control of its address bar shows.
     /// </summary>
-    internal sealed class ActiveTabbleOfControlPicker : FSharpFunc<activeTabbleAndData, FSharpOption<activeTabbleAndData>>
+    internal sealed class ActiveTabbleOfControlPicker : FSharpFunc<activeTabbleAndData, bool>
     {
         public userData uid;
         public TabbleControl Control;
@@ -410,8 +410,8 @@ public static partial class mainSplit2b
             this.Control = tc;
         }
 
-        public override FSharpOption<activeTabbleAndData> Invoke(activeTabbleAndData at) =>
-            LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(at.atdAt.CurrentTab, Control.ak) ? FSharpOption<activeTabbleAndData>.Some(at) : null;
+        public override bool Invoke(activeTabbleAndData at) =>
+            LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(at.atdAt.CurrentTab, Control.ak);
     }
 
     /// <summary>
@@ -968,5 +968,14 @@ public static partial class mainSplit2b
                 wnd.Close();
             }
         }
+    }
+
+    internal sealed partial class FilesInOrgHolder
+    {
+        /// <summary>
+        /// The resync task is queued and shown in the task list; the worker thread does the rest,
+        /// so nothing more is left to do here.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
 }

@@ -398,7 +398,7 @@ public static partial class mainSplit3
                     Misc.AkaEntry head = this.ists_non_neg.HeadOrDefault;
                     // Equality uses F# structural comparison, so any value equal to the workspace
                     // tag takes the all-tags branch, not only the same instance.
-                    if (!head.aeda.Equals(this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer))
+                    if (!head.Tabble.Equals(this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer))
                     {
                         // With a single ordinary tag, the dialog edits just that tag: akas and
                         // ists_non_neg are passed as theseTabbles with the flag set to true. After

@@ -32,7 +32,7 @@ public static partial class mainSplit3
                     mil_folder.IsEnabled = false;
                     computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
-                else if (item.aeda is phTabble.PhysicalSetCase pts && pts.Item.Tag == physicalSytaDoret.Tags.PtsFolder) {
+                else if (item.Tabble is phTabble.PhysicalSetCase pts && pts.Item.Tag == physicalSytaDoret.Tags.PtsFolder) {
                     var folder = ((physicalSytaDoret.PtsFolder)pts.Item).Item;
                     // This wraps the folder as a directory file record (last argument true), so
                     // the shared file menu filler treats it as a folder in the user's
@@ -252,7 +252,7 @@ public static partial class mainSplit3
             // non-null but its tail is null. An empty or longer list falls back to the generic
             // unlink label.
             if ((akas.TailOrNull != null) && (akas.TailOrNull.TailOrNull == null)) {
-                var x8x = akas.HeadOrDefault.aedb;
+                var x8x = akas.HeadOrDefault.CanvasTarget;
                 if (x8x.Tag == what_canvas_to_put_tabble_into.Tags.Wctpti_file_panel) {
                     var ct = ((what_canvas_to_put_tabble_into.Wctpti_file_panel)x8x).Item;
                     if (ct is ctInDbFormat.CtUrl) {
@@ -285,11 +285,11 @@ public static partial class mainSplit3
             // single item sits in a file panel or tag canvas and is a PtsTag.
             if ((akas.TailOrNull != null) && (akas.TailOrNull.TailOrNull == null)) {
                 var x9x = akas.HeadOrDefault;
-                switch (x9x.aedb.Tag) {
+                switch (x9x.CanvasTarget.Tag) {
                     case what_canvas_to_put_tabble_into.Tags.Wctpti_file_panel:
                     case what_canvas_to_put_tabble_into.Tags.Wctpti_tag:
 
-                        if (x9x.aeda is phTabble.PhysicalSetCase pts && pts.Item.Tag == physicalSytaDoret.Tags.PtsTag) {
+                        if (x9x.Tabble is phTabble.PhysicalSetCase pts && pts.Item.Tag == physicalSytaDoret.Tags.PtsTag) {
                             L__3 = true;
                         }
                         else {

@@ -124,7 +124,7 @@ using phTabble = Tabbles_decl.phTabble;
                     int item1 = 0;
                     var hd = akas.HeadOrDefault;
 
-                    phTabble pHtB = hd.aeda;
+                    phTabble pHtB = hd.Tabble;
                     // Any phTabble that is not a TabblePhaseWindow is cast to PtsTabble, so a
                     // third case would throw InvalidCastException here.
                     if (pHtB is phTabble.PhysicalWhereCase)

@@ -110,12 +110,12 @@ public static partial class mainSplit3
             // An active tabble matches when its at_ak equals either the entry's own tabble or the
             // form Misc.negaAk builds from it for this user. Both tests use F# structural
             // equality.
-            var negated = Misc.negaAk(aka.aeda, uid.udUid);
+            var negated = Misc.negaAk(aka.Tabble, uid.udUid);
             if (at.atdAt.CurrentTab.Equals((object)negated, LanguagePrimitives.GenericEqualityComparer))
             {
                 return true;
             }
-            return at.atdAt.CurrentTab.Equals((object)aka.aeda, LanguagePrimitives.GenericEqualityComparer);
+            return at.atdAt.CurrentTab.Equals((object)aka.Tabble, LanguagePrimitives.GenericEqualityComparer);
         }
     }
 
@@ -156,7 +156,7 @@ public static partial class mainSplit3
         {
             // Only a PtsTabble whose Item has union case index 1 passes. Any other case of aeda
             // gives false.
-            var pts = aka.aeda as Tabbles_decl.phTabble.PhysicalSetCase;
+            var pts = aka.Tabble as Tabbles_decl.phTabble.PhysicalSetCase;
             return pts != null && pts.Item.Tag == 1;
         }
 
@@ -177,7 +177,7 @@ public static partial class mainSplit3
 
         public override bool Invoke(Misc.AkaEntry aka)
         {
-            var tabble = aka.aeda;
+            var tabble = aka.Tabble;
             var ptw = tabble as Tabbles_decl.phTabble.PhysicalWhereCase;
             if (ptw != null)
             {

@@ -89,7 +89,7 @@ public static partial class mainSplit3
         public override bool Invoke(Tabbles_decl.activeTabbleAndData at2)
         {
             Tabbles_decl.phTabble atAk = at2.atdAt.CurrentTab;
-            Tabbles_decl.phTabble akaTabble = TargetAlias.aeda;
+            Tabbles_decl.phTabble akaTabble = TargetAlias.Tabble;
             // Uses F# generic structural equality, so two distinct phTabble values with equal
             // contents match.
             return atAk.Equals(akaTabble, LanguagePrimitives.GenericEqualityComparer);
@@ -417,7 +417,7 @@ public static partial class mainSplit3
 
         public override Tabbles_decl.phTabble Invoke(Misc.AkaEntry aka)
         {
-            return aka.aeda;
+            return aka.Tabble;
         }
 
         internal static readonly AkaTabbleSelector Instance = new AkaTabbleSelector();

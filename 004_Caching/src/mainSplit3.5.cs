@@ -448,7 +448,7 @@ public static partial class mainSplit3
           // With no owner tag, the move has no parent to detach from, so LpNotAvailable is stored
           // instead of a single parent.
           Tabbles_decl.labParentsForMoving labParentsForMoving = labOwnerOp == null ? Tabbles_decl.labParentsForMoving.LpNotAvailable : Tabbles_decl.labParentsForMoving.NewLpSingleLab(labOwnerOp.Value);
-          li = FSharpList<Tabbles_decl.akAndParent>.Cons(new Tabbles_decl.akAndParent(head.aeda, labParentsForMoving, head.aedd), FSharpList<Tabbles_decl.akAndParent>.Empty);
+          li = FSharpList<Tabbles_decl.akAndParent>.Cons(new Tabbles_decl.akAndParent(head.Tabble, labParentsForMoving, head.InitData), FSharpList<Tabbles_decl.akAndParent>.Empty);
         }
         else
           li = Tabbles_decl.fail2<FSharpList<Tabbles_decl.akAndParent>>("in the side-tree you do not have multiple selection");

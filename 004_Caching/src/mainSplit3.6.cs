@@ -370,7 +370,7 @@ public static partial class mainSplit3
         // Union tag 1 is treated as a move; every other case of cm is pasted as a copy.
         Misc.copyOrMove g = Misc.clipboardTabbles.cm.Tag == 1 ? Misc.copyOrMove.CmMove : Misc.copyOrMove.CmCopy;
 
-        FSharpAsync<FSharpUnit> computation = mainRec.onAksDroppedOnAk(f.aeda, Misc.clipboardTabbles.l, g, uid);
+        FSharpAsync<FSharpUnit> computation = mainRec.onAksDroppedOnAk(f.Tabble, Misc.clipboardTabbles.l, g, uid);
 
         // As the binder, the selection is cleared only after onAksDroppedOnAk has completed, and
         // never when it fails.

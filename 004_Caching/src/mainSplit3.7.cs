@@ -226,7 +226,7 @@ public static partial class mainSplit3
         /// </summary>
         public override Tabbles_decl.phTabble Invoke(AkaEntry aka)
         {
-            return aka.aeda;
+            return aka.Tabble;
         }
 
         internal static readonly AkaToTabbleSelector Instance = new AkaToTabbleSelector();

@@ -373,7 +373,7 @@ public static partial class mainSplit3
 
             // The cast yields null for any other phTabble case. The null test and IsPtsTag
             // together require a tabble backed by a tag.
-            Tabbles_decl.phTabble.PhysicalSetCase ptsTabble = entry.aeda as Tabbles_decl.phTabble.PhysicalSetCase;
+            Tabbles_decl.phTabble.PhysicalSetCase ptsTabble = entry.Tabble as Tabbles_decl.phTabble.PhysicalSetCase;
             if (ptsTabble == null || !ptsTabble.Item.IsPtsTag)
             {
                 Tabbles_decl.fail2<Unit>("'ògjn222");

@@ -278,7 +278,7 @@ public static partial class mainSplit3
           FSharpOption<string> message = done.item;
           // A one-element list: the tag itself, no new parent, and no scrolling into view.
           var modified = FSharpList<Tuple<Tabbles_decl.phTabble, FSharpOption<Tabbles_decl.phTabble>, Misc.bringIntoView>>.Cons(
-            new Tuple<Tabbles_decl.phTabble, FSharpOption<Tabbles_decl.phTabble>, Misc.bringIntoView>(aka.aeda, FSharpOption<Tabbles_decl.phTabble>.None, Misc.bringIntoView.DoNotBringIntoView),
+            new Tuple<Tabbles_decl.phTabble, FSharpOption<Tabbles_decl.phTabble>, Misc.bringIntoView>(aka.Tabble, FSharpOption<Tabbles_decl.phTabble>.None, Misc.bringIntoView.DoNotBringIntoView),
             FSharpList<Tuple<Tabbles_decl.phTabble, FSharpOption<Tabbles_decl.phTabble>, Misc.bringIntoView>>.Empty);
           FSharpAsync<Unit> update = mainRec.onAksModifiedInDbUpdateDesktopAndFps(Misc.aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni.SLOW_AccedeAlDb_AggiornaPrimaAlberoDeiTabblesERelazioni, modified, uid);
           // The views are refreshed before the optional message, because the popup is the binder
@@ -336,7 +336,7 @@ public static partial class mainSplit3
     public override FSharpAsync<Unit> Invoke(Unit _)
     {
       // The removal runs only when this delayed computation is started by the click.
-      FSharpAsync<dbFunctionsWithTransactions.resultRemoveTabblesFromParent> removal = dbFunctionsWithTransactions.uiRemoveTabbleFromParent(aka.aeda, par, uid.udUid);
+      FSharpAsync<dbFunctionsWithTransactions.resultRemoveTabblesFromParent> removal = dbFunctionsWithTransactions.uiRemoveTabbleFromParent(aka.Tabble, par, uid.udUid);
       return AsyncPrimitives.MakeAsync<Unit>(new RemoveFromParentBind(removal, new RemoveFromParentContinuation(uid, cleanupCode, aka)));
     }
   }

@@ -57,7 +57,7 @@ public static partial class mainSplit3
           // This runs when the delayed computation starts, which is on the clicking thread because
           // of StartImmediate. It always receives None for the panel, even when mfp2 holds one.
           mainSplit3.xvy(this.tkm, (FSharpOption<wnd_file_panel>) null);
-          phTabble a = Misc.makePositive<userData>(this.aka.aeda, this.uid);
+          phTabble a = Misc.makePositive<userData>(this.aka.Tabble, this.uid);
           // Both values are computed once, before the branch, so the panel search and the desktop
           // search get the same a and htwa.
           TabOrigin htwa = Misc.htwaOfAka(this.aka, this.mfp2);
@@ -68,13 +68,13 @@ public static partial class mainSplit3
           {
             FSharpOption<wnd_file_panel> mfp2 = this.mfp2;
             wnd_file_panel value = mfp2.Value;
-            FSharpAsync<Microsoft.FSharp.Core.Unit> computation = mainRec.activateSearchFp(a, htwa, true, value, null, Misc.reset_file_filter.Rf_reset_filter, this.uid, this.aka.aedd);
+            FSharpAsync<Microsoft.FSharp.Core.Unit> computation = mainRec.activateSearchFp(a, htwa, true, value, null, Misc.reset_file_filter.Rf_reset_filter, this.uid, this.aka.InitData);
             FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> fsFunc = mainSplit3.btf.xye;
             unitAsync = AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>((FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>) new mainSplit3.SequencedAsync(computation, fsFunc));
           }
           else
           {
-            FSharpAsync<Microsoft.FSharp.Core.Unit> computation = mainRec.activateSearchDesktop(null, new logicalTabbleWithInitData(a, this.aka.aedd), htwa, null, this.uid);
+            FSharpAsync<Microsoft.FSharp.Core.Unit> computation = mainRec.activateSearchDesktop(null, new logicalTabbleWithInitData(a, this.aka.InitData), htwa, null, this.uid);
             FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> part2 = mainSplit3.btc.xyc;
             unitAsync = AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>((FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>) new mainSplit3.SequencedAsync(computation, part2));
           }

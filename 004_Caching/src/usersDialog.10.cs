@@ -104,11 +104,11 @@ public static partial class usersDialog
             // list is non-empty, and the tail's TailOrNull being null means it has one element. A
             // user with no licence shows an empty box, as do zero or several users.
             Window.txtActivationKey.Text =
-                UserInfo.users.TailOrNull != null && UserInfo.users.TailOrNull.TailOrNull == null
+                UserInfo.uifsUsers.TailOrNull != null && UserInfo.uifsUsers.TailOrNull.TailOrNull == null
 
-                    ? UserInfo.users.HeadOrDefault.licenza != null
+                    ? UserInfo.uifsUsers.HeadOrDefault.uifActivationKey != null
 
-                        ? UserInfo.users.HeadOrDefault.licenza.Value
+                        ? UserInfo.uifsUsers.HeadOrDefault.uifActivationKey.Value
 
                         : ""
 
@@ -128,17 +128,17 @@ public static partial class usersDialog
             // Same single-user test as for the key; several users share no email, so the box is
             // cleared.
             Window.txtEmail.Text =
-                UserInfo.users.TailOrNull != null && UserInfo.users.TailOrNull.TailOrNull == null
+                UserInfo.uifsUsers.TailOrNull != null && UserInfo.uifsUsers.TailOrNull.TailOrNull == null
 
-                    ? UserInfo.users.HeadOrDefault.email
+                    ? UserInfo.uifsUsers.HeadOrDefault.uifUsernameEmail
                     : "";
 
             // Keeps the loaded email so a later edit can be compared with it; None when zero or
             // several users are loaded.
             usernameEmailOriginal.contents =
-                UserInfo.users.TailOrNull != null && UserInfo.users.TailOrNull.TailOrNull == null
+                UserInfo.uifsUsers.TailOrNull != null && UserInfo.uifsUsers.TailOrNull.TailOrNull == null
 
-                    ? FSharpOption<string>.Some(UserInfo.users.HeadOrDefault.email)
+                    ? FSharpOption<string>.Some(UserInfo.uifsUsers.HeadOrDefault.uifUsernameEmail)
                     : null;
 
             ((System.Windows.UIElement)Window.txtEmail).IsEnabled =
@@ -155,7 +155,7 @@ public static partial class usersDialog
             // Builds the groups one by one as an async loop, then continues with an empty step.
             FSharpAsync<Unit> computation1 =
                 Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.For(
-                    UserInfo.groups,
+                    UserInfo.uifsGroups,
                     new GroupItemHandler(Window, UserInfo));
 
             FSharpAsync<Unit> part2 =

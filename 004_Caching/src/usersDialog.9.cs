@@ -295,8 +295,8 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
-            // Reads the adlq flag.
-            return x.adlq;
+            // Reads the can-create-tags flag.
+            return x.uifCanCreateTags;
         }
 
         internal static readonly CreateTabblesFlag Instance = new CreateTabblesFlag();
@@ -328,7 +328,7 @@ public static partial class usersDialog
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
             // Reads the adlv flag.
-            return x.adlv;
+            return x.uifCanRenameTags;
         }
 
         internal static readonly RenameTabblesFlag Instance = new RenameTabblesFlag();
@@ -392,7 +392,7 @@ public static partial class usersDialog
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
             // Reads the adlx flag.
-            return x.adlx;
+            return x.uifCanMoveSharedTags;
         }
 
         internal static readonly MoveSharedTagsFlag Instance = new MoveSharedTagsFlag();
@@ -557,8 +557,8 @@ public static partial class usersDialog
             bool result;
             // The pair matches only when both its user id and its group id match. If the user id
             // differs, the group id is never compared.
-            if (x.adly == User.adln)
-                result = x.adlz == Group.adlm;
+            if (x.ugpUid == User.uifId)
+                result = x.GroupId == Group.adlm;
             else
                 result = false;
             // A matching pair counts only if its adma flag is set. A pair for the right user and
@@ -566,7 +566,7 @@ public static partial class usersDialog
             if (!result)
                 return false;
             else
-                return x.adma;
+                return x.ugpIsAdmin;
         }
     }
 
@@ -588,7 +588,7 @@ public static partial class usersDialog
         {
             // True if at least one pair in admc has this user, this group and adma set. An empty
             // admc gives false for every user.
-            return SeqModule.Exists<sqlServerInterop.userGroupPair>(new usersDialog.UserGroupPairMatcher(Group, u), UsersInfo.admc);
+            return SeqModule.Exists<sqlServerInterop.userGroupPair>(new usersDialog.UserGroupPairMatcher(Group, u), UsersInfo.uifsUserGroup);
         }
     }
 
@@ -609,14 +609,14 @@ public static partial class usersDialog
             // Same test as UserGroupPairMatcher: user id, then group id, then the adma flag. Both
             // classes must stay in step, because AllAdminPredicate and AnyNonAdminPredicate each
             // build their own copy.
-            if (x.adly == User.adln)
-                result = x.adlz == Group.adlm;
+            if (x.ugpUid == User.uifId)
+                result = x.GroupId == Group.adlm;
             else
                 result = false;
             if (!result)
                 return false;
             else
-                return x.adma;
+                return x.ugpIsAdmin;
         }
     }
 
@@ -635,7 +635,7 @@ public static partial class usersDialog
         {
             // Same test as AllAdminPredicate, built on SecondUserGroupPairMatcher. An empty admc
             // gives false.
-            return SeqModule.Exists<sqlServerInterop.userGroupPair>(new usersDialog.SecondUserGroupPairMatcher(Group, u), UsersInfo.admc);
+            return SeqModule.Exists<sqlServerInterop.userGroupPair>(new usersDialog.SecondUserGroupPairMatcher(Group, u), UsersInfo.uifsUserGroup);
         }
     }
 
@@ -658,8 +658,8 @@ public static partial class usersDialog
             bool result1;
             // Unlike the two matchers above, adma is not read here. Any pair with this user and
             // this group counts, whatever its flag says.
-            if (x.adly == User.adln)
-                result1 = x.adlz == Group.adlm;
+            if (x.ugpUid == User.uifId)
+                result1 = x.GroupId == Group.adlm;
             else
                 result1 = false;
             if (!result1)
@@ -684,7 +684,7 @@ public static partial class usersDialog
         {
             // True if any pair in admc links this user to this group, whatever its adma flag.
             // Duplicate pairs change nothing, since Exists stops at the first hit.
-            return SeqModule.Exists<sqlServerInterop.userGroupPair>(new usersDialog.UserGroupMembershipMatcher(Group, u), UsersInfo.admc);
+            return SeqModule.Exists<sqlServerInterop.userGroupPair>(new usersDialog.UserGroupMembershipMatcher(Group, u), UsersInfo.uifsUserGroup);
         }
     }
 

@@ -300,8 +300,8 @@ public static partial class usersDialog
     /// </summary>
     internal static bool? CheckAllSupervisedUsers(sqlServerInterop.usersInfoForSupervisor dat, FSharpFunc<sqlServerInterop.userInfoForSupervisor, bool> field)
     {
-        bool flag = ListModule.ForAll(new AllUsersPredicateWorkflow(field), dat.users);
-        bool flag2 = ListModule.ForAll(new AnyUsersPredicateWorkflow(field), dat.users);
+        bool flag = ListModule.ForAll(new AllUsersPredicateWorkflow(field), dat.uifsUsers);
+        bool flag2 = ListModule.ForAll(new AnyUsersPredicateWorkflow(field), dat.uifsUsers);
         if (flag)
         {
             return true;

@@ -22,6 +22,11 @@ public class TabblesServiceClient
         throw NoServer();
     }
 
+    public CrashReport.TabblesServ.Tabbles4CloudSqlServerData GetTabbles4CloudSqlServerData()
+    {
+        throw NoServer();
+    }
+
     public void writeReportToDb(string report, string userEmail, bool? onlyServerReport, string licenseSerial, string codeVersion,
         string details, string userName, string computerName, bool? presentation)
     {

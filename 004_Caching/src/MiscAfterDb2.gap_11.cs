@@ -1,0 +1,131 @@
+using System;
+using Microsoft.FSharp.Core;
+using static Tabbles_decl;
+
+/// <summary>
+/// The types of MiscAfterDb2 that only the main modules use and no file held, written from their
+/// callers: what the user chose for a folder being tagged, and the answer kept for each folder.
+/// </summary>
+public static partial class MiscAfterDb2
+{
+    /// <summary>
+    /// The choice made for a folder that is being tagged.
+    /// </summary>
+    public static class dct
+    {
+        /// <summary>
+        /// Filters of the recursive tagging of a folder: only files whose name contains abnd, and
+        /// only files with extension abne (null: no filter).
+        /// </summary>
+        public sealed class tagFolderRecOptions : FsStructural<tagFolderRecOptions>
+        {
+            public readonly string abnd;
+            public readonly string abne;
+
+            public tagFolderRecOptions(string abnd, string abne) : base(0)
+            {
+                this.abnd = abnd;
+                this.abne = abne;
+            }
+        }
+
+        /// <summary>
+        /// Whether the folder's tags go to what it holds now: not at all, only to the folder, or
+        /// to all it contains, in a background task.
+        /// </summary>
+        public abstract class applyRuleNow : FsStructural<applyRuleNow>
+        {
+            internal applyRuleNow(int tag) : base(tag)
+            {
+            }
+
+            public static applyRuleNow ArnYesSimple { get; } = new _ArnYesSimple();
+            public static applyRuleNow NewArnYesRecursive(tagFolderRecOptions item) => new ArnYesRecursive(item);
+
+            public sealed class NoRule : applyRuleNow
+            {
+                internal NoRule() : base(0)
+                {
+                }
+            }
+
+            internal sealed class _ArnYesSimple : applyRuleNow
+            {
+                internal _ArnYesSimple() : base(1)
+                {
+                }
+            }
+
+            public sealed class ArnYesRecursive : applyRuleNow
+            {
+                public readonly tagFolderRecOptions item;
+
+                internal ArnYesRecursive(tagFolderRecOptions item) : base(2)
+                {
+                    this.item = item;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether a tagging rule is created on the folder, so that files added to it later get
+        /// its tags; CrnYes carries the flag handed to addRuleOnPath2.
+        /// </summary>
+        public abstract class createRuleNow : FsStructural<createRuleNow>
+        {
+            internal createRuleNow(int tag) : base(tag)
+            {
+            }
+
+            public static createRuleNow CrnNo { get; } = new _CrnNo();
+            public static createRuleNow NewCrnYes(bool item) => new CrnYes(item);
+
+            internal sealed class _CrnNo : createRuleNow
+            {
+                internal _CrnNo() : base(0)
+                {
+                }
+            }
+
+            public sealed class CrnYes : createRuleNow
+            {
+                public readonly bool item;
+
+                internal CrnYes(bool item) : base(1)
+                {
+                    this.item = item;
+                }
+            }
+        }
+
+        public sealed class t : FsStructural<t>
+        {
+            public readonly applyRuleNow abnf;
+            public readonly createRuleNow abng;
+
+            public t(applyRuleNow abnf, createRuleNow abng) : base(0)
+            {
+                this.abnf = abnf;
+                this.abng = abng;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The answer for one folder: the folder, the choice made for it, and the choice to reuse for
+    /// the folders after it (None: ask again).
+    /// </summary>
+    public sealed class folderCatResult : FsStructural<folderCatResult>
+    {
+        public readonly fileInDbFormat folder;
+        public readonly dct.t choice;
+        public readonly FSharpOption<dct.t> abhu;
+
+        public folderCatResult(fileInDbFormat folder, dct.t choice, FSharpOption<dct.t> abhu) : base(0)
+        {
+            this.folder = folder;
+            this.choice = choice;
+            this.abhu = abhu;
+        }
+    }
+}
