@@ -5,5 +5,9 @@ namespace TaggerLibCSharp
     /// </summary>
     public class WebApiRet
     {
+        /// <summary>
+        /// The id of the user who logged in; 0 when no user has that name and password.
+        /// </summary>
+        public int idUser { get; set; }
     }
 }

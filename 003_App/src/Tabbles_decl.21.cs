@@ -30,7 +30,7 @@ public static partial class Tabbles_decl
 
     [DebuggerNonUserCode]
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    public static Tabbles_decl.what_canvas_to_put_tabble_into Attached
+    public static Tabbles_decl.what_canvas_to_put_tabble_into Wctpti_atb
     {
       [CompilationMapping(SourceConstructFlags.UnionCase, 1)] get
       {

@@ -15,32 +15,6 @@ using static Tabbles_decl;
 public static partial class Misc
 {
     /// <summary>
-    /// A bookmark whose name changed, to be shown again in the file panels.
-    /// </summary>
-    public sealed class urlRenameData : FsStructural<urlRenameData>
-    {
-        public logicalUrl urdUrl { get; }
-
-        public urlRenameData(logicalUrl urdUrl) : base(0)
-        {
-            this.urdUrl = urdUrl;
-        }
-    }
-
-    /// <summary>
-    /// A generic item (a mail, a contact) whose name changed, to be shown again in the panels.
-    /// </summary>
-    public sealed class genRenameData : FsStructural<genRenameData>
-    {
-        public logicalGeneric grdGen { get; }
-
-        public genRenameData(logicalGeneric grdGen) : base(0)
-        {
-            this.grdGen = grdGen;
-        }
-    }
-
-    /// <summary>
     /// A path change that the database could not take: RcpFile, a file whose new path is too
     /// long.
     /// </summary>
@@ -171,10 +145,6 @@ public static partial class Misc
     /// Tabbles renamed (old, new), still to be shown under the new name in the file panels.
     /// </summary>
     public static FSharpList<Tuple<phTabble, phTabble>> gAksToUpdateInFilePanelsBecauseTheyWereRenamed { get; set; } = FSharpList<Tuple<phTabble, phTabble>>.Empty;
-
-    public static FSharpList<urlRenameData> gUrlsToUpdateInFpanelsBecauseRenamed { get; set; } = FSharpList<urlRenameData>.Empty;
-
-    public static FSharpList<genRenameData> gGensToUpdateInFpanelsBecauseRenamed { get; set; } = FSharpList<genRenameData>.Empty;
 
     /// <summary>
     /// Wakes the updater of the file panels when a change is queued; it looks at its queues every

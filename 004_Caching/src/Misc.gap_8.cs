@@ -1487,4 +1487,50 @@ public static partial class Misc
     }
 
     public static readonly catProgressWindow wndCatProgress = new catProgressWindow();
+    /// <summary>
+    /// Caches the answers of f by argument: the getter answers from the cache when it can and
+    /// otherwise asks f and keeps the answer; the second function empties the cache and the third
+    /// forgets one argument. name tells the caches apart in a debugger.
+    /// </summary>
+    public static Tuple<FSharpFunc<b, FSharpAsync<c>>, FSharpFunc<Unit, Unit>, FSharpFunc<b, Unit>> memoizeAsync<a, b, c>(a name, FSharpFunc<b, FSharpAsync<c>> f)
+    {
+        var cache = new System.Collections.Generic.Dictionary<b, c>(HashIdentity.Structural<b>());
+        FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        FSharpFunc<b, FSharpAsync<c>> getter = FSharpFunc<b, FSharpAsync<c>>.FromConverter(key => builder.Delay(FSharpFunc<Unit, FSharpAsync<c>>.FromConverter(unitVar =>
+        {
+            c cached;
+            lock (cache)
+            {
+                if (cache.TryGetValue(key, out cached))
+                {
+                    return builder.Return(cached);
+                }
+            }
+            return builder.Bind(f.Invoke(key), FSharpFunc<c, FSharpAsync<c>>.FromConverter(value =>
+            {
+                lock (cache)
+                {
+                    cache[key] = value;
+                }
+                return builder.Return(value);
+            }));
+        })));
+        FSharpFunc<Unit, Unit> reset = FSharpFunc<Unit, Unit>.FromConverter(unitVar =>
+        {
+            lock (cache)
+            {
+                cache.Clear();
+            }
+            return null;
+        });
+        FSharpFunc<b, Unit> remove = FSharpFunc<b, Unit>.FromConverter(key =>
+        {
+            lock (cache)
+            {
+                cache.Remove(key);
+            }
+            return null;
+        });
+        return Tuple.Create(getter, reset, remove);
+    }
 }

@@ -263,7 +263,7 @@ internal sealed class PurgeCompletion : FSharpFunc<Unit, Unit> {
  // Tag 1 of why sends the purged cts to open file panels as a tag update stamped with the current
  // time. Any other reason appends the requested cts plus the purged ones, without duplicates, to
  // the list of cts to drop from file panels.
- if (why.Tag == 1) { Misc.gCtsToUpdateInFpanelsBecauseTheyChangedSytador.Enqueue(new Misc.operationUpdateTagsOfCts(purgedCts, System.DateTime.Now)); } else {Misc.gCtsToDeleteFromFpanelsBecauseDeletedManually = ListModule.Append(Misc.gCtsToDeleteFromFpanelsBecauseDeletedManually, ListUtils.removeDuplicates(ListModule.Append(cts, purgedCts)));
+ if (why.Tag == 1) { Misc.gCtsToUpdateInFpanelsBecauseTheyChangedTabbles.Enqueue(new Misc.operationUpdateTagsOfCts(purgedCts, System.DateTime.Now)); } else {Misc.gCtsToDeleteFromFpanelsBecauseDeletedManually = ListModule.Append(Misc.gCtsToDeleteFromFpanelsBecauseDeletedManually, ListUtils.removeDuplicates(ListModule.Append(cts, purgedCts)));
 }
 
 // Tag 1 of recalculateSuggestedAndUpdateAks skips the suggested area. Otherwise the tags of the

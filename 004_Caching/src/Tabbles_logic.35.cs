@@ -149,6 +149,19 @@ public static partial class Tabbles_logic
             // them.
             this.args = args;
         }
+
+        /// <summary>
+        /// The command line carries no request that the first commit handles: it is logged, and the
+        /// program goes on.
+        /// </summary>
+        public override FSharpAsync<manageCommandLineResult> Invoke(Unit unitVar)
+        {
+            if (!args.IsEmpty)
+            {
+                myLog.logPrint("command line: " + string.Join(" ", args), null, false);
+            }
+            return MclOkAsyncFactory.Instance.Invoke(null);
+        }
     }
 
     [Serializable]
@@ -208,6 +221,16 @@ public static partial class Tabbles_logic
             // Holds the event data raised when the app is launched again while an instance is
             // already running.
             this.EventArgs = e;
+        }
+
+        /// <summary>
+        /// The command line of the later launch is handled as the first one was; its result is
+        /// not used, since this instance keeps running.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsync<manageCommandLineResult> res = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CommandLineArgsThunk(ListModule.OfSeq(EventArgs.CommandLine)));
+            return AsyncPrimitives.MakeAsync(new ResultThenUnitBind(res, ResultToUnitZero.Instance));
         }
     }
 
@@ -422,6 +445,15 @@ public static partial class Tabbles_logic
         internal TabbleListUidHandler(userData uid)
         {
             this.uid = uid;
+        }
+
+        /// <summary>
+        /// Opens the search desktop on each of the tags, one after another.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(FSharpList<logicalTabbleWithInitData> lti)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.For(lti, FSharpFunc<logicalTabbleWithInitData, FSharpAsync<Unit>>.FromConverter(lt =>
+                mainRec.activateSearchDesktop(null, lt, TabOrigin.Htwa_from_dialog, null, uid)));
         }
     }
 

@@ -268,7 +268,7 @@ public static partial class Tabbles_logic
 
     internal static FSharpAsync<Unit> HandleExceptionAsync(Exception e) => logAndGoOn("probe of the user's data", e);
 
-    internal static FSharpAsync<Unit> HandleBackgroundException(Exception e) => logAndGoOn("database housekeeping", e);
+    internal static FSharpAsync<Unit> HandleBackgroundException(Exception e) => logAndGoOn("smooth scrolling of the file panels", e);
 
     internal static FSharpAsync<Unit> handleDriveScanException(Exception e) => logAndGoOn("scan of the drives", e);
 
@@ -590,12 +590,14 @@ public static partial class Tabbles_logic
     internal sealed partial class DeleteFilesFromDbStep
     {
         /// <summary>
-        /// The files gone from the file system leave the database with their tags.
+        /// The files gone from the file system leave the database with their tags; then the moves
+        /// and renames seen in the file system are taken into the database.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             FSharpList<ctInDbFormat> cts = ListModule.Map(FSharpFunc<fileInDbFormat, ctInDbFormat>.FromConverter(ctInDbFormat.NewCtFile), filesDeletedFromFileSystemIAmAboutToDeleteFromDb);
-            return MiscAfterDb.dbPurgeCtsWithOrWithoutDescendantsIntelligent_CAREFUL_removesTaggingMadeByOthers(Misc.recalculateSuggestedAndUpdateAks.RecalculateSuggestedAndUpdateAks_Slow, MiscAfterDb.whyAreWeDeletingTheCtFromTheDb.WeAreDeletingTheCtFromDbBecauseDeletedFromDisk, true, cts);
+            FSharpAsync<Unit> purge = MiscAfterDb.dbPurgeCtsWithOrWithoutDescendantsIntelligent_CAREFUL_removesTaggingMadeByOthers(Misc.recalculateSuggestedAndUpdateAks.RecalculateSuggestedAndUpdateAks_Slow, MiscAfterDb.whyAreWeDeletingTheCtFromTheDb.WeAreDeletingTheCtFromDbBecauseDeletedFromDisk, true, cts);
+            return AsyncPrimitives.MakeAsync(new BindUnitAsync3(purge, new ProcessMovedFilesWorkflow(uid)));
         }
     }
 
@@ -768,6 +770,254 @@ public static partial class Tabbles_logic
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
         {
             return AsyncPrimitives.Bind(ctxt, computation1, part2);
+        }
+    }
+
+    // ---- Entry points of the start-up (Tabbles_logic.3, .31, .34, .35) ----
+
+    /// <summary>
+    /// Handles the command line of this launch.
+    /// </summary>
+    public static FSharpAsync<manageCommandLineResult> manageCommandLine(FSharpList<string> args)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CommandLineArgsThunk(args));
+    }
+
+    /// <summary>
+    /// A second launch of the program hands its command line to the running one.
+    /// </summary>
+    public static FSharpAsync<Unit> onStartupNextInstance(Microsoft.VisualBasic.ApplicationServices.StartupNextInstanceEventArgs e)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new NextInstanceArgsHandler(e));
+    }
+
+    /// <summary>
+    /// Shows the login window (or uses the given login when it is valid) and reads the data of
+    /// the user who logged in; None when the user gave up.
+    /// </summary>
+    public static FSharpAsync<FSharpOption<userData>> showLoginDialogAndCheckDbVersion2(tabblesStartupResult startResult, FSharpOption<dbFunctionsWithTransactions.authResult> doNotShowWndLoginIfThisAuthResultIsOk)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ShowLoginDialogAsync(startResult, doNotShowWndLoginIfThisAuthResultIsOk));
+    }
+
+    /// <summary>
+    /// After a valid login: records the user, checks the activation, then loads the data, the
+    /// windows and the background jobs, and ends with the tray icon.
+    /// </summary>
+    public static FSharpAsync<Unit> continueAfterValidLogin(userData uid)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CriticalSectionStarter(uid));
+    }
+
+    /// <summary>
+    /// Hands the functions that the earlier modules call through reference cells to them, connects
+    /// the log, and shows the crash window for an error that the UI thread does not handle.
+    /// </summary>
+    public static void registerGlobalFunctions(System.Windows.Application app)
+    {
+        Tabbles_decl.gLogPrint.contents = FSharpOption<FSharpFunc<string, Unit>>.Some(LogPrinter.Instance);
+        mainRec.gFillTabbleContextMenu2.contents = FSharpOption<FSharpFunc<userData, FSharpFunc<ItemsControl, FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<Misc.tabble_menu_kind, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpAsync<Unit>>>>>>>>.Some(ContextMenuBuilder.Instance);
+        mainRec.gFillFileContextMenu.contents = FSharpOption<FSharpFunc<ItemsControl, FSharpFunc<FSharpList<ctInDbFormat>, FSharpFunc<wnd_file_panel, FSharpFunc<userData, FSharpAsync<Unit>>>>>>.Some(FileContextMenuBuilder.Instance);
+        mainRec.gFilePanelInit.contents = FSharpOption<FSharpFunc<wnd_file_panel, FSharpFunc<userData, FSharpAsync<Unit>>>>.Some(FilePanelInitializer.Instance);
+        mainRec.gTagCtsMaybeRecursiveAndCreateRulesAndPopup.contents = FSharpOption<FSharpFunc<userData, FSharpFunc<FSharpList<ctInDbFormat>, FSharpFunc<FSharpList<phTag>, FSharpAsync<Unit>>>>>.Some(TagCtsRulesPopup.Instance);
+        mainRec.gShowTaggingPopupAux.contents = FSharpOption<FSharpFunc<appliedRuleGrouped, FSharpFunc<Misc.onlyShowAddedTags, FSharpFunc<bool, FSharpAsync<Unit>>>>>.Some(TaggingPopupShower.Instance);
+        mainSplit2b.gRebuildFilePanel.contents = FSharpOption<FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpAsync<Unit>>>>>>.Some(FileRebuilder.Instance);
+        mainSplit2b.gUiCreateTabbleElementOfAk.contents = FSharpOption<FSharpFunc<phTabble, FSharpFunc<labParentsForMoving, FSharpFunc<what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<TabbleControl>>>>>>>>>.Some(TabbleElementFactory.Instance);
+        mainSplit2b.gonCtsDroppedOnAtomsOrVicev.contents = FSharpOption<FSharpFunc<FSharpList<ctInDbFormat>, FSharpFunc<FSharpList<phTabble>, FSharpFunc<userData, FSharpAsync<Unit>>>>>.Some(CtsDropHandler.Instance);
+        wndInvisible.gactivateSearchDesktop.contents = FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<logicalTabbleWithInitData, FSharpFunc<TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>.Some(SearchDesktopActivator.Instance);
+        MiscAfterDb.guiOpenRulesDialog.contents = FSharpOption<FSharpFunc<FSharpOption<logicalRule>, FSharpFunc<userData, FSharpAsync<Unit>>>>.Some(RulesDialogOpener2.Instance);
+        retry.gSaveDbBlocking.contents = FSharpOption<FSharpFunc<FSharpOption<userData>, FSharpAsync<bool>>>.Some(SaveDbHandler.SaveDbInstance);
+        Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Threading.DispatcherUnhandledExceptionEventHandler, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs>(
+                new UnhandledExceptionHook(app), new UnhandledExceptionUnhook(app), DispatcherHandlerFactory.Instance)
+            .AddHandler(new System.Windows.Threading.DispatcherUnhandledExceptionEventHandler(onUnhandledUiException));
+    }
+
+    private static void onUnhandledUiException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
+    {
+        e.Handled = true;
+        FSharpAsync.StartImmediate(crashOfBackgroundJob("user interface", e.Exception), null);
+    }
+
+    internal sealed partial class EmptyAsyncActivation
+    {
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+        {
+            return AsyncActivation<Unit>.Success(ctxt, null);
+        }
+    }
+
+    // ---- The background jobs of the user (Tabbles_logic.31) ----
+
+    internal sealed partial class UserContextComputation
+    {
+        /// <summary>
+        /// Starts the jobs that run for as long as the program does: the one that takes the
+        /// changes seen in the file system into the database, the updater of the file panels and
+        /// the smooth scroll; then goes on with the end of the start-up.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsyncBuilder b = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.Delay(new DelayedStart(uid))), null);
+            FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.Delay(new UserDataAsyncStep(uid))), null);
+            FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.Delay(DelayedLoop.DelayedLoopInstance)), null);
+            FSharpAsync<Unit> rest = b.Delay(new UserRandomContext(uid, new Random()));
+            return AsyncPrimitives.MakeAsync(new SequenceParts(b.Zero(), new ReturnSecondComputation2(rest)));
+        }
+    }
+
+    internal sealed partial class UserRandomContext
+    {
+        /// <summary>
+        /// The last step of the start-up: the tray icon, with the kind of database in use.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpOption<tabblesMode> mode = Tabbles_decl.gTabblesMode;
+            string cloudOrLan = mode == null ? "unknown" : mode.Value.IsTmCloud ? "Cloud" : mode.Value.IsTmLan ? "Lan" : "Local";
+            FSharpAsync<Unit> rest = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new StartupContinuation(uid, cloudOrLan, MiscBeforeDb.gPlugins));
+            return AsyncPrimitives.MakeAsync(new SequenceComputations(ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(), new ReturnComputation2(rest)));
+        }
+    }
+
+    internal sealed class TrayMouseClickAdder : FSharpFunc<System.Windows.Forms.MouseEventHandler, Unit>
+    {
+        public System.Windows.Forms.NotifyIcon eventTarget;
+
+        internal TrayMouseClickAdder(System.Windows.Forms.NotifyIcon eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(System.Windows.Forms.MouseEventHandler eventDelegate)
+        {
+            eventTarget.MouseClick += eventDelegate;
+            return null;
+        }
+    }
+
+    internal sealed class TrayMouseClickRemover : FSharpFunc<System.Windows.Forms.MouseEventHandler, Unit>
+    {
+        public System.Windows.Forms.NotifyIcon eventTarget;
+
+        internal TrayMouseClickRemover(System.Windows.Forms.NotifyIcon eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(System.Windows.Forms.MouseEventHandler eventDelegate)
+        {
+            eventTarget.MouseClick -= eventDelegate;
+            return null;
+        }
+    }
+
+    internal sealed class TrayMouseEventForwarderFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<System.Windows.Forms.MouseEventArgs, Unit>>, System.Windows.Forms.MouseEventHandler>
+    {
+        internal static readonly TrayMouseEventForwarderFactory Instance = new TrayMouseEventForwarderFactory();
+
+        public override System.Windows.Forms.MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<System.Windows.Forms.MouseEventArgs, Unit>> callback)
+        {
+            return (s, e) => FSharpFunc<object, System.Windows.Forms.MouseEventArgs>.InvokeFast(callback, s, e);
+        }
+    }
+
+    /// <summary>
+    /// The menu of the tray icon: the history of the automatic tagging, and the exit.
+    /// </summary>
+    internal static FSharpAsync<Unit> openTrayMenu(userData uid)
+    {
+        ContextMenu cm = new ContextMenu();
+        MenuItem history = new MenuItem { Header = sd(Resource1.history) };
+        Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.RoutedEventHandler, System.Windows.RoutedEventArgs>(new ClickAdder(history), new ClickRemover(history), RoutedHandlerFactory.Instance)
+            .AddHandler(new System.Windows.RoutedEventHandler(ShowMainWindowHandler.Invoke));
+        MenuItem exit = new MenuItem { Header = sd(Resource1.exit_tabbles) };
+        Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.RoutedEventHandler, System.Windows.RoutedEventArgs>(new ClickAdder(exit), new ClickRemover(exit), RoutedEventForwarderFactory.Instance)
+            .AddHandler(new System.Windows.RoutedEventHandler(HideTrayIconHandler.Invoke));
+        cm.Items.Add(history);
+        cm.Items.Add(exit);
+        cm.IsOpen = true;
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+    }
+
+    // ---- Opening the tabbles of an item (tabbles_logic.36, Tabbles_logic.35) ----
+
+    public static FSharpAsync<Unit> openTabblesWindowWithGivenAks(FSharpList<phTabble> aks, userData uid)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new TabblesOpenWorkflow(aks, uid));
+    }
+
+    // ---- Requests from Explorer (Tabbles_logic.26, .27, Tabbles_logic__) ----
+    // Nothing in the first commit receives these requests: how Explorer hands them over is not
+    // known, so the two polls that would take them (ProbeLoop, RandomDelayContinuation) are not
+    // started.
+
+    internal sealed partial class UserDataStep
+    {
+        public userData UserInfo;
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    internal sealed partial class UserDataContinuation
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    internal sealed partial class RandomDelayContinuation
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return AsyncPrimitives.MakeAsync(new ChainedBinder(Tabbles_decl.bg(), new RandomDelayStep2(uid, rnd)));
+        }
+    }
+
+    internal sealed partial class TagListContinuation
+    {
+        /// <summary>
+        /// Tags the items of the request with the special tag.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(FSharpOption<FSharpList<ctInDbFormat>> mcts)
+        {
+            if (mcts == null)
+            {
+                popup.showPopupNoLists(sd(Resource1.infoShort), sd(Resource1.tabblesCannotManageDoubleSlash), popupKind.PkNormal, Misc.popupColor.PopupColorError);
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
+            phTabble.PhysicalSetCase set = tabble as phTabble.PhysicalSetCase;
+            physicalTabbleSet.PtsTag ptsTag = set == null ? null : set.Item as physicalTabbleSet.PtsTag;
+            if (ptsTag == null)
+            {
+                fail2<Unit>("the special tag is not a tag");
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
+            FSharpAsync<dbFunctionsWithTransactions.tagResult> tagging = dbFunctionsWithTransactions.tagCtsInDbAndQueueForAddingMetadata("special tag from explorer", mcts.Value, FSharpList<phTag>.Cons(ptsTag.Item, FSharpList<phTag>.Empty));
+            return AsyncPrimitives.MakeAsync(new TagResultBinder(tagging, TagResultHandler.Instance));
+        }
+    }
+
+    internal sealed partial class ElementTagsFetcher
+    {
+        /// <summary>
+        /// The files of the request (the path of each "file" child) and the Explorer window it
+        /// came from; None when a path is a network share path, which is not handled.
+        /// </summary>
+        public override FSharpAsync<FSharpOption<Tuple<FSharpList<ctInDbFormat>, int, bool>>> Invoke(Unit unitVar)
+        {
+            FSharpList<string> paths = ListModule.OfSeq(System.Linq.Enumerable.Select(elementoDaGestire.Elements("file"), e => (string)e.Attribute("path")));
+            int handle_explorer = (int?)elementoDaGestire.Attribute("handle_explorer") ?? 0;
+            if (SeqModule.Exists(UncPathCheck.Instance, paths))
+            {
+                return AsyncPrimitives.MakeAsync(new OptionResult(null));
+            }
+            FSharpAsync<FSharpList<ctInDbFormat>> cts = Misc.execTasks(ListModule.Map(new DirectoryEntryFactory(uid), paths));
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(cts, new ListToTupleStep(categorize, handle_explorer));
         }
     }
 }

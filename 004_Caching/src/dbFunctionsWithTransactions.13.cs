@@ -78,7 +78,7 @@ public static partial class dbFunctionsWithTransactions
         {
             // The destination tag is wrapped as a tabble so the path search can start from it like
             // any other item.
-            phTabble akParent = phTabble.NewPts(physicalSytaDoret.NewPtsTag(ltagParentDest));
+            phTabble akParent = phTabble.NewPts(physicalTabbleSet.NewPtsTag(ltagParentDest));
 
             // Paths from the new parent to the root are worked out once, before any child is
             // handled, and all children share the same list.

@@ -26,7 +26,7 @@ public static partial class dbFunctionsWithTransactions {
             if (!dir_exists) {
                 FSharpList<ctInDbFormat> emptyentries = FSharpList<ctInDbFormat>.Empty;
                 var result = CtsResult.Some(emptyentries);
-                return AsyncPrimitives.MakeAsync<CtsResult>(new twf(result));
+                return AsyncPrimitives.MakeAsync<CtsResult>(new EmptyListReturn(result));
             }
             string di_root;
             // Attributes is a bit mask, so the reparse flag must be isolated with a bitwise AND; a
@@ -35,8 +35,8 @@ public static partial class dbFunctionsWithTransactions {
                 di_root = ReparsePoint.GetTargetDir(Directory);
             else
                 di_root = Folder.lfPath;
-            var async_x_other = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<CtsResult>(new tws(Folder, UserData, Directory));
-            return AsyncPrimitives.MakeAsync<CtsResult>(new twv(async_x_other));
+            var async_x_other = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<CtsResult>(new CollectFilesThenBuildAsync(Folder, UserData, Directory));
+            return AsyncPrimitives.MakeAsync<CtsResult>(new TryBuildContentAsync(async_x_other));
         }
     }
 
@@ -75,7 +75,7 @@ public static partial class dbFunctionsWithTransactions {
                 // never produces None.
                 FSharpList<ctInDbFormat> emptyentries = FSharpList<ctInDbFormat>.Empty;
                 var result = CtsResult.Some(emptyentries);
-                return AsyncPrimitives.MakeAsync<CtsResult>(new twe(result));
+                return AsyncPrimitives.MakeAsync<CtsResult>(new ListReturn(result));
             }
             var di = os_di.Value;
             // The Background computation is bound first, so FolderEntriesReader runs after it, not

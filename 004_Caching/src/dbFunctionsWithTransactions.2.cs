@@ -213,7 +213,7 @@ public static partial class dbFunctionsWithTransactions
   {
     get
     {
-      return Caching.QueryCache.FoldersToWatchCache;
+      return Caching.QueryCache.WatchedFolderOperations;
     }
   }
 
@@ -226,7 +226,7 @@ public static partial class dbFunctionsWithTransactions
   {
     get
     {
-      return Caching.QueryCache.WatchedFolderRemover;
+      return Caching.QueryCache.WatchedFoldersUpdater;
     }
   }
 

@@ -94,7 +94,7 @@ public static partial class dbFunctionsWithTransactions
                 computeSuggestedTabblesResult res2 = computeSuggestedTabblesResult.NewCsreSomeInputPathTooLong((string)pathTooLongSent.Value);
                 // The overlong path goes back to the caller at once as a result value, not as an
                 // exception.
-                return AsyncPrimitives.MakeAsync<computeSuggestedTabblesResult>(new ReturnResultCopy(res2));
+                return AsyncPrimitives.MakeAsync<computeSuggestedTabblesResult>(new AsyncReturnValue(res2));
             }
 
             // The filter values go through unchanged, together with the tables the procedure
@@ -384,7 +384,7 @@ public static partial class dbFunctionsWithTransactions
                         terminaSeNonHaiPiuDiritto, fp_lblStatusBar, searchInsideFiles, isGen, isNotUrl, isNotGen, extName, negExts, tags,
                         tagsNeg, ctsFromFolder, folderShortcutIsOpenOnClient, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen,
                         isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, includeSubord, uid, webAPIAddress, client));
-                FSharpFunc<Unit, Unit> disposeClient = new DisposeClientAction(client);
+                FSharpFunc<Unit, Unit> disposeClient = new DisposeClient(client);
                 return AsyncPrimitives.MakeAsync<computeSuggestedTabblesResult>(new TryFinallyWithCompensation(logic, disposeClient));
             }
 
@@ -496,7 +496,7 @@ public static partial class dbFunctionsWithTransactions
         {
             // Only the read of the setting goes through critSec. The web or database work runs
             // afterwards in the bind, once that read has completed.
-            FSharpAsync<bool> includeSubord = Tabbles_decl.critSec<bool>(IncludeSubordGetter.Instance);
+            FSharpAsync<bool> includeSubord = Tabbles_decl.critSec<bool>(ShowSubordinateTagsGetter.Instance);
             // Same positional rule as above: the bools and lists must follow the
             // SuggestTabblesWebOrLocal constructor order.
             FSharpFunc<bool, FSharpAsync<computeSuggestedTabblesResult>> logic = new SuggestTabblesWebOrLocal(

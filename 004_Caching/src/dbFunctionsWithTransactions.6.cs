@@ -365,7 +365,7 @@ public static partial class dbFunctionsWithTransactions
     /// it to the XML helper.
     /// </summary>
     [Serializable]
-    internal sealed class XmlTagRemover : FSharpFunc<XElement, Unit>
+    internal sealed partial class XmlTagRemover : FSharpFunc<XElement, Unit>
     {
         public FSharpList<phTag> tagsToRemove;
         [DebuggerNonUserCode]
@@ -460,7 +460,7 @@ public static partial class dbFunctionsWithTransactions
     }
 
     [Serializable]
-    internal sealed class PluginUpdateClosure : FSharpFunc<IPlugin, FSharpAsync<Unit>>
+    internal sealed partial class PluginUpdateClosure : FSharpFunc<IPlugin, FSharpAsync<Unit>>
     {
         public FSharpList<phTag> tagsToRemove;
         public FSharpList<ctInDbFormat> cts;
@@ -475,7 +475,7 @@ public static partial class dbFunctionsWithTransactions
     }
 
     [Serializable]
-    internal sealed class EmailTagRemovalClosure : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class EmailTagRemovalClosure : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpList<phTag> tagsToRemove;
         public FSharpList<logicalGeneric> emails;

@@ -12,8 +12,8 @@ public static partial class dbFunctionsWithTransactions
 {
     public static TaggerLibCSharp.wndSplash gSplashScreen
     {
-        get { return Caching.QueryCache.SplashScreen; }
-        set { Caching.QueryCache.SplashScreen = value; }
+        get { return Caching.QueryCache.SplashWindow; }
+        set { Caching.QueryCache.SplashWindow = value; }
     }
 
     /// <summary>

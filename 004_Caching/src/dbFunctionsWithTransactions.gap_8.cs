@@ -1,12 +1,19 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
 using System.Collections;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using static Tabbles_decl;
 
 /// <summary>
-/// The result types of dbFunctionsWithTransactions that its callers use and no other file holds.
+/// The result types of dbFunctionsWithTransactions that its callers use and no other file holds,
+/// and the steps of its jobs that no file holds.
 /// </summary>
 public static partial class dbFunctionsWithTransactions
 {
@@ -5221,6 +5228,2352 @@ public static partial class dbFunctionsWithTransactions
         public sealed override bool Equals(object obj)
         {
             return Equals(obj as flagsSetUserData);
+        }
+    }
+
+    /// <summary>
+    /// What the desktop and the file panels show anew once a tabble changed in the database: its
+    /// name and colour (None when it no longer exists) and its parents.
+    /// </summary>
+    [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
+    public sealed partial class onAksModifiedInDbUpdateDesktopAndFpsData : IEquatable<onAksModifiedInDbUpdateDesktopAndFpsData>, IStructuralEquatable, IComparable<onAksModifiedInDbUpdateDesktopAndFpsData>, IComparable, IStructuralComparable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal FSharpOption<Tabbles_decl.logicalTabbleWithInitData> _oadInitData;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal FSharpList<Tabbles_decl.phTabble> _oadParents;
+
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
+        public FSharpOption<Tabbles_decl.logicalTabbleWithInitData> oadInitData
+        {
+            [DebuggerNonUserCode]
+            get { return _oadInitData; }
+        }
+
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
+        public FSharpList<Tabbles_decl.phTabble> oadParents
+        {
+            [DebuggerNonUserCode]
+            get { return _oadParents; }
+        }
+
+        public onAksModifiedInDbUpdateDesktopAndFpsData(FSharpOption<Tabbles_decl.logicalTabbleWithInitData> oadInitData, FSharpList<Tabbles_decl.phTabble> oadParents)
+        {
+            _oadInitData = oadInitData;
+            _oadParents = oadParents;
+        }
+
+        public override string ToString()
+        {
+            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<onAksModifiedInDbUpdateDesktopAndFpsData, string>>(new PrintfFormat<FSharpFunc<onAksModifiedInDbUpdateDesktopAndFpsData, string>, Unit, string, string, onAksModifiedInDbUpdateDesktopAndFpsData>("%+A")).Invoke(this);
+        }
+
+        public int CompareTo(onAksModifiedInDbUpdateDesktopAndFpsData obj)
+        {
+            return CompareTo(obj, LanguagePrimitives.GenericComparer);
+        }
+
+        public int CompareTo(object obj)
+        {
+            return CompareTo((onAksModifiedInDbUpdateDesktopAndFpsData)obj);
+        }
+
+        /// <summary>
+        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
+        /// </summary>
+        public int CompareTo(object obj, IComparer comp)
+        {
+            onAksModifiedInDbUpdateDesktopAndFpsData that = (onAksModifiedInDbUpdateDesktopAndFpsData)obj;
+            if (that == null)
+                return 1;
+            int c;
+            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<Tabbles_decl.logicalTabbleWithInitData>>(comp, this._oadInitData, that._oadInitData);
+            if (c != 0) return c;
+            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpList<Tabbles_decl.phTabble>>(comp, this._oadParents, that._oadParents);
+        }
+
+        public int GetHashCode(IEqualityComparer comp)
+        {
+            int num = 0;
+            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<Tabbles_decl.phTabble>>(comp, this._oadParents) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<Tabbles_decl.logicalTabbleWithInitData>>(comp, this._oadInitData) + ((num << 6) + (num >> 2)));
+            return num;
+        }
+
+        public sealed override int GetHashCode()
+        {
+            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+        }
+
+        public bool Equals(object obj, IEqualityComparer comp)
+        {
+            onAksModifiedInDbUpdateDesktopAndFpsData that = obj as onAksModifiedInDbUpdateDesktopAndFpsData;
+            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Tabbles_decl.logicalTabbleWithInitData>>(comp, this._oadInitData, that._oadInitData) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<Tabbles_decl.phTabble>>(comp, this._oadParents, that._oadParents);
+        }
+
+        public bool Equals(onAksModifiedInDbUpdateDesktopAndFpsData obj)
+        {
+            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
+        }
+
+        public sealed override bool Equals(object obj)
+        {
+            return Equals(obj as onAksModifiedInDbUpdateDesktopAndFpsData);
+        }
+    }
+
+    /// <summary>
+    /// A drive letter with its colon, such as "Z:", and the network path it is mapped to.
+    /// </summary>
+    [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
+    public sealed partial class LetteraEUnc : IEquatable<LetteraEUnc>, IStructuralEquatable, IComparable<LetteraEUnc>, IComparable, IStructuralComparable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal string _letterColon;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal string _uncPath;
+
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
+        public string letterColon
+        {
+            [DebuggerNonUserCode]
+            get { return _letterColon; }
+        }
+
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
+        public string uncPath
+        {
+            [DebuggerNonUserCode]
+            get { return _uncPath; }
+        }
+
+        public LetteraEUnc(string letterColon, string uncPath)
+        {
+            _letterColon = letterColon;
+            _uncPath = uncPath;
+        }
+
+        public override string ToString()
+        {
+            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<LetteraEUnc, string>>(new PrintfFormat<FSharpFunc<LetteraEUnc, string>, Unit, string, string, LetteraEUnc>("%+A")).Invoke(this);
+        }
+
+        public int CompareTo(LetteraEUnc obj)
+        {
+            return CompareTo(obj, LanguagePrimitives.GenericComparer);
+        }
+
+        public int CompareTo(object obj)
+        {
+            return CompareTo((LetteraEUnc)obj);
+        }
+
+        /// <summary>
+        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
+        /// </summary>
+        public int CompareTo(object obj, IComparer comp)
+        {
+            LetteraEUnc that = (LetteraEUnc)obj;
+            if (that == null)
+                return 1;
+            int c;
+            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<string>(comp, this._letterColon, that._letterColon);
+            if (c != 0) return c;
+            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<string>(comp, this._uncPath, that._uncPath);
+        }
+
+        public int GetHashCode(IEqualityComparer comp)
+        {
+            int num = 0;
+            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, this._uncPath) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, this._letterColon) + ((num << 6) + (num >> 2)));
+            return num;
+        }
+
+        public sealed override int GetHashCode()
+        {
+            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+        }
+
+        public bool Equals(object obj, IEqualityComparer comp)
+        {
+            LetteraEUnc that = obj as LetteraEUnc;
+            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, this._letterColon, that._letterColon) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, this._uncPath, that._uncPath);
+        }
+
+        public bool Equals(LetteraEUnc obj)
+        {
+            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
+        }
+
+        public sealed override bool Equals(object obj)
+        {
+            return Equals(obj as LetteraEUnc);
+        }
+    }
+
+    /// <summary>
+    /// A network path and the folder on the server that it shares.
+    /// </summary>
+    [Serializable]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
+    public sealed partial class UncAndPathOnServer : IEquatable<UncAndPathOnServer>, IStructuralEquatable, IComparable<UncAndPathOnServer>, IComparable, IStructuralComparable
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal string _uncPath;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        internal string _physicalPathOnServer;
+
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
+        public string uncPath
+        {
+            [DebuggerNonUserCode]
+            get { return _uncPath; }
+        }
+
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
+        public string physicalPathOnServer
+        {
+            [DebuggerNonUserCode]
+            get { return _physicalPathOnServer; }
+        }
+
+        public UncAndPathOnServer(string uncPath, string physicalPathOnServer)
+        {
+            _uncPath = uncPath;
+            _physicalPathOnServer = physicalPathOnServer;
+        }
+
+        public override string ToString()
+        {
+            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<UncAndPathOnServer, string>>(new PrintfFormat<FSharpFunc<UncAndPathOnServer, string>, Unit, string, string, UncAndPathOnServer>("%+A")).Invoke(this);
+        }
+
+        public int CompareTo(UncAndPathOnServer obj)
+        {
+            return CompareTo(obj, LanguagePrimitives.GenericComparer);
+        }
+
+        public int CompareTo(object obj)
+        {
+            return CompareTo((UncAndPathOnServer)obj);
+        }
+
+        /// <summary>
+        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
+        /// </summary>
+        public int CompareTo(object obj, IComparer comp)
+        {
+            UncAndPathOnServer that = (UncAndPathOnServer)obj;
+            if (that == null)
+                return 1;
+            int c;
+            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<string>(comp, this._uncPath, that._uncPath);
+            if (c != 0) return c;
+            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<string>(comp, this._physicalPathOnServer, that._physicalPathOnServer);
+        }
+
+        public int GetHashCode(IEqualityComparer comp)
+        {
+            int num = 0;
+            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, this._physicalPathOnServer) + ((num << 6) + (num >> 2)));
+            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, this._uncPath) + ((num << 6) + (num >> 2)));
+            return num;
+        }
+
+        public sealed override int GetHashCode()
+        {
+            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+        }
+
+        public bool Equals(object obj, IEqualityComparer comp)
+        {
+            UncAndPathOnServer that = obj as UncAndPathOnServer;
+            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, this._uncPath, that._uncPath) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, this._physicalPathOnServer, that._physicalPathOnServer);
+        }
+
+        public bool Equals(UncAndPathOnServer obj)
+        {
+            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
+        }
+
+        public sealed override bool Equals(object obj)
+        {
+            return Equals(obj as UncAndPathOnServer);
+        }
+    }
+
+    // ------------------------------------------------------------------------------------------
+    // Steps of the jobs of this module that no file holds. The procedures are called as the other
+    // steps of this module call them: the user's name and password go with every call, and the
+    // @noAuth output tells whether he may do what was asked.
+    // ------------------------------------------------------------------------------------------
+
+    internal static sqlServerInterop.param parIn(string name, object value)
+    {
+        return sqlServerInterop.param.NewParScalar(new sqlServerInterop.paramScalar(name, value));
+    }
+
+    internal static sqlServerInterop.param parOut(string name, object initialValue)
+    {
+        return sqlServerInterop.param.NewParScalarOut(new sqlServerInterop.paramScalar(name, initialValue));
+    }
+
+    internal static sqlServerInterop.param parTable(string name, Action<DataTable> fill)
+    {
+        return sqlServerInterop.param.NewParTable(new sqlServerInterop.paramTable(name, FSharpFunc<DataTable, Unit>.FromConverter(dt =>
+        {
+            fill(dt);
+            return null;
+        })));
+    }
+
+    /// <summary>A table parameter with one row per tabble, in the layout of objArrOfAk.</summary>
+    internal static sqlServerInterop.param parTabbles(string name, IEnumerable<phTabble> aks)
+    {
+        return parTable(name, dt =>
+        {
+            sqlServerInterop.datatableAddColumnsForLogicalTabble(dt);
+            int i = 0;
+            foreach (phTabble ak in aks)
+            {
+                dt.Rows.Add(sqlServerInterop.objArrOfAk(i, ak));
+                i++;
+            }
+        });
+    }
+
+    /// <summary>A table parameter with one row per item, in the layout of objArrOfCt.</summary>
+    internal static sqlServerInterop.param parCts(string name, IEnumerable<ctInDbFormat> cts)
+    {
+        return parTable(name, dt =>
+        {
+            sqlServerInterop.datatableAddColumnsForCt(dt);
+            int i = 0;
+            foreach (ctInDbFormat ct in cts)
+            {
+                dt.Rows.Add(sqlServerInterop.objArrOfCt(i, ct));
+                i++;
+            }
+        });
+    }
+
+    internal static object outValue(sqlServerInterop.storedProcResult res, string name)
+    {
+        return ListUtils.pickUnico(FSharpFunc<SqlParameter, bool>.FromConverter(pa => string.Equals(pa.ParameterName, name)), res.outParams).Value;
+    }
+
+    /// <summary>The int an output parameter came back with; DBNull counts as 0.</summary>
+    internal static int outInt(sqlServerInterop.storedProcResult res, string name)
+    {
+        object v = outValue(res, name);
+        return v is DBNull ? 0 : Convert.ToInt32(v);
+    }
+
+    internal static FSharpAsync<R> bindAsync<T, R>(FSharpAsync<T> computation, Func<T, FSharpAsync<R>> f)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(computation, FSharpFunc<T, FSharpAsync<R>>.FromConverter(x => f(x)));
+    }
+
+    internal static FSharpAsync<T> ret<T>(T value)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(value);
+    }
+
+    /// <summary>
+    /// Calls the procedure as the current user, with @uname, @pwd and @noAuth before the given
+    /// parameters, fails when he may not, and hands the result to cont.
+    /// </summary>
+    internal static FSharpAsync<T> procOfUser<T>(string debugCaller, string procName, IEnumerable<sqlServerInterop.param> pars, Func<sqlServerInterop.storedProcResult, FSharpAsync<T>> cont)
+    {
+        userData uid = Misc.getUid();
+        FSharpList<sqlServerInterop.param> all = ListModule.OfSeq(new[] { parIn("@uname", uid.udUserName), parIn("@pwd", uid.udPassword), parOut("@noAuth", 0) }.Concat(pars));
+        return bindAsync(sqlServerInterop.execStoredProcWithRetryDebugInfo(null, null, debugCaller, procName, all), res =>
+        {
+            Misc.failIfNoAuth(outInt(res, "@noAuth"));
+            return cont(res);
+        });
+    }
+
+    /// <summary>Runs f on a data context of the database, away from the UI thread.</summary>
+    internal static FSharpAsync<T> withEntities<T>(Func<Db.tabblesEntities, userData, T> f)
+    {
+        return sqlServerInterop.ccr_toDel(FSharpFunc<Db.tabblesEntities, FSharpAsync<T>>.FromConverter(dd =>
+            bindAsync(Tabbles_decl.bg(), unitVar => ret(f(dd, Misc.getUid())))));
+    }
+
+    internal static phTabble tabbleOfTag(phTag tag)
+    {
+        return phTabble.NewPts(physicalTabbleSet.NewPtsTag(tag));
+    }
+
+    /// <summary>The tags among the tabbles, in their order.</summary>
+    internal static FSharpList<phTag> tagsOfTabbles(IEnumerable<phTabble> aks)
+    {
+        return ListModule.OfSeq(aks.OfType<phTabble.PhysicalSetCase>().Select(s => s.Item).OfType<physicalTabbleSet.PtsTag>().Select(t => t.Item));
+    }
+
+    /// <summary>The extension of a path without its dot, such as "txt" for "a.txt".</summary>
+    internal static string extensionWithoutDot(string path)
+    {
+        string ext;
+        try
+        {
+            ext = System.IO.Path.GetExtension(path);
+        }
+        catch (ArgumentException)
+        {
+            int dot = path.LastIndexOf('.');
+            ext = dot < 0 ? "" : path.Substring(dot);
+        }
+        return ext.TrimStart('.');
+    }
+
+    // ---- dbFunctionsWithTransactions.cs ----
+
+    /// <summary>
+    /// Runs f inside a TransactionScope that flows with the async, so the connections it opens on
+    /// any thread enlist in it. The scope commits only when f finishes normally.
+    /// </summary>
+    internal sealed class ExecInTransactionAsyncComputation<T> : FSharpFunc<Unit, FSharpAsync<T>>
+    {
+        public FSharpFunc<Unit, FSharpAsync<T>> f;
+
+        internal ExecInTransactionAsyncComputation(FSharpFunc<Unit, FSharpAsync<T>> f)
+        {
+            this.f = f;
+        }
+
+        public override FSharpAsync<T> Invoke(Unit unitVar)
+        {
+            var scope = new System.Transactions.TransactionScope(System.Transactions.TransactionScopeAsyncFlowOption.Enabled);
+            FSharpAsync<T> work = bindAsync(f.Invoke(null), result =>
+            {
+                scope.Complete();
+                return ret(result);
+            });
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.TryFinally(work, FSharpFunc<Unit, Unit>.FromConverter(unitVar2 =>
+            {
+                scope.Dispose();
+                return null;
+            }));
+        }
+    }
+
+    /// <summary>exactlyOneOrNone found two or more rows where at most one may stand.</summary>
+    public class MoreThanOne : Exception
+    {
+        public MoreThanOne() : base("more than one row where at most one was expected")
+        {
+        }
+    }
+
+    /// <summary>Keeps the tabbles the search has not visited yet.</summary>
+    internal sealed class VisitedFilter : FSharpFunc<phTabble, bool>
+    {
+        public FSharpList<phTabble> visited;
+
+        internal VisitedFilter(FSharpList<phTabble> visited)
+        {
+            this.visited = visited;
+        }
+
+        public override bool Invoke(phTabble x)
+        {
+            return !ListModule.Contains(x, visited);
+        }
+    }
+
+    /// <summary>The name an item is searched by: the file name, the link's description or address, the command's description.</summary>
+    internal static string nameOfCtUnknown(Misc.ctUnknown ctu)
+    {
+        switch (ctu)
+        {
+            case Misc.ctUnknown.CtuFile file:
+                return System.IO.Path.GetFileName(Misc.removeTrailingSlash(file.Item.aebw.aebt));
+            case Misc.ctUnknown.CtuUrl url:
+                return string.IsNullOrEmpty(url.Item.aebz.luDesc) ? url.Item.aebz.luUrl : url.Item.aebz.luDesc;
+            default:
+                return ((Misc.ctUnknown.CtuGen)ctu).Item.aecb.lgDesc;
+        }
+    }
+
+    /// <summary>
+    /// Decides on this machine whether an item belongs directly under a tabble. A folder tabble
+    /// holds the files and folders that stand in its folder on disk; the web-link tabble holds the
+    /// links; a filter holds what its condition accepts, a file only while it is on disk. The
+    /// workspace, computer and favorites tags hold tabbles, not items.
+    /// </summary>
+    internal sealed class ContextTableStarter : FSharpFunc<Unit, FSharpAsync<AsyncPayload>>
+    {
+        public Misc.ctUnknown ctu;
+        public phTabble ak;
+
+        internal ContextTableStarter(Misc.ctUnknown ctu, phTabble ak)
+        {
+            this.ctu = ctu;
+            this.ak = ak;
+        }
+
+        private static FSharpAsync<AsyncPayload> answer(bool yes)
+        {
+            return yes
+                ? AsyncPrimitives.MakeAsync(new ResultStepOne(AsyncPayload.CiaYes))
+                : AsyncPrimitives.MakeAsync(new ResultStepTwo(AsyncPayload.CiaNo));
+        }
+
+        private FSharpAsync<AsyncPayload> fileOnDisk(Misc.fileKeyUnknown fku)
+        {
+            FSharpOption<string> pathAlt = fku.aeby == null ? null : FSharpOption<string>.Some(fku.aeby.Value.aebt);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PathExistenceCheck(fku, fku.aebw, pathAlt));
+        }
+
+        public override FSharpAsync<AsyncPayload> Invoke(Unit unitVar)
+        {
+            Misc.ctUnknown.CtuFile file = ctu as Misc.ctUnknown.CtuFile;
+            if (ak is phTabble.PhysicalSetCase set)
+            {
+                if (set.Item is physicalTabbleSet.PtsFolder folder)
+                {
+                    if (file == null)
+                    {
+                        return answer(false);
+                    }
+                    return AsyncPrimitives.MakeAsync(new BindCiaStep(fileOnDisk(file.Item), new ParentFolderCheck(folder.Item, file.Item)));
+                }
+                return answer(set.Item.IsPtsIsUrl && ctu is Misc.ctUnknown.CtuUrl);
+            }
+            bool yes;
+            switch (((phTabble.PhysicalWhereCase)ak).Item)
+            {
+                case physicalTabbleWhere.PtwTaggableNameContains nameContains:
+                    yes = (nameOfCtUnknown(ctu) ?? "").IndexOf(nameContains.Item1, StringComparison.OrdinalIgnoreCase) >= 0;
+                    break;
+                case physicalTabbleWhere.PtwExtensionIs extensionIs:
+                    yes = file != null && fileIsOfType(file.Item, extensionIs.Item);
+                    break;
+                case physicalTabbleWhere.PtwExtensionIsNot extensionIsNot:
+                    yes = file != null && !fileIsOfType(file.Item, extensionIsNot.Item);
+                    break;
+                case physicalTabbleWhere.PtwIsNotAnUrl _:
+                    yes = !(ctu is Misc.ctUnknown.CtuUrl);
+                    break;
+                default:
+                    yes = false;
+                    break;
+            }
+            if (yes && file != null)
+            {
+                return fileOnDisk(file.Item);
+            }
+            return answer(yes);
+        }
+
+        private static bool fileIsOfType(Misc.fileKeyUnknown fku, logicalFileType lft)
+        {
+            if (lft is logicalFileType.LftFolder)
+            {
+                return fku.aebx;
+            }
+            string ext = ((logicalFileType.LftFile)lft).Item.lfeExt.TrimStart('.');
+            return !fku.aebx && string.Equals(extensionWithoutDot(fku.aebw.aebt), ext, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+
+    /// <summary>The name, colour and owner of each tabble as the tabble elements show them.</summary>
+    internal sealed class UiInitTabbleDataComputation : FSharpFunc<Unit, FSharpAsync<FSharpList<logicalTabbleWithInitData>>>
+    {
+        public bool includeTagsOfSubord;
+        public string caller;
+        public FSharpList<phTabble> aks;
+
+        internal UiInitTabbleDataComputation(bool includeTagsOfSubord, string caller, FSharpList<phTabble> aks)
+        {
+            this.includeTagsOfSubord = includeTagsOfSubord;
+            this.caller = caller;
+            this.aks = aks;
+        }
+
+        public override FSharpAsync<FSharpList<logicalTabbleWithInitData>> Invoke(Unit unitVar)
+        {
+            var pars = new[] { parTabbles("@aks", aks), parIn("@includeTagsOfSubordUsers", includeTagsOfSubord) };
+            return procOfUser(caller, "uiInitOrUpdateTabbleElementGetData", pars, res =>
+                ret(ListModule.OfSeq(res.tables.SelectMany(t => t.Rows.Cast<DataRow>()).Select(sqlServerInterop.tabbleInitDataOfDataRow).Where(o => o != null).Select(o => o.Value))));
+        }
+    }
+
+    /// <summary>Records that the tabble was opened now, for the lists sorted by last opening.</summary>
+    internal sealed class UpdateOpenTimeComputation : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public phTabble ak;
+
+        internal UpdateOpenTimeComputation(phTabble ak)
+        {
+            this.ak = ak;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            var pars = new[] { parTabbles("@aks", new[] { ak }) };
+            return procOfUser("updateOpenTimeOfTabble", "updateOpenTimeOfTabble", pars, res => ret<Unit>(null));
+        }
+    }
+
+    /// <summary>Records that the combination of tabbles was opened now, for the recent-combinations lists.</summary>
+    internal sealed class UpdateFormulaUsageComputation : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public formula_key fk;
+
+        internal UpdateFormulaUsageComputation(formula_key fk)
+        {
+            this.fk = fk;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            IEnumerable<phTabble> aks = fk is formula_key.FkCombo combo ? (IEnumerable<phTabble>)combo.Item : new[] { ((formula_key.FkTabble)fk).Item };
+            var pars = new[] { parTabbles("@aks", aks) };
+            return procOfUser("update_usage_of_formula", "update_usage_of_formula", pars, res => ret<Unit>(null));
+        }
+    }
+
+    /// <summary>The tags the items have, each once, as getTagsOfCtsWithDataMerged gives them without their data.</summary>
+    internal sealed class GetTagsOfCtsComputation : FSharpFunc<Unit, FSharpAsync<FSharpList<phTag>>>
+    {
+        public string debugInfoCaller;
+        public FSharpList<ctInDbFormat> cts;
+
+        internal GetTagsOfCtsComputation(string debugInfoCaller, FSharpList<ctInDbFormat> cts)
+        {
+            this.debugInfoCaller = debugInfoCaller;
+            this.cts = cts;
+        }
+
+        public override FSharpAsync<FSharpList<phTag>> Invoke(Unit unitVar)
+        {
+            var pars = new[]
+            {
+                parCts("@cts", cts),
+                parIn("@includeTagsOfSubordUsers", Misc.gShowTagsOfSubordinateUsers),
+                parIn("@machineName", Environment.MachineName)
+            };
+            return procOfUser(debugInfoCaller, "getTagsOfCtsMerged", pars, res =>
+                bindAsync(sqlServerInterop.phTabbleOfDataTables(res.tables), aks => ret(ListModule.OfSeq(tagsOfTabbles(aks).Distinct()))));
+        }
+    }
+
+    /// <summary>Sets the drive letters that the whole organisation treats as network drives.</summary>
+    internal sealed class SetNetworkDrivesComputation : FSharpFunc<Unit, FSharpAsync<int>>
+    {
+        public string[] letters;
+
+        internal SetNetworkDrivesComputation(string[] letters)
+        {
+            this.letters = letters;
+        }
+
+        public override FSharpAsync<int> Invoke(Unit unitVar)
+        {
+            var pars = new[]
+            {
+                parTable("@letters", dt =>
+                {
+                    sqlServerInterop.datatableAddColumnsForString(dt);
+                    foreach (string letter in letters)
+                    {
+                        dt.Rows.Add(letter);
+                    }
+                }),
+                parOut("@error", 0)
+            };
+            return procOfUser("uiSetNetworkDrivesOrgLevel", "setNetworkDrivesOrgLevel", pars, res => ret(outInt(res, "@error")));
+        }
+    }
+
+    /// <summary>Filters whose name tells the removal outcome apart in the output parameters.</summary>
+    internal sealed class RemovedParamFilter : FSharpFunc<SqlParameter, bool>
+    {
+        public override bool Invoke(SqlParameter pa)
+        {
+            return string.Equals(pa.ParameterName, "@removed");
+        }
+
+        internal static readonly RemovedParamFilter Instance = new RemovedParamFilter();
+    }
+
+    internal sealed class MovedToDesktopParamFilter : FSharpFunc<SqlParameter, bool>
+    {
+        public override bool Invoke(SqlParameter pa)
+        {
+            return string.Equals(pa.ParameterName, "@movedToDesktop");
+        }
+
+        internal static readonly MovedToDesktopParamFilter Instance = new MovedToDesktopParamFilter();
+    }
+
+    /// <summary>
+    /// Takes the tabble out of the parent tag. The procedure refuses when the workspace is its only
+    /// parent, and moves it to the desktop when it loses its last parent.
+    /// </summary>
+    internal sealed class UiRemoveTabbleComputation : FSharpFunc<Unit, FSharpAsync<resultRemoveTabblesFromParent>>
+    {
+        public phTabble tabbleChild;
+        public phTag tagParent;
+
+        internal UiRemoveTabbleComputation(phTabble tabbleChild, phTag tagParent)
+        {
+            this.tabbleChild = tabbleChild;
+            this.tagParent = tagParent;
+        }
+
+        public override FSharpAsync<resultRemoveTabblesFromParent> Invoke(Unit unitVar)
+        {
+            var pars = new[]
+            {
+                parTabbles("@child", new[] { tabbleChild }),
+                parIn("@parentName", tagParent.pgName),
+                parIn("@parentIdOwner", tagParent.pgIdOwner),
+                parOut("@removed", false),
+                parOut("@movedToDesktop", false)
+            };
+            return procOfUser("uiRemoveTabbleFromParent", "removeTabbleFromParent", pars, res => ResolveRemoveFromParent(tabbleChild, tagParent, res, null));
+        }
+    }
+
+    /// <summary>
+    /// Renames the tag. The answer is whether the tag was not found, whether the name is taken,
+    /// the permission error and the confidentiality level of the tag.
+    /// </summary>
+    internal sealed class RenameTagComputation : FSharpFunc<Unit, FSharpAsync<Tuple<bool?, bool?, int?, int?>>>
+    {
+        public phTag lt;
+        public string newName;
+
+        internal RenameTagComputation(phTag lt, string newName)
+        {
+            this.lt = lt;
+            this.newName = newName;
+        }
+
+        public override FSharpAsync<Tuple<bool?, bool?, int?, int?>> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, uid) =>
+            {
+                int? noAuth = null;
+                int? noPermission = null;
+                bool? tabbleNotFound = null;
+                bool? nameAlreadyExists = null;
+                int? confidLevel = null;
+                // The rows name the files whose tags changed; the rename itself is what counts here.
+                dd.renameTag(lt.pgName, lt.pgIdOwner, newName, uid.udUserName, uid.udPassword, ref noAuth, ref noPermission, ref tabbleNotFound, ref nameAlreadyExists, ref confidLevel).ToList();
+                Misc.failIfNoAuth(noAuth);
+                return Tuple.Create(tabbleNotFound, nameAlreadyExists, noPermission, confidLevel);
+            });
+        }
+    }
+
+    internal sealed class SaveThumbSettingsComputation : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public bool thumbEnabled;
+        public string folder;
+
+        internal SaveThumbSettingsComputation(bool thumbEnabled, string folder)
+        {
+            this.thumbEnabled = thumbEnabled;
+            this.folder = folder;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return withEntities<Unit>((dd, uid) =>
+            {
+                int? noAuth = null;
+                dd.saveThumbSettings(uid.udUserName, uid.udPassword, ref noAuth, folder, thumbEnabled);
+                Misc.failIfNoAuth(noAuth);
+                return null;
+            });
+        }
+    }
+
+    /// <summary>The colours of the user's palette in the order the colour dialog shows them.</summary>
+    internal sealed class ColorsOrderedComputation : FSharpFunc<Unit, FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>>>
+    {
+        public int uid;
+
+        internal ColorsOrderedComputation(int uid)
+        {
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<FSharpList<Db.getColorsInPaletteOfUserSortedResult>> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, ud) => ListModule.OfSeq(dd.getColorsInPaletteOfUserSorted(uid).ToList()));
+        }
+    }
+
+    internal sealed class TagColorComputation : FSharpFunc<Unit, FSharpAsync<System.Windows.Media.Color>>
+    {
+        public phTag lt;
+
+        internal TagColorComputation(phTag lt)
+        {
+            this.lt = lt;
+        }
+
+        public override FSharpAsync<System.Windows.Media.Color> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, uid) =>
+            {
+                byte? r = null, g = null, b = null;
+                string colorName = null;
+                int? idColor = null, confidLevel = null;
+                dd.getColorOfTag(lt.pgName, lt.pgIdOwner, ref r, ref g, ref b, ref colorName, ref idColor, ref confidLevel);
+                return System.Windows.Media.Color.FromRgb(r.GetValueOrDefault(), g.GetValueOrDefault(), b.GetValueOrDefault());
+            });
+        }
+    }
+
+    internal sealed class ExtColorComputation : FSharpFunc<Unit, FSharpAsync<System.Windows.Media.Color>>
+    {
+        public logicalExt le;
+
+        internal ExtColorComputation(logicalExt le)
+        {
+            this.le = le;
+        }
+
+        public override FSharpAsync<System.Windows.Media.Color> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, uid) =>
+            {
+                byte? r = null, g = null, b = null;
+                string colorName = null;
+                int? idColor = null;
+                dd.getColorOfExt(le.lfeExt, le.lfeIdUserOwner, ref r, ref g, ref b, ref colorName, ref idColor);
+                return System.Windows.Media.Color.FromRgb(r.GetValueOrDefault(), g.GetValueOrDefault(), b.GetValueOrDefault());
+            });
+        }
+    }
+
+    /// <summary>Gives a tag or an extension tabble the colour; any other tabble has none, and false says so.</summary>
+    internal sealed class SetTabbleColorComputation : FSharpFunc<Unit, FSharpAsync<bool>>
+    {
+        public phTabble lf;
+        public int colId;
+
+        internal SetTabbleColorComputation(phTabble lf, int colId)
+        {
+            this.lf = lf;
+            this.colId = colId;
+        }
+
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, uid) =>
+            {
+                int? oldColor = null;
+                int? noAuth = null;
+                if (lf is phTabble.PhysicalSetCase set && set.Item is physicalTabbleSet.PtsTag tag)
+                {
+                    dd.setColorOfTag(tag.Item.pgName, colId, ref oldColor, uid.udUserName, uid.udPassword, ref noAuth);
+                }
+                else if (lf is phTabble.PhysicalWhereCase where && where.Item is physicalTabbleWhere.PtwExtensionIs ext && ext.Item is logicalFileType.LftFile file)
+                {
+                    dd.setColorOfExt(file.Item.lfeExt, colId, ref oldColor, uid.udUserName, uid.udPassword, ref noAuth);
+                }
+                else
+                {
+                    return false;
+                }
+                Misc.failIfNoAuth(noAuth);
+                return true;
+            });
+        }
+    }
+
+    /// <summary>Sets the confidentiality level of a tag; other tabbles have none.</summary>
+    internal sealed class SetConfidLevelComputation : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public phTabble lf;
+        public int confidLevel;
+
+        internal SetConfidLevelComputation(phTabble lf, int confidLevel)
+        {
+            this.lf = lf;
+            this.confidLevel = confidLevel;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return withEntities<Unit>((dd, uid) =>
+            {
+                if (lf is phTabble.PhysicalSetCase set && set.Item is physicalTabbleSet.PtsTag tag)
+                {
+                    int? noAuth = null;
+                    dd.setConfidLevelOfTag(tag.Item.pgName, confidLevel, uid.udUserName, uid.udPassword, ref noAuth);
+                    Misc.failIfNoAuth(noAuth);
+                }
+                return null;
+            });
+        }
+    }
+
+    /// <summary>
+    /// What follows tagging items without descendants: the panels and the shell learn of the items
+    /// whose tags grew, and the result names them with the tags that already stood in the database.
+    /// </summary>
+    internal sealed class ContAfterTagCtsComputation : FSharpFunc<Unit, FSharpAsync<tagResult>>
+    {
+        public sqlServerInterop.storedProcResult l;
+        public IEnumerable<ctInDbFormat> ctsWhichIncreasedTheirTags;
+        public IEnumerable<phTabble> existingTags;
+        public FSharpList<ctInDbFormat> cts;
+
+        internal ContAfterTagCtsComputation(sqlServerInterop.storedProcResult l, IEnumerable<ctInDbFormat> ctsWhichIncreasedTheirTags, IEnumerable<phTabble> existingTags, FSharpList<ctInDbFormat> cts)
+        {
+            this.l = l;
+            this.ctsWhichIncreasedTheirTags = ctsWhichIncreasedTheirTags;
+            this.existingTags = existingTags;
+            this.cts = cts;
+        }
+
+        public override FSharpAsync<tagResult> Invoke(Unit unitVar)
+        {
+            FSharpList<ctInDbFormat> increased = ListModule.OfSeq(ctsWhichIncreasedTheirTags);
+            new EnqueueCtUpdatesAndNotifications(increased).Invoke(null);
+            return ret(tagResult.NewTagged(increased, tagsOfTabbles(existingTags)));
+        }
+    }
+    // ---- halves of classes whose other half stands in the module's files ----
+
+    internal sealed partial class AnswerStepOne
+    {
+        public AsyncPayload value;
+    }
+
+    internal sealed partial class RemoveParentsBinder
+    {
+        public akAndParent akChild;
+        public FSharpList<phTabble> curParents;
+    }
+
+    internal sealed partial class MoveOrCopyBatch
+    {
+        public FSharpList<akAndParent> aksChild;
+        public phTag ltagParentDest;
+        public userData uid;
+        public bool move;
+        public phTabble akParent;
+    }
+
+    internal sealed partial class AbortCheckBinding
+    {
+        public FSharpAsync<bool> computation;
+        public FSharpFunc<bool, FSharpAsync<applySingleRuleToSingleFileRes>> binder;
+    }
+
+    internal sealed partial class FilesWithTagsBinder
+    {
+        public FSharpAsync<FSharpList<fileAndTags>> computation;
+        public FSharpFunc<FSharpList<fileAndTags>, FSharpAsync<Tuple<int, FSharpList<fileAndTags>>>> binder;
+
+        internal FilesWithTagsBinder(FSharpAsync<FSharpList<fileAndTags>> computation, FSharpFunc<FSharpList<fileAndTags>, FSharpAsync<Tuple<int, FSharpList<fileAndTags>>>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+    }
+
+    internal sealed partial class UsernameTableFiller
+    {
+        public FSharpList<string> usernames;
+
+        internal UsernameTableFiller(FSharpList<string> usernames)
+        {
+            this.usernames = usernames;
+        }
+    }
+
+    /// <summary>A table with one column "int", one row per group id.</summary>
+    private static void fillGroupIds<T>(DataTable dt, IEnumerable<T> groups)
+    {
+        dt.Columns.Add("int", typeof(int));
+        foreach (T g in groups)
+        {
+            dt.Rows.Add(g);
+        }
+    }
+
+    internal sealed partial class AdminGroupTableFiller<a>
+    {
+        public override Unit Invoke(DataTable dt)
+        {
+            fillGroupIds(dt, groupsToAddAsAdmin);
+            return null;
+        }
+    }
+
+    internal sealed partial class MemberGroupTableFiller<b>
+    {
+        public override Unit Invoke(DataTable dt)
+        {
+            fillGroupIds(dt, groupsToAddAsMember);
+            return null;
+        }
+    }
+
+    internal sealed partial class RemovedGroupTableFiller<c>
+    {
+        public override Unit Invoke(DataTable dt)
+        {
+            fillGroupIds(dt, groupsToRemove);
+            return null;
+        }
+    }
+
+    public partial class createTabbleRes
+    {
+        internal readonly int _tag;
+        internal static readonly createTabbleRes _unique_CtrUtenteTargetNonTrovatoInOrganiz = new createTabbleRes(0);
+        internal static readonly createTabbleRes _unique_CtrVoleviCrearePerAltriMaNonSeiSuperv = new createTabbleRes(1);
+        internal static readonly createTabbleRes _unique_CtrNonHaiPermessiDiCreareTabble = new createTabbleRes(2);
+        internal static readonly createTabbleRes _unique_CtrEsisteGiaTag = new createTabbleRes(3);
+        internal static readonly createTabbleRes _unique_CtrEsisteGiaExt = new createTabbleRes(5);
+    }
+
+    /// <summary>The hashing and ordering F# gives the union: by case, then by the file result.</summary>
+    public abstract partial class untagFolderResult
+    {
+        public int GetHashCode(IEqualityComparer comp)
+        {
+            if (this is UfNonRec nonRec)
+            {
+                return -1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, nonRec.Item);
+            }
+            return 1;
+        }
+
+        public sealed override int GetHashCode()
+        {
+            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
+        }
+
+        public int CompareTo(object obj, IComparer comp)
+        {
+            untagFolderResult that = (untagFolderResult)obj;
+            if (that == null)
+            {
+                return 1;
+            }
+            int tag = this is _UfRecTaggingStarted ? 1 : 0;
+            int thatTag = that is _UfRecTaggingStarted ? 1 : 0;
+            if (tag != thatTag)
+            {
+                return tag < thatTag ? -1 : 1;
+            }
+            if (this is UfNonRec nonRec)
+            {
+                return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, nonRec.Item, ((UfNonRec)that).Item);
+            }
+            return 0;
+        }
+
+        public int CompareTo(untagFolderResult obj)
+        {
+            return CompareTo(obj, LanguagePrimitives.GenericComparer);
+        }
+
+        public int CompareTo(object obj)
+        {
+            return CompareTo(obj, LanguagePrimitives.GenericComparer);
+        }
+    }
+
+    // ---- untagging ----
+
+    /// <summary>
+    /// Takes the tags off the items, none of their descendants. The procedure answers with the
+    /// items whose tags decreased, or with the tag or the general permission the user lacks.
+    /// </summary>
+    internal sealed partial class UntagCtsWithoutDescendantsWorkflow
+    {
+        public override FSharpAsync<untagResultSingleFile> Invoke(Unit unitVar)
+        {
+            userData uid = Misc.getUid();
+            FSharpList<sqlServerInterop.param> pars = ListModule.OfArray(new[]
+            {
+                sqlServerInterop.param.NewParTable(new sqlServerInterop.paramTable("@tags", new TagRowsBuilder(tagsToRemove))),
+                sqlServerInterop.param.NewParTable(new sqlServerInterop.paramTable("@cts", new CtRowsBuilder(TagContainers))),
+                parIn("@uname", uid.udUserName),
+                parIn("@pwd", uid.udPassword),
+                parOut("@noAuth", 0),
+                parOut("@error", 0),
+                parOut("@tagWithNoPermission", "")
+            });
+            FSharpAsync<sqlServerInterop.storedProcResult> res = sqlServerInterop.execStoredProcWithRetryDebugInfo(null, null, "", "untagCtsWithoutDescendants", pars);
+            return AsyncPrimitives.MakeAsync(new BindStoredProc(res, new StoredProcResultHandler(tagsToRemove, TagContainers, uid)));
+        }
+    }
+
+    internal sealed partial class UntagAfterTags
+    {
+        public override FSharpAsync<untagResultSingleFile> Invoke(FSharpList<ctInDbFormat> ctsWhichDecreasedTags)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PermissionCheckWorkflow(tagsToRemove, cts, uid, ctsWhichDecreasedTags));
+        }
+    }
+
+    /// <summary>
+    /// The file panels and the shell learn of the items whose tags decreased, the mails among the
+    /// items lose the tags, and the result names those items.
+    /// </summary>
+    internal sealed partial class DelayedTagUpdate
+    {
+        public override FSharpAsync<untagResultSingleFile> Invoke(Unit unitVar)
+        {
+            new EnqueueCtUpdatesAndNotifications(ctsWhichDecreasedTags).Invoke(null);
+            FSharpList<logicalGeneric> emails = ListModule.OfSeq(cts.OfType<ctInDbFormat.CtGen>().Select(g => g.Item));
+            FSharpAsync<Unit> untagEmails = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new EmailTagRemovalClosure(tagsToRemove, emails));
+            FSharpAsync<untagResultSingleFile> ok = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new UntagOkAsyncFactory(ctsWhichDecreasedTags));
+            return AsyncPrimitives.MakeAsync(new BindContinuation(untagEmails, new ResultThunk(ok)));
+        }
+    }
+
+    /// <summary>Takes the removed tags out of the tag data kept beside the file.</summary>
+    internal sealed partial class XmlTagRemover
+    {
+        public override Unit Invoke(System.Xml.Linq.XElement x)
+        {
+            var names = new HashSet<string>(tagsToRemove.Select(t => t.pgName));
+            x.Elements("tag").Where(e => e.Attribute("name") != null && names.Contains(e.Attribute("name").Value)).ToList().ForEach(e => e.Remove());
+            return null;
+        }
+    }
+
+    /// <summary>Takes the deleted tag out of the tag data kept beside the file.</summary>
+    internal sealed partial class PhTagXmlApplier
+    {
+        public override Unit Invoke(System.Xml.Linq.XElement x)
+        {
+            x.Elements("tag").Where(e => e.Attribute("name") != null && e.Attribute("name").Value == Tag2.pgName).ToList().ForEach(e => e.Remove());
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// The plug-in interface carries no notice of removed tags, so a plug-in learns nothing here.
+    /// </summary>
+    internal sealed partial class PluginUpdateClosure
+    {
+        public override FSharpAsync<Unit> Invoke(TaggerApi.IPlugin plugin)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    /// <summary>
+    /// Nothing beyond the database holds the tags of a mail here, so once the database has dropped
+    /// them there is nothing more to remove.
+    /// </summary>
+    internal sealed partial class EmailTagRemovalClosure
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    /// <summary>Untags the items and, when the user keeps tag data beside the files, updates it.</summary>
+    internal sealed class UntagCtsAndQueueMetadataWorkflow : FSharpFunc<Unit, FSharpAsync<untagResultSingleFile>>
+    {
+        public FSharpList<phTag> tags;
+        public FSharpList<ctInDbFormat> cts;
+
+        internal UntagCtsAndQueueMetadataWorkflow(FSharpList<phTag> tags, FSharpList<ctInDbFormat> cts)
+        {
+            this.tags = tags;
+            this.cts = cts;
+        }
+
+        public override FSharpAsync<untagResultSingleFile> Invoke(Unit unitVar)
+        {
+            return dbUntagCtsWithoutDescendants(tags, cts);
+        }
+    }
+
+    // ---- tagging ----
+
+    internal sealed class SqlExceptionTagTooLongResult : FSharpFunc<AsyncActivation<tagEmailResult>, AsyncReturn>
+    {
+        public tagEmailResult value;
+
+        internal SqlExceptionTagTooLongResult(tagEmailResult value)
+        {
+            this.value = value;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<tagEmailResult> ctxt)
+        {
+            return AsyncActivation<tagEmailResult>.Success(ctxt, value);
+        }
+    }
+
+    internal sealed class FakeSqlExceptionTagTooLongResult : FSharpFunc<AsyncActivation<tagEmailResult>, AsyncReturn>
+    {
+        public tagEmailResult value;
+
+        internal FakeSqlExceptionTagTooLongResult(tagEmailResult value)
+        {
+            this.value = value;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<tagEmailResult> ctxt)
+        {
+            return AsyncActivation<tagEmailResult>.Success(ctxt, value);
+        }
+    }
+
+    /// <summary>
+    /// Gives the items the tags, none of their descendants. The procedure answers with the items
+    /// whose tags grew (first table) and the tags that already stood in the database (second
+    /// table), or with what the user may not do; a too long web address is an answer too.
+    /// </summary>
+    internal sealed class TagCtsWithoutDescendantsWorkflow : FSharpFunc<Unit, FSharpAsync<tagResult>>
+    {
+        public string debugCaller;
+        public skipTags skipTagsForWhichYouDontHavePermission;
+        public FSharpList<ctInDbFormat> cts;
+        public FSharpList<phTag> akStrLMayNotExist;
+
+        internal TagCtsWithoutDescendantsWorkflow(string debugCaller, skipTags skipTagsForWhichYouDontHavePermission, FSharpList<ctInDbFormat> cts, FSharpList<phTag> akStrLMayNotExist)
+        {
+            this.debugCaller = debugCaller;
+            this.skipTagsForWhichYouDontHavePermission = skipTagsForWhichYouDontHavePermission;
+            this.cts = cts;
+            this.akStrLMayNotExist = akStrLMayNotExist;
+        }
+
+        public override FSharpAsync<tagResult> Invoke(Unit unitVar)
+        {
+            var pars = new[]
+            {
+                parCts("@cts", cts),
+                parTabbles("@tags", akStrLMayNotExist.Select(tabbleOfTag)),
+                parIn("@skipTagsForWhichYouDontHavePermission", skipTagsForWhichYouDontHavePermission.IsSkipTagsForWhichYouDontHavePermission),
+                parIn("@machineName", Environment.MachineName),
+                parOut("@error", 0),
+                parOut("@errorInfo1", ""),
+                parOut("@tagWithNoPermission", "")
+            };
+            FSharpAsync<tagResult> work = procOfUser(debugCaller, "tagCtsWithoutDescendants", pars, l =>
+            {
+                int error = outInt(l, "@error");
+                if (error == 1)
+                {
+                    return ret(tagResult.NotTagged_YouDontHavePermissionToTagFiles);
+                }
+                if (error == 2)
+                {
+                    return ret(tagResult.NotTagged_DriveForbidden);
+                }
+                if (error == 3)
+                {
+                    return ret(tagResult.NewNotTagged_filePathTooLongForDb(outValue(l, "@errorInfo1") as string ?? ""));
+                }
+                if (outValue(l, "@tagWithNoPermission") is string tagWithNoPermission)
+                {
+                    return ret(tagResult.NewNotTagged_TagWithoutPermission(tagWithNoPermission));
+                }
+                return bindAsync(sqlServerInterop.ctsOfDataTables(null, new[] { l.tables[0] }), increased =>
+                    bindAsync(sqlServerInterop.phTabbleOfDataTables(new[] { l.tables[1] }), existing =>
+                        contAfterTagCtsNonRecursive(l, increased, existing, cts)));
+            });
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.TryWith(work, FSharpFunc<Exception, FSharpAsync<tagResult>>.FromConverter(HandleTagCtsException));
+        }
+    }
+
+    /// <summary>Gives the destination items every tag the source items have.</summary>
+    internal sealed class CopyTagsWorkflow : FSharpFunc<Unit, FSharpAsync<tagResult>>
+    {
+        public FSharpList<ctInDbFormat> ctsSource;
+        public FSharpList<ctInDbFormat> ctsDest;
+
+        internal CopyTagsWorkflow(FSharpList<ctInDbFormat> ctsSource, FSharpList<ctInDbFormat> ctsDest)
+        {
+            this.ctsSource = ctsSource;
+            this.ctsDest = ctsDest;
+        }
+
+        public override FSharpAsync<tagResult> Invoke(Unit unitVar)
+        {
+            return bindAsync(getTagsOfCtsMerged("copyTagsFromCtsToCts", ctsSource), tags =>
+                dbTagCtsWithoutDescendants("copyTagsFromCtsToCts", skipTags.DoNotSkipTags, Misc.getUid(), ctsDest, tags));
+        }
+    }
+
+    /// <summary>
+    /// Makes the tags of the mail exactly these: tags that do not exist yet are created with their
+    /// colour, and tags the mail has and the list lacks are taken off.
+    /// </summary>
+    internal sealed class TagEmailExactlyWithTheseTagsWorkflow : FSharpFunc<Unit, FSharpAsync<tagEmailResult>>
+    {
+        public string emailCommandLine;
+        public string emailSubj;
+        public FSharpList<tagWithColor> tags_couldBeCreated;
+
+        internal TagEmailExactlyWithTheseTagsWorkflow(string emailCommandLine, string emailSubj, FSharpList<tagWithColor> tags_couldBeCreated)
+        {
+            this.emailCommandLine = emailCommandLine;
+            this.emailSubj = emailSubj;
+            this.tags_couldBeCreated = tags_couldBeCreated;
+        }
+
+        public override FSharpAsync<tagEmailResult> Invoke(Unit unitVar)
+        {
+            var pars = new[]
+            {
+                parIn("@cmdLine", emailCommandLine),
+                parIn("@desc", emailSubj),
+                parTable("@tags", dt =>
+                {
+                    sqlServerInterop.datatableAddColumnsForTagWithColor(dt);
+                    foreach (tagWithColor t in tags_couldBeCreated)
+                    {
+                        dt.Rows.Add(t.tcTag.pgName, t.tcTag.pgIdOwner, t.tcColorR, t.tcColorG, t.tcColorB, DBNull.Value);
+                    }
+                }),
+                parOut("@error", 0)
+            };
+            FSharpAsync<tagEmailResult> work = procOfUser("dbTagEmailExactlyWithTheseTags", "tagEmailExactlyWithTheseTags", pars, l =>
+                ret(outInt(l, "@error") == 1 ? tagEmailResult.ENotTagged_youDontHavePermissionToTag : tagEmailResult.ETagged));
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.TryWith(work, FSharpFunc<Exception, FSharpAsync<tagEmailResult>>.FromConverter(MapTagEmailException));
+        }
+    }
+
+    /// <summary>Writes the tag into the tag data kept beside the file, unless it stands there already.</summary>
+    internal sealed class XmlTagAdder : FSharpFunc<System.Xml.Linq.XElement, Unit>
+    {
+        public FSharpList<phTag> tags;
+
+        internal XmlTagAdder(FSharpList<phTag> tags)
+        {
+            this.tags = tags;
+        }
+
+        public override Unit Invoke(System.Xml.Linq.XElement x)
+        {
+            var present = new HashSet<string>(x.Elements("tag").Select(e => (string)e.Attribute("name")));
+            foreach (phTag t in tags.Where(t => !present.Contains(t.pgName)))
+            {
+                x.Add(new System.Xml.Linq.XElement("tag", new System.Xml.Linq.XAttribute("name", t.pgName)));
+            }
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Tags the items and, when the user keeps tag data beside the files, writes the tags there for
+    /// the files whose tags grew.
+    /// </summary>
+    internal sealed class TagCtsAndQueueMetadataWorkflow : FSharpFunc<Unit, FSharpAsync<tagResult>>
+    {
+        public string debugStr;
+        public FSharpList<ctInDbFormat> cts;
+        public FSharpList<phTag> tags;
+
+        internal TagCtsAndQueueMetadataWorkflow(string debugStr, FSharpList<ctInDbFormat> cts, FSharpList<phTag> tags)
+        {
+            this.debugStr = debugStr;
+            this.cts = cts;
+            this.tags = tags;
+        }
+
+        public override FSharpAsync<tagResult> Invoke(Unit unitVar)
+        {
+            userData uid = Misc.getUid();
+            return bindAsync(dbTagCtsWithoutDescendants(debugStr, skipTags.DoNotSkipTags, uid, cts, tags), res =>
+            {
+                if (!(res is tagResult.Tagged tagged) || uid.udSharedDataFolder == null)
+                {
+                    return ret(res);
+                }
+                string sharedFolder = uid.udSharedDataFolder.Value;
+                FSharpAsync<Unit> writeXml = ExtraTopLevelOperators.DefaultAsyncBuilder.For(
+                    tagged.ctsWhichIncreasedTheirTags.OfType<ctInDbFormat.CtFile>().ToList(),
+                    FSharpFunc<ctInDbFormat.CtFile, FSharpAsync<Unit>>.FromConverter(f => MiscBeforeDb.doSomethingWithXml(new XmlTagAdder(tags), f.Item.fiPath, sharedFolder)));
+                return bindAsync(writeXml, unitVar2 => ret(res));
+            });
+        }
+    }
+
+    // ---- logging in ----
+
+    internal sealed class ReturnUserDataComputation : FSharpFunc<AsyncActivation<FSharpOption<userData>>, AsyncReturn>
+    {
+        public FSharpOption<userData> value;
+
+        internal ReturnUserDataComputation(FSharpOption<userData> value)
+        {
+            this.value = value;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<FSharpOption<userData>> ctxt)
+        {
+            return AsyncActivation<FSharpOption<userData>>.Success(ctxt, value);
+        }
+    }
+
+    /// <summary>
+    /// The fixed data of the user with this name and password; None when the database has no such
+    /// user.
+    /// </summary>
+    internal sealed class UserDataCoreWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>>
+    {
+        public Db.tabblesEntities dd;
+        public string uname;
+        public string pwd;
+
+        internal UserDataCoreWorkflow(Db.tabblesEntities dd, string uname, string pwd)
+        {
+            this.dd = dd;
+            this.uname = uname;
+            this.pwd = pwd;
+        }
+
+        public override FSharpAsync<FSharpOption<userData>> Invoke(Unit unitVar)
+        {
+            return bindAsync(Tabbles_decl.bg(), unitVar2 =>
+            {
+                int? noAuth = null;
+                Db.getFixedUserDataResult r = dd.getFixedUserData(uname, pwd, ref noAuth).FirstOrDefault();
+                if (r == null || (noAuth.HasValue && noAuth.Value != 0))
+                {
+                    return ret<FSharpOption<userData>>(null);
+                }
+                return CreateUserDataAsync(uname, pwd, r, null);
+            });
+        }
+    }
+
+    /// <summary>Reads the user's data, trying again for as long as the database cannot be reached.</summary>
+    internal sealed class UserDataRetryForeverWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>>
+    {
+        public string uname;
+        public string pwd;
+
+        internal UserDataRetryForeverWorkflow(string uname, string pwd)
+        {
+            this.uname = uname;
+            this.pwd = pwd;
+        }
+
+        public override FSharpAsync<FSharpOption<userData>> Invoke(Unit unitVar)
+        {
+            return sqlServerInterop.ccr_toDel(FSharpFunc<Db.tabblesEntities, FSharpAsync<FSharpOption<userData>>>.FromConverter(dd => getUserDataOfUserIdCore_(dd, uname, pwd)));
+        }
+    }
+
+    /// <summary>The answer of the web login: the id of the user, 0 when there is none.</summary>
+    internal sealed class HandleWebApiResult : FSharpFunc<TaggerLibCSharp.WebApiRet, FSharpAsync<authResult>>
+    {
+        public string tabblesUsernameEmail;
+        public string tabblesUserPwd;
+        public tabblesMode tabblesMode;
+
+        internal HandleWebApiResult(string tabblesUsernameEmail, string tabblesUserPwd, tabblesMode tabblesMode)
+        {
+            this.tabblesUsernameEmail = tabblesUsernameEmail;
+            this.tabblesUserPwd = tabblesUserPwd;
+            this.tabblesMode = tabblesMode;
+        }
+
+        public override FSharpAsync<authResult> Invoke(TaggerLibCSharp.WebApiRet r)
+        {
+            if (r.idUser == 0)
+            {
+                return ret(authResult.NewArUserNotFound(tabblesUsernameEmail));
+            }
+            return ret(authResult.NewAuthOk(new showWndLoginResult(tabblesMode, r.idUser, tabblesUsernameEmail, tabblesUserPwd)));
+        }
+    }
+
+    internal sealed class BindWebApiResult : FSharpFunc<AsyncActivation<authResult>, AsyncReturn>
+    {
+        public FSharpAsync<TaggerLibCSharp.WebApiRet> computation;
+        public FSharpFunc<TaggerLibCSharp.WebApiRet, FSharpAsync<authResult>> binder;
+
+        internal BindWebApiResult(FSharpAsync<TaggerLibCSharp.WebApiRet> computation, FSharpFunc<TaggerLibCSharp.WebApiRet, FSharpAsync<authResult>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<authResult> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation, binder);
+        }
+    }
+
+    /// <summary>Points the client at the web service and asks for JSON answers.</summary>
+    internal static void initHttpClient(System.Net.Http.HttpClient client, string addr)
+    {
+        client.BaseAddress = new Uri(addr);
+        client.DefaultRequestHeaders.Accept.Clear();
+        client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+    }
+    // ---- colours ----
+
+    internal sealed class CreateColorWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public byte r;
+        public byte g;
+        public byte b;
+        public FSharpOption<string> name;
+
+        internal CreateColorWorkflow(byte r, byte g, byte b, FSharpOption<string> name)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.name = name;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return withEntities<Unit>((dd, uid) =>
+            {
+                int? idColor = null, noAuth = null, error = null;
+                dd.createColor(r, g, b, name == null ? null : name.Value, ref idColor, uid.udUserName, uid.udPassword, uid.udUserName, ref noAuth, ref error);
+                Misc.failIfNoAuth(noAuth);
+                return null;
+            });
+        }
+    }
+
+    internal sealed class SetColorDataWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public int idColor;
+        public byte r;
+        public byte g;
+        public byte b;
+        public FSharpOption<string> name;
+
+        internal SetColorDataWorkflow(int idColor, byte r, byte g, byte b, FSharpOption<string> name)
+        {
+            this.idColor = idColor;
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.name = name;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return withEntities<Unit>((dd, uid) =>
+            {
+                int? noAuth = null;
+                dd.setColorData(idColor, r, g, b, name == null ? null : name.Value, uid.udUserName, uid.udPassword, ref noAuth);
+                Misc.failIfNoAuth(noAuth);
+                return null;
+            });
+        }
+    }
+
+    internal sealed class ColorCountOfUserWorkflow : FSharpFunc<Unit, FSharpAsync<int>>
+    {
+        public int uid;
+
+        internal ColorCountOfUserWorkflow(int uid)
+        {
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<int> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, ud) => dd.getColorsInPaletteOfUserSorted(uid).Count());
+        }
+    }
+
+    internal sealed class ColorIsUsedWorkflow : FSharpFunc<Unit, FSharpAsync<bool>>
+    {
+        public int idcol;
+
+        internal ColorIsUsedWorkflow(int idcol)
+        {
+            this.idcol = idcol;
+        }
+
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, uid) =>
+            {
+                bool? isUsed = null;
+                dd.colorIsUsed(idcol, ref isUsed);
+                return isUsed.GetValueOrDefault();
+            });
+        }
+    }
+
+    internal sealed class DeleteColorWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public int idcol;
+
+        internal DeleteColorWorkflow(int idcol)
+        {
+            this.idcol = idcol;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return withEntities<Unit>((dd, uid) =>
+            {
+                int? noAuth = null;
+                dd.deleteColorAndReplaceWithGenericColor(idcol, uid.udUserName, uid.udPassword, ref noAuth);
+                Misc.failIfNoAuth(noAuth);
+                return null;
+            });
+        }
+    }
+
+    /// <summary>The colour the user gave the last tabble he created, if any.</summary>
+    internal sealed class LastColorUsedHolder : FSharpFunc<Unit, FSharpAsync<FSharpOption<int>>>
+    {
+        public override FSharpAsync<FSharpOption<int>> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, uid) =>
+            {
+                int? idLastColor = null, noAuth = null;
+                dd.getLastColorUsedForNewTabble(ref idLastColor, uid.udUserName, uid.udPassword, ref noAuth);
+                Misc.failIfNoAuth(noAuth);
+                return Misc.optionOfNullable(idLastColor);
+            });
+        }
+
+        internal static readonly LastColorUsedHolder Instance = new LastColorUsedHolder();
+    }
+
+    // ---- creating tabbles ----
+
+    /// <summary>The tabble a row of createTabble stands for: a tag, a folder or an extension.</summary>
+    internal static phTabble tabbleOfCreateTabbleRow(Db.createTabbleResult row)
+    {
+        if (row.tagName != null)
+        {
+            return tabbleOfTag(new phTag(row.tagName, row.tagIdOwner.GetValueOrDefault()));
+        }
+        if (row.fshPath != null)
+        {
+            return phTabble.NewPts(physicalTabbleSet.NewPtsFolder(new logicalFolderShortcut(row.fshMachineName, row.fshPath, row.fshIdOwner.GetValueOrDefault(), row.fshName)));
+        }
+        return phTabble.NewPtw(physicalTabbleWhere.NewPtwExtensionIs(logicalFileType.NewLftFile(new logicalExt(row.extExt, row.extIdOwner.GetValueOrDefault()))));
+    }
+
+    /// <summary>
+    /// Creates the tag, folder or extension tabble with its colour and confidentiality level,
+    /// under the workspace when asked. The procedure's error tells why it refused: 1 the owner is
+    /// not in the organisation, 2 only a supervisor creates for others, 3 no permission, 4 the tag
+    /// exists, 5 the folder has a tabble (named in errFshName), 6 the extension has one.
+    /// </summary>
+    internal sealed class CreateTabbleWorkflow : FSharpFunc<Unit, FSharpAsync<createTabbleRes>>
+    {
+        public logiTabble ak_des;
+        public int? idColor;
+        public FSharpOption<int> confidLevel;
+        public parent parent;
+
+        internal CreateTabbleWorkflow(logiTabble ak_des, int? idColor, FSharpOption<int> confidLevel, parent parent)
+        {
+            this.ak_des = ak_des;
+            this.idColor = idColor;
+            this.confidLevel = confidLevel;
+            this.parent = parent;
+        }
+
+        public override FSharpAsync<createTabbleRes> Invoke(Unit unitVar)
+        {
+            string tagName = null, fshName = null, fshPath = null, fshMachineName = null, extExt = null;
+            if (ak_des is logiTabble.LogicalSetCase set && set.Item is logicalTabbleSet.LtsTag tag)
+            {
+                tagName = tag.Item.lgName;
+            }
+            else if (ak_des is logiTabble.LogicalSetCase set2 && set2.Item is logicalTabbleSet.LtsFolder folder)
+            {
+                fshName = folder.Item.lfName;
+                fshPath = folder.Item.lfPath;
+                fshMachineName = folder.Item.lfMachineName;
+            }
+            else if (ak_des is logiTabble.LogicalWhereCase where && where.Item is logicalTabbleWhere.LtwExtensionIs ext && ext.Item is logicalFileType.LftFile file)
+            {
+                extExt = file.Item.lfeExt;
+            }
+            else
+            {
+                Tabbles_decl.fail2<Unit>("dbCreateTabble4: only tags, folders and extensions are created");
+            }
+            return withEntities((dd, uid) =>
+            {
+                byte? r = null, g = null, b = null;
+                int? error = null, noAuth = null;
+                string errFshName = null;
+                List<Db.createTabbleResult> rows = dd.createTabble(uid.udUserName, uid.udPassword, uid.udUserName, tagName, fshName, fshPath, fshMachineName, extExt,
+                    confidLevel == null ? (int?)null : confidLevel.Value, idColor, parent.IsParWorkspace ? 1 : 0,
+                    ref r, ref g, ref b, ref error, ref errFshName, ref noAuth).ToList();
+                Misc.failIfNoAuth(noAuth);
+                switch (error.GetValueOrDefault())
+                {
+                    case 1: return createTabbleRes.CtrUtenteTargetNonTrovatoInOrganiz;
+                    case 2: return createTabbleRes.CtrVoleviCrearePerAltriMaNonSeiSuperv;
+                    case 3: return createTabbleRes.CtrNonHaiPermessiDiCreareTabble;
+                    case 4: return createTabbleRes.CtrEsisteGiaTag;
+                    case 5: return createTabbleRes.NewCtrEsisteGiaFshortcut(errFshName);
+                    case 6: return createTabbleRes.CtrEsisteGiaExt;
+                }
+                return createTabbleRes.NewCtrOk(Tuple.Create(tabbleOfCreateTabbleRow(rows.First()), new color(r.GetValueOrDefault(), g.GetValueOrDefault(), b.GetValueOrDefault(), null)));
+            });
+        }
+    }
+
+    /// <summary>The user's tag that stands for the confidentiality level, if he has one.</summary>
+    internal sealed class TagOfConfidLevelWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpOption<phTabble>>>
+    {
+        public int confidLevel;
+
+        internal TagOfConfidLevelWorkflow(int confidLevel)
+        {
+            this.confidLevel = confidLevel;
+        }
+
+        public override FSharpAsync<FSharpOption<phTabble>> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, uid) =>
+            {
+                int? noAuth = null, tagIdOwner = null, idTag = null, idTabble = null;
+                string tagName = null;
+                dd.getTagsOfConfidLevel(uid.udUserName, uid.udPassword, ref noAuth, false, confidLevel, ref tagName, ref tagIdOwner, ref idTag, ref idTabble);
+                Misc.failIfNoAuth(noAuth);
+                return tagName == null ? null : FSharpOption<phTabble>.Some(tabbleOfTag(new phTag(tagName, tagIdOwner.GetValueOrDefault())));
+            });
+        }
+    }
+
+    // ---- tabbles and their parents ----
+
+    /// <summary>The tabbles the user sees, the workspace aside, with their names and colours.</summary>
+    internal sealed class VisibleLogicalTabblesWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpList<FSharpOption<logicalTabbleWithInitData>>>>
+    {
+        public bool includeSubords;
+        public sortMode sort;
+        public bool toplevel;
+
+        internal VisibleLogicalTabblesWorkflow(bool includeSubords, sortMode sort, bool toplevel)
+        {
+            this.includeSubords = includeSubords;
+            this.sort = sort;
+            this.toplevel = toplevel;
+        }
+
+        public override FSharpAsync<FSharpList<FSharpOption<logicalTabbleWithInitData>>> Invoke(Unit unitVar)
+        {
+            var pars = new[]
+            {
+                parIn("@sort", sort.Tag),
+                parIn("@topLevelOnly", toplevel),
+                parIn("@outputTabblesWithInitData", true),
+                parIn("@includeTagsOfSubordUsers", includeSubords)
+            };
+            return procOfUser("getLogicalTabblesVisibleToUserExceptWorkspaceWithInitData", "getTabblesVisibleToUserExceptWs", pars, res =>
+                ret(ListModule.OfSeq(res.tables.SelectMany(t => t.Rows.Cast<DataRow>()).Select(sqlServerInterop.tabbleInitDataOfDataRow))));
+        }
+    }
+
+    /// <summary>The tags the tabble stands directly under.</summary>
+    internal sealed class TagsParentOfTabbleWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpList<phTag>>>
+    {
+        public phTabble ak;
+
+        internal TagsParentOfTabbleWorkflow(phTabble ak)
+        {
+            this.ak = ak;
+        }
+
+        public override FSharpAsync<FSharpList<phTag>> Invoke(Unit unitVar)
+        {
+            return bindAsync(getLogicalTabblesParentsOfLogicalTabble2(ak, Misc.getUid()), parents => ret(tagsOfTabbles(parents)));
+        }
+    }
+
+    /// <summary>The tabbles the tabble stands directly under.</summary>
+    internal sealed class LogicalTabblesParentsWorkflow<a> : FSharpFunc<Unit, FSharpAsync<FSharpList<phTabble>>>
+    {
+        public phTabble ak;
+        public a uid;
+
+        internal LogicalTabblesParentsWorkflow(phTabble ak, a uid)
+        {
+            this.ak = ak;
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<FSharpList<phTabble>> Invoke(Unit unitVar)
+        {
+            return procOfUser("getLogicalTabblesParentsOfLogicalTabble2", "getLogicalTabblesParentsOfLogicalTabble", new[] { parTabbles("@ak", new[] { ak }) }, res =>
+                sqlServerInterop.phTabbleOfDataTables(res.tables));
+        }
+    }
+
+    /// <summary>The name, colour and parents of the tabble as they now stand in the database.</summary>
+    internal sealed class OnAksModifiedWorkflow : FSharpFunc<Unit, FSharpAsync<onAksModifiedInDbUpdateDesktopAndFpsData>>
+    {
+        public phTabble ak;
+
+        internal OnAksModifiedWorkflow(phTabble ak)
+        {
+            this.ak = ak;
+        }
+
+        public override FSharpAsync<onAksModifiedInDbUpdateDesktopAndFpsData> Invoke(Unit unitVar)
+        {
+            FSharpAsync<FSharpList<logicalTabbleWithInitData>> initData = uiInitOrUpdateTabbleElementGetData(Misc.gShowTagsOfSubordinateUsers, "onAksModifiedInDbUpdateDesktopAndFpsGetData", FSharpList<phTabble>.Cons(ak, FSharpList<phTabble>.Empty));
+            return bindAsync(initData, datas =>
+                bindAsync(getLogicalTabblesParentsOfLogicalTabble2(ak, Misc.getUid()), parents =>
+                    ret(new onAksModifiedInDbUpdateDesktopAndFpsData(datas.IsEmpty ? null : FSharpOption<logicalTabbleWithInitData>.Some(datas.Head), parents))));
+        }
+    }
+
+    internal sealed class TabbleIsInDbWorkflow : FSharpFunc<Unit, FSharpAsync<bool>>
+    {
+        public phTabble ak;
+
+        internal TabbleIsInDbWorkflow(phTabble ak)
+        {
+            this.ak = ak;
+        }
+
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            return procOfUser("tabbleIsInDb", "tabbleIsInDb", new[] { parTabbles("@ak", new[] { ak }), parOut("@isInDb", false) }, res =>
+                ret(outValue(res, "@isInDb") is bool isInDb && isInDb));
+        }
+    }
+
+    /// <summary>
+    /// Every way up from the tabble to the desktop. Each path in fr runs from the tabble to the
+    /// tabble most recently reached; a path whose last tabble has no parent is complete. A parent
+    /// already on the path is not followed again, so cycles end.
+    /// </summary>
+    internal sealed class AllPathsToDesktopRecWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpList<FSharpList<phTabble>>>>
+    {
+        public FSharpList<FSharpList<phTabble>> fr;
+        public FSharpList<FSharpList<phTabble>> pathsFound;
+        public userData uid;
+
+        internal AllPathsToDesktopRecWorkflow(FSharpList<FSharpList<phTabble>> fr, FSharpList<FSharpList<phTabble>> pathsFound, userData uid)
+        {
+            this.fr = fr;
+            this.pathsFound = pathsFound;
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<FSharpList<FSharpList<phTabble>>> Invoke(Unit unitVar)
+        {
+            if (fr.IsEmpty)
+            {
+                return ret(pathsFound);
+            }
+            FSharpList<phTabble> path = fr.Head;
+            phTabble last = path.Last();
+            return bindAsync(getLogicalTabblesParentsOfLogicalTabble2(last, uid), parents =>
+            {
+                var next = parents.Where(p => !path.Contains(p)).ToList();
+                if (next.Count == 0)
+                {
+                    return getAllPathsFromAkToDesktopRec(fr.Tail, FSharpList<FSharpList<phTabble>>.Cons(path, pathsFound), uid);
+                }
+                FSharpList<FSharpList<phTabble>> longer = ListModule.OfSeq(next.Select(p => ListModule.OfSeq(path.Concat(new[] { p }))));
+                return getAllPathsFromAkToDesktopRec(ListModule.Append(longer, fr.Tail), pathsFound, uid);
+            });
+        }
+    }
+
+    internal sealed class AllPathsToDesktopWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpList<FSharpList<phTabble>>>>
+    {
+        public phTabble ak;
+
+        internal AllPathsToDesktopWorkflow(phTabble ak)
+        {
+            this.ak = ak;
+        }
+
+        public override FSharpAsync<FSharpList<FSharpList<phTabble>>> Invoke(Unit unitVar)
+        {
+            FSharpList<FSharpList<phTabble>> start = FSharpList<FSharpList<phTabble>>.Cons(FSharpList<phTabble>.Cons(ak, FSharpList<phTabble>.Empty), FSharpList<FSharpList<phTabble>>.Empty);
+            return getAllPathsFromAkToDesktopRec(start, FSharpList<FSharpList<phTabble>>.Empty, Misc.getUid());
+        }
+    }
+
+    /// <summary>Takes the tabble out of the parent tags; a shared tag may not be moved.</summary>
+    internal sealed class RemoveParentsOfAkWorkflow : FSharpFunc<Unit, FSharpAsync<removeParentsResult>>
+    {
+        public FSharpList<phTag> parents;
+        public phTabble ak;
+
+        internal RemoveParentsOfAkWorkflow(FSharpList<phTag> parents, phTabble ak)
+        {
+            this.parents = parents;
+            this.ak = ak;
+        }
+
+        public override FSharpAsync<removeParentsResult> Invoke(Unit unitVar)
+        {
+            var pars = new[] { parTabbles("@parents", parents.Select(tabbleOfTag)), parTabbles("@ak", new[] { ak }), parOut("@error", 0) };
+            return procOfUser("dbRemoveParentsOfAk", "removeParentsOfAk", pars, res =>
+                ret(outInt(res, "@error") == 1 ? removeParentsResult.RemoveParentsCannotMoveSharedTags : removeParentsResult.RemoveParentsOk));
+        }
+    }
+
+    /// <summary>
+    /// Puts the tabble under the tag. The procedure's error tells why it refused: 1 the tabble is
+    /// gone, 2 the tag is gone, 3 a shared tag may not be moved.
+    /// </summary>
+    internal sealed class AddParentToAkWorkflow : FSharpFunc<Unit, FSharpAsync<addParentResult>>
+    {
+        public phTag ltagParentDest;
+        public phTabble ak;
+
+        internal AddParentToAkWorkflow(phTag ltagParentDest, phTabble ak)
+        {
+            this.ltagParentDest = ltagParentDest;
+            this.ak = ak;
+        }
+
+        public override FSharpAsync<addParentResult> Invoke(Unit unitVar)
+        {
+            var pars = new[] { parIn("@parentName", ltagParentDest.pgName), parIn("@parentIdOwner", ltagParentDest.pgIdOwner), parTabbles("@ak", new[] { ak }), parOut("@error", 0) };
+            return procOfUser("dbAddParentToAkE", "addParentToAk", pars, res =>
+            {
+                switch (outInt(res, "@error"))
+                {
+                    case 1: return ret(addParentResult.ChildDoesNotExist);
+                    case 2: return ret(addParentResult.ParentDoesNotExist);
+                    case 3: return ret(addParentResult.CannotMoveSharedTags);
+                    default: return ret(addParentResult.AddParentOk);
+                }
+            });
+        }
+    }
+
+    /// <summary>The tags a moved tabble stood under, the destination aside.</summary>
+    internal static FSharpList<phTag> oldParentsOf(akAndParent akChild, phTag ltagParentDest)
+    {
+        IEnumerable<phTag> parents;
+        switch (akChild.apParent)
+        {
+            case labParentsForMoving.LpSingleLab single:
+                parents = new[] { single.Item };
+                break;
+            case labParentsForMoving.ListParent list:
+                parents = tagsOfTabbles(list.Item);
+                break;
+            default:
+                parents = new phTag[0];
+                break;
+        }
+        return ListModule.OfSeq(parents.Where(p => !p.Equals(ltagParentDest)));
+    }
+
+    /// <summary>Takes a moved tabble out of the tags it stood under before.</summary>
+    internal sealed class RemoveParentFromAkWorkflow : FSharpFunc<Unit, FSharpAsync<removeParentsResult>>
+    {
+        public phTag ltagParentDest;
+        public userData uid;
+        public akAndParent akChild;
+
+        internal RemoveParentFromAkWorkflow(phTag ltagParentDest, userData uid, akAndParent akChild)
+        {
+            this.ltagParentDest = ltagParentDest;
+            this.uid = uid;
+            this.akChild = akChild;
+        }
+
+        public override FSharpAsync<removeParentsResult> Invoke(Unit unitVar)
+        {
+            return dbRemoveParentsOfAk(oldParentsOf(akChild, ltagParentDest), akChild.Tabble, uid);
+        }
+    }
+
+    /// <summary>The parents a moved tabble lost: those it stood under before the move.</summary>
+    internal sealed class CurrentParentsWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpList<phTabble>>>
+    {
+        public FSharpList<phTabble> curParents;
+
+        internal CurrentParentsWorkflow(FSharpList<phTabble> curParents)
+        {
+            this.curParents = curParents;
+        }
+
+        public override FSharpAsync<FSharpList<phTabble>> Invoke(Unit unitVar)
+        {
+            return AsyncPrimitives.MakeAsync(new SucceedWithSytador(curParents));
+        }
+    }
+
+    /// <summary>
+    /// Moves or copies one tabble under the destination tag. A tabble that stands on a path from
+    /// the destination up to the desktop would end up under itself, so it is neither moved nor
+    /// copied. A move first takes the tabble out of the tags it stood under.
+    /// </summary>
+    internal sealed class DelayedMoveOrCopy : FSharpFunc<akAndParent, FSharpAsync<moveOrCopyTabblesResult>>
+    {
+        public phTag ltagParentDest;
+        public userData uid;
+        public bool move;
+        public phTabble akParent;
+        public FSharpList<FSharpList<phTabble>> pathsFromParentToRoot;
+
+        internal DelayedMoveOrCopy(phTag ltagParentDest, userData uid, bool move, phTabble akParent, FSharpList<FSharpList<phTabble>> pathsFromParentToRoot)
+        {
+            this.ltagParentDest = ltagParentDest;
+            this.uid = uid;
+            this.move = move;
+            this.akParent = akParent;
+            this.pathsFromParentToRoot = pathsFromParentToRoot;
+        }
+
+        public override FSharpAsync<moveOrCopyTabblesResult> Invoke(akAndParent akChild)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<moveOrCopyTabblesResult>>.FromConverter(unitVar =>
+            {
+                if (pathsFromParentToRoot.Any(path => path.Contains(akChild.Tabble)))
+                {
+                    return AsyncPrimitives.MakeAsync(new ReturnMoveFailedOutcome(moveOrCopyTabblesResult.MocrParentDoesNotExistAnymore));
+                }
+                FSharpList<phTag> oldParents = oldParentsOf(akChild, ltagParentDest);
+                if (move && !oldParents.IsEmpty)
+                {
+                    FSharpList<phTabble> curParents = ListModule.OfSeq(oldParents.Select(tabbleOfTag));
+                    return AsyncPrimitives.MakeAsync(new BindRemoveParentsResult(RemoveParentFromAk(ltagParentDest, uid, akChild, null), new AddParentAfterRemoveHandler(ltagParentDest, uid, akChild, curParents)));
+                }
+                return AsyncPrimitives.MakeAsync(new BindAddParentResult(dbAddParentToAkE(ltagParentDest, akChild.Tabble, uid.udUid), new AddParentResultHandler2(akChild)));
+            }));
+        }
+    }
+
+    /// <summary>After a copy: the tabble stands under the new parent and lost none.</summary>
+    internal sealed partial class AddParentResultHandler2
+    {
+        internal AddParentResultHandler2(akAndParent akChild)
+        {
+            this.akChild = akChild;
+        }
+
+        public override FSharpAsync<moveOrCopyTabblesResult> Invoke(addParentResult addRes)
+        {
+            switch (addRes.Tag)
+            {
+                case addParentResult.Tags.ChildDoesNotExist:
+                    return AsyncPrimitives.MakeAsync(new ReturnAddParentOutcome(moveOrCopyTabblesResult.MocrChildDoesNotExistAnymore));
+                case addParentResult.Tags.ParentDoesNotExist:
+                    return AsyncPrimitives.MakeAsync(new ReturnAddParentOutcome(moveOrCopyTabblesResult.MocrParentDoesNotExistAnymore));
+                case addParentResult.Tags.CannotMoveSharedTags:
+                    return AsyncPrimitives.MakeAsync(new ReturnAddParentOutcome(moveOrCopyTabblesResult.MocrCannotMoveSharedTags));
+                default:
+                    return AsyncPrimitives.MakeAsync(new ReturnMoveCompletedOutcome(moveOrCopyTabblesResult.NewMocrTabbleMoved(new tabbleMovedInfo(akChild.Tabble, true, false, FSharpList<phTabble>.Empty))));
+            }
+        }
+    }
+
+    /// <summary>Hands the results of the children on unchanged.</summary>
+    internal sealed class ReturnResultListFunc : FSharpFunc<FSharpList<moveOrCopyTabblesResult>, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>>
+    {
+        public override FSharpAsync<FSharpList<moveOrCopyTabblesResult>> Invoke(FSharpList<moveOrCopyTabblesResult> results)
+        {
+            return ret(results);
+        }
+
+        internal static readonly ReturnResultListFunc adej = new ReturnResultListFunc();
+    }
+
+    internal sealed class BindResultList : FSharpFunc<AsyncActivation<FSharpList<moveOrCopyTabblesResult>>, AsyncReturn>
+    {
+        public FSharpAsync<FSharpList<moveOrCopyTabblesResult>> computation;
+        public FSharpFunc<FSharpList<moveOrCopyTabblesResult>, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>> binder;
+
+        internal BindResultList(FSharpAsync<FSharpList<moveOrCopyTabblesResult>> computation, FSharpFunc<FSharpList<moveOrCopyTabblesResult>, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<FSharpList<moveOrCopyTabblesResult>> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation, binder);
+        }
+    }
+
+    /// <summary>
+    /// Moves (move true) or copies the tabbles under the tag, all of them in one transaction, and
+    /// tells for each what happened.
+    /// </summary>
+    public static FSharpAsync<FSharpList<moveOrCopyTabblesResult>> moveOrCopyTabbles(FSharpList<akAndParent> aksChild, phTag ltagParentDest, userData uid, bool move)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new TransactionalMoveOrCopy(aksChild, ltagParentDest, uid, move));
+    }
+
+    /// <summary>The tabbles of the item: its tags and the tabble of its file extension.</summary>
+    internal sealed partial class TagsToSytadorMapper
+    {
+        public override FSharpAsync<FSharpList<phTabble>> Invoke(FSharpList<phTag> tags)
+        {
+            IEnumerable<phTabble> tabbles = tags.Select(tabbleOfTag);
+            if (ltaggable is ctInDbFormat.CtFile file && !file.Item.fiIsDir)
+            {
+                string ext = extensionWithoutDot(file.Item.fiPath);
+                if (ext != "")
+                {
+                    tabbles = tabbles.Concat(new[] { phTabble.NewPtw(physicalTabbleWhere.NewPtwExtensionIs(logicalFileType.NewLftFile(new logicalExt(ext, Misc.getUid().udUid)))) });
+                }
+            }
+            return AsyncPrimitives.MakeAsync(new SucceedWithSytador(ListModule.OfSeq(tabbles)));
+        }
+    }
+
+    /// <summary>The procedure already merges the item's tags with their data, so the answer stands as read.</summary>
+    internal sealed partial class CtInfoAfterLoad
+    {
+        public override FSharpAsync<ctInfo> Invoke(ctInfo ci)
+        {
+            return AsyncPrimitives.MakeAsync(new SucceedWithCtInfo(ci));
+        }
+    }
+
+    public static FSharpAsync<FSharpList<phTabble>> getLogicalTabblesOfLogicalTaggableIncludingFextension<a>(ctInDbFormat ct, a uid)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new LogicalSytadorFetcher(ct));
+    }
+
+    public static FSharpAsync<ctInfo> getTabblesOfCtIncludingFextensionWithData2<a>(string debugCaller, ctInDbFormat ct, a uid)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new DebugCaptureCtAsync(debugCaller, ct));
+    }
+
+    public static FSharpAsync<Unit> setUrlDescription(logicalUrl lu, string desc)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new DeleteUrlDescriptionAsync(lu, desc));
+    }
+
+    public static FSharpAsync<Unit> setGenDescription(logicalGeneric lg, string desc)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new SetGenDescriptionRequest(lg, desc));
+    }
+
+    // ---- deleting tabbles ----
+
+    internal static FSharpAsync<Tuple<int, int?>> deleteRulesForTabble_multipleCtRemoval_and_delete_categories_with_0_rules(userData uid, phTabble akToDel)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new DeleteWithContext(uid, akToDel));
+    }
+
+    /// <summary>
+    /// Deletes one tabble with its rules, in a transaction, and adds it to the running count and
+    /// lists of the deletion of many.
+    /// </summary>
+    public static FSharpAsync<Tuple<int, FSharpList<phTabble>, FSharpList<phTabble>, FSharpList<phTabble>>> delete_one_tabble(
+        userData uid, phTabble akToDel, int rulesDeleted, FSharpList<phTabble> notEliminatiPerPermessiInsuff, FSharpList<phTabble> notEliminatiCannotDeleteInGeneral, FSharpList<phTabble> eliminati)
+    {
+        return execInTransactionAsync(FSharpFunc<Unit, FSharpAsync<Tuple<int, FSharpList<phTabble>, FSharpList<phTabble>, FSharpList<phTabble>>>>.FromConverter(unitVar =>
+            DeleteRuleWorkflow(uid, akToDel, rulesDeleted, notEliminatiPerPermessiInsuff, notEliminatiCannotDeleteInGeneral, eliminati)));
+    }
+
+    /// <summary>
+    /// Whether the tabble may be deleted: not the workspace, computer or favorites tag, not a drive
+    /// that is ready, not one of the built-in web-link, tagged and folder tabbles, and an
+    /// extension tabble only while the extension stands in the database.
+    /// </summary>
+    internal sealed partial class TableUserRunner
+    {
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            if (Table is phTabble.PhysicalSetCase set)
+            {
+                switch (set.Item)
+                {
+                    case physicalTabbleSet.PtsTag tag:
+                        bool special = tag.Item.Equals(uid.udWorkspaceTag) || tag.Item.Equals(uid.udComputerTag) || tag.Item.Equals(uid.udFavoritesTag);
+                        return special ? AsyncPrimitives.MakeAsync(ReturnFalseAlt.Instance) : AsyncPrimitives.MakeAsync(ReturnTrue.Instance);
+                    case physicalTabbleSet.PtsFolder folder:
+                        return AsyncPrimitives.MakeAsync(new TryWithBoolAsync(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CheckFolderDelayAsync(folder.Item))));
+                    default:
+                        return AsyncPrimitives.MakeAsync(ReturnFalseAlt2.Instance);
+                }
+            }
+            if (((phTabble.PhysicalWhereCase)Table).Item is physicalTabbleWhere.PtwExtensionIs ext && ext.Item is logicalFileType.LftFile file)
+            {
+                return sqlServerInterop.ccr_toDel(new ExtensionExistsProvider(file.Item));
+            }
+            return AsyncPrimitives.MakeAsync(ReturnFalseAlt3.Instance);
+        }
+    }
+
+    /// <summary>A failed check is logged and the tabble counts as one that may not be deleted.</summary>
+    internal static FSharpAsync<bool> acwo(Exception x)
+    {
+        myLog.logPrint("si_può_eliminare: the check failed: " + Tabbles_decl.stringOfException(x), null, false);
+        return AsyncPrimitives.MakeAsync(ReturnFalseResult.Instance);
+    }
+
+    /// <summary>Names the disk, or creates the folder tabble of its root with the name; true when it was created.</summary>
+    internal sealed class UpdateShortcutNameAction : FSharpFunc<Unit, FSharpAsync<bool>>
+    {
+        public string name;
+        public string machineName;
+        public string path;
+        public Db.tabblesEntities Connection;
+        public userData uid;
+
+        internal UpdateShortcutNameAction(string name, string machineName, string path, Db.tabblesEntities connection, userData uid)
+        {
+            this.name = name;
+            this.machineName = machineName;
+            this.path = path;
+            this.Connection = connection;
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            int? noAuth = null;
+            bool? created = null;
+            Connection.updateNameOfDiskOrCreateNewFshortcut(name, machineName, path, uid.udUserName, uid.udPassword, ref noAuth, ref created);
+            Misc.failIfNoAuth(noAuth);
+            return AsyncPrimitives.MakeAsync(new BoolResultWrapper22(created.GetValueOrDefault()));
+        }
+    }
+
+    // ---- folders watched for automatic tagging ----
+
+    internal sealed class FoldersToWatchWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpList<logicalFolderToWatch>>>
+    {
+        public userData uid;
+        public bool exclude;
+
+        internal FoldersToWatchWorkflow(userData uid, bool exclude)
+        {
+            this.uid = uid;
+            this.exclude = exclude;
+        }
+
+        public override FSharpAsync<FSharpList<logicalFolderToWatch>> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, ud) =>
+            {
+                int? noAuth = null;
+                var rows = dd.getFoldersToWatchOrExcludeFromAutoTagging(exclude, uid.udUserName, uid.udPassword, ref noAuth).ToList();
+                Misc.failIfNoAuth(noAuth);
+                return ListModule.OfSeq(rows.Select(r => new logicalFolderToWatch(r.path, r.machineName, r.id)));
+            });
+        }
+    }
+
+    /// <summary>The uncached read of the watched folders, for the cache in Caching.QueryCache.</summary>
+    internal sealed class FoldersToWatchFetcher : FSharpFunc<Tuple<userData, bool>, FSharpAsync<FSharpList<logicalFolderToWatch>>>
+    {
+        public override FSharpAsync<FSharpList<logicalFolderToWatch>> Invoke(Tuple<userData, bool> key)
+        {
+            return getFoldersToWatchOrExcludeFromAutoTagging_SLOW2(key.Item1, key.Item2);
+        }
+
+        internal static readonly FoldersToWatchFetcher Instance = new FoldersToWatchFetcher();
+    }
+
+    internal sealed class DeleteFolderToWatchWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public logicalFolderToWatch lft;
+
+        internal DeleteFolderToWatchWorkflow(logicalFolderToWatch lft)
+        {
+            this.lft = lft;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return withEntities<Unit>((dd, uid) =>
+            {
+                dd.deleteFolderToWatchOrExclude(lft.lftId);
+                return null;
+            });
+        }
+    }
+
+    /// <summary>Adds the folder of this machine; the procedure's return value is its error, 0 for none.</summary>
+    internal sealed class AddFolderToWatchWorkflow : FSharpFunc<Unit, FSharpAsync<addFolderToWatchRes>>
+    {
+        public string fullLocalPath;
+        public bool exclude;
+
+        internal AddFolderToWatchWorkflow(string fullLocalPath, bool exclude)
+        {
+            this.fullLocalPath = fullLocalPath;
+            this.exclude = exclude;
+        }
+
+        public override FSharpAsync<addFolderToWatchRes> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, uid) =>
+            {
+                int? noAuth = null;
+                int error = dd.addFolderToWatch(uid.udUserName, uid.udPassword, ref noAuth, fullLocalPath, Environment.MachineName, exclude);
+                Misc.failIfNoAuth(noAuth);
+                return error == 0 ? addFolderToWatchRes.AftwOk : addFolderToWatchRes.NewAftwError(error);
+            });
+        }
+    }
+
+    /// <summary>Deletes the folder tabble of the path; the answer is the name it had, None when there was none.</summary>
+    internal sealed class DeleteFolderWatchingPathWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpOption<string>>>
+    {
+        public fileInDbFormat lf;
+
+        internal DeleteFolderWatchingPathWorkflow(fileInDbFormat lf)
+        {
+            this.lf = lf;
+        }
+
+        public override FSharpAsync<FSharpOption<string>> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, uid) =>
+            {
+                string nameOfFshDeleted = null;
+                int? noAuth = null;
+                dd.deleteFolderShortcutWithPath(lf.fiPath, lf.fiMachineName, ref nameOfFshDeleted, uid.udUserName, uid.udPassword, ref noAuth);
+                Misc.failIfNoAuth(noAuth);
+                return nameOfFshDeleted == null ? null : FSharpOption<string>.Some(nameOfFshDeleted);
+            });
+        }
+    }
+
+    // ---- web links ----
+
+    /// <summary>The descriptions of the user's links to the same address.</summary>
+    internal sealed class UrlsWithSameUrlAndOwnerWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpList<string>>>
+    {
+        public string url;
+
+        internal UrlsWithSameUrlAndOwnerWorkflow(string url)
+        {
+            this.url = url;
+        }
+
+        public override FSharpAsync<FSharpList<string>> Invoke(Unit unitVar)
+        {
+            return withEntities((dd, uid) =>
+            {
+                int? noAuth = null;
+                var rows = dd.getEquivalentUrlDescription(url, uid.udUserName, uid.udPassword, ref noAuth).ToList();
+                Misc.failIfNoAuth(noAuth);
+                return ListModule.OfSeq(rows.Select(r => r.description));
+            });
         }
     }
 }

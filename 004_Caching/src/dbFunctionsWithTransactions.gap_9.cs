@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using Db;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using static Tabbles_decl;
 
@@ -67,4 +72,87 @@ public static partial class dbFunctionsWithTransactions
             }
         }
     }
+
+    public abstract partial class untagFolderResult
+    {
+        public int Tag => this is _UfRecTaggingStarted ? 1 : 0;
+        public static untagFolderResult NewUfNonRec(untagResultSingleFile item) => new UfNonRec(item);
+        public static untagFolderResult UfRecTaggingStarted { get; } = new _UfRecTaggingStarted();
+        public bool IsUfNonRec => Tag == 0;
+        public bool IsUfRecTaggingStarted => Tag == 1;
+    }
+
+    /// <summary>
+    /// How creating tabbles for other users ended.
+    /// </summary>
+    public sealed class result_cloneTagsForSubordinateUsers : FsStructural<result_cloneTagsForSubordinateUsers>
+    {
+        private result_cloneTagsForSubordinateUsers(int tag) : base(tag)
+        {
+        }
+
+        public static result_cloneTagsForSubordinateUsers RctYouAreNotSupervisor { get; } = new result_cloneTagsForSubordinateUsers(0);
+        public static result_cloneTagsForSubordinateUsers RctSomeUserIsNotInYourOrganization { get; } = new result_cloneTagsForSubordinateUsers(1);
+        public static result_cloneTagsForSubordinateUsers RctOk { get; } = new result_cloneTagsForSubordinateUsers(2);
+        public static result_cloneTagsForSubordinateUsers RctNoValidTagFoundInInput { get; } = new result_cloneTagsForSubordinateUsers(3);
+        public static result_cloneTagsForSubordinateUsers RctNoValidUserFoundInInput { get; } = new result_cloneTagsForSubordinateUsers(4);
+    }
+
+    /// <summary>
+    /// Creates each of the tags among the tabbles for each of the users, with the database's own
+    /// procedure that creates a tabble for another user.
+    /// </summary>
+    public static FSharpAsync<result_cloneTagsForSubordinateUsers> cloneTagsForSubordinateUsers(IEnumerable<phTabble> tabbles, FSharpList<string> usernames)
+    {
+        List<string> tagNames = new List<string>();
+        foreach (phTabble ak in tabbles)
+        {
+            phTabble.PhysicalSetCase pts = ak as phTabble.PhysicalSetCase;
+            if (pts != null && pts.Item is physicalTabbleSet.PtsTag)
+            {
+                tagNames.Add(((physicalTabbleSet.PtsTag)pts.Item).Item.pgName);
+            }
+        }
+        FSharpAsyncBuilder async = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        if (tagNames.Count == 0)
+        {
+            return async.Return(result_cloneTagsForSubordinateUsers.RctNoValidTagFoundInInput);
+        }
+        if (usernames.IsEmpty)
+        {
+            return async.Return(result_cloneTagsForSubordinateUsers.RctNoValidUserFoundInInput);
+        }
+        userData ud = Misc.getUid();
+        return sqlServerInterop.ccr_toDel(FSharpFunc<tabblesEntities, FSharpAsync<result_cloneTagsForSubordinateUsers>>.FromConverter(dd =>
+            async.Bind(bg(), FSharpFunc<Unit, FSharpAsync<result_cloneTagsForSubordinateUsers>>.FromConverter(_ =>
+            {
+                foreach (string user in usernames)
+                {
+                    foreach (string tagName in tagNames)
+                    {
+                        byte? r = null;
+                        byte? g = null;
+                        byte? b = null;
+                        int? error = null;
+                        string errFshName = null;
+                        int? noAuth = null;
+                        dd.createTabble(ud.udUserName, ud.udPassword, user, tagName, null, null, null, null, null, null, null, ref r, ref g, ref b, ref error, ref errFshName, ref noAuth);
+                        if (noAuth.HasValue && noAuth.Value != 0)
+                        {
+                            return async.Return(result_cloneTagsForSubordinateUsers.RctYouAreNotSupervisor);
+                        }
+                        if (error.HasValue && error.Value != 0)
+                        {
+                            return async.Return(result_cloneTagsForSubordinateUsers.RctSomeUserIsNotInYourOrganization);
+                        }
+                    }
+                }
+                return async.Return(result_cloneTagsForSubordinateUsers.RctOk);
+            }))));
+    }
+
+    /// <summary>
+    /// Forgets the rules read from the database, so that they are read again.
+    /// </summary>
+    public static FSharpFunc<Unit, Unit> clearRulesCache => Caching.QueryCache.UserRulesReset;
 }

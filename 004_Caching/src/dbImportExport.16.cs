@@ -13,26 +13,6 @@ using System.Windows;
 
 public static partial class dbImportExport
 {
-    [Serializable]
-    public class UserAskedToAbortImportXml : Exception
-    {
-        public UserAskedToAbortImportXml() : base() { }
-        protected UserAskedToAbortImportXml(
-          System.Runtime.Serialization.SerializationInfo info,
-          System.Runtime.Serialization.StreamingContext context) : base(info, context)
-        { }
-    }
-
-    [Serializable]
-    public class UserAskedToAbortImportTabbles3Or4 : Exception
-    {
-        public UserAskedToAbortImportTabbles3Or4() : base() { }
-        protected UserAskedToAbortImportTabbles3Or4(
-          System.Runtime.Serialization.SerializationInfo info,
-          System.Runtime.Serialization.StreamingContext context) : base(info, context)
-        { }
-    }
-
     public static async Task<xml_import_result> dbParseXml(
         Dictionary<string, string> pathOfDiskId
       , XElement root

@@ -11,6 +11,26 @@ using static Tabbles_decl;
 using TabbleFields = System.Tuple<string, Microsoft.FSharp.Core.FSharpOption<int>, Microsoft.FSharp.Core.FSharpOption<int>, Microsoft.FSharp.Core.FSharpOption<int>, string, Microsoft.FSharp.Core.FSharpOption<int>, string, System.Tuple<string, string, Microsoft.FSharp.Core.FSharpOption<int>>>;
 
 public static partial class dbImportExport {
+
+    [Serializable]
+    public class UserAskedToAbortImportXml : Exception
+    {
+        public UserAskedToAbortImportXml() : base() { }
+        protected UserAskedToAbortImportXml(
+          System.Runtime.Serialization.SerializationInfo info,
+          System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        { }
+    }
+
+    [Serializable]
+    public class UserAskedToAbortImportTabbles3Or4 : Exception
+    {
+        public UserAskedToAbortImportTabbles3Or4() : base() { }
+        protected UserAskedToAbortImportTabbles3Or4(
+          System.Runtime.Serialization.SerializationInfo info,
+          System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        { }
+    }
     internal static xfileMaybeUntranslatable ParseFileXml(Microsoft.FSharp.Core.FSharpFunc<string, string> un, System.Xml.Linq.XElement xel, bool fiIsDir, string pathFull, string fiMachineName, int fiOrg) {
         // fid_usage_count is required; if it is missing, Attribute returns null and reading Value
         // throws. The two date attributes below are optional and become None when absent.

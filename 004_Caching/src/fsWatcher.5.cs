@@ -11,9 +11,9 @@ if (!(ev is MiscBeforeDb.fileSystemWatcherEvent.FsweCreated)) {
 MiscBeforeDb.fileSystemWatcherEvent.FsweRenamed a = (MiscBeforeDb.fileSystemWatcherEvent.FsweRenamed)ev;
 // Item1 is the old full path reported as "oldFullPath"; Item2 and Item3 go to the handler
 // unchecked.
-string b = a.Item1;
-string c = a.Item2;
-System.DateTime d = a.Item3;
+string b = a.item1;
+string c = a.item2;
+System.DateTime d = a.item3;
 Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> i;
 // Both branches yield the same empty step, so the only effect of the check is the fail2 report;
 // the rename is still handed to the handler afterwards.
@@ -33,8 +33,8 @@ return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new AsyncSequenceUn
 }
 // Created events carry only the full path and a timestamp.
 MiscBeforeDb.fileSystemWatcherEvent.FsweCreated h = (MiscBeforeDb.fileSystemWatcherEvent.FsweCreated)ev;
-string e = h.Item1;
-System.DateTime k = h.Item2;
+string e = h.item1;
+System.DateTime k = h.item2;
 Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> j;
 // As with renames, both branches yield an empty step; the event still reaches FileCreatedHandler
 // after fail2 is called.

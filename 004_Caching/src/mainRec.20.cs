@@ -356,13 +356,13 @@ public static partial class mainRec
                 // Half the spare width gives the left edge that centres the window. With a
                 // 1920-wide work area and a 600-wide window, spare is 1320 and Left becomes 660.
                 // If the window is wider than the work area the result is negative.
-                double num = halfWidth * (workArea.Width - App.llj.aavj.Width);
+                double num = halfWidth * (workArea.Width - mainSplit1.g_size_quick_link.Width);
                 double halfHeight = 0.5;
                 workArea = System.Windows.SystemParameters.WorkArea;
                 // Half the spare height gives the top edge. With a 1040-high work area and a
-                // 400-high window, Top becomes 320. The size comes from App.llj.aavj, not from
+                // 400-high window, Top becomes 320. The size comes from mainSplit1.g_size_quick_link, not from
                 // wnd, so the two must stay the same size for this to centre wnd.
-                double num2 = halfHeight * (workArea.Height - App.llj.aavj.Height);
+                double num2 = halfHeight * (workArea.Height - mainSplit1.g_size_quick_link.Height);
                 // Left and Top are set before ShowAndActivateWindowAsync runs Show, so the window
                 // first appears already in place.
                 wnd.Left = num;

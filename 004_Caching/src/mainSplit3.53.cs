@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using TaggerLibCSharp;
 
 public static partial class mainSplit3
 {
@@ -243,6 +244,21 @@ public static partial class mainSplit3
             this.uid = uid;
             this.defText = defText;
         }
+
+        /// <summary>
+        /// Restores the width the user last gave a file panel (a saved width of 20 or less counts
+        /// as unset), then goes on with the height.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            if (App.llj.aavh.Width > 20.0)
+            {
+                FilePanel.Width = App.llj.aavh.Width;
+            }
+            FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PanelHeightUpdate(FilePanel, uid, defText));
+            return AsyncPrimitives.MakeAsync(new ResultBindStep(computation, new ResultComputation(computation2)));
+        }
     }
 
     /// <summary>
@@ -311,6 +327,1102 @@ public static partial class mainSplit3
             this.FilePanel = fp;
             this.uid = uid;
             this.defText = defText;
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to SizeChanged of the wnd_file_panel it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dxw : FSharpFunc<SizeChangedEventHandler, Unit>
+    {
+        public wnd_file_panel eventTarget;
+
+        internal dxw(wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(SizeChangedEventHandler eventDelegate)
+        {
+            this.eventTarget.SizeChanged += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from SizeChanged of the wnd_file_panel it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dxx : FSharpFunc<SizeChangedEventHandler, Unit>
+    {
+        public wnd_file_panel eventTarget;
+
+        internal dxx(wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(SizeChangedEventHandler eventDelegate)
+        {
+            this.eventTarget.SizeChanged -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a SizeChangedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class dxz : FSharpFunc<FSharpFunc<object, FSharpFunc<SizeChangedEventArgs, Unit>>, SizeChangedEventHandler>
+    {
+        public override SizeChangedEventHandler Invoke(FSharpFunc<object, FSharpFunc<SizeChangedEventArgs, Unit>> callback)
+        {
+            return new SizeChangedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to LocationChanged of the wnd_file_panel it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyb : FSharpFunc<EventHandler, Unit>
+    {
+        public wnd_file_panel eventTarget;
+
+        internal dyb(wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(EventHandler eventDelegate)
+        {
+            this.eventTarget.LocationChanged += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from LocationChanged of the wnd_file_panel it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyc : FSharpFunc<EventHandler, Unit>
+    {
+        public wnd_file_panel eventTarget;
+
+        internal dyc(wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(EventHandler eventDelegate)
+        {
+            this.eventTarget.LocationChanged -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a EventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class dye : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
+    {
+        public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> callback)
+        {
+            return new EventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to StateChanged of the wnd_file_panel it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyg : FSharpFunc<EventHandler, Unit>
+    {
+        public wnd_file_panel eventTarget;
+
+        internal dyg(wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(EventHandler eventDelegate)
+        {
+            this.eventTarget.StateChanged += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from StateChanged of the wnd_file_panel it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyh : FSharpFunc<EventHandler, Unit>
+    {
+        public wnd_file_panel eventTarget;
+
+        internal dyh(wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(EventHandler eventDelegate)
+        {
+            this.eventTarget.StateChanged -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a EventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyj : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
+    {
+        public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> callback)
+        {
+            return new EventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Checked of the RadioButton it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyl : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public RadioButton eventTarget;
+
+        internal dyl(RadioButton eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Checked of the RadioButton it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dym : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public RadioButton eventTarget;
+
+        internal dym(RadioButton eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyo : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    {
+        public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        {
+            return new RoutedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Checked of the RadioButton it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyu : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public RadioButton eventTarget;
+
+        internal dyu(RadioButton eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Checked of the RadioButton it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyv : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public RadioButton eventTarget;
+
+        internal dyv(RadioButton eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyx : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    {
+        public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        {
+            return new RoutedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Checked of the CheckBox it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzd : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal dzd(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Checked of the CheckBox it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dze : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal dze(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzg : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    {
+        public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        {
+            return new RoutedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Unchecked of the CheckBox it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzm : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal dzm(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Unchecked += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Unchecked of the CheckBox it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzn : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal dzn(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Unchecked -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzp : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    {
+        public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        {
+            return new RoutedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Checked of the CheckBox it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzv : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal dzv(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Checked of the CheckBox it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzw : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal dzw(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzy : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    {
+        public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        {
+            return new RoutedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Unchecked of the CheckBox it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class eae : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal eae(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Unchecked += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Unchecked of the CheckBox it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class eaf : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal eaf(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Unchecked -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class eah : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    {
+        public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        {
+            return new RoutedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Checked of the CheckBox it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ean : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal ean(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Checked of the CheckBox it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class eao : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal eao(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class eaq : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    {
+        public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        {
+            return new RoutedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Unchecked of the CheckBox it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class eaw : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal eaw(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Unchecked += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Unchecked of the CheckBox it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class eax : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal eax(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Unchecked -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class eaz : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    {
+        public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        {
+            return new RoutedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Checked of the CheckBox it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ebf : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal ebf(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Checked of the CheckBox it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ebg : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal ebg(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Checked -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class ebi : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    {
+        public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        {
+            return new RoutedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Unchecked of the CheckBox it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ebo : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal ebo(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Unchecked += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Unchecked of the CheckBox it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ebp : FSharpFunc<RoutedEventHandler, Unit>
+    {
+        public CheckBox eventTarget;
+
+        internal ebp(CheckBox eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(RoutedEventHandler eventDelegate)
+        {
+            this.eventTarget.Unchecked -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class ebr : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    {
+        public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
+        {
+            return new RoutedEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to PreviewMouseLeftButtonDown of the wnd_file_panel it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ebx : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public wnd_file_panel eventTarget;
+
+        internal ebx(wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseLeftButtonDown += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from PreviewMouseLeftButtonDown of the wnd_file_panel it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class eby : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public wnd_file_panel eventTarget;
+
+        internal eby(wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseLeftButtonDown -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseButtonEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class eca : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
+    {
+        public override MouseButtonEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>> callback)
+        {
+            return new MouseButtonEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to PreviewMouseLeftButtonDown of the DockPanel it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ecd : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public DockPanel eventTarget;
+
+        internal ecd(DockPanel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseLeftButtonDown += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from PreviewMouseLeftButtonDown of the DockPanel it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ece : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public DockPanel eventTarget;
+
+        internal ece(DockPanel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseLeftButtonDown -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseButtonEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class ecg : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
+    {
+        public override MouseButtonEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>> callback)
+        {
+            return new MouseButtonEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Searching in the database only: the Windows index is left out of the searches.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyt
+    {
+        public wnd_file_panel FilePanel;
+        public string defText;
+
+        internal dyt(wnd_file_panel fp, string defText)
+        {
+            this.FilePanel = fp;
+            this.defText = defText;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            configFile.gSearchInWindowsIndex = false;
+        }
+    }
+
+    /// <summary>
+    /// Searching in the database and in the Windows index.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzc
+    {
+        public wnd_file_panel FilePanel;
+        public string defText;
+
+        internal dzc(wnd_file_panel fp, string defText)
+        {
+            this.FilePanel = fp;
+            this.defText = defText;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            configFile.gSearchInWindowsIndex = true;
+        }
+    }
+
+    /// <summary>
+    /// Comments are searched too.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzl
+    {
+        public wnd_file_panel FilePanel;
+        public string defText;
+
+        internal dzl(wnd_file_panel fp, string defText)
+        {
+            this.FilePanel = fp;
+            this.defText = defText;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            configFile.gSearchInComments = true;
+        }
+    }
+
+    /// <summary>
+    /// Comments are no longer searched.
+    /// </summary>
+    [Serializable]
+    internal sealed class dzu
+    {
+        public wnd_file_panel FilePanel;
+        public string defText;
+
+        internal dzu(wnd_file_panel fp, string defText)
+        {
+            this.FilePanel = fp;
+            this.defText = defText;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            configFile.gSearchInComments = false;
+        }
+    }
+
+    /// <summary>
+    /// File paths are searched too.
+    /// </summary>
+    [Serializable]
+    internal sealed class ead
+    {
+        public wnd_file_panel FilePanel;
+        public string defText;
+
+        internal ead(wnd_file_panel fp, string defText)
+        {
+            this.FilePanel = fp;
+            this.defText = defText;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            configFile.gSearchInFilePaths = true;
+        }
+    }
+
+    /// <summary>
+    /// File paths are no longer searched.
+    /// </summary>
+    [Serializable]
+    internal sealed class eam
+    {
+        public wnd_file_panel FilePanel;
+        public string defText;
+
+        internal eam(wnd_file_panel fp, string defText)
+        {
+            this.FilePanel = fp;
+            this.defText = defText;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            configFile.gSearchInFilePaths = false;
+        }
+    }
+
+    /// <summary>
+    /// Tag names are searched too.
+    /// </summary>
+    [Serializable]
+    internal sealed class eav
+    {
+        public wnd_file_panel FilePanel;
+        public string defText;
+
+        internal eav(wnd_file_panel fp, string defText)
+        {
+            this.FilePanel = fp;
+            this.defText = defText;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            configFile.gSearchInTagNames = true;
+        }
+    }
+
+    /// <summary>
+    /// Tag names are no longer searched.
+    /// </summary>
+    [Serializable]
+    internal sealed class ebe
+    {
+        public wnd_file_panel FilePanel;
+        public string defText;
+
+        internal ebe(wnd_file_panel fp, string defText)
+        {
+            this.FilePanel = fp;
+            this.defText = defText;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            configFile.gSearchInTagNames = false;
+        }
+    }
+
+    /// <summary>
+    /// The contents of the files are searched too.
+    /// </summary>
+    [Serializable]
+    internal sealed class ebn
+    {
+        public wnd_file_panel FilePanel;
+        public string defText;
+
+        internal ebn(wnd_file_panel fp, string defText)
+        {
+            this.FilePanel = fp;
+            this.defText = defText;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            configFile.gSearchInFileContent = true;
+        }
+    }
+
+    /// <summary>
+    /// The contents of the files are no longer searched.
+    /// </summary>
+    [Serializable]
+    internal sealed class ebw
+    {
+        public wnd_file_panel FilePanel;
+        public string defText;
+
+        internal ebw(wnd_file_panel fp, string defText)
+        {
+            this.FilePanel = fp;
+            this.defText = defText;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            configFile.gSearchInFileContent = false;
+        }
+    }
+
+    /// <summary>
+    /// Remembers the size the user gives a file panel in its normal state; the next panels open
+    /// with it.
+    /// </summary>
+    [Serializable]
+    internal sealed class dya
+    {
+        public wnd_file_panel FilePanel;
+
+        internal dya(wnd_file_panel fp)
+        {
+            this.FilePanel = fp;
+        }
+
+        internal void Invoke(object s, SizeChangedEventArgs ea)
+        {
+            if (FilePanel.WindowState == WindowState.Normal)
+            {
+                App.llj.aavh = ea.NewSize;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Remembers where the user moves a file panel in its normal state; the next panels open
+    /// there.
+    /// </summary>
+    [Serializable]
+    internal sealed class dyf
+    {
+        public wnd_file_panel FilePanel;
+
+        internal dyf(wnd_file_panel fp)
+        {
+            this.FilePanel = fp;
+        }
+
+        internal void Invoke(object s, EventArgs ea)
+        {
+            if (FilePanel.WindowState == WindowState.Normal)
+            {
+                Misc.gPosFp = FSharpOption<Point>.Some(new Point(FilePanel.Left, FilePanel.Top));
+            }
+        }
+    }
+
+    [Serializable]
+    internal sealed class dyk
+    {
+        public wnd_file_panel FilePanel;
+
+        internal dyk(wnd_file_panel fp)
+        {
+            this.FilePanel = fp;
+        }
+
+        internal void Invoke(object s, EventArgs ea)
+        {
+            mainSplit2.onWindowStateChangedFp(FilePanel);
+        }
+    }
+
+    /// <summary>
+    /// A press anywhere outside the search options closes them.
+    /// </summary>
+    [Serializable]
+    internal sealed class ecb
+    {
+        public wnd_file_panel FilePanel;
+
+        internal ecb(wnd_file_panel fp)
+        {
+            this.FilePanel = fp;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            if (!FilePanel.borderSearchOptions.IsMouseOver)
+            {
+                FilePanel.borderSearchOptions.Visibility = Visibility.Collapsed;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Same as ecb, for a press on the body of the panel.
+    /// </summary>
+    [Serializable]
+    internal sealed class eci
+    {
+        public wnd_file_panel FilePanel;
+
+        internal eci(wnd_file_panel fp)
+        {
+            this.FilePanel = fp;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            if (!FilePanel.borderSearchOptions.IsMouseOver)
+            {
+                FilePanel.borderSearchOptions.Visibility = Visibility.Collapsed;
+            }
         }
     }
 }

@@ -300,4 +300,788 @@ public static partial class mainSplit3
 			this.defText = defText;
 		}
 	}
+
+    /// <summary>
+    /// Adds a handler to MouseMove of the TreeView it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeMouseMoveAdder : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public TreeView eventTarget;
+
+        internal TreeMouseMoveAdder(TreeView eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseMove += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from MouseMove of the TreeView it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeMouseMoveRemover : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public TreeView eventTarget;
+
+        internal TreeMouseMoveRemover(TreeView eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseMove -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeMouseMoveHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
+    {
+        internal static readonly TreeMouseMoveHandlerFactory Instance = new TreeMouseMoveHandlerFactory();
+
+        public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> callback)
+        {
+            return new MouseEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to DragEnter of the TreeView it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDragEnterAdder : FSharpFunc<DragEventHandler, Unit>
+    {
+        public TreeView eventTarget;
+
+        internal TreeDragEnterAdder(TreeView eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(DragEventHandler eventDelegate)
+        {
+            this.eventTarget.DragEnter += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from DragEnter of the TreeView it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDragEnterRemover : FSharpFunc<DragEventHandler, Unit>
+    {
+        public TreeView eventTarget;
+
+        internal TreeDragEnterRemover(TreeView eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(DragEventHandler eventDelegate)
+        {
+            this.eventTarget.DragEnter -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a DragEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDragEnterHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
+    {
+        internal static readonly TreeDragEnterHandlerFactory Instance = new TreeDragEnterHandlerFactory();
+
+        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> callback)
+        {
+            return new DragEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to MouseLeave of the TreeView it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDragMoveAdder : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public TreeView eventTarget;
+
+        internal TreeDragMoveAdder(TreeView eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseLeave += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from MouseLeave of the TreeView it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDragMoveRemover : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public TreeView eventTarget;
+
+        internal TreeDragMoveRemover(TreeView eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseLeave -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDragMoveHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
+    {
+        internal static readonly TreeDragMoveHandlerFactory Instance = new TreeDragMoveHandlerFactory();
+
+        public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> callback)
+        {
+            return new MouseEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Drop of the TreeView it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDropAdder : FSharpFunc<DragEventHandler, Unit>
+    {
+        public TreeView eventTarget;
+
+        internal TreeDropAdder(TreeView eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(DragEventHandler eventDelegate)
+        {
+            this.eventTarget.Drop += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Drop of the TreeView it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDropRemover : FSharpFunc<DragEventHandler, Unit>
+    {
+        public TreeView eventTarget;
+
+        internal TreeDropRemover(TreeView eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(DragEventHandler eventDelegate)
+        {
+            this.eventTarget.Drop -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a DragEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDropHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
+    {
+        internal static readonly TreeDropHandlerFactory Instance = new TreeDropHandlerFactory();
+
+        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> callback)
+        {
+            return new DragEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to MouseLeftButtonDown of the TextBlock it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ViewingLabelClickAdder : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public TextBlock eventTarget;
+
+        internal ViewingLabelClickAdder(TextBlock eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseLeftButtonDown += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from MouseLeftButtonDown of the TextBlock it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ViewingLabelClickRemover : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public TextBlock eventTarget;
+
+        internal ViewingLabelClickRemover(TextBlock eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseLeftButtonDown -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseButtonEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class ViewingLabelHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
+    {
+        internal static readonly ViewingLabelHandlerFactory Instance = new ViewingLabelHandlerFactory();
+
+        public override MouseButtonEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>> callback)
+        {
+            return new MouseButtonEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to MouseLeftButtonDown of the TextBlock it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class SearchAllFilesClickAdder : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public TextBlock eventTarget;
+
+        internal SearchAllFilesClickAdder(TextBlock eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseLeftButtonDown += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from MouseLeftButtonDown of the TextBlock it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class SearchAllFilesClickRemover : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public TextBlock eventTarget;
+
+        internal SearchAllFilesClickRemover(TextBlock eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseLeftButtonDown -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseButtonEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class SearchAllFilesHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
+    {
+        internal static readonly SearchAllFilesHandlerFactory Instance = new SearchAllFilesHandlerFactory();
+
+        public override MouseButtonEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>> callback)
+        {
+            return new MouseButtonEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to MouseLeftButtonDown of the TextBlock it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class SearchAgainClickAdder : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public TextBlock eventTarget;
+
+        internal SearchAgainClickAdder(TextBlock eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseLeftButtonDown += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from MouseLeftButtonDown of the TextBlock it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class SearchAgainClickRemover : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public TextBlock eventTarget;
+
+        internal SearchAgainClickRemover(TextBlock eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseLeftButtonDown -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseButtonEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class SearchAgainHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
+    {
+        internal static readonly SearchAgainHandlerFactory Instance = new SearchAgainHandlerFactory();
+
+        public override MouseButtonEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>> callback)
+        {
+            return new MouseButtonEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to PreviewMouseLeftButtonUp of the GridSplitter it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeSplitterMouseAdder : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public GridSplitter eventTarget;
+
+        internal TreeSplitterMouseAdder(GridSplitter eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseLeftButtonUp += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from PreviewMouseLeftButtonUp of the GridSplitter it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeSplitterMouseRemover : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public GridSplitter eventTarget;
+
+        internal TreeSplitterMouseRemover(GridSplitter eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseLeftButtonUp -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseButtonEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeSplitterHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
+    {
+        internal static readonly TreeSplitterHandlerFactory Instance = new TreeSplitterHandlerFactory();
+
+        public override MouseButtonEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>> callback)
+        {
+            return new MouseButtonEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to PreviewMouseLeftButtonUp of the GridSplitter it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class PreviewSplitterMouseAdder : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public GridSplitter eventTarget;
+
+        internal PreviewSplitterMouseAdder(GridSplitter eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseLeftButtonUp += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from PreviewMouseLeftButtonUp of the GridSplitter it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class PreviewSplitterMouseRemover : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public GridSplitter eventTarget;
+
+        internal PreviewSplitterMouseRemover(GridSplitter eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseLeftButtonUp -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseButtonEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class PreviewSplitterHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
+    {
+        internal static readonly PreviewSplitterHandlerFactory Instance = new PreviewSplitterHandlerFactory();
+
+        public override MouseButtonEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>> callback)
+        {
+            return new MouseButtonEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to PreviewMouseLeftButtonUp of the GridSplitter it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ImageSplitterMouseAdder : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public GridSplitter eventTarget;
+
+        internal ImageSplitterMouseAdder(GridSplitter eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseLeftButtonUp += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from PreviewMouseLeftButtonUp of the GridSplitter it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ImageSplitterMouseRemover : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public GridSplitter eventTarget;
+
+        internal ImageSplitterMouseRemover(GridSplitter eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseLeftButtonUp -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseButtonEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class ImageSplitterHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
+    {
+        internal static readonly ImageSplitterHandlerFactory Instance = new ImageSplitterHandlerFactory();
+
+        public override MouseButtonEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>> callback)
+        {
+            return new MouseButtonEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// A move over the tree with the left button up ends a press on a tabble of the tree that never became a drag.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeMouseMoveHandler
+    {
+        public wnd_file_panel fp;
+
+        internal TreeMouseMoveHandler(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        internal void Invoke(object s, MouseEventArgs ea)
+        {
+            if (ea.LeftButton == MouseButtonState.Released && MiscAfterDb2.g_left_mouse_button_state_fp is MiscAfterDb2.left_mouse_button_state_fp.Lmf_pressed_maybe_dragging_tabble_tree)
+            {
+                MiscAfterDb2.g_left_mouse_button_state_fp = MiscAfterDb2.left_mouse_button_state_fp.Lmf_released;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A drag entering the tree leaves the address bar and the file list: their explanations are hidden.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDragEnterHandler
+    {
+        public wnd_file_panel fp;
+
+        internal TreeDragEnterHandler(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        internal void Invoke(object s, DragEventArgs ea)
+        {
+            fp.wnd_drag_atb.Hide();
+            fp.wnd_drag_file_panel.Hide();
+        }
+    }
+
+    /// <summary>
+    /// The pointer leaving the tree hides the explanation shown over its tabbles.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDragMoveHandler
+    {
+        public wnd_file_panel fp;
+
+        internal TreeDragMoveHandler(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        internal void Invoke(object s, MouseEventArgs ea)
+        {
+            fp.wnd_drag_tabble.Hide();
+        }
+    }
+
+    /// <summary>
+    /// A drop on the tree ends the drag: no explanation stays on screen.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeDropHandler
+    {
+        public wnd_file_panel fp;
+
+        internal TreeDropHandler(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        internal void Invoke(object s, DragEventArgs ea)
+        {
+            fp.wnd_drag_tabble.Hide();
+            fp.wnd_drag_file.Hide();
+            fp.wnd_drag_file_panel.Hide();
+        }
+    }
+
+    /// <summary>
+    /// The back button takes a panel showing a folder up to its parent folder.
+    /// </summary>
+    [Serializable]
+    internal sealed class BackButtonClickHandler
+    {
+        public wnd_file_panel fp;
+        public Tabbles_decl.userData uid;
+
+        internal BackButtonClickHandler(wnd_file_panel fp, Tabbles_decl.userData uid)
+        {
+            this.fp = fp;
+            this.uid = uid;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            FSharpAsync<Unit> up = mainRec.go_to_parent_dir(fp, uid, ActivateSearchFunc.Instance);
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(up), null);
+        }
+    }
+
+    /// <summary>
+    /// A click on the line telling what the panel shows goes to the search box, to search something else.
+    /// </summary>
+    [Serializable]
+    internal sealed class ViewingLabelClickHandler
+    {
+        public wnd_file_panel fp;
+
+        internal ViewingLabelClickHandler(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            fp.txt_search.Focus();
+        }
+    }
+
+    /// <summary>
+    /// Searches the text typed in the panel among all the files in the database: the workspace, with the filter kept.
+    /// </summary>
+    [Serializable]
+    internal sealed class SearchAllFilesClickHandler
+    {
+        public wnd_file_panel fp;
+        public Tabbles_decl.userData uid;
+
+        internal SearchAllFilesClickHandler(wnd_file_panel fp, Tabbles_decl.userData uid)
+        {
+            this.fp = fp;
+            this.uid = uid;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            FSharpAsync<Unit> search = mainRec.activateSearchFp(uid.udWorkspaceTabble, Tabbles_decl.TabOrigin.NewHtwa_from_ground_floor(Tabbles_decl.htwagf.Htwagf_none), true, fp, null, Misc.reset_file_filter.Rf_do_not_reset_filter, uid, new Tabbles_decl.initTabbleElementData("--unused-fi9kf4if4r", FSharpOption<string>.Some("--ws"), false, true, uid.udColorGeneric, false, FSharpOption<string>.Some(uid.udUserName), false, (FSharpOption<int>)null));
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(search), null);
+        }
+    }
+
+    /// <summary>
+    /// Starts a new search in the database from this panel, as the start-new-search control does.
+    /// </summary>
+    [Serializable]
+    internal sealed class SearchAgainClickHandler
+    {
+        public wnd_file_panel fp;
+        public Tabbles_decl.userData uid;
+
+        internal SearchAgainClickHandler(wnd_file_panel fp, Tabbles_decl.userData uid)
+        {
+            this.fp = fp;
+            this.uid = uid;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            new PanelClickHandler(fp, uid).Invoke(s, ea);
+        }
+    }
+
+    /// <summary>
+    /// Keeps the width the user gives the tree column for the next panels.
+    /// </summary>
+    [Serializable]
+    internal sealed class TreeSplitterMouseHandler
+    {
+        public wnd_file_panel fp;
+
+        internal TreeSplitterMouseHandler(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            configFile.gWtSideTreeColumn = fp.columnDefTree.ActualWidth;
+        }
+    }
+
+    /// <summary>
+    /// Keeps the width the user gives the preview column for the next panels.
+    /// </summary>
+    [Serializable]
+    internal sealed class PreviewSplitterMouseHandler
+    {
+        public wnd_file_panel fp;
+
+        internal PreviewSplitterMouseHandler(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            configFile.gWtPreviewColumn = fp.columnDefPreview.ActualWidth;
+        }
+    }
+
+    /// <summary>
+    /// Keeps the height the user gives the image row of the preview for the next panels.
+    /// </summary>
+    [Serializable]
+    internal sealed class ImageSplitterMouseHandler
+    {
+        public wnd_file_panel fp;
+
+        internal ImageSplitterMouseHandler(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            configFile.gHtImagePreviewSidePanelRow = fp.rowDefPreviewImg.ActualHeight;
+        }
+    }
+
+    /// <summary>
+    /// Sets up a panel that shows file items (the wrapping one and the list one): it takes files
+    /// dropped on it.
+    /// </summary>
+    [Serializable]
+    internal sealed class FilesPanelInitializer : FSharpFunc<Panel, Unit>
+    {
+        public wnd_file_panel fp;
+
+        internal FilesPanelInitializer(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        public override Unit Invoke(Panel p)
+        {
+            p.AllowDrop = true;
+            return null;
+        }
+    }
 }

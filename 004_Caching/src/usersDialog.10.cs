@@ -130,7 +130,7 @@ public static partial class usersDialog
             Window.txtEmail.Text =
                 UserInfo.uifsUsers.TailOrNull != null && UserInfo.uifsUsers.TailOrNull.TailOrNull == null
 
-                    ? UserInfo.uifsUsers.HeadOrDefault.uifUsernameEmail
+                    ? UserInfo.uifsUsers.HeadOrDefault.adlo
                     : "";
 
             // Keeps the loaded email so a later edit can be compared with it; None when zero or
@@ -138,7 +138,7 @@ public static partial class usersDialog
             usernameEmailOriginal.contents =
                 UserInfo.uifsUsers.TailOrNull != null && UserInfo.uifsUsers.TailOrNull.TailOrNull == null
 
-                    ? FSharpOption<string>.Some(UserInfo.uifsUsers.HeadOrDefault.uifUsernameEmail)
+                    ? FSharpOption<string>.Some(UserInfo.uifsUsers.HeadOrDefault.adlo)
                     : null;
 
             ((System.Windows.UIElement)Window.txtEmail).IsEnabled =

@@ -11,7 +11,6 @@ using static Tabbles_decl;
 /// <summary>
 /// Defines users dialogs .
 /// </summary>
-[CompilationMapping(SourceConstructFlags.Module)]
 public static partial class usersDialog
 {
     /// <summary>

@@ -260,7 +260,7 @@ public static partial class usersDialog
 
   [CompilerGenerated]
   [Serializable]
-  internal sealed class LoadUsersContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
+  internal sealed partial class LoadUsersContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     public TaggerLibCSharp.wndUsers Window;
     public FSharpList<summarizeActivationKeysOfUsersResult> summ;

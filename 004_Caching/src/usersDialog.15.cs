@@ -52,7 +52,7 @@ public static partial class usersDialog
     [Serializable]
     internal sealed class ShowUserUpdateResultMessage<c, d, e, f, g, h, i> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public c computeOrderedSytadorForQuickFlat;
+        public c computeOrderedTabblesForQuickFlat;
 
         public d size_quick_open;
 
@@ -79,9 +79,9 @@ public static partial class usersDialog
         public dbFunctionsWithTransactions.resultSetUserDataInBatch res;
 
         [DebuggerNonUserCode]
-        internal ShowUserUpdateResultMessage(c computeOrderedSytadorForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2, FSharpOption<string> newUserNameEmail, dbFunctionsWithTransactions.resultSetUserDataInBatch res)
+        internal ShowUserUpdateResultMessage(c computeOrderedTabblesForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2, FSharpOption<string> newUserNameEmail, dbFunctionsWithTransactions.resultSetUserDataInBatch res)
         {
-            this.computeOrderedSytadorForQuickFlat = computeOrderedSytadorForQuickFlat;
+            this.computeOrderedTabblesForQuickFlat = computeOrderedTabblesForQuickFlat;
             this.size_quick_open = size_quick_open;
             this.initComboArrangeQuick = initComboArrangeQuick;
             this.onTextChangedInQuickDialog_RebuildList = onTextChangedInQuickDialog_RebuildList;
@@ -118,7 +118,7 @@ public static partial class usersDialog
                 case 4:
                     // Tag 4 carries the name of the user already holding the key; the cast is
                     // valid only under this case.
-                    string item = ((dbFunctionsWithTransactions.resultSetUserDataInBatch.RsudActivationKeyAlreadyUsedByAnotherSytadorUser)this.res).item;
+                    string item = ((dbFunctionsWithTransactions.resultSetUserDataInBatch.RsudActivationKeyAlreadyUsedByAnotherTabblesUser)this.res).item;
                     // The placeholder {U} is replaced before localization, so Localize receives
                     // the text that already holds the user name.
                     string value2 = Resource1.yourLicenseKeyIsUsedByUserU.Replace("{U}", item);
@@ -137,7 +137,7 @@ public static partial class usersDialog
             FSharpAsync<Unit> computation = value;
             // The refresh runs after every outcome, errors included, so the list always reflects
             // what the server actually holds after the attempt.
-            FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new usersDialog.RefreshUserListIfChanged<c, d, e, f, g, h, i>(this.computeOrderedSytadorForQuickFlat, this.size_quick_open, this.initComboArrangeQuick, this.onTextChangedInQuickDialog_RebuildList, this.onTextBoxKeyDownQuick, this.openTabbleContextMenu2, this.ui_create_tabble_on_the_fly, this.w2, this.newUserNameEmail));
+            FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new usersDialog.RefreshUserListIfChanged<c, d, e, f, g, h, i>(this.computeOrderedTabblesForQuickFlat, this.size_quick_open, this.initComboArrangeQuick, this.onTextChangedInQuickDialog_RebuildList, this.onTextBoxKeyDownQuick, this.openTabbleContextMenu2, this.ui_create_tabble_on_the_fly, this.w2, this.newUserNameEmail));
             FSharpFunc<Unit, FSharpAsync<Unit>> part = new usersDialog.DeferredComputationHolder(computation2);
             // The message step is bound before the refresh, so the refresh starts only after the
             // administrator closes the message box.
@@ -176,7 +176,7 @@ public static partial class usersDialog
     [Serializable]
     internal sealed class StartUserUpdateFlow<c, d, e, f, g, h, i> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public c computeOrderedSytadorForQuickFlat;
+        public c computeOrderedTabblesForQuickFlat;
 
         public d size_quick_open;
 
@@ -197,9 +197,9 @@ public static partial class usersDialog
         public dbFunctionsWithTransactions.resultSetUserDataInBatch res;
 
         [DebuggerNonUserCode]
-        internal StartUserUpdateFlow(c computeOrderedSytadorForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2, FSharpOption<string> newUserNameEmail, dbFunctionsWithTransactions.resultSetUserDataInBatch res)
+        internal StartUserUpdateFlow(c computeOrderedTabblesForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2, FSharpOption<string> newUserNameEmail, dbFunctionsWithTransactions.resultSetUserDataInBatch res)
         {
-            this.computeOrderedSytadorForQuickFlat = computeOrderedSytadorForQuickFlat;
+            this.computeOrderedTabblesForQuickFlat = computeOrderedTabblesForQuickFlat;
             this.size_quick_open = size_quick_open;
             this.initComboArrangeQuick = initComboArrangeQuick;
             this.onTextChangedInQuickDialog_RebuildList = onTextChangedInQuickDialog_RebuildList;
@@ -216,7 +216,7 @@ public static partial class usersDialog
             // The message boxes below touch the window, so the flow first switches to the UI
             // thread through Dispatch before binding the message step.
             FSharpAsync<Unit> computation = Tabbles_decl.disp();
-            FSharpFunc<Unit, FSharpAsync<Unit>> part = new usersDialog.ShowUserUpdateResultMessage<c, d, e, f, g, h, i>(computeOrderedSytadorForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, w2, newUserNameEmail, res);
+            FSharpFunc<Unit, FSharpAsync<Unit>> part = new usersDialog.ShowUserUpdateResultMessage<c, d, e, f, g, h, i>(computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, w2, newUserNameEmail, res);
             return AsyncPrimitives.MakeAsync<Unit>(new usersDialog.BindComputationActivation(computation, part));
         }
     }
@@ -275,7 +275,7 @@ public static partial class usersDialog
     [Serializable]
     internal sealed class DeactivateLicenseOnServer<c, d, e, f, g, h, i> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public c computeOrderedSytadorForQuickFlat;
+        public c computeOrderedTabblesForQuickFlat;
 
         public d size_quick_open;
 
@@ -296,9 +296,9 @@ public static partial class usersDialog
         public dbFunctionsWithTransactions.resultSetUserDataInBatch res;
 
         [DebuggerNonUserCode]
-        internal DeactivateLicenseOnServer(c computeOrderedSytadorForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2, FSharpOption<string> newUserNameEmail, dbFunctionsWithTransactions.resultSetUserDataInBatch res)
+        internal DeactivateLicenseOnServer(c computeOrderedTabblesForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2, FSharpOption<string> newUserNameEmail, dbFunctionsWithTransactions.resultSetUserDataInBatch res)
         {
-            this.computeOrderedSytadorForQuickFlat = computeOrderedSytadorForQuickFlat;
+            this.computeOrderedTabblesForQuickFlat = computeOrderedTabblesForQuickFlat;
             this.size_quick_open = size_quick_open;
             this.initComboArrangeQuick = initComboArrangeQuick;
             this.onTextChangedInQuickDialog_RebuildList = onTextChangedInQuickDialog_RebuildList;
@@ -346,7 +346,7 @@ public static partial class usersDialog
             FSharpAsync<Unit> computation2 = computation;
             // Delay keeps the message and refresh from being built until the release step has
             // finished, so the administrator sees the result only after the old key was handled.
-            FSharpAsync<Unit> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new usersDialog.StartUserUpdateFlow<c, d, e, f, g, h, i>(this.computeOrderedSytadorForQuickFlat, this.size_quick_open, this.initComboArrangeQuick, this.onTextChangedInQuickDialog_RebuildList, this.onTextBoxKeyDownQuick, this.openTabbleContextMenu2, this.ui_create_tabble_on_the_fly, this.w2, this.newUserNameEmail, this.res));
+            FSharpAsync<Unit> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new usersDialog.StartUserUpdateFlow<c, d, e, f, g, h, i>(this.computeOrderedTabblesForQuickFlat, this.size_quick_open, this.initComboArrangeQuick, this.onTextChangedInQuickDialog_RebuildList, this.onTextBoxKeyDownQuick, this.openTabbleContextMenu2, this.ui_create_tabble_on_the_fly, this.w2, this.newUserNameEmail, this.res));
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new usersDialog.ReturnDelayedAsync(computation3);
             // Order is fixed: release the replaced key first, then dispatch to the UI and show the
             // result, then refresh the list.
@@ -403,7 +403,7 @@ public static partial class usersDialog
     [Serializable]
     internal sealed partial class UserDataResultHandler<c, d, e, f, g, h, i> : FSharpFunc<dbFunctionsWithTransactions.resultSetUserDataInBatch, FSharpAsync<Unit>>
     {
-        public c computeOrderedSytadorForQuickFlat;
+        public c computeOrderedTabblesForQuickFlat;
 
         public d size_quick_open;
 
@@ -433,9 +433,9 @@ public static partial class usersDialog
         public Tabbles_decl.userData ud;
 
         [DebuggerNonUserCode]
-        internal UserDataResultHandler(c computeOrderedSytadorForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2, FSharpList<string> usernames, FSharpOption<string> maybeNewSerial, FSharpOption<string> newPwd, FSharpOption<string> newUserNameEmail, Tabbles_decl.userData ud)
+        internal UserDataResultHandler(c computeOrderedTabblesForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2, FSharpList<string> usernames, FSharpOption<string> maybeNewSerial, FSharpOption<string> newPwd, FSharpOption<string> newUserNameEmail, Tabbles_decl.userData ud)
         {
-            this.computeOrderedSytadorForQuickFlat = computeOrderedSytadorForQuickFlat;
+            this.computeOrderedTabblesForQuickFlat = computeOrderedTabblesForQuickFlat;
             this.size_quick_open = size_quick_open;
             this.initComboArrangeQuick = initComboArrangeQuick;
             this.onTextChangedInQuickDialog_RebuildList = onTextChangedInQuickDialog_RebuildList;

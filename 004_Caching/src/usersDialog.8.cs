@@ -421,7 +421,7 @@ public static partial class usersDialog
     [Serializable]
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
     [CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class SelectAllUsersClickHandler
+    internal sealed partial class SelectAllUsersClickHandler
     {
         public SelectAllUsersClickHandler(TaggerLibCSharp.wndUsers usersWindow)
         {

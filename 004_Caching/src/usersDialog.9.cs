@@ -296,7 +296,7 @@ public static partial class usersDialog
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
             // Reads the can-create-tags flag.
-            return x.uifCanCreateTags;
+            return x.canCreateTags;
         }
 
         internal static readonly CreateTabblesFlag Instance = new CreateTabblesFlag();
@@ -328,7 +328,7 @@ public static partial class usersDialog
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
             // Reads the adlv flag.
-            return x.uifCanRenameTags;
+            return x.canRenameTags;
         }
 
         internal static readonly RenameTabblesFlag Instance = new RenameTabblesFlag();
@@ -557,7 +557,7 @@ public static partial class usersDialog
             bool result;
             // The pair matches only when both its user id and its group id match. If the user id
             // differs, the group id is never compared.
-            if (x.ugpUid == User.uifId)
+            if (x.ugpUid == User.userId)
                 result = x.GroupId == Group.adlm;
             else
                 result = false;
@@ -609,7 +609,7 @@ public static partial class usersDialog
             // Same test as UserGroupPairMatcher: user id, then group id, then the adma flag. Both
             // classes must stay in step, because AllAdminPredicate and AnyNonAdminPredicate each
             // build their own copy.
-            if (x.ugpUid == User.uifId)
+            if (x.ugpUid == User.userId)
                 result = x.GroupId == Group.adlm;
             else
                 result = false;
@@ -658,7 +658,7 @@ public static partial class usersDialog
             bool result1;
             // Unlike the two matchers above, adma is not read here. Any pair with this user and
             // this group counts, whatever its flag says.
-            if (x.ugpUid == User.uifId)
+            if (x.ugpUid == User.userId)
                 result1 = x.GroupId == Group.adlm;
             else
                 result1 = false;

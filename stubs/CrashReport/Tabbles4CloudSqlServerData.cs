@@ -14,4 +14,6 @@ public class Tabbles4CloudSqlServerData
     public string SqlLoginPassword { get; set; }
 
     public string UrlRegisterCloud { get; set; }
+
+    public string UrlForgottenPasswordCloud { get; set; }
 }

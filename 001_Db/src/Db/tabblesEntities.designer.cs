@@ -10,7 +10,7 @@ namespace Db
 	using System;
 
 	[global::System.Data.Linq.Mapping.DatabaseAttribute(Name="tabbles4")]
-	public class tabblesEntities : System.Data.Linq.DataContext
+	public partial class tabblesEntities : System.Data.Linq.DataContext
 	{
 		
 		private static System.Data.Linq.Mapping.MappingSource mappingSource = new AttributeMappingSource();

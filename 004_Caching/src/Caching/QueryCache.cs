@@ -15,7 +15,7 @@ namespace Caching
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         static internal TaggerLibCSharp.wndSplash SplashWindow = null;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        static internal readonly Tuple<FSharpFunc<Tuple<userData, bool>, FSharpAsync<FSharpList<logicalFolderToWatch>>>, FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>, FSharpFunc<Tuple<userData, bool>, Microsoft.FSharp.Core.Unit>> WatchedFolderOperations = Misc.memoizeAsync<string, Tuple<userData, bool>, FSharpList<logicalFolderToWatch>>("getFoldersToWatchOrExcludeFromAutoTagging_cached ", dbFunctionsWithTransactions.tbu.adaw);
+        static internal readonly Tuple<FSharpFunc<Tuple<userData, bool>, FSharpAsync<FSharpList<logicalFolderToWatch>>>, FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>, FSharpFunc<Tuple<userData, bool>, Microsoft.FSharp.Core.Unit>> WatchedFolderOperations = Misc.memoizeAsync<string, Tuple<userData, bool>, FSharpList<logicalFolderToWatch>>("getFoldersToWatchOrExcludeFromAutoTagging_cached ", dbFunctionsWithTransactions.FoldersToWatchFetcher.Instance);
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         static internal readonly FSharpFunc<Tuple<userData, bool>, Microsoft.FSharp.Core.Unit> WatchedFoldersUpdater = dbFunctionsWithTransactions.FoldersToWatchLookup.Item3;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -23,13 +23,13 @@ namespace Caching
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         static internal readonly FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit> WatchedFoldersReset = dbFunctionsWithTransactions.FoldersToWatchLookup.Item2;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        static internal readonly Tuple<FSharpFunc<userData, FSharpAsync<FSharpList<logicalRule>>>, FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>, FSharpFunc<userData, Microsoft.FSharp.Core.Unit>> UserRuleOperations = Misc.memoizeAsync<string, userData, FSharpList<logicalRule>>("getRulesOfUserCached", dbFunctionsWithTransactions.tqj.adfe);
+        static internal readonly Tuple<FSharpFunc<userData, FSharpAsync<FSharpList<logicalRule>>>, FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>, FSharpFunc<userData, Microsoft.FSharp.Core.Unit>> UserRuleOperations = Misc.memoizeAsync<string, userData, FSharpList<logicalRule>>("getRulesOfUserCached", dbFunctionsWithTransactions.RulesOfUserFetcher.Instance);
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        static internal readonly FSharpFunc<userData, Microsoft.FSharp.Core.Unit> UserRulesUpdater = dbFunctionsWithTransactions.aepi.Item3;
+        static internal readonly FSharpFunc<userData, Microsoft.FSharp.Core.Unit> UserRulesUpdater = UserRuleOperations.Item3;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        static internal readonly FSharpFunc<userData, FSharpAsync<FSharpList<logicalRule>>> UserRulesGetter = dbFunctionsWithTransactions.aepi.Item1;
+        static internal readonly FSharpFunc<userData, FSharpAsync<FSharpList<logicalRule>>> UserRulesGetter = UserRuleOperations.Item1;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        static internal readonly FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit> UserRulesReset = dbFunctionsWithTransactions.aepi.Item2;
+        static internal readonly FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit> UserRulesReset = UserRuleOperations.Item2;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         static internal int Counter;
     }
