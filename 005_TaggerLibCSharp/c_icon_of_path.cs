@@ -43,7 +43,15 @@ namespace TaggerLibCSharp
                 : ShellApi.SHIL_JUMBO;
             Guid iidImageList = ShellApi.IID_IImageList;
             Marshal.ThrowExceptionForHR(ShellApi.SHGetImageList(imageList, ref iidImageList, out IntPtr himl));
-            IntPtr hIcon = ShellApi.ImageList_GetIcon(himl, info.iIcon, ShellApi.ILD_TRANSPARENT);
+            IntPtr hIcon;
+            try
+            {
+                hIcon = ShellApi.ImageList_GetIcon(himl, info.iIcon, ShellApi.ILD_TRANSPARENT);
+            }
+            finally
+            {
+                Marshal.Release(himl);
+            }
             if (hIcon == IntPtr.Zero)
             {
                 throw new FileNotFoundException("The shell has no icon for this path.", path);

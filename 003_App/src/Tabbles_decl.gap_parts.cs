@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media;
+using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 
 // Members of Tabbles_decl that TaggerLogic calls and no other file holds.
@@ -88,6 +89,12 @@ public static partial class Tabbles_decl
         /// The flat sort by the latest use (the "recently opened" button).
         /// </summary>
         public bool IsFamqRecentOpen => IsCs_recent_usage;
+    }
+
+    public sealed partial class taskTagFolder
+    {
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
+        public FSharpList<phTag> taLabels { get { return this.labels; } }
     }
 
     /// <summary>

@@ -155,26 +155,6 @@ public static partial class Misc
     /// </summary>
     public static string string_of_formula_for_menu(formula_key fk, userData uid) => DescribeFormulaKey(fk);
 
-    /// <summary>
-    /// The name shown for a file (its file name), a web link or a generic item (their
-    /// descriptions).
-    /// </summary>
-    public static string getNameOfLogicalTaggable(ctInDbFormat ct)
-    {
-        if (ct is ctInDbFormat.CtFile)
-        {
-            string path = ((ctInDbFormat.CtFile)ct).Item.fiPath;
-            string name = Path.GetFileName(path.TrimEnd('\\'));
-            return name == "" ? path : name;
-        }
-        if (ct is ctInDbFormat.CtUrl)
-        {
-            logicalUrl url = ((ctInDbFormat.CtUrl)ct).Item;
-            return string.IsNullOrEmpty(url.luDesc) ? url.luUrl : url.luDesc;
-        }
-        return ((ctInDbFormat.CtGen)ct).Item.lgDesc;
-    }
-
     private static bool isFolder(ctInDbFormat ct) => ct is ctInDbFormat.CtFile && ((ctInDbFormat.CtFile)ct).Item.fiIsDir;
 
     /// <summary>
@@ -338,66 +318,5 @@ public static partial class Misc
         }
         items.RemoveAt(index);
         return true;
-    }
-
-    /// <summary>
-    /// Puts the data on the clipboard, trying again while another program holds it; false when
-    /// it stayed busy.
-    /// </summary>
-    public static FSharpAsync<bool> setClipboardWithRetry(DataObject data)
-    {
-        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<bool>>.FromConverter(u =>
-        {
-            // Ten tries, 100 ms apart.
-            for (int attempt = 1; ; attempt++)
-            {
-                try
-                {
-                    Clipboard.SetDataObject(data, true);
-                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(true);
-                }
-                catch (ExternalException e)
-                {
-                    if (attempt == 10)
-                    {
-                        myLog.logPrint("cannot set the clipboard: " + stringOfException(e), null, false);
-                        return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(false);
-                    }
-                    System.Threading.Thread.Sleep(100);
-                }
-            }
-        }));
-    }
-
-    /// <summary>
-    /// The tabbles that the properties dialog changes: the tabbles picked (Tabbles), those of
-    /// them that are not negated (aehs), and whether the dialog opens on its sharing tab (aeht,
-    /// set when a single ordinary tag is edited).
-    /// </summary>
-    [Serializable]
-    public sealed class theseTabbles : IEquatable<theseTabbles>, IStructuralEquatable
-    {
-        internal readonly FSharpList<AkaEntry> tabbles;
-        internal readonly FSharpList<AkaEntry> notNegated;
-        internal readonly bool openOnSharingTab;
-
-        public theseTabbles(FSharpList<AkaEntry> Tabbles, FSharpList<AkaEntry> aehs, bool aeht)
-        {
-            this.tabbles = Tabbles;
-            this.notNegated = aehs;
-            this.openOnSharingTab = aeht;
-        }
-
-        public FSharpList<AkaEntry> Tabbles => tabbles;
-
-        public FSharpList<AkaEntry> aehs => notNegated;
-
-        public bool aeht => openOnSharingTab;
-
-        public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
-        public override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        public bool Equals(object obj, IEqualityComparer comp) => StructuralUnion.Equals(this, obj as theseTabbles, comp);
-        public bool Equals(theseTabbles obj) => StructuralUnion.Equals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
-        public override bool Equals(object obj) => Equals(obj as theseTabbles);
     }
 }

@@ -194,19 +194,20 @@ public static partial class Misc
     }
 
     /// <summary>
-    /// The tabbles given to the properties dialog: the tabbles, the ones of them that are not
-    /// negated, and whether they are shown as a single tabble.
+    /// The tabbles given to the properties dialog: the tabbles picked (Tabbles), those of them that
+    /// are not negated (aehs), and whether the dialog opens on its sharing tab (aeht, set when a
+    /// single ordinary tag is edited).
     /// </summary>
     public sealed class theseTabbles : FsStructural<theseTabbles>
     {
+        public FSharpList<AkaEntry> Tabbles { get; }
         public FSharpList<AkaEntry> aehs { get; }
-        public FSharpList<AkaEntry> aehu { get; }
         public bool aeht { get; }
 
-        public theseTabbles(FSharpList<AkaEntry> aehs, FSharpList<AkaEntry> aehu, bool aeht) : base(0)
+        public theseTabbles(FSharpList<AkaEntry> Tabbles, FSharpList<AkaEntry> aehs, bool aeht) : base(0)
         {
+            this.Tabbles = Tabbles;
             this.aehs = aehs;
-            this.aehu = aehu;
             this.aeht = aeht;
         }
     }

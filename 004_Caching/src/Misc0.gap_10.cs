@@ -4,6 +4,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using TaggerLibCSharp;
 
 public static partial class Misc0
 {

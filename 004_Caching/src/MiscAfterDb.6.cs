@@ -312,8 +312,7 @@ public static partial class MiscAfterDb {
             return MiscAfterDb.abwp(onRegSuccessfulCloseNag, Window, res, null);
           }
         case 1: {
-            Tabbles_decl.serial_parse_result.SprSerialTooOldExpired sprSerialTooOldExpired = (Tabbles_decl.serial_parse_result.SprSerialTooOldExpired)res;
-            string x3 = sprSerialTooOldExpired.Item;
+            string x3 = res.ToString();
             // Tags 0, 1 and 2 show the same generic invalid-key message. Only the log line, with
             // its tag and the parsed item, tells them apart.
             answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.invalid_ser), Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
@@ -322,16 +321,14 @@ public static partial class MiscAfterDb {
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
         case 0: {
-            Tabbles_decl.serial_parse_result.Spr_ill_formed spr_ill_formed = (Tabbles_decl.serial_parse_result.Spr_ill_formed)res;
-            string x2 = spr_ill_formed.Item;
+            string x2 = res.ToString();
             myLog.logPrint("serial_debug illformed g594jek£: " + x2, null, false);
             answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.invalid_ser), Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
             Window.btn_register.IsEnabled = true;
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
         case 2: {
-            Tabbles_decl.serial_parse_result.Spr_not_good_for_this_version spr_not_good_for_this_version = (Tabbles_decl.serial_parse_result.Spr_not_good_for_this_version)res;
-            string x = spr_not_good_for_this_version.Item;
+            string x = res.ToString();
             myLog.logPrint("serial_debug not good fod this ver t58t58jgkw: " + x, null, false);
             answer = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(TaggerLibCSharp.Resource1.invalid_ser), Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoShort), Window, System.Windows.MessageBoxButton.OK, falsePropositionalVarHereJustToHaveASignature: false);
             Window.btn_register.IsEnabled = true;

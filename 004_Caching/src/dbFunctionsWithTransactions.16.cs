@@ -561,7 +561,7 @@ public static partial class dbFunctionsWithTransactions
             // and avoids running any stage for it.
             if (this.ru.ruPatterns.rpnPatterns.TailOrNull == null)
             {
-                return AsyncPrimitives.MakeAsync(EmptyPatternListResult.Instance);
+                return AsyncPrimitives.MakeAsync(TrueContinuation.MatchedAsync);
             }
             // The chain is built in order, name then path then content; changing the nesting
             // changes which stages can skip the content search.

@@ -104,7 +104,7 @@ public static partial class dbFunctionsWithTransactions
   }
 
   [Serializable]
-  internal sealed class ApplyRuleContinuation : FSharpFunc<Unit, FSharpAsync<applySingleRuleToSingleFileRes>>
+  internal sealed partial class ApplyRuleContinuation : FSharpFunc<Unit, FSharpAsync<applySingleRuleToSingleFileRes>>
   {
     public fileInDbFormat FileInDb;
     public logicalRule LogicalRule;
@@ -206,7 +206,7 @@ public static partial class dbFunctionsWithTransactions
           return AsyncPrimitives.MakeAsync<applySingleRuleToSingleFileRes>(new ReturnPathTooLongResult(result));
         }
         default:
-          return AsyncPrimitives.MakeAsync<applySingleRuleToSingleFileRes>(new ApplyRuleResultHolder(applySingleRuleToSingleFileRes.NewAsrRuleNotAppliedPathTooLongForDb("(url)")));
+          return AsyncPrimitives.MakeAsync<applySingleRuleToSingleFileRes>(new ReturnStoredResultA(applySingleRuleToSingleFileRes.NewAsrRuleNotAppliedPathTooLongForDb("(url)")));
       }
     }
   }
@@ -246,7 +246,7 @@ public static partial class dbFunctionsWithTransactions
   }
 
   [Serializable]
-  internal sealed class BoolRuleContinuation : FSharpFunc<bool, FSharpAsync<applySingleRuleToSingleFileRes>>
+  internal sealed partial class BoolRuleContinuation : FSharpFunc<bool, FSharpAsync<applySingleRuleToSingleFileRes>>
   {
     public FSharpFunc<Misc.recalculateSuggestedAndUpdateAks, FSharpFunc<FSharpList<phTag>, FSharpAsync<Unit>>> afterCtsTagged;
     public fileInDbFormat FileInDb;

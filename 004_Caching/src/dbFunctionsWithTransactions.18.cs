@@ -70,7 +70,7 @@ public static partial class dbFunctionsWithTransactions
             // F# unit is passed as null. The abort query runs before the rule step, so the step
             // gets the caller's current answer before it starts.
             FSharpAsync<bool> computation = mustAbort.Invoke(null);
-            FSharpFunc<bool, FSharpAsync<applySingleRuleToSingleFileRes>> binder = new tus(afterCtsTagged, FileRecord, fileContentPrecalcLower, Rule);
+            FSharpFunc<bool, FSharpAsync<applySingleRuleToSingleFileRes>> binder = new RuleStepAfterAbortCheck(afterCtsTagged, FileRecord, fileContentPrecalcLower, Rule);
             // Nothing runs here. The abort check and the rule step start only when a caller runs
             // or binds the returned async.
             return AsyncPrimitives.MakeAsync<applySingleRuleToSingleFileRes>(new AbortCheckBinding(computation, binder));
@@ -339,7 +339,7 @@ public static partial class dbFunctionsWithTransactions
     /// SingleRuleWorkflow also takes.
     /// </summary>
     [Serializable]
-    internal sealed class ContentPrecalcContinuation :
+    internal sealed partial class ContentPrecalcContinuation :
         FSharpFunc<FSharpOption<string>, FSharpAsync<applyAllRulesToSingleFileRes>>
     {
 
@@ -413,7 +413,7 @@ public static partial class dbFunctionsWithTransactions
         {
             // Delay holds tun back until the async is started, so building this workflow reads
             // nothing from the file record or the task item.
-            FSharpAsync<FSharpOption<string>> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<string>>(new tun(FileRecord, task_list_item, rules));
+            FSharpAsync<FSharpOption<string>> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<string>>(new ContentPrecalcForRules(FileRecord, task_list_item, rules));
             FSharpFunc<FSharpOption<string>, FSharpAsync<applyAllRulesToSingleFileRes>> binder = new ContentPrecalcContinuation(afterCtsTagged, FileRecord, mustAbort, rules);
             return AsyncPrimitives.MakeAsync<applyAllRulesToSingleFileRes>(new BindPrecalcContent(computation, binder));
         }

@@ -7576,4 +7576,1134 @@ public static partial class dbFunctionsWithTransactions
             });
         }
     }
+    // ---- the items of a folder on disk ----
+
+    internal sealed partial class ReturnSnapshotValue
+    {
+        public FSharpOption<FSharpList<ctInDbFormat>> value;
+
+        internal ReturnSnapshotValue(FSharpOption<FSharpList<ctInDbFormat>> value)
+        {
+            this.value = value;
+        }
+    }
+
+    /// <summary>A folder that could not be listed is logged, and the answer is None: no listing.</summary>
+    internal static FSharpAsync<FSharpOption<FSharpList<ctInDbFormat>>> acxo(Exception x)
+    {
+        myLog.logPrint("listing the items of a folder failed: " + Tabbles_decl.stringOfException(x), null, false);
+        return AsyncPrimitives.MakeAsync(new ReturnSnapshotValue(null));
+    }
+
+    /// <summary>The files and folders directly in the folder of the shortcut.</summary>
+    internal static FSharpAsync<FSharpOption<FSharpList<ctInDbFormat>>> acxp(logicalFolderShortcut ff, userData ud, Unit unitVar)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new FolderListingStarter(ff, ud));
+    }
+
+    /// <summary>Where a junction or a symbolic link to a folder leads.</summary>
+    internal static class ReparsePoint
+    {
+        private const uint FILE_FLAG_BACKUP_SEMANTICS = 0x02000000;
+        private const uint OPEN_EXISTING = 3;
+        private const uint FILE_SHARE_READ_WRITE_DELETE = 7;
+
+        [System.Runtime.InteropServices.DllImport("kernel32.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]
+        private static extern Microsoft.Win32.SafeHandles.SafeFileHandle CreateFile(string name, uint access, uint share, IntPtr security, uint creation, uint flags, IntPtr template);
+
+        [System.Runtime.InteropServices.DllImport("kernel32.dll", CharSet = System.Runtime.InteropServices.CharSet.Unicode, SetLastError = true)]
+        private static extern uint GetFinalPathNameByHandle(Microsoft.Win32.SafeHandles.SafeFileHandle handle, System.Text.StringBuilder path, uint size, uint flags);
+
+        /// <summary>The final path of the folder the link leads to; the folder's own path when it cannot be followed.</summary>
+        internal static string GetTargetDir(System.IO.DirectoryInfo di)
+        {
+            using (var handle = CreateFile(di.FullName, 0, FILE_SHARE_READ_WRITE_DELETE, IntPtr.Zero, OPEN_EXISTING, FILE_FLAG_BACKUP_SEMANTICS, IntPtr.Zero))
+            {
+                if (handle.IsInvalid)
+                {
+                    return di.FullName;
+                }
+                var path = new System.Text.StringBuilder(1024);
+                uint n = GetFinalPathNameByHandle(handle, path, (uint)path.Capacity, 0);
+                if (n == 0 || n >= path.Capacity)
+                {
+                    return di.FullName;
+                }
+                string target = path.ToString();
+                if (target.StartsWith(@"\\?\UNC\"))
+                {
+                    return @"\\" + target.Substring(8);
+                }
+                return target.StartsWith(@"\\?\") ? target.Substring(4) : target;
+            }
+        }
+    }
+
+    // ---- what a file panel shows ----
+
+    /// <summary>
+    /// Reads, on the panel's thread, what the panel filters by: the open tabbles and the words of
+    /// its search box (a word starting with "-" excludes), and pairs it with the items of the open
+    /// folders.
+    /// </summary>
+    internal sealed partial class FilePanelTupleComputation
+    {
+        public override FSharpAsync<Tuple<bool, bool, bool, FSharpOption<string>, FSharpList<string>, FSharpList<phTabble>, FSharpList<phTabble>, Tuple<FSharpList<ctInDbFormat>, bool, bool, bool, bool, bool, bool, Tuple<FSharpList<string>, FSharpList<string>>>>> Invoke(Unit unitVar)
+        {
+            return AsyncPrimitives.MakeAsync(new BindUnitComputation(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<Tuple<bool, bool, bool, FSharpOption<string>, FSharpList<string>, FSharpList<phTabble>, FSharpList<phTabble>, Tuple<FSharpList<ctInDbFormat>, bool, bool, bool, bool, bool, bool, Tuple<FSharpList<string>, FSharpList<string>>>>>>.FromConverter(unitVar2 =>
+            {
+                List<phTabble> open = FilePanel.ats.Select(a => a.atdAt.CurrentTab).ToList();
+                List<physicalTabbleSet> sets = open.OfType<phTabble.PhysicalSetCase>().Select(t => t.Item).ToList();
+                List<physicalTabbleWhere> wheres = open.OfType<phTabble.PhysicalWhereCase>().Select(t => t.Item).ToList();
+                FSharpList<phTabble> tags = ListModule.OfSeq(open.Where(t => t is phTabble.PhysicalSetCase set && set.Item.IsPtsTag));
+                FSharpList<phTabble> tagsNeg = ListModule.OfSeq(wheres.OfType<physicalTabbleWhere.PtwDoesNotHaveTag>().Select(w => tabbleOfTag(w.Item1)));
+                bool folderShortcutIsOpenOnClient = sets.Any(t => t.IsPtsFolder);
+                bool isUrlIsOpen = sets.Any(t => t.IsPtsIsUrl);
+                bool isTaggedIsOpen = sets.Any(t => t.IsPtsIsTagged);
+                bool isAFolderIsOpen = wheres.OfType<physicalTabbleWhere.PtwExtensionIs>().Any(w => w.Item.IsLftFolder);
+                bool isNotAFolderIsOpen = wheres.OfType<physicalTabbleWhere.PtwExtensionIsNot>().Any(w => w.Item.IsLftFolder);
+                bool isNotTaggedIsOpen = wheres.Any(w => w.IsPtwIsNotTagged);
+                bool isNotUrlIsOpen = wheres.Any(w => w.IsPtwIsNotAnUrl);
+                string extName = wheres.OfType<physicalTabbleWhere.PtwExtensionIs>().Select(w => w.Item).OfType<logicalFileType.LftFile>().Select(f => f.Item.lfeExt).FirstOrDefault();
+                FSharpList<string> negExts = ListModule.OfSeq(wheres.OfType<physicalTabbleWhere.PtwExtensionIsNot>().Select(w => w.Item).OfType<logicalFileType.LftFile>().Select(f => f.Item.lfeExt));
+                string[] words = (FilePanel.txt_search.Text ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                FSharpList<string> positivi = ListModule.OfSeq(words.Where(w => DefaultPatternTest.Instance.Invoke(w) && !w.StartsWith("-"))
+                    .Concat(wheres.OfType<physicalTabbleWhere.PtwTaggableNameContains>().Select(w => w.Item1)));
+                FSharpList<string> patternsNeg = ListModule.OfSeq(words.Where(w => OptionPatternTest.Instance.Invoke(w)).Select(w => w.Substring(1)));
+                FSharpAsync<FSharpList<ctInDbFormat>> ctsFromFolder = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new FolderListComputation(ctsFromFolderFilteredWithPattern));
+                var build = new BuildResultTupleAsync(tags, tagsNeg, folderShortcutIsOpenOnClient, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen, isNotUrlIsOpen,
+                    extName == null ? null : FSharpOption<string>.Some(extName), negExts, positivi, patternsNeg);
+                return AsyncPrimitives.MakeAsync(new BindComputation(ctsFromFolder, build));
+            })));
+        }
+    }
+
+    // ---- the suggested tabbles of a file panel ----
+
+    internal sealed class IsErrorParameter : FSharpFunc<SqlParameter, bool>
+    {
+        public override bool Invoke(SqlParameter pa)
+        {
+            return string.Equals(pa.ParameterName, "@error");
+        }
+
+        internal static readonly IsErrorParameter Instance = new IsErrorParameter();
+    }
+
+    internal sealed class IsErrorPathTooLongParameter : FSharpFunc<SqlParameter, bool>
+    {
+        public override bool Invoke(SqlParameter pa)
+        {
+            return string.Equals(pa.ParameterName, "@errorPathTooLong");
+        }
+
+        internal static readonly IsErrorPathTooLongParameter Instance = new IsErrorPathTooLongParameter();
+    }
+
+    /// <summary>A command that ran out of time (SQL Server reports it as number -2) may be tried again.</summary>
+    internal sealed class IsSqlTimeoutException : FSharpFunc<Exception, bool>
+    {
+        public override bool Invoke(Exception e)
+        {
+            return e is SqlException sqlException && sqlException.Number == -2;
+        }
+
+        internal static readonly IsSqlTimeoutException Instance = new IsSqlTimeoutException();
+    }
+
+    internal sealed class WrapOkResult : FSharpFunc<sqlServerInterop.suggestedTabblesAndCts1, FSharpAsync<computeSuggestedTabblesResult>>
+    {
+        public override FSharpAsync<computeSuggestedTabblesResult> Invoke(sqlServerInterop.suggestedTabblesAndCts1 sugg)
+        {
+            return ret(computeSuggestedTabblesResult.NewCsreOk(sugg));
+        }
+
+        internal static readonly WrapOkResult Instance = new WrapOkResult();
+    }
+
+    internal sealed class BindSuggestedTabbles : FSharpFunc<AsyncActivation<computeSuggestedTabblesResult>, AsyncReturn>
+    {
+        public FSharpAsync<sqlServerInterop.suggestedTabblesAndCts1> computation;
+        public FSharpFunc<sqlServerInterop.suggestedTabblesAndCts1, FSharpAsync<computeSuggestedTabblesResult>> binder;
+
+        internal BindSuggestedTabbles(FSharpAsync<sqlServerInterop.suggestedTabblesAndCts1> computation, FSharpFunc<sqlServerInterop.suggestedTabblesAndCts1, FSharpAsync<computeSuggestedTabblesResult>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<computeSuggestedTabblesResult> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation, binder);
+        }
+    }
+
+    internal sealed class TryFinallyWithCompensation : FSharpFunc<AsyncActivation<computeSuggestedTabblesResult>, AsyncReturn>
+    {
+        public FSharpAsync<computeSuggestedTabblesResult> computation;
+        public FSharpFunc<Unit, Unit> compensation;
+
+        internal TryFinallyWithCompensation(FSharpAsync<computeSuggestedTabblesResult> computation, FSharpFunc<Unit, Unit> compensation)
+        {
+            this.computation = computation;
+            this.compensation = compensation;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<computeSuggestedTabblesResult> ctxt)
+        {
+            return AsyncPrimitives.TryFinally(ctxt, computation, compensation);
+        }
+    }
+
+    /// <summary>
+    /// A path too long for its column (SQL Server error 8152, data would be truncated) is the
+    /// answer CsreSomeInputPathTooLong; any other failure is raised again with its stack trace.
+    /// </summary>
+    internal static FSharpAsync<computeSuggestedTabblesResult> suggestedTabblesOfException(Exception x)
+    {
+        if (x is SqlException sqlException && sqlException.Number == 8152)
+        {
+            return ret(computeSuggestedTabblesResult.NewCsreSomeInputPathTooLong(sqlException.Message));
+        }
+        System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(x).Throw();
+        return null;
+    }
+
+    /// <summary>A table parameter with one row per string.</summary>
+    internal static sqlServerInterop.param parStrings(string name, IEnumerable<string> strings)
+    {
+        return parTable(name, dt =>
+        {
+            sqlServerInterop.datatableAddColumnsForString(dt);
+            foreach (string str in strings)
+            {
+                dt.Rows.Add(str);
+            }
+        });
+    }
+
+    /// <summary>A table parameter with one row per tabble, in the layout of objArrOfServerTabble.</summary>
+    internal static sqlServerInterop.param parServerTabbles(string name, IEnumerable<phTabble> aks)
+    {
+        return parTable(name, dt =>
+        {
+            sqlServerInterop.datatableAddColumnsForServerTabble(dt);
+            int i = 0;
+            foreach (phTabble ak in aks)
+            {
+                dt.Rows.Add(sqlServerInterop.objArrOfServerTabble(i, ak));
+                i++;
+            }
+        });
+    }
+
+    /// <summary>
+    /// The suggested tabbles and the items of the open tabbles, asked of the database with every
+    /// filter of the panel. A command that runs out of time is tried again; a path too long for the
+    /// database is an answer.
+    /// </summary>
+    internal static FSharpAsync<computeSuggestedTabblesResult> computeSuggestedTabblesAndCtsOfOpenTabbles_Web4_versioneDiSopra(
+        FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuDiritto, System.Windows.Controls.TextBlock fp_lblStatusBar, string debugInfoCaller,
+        bool searchInsideFiles, bool isGen, bool isNotUrl, bool isNotGen, FSharpOption<string> extName, FSharpList<string> negExts,
+        FSharpList<phTabble> tags, FSharpList<phTabble> tagsNeg, FSharpList<ctInDbFormat> ctsFromFolder, bool folderShortcutIsOpenOnClient,
+        bool isUrlIsOpen, bool isTaggedIsOpen, bool isAFolderIsOpen, bool isNotAFolderIsOpen, bool isNotTaggedIsOpen2,
+        FSharpList<string> patterns, FSharpList<string> patternsNeg, bool includeSubord, userData uid, FSharpOption<string> debugInfoExtra)
+    {
+        FSharpList<sqlServerInterop.param> pars = ListModule.OfArray(new[]
+        {
+            parIn("@uname", uid.udUserName),
+            parIn("@pwd", uid.udPassword),
+            parOut("@noAuth", 0),
+            parServerTabbles("@tags", tags),
+            parServerTabbles("@tagsNeg", tagsNeg),
+            parCts("@ctsFromFolder", ctsFromFolder),
+            parIn("@includeTagsOfSubordUsers", includeSubord),
+            parIn("@searchInsideFiles", searchInsideFiles),
+            parIn("@isGen", isGen),
+            parIn("@isNotUrl", isNotUrl),
+            parIn("@isNotGen", isNotGen),
+            parIn("@extName", extName == null ? (object)DBNull.Value : extName.Value),
+            parStrings("@negExts", negExts),
+            parIn("@folderShortcutIsOpenOnClient", folderShortcutIsOpenOnClient),
+            parIn("@isUrlIsOpen", isUrlIsOpen),
+            parIn("@isTaggedIsOpen", isTaggedIsOpen),
+            parIn("@isAFolderIsOpen", isAFolderIsOpen),
+            parIn("@isNotAFolderIsOpen", isNotAFolderIsOpen),
+            parIn("@isNotTaggedIsOpen", isNotTaggedIsOpen2),
+            parStrings("@patterns", patterns),
+            parStrings("@patternsNeg", patternsNeg),
+            parIn("@machineName", Environment.MachineName),
+            parOut("@error", 0),
+            parOut("@errorPathTooLong", "")
+        });
+        string debugInfo = debugInfoExtra == null ? debugInfoCaller : debugInfoCaller + " " + debugInfoExtra.Value;
+        FSharpAsync<computeSuggestedTabblesResult> work = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ExecStoredProcWithRetry(
+            terminaSeNonHaiPiuDiritto, fp_lblStatusBar, debugInfo, searchInsideFiles, isGen, isNotUrl, isNotGen, extName, negExts, tags, ctsFromFolder,
+            isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen, isNotTaggedIsOpen2, patterns, patternsNeg, pars));
+        return AsyncPrimitives.MakeAsync(new AsyncTryWithHandler(work));
+    }
+
+    /// <summary>
+    /// The route taken when a web service address is configured. Its protocol for this query is not
+    /// known here, so the suggestions are asked of the database as without it.
+    /// </summary>
+    internal sealed class ComputeSuggestedTabblesState : FSharpFunc<Unit, FSharpAsync<computeSuggestedTabblesResult>>
+    {
+        private readonly Func<FSharpAsync<computeSuggestedTabblesResult>> query;
+
+        internal ComputeSuggestedTabblesState(
+            FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuDiritto, System.Windows.Controls.TextBlock fp_lblStatusBar,
+            bool searchInsideFiles, bool isGen, bool isNotUrl, bool isNotGen, FSharpOption<string> extName, FSharpList<string> negExts,
+            FSharpList<phTabble> tags, FSharpList<phTabble> tagsNeg, FSharpList<ctInDbFormat> ctsFromFolder, bool folderShortcutIsOpenOnClient,
+            bool isUrlIsOpen, bool isTaggedIsOpen, bool isAFolderIsOpen, bool isNotAFolderIsOpen, bool isNotTaggedIsOpen2,
+            FSharpList<string> patterns, FSharpList<string> patternsNeg, bool includeSubord, userData uid, string webAPIAddress, System.Net.Http.HttpClient client)
+        {
+            query = () => computeSuggestedTabblesAndCtsOfOpenTabbles_Web4_versioneDiSopra(
+                terminaSeNonHaiPiuDiritto, fp_lblStatusBar, "computeSuggestedTabbles", searchInsideFiles, isGen, isNotUrl, isNotGen, extName, negExts,
+                tags, tagsNeg, ctsFromFolder, folderShortcutIsOpenOnClient, isUrlIsOpen, isTaggedIsOpen, isAFolderIsOpen, isNotAFolderIsOpen,
+                isNotTaggedIsOpen2, patterns, patternsNeg, includeSubord, uid, FSharpOption<string>.Some(webAPIAddress));
+        }
+
+        public override FSharpAsync<computeSuggestedTabblesResult> Invoke(Unit unitVar)
+        {
+            return query();
+        }
+    }
+
+    // ---- the files of the organisation ----
+
+    internal sealed class NoAuthParamKey : FSharpFunc<SqlParameter, bool>
+    {
+        public override bool Invoke(SqlParameter pa)
+        {
+            return string.Equals(pa.ParameterName, "@noAuth");
+        }
+
+        internal static readonly NoAuthParamKey Instance = new NoAuthParamKey();
+    }
+
+    internal sealed class ErrorParamKey : FSharpFunc<SqlParameter, bool>
+    {
+        public override bool Invoke(SqlParameter pa)
+        {
+            return string.Equals(pa.ParameterName, "@error");
+        }
+
+        internal static readonly ErrorParamKey Instance = new ErrorParamKey();
+    }
+
+    internal sealed class EmptyFilesResult : FSharpFunc<AsyncActivation<Tuple<int, FSharpList<fileAndTags>>>, AsyncReturn>
+    {
+        public Tuple<int, FSharpList<fileAndTags>> value;
+
+        internal EmptyFilesResult(Tuple<int, FSharpList<fileAndTags>> value)
+        {
+            this.value = value;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Tuple<int, FSharpList<fileAndTags>>> ctxt)
+        {
+            return AsyncActivation<Tuple<int, FSharpList<fileAndTags>>>.Success(ctxt, value);
+        }
+    }
+
+    /// <summary>Pairs the files with the procedure's error code.</summary>
+    internal sealed class ErrorAndFilesReturner : FSharpFunc<FSharpList<fileAndTags>, FSharpAsync<Tuple<int, FSharpList<fileAndTags>>>>
+    {
+        public int err;
+
+        internal ErrorAndFilesReturner(int err)
+        {
+            this.err = err;
+        }
+
+        public override FSharpAsync<Tuple<int, FSharpList<fileAndTags>>> Invoke(FSharpList<fileAndTags> files)
+        {
+            return AsyncPrimitives.MakeAsync(new EmptyFilesResult(Tuple.Create(err, files)));
+        }
+    }
+
+    // ---- groups, sharing and supervision ----
+
+    /// <summary>A table parameter with one row per group: its id and whether it may read (r) and write (w).</summary>
+    internal static sqlServerInterop.param parGroupsAndSharing(string name, IEnumerable<Tuple<int, bool, bool>> groups)
+    {
+        return parTable(name, dt =>
+        {
+            sqlServerInterop.datatableAddColumnsForGroupAndSharing(dt);
+            foreach (var g in groups)
+            {
+                dt.Rows.Add(g.Item1, (byte)(g.Item2 ? 1 : 0), (byte)(g.Item3 ? 1 : 0));
+            }
+        });
+    }
+
+    /// <summary>
+    /// Shares the tag with the groups (read, write), with the descendant tags the user owns when
+    /// asked. The procedure's error: 1 only the owner sets the groups, 2 no permission to share.
+    /// </summary>
+    internal sealed class ShareTabbleWithGroupsWorkflow : FSharpFunc<Unit, FSharpAsync<shareTagResult>>
+    {
+        public bool alsoShareDescendentTagsOwnedByYou;
+        public IEnumerable<Tuple<int, bool, bool>> listGroups;
+        public phTag ta;
+
+        internal ShareTabbleWithGroupsWorkflow(bool alsoShareDescendentTagsOwnedByYou, IEnumerable<Tuple<int, bool, bool>> listGroups, phTag ta)
+        {
+            this.alsoShareDescendentTagsOwnedByYou = alsoShareDescendentTagsOwnedByYou;
+            this.listGroups = listGroups;
+            this.ta = ta;
+        }
+
+        public override FSharpAsync<shareTagResult> Invoke(Unit unitVar)
+        {
+            var pars = new[]
+            {
+                parIn("@tagName", ta.pgName),
+                parIn("@tagIdOwner", ta.pgIdOwner),
+                parIn("@alsoShareDescendentTagsOwnedByYou", alsoShareDescendentTagsOwnedByYou),
+                parGroupsAndSharing("@groups", listGroups),
+                parOut("@error", 0)
+            };
+            return procOfUser("shareTabbleWithGroups", "shareTabbleWithGroups", pars, res =>
+            {
+                switch (outInt(res, "@error"))
+                {
+                    case 1: return ret(shareTagResult.StrOnlyOwnerCanSetGroups);
+                    case 2: return ret(shareTagResult.StrYouDontHavePermissionToShareTags);
+                    default: return ret(shareTagResult.StrOk);
+                }
+            });
+        }
+    }
+
+    internal sealed class ShareAllYourTagsWorkflow : FSharpFunc<Unit, FSharpAsync<shareAllTagsResult>>
+    {
+        public IEnumerable<Tuple<int, bool, bool>> listGroups;
+
+        internal ShareAllYourTagsWorkflow(IEnumerable<Tuple<int, bool, bool>> listGroups)
+        {
+            this.listGroups = listGroups;
+        }
+
+        public override FSharpAsync<shareAllTagsResult> Invoke(Unit unitVar)
+        {
+            var pars = new[] { parGroupsAndSharing("@groups", listGroups), parOut("@error", 0) };
+            return procOfUser("shareAllYourTags", "shareAllYourTags", pars, res =>
+                ret(outInt(res, "@error") == 1 ? shareAllTagsResult.SatrYouDontHavePermissionToShareTags : shareAllTagsResult.SatrOk));
+        }
+    }
+
+    /// <summary>Makes these users the members of the group, each admin or not; false when the procedure refused.</summary>
+    internal sealed class SetUsersOfGroupWorkflow : FSharpFunc<Unit, FSharpAsync<bool>>
+    {
+        public int idGroup;
+        public IEnumerable<Tuple<int, bool, bool>> users;
+
+        internal SetUsersOfGroupWorkflow(int idGroup, IEnumerable<Tuple<int, bool, bool>> users)
+        {
+            this.idGroup = idGroup;
+            this.users = users;
+        }
+
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            var pars = new[]
+            {
+                parIn("@idGroup", idGroup),
+                parTable("@users", dt =>
+                {
+                    sqlServerInterop.datatableAddColumnsForUserAndPermission(dt);
+                    foreach (var u in users)
+                    {
+                        dt.Rows.Add(u.Item1, (byte)(u.Item2 ? 1 : 0), (byte)(u.Item3 ? 1 : 0));
+                    }
+                }),
+                parOut("@error", 0)
+            };
+            return procOfUser("setUsersOfGroup", "setUsersOfGroup", pars, res => ret(outInt(res, "@error") == 0));
+        }
+    }
+
+    internal sealed class SetUsersOfGroupByNameWorkflow : FSharpFunc<Unit, FSharpAsync<bool>>
+    {
+        public string groupName;
+        public IEnumerable<Tuple<string, bool, bool>> users;
+
+        internal SetUsersOfGroupByNameWorkflow(string groupName, IEnumerable<Tuple<string, bool, bool>> users)
+        {
+            this.groupName = groupName;
+            this.users = users;
+        }
+
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            var pars = new[]
+            {
+                parIn("@groupName", groupName),
+                parTable("@users", dt =>
+                {
+                    sqlServerInterop.datatableAddColumnsForUserAndPermission2(dt);
+                    foreach (var u in users)
+                    {
+                        dt.Rows.Add(u.Item1, (byte)(u.Item2 ? 1 : 0), (byte)(u.Item3 ? 1 : 0));
+                    }
+                }),
+                parOut("@error", 0)
+            };
+            return procOfUser("setUsersOfGroupByName", "setUsersOfGroupByName", pars, res => ret(outInt(res, "@error") == 0));
+        }
+    }
+
+    /// <summary>
+    /// Creates the rules that translate the paths of mapped drive letters and of shared server
+    /// folders into network paths, as the user with this name and password.
+    /// </summary>
+    internal sealed class AutoCreatePathTranslationRulesWorkflow<TUser, TPwd> : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public IEnumerable<LetteraEUnc> coppie;
+        public IEnumerable<UncAndPathOnServer> coppieServer;
+        public TUser tabblesUsernameEmail;
+        public TPwd tabblesUserPwd;
+
+        internal AutoCreatePathTranslationRulesWorkflow(IEnumerable<LetteraEUnc> coppie, IEnumerable<UncAndPathOnServer> coppieServer, TUser tabblesUsernameEmail, TPwd tabblesUserPwd)
+        {
+            this.coppie = coppie;
+            this.coppieServer = coppieServer;
+            this.tabblesUsernameEmail = tabblesUsernameEmail;
+            this.tabblesUserPwd = tabblesUserPwd;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpList<sqlServerInterop.param> pars = ListModule.OfArray(new[]
+            {
+                parIn("@uname", tabblesUsernameEmail),
+                parIn("@pwd", tabblesUserPwd),
+                parOut("@noAuth", 0),
+                parIn("@machineName", Environment.MachineName),
+                parTable("@letterAndUnc", dt =>
+                {
+                    sqlServerInterop.datatableAddColumnsForLetterAndUnc(dt);
+                    foreach (LetteraEUnc c in coppie)
+                    {
+                        dt.Rows.Add(c.letterColon, c.uncPath);
+                    }
+                }),
+                parTable("@physicalPathOnServerAndUnc", dt =>
+                {
+                    sqlServerInterop.datatableAddColumnsForPhysicalPathOnServerAndUnc(dt);
+                    foreach (UncAndPathOnServer c in coppieServer)
+                    {
+                        dt.Rows.Add(c.physicalPathOnServer, c.uncPath);
+                    }
+                })
+            });
+            return bindAsync(sqlServerInterop.execStoredProcWithRetryDebugInfo(null, null, "", "autoCreatePathTranslationRules", pars), res =>
+            {
+                Misc.failIfNoAuth(outInt(res, "@noAuth"));
+                return ret<Unit>(null);
+            });
+        }
+    }
+
+    /// <summary>The users of the supervisor, their groups and the groups' names; RguFailNoOrganization when he has no organisation.</summary>
+    internal sealed class UserInfoForSupervisorWorkflow : FSharpFunc<Unit, FSharpAsync<resultGetUserInfoForSupervisor>>
+    {
+        public FSharpList<string> usernames;
+
+        internal UserInfoForSupervisorWorkflow(FSharpList<string> usernames)
+        {
+            this.usernames = usernames;
+        }
+
+        public override FSharpAsync<resultGetUserInfoForSupervisor> Invoke(Unit unitVar)
+        {
+            var pars = new[] { parStrings("@usernames", usernames), parOut("@error", 0) };
+            return procOfUser("dbGetUserInfoForSupervisor", "getUserInfoForSupervisor", pars, res =>
+            {
+                if (outInt(res, "@error") == 1)
+                {
+                    return ret(resultGetUserInfoForSupervisor.RguFailNoOrganization);
+                }
+                return bindAsync(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new sqlServerInterop.DataTablesUsersAsync(res.tables)), users =>
+                    ret(resultGetUserInfoForSupervisor.NewRguOk(users)));
+            });
+        }
+    }
+
+    /// <summary>
+    /// For each file, the overlay the shell shows: with confidentiality off, and for each of the
+    /// four confidentiality handlers.
+    /// </summary>
+    internal sealed class FilesAreTaggedConfidentialWorkflow : FSharpFunc<Unit, FSharpAsync<FSharpList<Misc.logicalFileWithTagInfoAllTogether>>>
+    {
+        public FSharpList<fileInDbFormat> files;
+
+        internal FilesAreTaggedConfidentialWorkflow(FSharpList<fileInDbFormat> files)
+        {
+            this.files = files;
+        }
+
+        public override FSharpAsync<FSharpList<Misc.logicalFileWithTagInfoAllTogether>> Invoke(Unit unitVar)
+        {
+            var pars = new[]
+            {
+                parTable("@files", dt =>
+                {
+                    sqlServerInterop.datatableAddColumnsForLogicalFile(dt);
+                    foreach (fileInDbFormat fi in files)
+                    {
+                        dt.Rows.Add(sqlServerInterop.objArrOfLogicalFile(fi));
+                    }
+                })
+            };
+            return procOfUser("dbFilesAreTaggedForUserConfidentialAllTogether", "filesAreTaggedForUserConfidentialAllTogether", pars, res =>
+                ret(ListModule.OfSeq(res.tables[0].Rows.Cast<DataRow>().Select(r => new Misc.logicalFileWithTagInfoAllTogether(
+                    new fileInDbFormat((string)r["fiPath"], (string)r["fiMachineName"], (int)r["fiOrg"], sqlServerInterop.boolOfObjIntOrByte(r, "fiIsDir")),
+                    Convert.ToInt32(r["correctValue"]),
+                    Convert.ToInt32(r["correctValueHandler0"]),
+                    Convert.ToInt32(r["correctValueHandler1"]),
+                    Convert.ToInt32(r["correctValueHandler2"]),
+                    Convert.ToInt32(r["correctValueHandler3"]))))));
+        }
+    }
+
+    /// <summary>
+    /// Whether the item stands, directly or through a descendant tag, under the tabbles that only
+    /// the server can judge.
+    /// </summary>
+    internal sealed class CtuIsInAksWorkflow : FSharpFunc<Unit, FSharpAsync<AsyncPayload>>
+    {
+        public Misc.whyIsTheCtBeingUpdated why;
+        public Misc.ctUnknown ctu;
+        public FSharpList<phTabble> aksServer;
+
+        internal CtuIsInAksWorkflow(Misc.whyIsTheCtBeingUpdated why, Misc.ctUnknown ctu, FSharpList<phTabble> aksServer)
+        {
+            this.why = why;
+            this.ctu = ctu;
+            this.aksServer = aksServer;
+        }
+
+        public override FSharpAsync<AsyncPayload> Invoke(Unit unitVar)
+        {
+            if (aksServer.IsEmpty)
+            {
+                return ret(AsyncPayload.CiaYes);
+            }
+            ctInDbFormat ct;
+            switch (ctu)
+            {
+                case Misc.ctUnknown.CtuFile file:
+                    Misc.pathAndMachineName p = file.Item.aebw;
+                    ct = ctInDbFormat.NewCtFile(new fileInDbFormat(p.aebt, p.aebu, p.aebv, file.Item.aebx));
+                    break;
+                case Misc.ctUnknown.CtuUrl url:
+                    ct = ctInDbFormat.NewCtUrl(url.Item.aebz);
+                    break;
+                default:
+                    ct = ctInDbFormat.NewCtGen(((Misc.ctUnknown.CtuGen)ctu).Item.aecb);
+                    break;
+            }
+            var pars = new[] { parServerTabbles("@aks", aksServer), parCts("@ct", new[] { ct }), parOut("@isIn", false) };
+            return procOfUser("ctuIsInAksIndirectlyServer " + why, "ctuIsInAksIndirectlyServer", pars, res =>
+                ret(outValue(res, "@isIn") is bool isIn && isIn ? AsyncPayload.CiaYes : AsyncPayload.CiaNo));
+        }
+    }
+
+    /// <summary>The rules of the user, read anew (the cache in Caching.QueryCache keeps them).</summary>
+    internal sealed class RulesOfUserFetcher : FSharpFunc<userData, FSharpAsync<FSharpList<logicalRule>>>
+    {
+        public override FSharpAsync<FSharpList<logicalRule>> Invoke(userData uid)
+        {
+            return procOfUser("getRulesOfUser", "getRulesOfUser", new sqlServerInterop.param[0], res =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new sqlServerInterop.DataTablesLogicalRulesAsync(res.tables)));
+        }
+
+        internal static readonly RulesOfUserFetcher Instance = new RulesOfUserFetcher();
+    }
+
+    /// <summary>Forgets the cached rules of every user, so the next read asks the database.</summary>
+    public static FSharpFunc<Unit, Unit> clearRulesCache
+    {
+        get { return Caching.QueryCache.UserRulesReset; }
+    }
+    // ---- rules: matching a file ----
+
+    internal sealed partial class BoolValueHolder
+    {
+        internal BoolValueHolder(bool value)
+        {
+            this.value = value;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<bool> ctxt)
+        {
+            return AsyncActivation<bool>.Success(ctxt, value);
+        }
+    }
+
+    /// <summary>
+    /// Whether one of the rule's patterns occurs in the text (which is in lower case): as a whole
+    /// word when the rule asks for whole words, else anywhere.
+    /// </summary>
+    internal static FSharpAsync<bool> anyString_occursin_aString_in_listFun(logicalRule ru, string textLower)
+    {
+        bool wholeWord = ru.ruPatterns.rpnWholeWord;
+        bool found = ru.ruPatterns.rpnPatterns.Any(p =>
+        {
+            string pat = p.ToLowerInvariant();
+            return wholeWord
+                ? System.Text.RegularExpressions.Regex.IsMatch(textLower, @"(^|\W)" + System.Text.RegularExpressions.Regex.Escape(pat) + @"($|\W)")
+                : textLower.Contains(pat);
+        });
+        return AsyncPrimitives.MakeAsync(new BoolValueHolder(found));
+    }
+
+    /// <summary>The content stage of the pattern search, on the content read before.</summary>
+    internal static FSharpAsync<bool> anyFileContentMatches_aPatternNow(FSharpOption<string> fileContentPrecalcLower, logicalRule ru, string fPathInDbFormatLower, Unit unitVar)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ContentSearchAsync(fileContentPrecalcLower, ru, fPathInDbFormatLower));
+    }
+
+    /// <summary>The text search of a rule, once the work has left the UI thread.</summary>
+    internal sealed class TextSearchAfterBackground : FSharpFunc<Unit, FSharpAsync<bool>>
+    {
+        public logicalRule ru;
+        public string txtLower;
+
+        internal TextSearchAfterBackground(logicalRule ru, string txtLower)
+        {
+            this.ru = ru;
+            this.txtLower = txtLower;
+        }
+
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            return anyString_occursin_aString_in_listFun(ru, txtLower);
+        }
+    }
+
+    /// <summary>The same rule with its negative patterns in place of its patterns.</summary>
+    internal static logicalRule ruleWithNegativePatterns(logicalRule ru)
+    {
+        return new logicalRule(ru.ruIdUserOwner, ru.ruPath, ru.ruRegExp, ru.ruTags, ru.ruPatternsNeg, ru.ruPatterns, ru.ruPatternEnd, ru.ruShowPopup, ru.ruName,
+            ru.ruRegExpInContent, ru.ruStartYear, ru.ruStartMonth, ru.ruStartDay, ru.ruEndYear, ru.ruEndMonth, ru.ruEndDay);
+    }
+
+    /// <summary>The date a rule's date range speaks of: when the file was last written.</summary>
+    internal static bool dateInRuleRange(logicalRule ru, string path)
+    {
+        bool hasStart = ru.ruStartYear != null && ru.ruStartMonth != null && ru.ruStartDay != null;
+        bool hasEnd = ru.ruEndYear != null && ru.ruEndMonth != null && ru.ruEndDay != null;
+        if (!hasStart && !hasEnd)
+        {
+            return true;
+        }
+        DateTime written;
+        try
+        {
+            written = System.IO.File.GetLastWriteTime(path).Date;
+        }
+        catch (Exception)
+        {
+            return false;
+        }
+        if (hasStart && written < new DateTime(ru.ruStartYear.Value, ru.ruStartMonth.Value, ru.ruStartDay.Value))
+        {
+            return false;
+        }
+        return !hasEnd || written <= new DateTime(ru.ruEndYear.Value, ru.ruEndMonth.Value, ru.ruEndDay.Value);
+    }
+
+    /// <summary>
+    /// Whether the conditions of the rule that need no pattern search hold for the file: its
+    /// folder (with or without subfolders, on the rule's machine), the end of its name, its
+    /// regular expression (on the path, or on the content when the rule says so) and its dates.
+    /// </summary>
+    internal static bool ruleConditionsHold(logicalRule ru, fileInDbFormat fi, FSharpOption<string> fileContentPrecalcLower)
+    {
+        string pathLower = fi.fiPath.ToLowerInvariant();
+        if (ru.ruPath != null)
+        {
+            rulePath rp = ru.ruPath.Value;
+            string folderLower = Misc.removeTrailingSlash(rp.rpPath).ToLowerInvariant();
+            string parentLower = Misc.removeTrailingSlash(System.IO.Path.GetDirectoryName(pathLower) ?? "");
+            bool inFolder = rp.rpSubfolders ? pathLower.StartsWith(folderLower + "\\") : parentLower == folderLower;
+            if (!inFolder || !string.Equals(rp.rpMachineName, fi.fiMachineName, StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
+        }
+        if (ru.ruPatternEnd != null && !pathLower.EndsWith(ru.ruPatternEnd.Value.ToLowerInvariant()))
+        {
+            return false;
+        }
+        if (ru.ruRegExp != null)
+        {
+            bool inContent = ru.ruRegExpInContent != null && ru.ruRegExpInContent.Value;
+            string text = inContent ? (fileContentPrecalcLower == null ? "" : fileContentPrecalcLower.Value) : pathLower;
+            if (!System.Text.RegularExpressions.Regex.IsMatch(text, ru.ruRegExp.Value, System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+            {
+                return false;
+            }
+        }
+        return dateInRuleRange(ru, fi.fiPath);
+    }
+
+    /// <summary>
+    /// Whether the rule applies to the file: its conditions hold, one of its patterns matches and
+    /// none of its negative patterns does.
+    /// </summary>
+    internal sealed partial class PrecalcContinuation
+    {
+        public override FSharpAsync<applySingleRuleToSingleFileRes> Invoke(Unit unitVar)
+        {
+            FSharpAsync<bool> applies;
+            if (!ruleConditionsHold(LogicalRule, FileInDb, fileContentPrecalcLower))
+            {
+                applies = AsyncPrimitives.MakeAsync(new BoolValueHolder(false));
+            }
+            else
+            {
+                string pathLower = FileInDb.fiPath.ToLowerInvariant();
+                string fnLower = System.IO.Path.GetFileName(Misc.removeTrailingSlash(pathLower));
+                FSharpAsync<bool> positive = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PatternSearchAsync(fileContentPrecalcLower, LogicalRule, fnLower, pathLower));
+                applies = bindAsync(positive, pos =>
+                {
+                    if (!pos || LogicalRule.ruPatternsNeg.rpnPatterns.IsEmpty)
+                    {
+                        return ret(pos);
+                    }
+                    FSharpAsync<bool> negative = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PatternSearchAsync(fileContentPrecalcLower, ruleWithNegativePatterns(LogicalRule), fnLower, pathLower));
+                    return bindAsync(negative, neg => ret(!neg));
+                });
+            }
+            return AsyncPrimitives.MakeAsync(new BindBoolResult(applies, new BoolRuleContinuation(afterCtsTagged, FileInDb, LogicalRule)));
+        }
+    }
+
+    /// <summary>A rule that applies tags the file with its tags; one that does not leaves it.</summary>
+    internal sealed partial class BoolRuleContinuation
+    {
+        public override FSharpAsync<applySingleRuleToSingleFileRes> Invoke(bool applies)
+        {
+            if (!applies)
+            {
+                return AsyncPrimitives.MakeAsync(new ReturnStoredResultB(applySingleRuleToSingleFileRes.AsrRuleDoesNotApply));
+            }
+            FSharpList<phTag> tags = ListModule.OfSeq(LogicalRule.ruTags.Select(t => t.ltcLt));
+            FSharpList<ctInDbFormat> cts = FSharpList<ctInDbFormat>.Cons(ctInDbFormat.NewCtFile(FileInDb), FSharpList<ctInDbFormat>.Empty);
+            FSharpAsync<tagResult> tagging = dbTagCtsWithoutDescendants("applyRule", skipTags.SkipTagsForWhichYouDontHavePermission, Misc.getUid(), cts, tags);
+            return AsyncPrimitives.MakeAsync(new BindTagResult(tagging, new TagResultDispatcher(afterCtsTagged, FileInDb, LogicalRule)));
+        }
+    }
+
+    /// <summary>
+    /// The rule tagged the file: the result names the rule's tags that now stand on it, and asks
+    /// for the popup when the rule wants one.
+    /// </summary>
+    internal sealed partial class ApplyRuleContinuation
+    {
+        public override FSharpAsync<applySingleRuleToSingleFileRes> Invoke(Unit unitVar)
+        {
+            FSharpList<logicalTagWithColor> added = ListModule.OfSeq(existingLogicalTags.SelectMany(lt => LogicalRule.ruTags.Where(new LogicalTagMatcher(lt).Invoke).Take(1)));
+            appliedRuleGrouped arg = new appliedRuleGrouped(FileInDb, added);
+            applySingleRuleToSingleFileRes res = LogicalRule.ruShowPopup
+                ? applySingleRuleToSingleFileRes.NewAsrRulePopupNeeded(arg)
+                : applySingleRuleToSingleFileRes.NewAsrRuleAppliedNoPopup(arg);
+            return AsyncPrimitives.MakeAsync(new ReturnStoredResultC(res));
+        }
+    }
+
+    /// <summary>After the abort check: an aborted run stops, else the rule is tried on the file.</summary>
+    internal sealed class RuleStepAfterAbortCheck : FSharpFunc<bool, FSharpAsync<applySingleRuleToSingleFileRes>>
+    {
+        public FSharpFunc<Misc.recalculateSuggestedAndUpdateAks, FSharpFunc<FSharpList<phTag>, FSharpAsync<Unit>>> afterCtsTagged;
+        public fileInDbFormat FileRecord;
+        public FSharpOption<string> fileContentPrecalcLower;
+        public logicalRule Rule;
+
+        internal RuleStepAfterAbortCheck(FSharpFunc<Misc.recalculateSuggestedAndUpdateAks, FSharpFunc<FSharpList<phTag>, FSharpAsync<Unit>>> afterCtsTagged, fileInDbFormat fi, FSharpOption<string> fileContentPrecalcLower, logicalRule ru)
+        {
+            this.afterCtsTagged = afterCtsTagged;
+            this.FileRecord = fi;
+            this.fileContentPrecalcLower = fileContentPrecalcLower;
+            this.Rule = ru;
+        }
+
+        public override FSharpAsync<applySingleRuleToSingleFileRes> Invoke(bool mustAbort)
+        {
+            if (mustAbort)
+            {
+                return AsyncPrimitives.MakeAsync(new ReturnStoredResultA(applySingleRuleToSingleFileRes.AsrAborted));
+            }
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PrecalcContinuation(afterCtsTagged, fileContentPrecalcLower, FileRecord, Rule));
+        }
+    }
+
+    /// <summary>
+    /// The content of the file in lower case, read once for all the rules, when one of them
+    /// searches inside files; None otherwise.
+    /// </summary>
+    internal sealed class ContentPrecalcForRules : FSharpFunc<Unit, FSharpAsync<FSharpOption<string>>>
+    {
+        public fileInDbFormat FileRecord;
+        public TaggerLibCSharp.ucTaskListItem task_list_item;
+        public FSharpList<logicalRule> rules;
+
+        internal ContentPrecalcForRules(fileInDbFormat fi, TaggerLibCSharp.ucTaskListItem task_list_item, FSharpList<logicalRule> rules)
+        {
+            this.FileRecord = fi;
+            this.task_list_item = task_list_item;
+            this.rules = rules;
+        }
+
+        public override FSharpAsync<FSharpOption<string>> Invoke(Unit unitVar)
+        {
+            bool needed = rules.Any(r => r.ruPatterns.rpnSearchInContent || r.ruPatternsNeg.rpnSearchInContent || (r.ruRegExpInContent != null && r.ruRegExpInContent.Value));
+            if (!needed)
+            {
+                return ret<FSharpOption<string>>(null);
+            }
+            return bindAsync(MiscBeforeDb.getFileContentForSearchingText(task_list_item, FileRecord.fiPath.ToLowerInvariant(), FileRecord.fiIsDir), content =>
+                ret(FSharpOption<string>.Some((content ?? "").ToLowerInvariant())));
+        }
+    }
+
+    /// <summary>Tries the rules on the file one after the other, then merges their results.</summary>
+    internal sealed partial class ContentPrecalcContinuation
+    {
+        public override FSharpAsync<applyAllRulesToSingleFileRes> Invoke(FSharpOption<string> fileContentPrecalcLower)
+        {
+            FSharpList<FSharpAsync<applySingleRuleToSingleFileRes>> steps = ListModule.OfSeq(rules.Select(ru =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new SingleRuleWorkflow(afterCtsTagged, FileRecord, mustAbort, fileContentPrecalcLower, ru))));
+            return AsyncPrimitives.MakeAsync(new BindRuleResultList(Misc.execTasks(steps), new AggregateRuleResults(FileRecord)));
+        }
+    }
+
+    /// <summary>
+    /// One outcome for the file from the outcomes of its rules: a popup when a rule wants one
+    /// (naming the tags of all such rules), else applied when a rule tagged it, else the first
+    /// reason a rule could not tag it, else no rule applied.
+    /// </summary>
+    internal static FSharpAsync<applyAllRulesToSingleFileRes> acxj(fileInDbFormat fi, FSharpList<applySingleRuleToSingleFileRes> rarL, Unit unitVar)
+    {
+        var popups = rarL.OfType<applySingleRuleToSingleFileRes.AsrRulePopupNeeded>().ToList();
+        if (popups.Count > 0)
+        {
+            var tags = ListModule.OfSeq(popups.SelectMany(p => p.Item.argAddedSytador));
+            return AsyncPrimitives.MakeAsync(new AllRulesSuccessReturnB(applyAllRulesToSingleFileRes.NewAar2RulePopupNeeded(new appliedRuleGrouped(fi, tags))));
+        }
+        if (rarL.Any(r => r.IsAsrRuleAppliedNoPopup || r.IsAsrRuleApplied))
+        {
+            return AsyncPrimitives.MakeAsync(new AllRulesSuccessReturnC(applyAllRulesToSingleFileRes.Aar2RulesApplied));
+        }
+        foreach (applySingleRuleToSingleFileRes r in rarL)
+        {
+            switch (r)
+            {
+                case applySingleRuleToSingleFileRes.AsrRuleNotAppliedPermission permission:
+                    return AsyncPrimitives.MakeAsync(new AllRulesSuccessReturnD(applyAllRulesToSingleFileRes.NewAar2RuleNotAppliedPermission(permission.Item)));
+                case applySingleRuleToSingleFileRes.AsrRuleNotAppliedPathTooLongForDb tooLong:
+                    return AsyncPrimitives.MakeAsync(new AllRulesSuccessReturnD(applyAllRulesToSingleFileRes.NewAar2RuleNotAppliedPathTooLongForDb(tooLong.Item)));
+            }
+            if (r.IsAsrRuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral)
+            {
+                return AsyncPrimitives.MakeAsync(new AllRulesSuccessReturnE(applyAllRulesToSingleFileRes.Aar2RuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral));
+            }
+            if (r.IsAsrRuleNotAppliedBecauseTaggingFromForbiddenDrive)
+            {
+                return AsyncPrimitives.MakeAsync(new AllRulesSuccessReturnE(applyAllRulesToSingleFileRes.Aar2RuleNotAppliedBecauseTaggingFromForbiddenDrive));
+            }
+        }
+        return AsyncPrimitives.MakeAsync(new AllRulesSuccessReturnF(applyAllRulesToSingleFileRes.Aar2NoRuleApplied));
+    }
+
+    /// <summary>Reads the user's rules (from the cache) and applies them to the file.</summary>
+    internal sealed partial class UserRuleWorkflow
+    {
+        public override FSharpAsync<applyAllRulesToSingleFileRes> Invoke(Unit unitVar)
+        {
+            return AsyncPrimitives.MakeAsync(new BindRuleList(Caching.QueryCache.UserRulesGetter.Invoke(uid), new ApplyAllRulesWorkflow(afterCtsTagged, FileRecord, task_list_item, mustAbort)));
+        }
+    }
+
+    /// <summary>
+    /// Applies the user's rules to the file and tags it as they say; afterCtsTagged runs after
+    /// each tagging, and mustAbort is asked before each rule.
+    /// </summary>
+    public static FSharpAsync<applyAllRulesToSingleFileRes> applyAllRulesToFile3(
+        FSharpFunc<Misc.recalculateSuggestedAndUpdateAks, FSharpFunc<FSharpList<phTag>, FSharpAsync<Unit>>> afterCtsTagged, fileInDbFormat fi,
+        TaggerLibCSharp.ucTaskListItem task_list_item, FSharpFunc<Unit, FSharpAsync<bool>> mustAbort, userData uid)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new UserRuleWorkflow(afterCtsTagged, fi, task_list_item, mustAbort, uid));
+    }
+
+    // ---- rules: adding and deleting ----
+
+    /// <summary>The tables that describe a rule: the rule, its folder, its patterns and its tags, all with id_atrule 0.</summary>
+    internal static sqlServerInterop.param[] parsOfRule(string prefix, logicalRule ru)
+    {
+        return new[]
+        {
+            parTable(prefix + "Atrule", dt =>
+            {
+                sqlServerInterop.datatableAddColumnsForAtrule4(dt);
+                dt.Rows.Add(0, optVal(ru.ruRegExp), optVal(ru.ruPatternEnd), ru.ruShowPopup, ru.ruIdUserOwner,
+                    ru.ruPatterns.rpnWholeWord, ru.ruPatterns.rpnSearchInPath, ru.ruPatterns.rpnSearchInName, ru.ruPatterns.rpnSearchInContent,
+                    ru.ruPatternsNeg.rpnWholeWord, ru.ruPatternsNeg.rpnSearchInPath, ru.ruPatternsNeg.rpnSearchInName, ru.ruPatternsNeg.rpnSearchInContent,
+                    optVal(ru.ruName), optVal(ru.ruRegExpInContent),
+                    optVal(ru.ruStartMonth), optVal(ru.ruStartDay), optVal(ru.ruStartYear), optVal(ru.ruEndMonth), optVal(ru.ruEndDay), optVal(ru.ruEndYear));
+            }),
+            parTable(prefix + "Paths", dt =>
+            {
+                sqlServerInterop.datatableAddColumnsForAtrulePath(dt);
+                if (ru.ruPath != null)
+                {
+                    dt.Rows.Add(0, ru.ruPath.Value.rpMachineName, ru.ruPath.Value.rpPath, ru.ruPath.Value.rpSubfolders);
+                }
+            }),
+            parTable(prefix + "Patterns", dt =>
+            {
+                sqlServerInterop.datatableAddColumnsForAtrulePattern(dt);
+                foreach (string p in ru.ruPatterns.rpnPatterns)
+                {
+                    dt.Rows.Add(0, false, p);
+                }
+                foreach (string p in ru.ruPatternsNeg.rpnPatterns)
+                {
+                    dt.Rows.Add(0, true, p);
+                }
+            }),
+            parTable(prefix + "Tags", dt =>
+            {
+                sqlServerInterop.datatableAddColumnsForAtruleTag(dt);
+                foreach (logicalTagWithColor t in ru.ruTags)
+                {
+                    dt.Rows.Add(0, t.ltcLt.pgName, t.ltcLt.pgIdOwner);
+                }
+            })
+        };
+    }
+
+    internal static object optVal<T>(FSharpOption<T> o)
+    {
+        return o == null ? (object)DBNull.Value : o.Value;
+    }
+
+    /// <summary>
+    /// Adds the rule, in place of ruleToDel when one is given, and forgets the cached rules. The
+    /// procedure's error: 1 a tag of the rule no longer exists, 2 the rule to replace no longer
+    /// exists.
+    /// </summary>
+    internal sealed class AddRuleWorkflow : FSharpFunc<Unit, FSharpAsync<addRuleResult>>
+    {
+        public logicalRule rule;
+        public FSharpOption<logicalRule> ruleToDel;
+
+        internal AddRuleWorkflow(FSharpOption<string> name, FSharpOption<bool> regexpInContent, FSharpOption<rulePath> path, FSharpOption<string> regexp,
+            FSharpList<phTag> tags, IEnumerable<string> patterns, FSharpOption<string> patternEnd, IEnumerable<string> patternsNeg, bool showPopup, int idUserOwner,
+            bool pattern_match_whole_word, bool patternSearchInFilePath, bool patternSearchInFileName, bool patternSearchInFileContent,
+            bool pattern_neg_match_whole_word, bool patternNegSearchInFilePath, bool patternNegSearchInFileName, bool patternNegSearchInFileContent,
+            FSharpOption<int> startDay, FSharpOption<int> startMonth, FSharpOption<int> startYear, FSharpOption<int> endDay, FSharpOption<int> endMonth, FSharpOption<int> endYear,
+            FSharpOption<logicalRule> ruleToDel)
+        {
+            this.rule = new logicalRule(idUserOwner, path, regexp, ListModule.OfSeq(tags.Select(t => new logicalTagWithColor(t, default(System.Windows.Media.Color)))),
+                new ruPattern(ListModule.OfSeq(patterns), pattern_match_whole_word, patternSearchInFilePath, patternSearchInFileName, patternSearchInFileContent),
+                new ruPattern(ListModule.OfSeq(patternsNeg), pattern_neg_match_whole_word, patternNegSearchInFilePath, patternNegSearchInFileName, patternNegSearchInFileContent),
+                patternEnd, showPopup, name, regexpInContent, startYear, startMonth, startDay, endYear, endMonth, endDay);
+            this.ruleToDel = ruleToDel;
+        }
+
+        public override FSharpAsync<addRuleResult> Invoke(Unit unitVar)
+        {
+            var pars = parsOfRule("@", rule).Concat(ruleToDel == null ? new sqlServerInterop.param[0] : parsOfRule("@del", ruleToDel.Value))
+                .Concat(new[] { parIn("@replace", ruleToDel != null), parOut("@error", 0) });
+            return procOfUser("dbAddRule", "addRule", pars, res =>
+            {
+                clearRulesCache.Invoke(null);
+                switch (outInt(res, "@error"))
+                {
+                    case 1: return ret(addRuleResult.ArrCannotCreateRuleSomeTagDoesNotExistAnymore);
+                    case 2: return ret(addRuleResult.ArrRuleToReplaceDoesNotExistAnymore);
+                    default: return ret(addRuleResult.ArrOk);
+                }
+            });
+        }
+    }
+
+    internal sealed class DeleteLogicalRuleWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public logicalRule lr;
+
+        internal DeleteLogicalRuleWorkflow(logicalRule lr)
+        {
+            this.lr = lr;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return procOfUser("deleteLogicalRule", "deleteLogicalRule", parsOfRule("@", lr), res =>
+            {
+                clearRulesCache.Invoke(null);
+                return ret<Unit>(null);
+            });
+        }
+    }
+
+    /// <summary>The rule with the tags in their colours, as the rule lists show it.</summary>
+    internal static FSharpAsync<logicalRule> withTagColors(logicalRule ru)
+    {
+        FSharpList<FSharpAsync<logicalTagWithColor>> colored = ListModule.OfSeq(ru.ruTags.Select(t =>
+            bindAsync(getColorOfLogicalTag(t.ltcLt), c => ret(new logicalTagWithColor(t.ltcLt, c)))));
+        return bindAsync(Misc.execTasks(colored), tags => ret(new logicalRule(ru.ruIdUserOwner, ru.ruPath, ru.ruRegExp, tags, ru.ruPatterns, ru.ruPatternsNeg, ru.ruPatternEnd,
+            ru.ruShowPopup, ru.ruName, ru.ruRegExpInContent, ru.ruStartYear, ru.ruStartMonth, ru.ruStartDay, ru.ruEndYear, ru.ruEndMonth, ru.ruEndDay)));
+    }
+
+    /// <summary>A rule that gives the tags to what is added in the folder (and its subfolders when asked).</summary>
+    internal sealed class AddRuleOnPathWorkflow<a, b> : FSharpFunc<Unit, FSharpAsync<logicalRule>>
+    {
+        public bool onSubfolders;
+        public a pathInDbFormat;
+        public b machineName;
+        public FSharpList<phTag> tags;
+
+        internal AddRuleOnPathWorkflow(bool onSubfolders, a pathInDbFormat, b machineName, FSharpList<phTag> tags)
+        {
+            this.onSubfolders = onSubfolders;
+            this.pathInDbFormat = pathInDbFormat;
+            this.machineName = machineName;
+            this.tags = tags;
+        }
+
+        public override FSharpAsync<logicalRule> Invoke(Unit unitVar)
+        {
+            var workflow = new AddRuleWorkflow(null, null, FSharpOption<rulePath>.Some(new rulePath(Convert.ToString(pathInDbFormat), Convert.ToString(machineName), onSubfolders)), null,
+                tags, new string[0], null, new string[0], false, Misc.getUid().udUid, false, false, false, false, false, false, false, false, null, null, null, null, null, null, null);
+            return bindAsync(workflow.Invoke(null), res => withTagColors(workflow.rule));
+        }
+    }
+
+    /// <summary>A rule that gives the tag to the files whose name holds the pattern.</summary>
+    internal sealed class AddRuleOnFilePatternWorkflow<a> : FSharpFunc<Unit, FSharpAsync<FSharpList<logicalRule>>>
+    {
+        public a pattern;
+        public phTag tag;
+
+        internal AddRuleOnFilePatternWorkflow(a pattern, phTag tag)
+        {
+            this.pattern = pattern;
+            this.tag = tag;
+        }
+
+        public override FSharpAsync<FSharpList<logicalRule>> Invoke(Unit unitVar)
+        {
+            var workflow = new AddRuleWorkflow(null, null, null, null, FSharpList<phTag>.Cons(tag, FSharpList<phTag>.Empty), new[] { Convert.ToString(pattern) }, null, new string[0],
+                false, Misc.getUid().udUid, false, false, true, false, false, false, false, false, null, null, null, null, null, null, null);
+            return bindAsync(workflow.Invoke(null), res =>
+                bindAsync(withTagColors(workflow.rule), ru => ret(FSharpList<logicalRule>.Cons(ru, FSharpList<logicalRule>.Empty))));
+        }
+    }
 }

@@ -116,8 +116,8 @@ public static partial class dbImportExport
             // decides alone, and bool.Parse throws FormatException for anything but "true" or
             // "false" (any case, surrounding spaces allowed).
             value = ((val == (XAttribute)null)
-                ? ((assu.Tag == 1) ? (FSharpFunc<string, string>)IdentityStringFunc.acte : UnscrambleStringFunc.actd)
-                : (bool.Parse(val.Value.ToString()) ? (FSharpFunc<string, string>)UnscrambleStringFunc2.actf : IdentityStringFunc2.actg));
+                ? ((assu.Tag == 1) ? (FSharpFunc<string, string>)EncodingPickerNoAttr.Instance : EncodingPickerAssumed.Instance)
+                : (bool.Parse(val.Value.ToString()) ? (FSharpFunc<string, string>)EncodingPickerEncrypted.Instance : EncodingPickerPlain.Instance));
             // Delay defers reading the file list until the returned computation is run.
             FSharpAsync<FSharpList<fileDaXmlTabbles3>> item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new FileTreeSource(root, value));
             FSharpFunc<FSharpList<fileDaXmlTabbles3>, FSharpAsync<FSharpList<fileDaXmlTabbles3>>> value2 = FileListToAsync.Instance;

@@ -45,11 +45,11 @@ public static partial class dbImportExport
         {
             // Creating the category yields its new int index. Delay defers that creation until the
             // workflow runs, not when this step is built.
-            FSharpAsync<int> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<int>(new dbImportExport.CreateCategoryStep(col));
+            FSharpAsync<int> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<int>(new dbImportExport.ColorCreationRunner(col));
             // The new index is stored against the category's old key, so later lookups can map
             // exported indexes to imported ones. The same dictionary instance is shared across all
             // categories.
-            FSharpFunc<int, FSharpAsync<Unit>> binder = new dbImportExport.StoreCategoryIndexStep(colIndexOfOldIndex, col);
+            FSharpFunc<int, FSharpAsync<Unit>> binder = new dbImportExport.ColorIndexMapper(colIndexOfOldIndex, col);
             return AsyncPrimitives.MakeAsync(new dbImportExport.CountBindStep(computation, binder));
         }
     }

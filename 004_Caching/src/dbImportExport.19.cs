@@ -47,7 +47,7 @@ public static partial class dbImportExport
             FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new dbImportExport.ReturnDisplayStep(computation2);
             // The import runs first, then the delayed progress step. If the import throws, the
             // progress step for this entry does not run.
-            return AsyncPrimitives.MakeAsync<Unit>(new dbImportExport.rww(computation, part2));
+            return AsyncPrimitives.MakeAsync<Unit>(new dbImportExport.SequenceDisplayStep(computation, part2));
         }
     }
 

@@ -30,15 +30,15 @@ public static partial class dbImportExport {
     internal static int XmlDbHashCode(IEqualityComparer comp, xmlDb db, Unit unitVar)
     {
         int hash = 0;
-        hash = -1640531527 + (db.Tabbles.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
-        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, db.ProgramVersion) + ((hash << 6) + (hash >> 2)));
-        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, db.DbVersion) + ((hash << 6) + (hash >> 2)));
-        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, db.Language) + ((hash << 6) + (hash >> 2)));
-        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<int>>(comp, db.NextTabbleId) + ((hash << 6) + (hash >> 2)));
-        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<int>>(comp, db.NextCategoryId) + ((hash << 6) + (hash >> 2)));
-        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<ContentKind, ct_data>>(comp, db.Contents) + ((hash << 6) + (hash >> 2)));
-        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<xTabble, atom_data>>(comp, db.Atoms) + ((hash << 6) + (hash >> 2)));
-        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<int, category_data>>(comp, db.Categories) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (db.dbtRules.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, db.dbtTabbleFavorites) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, db.dbtTabbleWorkspace) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, db.dbtTabbleMyComputer) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<int>>(comp, db.dbt_color_generic) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<int>>(comp, db.dbt_color_mycomputer) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<ContentKind, ct_data>>(comp, db.dbtDataOfCt) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<xTabble, atom_data>>(comp, db.dbtDataOfFk) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Dictionary<int, category_data>>(comp, db.dbtDataOfColor) + ((hash << 6) + (hash >> 2)));
         return hash;
     }
 

@@ -11,7 +11,6 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Text;
 using Newtonsoft.Json;
 using PdfiumViewer;
-using static global::Tabbles_decl.Tabbles_decl;
 using static global::Misc;
 
 public static partial class mainRec

@@ -8,7 +8,6 @@ using System.Windows;
 using static Tabbles_decl;
 using static dbFunctionsWithTransactions;
 using static MiscAfterDb;
-using static Tabbles_decl.__;
 using static Tabbles_decl.phTabble;
 using static Tabbles_decl.userData;
 

@@ -9,7 +9,6 @@ using System.Windows;
 using System.Windows.Controls;
 using TaggerLibCSharp;
 using static Tabbles_decl;
-using static TaggerDecl.Json;
 using static System.Math;
 using Microsoft.FSharp.Core;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;

@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Windows;
+using System.Windows.Input;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
@@ -8,6 +10,10 @@ public static partial class mainSplit3
 {
   internal sealed partial class DragDropContext : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
+    public Tabbles_decl.userData uid;
+    public TaggerLibCSharp.TabbleControl tabble;
+    public System.Windows.DragEventArgs dragArgs;
+
     internal DragDropContext(Tabbles_decl.userData uid, TaggerLibCSharp.TabbleControl tabble, System.Windows.DragEventArgs dragArgs)
     {
       this.uid = uid;
@@ -61,7 +67,7 @@ public static partial class mainSplit3
         else
         {
           // Each file entry is delayed, so nothing touches a path until execTasks starts the list.
-          FSharpList<FSharpAsync<Tabbles_decl.ctInDbFormat>> list = ListModule.Map<string, FSharpAsync<Tabbles_decl.ctInDbFormat>>(new mainSplit3.DelayedFileEntry(this.uid), ArrayModule.ToList<string>(array));
+          FSharpList<FSharpAsync<Tabbles_decl.ctInDbFormat>> list = ListModule.Map<string, FSharpAsync<Tabbles_decl.ctInDbFormat>>(new mainSplit3.DelayedDirectoryCheck(this.uid), ArrayModule.ToList<string>(array));
           FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> computation = Misc.execTasks<Tabbles_decl.ctInDbFormat>(list);
           FSharpFunc<FSharpList<Tabbles_decl.ctInDbFormat>, FSharpAsync<Unit>> binder = new mainSplit3.DroppedCtsAsync(this.uid, this.tabble);
           result = AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindSortedCtsStep(computation, binder));
@@ -344,7 +350,7 @@ public static partial class mainSplit3
       tc_broadest_element_for_detecting_drag_and_double_click = this.t.tc_broadest_element_for_detecting_drag_and_double_click;
       (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.DragEventHandler, System.Windows.DragEventArgs>(new mainSplit3.AddDragLeaveHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveDragLeaveHandler(tc_broadest_element_for_detecting_drag_and_double_click), DragLeaveHandlerFactory.yex)).AddHandler(new System.Windows.DragEventHandler(new mainSplit3.DragEndAnimation(this.mfp, this.t).Invoke));
       tc_broadest_element_for_detecting_drag_and_double_click = this.t.tc_broadest_element_for_detecting_drag_and_double_click;
-      (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.DragEventHandler, System.Windows.DragEventArgs>(new mainSplit3.AddDropHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveDropHandler(tc_broadest_element_for_detecting_drag_and_double_click), DragHandlerFactory2.Instance)).AddHandler(new System.Windows.DragEventHandler(new mainSplit3.DropHandler(this.mfp, this.uid, this.t).Invoke));
+      (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.DragEventHandler, System.Windows.DragEventArgs>(new mainSplit3.AddDropHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveDropHandler(tc_broadest_element_for_detecting_drag_and_double_click), DropHandlerFactory.Instance)).AddHandler(new System.Windows.DragEventHandler(new mainSplit3.DropHandler(this.mfp, this.uid, this.t).Invoke));
       tc_broadest_element_for_detecting_drag_and_double_click = this.t.tc_broadest_element_for_detecting_drag_and_double_click;
       (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Input.MouseButtonEventHandler, System.Windows.Input.MouseButtonEventArgs>(new mainSplit3.AddMouseLeftButtonHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveMouseLeftButtonHandler(tc_broadest_element_for_detecting_drag_and_double_click), MouseButtonHandlerFactory5.Instance)).AddHandler(new System.Windows.Input.MouseButtonEventHandler(new mainSplit3.MouseDownHandler2(this.mfp, this.uid, this.t).Invoke));
       // The same TabbleControl comes back once the handlers are attached, so callers can chain on
@@ -371,6 +377,448 @@ public static partial class mainSplit3
       // The bool from computation is passed to the binder, which here is
       // AttachDragAndClickHandlers.
       return AsyncPrimitives.Bind<TaggerLibCSharp.TabbleControl, bool>(ctxt, this.computation, this.binder);
+    }
+  }
+
+    /// <summary>
+    /// Runs computation, then hands its result to binder in the same activation.
+    /// </summary>
+    [Serializable]
+    internal sealed class AsyncBindOptionString : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+        public FSharpAsync<FSharpOption<string>> computation;
+        public FSharpFunc<FSharpOption<string>, FSharpAsync<Unit>> binder;
+
+        internal AsyncBindOptionString(FSharpAsync<FSharpOption<string>> computation, FSharpFunc<FSharpOption<string>, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+        {
+            return AsyncPrimitives.Bind<Unit, FSharpOption<string>>(ctxt, this.computation, this.binder);
+        }
+    }
+
+    /// <summary>
+    /// A continuation that ignores its unit argument and completes at once.
+    /// </summary>
+    [Serializable]
+    internal sealed class AsyncUnitFactory2 : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly AsyncUnitFactory2 Instance = new AsyncUnitFactory2();
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to MouseEnter of the UIElement it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class AddMouseEnterHandler : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public UIElement eventTarget;
+
+        internal AddMouseEnterHandler(UIElement eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseEnter += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from MouseEnter of the UIElement it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class RemoveMouseEnterHandler : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public UIElement eventTarget;
+
+        internal RemoveMouseEnterHandler(UIElement eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseEnter -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class MouseEnterHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
+    {
+        internal static readonly MouseEnterHandlerFactory yeu = new MouseEnterHandlerFactory();
+
+        public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> callback)
+        {
+            return new MouseEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to MouseLeave of the UIElement it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class AddMouseLeaveHandler : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public UIElement eventTarget;
+
+        internal AddMouseLeaveHandler(UIElement eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseLeave += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from MouseLeave of the UIElement it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class RemoveMouseLeaveHandler : FSharpFunc<MouseEventHandler, Unit>
+    {
+        public UIElement eventTarget;
+
+        internal RemoveMouseLeaveHandler(UIElement eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseEventHandler eventDelegate)
+        {
+            this.eventTarget.MouseLeave -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a MouseEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class MouseLeaveHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
+    {
+        internal static readonly MouseLeaveHandlerFactory yev = new MouseLeaveHandlerFactory();
+
+        public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> callback)
+        {
+            return new MouseEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to DragEnter of the UIElement it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class AddDragEnterHandler2 : FSharpFunc<DragEventHandler, Unit>
+    {
+        public UIElement eventTarget;
+
+        internal AddDragEnterHandler2(UIElement eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(DragEventHandler eventDelegate)
+        {
+            this.eventTarget.DragEnter += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from DragEnter of the UIElement it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class RemoveDragEnterHandler2 : FSharpFunc<DragEventHandler, Unit>
+    {
+        public UIElement eventTarget;
+
+        internal RemoveDragEnterHandler2(UIElement eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(DragEventHandler eventDelegate)
+        {
+            this.eventTarget.DragEnter -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a DragEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class DragEnterHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
+    {
+        internal static readonly DragEnterHandlerFactory yew = new DragEnterHandlerFactory();
+
+        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> callback)
+        {
+            return new DragEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to DragLeave of the UIElement it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class AddDragLeaveHandler : FSharpFunc<DragEventHandler, Unit>
+    {
+        public UIElement eventTarget;
+
+        internal AddDragLeaveHandler(UIElement eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(DragEventHandler eventDelegate)
+        {
+            this.eventTarget.DragLeave += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from DragLeave of the UIElement it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class RemoveDragLeaveHandler : FSharpFunc<DragEventHandler, Unit>
+    {
+        public UIElement eventTarget;
+
+        internal RemoveDragLeaveHandler(UIElement eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(DragEventHandler eventDelegate)
+        {
+            this.eventTarget.DragLeave -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a DragEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class DragLeaveHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
+    {
+        internal static readonly DragLeaveHandlerFactory yex = new DragLeaveHandlerFactory();
+
+        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> callback)
+        {
+            return new DragEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to Drop of the UIElement it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class AddDropHandler : FSharpFunc<DragEventHandler, Unit>
+    {
+        public UIElement eventTarget;
+
+        internal AddDropHandler(UIElement eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(DragEventHandler eventDelegate)
+        {
+            this.eventTarget.Drop += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Drop of the UIElement it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class RemoveDropHandler : FSharpFunc<DragEventHandler, Unit>
+    {
+        public UIElement eventTarget;
+
+        internal RemoveDropHandler(UIElement eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(DragEventHandler eventDelegate)
+        {
+            this.eventTarget.Drop -= eventDelegate;
+            return null;
+        }
+    }
+
+  /// <summary>
+  /// A web address dropped on a tile: once its page title is known (the address itself when no
+  /// title is found), the link is stored and tagged with the tile's tabble.
+  /// </summary>
+  [Serializable]
+  internal sealed class TitleFetchContinuation : FSharpFunc<FSharpOption<string>, FSharpAsync<Unit>>
+  {
+    public Tabbles_decl.userData uid;
+    public TaggerLibCSharp.TabbleControl tabble;
+    public string url_str;
+
+    internal TitleFetchContinuation(Tabbles_decl.userData uid, TaggerLibCSharp.TabbleControl tabble, string url_str)
+    {
+      this.uid = uid;
+      this.tabble = tabble;
+      this.url_str = url_str;
+    }
+
+    public override FSharpAsync<Unit> Invoke(FSharpOption<string> mt)
+    {
+      string title = mt == null ? this.url_str : mt.Value;
+      return new DropUrlWithTitle(this.uid, FSharpList<Tabbles_decl.phTabble>.Cons(this.tabble.ak, FSharpList<Tabbles_decl.phTabble>.Empty), this.url_str).Invoke(title);
+    }
+  }
+
+  /// <summary>
+  /// Files dropped on a tile: the items made from them are tagged with the tile's tabble.
+  /// </summary>
+  [Serializable]
+  internal sealed class DroppedCtsAsync : FSharpFunc<FSharpList<Tabbles_decl.ctInDbFormat>, FSharpAsync<Unit>>
+  {
+    public Tabbles_decl.userData uid;
+    public TaggerLibCSharp.TabbleControl tabble;
+
+    internal DroppedCtsAsync(Tabbles_decl.userData uid, TaggerLibCSharp.TabbleControl tabble)
+    {
+      this.uid = uid;
+      this.tabble = tabble;
+    }
+
+    public override FSharpAsync<Unit> Invoke(FSharpList<Tabbles_decl.ctInDbFormat> cts)
+    {
+      return new CtsDropHandler(this.uid, FSharpList<Tabbles_decl.phTabble>.Cons(this.tabble.ak, FSharpList<Tabbles_decl.phTabble>.Empty)).Invoke(cts);
+    }
+  }
+
+  /// <summary>
+  /// Scales the core of a tile to the given size over 0.15 s.
+  /// </summary>
+  internal static void ScaleTabbleNucleus(TaggerLibCSharp.TabbleControl t, double to)
+  {
+    System.Windows.Media.Animation.DoubleAnimation doubleAnimation = new System.Windows.Media.Animation.DoubleAnimation();
+    doubleAnimation.Duration = new Duration(TimeSpan.FromSeconds(0.15));
+    doubleAnimation.To = to;
+    t.tcNucleusRenderTransformScale.BeginAnimation(System.Windows.Media.ScaleTransform.ScaleXProperty, doubleAnimation);
+    t.tcNucleusRenderTransformScale.BeginAnimation(System.Windows.Media.ScaleTransform.ScaleYProperty, doubleAnimation);
+  }
+
+  /// <summary>
+  /// The pointer over a tile grows its core a little.
+  /// </summary>
+  [Serializable]
+  internal sealed class MouseEnterCallback
+  {
+    public TaggerLibCSharp.TabbleControl t;
+
+    internal MouseEnterCallback(TaggerLibCSharp.TabbleControl t)
+    {
+      this.t = t;
+    }
+
+    internal void Invoke(object s, MouseEventArgs ea)
+    {
+      ScaleTabbleNucleus(this.t, 1.1);
+    }
+  }
+
+  /// <summary>
+  /// The pointer leaving a tile gives its core back its size.
+  /// </summary>
+  [Serializable]
+  internal sealed class MouseLeaveCallback
+  {
+    public TaggerLibCSharp.TabbleControl t;
+
+    internal MouseLeaveCallback(TaggerLibCSharp.TabbleControl t)
+    {
+      this.t = t;
+    }
+
+    internal void Invoke(object s, MouseEventArgs ea)
+    {
+      ScaleTabbleNucleus(this.t, 1.0);
+    }
+  }
+
+  /// <summary>
+  /// A drag over a tile grows its core and explains what a drop will do: tabbles dropped on it are
+  /// combined with it, anything else gets tagged with it.
+  /// </summary>
+  [Serializable]
+  internal sealed class DragEnterCallback
+  {
+    public FSharpOption<TaggerLibCSharp.wnd_file_panel> mfp;
+    public TaggerLibCSharp.TabbleControl t;
+
+    internal DragEnterCallback(FSharpOption<TaggerLibCSharp.wnd_file_panel> mfp, TaggerLibCSharp.TabbleControl t)
+    {
+      this.mfp = mfp;
+      this.t = t;
+    }
+
+    internal void Invoke(object s, DragEventArgs ea)
+    {
+      ScaleTabbleNucleus(this.t, 1.25);
+      if (this.mfp != null)
+      {
+        TaggerLibCSharp.wnd_file_panel fp = this.mfp.Value;
+        fp.wnd_drag_tabble.Show();
+        fp.wnd_drag_tabble.text1 = ea.Data.GetData(typeof(TaggerLibCSharp.AkDataObject)) == null
+          ? Tabbles_decl.sd(TaggerLibCSharp.Resource1.tagVerb2)
+          : Tabbles_decl.sd(TaggerLibCSharp.Resource1.combine_tabble2);
+      }
+    }
+  }
+
+  /// <summary>
+  /// A drag leaving a tile gives its core back its size and hides the explanation.
+  /// </summary>
+  [Serializable]
+  internal sealed class DragEndAnimation
+  {
+    public FSharpOption<TaggerLibCSharp.wnd_file_panel> mfp;
+    public TaggerLibCSharp.TabbleControl t;
+
+    internal DragEndAnimation(FSharpOption<TaggerLibCSharp.wnd_file_panel> mfp, TaggerLibCSharp.TabbleControl t)
+    {
+      this.mfp = mfp;
+      this.t = t;
+    }
+
+    internal void Invoke(object s, DragEventArgs ea)
+    {
+      ScaleTabbleNucleus(this.t, 1.0);
+      if (this.mfp != null)
+      {
+        this.mfp.Value.wnd_drag_tabble.Hide();
+      }
     }
   }
 }

@@ -352,6 +352,24 @@ public static partial class mainSplit3
       this.uid = uid;
       this.DataObject = DataObject;
     }
+
+    /// <summary>
+    /// The dragged tabbles join those the panel already shows, in its address bar.
+    /// </summary>
+    public override FSharpAsync<Unit> Invoke(Unit unitVar)
+    {
+      FSharpList<Misc.AkaEntry> akas = ListModule.Map(FSharpFunc<Tabbles_decl.akAndParent, Misc.AkaEntry>.FromConverter(ap => new Misc.AkaEntry(ap.Tabble, Tabbles_decl.what_canvas_to_put_tabble_into.Wctpti_dialog, Misc.ListItemOrigin.AkpOther, ap.ElementData, false)), this.DataObject.aks);
+      FSharpAsync<Unit> add = mainSplit2.aggiungi_tabbles_all_atb_fp_aka(akas, this.Panel, ComboSearchFpFactory.Instance, this.uid);
+      return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindFourth2(add, ReturnUnitAsyncFactoryFourth.Instance));
+    }
+  }
+
+  /// <summary>
+  /// Tabbles dropped on the address bar of a panel: they join those it shows.
+  /// </summary>
+  internal static FSharpAsync<Unit> DropAksOnPanel(wnd_file_panel fp, Tabbles_decl.userData uid, AkDataObject ado, FSharpOption<t_pts_null_gifcol> gifcol)
+  {
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new DragDropAsyncStep(fp, uid, ado));
   }
 
   /// <summary>

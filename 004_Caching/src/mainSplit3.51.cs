@@ -6,12 +6,12 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using static mainRec;
 using static popup;
-using static Tabbles_decl.ctInDb;
 using static Tabbles_decl.ctInDbFormat;
 using static Tabbles_decl.phTabble;
 using static Tabbles_decl;
 using static TaggerLibCSharp.Resource1;
 using static TaggerLibCSharp.wnd_file_panel;
+using TaggerLibCSharp;
 
 public static partial class mainSplit3
 {

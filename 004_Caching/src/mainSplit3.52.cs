@@ -52,20 +52,20 @@ public static partial class mainSplit3
             // Passing a null option means no extra argument is supplied; the folder path alone
             // selects what the panel enters.
             computation = mainSplit2b.enterDirectory(logicalFolderShortcut.lfPath, this.fp, (FSharpOption<string>) null, this.uid);
-            fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.EnterDirectoryContinuation.Instance;
+            fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.ReturnUnitAsyncFactory2.Instance;
             return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
           }
           computation = mainSplit3.DropAksOnPanel(this.fp, this.uid, akDataObject, (FSharpOption<TaggerLibCSharp.t_pts_null_gifcol>) null);
-          fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.SingleAkDropContinuation.Instance;
+          fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.ReturnUnitAsyncFactoryAlt.Instance;
           return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
         }
         computation = mainSplit3.DropAksOnPanel(this.fp, this.uid, akDataObject, (FSharpOption<TaggerLibCSharp.t_pts_null_gifcol>) null);
-        fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.MultiAkDropContinuation.Instance;
+        fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.ReturnUnitAsyncFactoryThird.Instance;
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
       }
       // The destination tags are taken from the panel's active entries at drop time, so changing
       // the active set during a drag affects which tags are applied.
-      FSharpList<phTabble> destTab = ListModule.Map<activeTabbleAndData, phTabble>((FSharpFunc<activeTabbleAndData, phTabble>) mainSplit3.ActiveTabbleToPhTabble.Instance, this.fp.ats);
+      FSharpList<phTabble> destTab = ListModule.Map<activeTabbleAndData, phTabble>((FSharpFunc<activeTabbleAndData, phTabble>) mainSplit3.ActiveTabbleSelector2.Instance, this.fp.ats);
       string[] data1 = (string[]) this.ea.Data.GetData(DataFormats.FileDrop);
       FSharpAsync<FSharpList<ctInDbFormat>> source;
       FSharpFunc<FSharpList<ctInDbFormat>, FSharpAsync<Unit>> fSharpFunc1;
@@ -73,9 +73,9 @@ public static partial class mainSplit3
       {
         // Each dropped path becomes its own async task, and execTasks gathers their results into
         // one list before tagging, so the tagging step sees every path at once.
-        FSharpList<FSharpAsync<ctInDbFormat>> tasks = ListModule.Map<string, FSharpAsync<ctInDbFormat>>((FSharpFunc<string, FSharpAsync<ctInDbFormat>>) new mainSplit3.PathToCtAsync(this.uid), ArrayModule.ToList<string>(data1));
+        FSharpList<FSharpAsync<ctInDbFormat>> tasks = ListModule.Map<string, FSharpAsync<ctInDbFormat>>((FSharpFunc<string, FSharpAsync<ctInDbFormat>>) new mainSplit3.DelayedDirectoryCheck(this.uid), ArrayModule.ToList<string>(data1));
         source = Misc.execTasks<ctInDbFormat>(tasks);
-        fSharpFunc1 = (FSharpFunc<FSharpList<ctInDbFormat>, FSharpAsync<Unit>>) new mainSplit3.TagDroppedFilesContinuation(this.uid, destTab);
+        fSharpFunc1 = (FSharpFunc<FSharpList<ctInDbFormat>, FSharpAsync<Unit>>) new mainSplit3.CtsDropHandler(this.uid, destTab);
         computation = AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindSortedCtsStep(source, fSharpFunc1));
       }
       else
@@ -92,20 +92,20 @@ public static partial class mainSplit3
         }
         else if (mainSplit2.testo_è_un_indirizzo_internet(data2))
         {
-          FSharpAsync<string> urlComputation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<string>((FSharpFunc<Unit, FSharpAsync<string>>) new mainSplit3.DroppedUrlTitleAsync(data2));
-          FSharpFunc<string, FSharpAsync<Unit>> fSharpFunc2 = (FSharpFunc<string, FSharpAsync<Unit>>) new mainSplit3.TagDroppedUrlContinuation(this.uid, destTab, data2);
+          FSharpAsync<string> urlComputation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<string>((FSharpFunc<Unit, FSharpAsync<string>>) new mainSplit3.TitleFromUrlAsync(data2));
+          FSharpFunc<string, FSharpAsync<Unit>> fSharpFunc2 = (FSharpFunc<string, FSharpAsync<Unit>>) new mainSplit3.DropUrlWithTitle(this.uid, destTab, data2);
           computation = AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindNameStep(urlComputation, fSharpFunc2));
         }
         else
         {
-          popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.droppednr), (FSharpList<Tuple<string, FSharpAsync<Unit>>>) FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, (string) null, (FSharpList<phTag>) FSharpList<phTag>.Empty, mainSplit3.DropErrorPopupCallback.Instance);
+          popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.droppednr), (FSharpList<Tuple<string, FSharpAsync<Unit>>>) FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, (string) null, (FSharpList<phTag>) FSharpList<phTag>.Empty, mainSplit3.NoActionHandler.NoActionInstance);
           computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
       }
       // The file, text and error branches all end in DropFinishedStep, which runs after the chosen
       // work completes; the internal-entry branches above return early and skip it.
       FSharpAsync<Unit> innerTask = computation;
-      FSharpAsync<Unit> computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.DropFinishedStep(this.ea));
+      FSharpAsync<Unit> computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.MarkDragHandled(this.ea));
       fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.ReturnComputation2(computation1);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(innerTask, fSharpFunc));
     }
@@ -244,7 +244,7 @@ public static partial class mainSplit3
       Border border_drag_to_atb = this.fp.border_drag_to_atb;
       ((IDelegateEvent<DragEventHandler>) RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>((FSharpFunc<DragEventHandler, Unit>) new mainSplit3.AddDragEnterHandler(border_drag_to_atb), (FSharpFunc<DragEventHandler, Unit>) new mainSplit3.RemoveDragEnterHandler(border_drag_to_atb), mainSplit3.DragHandlerFactory.DragHandlerFactoryInstance)).AddHandler(new DragEventHandler(new mainSplit3.FilePanelHolder(this.fp).Invoke));
       Border border = this.fp.border_drag_to_atb;
-      ((IDelegateEvent<DragEventHandler>) RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>((FSharpFunc<DragEventHandler, Unit>) new mainSplit3.AddBorderDragHandler(border), (FSharpFunc<DragEventHandler, Unit>) new mainSplit3.RemoveBorderDragHandler(border), mainSplit3.BorderDragHandlerFactory.Instance)).AddHandler(new DragEventHandler(new mainSplit3.BorderDragRestoreHandler(this.fp, background).Invoke));
+      ((IDelegateEvent<DragEventHandler>) RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>((FSharpFunc<DragEventHandler, Unit>) new mainSplit3.DragLeaveAttacher(border), (FSharpFunc<DragEventHandler, Unit>) new mainSplit3.DragLeaveDetacher(border), mainSplit3.DragEnterHandlerFactory2.Instance)).AddHandler(new DragEventHandler(new mainSplit3.DragHideRestoreHandler(this.fp, background).Invoke));
       Border border_atb = this.fp.border_drag_to_atb;
       ((IDelegateEvent<DragEventHandler>) RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>((FSharpFunc<DragEventHandler, Unit>) new mainSplit3.AddDropHandler(border_atb), (FSharpFunc<DragEventHandler, Unit>) new mainSplit3.RemoveDropHandler(border_atb), mainSplit3.DropHandlerFactory.Instance)).AddHandler(new DragEventHandler(new mainSplit3.FileDropHandler(this.fp, this.uid, background).Invoke));
       // The returned computation completes only after rebuildSidePanel finishes, so callers

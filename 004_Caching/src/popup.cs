@@ -45,7 +45,7 @@ public static class popup
 /// <summary>
 /// How long a popup stays on screen.
 /// </summary>
-public static class popupBeforeDb
+public static partial class popupBeforeDb
 {
     public sealed class PopupDuration : FsStructural<PopupDuration>
     {
