@@ -336,5 +336,6 @@ public static partial class mainSplit3 {
     internal CtMatchPredicate(TaggerLibCSharp.i_file_item fileItem) : base() {
       this.FileItem = fileItem;
     }
+
   }
 }

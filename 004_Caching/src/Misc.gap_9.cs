@@ -451,11 +451,12 @@ public static partial class Misc
     }
 
     /// <summary>
-    /// Where a tabble of a canvas comes from.
+    /// Where a tabble of a canvas comes from. A tabble picked on a canvas carries no remembered point,
+    /// so it counts as coming from the ground floor without one (as htwaOfAka gives for AkpOther).
     /// </summary>
     public static TabOrigin htwa_of_wctpti(what_canvas_to_put_tabble_into wctpti, ISelectableTabble ist, FSharpOption<wnd_file_panel> fp)
     {
-        return htwaOfAka(new AkaEntry(ist.ist_ak, wctpti, ListItemOrigin.AkpOther, ist.ist_dat, false), fp);
+        return TabOrigin.NewHtwa_from_ground_floor(htwagf.Htwagf_none);
     }
 
     /// <summary>

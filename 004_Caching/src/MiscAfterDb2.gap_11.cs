@@ -112,6 +112,60 @@ public static partial class MiscAfterDb2
     }
 
     /// <summary>
+    /// What the right mouse button was pressed on in a file panel.
+    /// </summary>
+    public abstract class su_cosa_ho_premuto_fp : FsStructural<su_cosa_ho_premuto_fp>
+    {
+        internal su_cosa_ho_premuto_fp(int tag) : base(tag)
+        {
+        }
+
+        public static su_cosa_ho_premuto_fp ScpNothing { get; } = new _ScpNothing();
+        public static su_cosa_ho_premuto_fp NewScpFile(TaggerLibCSharp.i_file_item item) => new ScpFile(item);
+        public static su_cosa_ho_premuto_fp NewScpTabble(TaggerLibCSharp.ISelectableTabble item) => new ScpTabble(item);
+
+        internal sealed class _ScpNothing : su_cosa_ho_premuto_fp
+        {
+            internal _ScpNothing() : base(0)
+            {
+            }
+        }
+
+        public sealed class ScpFile : su_cosa_ho_premuto_fp
+        {
+            public readonly TaggerLibCSharp.i_file_item item;
+
+            internal ScpFile(TaggerLibCSharp.i_file_item item) : base(1)
+            {
+                this.item = item;
+            }
+        }
+
+        public sealed class ScpTabble : su_cosa_ho_premuto_fp
+        {
+            public readonly TaggerLibCSharp.ISelectableTabble item;
+
+            internal ScpTabble(TaggerLibCSharp.ISelectableTabble item) : base(2)
+            {
+                this.item = item;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The right mouse button is down on what item holds; releasing it opens the menu of that.
+    /// </summary>
+    public sealed class RmbPressedOn : rmb_maybe_dragging_fp
+    {
+        public readonly su_cosa_ho_premuto_fp item;
+
+        public RmbPressedOn(su_cosa_ho_premuto_fp item) : base(0)
+        {
+            this.item = item;
+        }
+    }
+
+    /// <summary>
     /// The answer for one folder: the folder, the choice made for it, and the choice to reuse for
     /// the folders after it (None: ask again).
     /// </summary>

@@ -17,19 +17,20 @@ public static partial class MiscBeforeDb
 
     /// <summary>
     /// The password stored for a user imported from Active Directory, who signs in through the
-    /// directory and never types it: the SHA-256 of the user name, in hexadecimal.
+    /// directory and never types it: random bytes in hexadecimal, so that nobody can work it out.
     /// </summary>
     public static string scramblaPasswordAd(string userName)
     {
-        using (SHA256 sha = SHA256.Create())
+        byte[] bytes = new byte[32];
+        using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
         {
-            byte[] hash = sha.ComputeHash(Encoding.UTF8.GetBytes(userName));
-            StringBuilder sb = new StringBuilder(hash.Length * 2);
-            foreach (byte b in hash)
-            {
-                sb.Append(b.ToString("x2"));
-            }
-            return sb.ToString();
+            rng.GetBytes(bytes);
         }
+        StringBuilder sb = new StringBuilder(bytes.Length * 2);
+        foreach (byte b in bytes)
+        {
+            sb.Append(b.ToString("x2"));
+        }
+        return sb.ToString();
     }
 }

@@ -150,9 +150,4 @@ public static partial class dbFunctionsWithTransactions
                 return async.Return(result_cloneTagsForSubordinateUsers.RctOk);
             }))));
     }
-
-    /// <summary>
-    /// Forgets the rules read from the database, so that they are read again.
-    /// </summary>
-    public static FSharpFunc<Unit, Unit> clearRulesCache => Caching.QueryCache.UserRulesReset;
 }

@@ -23,15 +23,15 @@ public static partial class dbImportExport
             if ((files == (XElement)null))
             {
                 FSharpList<fileDaXmlTabbles3> empty = FSharpList<fileDaXmlTabbles3>.Empty;
-                return AsyncPrimitives.MakeAsync(new SucceededFileList(empty));
+                return AsyncPrimitives.MakeAsync(new SuccessfulFileListAsync(empty));
             }
             // Each "file" element becomes its own async task yielding an optional entry.
             FSharpList<XElement> value = SeqModule.ToList(files.Elements(XName.Get("file")));
             FSharpFunc<XElement, FSharpAsync<FSharpOption<fileDaXmlTabbles3>>> value2 = new ParseFileEntryFunc(FileNameTransform);
             FSharpList<FSharpAsync<FSharpOption<fileDaXmlTabbles3>>> tasks = ListModule.Map(value2, value);
             FSharpAsync<FSharpList<fileDaXmlTabbles3>> item = Misc.selsomAsync(Misc.execTasks(tasks));
-            FSharpFunc<FSharpList<fileDaXmlTabbles3>, FSharpAsync<FSharpList<fileDaXmlTabbles3>>> value3 = FileListAsyncReturn.acth;
-            return AsyncPrimitives.MakeAsync(new BindFileListAsync(item, value3));
+            FSharpFunc<FSharpList<fileDaXmlTabbles3>, FSharpAsync<FSharpList<fileDaXmlTabbles3>>> value3 = FileListToAsync.Instance;
+            return AsyncPrimitives.MakeAsync(new FileListBind(item, value3));
         }
     }
 

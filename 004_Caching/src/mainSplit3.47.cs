@@ -533,5 +533,18 @@ public static partial class mainSplit3
         {
             this.FilePanel = filePanel;
         }
+
+        /// <summary>
+        /// The file item under the mouse among the panel's items, if any.
+        /// </summary>
+        public override FSharpAsync<MiscAfterDb2.su_cosa_ho_premuto_fp> Invoke(FSharpList<TaggerLibCSharp.i_file_item> ifis)
+        {
+            FSharpOption<TaggerLibCSharp.i_file_item> pressed = ListModule.TryFind(FileItemMouseOverPredicate.Instance, ifis);
+            if (pressed == null)
+            {
+                return AsyncPrimitives.MakeAsync(new SuccessReturnA(MiscAfterDb2.su_cosa_ho_premuto_fp.ScpNothing));
+            }
+            return AsyncPrimitives.MakeAsync(new SuccessReturnB(MiscAfterDb2.su_cosa_ho_premuto_fp.NewScpFile(pressed.Value)));
+        }
     }
 }

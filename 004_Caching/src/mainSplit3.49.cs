@@ -511,4 +511,63 @@ public static partial class mainSplit3
     /// </summary>
     public FilePanelHolder(wnd_file_panel fp) { this.fp = fp; }
   }
+
+  /// <summary>
+  /// Right button pressed in a file panel: what it is on (a tabble, else a file item, else the
+  /// panel itself) is kept until the button is released.
+  /// </summary>
+  [global::System.Serializable]
+  internal sealed class RightButtonDownHandler
+  {
+    public wnd_file_panel fp;
+
+    internal RightButtonDownHandler(wnd_file_panel fp)
+    {
+      this.fp = fp;
+    }
+
+    internal void Invoke(object s, System.Windows.Input.MouseButtonEventArgs ea)
+    {
+      System.Windows.DependencyObject d = ea.OriginalSource as System.Windows.DependencyObject;
+      while (d != null && !(d is ISelectableTabble))
+      {
+        d = d is System.Windows.Media.Visual || d is System.Windows.Media.Media3D.Visual3D ? System.Windows.Media.VisualTreeHelper.GetParent(d) : System.Windows.LogicalTreeHelper.GetParent(d);
+      }
+      FSharpAsync<MiscAfterDb2.su_cosa_ho_premuto_fp> pressed = d is ISelectableTabble ist
+        ? ExtraTopLevelOperators.DefaultAsyncBuilder.Return(MiscAfterDb2.su_cosa_ho_premuto_fp.NewScpTabble(ist))
+        : ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Misc.allIfisInFp(fp), new FileListLoader(fp));
+      FSharpAsync_1U keep = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(pressed, FSharpFunc<MiscAfterDb2.su_cosa_ho_premuto_fp, FSharpAsync_1U>.FromConverter(su =>
+      {
+        MiscAfterDb2.g_right_mouse_button_state_fp = MiscAfterDb2.right_mouse_button_state_fp.NewRmbfp_pressed_maybe_dragging_fake(new MiscAfterDb2.RmbPressedOn(su));
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+      }));
+      FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(keep), null);
+    }
+  }
+
+  /// <summary>
+  /// Right button released after a press in a file panel: opens the menu of what was pressed. The
+  /// menu of a file item acts on all the selected items when it is one of them, else on it alone;
+  /// a press on no item opens the menu of the panel.
+  /// </summary>
+  internal static FSharpAsync_1U doRightButtonForFile(wnd_file_panel fp, userData uid, MiscAfterDb2.right_mouse_button_state_fp state, Unit unitVar)
+  {
+    MiscAfterDb2.su_cosa_ho_premuto_fp su = MiscAfterDb2.su_cosa_ho_premuto_fp.ScpNothing;
+    if (state is MiscAfterDb2.right_mouse_button_state_fp.Rmbfp_pressed_maybe_dragging_fake pressed && pressed.item is MiscAfterDb2.RmbPressedOn on)
+    {
+      su = on.item;
+    }
+    if (su is MiscAfterDb2.su_cosa_ho_premuto_fp.ScpFile file)
+    {
+      FSharpList<ctInDbFormat> cts = ListModule.Exists(new CtMatchPredicate(file.item), fp.selected_cts)
+        ? fp.selected_cts
+        : FSharpList<ctInDbFormat>.Cons(file.item.ifi_ct, FSharpList<ctInDbFormat>.Empty);
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new BuildContextMenu(uid, cts, fp));
+    }
+    if (su is MiscAfterDb2.su_cosa_ho_premuto_fp.ScpTabble tabble && fp.SuggestedTabbles != null)
+    {
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new ContextMenuBuilder(fp, uid, tabble.item, fp.SuggestedTabbles.Value));
+    }
+    return mainRec.openFilePanelContextMenu(fp, uid);
+  }
 }

@@ -20,8 +20,8 @@ public static partial class mainSplit3
     /// </summary>
     internal void Invoke(object s, DragEventArgs ea)
     {
-      this.Panel.border_drag_to_atb.Background = mainSplit1.g_lgb_drag_enter;
-      this.Panel.wnd_drag_atb.Show();
+      this.fp.border_drag_to_atb.Background = mainSplit1.g_lgb_drag_enter;
+      this.fp.wnd_drag_atb.Show();
 
       string text2;
       // When the payload is not an AkDataObject, GetData yields null and the wording comes from
@@ -29,7 +29,7 @@ public static partial class mainSplit3
       AkDataObject akDataObject = (AkDataObject) ea.Data.GetData(typeof (AkDataObject));
       // A null callback is passed, so the shared explanation text has no follow-up action here.
       if (akDataObject == null)
-        text2 = mainSplit3.GetDropExplanationText(this.Panel, ea, (FSharpFunc<Unit, Unit>) null);
+        text2 = mainSplit3.GetDropExplanationText(this.fp, ea, (FSharpFunc<Unit, Unit>) null);
       else
       {
         FSharpList<Tabbles_decl.akAndParent> aks = akDataObject.aks;
@@ -49,7 +49,7 @@ public static partial class mainSplit3
           ? Tabbles_decl.sd(Resource1.open_folder)
           : Tabbles_decl.sd(Resource1.combine_tabble2);
       }
-      wnd_drag_explan wndDragAtb = this.Panel.wnd_drag_atb;
+      wnd_drag_explan wndDragAtb = this.fp.wnd_drag_atb;
       // The text is set after Show, so the window is already visible when its wording changes.
       wndDragAtb.text1 = text2;
     }
@@ -362,6 +362,15 @@ public static partial class mainSplit3
       FSharpAsync<Unit> add = mainSplit2.aggiungi_tabbles_all_atb_fp_aka(akas, this.Panel, ComboSearchFpFactory.Instance, this.uid);
       return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindFourth2(add, ReturnUnitAsyncFactoryFourth.Instance));
     }
+  }
+
+  /// <summary>
+  /// What a drop of files or text on the address bar of a panel will do: tag them with the tabbles
+  /// the panel shows.
+  /// </summary>
+  internal static string GetDropExplanationText(wnd_file_panel fp, DragEventArgs ea, FSharpFunc<Unit, Unit> onDone)
+  {
+    return Tabbles_decl.sd(Resource1.tagVerb2);
   }
 
   /// <summary>

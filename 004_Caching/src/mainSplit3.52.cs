@@ -51,7 +51,7 @@ public static partial class mainSplit3
             logicalFolderShortcut logicalFolderShortcut = ((physicalTabbleSet.PtsFolder) ((phTabble.PhysicalSetCase) apAk).Item).Item;
             // Passing a null option means no extra argument is supplied; the folder path alone
             // selects what the panel enters.
-            computation = mainSplit2b.enterDirectory(logicalFolderShortcut.lfPath, this.fp, (FSharpOption<string>) null, this.uid);
+            computation = mainSplit2b.enterDirectory(logicalFolderShortcut.lfPath, this.fp, (FSharpOption<Point>) null, this.uid);
             fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.ReturnUnitAsyncFactory2.Instance;
             return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
           }
@@ -98,7 +98,7 @@ public static partial class mainSplit3
         }
         else
         {
-          popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.droppednr), (FSharpList<Tuple<string, FSharpAsync<Unit>>>) FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, (string) null, (FSharpList<phTag>) FSharpList<phTag>.Empty, mainSplit3.NoActionHandler.NoActionInstance);
+          popup.showPopup3(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.droppednr), (FSharpList<Tuple<string, FSharpAsync<Unit>>>) FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, (FSharpList<phTag>) FSharpList<phTag>.Empty, mainSplit3.NoActionHandler.NoActionInstance);
           computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
       }
@@ -247,6 +247,11 @@ public static partial class mainSplit3
       ((IDelegateEvent<DragEventHandler>) RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>((FSharpFunc<DragEventHandler, Unit>) new mainSplit3.DragLeaveAttacher(border), (FSharpFunc<DragEventHandler, Unit>) new mainSplit3.DragLeaveDetacher(border), mainSplit3.DragEnterHandlerFactory2.Instance)).AddHandler(new DragEventHandler(new mainSplit3.DragHideRestoreHandler(this.fp, background).Invoke));
       Border border_atb = this.fp.border_drag_to_atb;
       ((IDelegateEvent<DragEventHandler>) RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>((FSharpFunc<DragEventHandler, Unit>) new mainSplit3.AddDropHandler(border_atb), (FSharpFunc<DragEventHandler, Unit>) new mainSplit3.RemoveDropHandler(border_atb), mainSplit3.DropHandlerFactory.Instance)).AddHandler(new DragEventHandler(new mainSplit3.FileDropHandler(this.fp, this.uid, background).Invoke));
+      // The global Alt+C is released while the panel is active and taken back when it is not;
+      // the panel's own keys go to FilePanelKeyDownHandler.
+      ((IDelegateEvent<EventHandler>) RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new mainSplit3.AddActivatedHandler(this.fp), new mainSplit3.RemoveActivatedHandler(this.fp), mainSplit3.ToActivatedEventHandler.ToEventHandlerInstance)).AddHandler(new EventHandler(mainSplit3.UnregisterAltCHotKeyHandler.Invoke));
+      ((IDelegateEvent<EventHandler>) RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new mainSplit3.AddDeactivatedHandler(this.fp), new mainSplit3.RemoveDeactivatedHandler(this.fp), mainSplit3.ToDeactivatedEventHandler.ToDeactivatedInstance)).AddHandler(new EventHandler(mainSplit3.RegisterAltCHotKeyHandler.Invoke));
+      ((IDelegateEvent<KeyEventHandler>) RuntimeHelpers.CreateEvent<KeyEventHandler, KeyEventArgs>(new mainSplit3.AddPreviewKeyDownHandler(this.fp), new mainSplit3.RemovePreviewKeyDownHandler(this.fp), mainSplit3.ToPreviewKeyDownEventHandler.ToPreviewKeyDownInstance)).AddHandler(new KeyEventHandler(new mainSplit3.FilePanelKeyDownHandler(this.fp, this.uid).Invoke));
       // The returned computation completes only after rebuildSidePanel finishes, so callers
       // awaiting it see a populated panel.
       FSharpAsync<Unit> computation = mainRec.rebuildSidePanel(this.fp);
@@ -300,4 +305,98 @@ public static partial class mainSplit3
       this.defText = defText;
     }
   }
+
+    /// <summary>
+    /// Adds a handler to Closing of the TaggerLibCSharp.wnd_file_panel it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ClosingSubscriber : FSharpFunc<CancelEventHandler, Unit>
+    {
+        public TaggerLibCSharp.wnd_file_panel eventTarget;
+
+        internal ClosingSubscriber(TaggerLibCSharp.wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(CancelEventHandler eventDelegate)
+        {
+            this.eventTarget.Closing += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from Closing of the TaggerLibCSharp.wnd_file_panel it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class ClosingUnsubscriber : FSharpFunc<CancelEventHandler, Unit>
+    {
+        public TaggerLibCSharp.wnd_file_panel eventTarget;
+
+        internal ClosingUnsubscriber(TaggerLibCSharp.wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(CancelEventHandler eventDelegate)
+        {
+            this.eventTarget.Closing -= eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Turns a curried F# handler (sender, then event args) into a CancelEventHandler.
+    /// </summary>
+    [Serializable]
+    internal sealed class CancelEventHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<CancelEventArgs, Unit>>, CancelEventHandler>
+    {
+        internal static readonly CancelEventHandlerFactory Instance = new CancelEventHandlerFactory();
+
+        public override CancelEventHandler Invoke(FSharpFunc<object, FSharpFunc<CancelEventArgs, Unit>> callback)
+        {
+            return new CancelEventHandler((sender, args) => callback.Invoke(sender).Invoke(args));
+        }
+    }
+
+    /// <summary>
+    /// Adds a handler to PreviewMouseRightButtonUp of the TaggerLibCSharp.wnd_file_panel it holds: the add half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class SubscribeRightButtonUp : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public TaggerLibCSharp.wnd_file_panel eventTarget;
+
+        internal SubscribeRightButtonUp(TaggerLibCSharp.wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseRightButtonUp += eventDelegate;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Removes a handler from PreviewMouseRightButtonUp of the TaggerLibCSharp.wnd_file_panel it holds: the remove half of an F# event over it.
+    /// </summary>
+    [Serializable]
+    internal sealed class UnsubscribeRightButtonUp : FSharpFunc<MouseButtonEventHandler, Unit>
+    {
+        public TaggerLibCSharp.wnd_file_panel eventTarget;
+
+        internal UnsubscribeRightButtonUp(TaggerLibCSharp.wnd_file_panel eventTarget)
+        {
+            this.eventTarget = eventTarget;
+        }
+
+        public override Unit Invoke(MouseButtonEventHandler eventDelegate)
+        {
+            this.eventTarget.PreviewMouseRightButtonUp -= eventDelegate;
+            return null;
+        }
+    }
 }
