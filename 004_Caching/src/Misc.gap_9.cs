@@ -416,9 +416,10 @@ public static partial class Misc
     public static bool gFoldersBeforeFiles { get; set; } = true;
 
     /// <summary>
-    /// The window that lists the tasks running.
+    /// The window that lists the tasks running, created on first use (on the UI thread).
     /// </summary>
-    public static wndTasks gWndTasks { get; } = new wndTasks();
+    public static wndTasks gWndTasks => gWndTasksCreated ?? (gWndTasksCreated = new wndTasks());
+    private static wndTasks gWndTasksCreated;
 
     /// <summary>
     /// The line that describes a task in the window of the tasks.

@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
 using System.Collections;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using static Tabbles_decl;
 
 /// <summary>
-/// The types of dbImportExport that its callers use and no other file holds.
+/// The types of dbImportExport that its callers use and no other file holds, and the steps of
+/// reading an export and writing it into the database that no file holds.
 /// </summary>
 public static partial class dbImportExport
 {
@@ -115,46 +121,38 @@ public static partial class dbImportExport
     }
 
     /// <summary>
-    /// Outcome of importing an exported database.
+    /// Outcome of reading an exported database: what it holds, or why it could not be read.
     /// </summary>
     [Serializable]
     [CompilationMapping(SourceConstructFlags.SumType)]
-    public sealed partial class xml_import_result : IEquatable<xml_import_result>, IStructuralEquatable, IComparable<xml_import_result>, IComparable, IStructuralComparable
+    public abstract partial class xml_import_result : IEquatable<xml_import_result>, IStructuralEquatable, IComparable<xml_import_result>, IComparable, IStructuralComparable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly int _tag;
+        internal static readonly xml_import_result _unique_XirErrorNoAccessRights = new _XirErrorNoAccessRights();
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly xml_import_result _unique_XirOk = new xml_import_result(0);
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly xml_import_result _unique_XirErrorNoAccessRights = new xml_import_result(1);
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly xml_import_result _unique_XirErrorCorruptZip = new xml_import_result(2);
+        internal static readonly xml_import_result _unique_XirErrorCorruptZip = new _XirErrorCorruptZip();
 
         [DebuggerNonUserCode]
-        internal xml_import_result(int _tag)
+        internal xml_import_result()
         {
-            this._tag = _tag;
         }
 
-        public int Tag
-        {
-            [DebuggerNonUserCode]
-            get { return _tag; }
-        }
+        /// <summary>
+        /// Case number, in declaration order: 0 XirOk, 1 XirErrorNoAccessRights, 2 XirErrorCorruptZip.
+        /// </summary>
+        public abstract int Tag { get; }
 
-        public static xml_import_result XirOk
+        [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+        public static xml_import_result NewXirOk(xmlDb item)
         {
-            [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-            get { return _unique_XirOk; }
+            return new XirOk(item);
         }
 
         public bool IsXirOk
         {
             [DebuggerNonUserCode]
-            get { return _tag == 0; }
+            get { return this is XirOk; }
         }
 
         public static xml_import_result XirErrorNoAccessRights
@@ -166,7 +164,7 @@ public static partial class dbImportExport
         public bool IsXirErrorNoAccessRights
         {
             [DebuggerNonUserCode]
-            get { return _tag == 1; }
+            get { return this is _XirErrorNoAccessRights; }
         }
 
         public static xml_import_result XirErrorCorruptZip
@@ -178,7 +176,7 @@ public static partial class dbImportExport
         public bool IsXirErrorCorruptZip
         {
             [DebuggerNonUserCode]
-            get { return _tag == 2; }
+            get { return this is _XirErrorCorruptZip; }
         }
 
         public static class Tags
@@ -193,9 +191,14 @@ public static partial class dbImportExport
             return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<xml_import_result, string>>(new PrintfFormat<FSharpFunc<xml_import_result, string>, Unit, string, string, xml_import_result>("%+A")).Invoke(this);
         }
 
+        internal virtual int CompareFields(xml_import_result that, IComparer comp)
+        {
+            return 0;
+        }
+
         public int CompareTo(xml_import_result obj)
         {
-            return obj == null ? 1 : _tag - obj._tag;
+            return CompareTo(obj, LanguagePrimitives.GenericComparer);
         }
 
         public int CompareTo(object obj)
@@ -203,34 +206,123 @@ public static partial class dbImportExport
             return CompareTo((xml_import_result)obj);
         }
 
+        /// <summary>
+        /// Orders by case number first; two values of one case compare their fields in order.
+        /// </summary>
         public int CompareTo(object obj, IComparer comp)
         {
-            return CompareTo((xml_import_result)obj);
+            xml_import_result that = (xml_import_result)obj;
+            if (that == null)
+                return 1;
+            if (Tag != that.Tag)
+                return Tag - that.Tag;
+            return CompareFields(that, comp);
         }
 
-        public int GetHashCode(IEqualityComparer comp)
+        internal virtual bool EqualsFields(xml_import_result that, IEqualityComparer comp)
         {
-            return _tag;
+            return true;
+        }
+
+        public virtual int GetHashCode(IEqualityComparer comp)
+        {
+            return Tag;
         }
 
         public sealed override int GetHashCode()
         {
-            return _tag;
+            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
         }
 
         public bool Equals(object obj, IEqualityComparer comp)
         {
-            return Equals(obj as xml_import_result);
+            xml_import_result that = obj as xml_import_result;
+            return that != null && Tag == that.Tag && EqualsFields(that, comp);
         }
 
         public bool Equals(xml_import_result obj)
         {
-            return obj != null && _tag == obj._tag;
+            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
         }
 
         public sealed override bool Equals(object obj)
         {
             return Equals(obj as xml_import_result);
+        }
+
+        [Serializable]
+        [SpecialName]
+        public class XirOk : xml_import_result
+        {
+            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+            internal readonly xmlDb item;
+
+            [DebuggerNonUserCode]
+            internal XirOk(xmlDb item)
+            {
+                this.item = item;
+            }
+
+            public override int Tag
+            {
+                get { return 0; }
+            }
+
+            [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
+            public xmlDb Item
+            {
+                [DebuggerNonUserCode]
+                get { return item; }
+            }
+
+            internal override int CompareFields(xml_import_result obj, IComparer comp)
+            {
+                XirOk that = (XirOk)obj;
+                return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<xmlDb>(comp, this.item, that.item);
+            }
+
+            internal override bool EqualsFields(xml_import_result obj, IEqualityComparer comp)
+            {
+                XirOk that = (XirOk)obj;
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<xmlDb>(comp, this.item, that.item);
+            }
+
+            public override int GetHashCode(IEqualityComparer comp)
+            {
+                int num = 0;
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<xmlDb>(comp, item) + ((num << 6) + (num >> 2)));
+                return num;
+            }
+        }
+
+        [Serializable]
+        [SpecialName]
+        internal class _XirErrorNoAccessRights : xml_import_result
+        {
+            [DebuggerNonUserCode]
+            internal _XirErrorNoAccessRights()
+            {
+            }
+
+            public override int Tag
+            {
+                get { return 1; }
+            }
+        }
+
+        [Serializable]
+        [SpecialName]
+        internal class _XirErrorCorruptZip : xml_import_result
+        {
+            [DebuggerNonUserCode]
+            internal _XirErrorCorruptZip()
+            {
+            }
+
+            public override int Tag
+            {
+                get { return 2; }
+            }
         }
     }
 

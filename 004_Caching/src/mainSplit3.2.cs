@@ -8,7 +8,7 @@ using System.Windows.Controls;
 public static partial class mainSplit3 {
   internal sealed partial class TabbleMenuCommandBody : FSharpFunc<Unit, FSharpAsync<Unit>> {
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-      mainSplit3.PrepareMenuCommand(MenuKind, null);
+      mainSplit3.xvy(MenuKind, null);
       FSharpAsync<Unit> a;
       Misc.tabble_menu_kind b = MenuKind;
       FSharpOption<TaggerLibCSharp.wnd_file_panel> c;
@@ -32,13 +32,13 @@ public static partial class mainSplit3 {
           d = c.Value;
           // Only selections passing SelectableTabbleFilter are searched; if none pass, the combo
           // search gets an empty list.
-          e = ListModule.Filter<TaggerLibCSharp.TabbleSelection>(SelectableTabbleFilter.Instance, d.sas);
-          f = ListModule.Map<TaggerLibCSharp.TabbleSelection, Misc.AkaEntry>(new SelectionToAka(d), e);
+          e = ListModule.Filter<TaggerLibCSharp.TabbleSelection>(NonNegativeAkFilter.Instance, d.sas);
+          f = ListModule.Map<TaggerLibCSharp.TabbleSelection, Misc.AkaEntry>(new AkaFromSaMapper(d), e);
           // The file-panel search is started with both boolean flags true; per
           // ComboSearchFpInvoker these are resetTextFilter and save_undo_info, so the text filter
           // is reset and undo information is recorded.
           g = mainSplit2b.createComboSearchFp(true, f, true, d, uid);
-          h = ComboSearchDoneStep.Instance;
+          h = UnitAsyncFactory.Instance;
           l = AsyncPrimitives.MakeAsync<Unit>(new BindComputation(g, h));
         }
       } else {
@@ -48,15 +48,15 @@ public static partial class mainSplit3 {
         Misc.QuickDialogContext j = i.item;
         // Every tag in the dialog context is paired with its ground-floor counterpart before the
         // desktop search, keeping the list order.
-        FSharpList<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>> k = ListModule.Map<Tabbles_decl.logicalTabbleWithInitData, Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>>(PairWithGroundFloor.Instance, j.Tabbles);
+        FSharpList<Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>> k = ListModule.Map<Tabbles_decl.logicalTabbleWithInitData, Tuple<Tabbles_decl.logicalTabbleWithInitData, Tabbles_decl.TabOrigin>>(LtiWithHtwaTupler.Instance, j.Tabbles);
         g = mainRec.createComboSearchDesktop(null, k, uid);
-        h = DesktopSearchDoneStep.Instance;
+        h = SucceedingAsyncProvider.Instance;
         l = AsyncPrimitives.MakeAsync<Unit>(new BindComputation(g, h));
       }
       a = l;
       // Cleanup is wrapped in Delay so it runs only after the search computation finishes, not
       // while this body is being built.
-      g = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CleanupStep(cleanupCode));
+      g = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new DisposeThenCleanup(cleanupCode));
       h = new ReturnComputation(g);
       // The search runs first and cleanup is bound after it, so both branches, including the
       // failure path, end with the same cleanup.

@@ -56,7 +56,7 @@ public static partial class mainSplit3
         {
           // This runs when the delayed computation starts, which is on the clicking thread because
           // of StartImmediate. It always receives None for the panel, even when mfp2 holds one.
-          mainSplit3.xvy(this.tkm, (FSharpOption<wnd_file_panel>) null);
+          mainSplit3.xvy(this.tkm, (Microsoft.FSharp.Core.Unit) null);
           phTabble a = Misc.makePositive<userData>(this.aka.Tabble, this.uid);
           // Both values are computed once, before the branch, so the panel search and the desktop
           // search get the same a and htwa.
@@ -69,13 +69,13 @@ public static partial class mainSplit3
             FSharpOption<wnd_file_panel> mfp2 = this.mfp2;
             wnd_file_panel value = mfp2.Value;
             FSharpAsync<Microsoft.FSharp.Core.Unit> computation = mainRec.activateSearchFp(a, htwa, true, value, null, Misc.reset_file_filter.Rf_reset_filter, this.uid, this.aka.InitData);
-            FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> fsFunc = mainSplit3.btf.xye;
+            FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> fsFunc = mainSplit3.CompletedAsyncProvider.Instance;
             unitAsync = AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>((FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>) new mainSplit3.SequencedAsync(computation, fsFunc));
           }
           else
           {
             FSharpAsync<Microsoft.FSharp.Core.Unit> computation = mainRec.activateSearchDesktop(null, new logicalTabbleWithInitData(a, this.aka.InitData), htwa, null, this.uid);
-            FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> part2 = mainSplit3.btc.xyc;
+            FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> part2 = mainSplit3.SucceedingAsyncProvider.Instance;
             unitAsync = AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>((FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>) new mainSplit3.SequencedAsync(computation, part2));
           }
           // The search goes first. Cleanup is sequenced after it, so if the search throws or is
@@ -83,7 +83,7 @@ public static partial class mainSplit3
           FSharpAsync<Microsoft.FSharp.Core.Unit> computation1 = unitAsync;
           // Delay keeps cleanupCode from running while this chain is being assembled. It runs only
           // when the sequence reaches it.
-          FSharpAsync<Microsoft.FSharp.Core.Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>((FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>) new mainSplit3.btj(this.cleanupCode));
+          FSharpAsync<Microsoft.FSharp.Core.Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>((FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>) new mainSplit3.DisposeAsyncFactory(this.cleanupCode));
           FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> part2_1 = new mainSplit3.ReturnComputation8(computation2);
           return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>((FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>) new mainSplit3.SequencedAsync(computation1, part2_1));
         }
@@ -446,6 +446,18 @@ public static partial class mainSplit3
         this.MenuKind = tkm;
         this.FilePanel = mfp2;
         this.cleanupCode = cleanupCode;
+      }
+    }
+
+    /// <summary>
+    /// Run first by every entry of a tabble menu: a menu opened from a quick dialog closes that
+    /// dialog before its entry does its work.
+    /// </summary>
+    internal static void xvy(tabble_menu_kind tkm, Microsoft.FSharp.Core.Unit unitVar)
+    {
+      if (tkm is tabble_menu_kind.Tkm_quick_dialog quick)
+      {
+        quick.item.Dialog.Close();
       }
     }
 }

@@ -1,0 +1,78 @@
+// The start of the program: one instance runs at a time; it creates the WPF application, joins the
+// handlers that nothing else sets, and hands over to the program's own start-up sequence in
+// TaggerLogic: settings, command line, splash, login (which connects to the database), then the
+// main window, the file panels and the hidden window.
+using System;
+using System.Windows;
+using System.Windows.Threading;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Microsoft.VisualBasic.ApplicationServices;
+
+public static class Program
+{
+    [STAThread]
+    public static void Main(string[] args)
+    {
+        new SingleInstance().Run(args);
+    }
+
+    // A later launch hands its command line to the running instance, as onStartupNextInstance expects.
+    private sealed class SingleInstance : WindowsFormsApplicationBase
+    {
+        public SingleInstance()
+        {
+            IsSingleInstance = true;
+        }
+
+        protected override bool OnStartup(Microsoft.VisualBasic.ApplicationServices.StartupEventArgs e)
+        {
+            Application app = new Application { ShutdownMode = ShutdownMode.OnExplicitShutdown };
+            Tabbles_decl.gContextOfDispatcher = new DispatcherSynchronizationContext(app.Dispatcher);
+            Tabbles_logic.registerGlobalFunctions(app);
+            FSharpList<string> args = ListModule.OfSeq(e.CommandLine);
+            app.Startup += (sender, ea) => FSharpAsync.StartImmediate(StartUp(app, args), null);
+            app.Run();
+            return false;
+        }
+
+        protected override void OnStartupNextInstance(StartupNextInstanceEventArgs e)
+        {
+            FSharpAsync.StartImmediate(Tabbles_logic.onStartupNextInstance(e), null);
+        }
+    }
+
+    // Settings and command line first; a launch that only hands on its arguments ends there. Then
+    // the splash and the login; the program ends when the user gives up the login.
+    private static FSharpAsync<Unit> StartUp(Application app, FSharpList<string> args)
+    {
+        FSharpAsyncBuilder b = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        return b.Bind(configFile.load(), Then<Misc.connectionInfoFromConfig>(config =>
+            b.Bind(Tabbles_logic.manageCommandLine(args), Then<Tabbles_logic.manageCommandLineResult>(mcl =>
+            {
+                if (!mcl.IsMclOk)
+                {
+                    app.Shutdown();
+                    return b.Zero();
+                }
+                dbFunctionsWithTransactions.gSplashScreen = new TaggerLibCSharp.wndSplash();
+                dbFunctionsWithTransactions.gSplashScreen.Show();
+                return b.Bind(Tabbles_logic.showLoginDialogAndCheckDbVersion2(Tabbles_logic.tabblesStartupResult.Success, null),
+                    Then<FSharpOption<Tabbles_decl.userData>>(uid =>
+                    {
+                        if (uid == null)
+                        {
+                            app.Shutdown();
+                            return b.Zero();
+                        }
+                        return Tabbles_logic.continueAfterValidLogin(uid.Value);
+                    }));
+            }))));
+    }
+
+    private static FSharpFunc<T, FSharpAsync<Unit>> Then<T>(Func<T, FSharpAsync<Unit>> f)
+    {
+        return FSharpFunc<T, FSharpAsync<Unit>>.FromConverter(new Converter<T, FSharpAsync<Unit>>(f));
+    }
+}
