@@ -1486,7 +1486,13 @@ public static partial class Misc
         }
     }
 
-    public static readonly catProgressWindow wndCatProgress = new catProgressWindow();
+    // Kept as object and made on first use, so that Misc starts where no WPF is present.
+    private static object wndCatProgressValue;
+
+    public static catProgressWindow wndCatProgress
+    {
+        get { return (catProgressWindow)(wndCatProgressValue ?? (wndCatProgressValue = new catProgressWindow())); }
+    }
     /// <summary>
     /// Caches the answers of f by argument: the getter answers from the cache when it can and
     /// otherwise asks f and keeps the answer; the second function empties the cache and the third

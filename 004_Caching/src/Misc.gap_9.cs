@@ -531,4 +531,10 @@ public static partial class Misc
     /// </summary>
     public static string g_db_dir_user_mainCopy => System.IO.Path.Combine(g_config_dir, "db");
     public static string g_db_dir_user_backup => System.IO.Path.Combine(g_config_dir, "db_backup");
+
+    /// <summary>
+    /// Every tabble the user sees with its parents and children, as last read; None until the
+    /// first read.
+    /// </summary>
+    public static FSharpOption<suggestedTabblesComputationResult> gAllTabblesWithTheirParentChildRels { get; set; } = null;
 }

@@ -124,7 +124,7 @@ public static partial class MiscAfterDb
     {
       // A checkpoint runs before each tag so that cancellation is seen between tags rather than in
       // the middle of a database call.
-      FSharpAsync<Unit> before = MiscAfterDb.CheckpointAsync(null);
+      FSharpAsync<Unit> before = MiscAfterDb.ImportPreflightStep.ImportPreflightInstance.Invoke(null);
       FSharpFunc<Unit, FSharpAsync<Unit>> saveTag = new TagUpdateStep2(uid, progressBar, colIndexOfOldIndex, iTag, countTagsF, tag);
       return AsyncPrimitives.MakeAsync<Unit>(new AsyncBinder(before, saveTag));
     }
@@ -394,7 +394,7 @@ public static partial class MiscAfterDb
     {
       // As with tags, the checkpoint comes before every extension so the import can stop between
       // items.
-      FSharpAsync<Unit> before = MiscAfterDb.CheckpointAsync(null);
+      FSharpAsync<Unit> before = MiscAfterDb.ImportPreflightStep.ImportPreflightInstance.Invoke(null);
       FSharpFunc<Unit, FSharpAsync<Unit>> import = new ExtensionColorImporter(uid, colIndexOfOldIndex, ext);
       return AsyncPrimitives.MakeAsync<Unit>(new AsyncColorBinder(before, import));
     }

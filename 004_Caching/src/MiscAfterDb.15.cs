@@ -36,7 +36,7 @@ public static partial class MiscAfterDb
             FSharpAsync<Unit> a = rebuildAllFilePanelsAndSideTrees_updateCacheBefore.Invoke(null);
             // Binding the rebuild to an empty async gives the chain a final step that does
             // nothing, so the whole computation finishes only after the rebuild completes.
-            FSharpFunc<Unit, FSharpAsync<Unit>> b = EmptyAsyncMaker.acea;
+            FSharpFunc<Unit, FSharpAsync<Unit>> b = EmptyAsyncMaker.Instance;
             return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncActivation(a, b));
         }
     }
@@ -137,7 +137,7 @@ public static partial class MiscAfterDb
             // The view change runs inside critSec, and the cache refresh waits for it to finish.
             // This order means the refresh reads the state after the switch to all users' tags.
             FSharpAsync<Unit> a = Tabbles_decl.critSec<Unit>(
-                ToggleSubordinateTagsHandler.acdy);
+                ToggleSubordinateTagsHandler.Instance);
             var b = new RebuildPanelsAndCacheStep(
                         rebuildAllFilePanelsAndSideTrees_updateCacheBefore);
             return AsyncPrimitives.MakeAsync<Unit>(
@@ -257,7 +257,7 @@ public static partial class MiscAfterDb
     /// only stores what the constructor receives.
     /// </summary>
     [Serializable]
-    internal sealed class QuickOpenDialogState<a, b, c, d, e, f, g, h, i, j, k>
+    internal sealed partial class QuickOpenDialogState<a, b, c, d, e, f, g, h, i, j, k>
         : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public a quickFillTreeBg;

@@ -104,7 +104,7 @@ public static partial class MiscAfterDb {
     /// </summary>
     public override FSharpAsync<Unit> Invoke(phTag tagPar) {
       // The prelude runs first, and the add-parent database call only starts after it completes.
-      var prelude = AddParentPreludeAsync(null);
+      var prelude = stopIfCurrentTaskCanceled(null);
       var addParentStep = new CreateTagThenAddParentStep(uid, task, iTag, countTagsF, tabbleAppenaCreato, tagPar);
       return AsyncPrimitives.MakeAsync<Unit>(new UnitBindStep3(prelude, addParentStep));
     }

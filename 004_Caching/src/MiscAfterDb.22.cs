@@ -367,7 +367,7 @@ public static partial class MiscAfterDb
         {
             // The check is started before any work for this folder, so every folder gets its own
             // check ahead of its tag creation.
-            FSharpAsync<Unit> computation = CheckCancellationAsync(null);
+            FSharpAsync<Unit> computation = stopIfCurrentTaskCanceled(null);
             FSharpFunc<Unit, FSharpAsync<Unit>> part = new DeleteFolderStep(uid, ud, task, iTag, countTagsF, folderPath);
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new AsyncBindAfterCheck(computation, part));
         }

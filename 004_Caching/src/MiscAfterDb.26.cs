@@ -19,7 +19,7 @@ public static partial class MiscAfterDb {
         double countTagsF = lTags.Length;
         // Checks for abort before each tag, so cancelling takes effect between tags, not in the
         // middle of one.
-        return async_for_each(lTags, FuncConvert.FromFunc(new Func<Db.FromTabbles3.tagWithItsTaggables, FSharpAsync<Unit>>(tag => bind<Unit, Unit>(CheckAbortAsync(null), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(_ => {
+        return async_for_each(lTags, FuncConvert.FromFunc(new Func<Db.FromTabbles3.tagWithItsTaggables, FSharpAsync<Unit>>(tag => bind<Unit, Unit>(ImportPreflightStep.ImportPreflightInstance.Invoke(null), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(_ => {
             FSharpAsync<Unit> match_res;
             // Computer, favorites and workspace tags are skipped; only ordinary tags are imported.
             if ((tag.isComputerForUser != null) || ((tag.isFavoritesForUser != null) || (tag.isWorkspaceForUser != null)))
@@ -53,7 +53,7 @@ public static partial class MiscAfterDb {
         }))))));
     }
     public static FSharpAsync<Unit> importa_extensions(Tabbles_decl.userData uid, Dictionary<int, int> colIndexOfOldIndex, FSharpList<Db.FromTabbles3.fextension2> lext) {
-        return async_for_each(lext, FuncConvert.FromFunc(new Func<FromTabbles3.fextension2, FSharpAsync<Unit>>(ext => bind<Unit, Unit>(CheckAbortAsync(null), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(_ => {
+        return async_for_each(lext, FuncConvert.FromFunc(new Func<FromTabbles3.fextension2, FSharpAsync<Unit>>(ext => bind<Unit, Unit>(ImportPreflightStep.ImportPreflightInstance.Invoke(null), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(_ => {
             int idColorNew = Misc.itemDic<int, int>(colIndexOfOldIndex, ext.idColor);
             return sqlServerInterop.ccr_toDel<Unit>(FuncConvert.FromFunc(new Func<tabblesEntities, FSharpAsync<Unit>>(dd => delay<Unit>(() => bind<Unit, Unit>(Tabbles_decl.bg(), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(unit => {
                 byte? sqlCode1 = null;

@@ -293,10 +293,7 @@ public static partial class MiscAfterDb {
         public override FSharpAsync<Unit> Invoke(Unit unitVar) {
             // This loop does not touch the progress bar; progress is only reset and reported once
             // the tag–child step begins.
-            FSharpAsync<Unit> computation0 =
-              ExtraTopLevelOperators.DefaultAsyncBuilder.For<Db.FromTabbles3.fextension2>(
-                  res.fextensions
-                  , new FextensionLoop(uid, colIndexOfOldIndex));
+            FSharpAsync<Unit> computation0 = importa_extensions(uid, colIndexOfOldIndex, ListModule.OfSeq(res.fextensions));
 
             // Order matters: the tag–child step is chained after the extensions, so it starts only
             // when every extension has been processed.

@@ -46,18 +46,8 @@ public static partial class MiscAfterDb
 
         public override FSharpAsync<Unit> Invoke(Unit _arg73)
         {
-            // The counter is a ref cell so that every ProcessTagAsync call shares and advances the
-            // same count. A plain int copied into each closure would leave every call seeing 0.
-            var i = new FSharpRef<int>(0);
-            // Progress is reported as a fraction of this count. It is a double so that dividing
-            // the shared counter by it cannot truncate to zero; with 40 tags, the tenth tag gives
-            // 10 / 40 = 0.25. If the list is empty the loop body never runs, so nothing divides by
-            // zero.
-            double tot = SeqModule.Length<Db.FromTabbles3.tagWithItsTaggables>(res.tagsWithTaggables);
-            FSharpAsync<Unit> computation =
-                ExtraTopLevelOperators.DefaultAsyncBuilder.For<Db.FromTabbles3.tagWithItsTaggables>(
-                    res.tagsWithTaggables,
-                    new ProcessTagAsync(uid, progressBar, colIndexOfOldIndex, i, tot));
+            // importa_tags_ counts the tags itself and moves the bar as it goes.
+            FSharpAsync<Unit> computation = importa_tags_(uid, progressBar, colIndexOfOldIndex, ListModule.OfSeq(res.tagsWithTaggables));
             // Delay means ImportFextensionsStep builds its async only after the tag loop has
             // finished. It also carries every dependency on, because the panel rebuild and task
             // removal happen at the end of that step.

@@ -79,7 +79,7 @@ public static partial class MiscAfterDb
             var pathMap = pathOfDiskId.Value;
             // The prepare step runs first, and the import context is bound after it, so the import
             // only starts once preparation is done.
-            var prepare = MiscAfterDb.PrepareStepAsync(null);
+            var prepare = MiscAfterDb.ImportPreflightStep.ImportPreflightInstance.Invoke(null);
             FSharpFunc<Unit, FSharpAsync<Unit>> next = new ImportContext(rebuildAllFilePanelsAndSideTrees_updateCacheBefore, nextTask, removeTaskFromWnd, uid, this.progressBar, res, pathMap);
             return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep4(prepare, next));
         }
@@ -248,7 +248,7 @@ public static partial class MiscAfterDb
             {
                 // The prepare step runs before the switch to the background, matching the ordering
                 // used in ApplyPathMapStep.
-                var prepare = MiscAfterDb.PrepareStepAsync(null);
+                var prepare = MiscAfterDb.ImportPreflightStep.ImportPreflightInstance.Invoke(null);
                 FSharpFunc<Unit, FSharpAsync<Unit>> next = new BackgroundThenImportStep(rebuildAllFilePanelsAndSideTrees_updateCacheBefore, nextTask, removeTaskFromWnd, uid, this.progressBar, abortIfUserAskedTo, exported);
                 return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindImportStep(prepare, next));
             }

@@ -64,7 +64,7 @@ public static partial class MiscAfterDb {
       // rechecked.
       cancToken.ThrowIfCancellationRequested();
       FSharpAsync<Unit> purge = MiscAfterDb.dbPurgeCtsWithOrWithoutDescendantsIntelligent_CAREFUL_removesTaggingMadeByOthers(recalcSuggested, MiscAfterDb.whyAreWeDeletingTheCtFromTheDb.WeAreDeletingTheCtFromDbBecauseDeletedFromDisk, true, cts);
-      FSharpFunc<Unit, FSharpAsync<Unit>> rest = new MiscAfterDb.pjs(cts, files_not_found, files_canceled, cancToken, ProgressIndicator, updateEvery);
+      FSharpFunc<Unit, FSharpAsync<Unit>> rest = new MiscAfterDb.ParallelContentDelete(cts, files_not_found, files_canceled, cancToken, ProgressIndicator, updateEvery);
       // The purge is bound first, so the rechecking of missing and cancelled files starts only
       // after the purge has completed. If the purge fails, the rest never runs.
       return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep2(purge, rest));

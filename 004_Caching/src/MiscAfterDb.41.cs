@@ -175,7 +175,7 @@ public static partial class MiscAfterDb
 		}
 
 		/// <summary>
-		/// Sequences the cache clear before the user export.
+		/// Sequences the abort check before the user export.
 		/// </summary>
 		[Serializable]
 		internal sealed class AsyncBindWithBinder2 : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
@@ -227,16 +227,16 @@ public static partial class MiscAfterDb
 
 			public override FSharpAsync<Unit> Invoke(Unit _arg111)
 			{
-				// The cache is cleared once more after Background has run, then the users are
+				// The abort check runs once more after Background has run, then the users are
 				// copied.
-				FSharpAsync<Unit> computation = MiscAfterDb.ClearCacheAsync(null);
+				FSharpAsync<Unit> computation = MiscAfterDb.ImportPreflightStep.ImportPreflightInstance.Invoke(null);
 				FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ExportUsers(rebuildAllFilePanelsAndSideTrees_updateCacheBefore, nextTask, removeTaskFromWnd, uid, progressBar, res);
 				return AsyncPrimitives.MakeAsync(new AsyncBindWithBinder2(computation, binder));
 			}
 		}
 
 		/// <summary>
-		/// Sequences Background before the second cache clear.
+		/// Sequences Background before the second abort check.
 		/// </summary>
 		[Serializable]
 		internal sealed class AsyncBindBackground : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
@@ -288,7 +288,7 @@ public static partial class MiscAfterDb
 
 			public override FSharpAsync<Unit> Invoke(Unit _arg110)
 			{
-				// Background completes before the cache is cleared for the second time.
+				// Background completes before the abort is checked for the second time.
 				FSharpAsync<Unit> computation = Tabbles_decl.bg();
 				FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ClearCacheAndExportUsers(rebuildAllFilePanelsAndSideTrees_updateCacheBefore, nextTask, removeTaskFromWnd, uid, progressBar, res);
 				return AsyncPrimitives.MakeAsync(new AsyncBindBackground(computation, binder));
@@ -296,7 +296,7 @@ public static partial class MiscAfterDb
 		}
 
 		/// <summary>
-		/// Sequences the first cache clear before WaitAndMigrate.
+		/// Sequences the first abort check before WaitAndMigrate.
 		/// </summary>
 		[Serializable]
 		internal sealed class AsyncBindFinal : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
@@ -384,14 +384,14 @@ public static partial class MiscAfterDb
 					FSharpFunc<Unit, FSharpAsync<Unit>> part = UnitSuccessStart.Instance;
 					return AsyncPrimitives.MakeAsync(new UnitBindContinuationActivation(val, part));
 				}
-				// Only non-positive codes reach the import chain, which clears the cache, runs
-				// Background, clears the cache again, copies users, copies groups, then runs
+				// Only non-positive codes reach the import chain, which checks for an abort, runs
+				// Background, checks again, copies users, copies groups, then runs
 				// ColorsImportWorkflow.
 				if (!(returnValueExportDb.error > 0))
 				{
-					// The cache is cleared first, then WaitAndMigrate continues with the export
+					// The abort is checked first, then WaitAndMigrate continues with the export
 					// result.
-					FSharpAsync<Unit> computation = MiscAfterDb.ClearCacheAsync(null);
+					FSharpAsync<Unit> computation = MiscAfterDb.ImportPreflightStep.ImportPreflightInstance.Invoke(null);
 					FSharpFunc<Unit, FSharpAsync<Unit>> binder = new WaitAndMigrate(rebuildAllFilePanelsAndSideTrees_updateCacheBefore, nextTask, removeTaskFromWnd, uid, progressBar, returnValueExportDb);
 					return AsyncPrimitives.MakeAsync(new AsyncBindFinal(computation, binder));
 				}

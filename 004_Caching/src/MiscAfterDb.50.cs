@@ -202,7 +202,7 @@ public static FSharpAsync<Unit> dbPurgeCtsAndDescendants_CAREFUL_deletesOtherPeo
 /// </summary>
 public static FSharpAsync<Unit> dbPurgeCtsWithoutDescendants_CAREFUL_removesTaggingMadeByOthers(Misc.recalculateSuggestedAndUpdateAks recalculateSuggestedAndUpdateAks, whyAreWeDeletingTheCtFromTheDb why , FSharpList<Tabbles_decl.ctInDbFormat> cts) // removes tagging made by others
 {
-  return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new PurgeCtsWithoutDescendantsStep(recalculateSuggestedAndUpdateAks, why, cts));
+  return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new PurgeCtsStep(recalculateSuggestedAndUpdateAks, why, cts));
 }
 
 internal sealed class CtDebugString : FSharpFunc<Tabbles_decl.ctInDbFormat, string> {

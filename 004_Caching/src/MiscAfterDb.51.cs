@@ -24,7 +24,7 @@ public static partial class MiscAfterDb {
             public override FSharpAsync<Unit> Invoke(Unit unitVar) {
                 // Credentials are fetched each time Invoke runs, not when the step is created.
                 var ud = Misc.getUid();
-                FSharpFunc<DataTable, Unit> fillTable = new FillCtDataTable(cts);
+                FSharpFunc<DataTable, Unit> fillTable = new AddCtRowsToTable(cts);
                 // The links go as one table parameter filled by fillTable. @noAuth is an output
                 // parameter that starts at 0.
                 var parameters = FSharpList<param>.Cons(param.NewParScalar(new paramScalar("@uname", ud.udUserName)), FSharpList<param>.Cons(param.NewParScalar(new paramScalar("@pwd", ud.udPassword)), FSharpList<param>.Cons(param.NewParScalarOut(new paramScalar("@noAuth", 0)), FSharpList<param>.Cons(param.NewParTable(new paramTable("@ct", fillTable)), FSharpList<param>.Empty))));

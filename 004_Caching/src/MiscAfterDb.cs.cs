@@ -37,7 +37,7 @@ public static partial class MiscAfterDb
     /// </summary>
     public override FSharpAsync<FSharpOption<dbFunctionsWithTransactions.tagResult>> Invoke(Unit unitVar)
     {
-      FSharpAsync<Unit> computation = MiscAfterDb.StartUnitAsync(null);
+      FSharpAsync<Unit> computation = MiscAfterDb.ImportPreflightStep.ImportPreflightInstance.Invoke(null);
       FSharpFunc<Unit, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.tagResult>>> binder = new MiscAfterDb.TagChunkBody(this.uid, this.tt, this.tag, this.chunk);
       return AsyncPrimitives.MakeAsync<FSharpOption<dbFunctionsWithTransactions.tagResult>>(new MiscAfterDb.TagChunkActivation(computation, binder));
     }
@@ -304,7 +304,7 @@ public static partial class MiscAfterDb
     {
       // A leading unit step makes the whole per-tag import lazy, so no work happens until the
       // returned async is run.
-      FSharpAsync<Unit> computation = MiscAfterDb.StartUnitAsync(null);
+      FSharpAsync<Unit> computation = MiscAfterDb.ImportPreflightStep.ImportPreflightInstance.Invoke(null);
       FSharpFunc<Unit, FSharpAsync<Unit>> func = new MiscAfterDb.TagImportContext(this.uid, this.progressBar, this.idNewUserOfIdOldUser, this.fileOfId, this.genOfId, this.urlOfId, this.iTag, this.countCtsF, tt);
       return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.BindUnitAsync5(computation, func));
     }

@@ -66,7 +66,7 @@ internal sealed class ParentTagLoopStep : FSharpFunc<Tabbles_decl.phTag, FSharpA
   public override FSharpAsync<Unit> Invoke(Tabbles_decl.phTag tagPar)
   {
     // The pre-step always runs to completion before the add-parent call for this parent begins.
-    FSharpAsync<Unit> before = MiscAfterDb.PreAddParentStepAsync(null);
+    FSharpAsync<Unit> before = MiscAfterDb.stopIfCurrentTaskCanceled(null);
     FSharpFunc<Unit, FSharpAsync<Unit>> addParent = new AddParentTagStep(uid, task, iTag, countTagsF, tabbleAppenaCreato, tagPar);
     return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep2(before, addParent));
   }

@@ -5588,7 +5588,12 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     internal static FSharpAsync<T> procOfUser<T>(string debugCaller, string procName, IEnumerable<sqlServerInterop.param> pars, Func<sqlServerInterop.storedProcResult, FSharpAsync<T>> cont)
     {
-        userData uid = Misc.getUid();
+        return procAsUser(Misc.getUid(), debugCaller, procName, pars, cont);
+    }
+
+    /// <summary>procOfUser for the given user.</summary>
+    internal static FSharpAsync<T> procAsUser<T>(userData uid, string debugCaller, string procName, IEnumerable<sqlServerInterop.param> pars, Func<sqlServerInterop.storedProcResult, FSharpAsync<T>> cont)
+    {
         FSharpList<sqlServerInterop.param> all = ListModule.OfSeq(new[] { parIn("@uname", uid.udUserName), parIn("@pwd", uid.udPassword), parOut("@noAuth", 0) }.Concat(pars));
         return bindAsync(sqlServerInterop.execStoredProcWithRetryDebugInfo(null, null, debugCaller, procName, all), res =>
         {
@@ -8217,7 +8222,7 @@ public static partial class dbFunctionsWithTransactions
     {
         public override FSharpAsync<FSharpList<logicalRule>> Invoke(userData uid)
         {
-            return procOfUser("getRulesOfUser", "getRulesOfUser", new sqlServerInterop.param[0], res =>
+            return procAsUser(uid, "getRulesOfUser", "getRulesOfUser", new sqlServerInterop.param[0], res =>
                 ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new sqlServerInterop.DataTablesLogicalRulesAsync(res.tables)));
         }
 

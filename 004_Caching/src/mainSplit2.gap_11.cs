@@ -1,4 +1,6 @@
 using System.Windows.Controls;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
 
@@ -43,6 +45,24 @@ public static partial class mainSplit2
             fp.wnd_drag_file_panel.Hide();
             fp.wnd_drag_tabble.Hide();
         }
+    }
+
+    /// <summary>
+    /// Adds the tabbles to the address bar of the panel with a minus: the panel then shows what
+    /// does not have them. A panel that shows nothing yet opens the one tabble alone.
+    /// </summary>
+    public static FSharpAsync<Unit> addTabblesToAddressBarWithMinus<a>(FSharpList<Misc.AkaEntry> akas, wnd_file_panel fp, Tabbles_decl.userData uid,
+        FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.TabOrigin, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<a>, FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>>>>>>> activateSearchFp,
+        FSharpFunc<bool, FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>> createComboSearchFp)
+    {
+        FSharpList<Misc.AkaEntry> negated = ListModule.Map(FSharpFunc<Misc.AkaEntry, Misc.AkaEntry>.FromConverter(aka =>
+            new Misc.AkaEntry(Misc.negaAk(aka.Tabble, uid.udUid), aka.CanvasTarget, aka.akaPos, aka.InitData, aka.akaIsCombinable)), akas);
+        if (fp.ats.IsEmpty && negated.Length == 1)
+        {
+            Misc.AkaEntry aka = negated.Head;
+            return activateSearchFp.Invoke(aka.Tabble).Invoke(Misc.htwaOfAka(aka, FSharpOption<wnd_file_panel>.Some(fp))).Invoke(true).Invoke(fp).Invoke(null).Invoke(Misc.reset_file_filter.Rf_reset_filter).Invoke(uid).Invoke(aka.InitData);
+        }
+        return aggiungi_tabbles_all_atb_fp_aka(negated, fp, createComboSearchFp, uid);
     }
 
     private static void riattivaAlbero(uc_quick_tabble_selector ts, TreeViewItem tvi)

@@ -22,7 +22,7 @@ var computation1 = builder.For<string>(
               task.tcbTagNames,
               FSharpFunc<string,FSharpAsync<Unit>>.FromConverter(newTagName =>
   builder.Bind<Unit, Unit>(
-           beforeNextTag(null), then(_arg8 =>
+           stopIfCurrentTaskCanceled(null), then(_arg8 =>
   builder.Bind<bool, Unit>(
            sqlServerInterop.ccr_toDel<bool>(
               new DeleteExistingTagQuery(uid, task, newTagName)),
