@@ -42,11 +42,11 @@ public static partial class MiscAfterDb
       wndCatProgress.posizionaEMostra();
       popup.showPopupNoLists(sd(TaggerLibCSharp.Resource1.infoShort), sd(TaggerLibCSharp.Resource1.startedImportingDb2), popupKind.PkNormal, popupColor.PopupColorNormal);
       FSharpFunc<Unit, FSharpAsync<bool>> cancelCheck = MiscAfterDb.DelayedCriticalCheck.DelayedCriticalInstance;
-      FSharpFunc<Unit, Unit> onDone = MiscAfterDb.ImportDoneNotifier.acfr;
-      FSharpFunc<Unit, Unit> onFailure = MiscAfterDb.ImportFailureNotifier.acfs;
+      FSharpFunc<Unit, Unit> onDone = MiscAfterDb.ImportDoneNotifier.Instance;
+      FSharpFunc<Unit, Unit> onFailure = MiscAfterDb.ImportFailureNotifier.Instance;
       // The import receives the two notifiers and the cancel check as callbacks; it decides when
       // each is run, these lines only pass them in.
-      FSharpAsync<Unit> import = dbImportExport.importXmlIntoSqlServer(onDone, onFailure, MiscAfterDb.abxk<dbImportExport.xmlDb>(rebuildAllFilePanelsAndSideTrees_updateCacheBefore), cancelCheck, name, progressBar);
+      FSharpAsync<Unit> import = dbImportExport.importXmlIntoSqlServer(onDone, onFailure, new MiscAfterDb.CacheRebuildClosure<dbImportExport.xmlDb>(rebuildAllFilePanelsAndSideTrees_updateCacheBefore), cancelCheck, name, progressBar);
       // Runs only after the import async completes without throwing, so a cancelled or failed
       // import skips removing the task here.
       FSharpFunc<Unit, FSharpAsync<Unit>> finish = new MiscAfterDb.RemoveTaskAndFinish(nextTask, removeTaskFromWnd);
@@ -409,7 +409,7 @@ public static partial class MiscAfterDb
     public override string Invoke(dbImportExport.fileDaXmlTabbles3 f)
     {
       // Selector used where a function from a file record to its string is needed.
-      return f.acrx;
+      return f.fix3PartialPath;
     }
     internal static readonly FileXmlPathSelector FileXmlPathInstance = new FileXmlPathSelector();
   }

@@ -15,7 +15,7 @@ internal sealed partial class AddParentTagStep : FSharpFunc<Unit, FSharpAsync<Un
     // the counter and the total, so it can act on it.
     FSharpAsync<dbFunctionsWithTransactions.addParentResult> addParent = dbFunctionsWithTransactions.dbAddParentToAkE<Tabbles_decl.userData>(tagPar, tabbleAppenaCreato, uid);
     FSharpFunc<dbFunctionsWithTransactions.addParentResult, FSharpAsync<Unit>> onResult = new AddParentResultStep(task, iTag, countTagsF, tabbleAppenaCreato, tagPar);
-    return AsyncPrimitives.MakeAsync<Unit>(new BindAddParentResultStep(addParent, onResult));
+    return AsyncPrimitives.MakeAsync<Unit>(new AddParentBindStep(addParent, onResult));
   }
 }
 

@@ -298,16 +298,17 @@ public static partial class mainSplit3
   internal sealed class SetClipboardMove : FSharpFunc<Unit, Unit>
   {
     public FSharpList<Tabbles_decl.akAndParent> Items;
+    public Misc.clipboardTabbles.copyOrMove Mode = Misc.clipboardTabbles.copyOrMove.ComMove;
 
     [DebuggerNonUserCode]
     internal SetClipboardMove(FSharpList<Tabbles_decl.akAndParent> li) => this.Items = li;
 
     public override Unit Invoke(Unit unitVar0)
     {
-      // The list and the move mode are written together in this one function, so both assignments
+      // The list and the mode (move for cut, copy for copy) are written together in this one function, so both assignments
       // happen inside the same critSec call.
       Misc.clipboardTabbles.l = this.Items;
-      Misc.clipboardTabbles.cm = Misc.clipboardTabbles.copyOrMove.ComMove;
+      Misc.clipboardTabbles.cm = this.Mode;
       return (Unit) null;
     }
   }
@@ -400,6 +401,7 @@ public static partial class mainSplit3
     public Misc.tabble_menu_kind MenuKind;
     public FSharpOption<wnd_file_panel> FilePanel;
     public FSharpFunc<Unit, Unit> cleanupCode;
+    public Misc.clipboardTabbles.copyOrMove Mode = Misc.clipboardTabbles.copyOrMove.ComMove;
 
     [DebuggerNonUserCode]
     internal PrepareClipboardAsync(
@@ -429,7 +431,7 @@ public static partial class mainSplit3
       }
       else if (this.MenuKind.IsTkm_quick_dialog)
       {
-        // The quick dialog stores an empty list. The clipboard is still set to move mode, holding
+        // The quick dialog stores an empty list. The clipboard is still set to the chosen mode, holding
         // nothing.
         li = FSharpList<Tabbles_decl.akAndParent>.Empty;
       }
@@ -454,7 +456,7 @@ public static partial class mainSplit3
           li = Tabbles_decl.fail2<FSharpList<Tabbles_decl.akAndParent>>("in the side-tree you do not have multiple selection");
       }
       // Order is fixed: store the list under critSec, then await Dispatch, then run cleanup.
-      FSharpAsync<Unit> computation = Tabbles_decl.critSec<Unit>((FSharpFunc<Unit, Unit>) new mainSplit3.SetClipboardMove(li));
+      FSharpAsync<Unit> computation = Tabbles_decl.critSec<Unit>((FSharpFunc<Unit, Unit>) new mainSplit3.SetClipboardMove(li) { Mode = this.Mode });
       FSharpFunc<Unit, FSharpAsync<Unit>> part2 = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.DisposeThenCleanupAsync(this.cleanupCode);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindCriticalSectionAsync(computation, part2));
     }

@@ -1,0 +1,54 @@
+using System;
+using System.Data;
+using Microsoft.FSharp.Core;
+using Xunit;
+
+// Reading the rows that the database's stored procedures give back (sqlServerInterop).
+public class DataRowsTests
+{
+    private static DataRow Row(params (string name, Type type, object value)[] columns)
+    {
+        DataTable t = new DataTable();
+        foreach (var c in columns) t.Columns.Add(c.name, c.type);
+        DataRow r = t.NewRow();
+        foreach (var c in columns) r[c.name] = c.value ?? DBNull.Value;
+        return r;
+    }
+
+    private static DataRow CtRow(object fiPath, object uOwner, object gCmdLine) => Row(
+        ("idCt", typeof(int), 7),
+        ("fiPath", typeof(string), fiPath), ("fiMachineName", typeof(string), "PC1"), ("fiOrg", typeof(int), 3), ("fiIsDir", typeof(bool), true),
+        ("uUrl", typeof(string), "http://a.example/"), ("uOwner", typeof(int), uOwner), ("uDesc", typeof(string), "a link"),
+        ("gCmdLine", typeof(string), gCmdLine), ("gOwner", typeof(int), 5), ("gDesc", typeof(string), "a command"));
+
+    [Fact]
+    public void A_file_row_becomes_a_file_on_the_stored_or_the_forced_machine()
+    {
+        var stored = (Tabbles_decl.ctInDbFormat.CtFile)sqlServerInterop.ctOfDataRow(null, CtRow(@"C:\docs\a.txt", 2, "cmd"));
+        Assert.Equal(@"C:\docs\a.txt", stored.Item.fiPath);
+        Assert.Equal("PC1", stored.Item.fiMachineName);
+        Assert.Equal(3, stored.Item.fiOrganization);
+        Assert.True(stored.Item.fiIsDir);
+
+        var forced = (Tabbles_decl.ctInDbFormat.CtFile)sqlServerInterop.ctOfDataRow(FSharpOption<string>.Some("PC2"), CtRow(@"C:\docs\a.txt", 2, "cmd"));
+        Assert.Equal("PC2", forced.Item.fiMachineName);
+    }
+
+    [Fact]
+    public void A_row_without_a_file_is_a_link_before_a_command()
+    {
+        var url = (Tabbles_decl.ctInDbFormat.CtUrl)sqlServerInterop.ctOfDataRow(null, CtRow(null, 2, "cmd"));
+        Assert.Equal("http://a.example/", url.Item.luUrl);
+        Assert.Equal(2, url.Item.luIdUserOwner);
+
+        Assert.True(sqlServerInterop.ctOfDataRow(null, CtRow(null, null, "cmd")).IsCtGen);
+    }
+
+    [Fact]
+    public void Bool_columns_may_come_as_bit_int_or_byte()
+    {
+        Assert.True(sqlServerInterop.boolOfObjIntOrByte(Row(("b", typeof(int), 1)), "b"));
+        Assert.False(sqlServerInterop.boolOfObjIntOrByte(Row(("b", typeof(byte), (byte)2)), "b"));
+        Assert.ThrowsAny<Exception>(() => sqlServerInterop.boolOfObjIntOrByte(Row(("b", typeof(int), null)), "b"));
+    }
+}
