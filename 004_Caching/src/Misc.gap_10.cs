@@ -117,11 +117,6 @@ public static partial class Misc
     public static FSharpList<wnd_file_panel> g_fps { get; set; } = FSharpList<wnd_file_panel>.Empty;
 
     /// <summary>
-    /// The tree of all tabbles with their parent/child relations, as last computed; None before.
-    /// </summary>
-    public static FSharpOption<suggestedTabblesComputationResult> gAllTabblesWithTheirParentChildRels { get; set; } = null;
-
-    /// <summary>
     /// The id of the latest computation started to fill the quick dialog; an older one that is
     /// still running sees that it is no longer entitled to draw.
     /// </summary>

@@ -5,13 +5,6 @@ using TaggerLibCSharp;
 /// </summary>
 public static partial class MiscAfterDb
 {
-    private static wndAppliedRules wndAppliedRules;
-
-    /// <summary>
-    /// The window listing the tagging rules applied lately; made the first time it is needed.
-    /// </summary>
-    public static wndAppliedRules gWndAppliedRules => wndAppliedRules ?? (wndAppliedRules = new wndAppliedRules());
-
     /// <summary>
     /// How the text typed in the quick dialog matches the tabbles' names, when opening, tagging
     /// and untagging.

@@ -171,10 +171,10 @@ public static partial class mainSplit2
                     // differ from nameEmail.
                     handled = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindAfterUserNotFound(Tabbles_decl.disp(), new ShowUserNotFoundError(wndLog, x)));
                 }
-                else if (auth.IsArTimeout)
+                else if (auth.IsArErrorOverflowExceptionLocalDb)
                 {
-                    // A timeout also waits for Dispatch, then hands the window to
-                    // AwaitDispatchStep.
+                    // The local database's overflow error, which an incompatible product causes,
+                    // also waits for Dispatch, then hands the window to AwaitDispatchStep.
                     handled = AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindAfterConflictError(Tabbles_decl.disp(), new AwaitDispatchStep(wndLog)));
                 }
                 else

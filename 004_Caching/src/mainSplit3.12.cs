@@ -72,20 +72,20 @@ using phTabble = Tabbles_decl.phTabble;
                 MenuItemRoot.IsEnabled = akaCanBeDeleted;
                 // Every entry is added to MenuContainer.Items in turn, so the order of these Add
                 // calls is the order the user sees.
-                MenuItemRoot.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.bxb(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
+                MenuItemRoot.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.MenuClickHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
                 int num = MenuContainer.Items.Add(MenuItemRoot);
                 num = MenuContainer.Items.Add(new Separator());
                 MenuItem menuItem = new MenuItem();
 
                 menuItem.Header = Tabbles_decl.sd(TaggerLibCSharp.Resource1.cut);
                 num = MenuContainer.Items.Add(menuItem);
-                menuItem.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.bxn(akas, MenuKind, FilePanel, cleanupCode).Invoke));
+                menuItem.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.TabbleMenuContext(akas, MenuKind, FilePanel, cleanupCode).Invoke));
 
                 MenuItem menuItem2 = new MenuItem();
 
                 menuItem2.Header = Tabbles_decl.sd(TaggerLibCSharp.Resource1.copy);
                 num = MenuContainer.Items.Add(menuItem2);
-                menuItem2.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.bxz(akas, MenuKind, FilePanel, cleanupCode).Invoke));
+                menuItem2.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.TabbleMenuContext(akas, MenuKind, FilePanel, cleanupCode) { Mode = Misc.clipboardTabbles.copyOrMove.ComCopy }.Invoke));
 
                 MenuItem menuItem3 = new MenuItem();
                 string text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.paste);
@@ -93,7 +93,7 @@ using phTabble = Tabbles_decl.phTabble;
                 // Only the shortcut label is set here; the text does not bind the key itself.
                 menuItem3.InputGestureText = "CTRL+V";
                 menuItem3.Header = text;
-                menuItem3.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.bze(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
+                menuItem3.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.TabbleDeleteClickHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
                 num = MenuContainer.Items.Add(menuItem3);
                 num = MenuContainer.Items.Add(new Separator());
                 MenuItem menuItem4 = new MenuItem();
@@ -110,7 +110,7 @@ using phTabble = Tabbles_decl.phTabble;
                 }
                 string text3 = text2;
                 menuItem4.Header = text3;
-                menuItem4.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.bzq(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
+                menuItem4.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.DeleteTabblesClickHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
                 num = MenuContainer.Items.Add(menuItem4);
                 MenuItem menuItem5 = new MenuItem();
                 string text4 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.ren2);
@@ -191,7 +191,7 @@ using phTabble = Tabbles_decl.phTabble;
                     menuItem5.IsEnabled = flag;
                     // The click handler gets the single head entry hd, not the whole list, since
                     // rename acts on one tag.
-                    menuItem5.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.caa(uid, MenuKind, FilePanel, cleanupCode, hd).Invoke));
+                    menuItem5.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.RenameMenuClickHandler(uid, MenuKind, FilePanel, cleanupCode, hd).Invoke));
                     fSharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
                 else
@@ -318,7 +318,7 @@ using phTabble = Tabbles_decl.phTabble;
 
                 MenuItemRoot.Icon = edit1;
                 MenuItemRoot.IsEnabled = enab;
-                MenuItemRoot.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.bvd(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
+                MenuItemRoot.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.ClickStartHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
                 int num = MenuContainer.Items.Add(MenuItemRoot);
                 MenuItem menuItem = new MenuItem();
                 Image edit2 = new Image();
@@ -357,7 +357,7 @@ using phTabble = Tabbles_decl.phTabble;
 
                 var finalResult50 = akaCanBeDetaggified;
                 menuItem.IsEnabled = finalResult50;
-                menuItem.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.bvy(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
+                menuItem.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.TabbleAddClickHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
                 MenuItem menuItem2 = new MenuItem();
                 string text3;
                 if (!(akas.Length == 1))

@@ -223,6 +223,11 @@ public static partial class mainSplit3
         {
             this.value = value;
         }
+
+        public override AsyncReturn Invoke(AsyncActivation<string> ctxt)
+        {
+            return AsyncActivation<string>.Success(ctxt, value);
+        }
     }
 
     internal sealed class ExceptionFallback : FSharpFunc<Exception, FSharpOption<FSharpAsync<string>>>

@@ -557,6 +557,11 @@ public static partial class mainSplit3
     {
       this.value = value;
     }
+
+    public override AsyncReturn Invoke(AsyncActivation<string> ctxt)
+    {
+      return AsyncActivation<string>.Success(ctxt, this.value);
+    }
   }
 
   [Serializable]

@@ -123,7 +123,7 @@ public static partial class mainSplit3
       if (!cts.IsEmpty)
       {
         // The chosen targets are converted only when there is something to tag.
-        FSharpList<Tabbles_decl.phTabble> h = ListModule.Map<Misc.AkaEntry, Tabbles_decl.phTabble>(byj.xzo, akas);
+        FSharpList<Tabbles_decl.phTabble> h = ListModule.Map<Misc.AkaEntry, Tabbles_decl.phTabble>(AkaToTabbleSelector.Instance, akas);
 
         FSharpAsync<FSharpUnit> a = mainRec.onCtsDroppedOnAtomsOrVicev(cts, h, uid); FSharpFunc<FSharpUnit, FSharpAsync<FSharpUnit>> b = AsyncUnitDone.UnitDoneInstance; return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<FSharpUnit>(new AsyncBindUnit(a, b));
       }
@@ -332,7 +332,7 @@ public static partial class mainSplit3
         // results into a single list for DroppedFilesHandler.
         string[] a4 = (string[]) System.Windows.Clipboard.GetData(DataFormats.FileDrop);
 
-        FSharpList<FSharpAsync<Tabbles_decl.ctInDbFormat>> uis2 = ListModule.Map<string, FSharpAsync<Tabbles_decl.ctInDbFormat>>(new byi(uid), ArrayModule.ToList<string>(a4));
+        FSharpList<FSharpAsync<Tabbles_decl.ctInDbFormat>> uis2 = ListModule.Map<string, FSharpAsync<Tabbles_decl.ctInDbFormat>>(new DelayedDirectoryCheck(uid), ArrayModule.ToList<string>(a4));
 
         FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> computation = Misc.execTasks<Tabbles_decl.ctInDbFormat>(uis2); FSharpFunc<FSharpList<Tabbles_decl.ctInDbFormat>, FSharpAsync<FSharpUnit>> binder = new DroppedFilesHandler(uid, akas);
 
