@@ -37,6 +37,6 @@ public static partial class Misc0
     public static void showMelraria(Window owner)
     {
         const string text = "Tabbles Local cannot run while Melraria products are installed, because they are incompatible with it. Please uninstall them; see our blog post for more information and instructions.";
-        MessageBox.Show(owner, text, Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), MessageBoxButton.OK, MessageBoxImage.Error);
+        System.Windows.MessageBox.Show(owner, text, Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), MessageBoxButton.OK, MessageBoxImage.Error);
     }
 }

@@ -10,14 +10,14 @@ public static partial class MiscAfterDb
     {
         /// <summary>
         /// Runs once the folder walk has finished. It first awaits Tabbles_decl.disp(), and
-        /// only then hands the walk result and the collected files to TaggedFilesAfterDispatch, so
+        /// only then hands the walk result and the collected files to TagLoopState, so
         /// nothing after the walk starts before the dispatch completes.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Misc.iterCtsResult iterCtsResult)
         {
             FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
-            FSharpFunc<Unit, FSharpAsync<Unit>> afterDispatch = new TaggedFilesAfterDispatch(nextTask, removeTaskFromWnd, TaggerFolder, allFilesToTag, iterCtsResult);
-            return AsyncPrimitives.MakeAsync<Unit>(new BindDispatchAsync(dispatch, afterDispatch));
+            FSharpFunc<Unit, FSharpAsync<Unit>> afterDispatch = new TagLoopState(nextTask, removeTaskFromWnd, TaggerFolder, allFilesToTag, iterCtsResult);
+            return AsyncPrimitives.MakeAsync<Unit>(new BindUnitAsync7(dispatch, afterDispatch));
         }
     }
 
@@ -352,9 +352,9 @@ public static partial class MiscAfterDb
         }
     }
 
-    internal sealed partial class ApplyRulesState<T> : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class ApplyRulesState<b> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public FSharpFunc<FSharpOption<T>, FSharpFunc<Tabbles_decl.fileInDbFormat, FSharpFunc<ucTaskListItem, FSharpFunc<Misc.onlyShowAddedTags, FSharpFunc<bool, FSharpFunc<FSharpFunc<Unit, FSharpAsync<bool>>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>> applyRulesToSingleFileAndShowPopup;
+        public FSharpFunc<FSharpOption<b>, FSharpFunc<Tabbles_decl.fileInDbFormat, FSharpFunc<ucTaskListItem, FSharpFunc<Misc.onlyShowAddedTags, FSharpFunc<bool, FSharpFunc<FSharpFunc<Unit, FSharpAsync<bool>>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>> applyRulesToSingleFileAndShowPopup;
         public Tabbles_decl.userData uid;
         public Tabbles_decl.userData UserDataState;
         public Tabbles_decl.taskRules TaskRulesState;

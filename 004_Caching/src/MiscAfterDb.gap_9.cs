@@ -394,15 +394,28 @@ public static partial class MiscAfterDb
     }
 
     /// <summary>
-    /// After the items changed their tags: the open file panels show their new tags.
+    /// Deletes items from disk and database: under a
+    /// progress window that can cancel, the items leave the database and their files go to the
+    /// recycle bin; at the end the user hears of the files not found or cancelled.
     /// </summary>
+    public static FSharpAsync<Unit> uiDeleteCtsFromDiskAndDb(Misc.recalculateSuggestedAndUpdateAks recalcSuggested, IEnumerable<ctInDbFormat> cts, FSharpOption<wnd_file_panel> fp)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new SuggestedCtsState(recalcSuggested, cts, fp));
+    }
+
     internal sealed partial class SuggestedCtsState
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            Misc.gCtsToUpdateInFpanelsBecauseTheyChangedTabbles.Enqueue(new Misc.operationUpdateTagsOfCts(ListModule.OfSeq(cts), DateTime.Now));
-            Misc.wakeUpThreadWhoUpdatesFilePanel();
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            FSharpList<ctInDbFormat> all = ListModule.OfSeq(cts);
+            FSharpRef<FSharpList<fileInDbFormat>> filesNotFound = new FSharpRef<FSharpList<fileInDbFormat>>(FSharpList<fileInDbFormat>.Empty);
+            FSharpRef<FSharpList<fileInDbFormat>> filesCanceled = new FSharpRef<FSharpList<fileInDbFormat>>(FSharpList<fileInDbFormat>.Empty);
+            FSharpRef<FSharpList<object>> filesOnUnmountedDisks = new FSharpRef<FSharpList<object>>(FSharpList<object>.Empty);
+            FSharpAsync<Tuple<bool, FSharpOption<Unit>>> operation = progressBar.executeLongBlockingOperation(null, FSharpOption<double>.Some(all.Length),
+                new PurgeCtsWithProgress(recalcSuggested, all, filesNotFound, filesCanceled),
+                new MissingFilesReporter(filesNotFound, filesOnUnmountedDisks, filesCanceled), null,
+                FilePanel == null ? null : FSharpOption<Window>.Some(FilePanel.Value));
+            return AsyncPrimitives.MakeAsync(new AsyncBindTupleStep(operation, EmptyAsyncStep.Instance));
         }
     }
 
@@ -533,6 +546,434 @@ public static partial class MiscAfterDb
             return new ShowManageUsersWindowAsync<a, b, c, e, f, g, h, i, j, k>(quickFillTreeBg, riempi_lista_tabble_recenti_per_dialog_bg, uiChooseTabblesGeneralPurpose,
                 computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick,
                 openTabbleContextMenu2, ui_create_tabble_on_the_fly, showManageUsersWindow, filePanel).Invoke(null);
+        }
+    }
+
+    // ---- creating tags in a batch, or from folder names ----
+
+    /// <summary>
+    /// Creates the tag newTagName for the user, with the task's colour, on the workspace; true
+    /// when it was created.
+    /// </summary>
+    internal static FSharpAsync<bool> createTagForTask(tabblesEntities dd, userData uid, string newTagName, int idColor)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(bg(), FSharpFunc<Unit, FSharpAsync<bool>>.FromConverter(_ =>
+        {
+            byte? r = null, g = null, b = null;
+            int? error = null, noAuth = null;
+            string errFshName = null;
+            dd.createTabble(uid.udUserName, uid.udPassword, uid.udUserName, newTagName, null, null, null, null, null, idColor, 1, ref r, ref g, ref b, ref error, ref errFshName, ref noAuth).ToList();
+            Misc.failIfNoAuth(noAuth);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(error == null);
+        }));
+    }
+
+    internal sealed class DeleteExistingTagQuery : FSharpFunc<tabblesEntities, FSharpAsync<bool>>
+    {
+        public userData uid;
+        public taskCreateTagsInBatch task;
+        public string newTagName;
+
+        internal DeleteExistingTagQuery(userData uid, taskCreateTagsInBatch task, string newTagName)
+        {
+            this.uid = uid;
+            this.task = task;
+            this.newTagName = newTagName;
+        }
+
+        public override FSharpAsync<bool> Invoke(tabblesEntities dd)
+        {
+            return createTagForTask(dd, uid, newTagName, task.tcbIdColor);
+        }
+    }
+
+    internal sealed class CreateTagForEntities : FSharpFunc<tabblesEntities, FSharpAsync<bool>>
+    {
+        public userData uid;
+        public taskCreateTagsWithFolderNamesAndThenTagFolders task;
+        public string newTagName;
+
+        internal CreateTagForEntities(userData uid, taskCreateTagsWithFolderNamesAndThenTagFolders task, string newTagName)
+        {
+            this.uid = uid;
+            this.task = task;
+            this.newTagName = newTagName;
+        }
+
+        public override FSharpAsync<bool> Invoke(tabblesEntities dd)
+        {
+            return createTagForTask(dd, uid, newTagName, task.tctIdColor);
+        }
+    }
+
+    /// <summary>
+    /// After one parent link: a refused link is logged, and the bar moves through 0.2 to 1, one
+    /// equal step per link.
+    /// </summary>
+    internal static FSharpAsync<Unit> afterAddParent(System.Windows.Controls.ProgressBar pb, FSharpRef<int> iTag, double countTagsF, phTabble child, phTag tagPar, dbFunctionsWithTransactions.addParentResult res)
+    {
+        FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        if (res.Tag != dbFunctionsWithTransactions.addParentResult.Tags.AddParentOk)
+        {
+            myLog.logPrint("add parent ignored: " + res + " " + tagPar.pgName, null, false);
+        }
+        iTag.contents = iTag.contents + 1;
+        return builder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+        {
+            if (countTagsF > 0.0)
+            {
+                pb.Value = 0.2 + (1.0 - 0.2) / countTagsF * iTag.contents;
+            }
+            return builder.Zero();
+        }));
+    }
+
+    internal sealed class AddParentResultHandler : FSharpFunc<dbFunctionsWithTransactions.addParentResult, FSharpAsync<Unit>>
+    {
+        public taskCreateTagsWithFolderNamesAndThenTagFolders task;
+        public FSharpRef<int> iTag;
+        public double countTagsF;
+        public phTabble tabbleAppenaCreato;
+        public phTag tagPar;
+
+        internal AddParentResultHandler(taskCreateTagsWithFolderNamesAndThenTagFolders task, FSharpRef<int> iTag, double countTagsF, phTabble tabbleAppenaCreato, phTag tagPar)
+        {
+            this.task = task;
+            this.iTag = iTag;
+            this.countTagsF = countTagsF;
+            this.tabbleAppenaCreato = tabbleAppenaCreato;
+            this.tagPar = tagPar;
+        }
+
+        public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.addParentResult res)
+        {
+            return afterAddParent(task.tctPb, iTag, countTagsF, tabbleAppenaCreato, tagPar, res);
+        }
+    }
+
+    internal sealed class AddParentResultStep : FSharpFunc<dbFunctionsWithTransactions.addParentResult, FSharpAsync<Unit>>
+    {
+        public taskCreateTagsInBatch task;
+        public FSharpRef<int> iTag;
+        public double countTagsF;
+        public phTabble tabbleAppenaCreato;
+        public phTag tagPar;
+
+        internal AddParentResultStep(taskCreateTagsInBatch task, FSharpRef<int> iTag, double countTagsF, phTabble tabbleAppenaCreato, phTag tagPar)
+        {
+            this.task = task;
+            this.iTag = iTag;
+            this.countTagsF = countTagsF;
+            this.tabbleAppenaCreato = tabbleAppenaCreato;
+            this.tagPar = tagPar;
+        }
+
+        public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.addParentResult res)
+        {
+            return afterAddParent(task.tcbPb, iTag, countTagsF, tabbleAppenaCreato, tagPar, res);
+        }
+    }
+
+    internal sealed partial class AddParentTagStep
+    {
+        public userData uid;
+        public taskCreateTagsInBatch task;
+        public FSharpRef<int> iTag;
+        public double countTagsF;
+        public phTabble tabbleAppenaCreato;
+        public phTag tagPar;
+
+        internal AddParentTagStep(userData uid, taskCreateTagsInBatch task, FSharpRef<int> iTag, double countTagsF, phTabble tabbleAppenaCreato, phTag tagPar)
+        {
+            this.uid = uid;
+            this.task = task;
+            this.iTag = iTag;
+            this.countTagsF = countTagsF;
+            this.tabbleAppenaCreato = tabbleAppenaCreato;
+            this.tagPar = tagPar;
+        }
+    }
+
+    /// <summary>
+    /// After a tag of the batch was created: the counter advances and the tag gets its parents.
+    /// </summary>
+    internal sealed partial class ProgressBoolStep
+    {
+        public override FSharpAsync<Unit> Invoke(bool tagCreated)
+        {
+            iTag.contents = iTag.contents + 1;
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep2(disp(), new UpdateProgressStep(uid, ud, task, iTag, countTagsF, newTagName)));
+        }
+    }
+
+    // ---- after importing an export ----
+
+    internal sealed partial class CacheRebuildClosure<c>
+    {
+        /// <summary>
+        /// The tabbles and their relations are read again, then the file panels and side trees rebuilt.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(c imported)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(aggiornaCacheGlobaleDiTuttiITabbleELeLoroRelazioni("after import xml"),
+                FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => rebuildAllFilePanelsAndSideTrees_updateCacheBefore.Invoke(null)));
+        }
+    }
+
+    /// <summary>
+    /// Sends a report that is not a crash (a job that went well) to the makers' database; a
+    /// failure to send is ignored.
+    /// </summary>
+    public static FSharpAsync<Unit> sendNonCrashReportFromWithinTabbles(string text)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ReportUploadAsync(text));
+    }
+
+    /// <summary>
+    /// After items got tags: the suggested area learns of the tags (unless recalc says not to)
+    /// and the file panels are updated.
+    /// </summary>
+    public static FSharpAsync<Unit> afterCtsTagged(Misc.recalculateSuggestedAndUpdateAks recalc, FSharpList<phTag> existingTags)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new SuggestedRecalcAsync(recalc, existingTags));
+    }
+
+    /// <summary>
+    /// After items lost tags: the suggested area learns of the removed tags (unless recalc says
+    /// not to) and the file panels are updated.
+    /// </summary>
+    public static FSharpAsync<Unit> afterUntagTaggables(Misc.recalculateSuggestedAndUpdateAks recalc, FSharpList<phTag> tabbleRimossi)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new SuggestedTagsRemovalAsync(recalc, tabbleRimossi));
+    }
+
+    // ---- tagging or untagging a folder ----
+
+    /// <summary>
+    /// Applies the rules to one file; the file's popup is shown as the task says.
+    /// </summary>
+    internal static FSharpAsync<Unit> abya<b>(FSharpFunc<FSharpOption<b>, FSharpFunc<fileInDbFormat, FSharpFunc<ucTaskListItem, FSharpFunc<Misc.onlyShowAddedTags, FSharpFunc<bool, FSharpFunc<FSharpFunc<Unit, FSharpAsync<bool>>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>> applyRulesToSingleFileAndShowPopup, userData uid, taskRules tr, FSharpFunc<Unit, FSharpAsync<bool>> mustAbort, fileInDbFormat file)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ApplyRulesToFileStep<b>(applyRulesToSingleFileAndShowPopup, uid, tr, mustAbort, file));
+    }
+
+    /// <summary>
+    /// How many items go to the database in one call when a folder is tagged or untagged.
+    /// </summary>
+    internal const int folderTaggingChunkSize = 100;
+
+    /// <summary>
+    /// The files found under the folder are tagged (or untagged) in chunks; at the end the user
+    /// is told how many changed, and the task leaves the window.
+    /// </summary>
+    internal sealed partial class TagLoopState
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            FSharpAsync<Unit> work;
+            if (iterCtsResult.Tag == Misc.iterCtsResult.IcrUserAborted.Tag)
+            {
+                work = builder.Zero();
+            }
+            else
+            {
+                ctInDbFormat[] cts = allFilesToTag.Select(f => ctInDbFormat.NewCtFile(f)).ToArray();
+                FSharpList<ctInDbFormat[]> chunks = ListModule.OfArray(ArrayModule.ChunkBySize(folderTaggingChunkSize, cts));
+                double numChunksFloat = chunks.Length;
+                FSharpAsync<Unit> tagOrUntag;
+                if (TagFolder.taIsTagging)
+                {
+                    FSharpAsync<FSharpList<dbFunctionsWithTransactions.tagResult>> results = Misc.selsomAsync(Misc.execTasks(ListModule.MapIndexed(new ChunkTagFunction(TagFolder, chunks, numChunksFloat), chunks)));
+                    tagOrUntag = builder.Bind(results, FSharpFunc<FSharpList<dbFunctionsWithTransactions.tagResult>, FSharpAsync<Unit>>.FromConverter(res =>
+                    {
+                        int howMany = res.OfType<dbFunctionsWithTransactions.tagResult.Tagged>().Sum(r => r.ctsWhichIncreasedTheirTags.Length);
+                        return AsyncPrimitives.MakeAsync(new StringBindUnitAsync(builder.Delay(new TaskFolderNameAsync(TagFolder)), new TabbleCountContinuation(howMany)));
+                    }));
+                }
+                else
+                {
+                    tagOrUntag = builder.Delay(new TagChunksAsync2(TagFolder, chunks, numChunksFloat));
+                }
+                work = AsyncPrimitives.MakeAsync(new TryWithUnitAsync3(tagOrUntag));
+            }
+            return AsyncPrimitives.MakeAsync(new SequenceAsync(work, new RemoveTaskAsync(nextTask, removeTaskFromWnd)));
+        }
+    }
+
+    internal sealed partial class ChunkTaggingState
+    {
+        public override FSharpAsync<FSharpOption<dbFunctionsWithTransactions.tagResult>> Invoke(Unit unitVar)
+        {
+            FSharpAsync<dbFunctionsWithTransactions.tagResult> tagging = dbFunctionsWithTransactions.dbTagCtsWithoutDescendants("tag folder", dbFunctionsWithTransactions.skipTags.SkipTagsForWhichYouDontHavePermission, Misc.getUid(), ListModule.OfArray(chunk), TaskFolder.taLabels);
+            return AsyncPrimitives.MakeAsync(new AsyncBindOptionTag(tagging, FSharpFunc<dbFunctionsWithTransactions.tagResult, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.tagResult>>>.FromConverter(r =>
+                AsyncPrimitives.MakeAsync(new AsyncReturnOptionTag(FSharpOption<dbFunctionsWithTransactions.tagResult>.Some(r))))));
+        }
+    }
+
+    /// <summary>
+    /// Tells the user how many files of the folder got the tags.
+    /// </summary>
+    internal sealed partial class TabbleCountContinuation
+    {
+        public override FSharpAsync<Unit> Invoke(string folderName)
+        {
+            popup.showPopupNoLists(sd(Resource1.completed), folderName + ": " + sd(Resource1.tagged) + " " + howManyCtsIncreasedTheirTabbles, popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    internal sealed partial class ChunkTagFunction2
+    {
+        public taskTagFolder TagFolder;
+        public FSharpList<ctInDbFormat[]> chunks;
+        public double numChunksFloat;
+
+        internal ChunkTagFunction2(taskTagFolder tagFolder, FSharpList<ctInDbFormat[]> chunks, double numChunksFloat)
+        {
+            this.TagFolder = tagFolder;
+            this.chunks = chunks;
+            this.numChunksFloat = numChunksFloat;
+        }
+    }
+
+    /// <summary>
+    /// One chunk of the untagging: the bar shows the chunk's place, a cancel stops the task, then
+    /// the folder's labels leave the chunk's items.
+    /// </summary>
+    internal sealed class ReportChunkProgressAsync : FSharpFunc<Unit, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.untagResultSingleFile>>>
+    {
+        public taskTagFolder TagFolder;
+        public FSharpList<ctInDbFormat[]> chunks;
+        public double numChunksFloat;
+        public int i;
+        public ctInDbFormat[] chunk;
+
+        internal ReportChunkProgressAsync(taskTagFolder tagFolder, FSharpList<ctInDbFormat[]> chunks, double numChunksFloat, int i, ctInDbFormat[] chunk)
+        {
+            this.TagFolder = tagFolder;
+            this.chunks = chunks;
+            this.numChunksFloat = numChunksFloat;
+            this.i = i;
+            this.chunk = chunk;
+        }
+
+        public override FSharpAsync<FSharpOption<dbFunctionsWithTransactions.untagResultSingleFile>> Invoke(Unit unitVar)
+        {
+            FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            double value = numChunksFloat == 0.0 ? 1.0 : i / numChunksFloat;
+            return builder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.untagResultSingleFile>>>.FromConverter(_ =>
+            {
+                TagFolder.taPb.Value = value;
+                return builder.Bind(currentTaskCancelRequested(null), FSharpFunc<bool, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.untagResultSingleFile>>>.FromConverter(mustAbort =>
+                {
+                    if (mustAbort)
+                    {
+                        throw new UserAbortedTaggingFileChunks();
+                    }
+                    return builder.Bind(dbFunctionsWithTransactions.dbUntagCtsWithoutDescendants(TagFolder.taLabels, ListModule.OfArray(chunk)),
+                        FSharpFunc<dbFunctionsWithTransactions.untagResultSingleFile, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.untagResultSingleFile>>>.FromConverter(r =>
+                            builder.Return(FSharpOption<dbFunctionsWithTransactions.untagResultSingleFile>.Some(r))));
+                }));
+            }));
+        }
+    }
+
+    internal sealed partial class ApplyResultsBinder
+    {
+        public override FSharpAsync<Unit> Invoke(FSharpList<dbFunctionsWithTransactions.untagResultSingleFile> resTaggingL)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new TaggingResultsState(TagFolder, resTaggingL));
+        }
+    }
+
+    /// <summary>
+    /// Counts the items that lost tags and tells the user, under the folder's name.
+    /// </summary>
+    internal sealed partial class TaggingResultsState
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            int howMany = resTaggingL.OfType<dbFunctionsWithTransactions.untagResultSingleFile.UrOk>().Sum(r => r.Item.Length);
+            return AsyncPrimitives.MakeAsync(new BindStringAsync(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new GetTagFolderNameAsync(TagFolder)), new DecreaseTabblesBinder(howMany)));
+        }
+    }
+
+    internal sealed partial class DecreaseTabblesBinder
+    {
+        public override FSharpAsync<Unit> Invoke(string folderName)
+        {
+            popup.showPopupNoLists(sd(Resource1.completed), folderName + ": " + sd(Resource1.untag) + " " + howManyCtsDecreasedTheirTabbles, popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    /// <summary>
+    /// A cancelled tagging only says so; any other error is shown as a crash.
+    /// </summary>
+    internal static FSharpAsync<Unit> HandleTaggingException(Exception x)
+    {
+        if (x is UserAbortedTaggingFileChunks || x is UserAbortedGenericTask)
+        {
+            popup.showPopupNoLists(sd(Resource1.infoShort), sd(Resource1.canceled), popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+        return Misc.showCrashDialog(x, null, "tag folder");
+    }
+
+    // ---- resyncing the files ----
+
+    internal sealed partial class FileCountsLoader
+    {
+        public userData uid;
+        public fileInDbFormat fi;
+        public tabblesEntities dd;
+
+        internal FileCountsLoader(userData uid, fileInDbFormat fi, tabblesEntities dd)
+        {
+            this.uid = uid;
+            this.fi = fi;
+            this.dd = dd;
+        }
+    }
+
+    internal sealed class NullableIntPairSuccess : FSharpFunc<AsyncActivation<Tuple<int?, int?>>, AsyncReturn>
+    {
+        public Tuple<int?, int?> value;
+
+        internal NullableIntPairSuccess(Tuple<int?, int?> value)
+        {
+            this.value = value;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Tuple<int?, int?>> ctxt)
+        {
+            return AsyncActivation<Tuple<int?, int?>>.Success(ctxt, value);
+        }
+    }
+
+    /// <summary>
+    /// Resyncs every file of the organisation (the list the database gives; empty for a user who
+    /// is not a supervisor), one after the other, then takes the task off the window.
+    /// </summary>
+    internal sealed partial class NextTaskRemovalState
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            FSharpAsync<Unit> resync = builder.Bind(builder.Delay(dbFunctionsWithTransactions.GetFilesInOrgAsync.Instance),
+                FSharpFunc<Tuple<int, FSharpList<fileAndTags>>, FSharpAsync<Unit>>.FromConverter(res =>
+                {
+                    FSharpList<fileInDbFormat> files = ListModule.Map(FSharpFunc<fileAndTags, fileInDbFormat>.FromConverter(f => f.fatFile), res.Item2);
+                    return builder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+                    {
+                        ta.tarPb.Minimum = 0.0;
+                        ta.tarPb.Maximum = files.Length;
+                        ta.tarPb.IsIndeterminate = false;
+                        return builder.For(files, new ResyncFileEntry(uid, ta, new FSharpRef<int>(0)));
+                    }));
+                }));
+            return AsyncPrimitives.MakeAsync(new AsyncSequenceNext(resync, new RemoveTaskThenNext(nextTask, removeTaskFromWnd, ta)));
         }
     }
 }

@@ -15,6 +15,14 @@ public static partial class mainSplit3
     internal sealed partial class ActiveTabbleMatcher : FSharpFunc<Tabbles_decl.activeTabbleAndData, bool>
     {
         /// <summary>
+        /// True for a folder in the address bar.
+        /// </summary>
+        public override bool Invoke(Tabbles_decl.activeTabbleAndData at)
+        {
+            return at.atdAt.CurrentTab is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsFolder;
+        }
+
+        /// <summary>
         /// A single shared instance is used since the matcher holds no state.
         /// </summary>
         internal static readonly ActiveTabbleMatcher Instance = new ActiveTabbleMatcher();
@@ -113,6 +121,16 @@ public static partial class mainSplit3
         {
             this.fp = fp;
             this.uid = uid;
+        }
+
+        /// <summary>
+        /// Reads the search text and the address bar, from which the header is built.
+        /// </summary>
+        public override FSharpAsync<PanelHeader> Invoke(Unit unitVar)
+        {
+            FSharpList<Tabbles_decl.phTabble> aks = ListModule.Map(FSharpFunc<Tabbles_decl.activeTabbleAndData, Tabbles_decl.phTabble>.FromConverter(at => at.atdAt.CurrentTab), fp.ats);
+            Tabbles_decl.formula_key fk = aks.TailOrNull != null && aks.TailOrNull.TailOrNull == null ? Tabbles_decl.formula_key.NewFkTabble(aks.HeadOrDefault) : Tabbles_decl.formula_key.NewFkCombo(aks);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new BuildFilePanelHeaderAsync(fp, uid, fp.txt_search.Text, fk));
         }
     }
 

@@ -15,8 +15,15 @@ using TabbleListFunc = Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collect
 
 public static partial class mainSplit3
 {
-    internal sealed partial class ResumeWithNone
+    internal sealed partial class ResumeWithNone : ResumeFunc
     {
+        public SuggestedOption value;
+
+        internal ResumeWithNone(SuggestedOption value)
+        {
+            this.value = value;
+        }
+
         /// <summary>
         /// Completes the async immediately with the stored value and does no further asynchronous
         /// work.

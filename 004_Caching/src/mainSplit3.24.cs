@@ -20,7 +20,7 @@ public static partial class mainSplit3
                                   FSharpOption<dbFunctionsWithTransactions.resultComputeSuggestedStep2> suggestedTabblesAndAnnotatedCts,
                                   FSharpList<Tabbles_decl.ctInDbFormat> sortedCts1)
     {
-      this.fp = fp;
+      this.FilePanel = fp;
       this.ctToHighlight = ctToHighlight;
       this.myUniqueId = myUniqueId;
       this.terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp = terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp;
@@ -37,9 +37,9 @@ public static partial class mainSplit3
       // The comparison is exact and uses the untrimmed text. Whitespace-only text shows the label,
       // and a null filter also shows it because null does not equal "".
       if (string.Equals(file_filter_untrimmed, ""))
-        (fp.lblSearchAgainInTabbles).Visibility = Visibility.Collapsed;
+        (FilePanel.lblSearchAgainInTabbles).Visibility = Visibility.Collapsed;
       else
-        (fp.lblSearchAgainInTabbles).Visibility = Visibility.Visible;
+        (FilePanel.lblSearchAgainInTabbles).Visibility = Visibility.Visible;
 
       // The label is set synchronously inside Invoke. Zero only gives the following Bind a
       // finished computation to chain from.
@@ -47,7 +47,7 @@ public static partial class mainSplit3
       // Delay defers building and running DelayedSearchAgainStep until this step's Bind continues,
       // so nothing after it touches the window earlier.
       var rest = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(
-        new DelayedSearchAgainStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, suggestedTabblesAndAnnotatedCts, sortedCts1));
+        new DelayedSearchAgainStep(FilePanel, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, suggestedTabblesAndAnnotatedCts, sortedCts1));
       // Binding Zero to a constant continuation keeps this step in the same async chain instead of
       // calling the next step directly.
       return AsyncPrimitives.MakeAsync<Unit>(new BindVisibilityStep(labelStep, new ConstantSearchAgainStep(rest)));

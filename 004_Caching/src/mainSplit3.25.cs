@@ -294,6 +294,18 @@ public static partial class mainSplit3
             this.suggestedTabblesAndAnnotatedCts = suggestedTabblesAndAnnotatedCts;
             this.unsortedCts1 = unsortedCts1;
         }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            // The items and their tags are kept on the panel, for the redraws that do not load
+            // them again and for the commands that work on every item.
+            fp.ctsCached = unsortedCts1;
+            if (suggestedTabblesAndAnnotatedCts != null && suggestedTabblesAndAnnotatedCts.Value is dbFunctionsWithTransactions.resultComputeSuggestedStep2.Rcs2Ok ok)
+            {
+                fp.cachedTabblesOfCtLower = FSharpOption<System.Collections.Generic.Dictionary<Tabbles_decl.ctInDbFormat, Tabbles_decl.ctInfo>>.Some(ok.item.stca1TabblesOfCtLower);
+            }
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new mainSplit3.LoadCtsAndShowTagsStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, suggestedTabblesAndAnnotatedCts, unsortedCts1));
+        }
     }
 
     /// <summary>
@@ -440,6 +452,19 @@ public static partial class mainSplit3
             this.file_filter_untrimmed = file_filter_untrimmed;
             this.ctsFromFolders = ctsFromFolders;
             this.suggestedTabblesAndAnnotatedCts = suggestedTabblesAndAnnotatedCts;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            // With the workspace alone in the address bar, every tag is shown instead of the
+            // suggested ones.
+            bool soloIlWorkspaceIsOpen = fp.ats.TailOrNull != null && fp.ats.TailOrNull.TailOrNull == null
+                && fp.ats.HeadOrDefault.atdAt.CurrentTab is Tabbles_decl.phTabble.PhysicalSetCase pts
+                && pts.Item is Tabbles_decl.physicalTabbleSet.PtsTag tag
+                && tag.Item.Equals(uid.udWorkspaceTag, LanguagePrimitives.GenericEqualityComparer);
+            FSharpAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>> sugg = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new mainSplit3.SuggestionStarter(fp, uid, suggestedTabblesAndAnnotatedCts, soloIlWorkspaceIsOpen));
+            FSharpFunc<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>, FSharpAsync<Unit>> handler = new mainSplit3.SuggestionResultHandler(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, suggestedTabblesAndAnnotatedCts, soloIlWorkspaceIsOpen);
+            return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindSuggestionResult(sugg, handler));
         }
     }
 }

@@ -413,5 +413,10 @@ public static partial class mainSplit3
         {
             this.computation2 = computation2;
         }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar0)
+        {
+            return computation2;
+        }
     }
 }

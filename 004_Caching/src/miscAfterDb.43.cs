@@ -21,15 +21,15 @@ public static partial class MiscAfterDb {
       // The result set is never enumerated here; only the ref output parameters are read after the
       // call returns.
       ISingleResult<resyncFileResult> _resyncFile_resultset = dd.resyncFile(
-        p_user_name: uid.udUserName,
-        p_password: uid.udPassword,
-        p_sql_error: ref _resyncFile_sql_error,
-        p_path: fi.fiPath,
-        p_organization: fi.fiOrganization,
-        p_machine_name: fi.fiMachineName,
-        p_is_dir: fi.fiIsDir,
-        result: ref _resyncFile_result);
-      // Item1 is the procedure's result code and Item2 its SQL error code; CheckAuthAndAdvance
+        uid.udUserName,
+        uid.udPassword,
+        ref _resyncFile_sql_error,
+        fi.fiPath,
+        fi.fiOrganization,
+        fi.fiMachineName,
+        fi.fiIsDir,
+        ref _resyncFile_result);
+      // Item1 is the procedure's error code and Item2 its noAuth flag; CheckAuthAndAdvance
       // reads only Item2.
       var resyncFileTuple = new Tuple<int?, int?>(_resyncFile_result, _resyncFile_sql_error);
 
@@ -266,7 +266,7 @@ public static partial class MiscAfterDb {
     public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(fileInDbFormat fi) {
       // The flag is read through critSec so that it is not read concurrently with other code
       // guarded by the same section.
-      FSharpAsync<bool> computation = Tabbles_decl.critSec<bool>(CancelCheck.Instance);
+      FSharpAsync<bool> computation = Tabbles_decl.critSec<bool>(CancelFlagReader2.Instance);
       FSharpFunc<bool, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> binder = new HandleAbortFlag(uid, ta, curIndex, fi);
       return AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new AsyncBindBool2(computation, binder));
     }
