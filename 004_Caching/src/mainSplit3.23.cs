@@ -189,7 +189,7 @@ public static partial class mainSplit3
         public TaggerLibCSharp.wnd_file_panel FilePanel;
         public FSharpOption<Misc.ctToHighlight> ctToHighlight;
         /// <summary>
-        /// Identifies this refresh when it is passed to PrepareFilePanelAsync.
+        /// Identifies this refresh when it is passed to CheckDrawRightAsync.
         /// </summary>
         [System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public long myUniqueId;
@@ -217,7 +217,7 @@ public static partial class mainSplit3
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // The third argument is null, which is F# None.
-            FSharpAsync<Unit> arg00_1 = PrepareFilePanelAsync(FilePanel, myUniqueId, null);
+            FSharpAsync<Unit> arg00_1 = CheckDrawRightAsync(FilePanel, myUniqueId, null);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new AddCtItemsStep(FilePanel, ctToHighlight, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, suggestedTabblesAndAnnotatedCts, sortedCts1);
             return AsyncPrimitives.MakeAsync(new BindAddItemsStep(arg00_1, binder));
         }
@@ -332,7 +332,7 @@ public static partial class mainSplit3
                 computation1 = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // Delay keeps RefreshPanelStep from building its steps until computation1 has
-            // finished. Without it, PrepareFilePanelAsync would be called before the highlight and
+            // finished. Without it, CheckDrawRightAsync would be called before the highlight and
             // preview-clearing work is done.
             FSharpAsync<Unit> computation0 = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RefreshPanelStep(FilePanel, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, suggestedTabblesAndAnnotatedCts, sortedCts1));
             FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ReturnComputationStep2(computation0);

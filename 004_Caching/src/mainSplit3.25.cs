@@ -203,7 +203,7 @@ public static partial class mainSplit3
 
             FSharpAsync<Unit> tmp_result;
 
-            // Both branches end in the same empty async. The only difference is that xwk runs on
+            // Both branches end in the same empty async. The only difference is that logFilesToShow runs on
             // the unsorted items unless ctsFromFolders is the CiSonoSoloCartelleAperte case. That
             // call happens synchronously here, before the continuation below is bound.
             if (ctsFromFolders is dbFunctionsWithTransactions.ctsFromFolders.CiSonoSoloCartelleAperte)
@@ -212,7 +212,7 @@ public static partial class mainSplit3
             }
             else
             {
-                mainSplit3.xwk<Tabbles_decl.ctInDbFormat>(fp, unsortedCts1);
+                mainSplit3.logFilesToShow<Tabbles_decl.ctInDbFormat>(fp, unsortedCts1);
 
                 tmp_result = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }

@@ -53,7 +53,7 @@ public static partial class mainSplit3
             fp.dpStatusBar.Visibility = Visibility.Visible;
             // The third argument is passed as null, which is F# None for an option parameter, so
             // ReceiveFilesAsync gets no extra value for this refresh.
-            FSharpAsync<Unit> receive = mainSplit3.ReceiveFilesAsync(fp, myUniqueId, null);
+            FSharpAsync<Unit> receive = mainSplit3.CheckDrawRightAsync(fp, myUniqueId, null);
             FSharpFunc<Unit, FSharpAsync<Unit>> next = new mainSplit3.AfterReceiveFilesStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders);
             return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindComputationStep(receive, next));
         }
@@ -327,7 +327,7 @@ public static partial class mainSplit3
                 FSharpList<Tabbles_decl.ctInDbFormat> folderCts = onlyFolders.Item;
                 // The folder tags are drawn before the delayed remainder is built, so the user
                 // sees them while files are still being fetched from the server.
-                mainSplit3.ShowOpenFolders<Tabbles_decl.ctInDbFormat>(fp, folderCts);
+                mainSplit3.logFilesToShow<Tabbles_decl.ctInDbFormat>(fp, folderCts);
                 first = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             FSharpAsync<Unit> delayed = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new mainSplit3.CheckOpenFoldersStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders));
