@@ -73,7 +73,7 @@ public static partial class Tabbles_decl
     public abstract partial class prodForm
     {
         /// <summary>
-        /// The Tabbles form, under the name that the purchase button reads.
+        /// The PfTabbles form, under the name that the purchase button reads.
         /// </summary>
         public bool IsPfSytador => IsPfTabbles;
     }

@@ -31,12 +31,12 @@ public static partial class Misc0
 
     /// <summary>
     /// Tells the user, in a message box over <paramref name="owner"/>, that the database could not
-    /// be set up because Melraria products are installed, which are incompatible with Tabbles
-    /// Local. Must run on the UI thread.
+    /// be set up because Melraria products are installed, which are incompatible with the local
+    /// edition. Must run on the UI thread.
     /// </summary>
     public static void showMelraria(Window owner)
     {
-        const string text = "Tabbles Local cannot run while Melraria products are installed, because they are incompatible with it. Please uninstall them; see our blog post for more information and instructions.";
+        string text = Tabbles_decl.sd("{PRODUCT} Local cannot run while Melraria products are installed, because they are incompatible with it. Please uninstall them; see our blog post for more information and instructions.");
         System.Windows.MessageBox.Show(owner, text, Tabbles_decl.sd(TaggerLibCSharp.Resource1.error), MessageBoxButton.OK, MessageBoxImage.Error);
     }
 }

@@ -369,7 +369,7 @@ public static partial class MiscAfterDb {
       this.newUserId = newUserId;
     }
 
-    // Nothing builds this step: the users of a Tabbles 3 database carry no id to map, so the
+    // Nothing builds this step: the users of the oldest version's database carry no id to map, so the
     // copy of a user ends here.
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

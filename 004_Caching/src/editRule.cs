@@ -620,7 +620,7 @@ public static partial class editRule
 		FSharpFunc<bool, FSharpFunc<FSharpOption<string>, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<userData, FSharpAsync<Unit>>>>>>> ui_create_tabble_on_the_fly,
 		FSharpFunc<logicalRule, FSharpFunc<userData, FSharpAsync<Unit>>> uiEditRuleWithDialog, userData uid)
 	{
-		// Content searches are not offered in the Tabbles 4 form of the product.
+		// Content searches are not offered in that form of the product.
 		bool sonoTabbles4 = gProdForm.IsPfTabbles;
 		currentPath.contents = null;
 		currentLabels.contents = FSharpList<phTag>.Empty;

@@ -31,13 +31,13 @@ public static partial class mainSplit1
     public static FSharpOption<DateTime> gDisableOneClickPopupsUntil { get; set; } = null;
 
     /// <summary>
-    /// Whether the Explorer context menu of Tabbles shows its commands grouped in one submenu.
+    /// Whether the Explorer context menu of the program shows its commands grouped in one submenu.
     /// </summary>
     public static FSharpAsync<Unit> setContextMenuGrouped(bool grouped, Window owner) =>
         DefaultAsyncBuilder.Delay<Unit>(new SetGroupedMenuAsync(grouped, owner));
 
     /// <summary>
-    /// Removes the entry that starts Tabbles with Windows; a missing entry is no error. The
+    /// Removes the entry that starts the program with Windows; a missing entry is no error. The
     /// callback runs once the entry is gone.
     /// </summary>
     public static void unregisterAutoStart(FSharpFunc<Unit, Unit> onRemoved)
@@ -300,7 +300,7 @@ public static partial class mainSplit1
 
         public override Unit Invoke(Unit a)
         {
-            myLog.logPrint("Tabbles unregistered for autostart with Windows", null, false);
+            myLog.logPrint("unregistered for autostart with Windows", null, false);
             return null;
         }
     }
