@@ -51,7 +51,7 @@ public static partial class mainSplit3
         {
             // The token is handed to the preview step inside critSec, so that work runs under the
             // shared guard and not alongside other guarded work.
-            FSharpAsync<bool> computation = Tabbles_decl.critSec<bool>(new CreatePreviewToken(mioToken));
+            FSharpAsync<bool> computation = Tabbles_decl.critSec<bool>(new PreviewTokenEqualityFunc(mioToken));
             FSharpFunc<bool, FSharpAsync<Unit>> binder = new CommentPreviewContinuation(FilePanel, TabbleItem);
             return AsyncPrimitives.MakeAsync<Unit>(new BoolBindStep(computation, binder));
         }
@@ -283,6 +283,19 @@ public static partial class mainSplit3
         {
             this.FilePanel = fp;
             this.Index = i;
+        }
+
+        /// <summary>
+        /// Moves the selection to the item at Index of the panel, then previews it.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            i_file_item ifi = (i_file_item)Misc.getActivePanel(FilePanel).Children[Index];
+            Tabbles_decl.ctInDbFormat ct = ifi.ifi_ct;
+            FilePanel.selected_cts = FSharpList<Tabbles_decl.ctInDbFormat>.Cons(ct, FSharpList<Tabbles_decl.ctInDbFormat>.Empty);
+            FilePanel.last_highlighted_ct = FSharpOption<Tabbles_decl.ctInDbFormat>.Some(ct);
+            FSharpAsync<object> token = Tabbles_decl.critSec<object>(CreatePreviewToken.CreatePreviewTokenInstance);
+            return AsyncPrimitives.MakeAsync<Unit>(new BindObjectStep(token, new StartAndSetStateStep(FilePanel, ifi, ct)));
         }
     }
 

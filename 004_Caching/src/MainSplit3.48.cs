@@ -15,12 +15,12 @@ public static partial class mainSplit3 {
   internal sealed partial class HandlerConverter : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpFunc<object, Microsoft.FSharp.Core.FSharpFunc<System.Windows.Input.MouseButtonEventArgs, Microsoft.FSharp.Core.Unit>>, System.Windows.Input.MouseButtonEventHandler> {
     /// <summary>
     /// Adapts a curried F# handler (sender, then args) into a WPF MouseButtonEventHandler, so F#
-    /// code can subscribe to MouseDown-style events. The delegate binds to a new CallbackAdapter on
+    /// code can subscribe to MouseDown-style events. The delegate binds to a new MouseEventHandlerAdapter on
     /// each call, so two conversions of the same callback give delegates that are not equal, and
     /// removing a handler needs the same delegate instance that was added.
     /// </summary>
     public override System.Windows.Input.MouseButtonEventHandler Invoke(Microsoft.FSharp.Core.FSharpFunc<object, Microsoft.FSharp.Core.FSharpFunc<System.Windows.Input.MouseButtonEventArgs, Microsoft.FSharp.Core.Unit>> callback) {
-      return new System.Windows.Input.MouseButtonEventHandler((new CallbackAdapter(callback)).Invoke);
+      return new System.Windows.Input.MouseButtonEventHandler((new MouseEventHandlerAdapter(callback)).Invoke);
     }
     /// <summary>
     /// Stateless, so one shared instance serves every conversion.

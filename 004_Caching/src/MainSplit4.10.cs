@@ -171,7 +171,7 @@ public static partial class mainSplit4
                 }
                 // TailOrNull is null only on an empty F# list, so this is the case where the rules
                 // added no tags at all.
-                if (ShowAddedMode.Tag == Misc.onlyShowAddedTags.Tags.FALSE && arg.argAddedSytador.TailOrNull == null)
+                if (ShowAddedMode.Tag == Misc.onlyShowAddedTags.OnlyShowAddedTagsYes.Tag && arg.argAddedSytador.TailOrNull == null)
                 {
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
@@ -180,10 +180,11 @@ public static partial class mainSplit4
             }
 
             var fileName = System.IO.Path.GetFileName(arg.argFi.fiPath);
-            // No tags were added here. A popup still appears, but only when ShowAddedMode is TRUE.
+            // No tags were added here. A popup still appears, but only when ShowAddedMode is
+            // OnlyShowAddedTagsNo (popups also for rules that add nothing).
             if (arg.argAddedSytador.TailOrNull == null)
             {
-                if (ShowAddedMode.Tag == Misc.onlyShowAddedTags.Tags.TRUE)
+                if (ShowAddedMode.Tag == Misc.onlyShowAddedTags.OnlyShowAddedTagsNo.Tag)
                 {
                     return BuildSingleFileCreatedPopup(arg, uid, ic, fileName, null);
                 }

@@ -118,7 +118,7 @@ public static partial class mainRec
                                                              notUntaggedNoPermission,
                                                              notUntaggedNoPermInGeneral,
                                                              startedUntaggingInBg,
-                                                             ListModule.Append(ok._ctsWhichLostTags,
+                                                             ListModule.Append(ok.Item,
                                                                                decreasedTabbles),
                                                              whatToDoForRest);
 

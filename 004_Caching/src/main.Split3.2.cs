@@ -354,6 +354,11 @@ public static partial class mainSplit3
             this.computation = computation;
             this.binder = binder;
         }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation, binder);
+        }
     }
 
     /// <summary>

@@ -22,6 +22,11 @@ public static partial class mainSplit3
 {
   internal sealed partial class OkClickHandler
   {
+    public FSharpList<ctInDbFormat> TagDefinitions;
+    public userData uid;
+    public wndAutoCreateTags winCreate;
+    public FSharpRef<FSharpList<phTag>> padriScelti;
+
     /// <summary>
     /// Holds the parent-tag ref cell itself, not a copy of its list, so it sees changes made after
     /// construction.
@@ -39,7 +44,7 @@ public static partial class mainSplit3
       // Runs the OK work on the current UI thread up to its first asynchronous wait. Failures
       // other than cancellation are reported through the crash wrapper instead of escaping the
       // event handler.
-      FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new mainSplit3.cie(TagDefinitions, uid, winCreate, padriScelti));
+      FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new mainSplit3.CreateFolderTagsAsync(TagDefinitions, uid, winCreate, padriScelti));
       FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(computation), (FSharpOption<System.Threading.CancellationToken>)null);
     }
   }
@@ -302,21 +307,21 @@ public static partial class mainSplit3
       FSharpRef<FSharpList<phTag>> padriScelti = new FSharpRef<FSharpList<phTag>>(FSharpList<phTag>.Empty);
       Button wc = winCreate.btnParentTag;
       RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(
-        new mainSplit3.cgr(wc),
-        new mainSplit3.cgs(wc),
-        mainSplit3.cgu.ybl
-      ).AddHandler(new RoutedEventHandler(new mainSplit3.chq(uid, winCreate, padriScelti).Invoke));
+        new mainSplit3.ButtonClickAttacher(wc),
+        new mainSplit3.ButtonClickDetacher(wc),
+        mainSplit3.ButtonClickHandlerFactory.Instance
+      ).AddHandler(new RoutedEventHandler(new mainSplit3.ChooseParentTagsClickHandler(uid, winCreate, padriScelti).Invoke));
       wc = winCreate.btnCancel;
       RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(
-        new mainSplit3.chr(wc),
-        new mainSplit3.chs(wc),
-        mainSplit3.chu.ycf
-      ).AddHandler(new RoutedEventHandler(new mainSplit3.chv(winCreate).Invoke));
+        new mainSplit3.ButtonClickAttacher(wc),
+        new mainSplit3.ButtonClickDetacher(wc),
+        mainSplit3.ButtonClickHandlerFactory.Instance
+      ).AddHandler(new RoutedEventHandler(new mainSplit3.CloseAutoCreateWindowHandler(winCreate).Invoke));
       wc = winCreate.btnOk;
       RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(
-        new mainSplit3.chw(wc),
-        new mainSplit3.chx(wc),
-        mainSplit3.chz.ycg
+        new mainSplit3.ButtonClickAttacher(wc),
+        new mainSplit3.ButtonClickDetacher(wc),
+        mainSplit3.ButtonClickHandlerFactory.Instance
       ).AddHandler(new RoutedEventHandler(new mainSplit3.OkClickHandler(TagDefinitions, uid, winCreate, padriScelti).Invoke));
       // The manage-colours link is a TextBlock, so it reacts to a left mouse press rather than a
       // Click event.
@@ -474,6 +479,147 @@ public static partial class mainSplit3
     [DebuggerNonUserCode]
     internal RoutedEventHandlerFactory2()
     {
+    }
+  }
+
+  /// <summary>
+  /// The parent button of the window that creates tags from folders: the tags chosen become the
+  /// parents of the new tags, and their names are shown on the button.
+  /// </summary>
+  [Serializable]
+  internal sealed class ChooseParentTagsClickHandler
+  {
+    public userData uid;
+    public wndAutoCreateTags winCreate;
+    public FSharpRef<FSharpList<phTag>> padriScelti;
+
+    public ChooseParentTagsClickHandler(userData uid, wndAutoCreateTags winCreate, FSharpRef<FSharpList<phTag>> padriScelti)
+    {
+      this.uid = uid;
+      this.winCreate = winCreate;
+      this.padriScelti = padriScelti;
+    }
+
+    internal void Invoke(object s, RoutedEventArgs ea)
+    {
+      userData uid = this.uid;
+      wndAutoCreateTags winCreate = this.winCreate;
+      FSharpRef<FSharpList<phTag>> padriScelti = this.padriScelti;
+      FSharpAsync<Unit> work = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+      {
+        FSharpAsync<FSharpOption<FSharpList<Tabbles_decl.phTabble>>> chooser = MiscAfterDb2.uiChooseTabblesGeneralPurpose<
+                FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>,
+                    FSharpFunc<Misc.che_cosa_sto_digitando_da_tastiera,
+                    FSharpFunc<Tabbles_decl.suggestedTabblesComputationResult,
+                    FSharpFunc<Tabbles_decl.userData,
+                    FSharpFunc<System.Windows.Threading.DispatcherPriority,
+                    FSharpFunc<TreeView,
+                    FSharpFunc<WrapPanel,
+                    FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector,
+                    FSharpFunc<bool,
+                    FSharpFunc<string,
+                    FSharpFunc<Misc.matching_criterion,
+                    FSharpFunc<Window,
+                    FSharpFunc<Tabbles_decl.arrange_mode_quick_dialog,
+                    FSharpFunc<Style,
+                    FSharpFunc<Misc.QuickOpenDisableDropDownMenu, FSharpAsync<Unit>>>>>>>>>>>>>>>>,
+                FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>,
+                    FSharpFunc<System.Windows.Threading.DispatcherPriority,
+                    FSharpFunc<ListView,
+                    FSharpFunc<bool,
+                    FSharpFunc<WrapPanel,
+                    FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector,
+                    FSharpFunc<Tabbles_decl.compact_sort,
+                    FSharpFunc<FSharpList<Tabbles_decl.logicalTabbleWithInitData>,
+                    FSharpFunc<bool,
+                    FSharpFunc<string,
+                    FSharpFunc<Misc.matching_criterion,
+                    FSharpFunc<Window,
+                    FSharpFunc<Tabbles_decl.arrange_mode_quick_dialog,
+                    FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>>>>>>>>,
+                Tabbles_decl.userData,
+                TaggerLibCSharp.wnd_file_panel>(
+                    mainRec.TreeClosureFactory.Instance,
+                    mainRec.ListClosureFactory.Instance,
+                    Misc.uiChooseTabblesGeneralPurposeWindowType.GpwPickTabblesForRule,
+                    mainRec.ComputeOrderedTabblesFunc.Instance,
+                    Misc.g_size_quick_open,
+                    winCreate,
+                    mainRec.InitComboArrangeQuickFunc.Instance,
+                    mainRec.QuickDialogBuilder.Instance,
+                    mainRec.KeyDownHandlerFactory.Instance,
+                    mainRec.TabbleContextMenuFactory.Instance,
+                    mainRec.QuickDialogOpenerFactory.Instance,
+                    uid);
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(chooser, FSharpFunc<FSharpOption<FSharpList<phTabble>>, FSharpAsync<Unit>>.FromConverter(scelti =>
+        {
+          if (scelti != null)
+          {
+            FSharpList<string> names = ListModule.Map(FSharpFunc<phTabble, string>.FromConverter(ak => Misc.stringOfAkForTabble(Misc.whatNameForFolderTabble.WhatNameForFolderTabble_readableName, ak)), scelti.Value);
+            winCreate.btnParentTag.Content = ListUtils.aggregateStringList(", ", names);
+            padriScelti.contents = ListModule.Map(mainRec.PhTagSelector.Instance, scelti.Value);
+          }
+          return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }));
+      }));
+      FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(work), null);
+    }
+  }
+
+  /// <summary>
+  /// The cancel button of the window that creates tags from folders.
+  /// </summary>
+  [Serializable]
+  internal sealed class CloseAutoCreateWindowHandler
+  {
+    public wndAutoCreateTags winCreate;
+
+    public CloseAutoCreateWindowHandler(wndAutoCreateTags winCreate)
+    {
+      this.winCreate = winCreate;
+    }
+
+    internal void Invoke(object s, RoutedEventArgs ea)
+    {
+      winCreate.Close();
+    }
+  }
+
+  /// <summary>
+  /// The OK button of the window that creates tags from folders: a task of the task list
+  /// creates a tag named as each folder, with the chosen colour and parents, and tags the folder
+  /// with it.
+  /// </summary>
+  [Serializable]
+  internal sealed class CreateFolderTagsAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
+  {
+    public FSharpList<ctInDbFormat> TagDefinitions;
+    public userData uid;
+    public wndAutoCreateTags winCreate;
+    public FSharpRef<FSharpList<phTag>> padriScelti;
+
+    [DebuggerNonUserCode]
+    internal CreateFolderTagsAsync(FSharpList<ctInDbFormat> cts, userData uid, wndAutoCreateTags winCreate, FSharpRef<FSharpList<phTag>> padriScelti)
+    {
+      this.TagDefinitions = cts;
+      this.uid = uid;
+      this.winCreate = winCreate;
+      this.padriScelti = padriScelti;
+    }
+
+    public override FSharpAsync<Unit> Invoke(Unit unitVar)
+    {
+      int category = winCreate.cmb_normal_category.SelectedItem == null ? uid.udIdColorGeneric : ((cat_combo_item_color)winCreate.cmb_normal_category.SelectedItem).cat;
+      winCreate.Close();
+      FSharpList<string> folders = ListModule.Choose(FSharpFunc<ctInDbFormat, FSharpOption<string>>.FromConverter(ct =>
+        ct is ctInDbFormat.CtFile f && f.Item.fiIsDir ? FSharpOption<string>.Some(f.Item.fiPath) : null), TagDefinitions);
+      ucTaskListItem item = new ucTaskListItem();
+      task newTask = task.NewTaCreateTagsWithFolderNamesAndThenTag(new taskCreateTagsWithFolderNamesAndThenTagFolders(folders, padriScelti.contents, category, item.progress, false));
+      item.Task = newTask;
+      item.Text = Misc.stringOfTask(newTask);
+      item.progress.IsIndeterminate = true;
+      Misc.gWndTasks.lb.Items.Add(item);
+      return Tabbles_decl.critSec(new mainRec.EnqueueCategorizationTask(newTask));
     }
   }
 }

@@ -18,7 +18,7 @@ using static MiscBeforeDb;
 using static dbFunctionsWithTransactions;
 
 [CompilationMapping(SourceConstructFlags.Module)]
-public static class mainAfterRec
+public static partial class mainAfterRec
 {
   /// <summary>
   /// Folds the per-tabble answers for one item into a single verdict. Callers may pass them in any
@@ -604,7 +604,7 @@ public static class mainAfterRec
     public override AsyncReturn Invoke(AsyncActivation<AsyncPayload> ctxt) => AsyncActivation<AsyncPayload>.Success(ctxt, value);
   }
   [Serializable]
-  internal sealed class CtuIsInAkFpCapture<TDp> :
+  internal sealed partial class CtuIsInAkFpCapture<TDp> :
     FSharpFunc<Unit, FSharpAsync<AsyncPayload>>
   {
     public bool isInFp;
@@ -818,7 +818,7 @@ public static class mainAfterRec
     public override AsyncReturn Invoke(AsyncActivation<ctInfo> ctxt) => AsyncActivation<ctInfo>.Success(ctxt, value);
   }
   [Serializable]
-  internal sealed class CtInfoDelayedComputation :
+  internal sealed partial class CtInfoDelayedComputation :
     FSharpFunc<Unit, FSharpAsync<ctInfo>>
   {
     public userData uid;
@@ -1978,7 +1978,7 @@ public static class mainAfterRec
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
   }
   [Serializable]
-  internal sealed class OnCtModifiedCaptureComputation :
+  internal sealed partial class OnCtModifiedCaptureComputation :
     FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     public ctUnknown ctu;
@@ -2160,7 +2160,7 @@ public static class mainAfterRec
     public override AsyncReturn Invoke(AsyncActivation<Tuple<Nullable<int>, FSharpList<getFilesToMoveResult>>> ctxt) => AsyncActivation<Tuple<Nullable<int>, FSharpList<getFilesToMoveResult>>>.Success(ctxt, value);
   }
   [Serializable]
-  internal sealed class GetFilesToMoveQueryCapture :
+  internal sealed partial class GetFilesToMoveQueryCapture :
     FSharpFunc<Unit, FSharpAsync<Tuple<Nullable<int>, FSharpList<getFilesToMoveResult>>>>
   {
     public string folderPathOld;
@@ -2322,7 +2322,7 @@ public static class mainAfterRec
     }
   }
   [Serializable]
-  internal sealed class FilesInDbDisplayCapture :
+  internal sealed partial class FilesInDbDisplayCapture :
     FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     public FSharpList<fileInDbFormat> filesInDbStartingWithThatFolder;
@@ -2396,7 +2396,7 @@ public static class mainAfterRec
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
   }
   [Serializable]
-  internal sealed class MoveFolderAfterQueryCapture :
+  internal sealed partial class MoveFolderAfterQueryCapture :
     FSharpFunc<FSharpList<getFilesToMoveResult>, FSharpAsync<Unit>>
   {
     public string folderPathOld;

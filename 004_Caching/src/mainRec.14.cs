@@ -311,7 +311,7 @@ public static partial class mainRec
 			{
 				dbFunctionsWithTransactions.tagResult.Tagged tagged = (dbFunctionsWithTransactions.tagResult.Tagged)tagRes;
 				FSharpList<Tabbles_decl.phTag> tagsThatExistedInDb = tagged._tagsThatExistedInDb;
-				FSharpList<Tabbles_decl.ctInDbFormat> ctsWhichIncreasedTags = tagged._ctsWhichIncreasedTags;
+				FSharpList<Tabbles_decl.ctInDbFormat> ctsWhichIncreasedTags = tagged._ctsWhichIncreasedTheirTags;
 				// Suggestions are recalculated with the slow variant before the result is
 				// produced, so callers only see ItiYes after that refresh. It receives the tags
 				// that already existed in the database, not the items that changed.
@@ -337,13 +337,13 @@ public static partial class mainRec
 			}
 			// An over-long URL is reported as a path-too-long case with the fixed reason "(url)".
 			// Callers therefore handle one too-long case for both paths and URLs.
-			if (tagRes.IsNotTagged_UrlTooLongForMsft)
+			if (tagRes.IsNotTagged_urlTooLong)
 			{
 				string reason = "(url)";
 				MiscAfterDb2.increasedTabblesImmediately iti3 = MiscAfterDb2.increasedTabblesImmediately.NewItiNoBecausePathTooLongForDb(reason);
 				return AsyncPrimitives.MakeAsync<MiscAfterDb2.increasedTabblesImmediately>(new mainRec.ReturnPathTooLongUrl(iti3));
 			}
-			if (tagRes.IsNotTagged_TagWithoutPermissionOnGeneral)
+			if (tagRes.IsNotTagged_YouDontHavePermissionToTagFiles)
 			{
 				MiscAfterDb2.increasedTabblesImmediately iti4 = MiscAfterDb2.increasedTabblesImmediately.ItiNoBecauseNoPermissionToTagInGeneral;
 				return AsyncPrimitives.MakeAsync<MiscAfterDb2.increasedTabblesImmediately>(new mainRec.ReturnNoPermissionToTagInGeneral(iti4));

@@ -42,7 +42,7 @@ public static partial class mainRec
             {
                 // For runs the notifier over every plugin in turn, so one plugin's notification
                 // completes before the next begins.
-                notifyPlugins = ExtraTopLevelOperators.DefaultAsyncBuilder.For<TaggerApi.IPlugin>(MiscBeforeDb.gPlugins, new NotifyTagCreatedPlugin(ptsTag.Item));
+                notifyPlugins = ExtraTopLevelOperators.DefaultAsyncBuilder.For<TaggerApi.IPlugin>(MiscBeforeDb.gPlugins, FSharpFunc<TaggerApi.IPlugin, FSharpAsync<Unit>>.FromConverter(plugin => NotifyTagCreatedPlugin(ptsTag.Item, plugin)));
             }
             else
             {
@@ -52,7 +52,7 @@ public static partial class mainRec
             // Delaying defers building the result until the plugin notification has finished, so
             // the caller receives the creation result only after every plugin was told.
             FSharpAsync<dbFunctionsWithTransactions.createTabbleRes> result =
-                ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.createTabbleRes>(new MakeTabbleResultAsync(res));
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<dbFunctionsWithTransactions.createTabbleRes>(FSharpFunc<Unit, FSharpAsync<dbFunctionsWithTransactions.createTabbleRes>>.FromConverter(_ => MakeTabbleResultAsync(res)));
             FSharpFunc<Unit, FSharpAsync<dbFunctionsWithTransactions.createTabbleRes>> rest = new ConstantAsyncThunk(result);
 
             // Binds plugin notification to the result step; if notification fails, the result is
@@ -123,7 +123,7 @@ public static partial class mainRec
             // queueing, rule or popup.
             if (!(res is dbFunctionsWithTransactions.createTabbleRes.CreateTableOk ok))
             {
-                return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.createTabbleRes>(new SuccessTabbleResult(res));
+                return AsyncPrimitives.MakeAsync<dbFunctionsWithTransactions.createTabbleRes>(new dbFunctionsWithTransactions.AsyncSuccessPrimary(res));
             }
 
             Tabbles_decl.phTabble pt = ok.item.Item1;
@@ -162,7 +162,7 @@ public static partial class mainRec
                     // cleared only after the database call returns.
                     FSharpAsync<FSharpList<Tabbles_decl.logicalRule>> addRule =
                         dbFunctionsWithTransactions.addRuleOnFileNamePattern<string, int>(rulestr, uid.udUid, ak);
-                    FSharpFunc<FSharpList<Tabbles_decl.logicalRule>, FSharpAsync<Unit>> afterRule = ClearRulesCacheAsync.Instance;
+                    FSharpFunc<FSharpList<Tabbles_decl.logicalRule>, FSharpAsync<Unit>> afterRule = FSharpFunc<FSharpList<Tabbles_decl.logicalRule>, FSharpAsync<Unit>>.FromConverter(ClearRulesCacheAsync);
                     act = AsyncPrimitives.MakeAsync<Unit>(new BindRulesAsync(addRule, afterRule));
                 }
                 else

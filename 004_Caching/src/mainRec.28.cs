@@ -20,7 +20,7 @@ internal sealed partial class CreateTabbleResultHandler : FSharpFunc<Unit, FShar
     // CreateTableOk, so a new outcome tag added without its own case would throw an
     // InvalidCastException there.
     switch (this.res.Tag){
-      case createTabbleRes.Tags.CtrTagStaSenzaNo:
+      case createTabbleRes.Tags.CtrNonHaiPermessiDiCreareTabble:
       {
         // A permission refusal is not an internal error. The user sees it, and the caller then
         // gets RctAborted.
@@ -37,7 +37,7 @@ internal sealed partial class CreateTabbleResultHandler : FSharpFunc<Unit, FShar
         // Runs the caller's continuation first, then a step that completes with unit.
         return AsyncPrimitives.MakeAsync<Unit>(new mainRec.BindUnitAsync3(continuation, next));
       }
-      case createTabbleRes.Tags.CtrTagStaNoGiaEsiste:
+      case createTabbleRes.Tags.CtrEsisteGiaTag:
       {
         // The localized text carries a "[1]" placeholder for the rejected name. With lab "work"
         // and text "Tag [1] exists", the user sees "Tag work exists".
@@ -58,7 +58,7 @@ internal sealed partial class CreateTabbleResultHandler : FSharpFunc<Unit, FShar
 
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
-      case createTabbleRes.Tags.CtrEsisteGiaPath:
+      case createTabbleRes.Tags.CtrEsisteGiaExt:
       {
         // As above, a path clash is not an outcome of tag creation. Zero ends the workflow without
         // reaching cont.
@@ -66,8 +66,8 @@ internal sealed partial class CreateTabbleResultHandler : FSharpFunc<Unit, FShar
 
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
-      case createTabbleRes.Tags.CtrTagStaOkMaNonCiSonoPiuDirittiDiCrearne:
-      case createTabbleRes.Tags.CtrTagStaAggiungendoCuoriAstaNo:
+      case createTabbleRes.Tags.CtrUtenteTargetNonTrovatoInOrganiz:
+      case createTabbleRes.Tags.CtrVoleviCrearePerAltriMaNonSeiSuperv:
       {
         // Both rights-related outcomes only arise when creating on behalf of others. Here the
         // creator is the current user, so reaching this is an internal failure.
@@ -409,7 +409,7 @@ internal sealed class CreateFolderShortcutHandler : FSharpFunc<createTabbleRes, 
         
         return AsyncPrimitives.MakeAsync<Unit>(new mainRec.BindUnitContinuation2(continuation, next));
       }
-      case createTabbleRes.Tags.CtrTagStaSenzaNo:
+      case createTabbleRes.Tags.CtrNonHaiPermessiDiCreareTabble:
       {
 
         string message = Tabbles_decl.sd(TaggerLibCSharp.Resource1.youDoNotHavePermissionToCreateTags);
@@ -421,21 +421,21 @@ internal sealed class CreateFolderShortcutHandler : FSharpFunc<createTabbleRes, 
         
         return AsyncPrimitives.MakeAsync<Unit>(new mainRec.BindUnitFollowUp(continuation, next));
       }
-      case createTabbleRes.Tags.CtrTagStaNoGiaEsiste:
+      case createTabbleRes.Tags.CtrEsisteGiaTag:
       {
         // A tag-name clash cannot come from creating a folder shortcut. If fail2 returns, the
         // workflow ends without calling cont.
         _ = fail2<Unit>("jkdvjfkjfkfj creating fsh, not tag");
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
-      case createTabbleRes.Tags.CtrEsisteGiaPath:
+      case createTabbleRes.Tags.CtrEsisteGiaExt:
       {
         // A path clash is treated the same way: fail2 and then Zero, with no continuation.
         _ = fail2<Unit>("vfojvfjkfjk creating fsh, not ext");
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
-      case createTabbleRes.Tags.CtrTagStaOkMaNonCiSonoPiuDirittiDiCrearne:
-      case createTabbleRes.Tags.CtrTagStaAggiungendoCuoriAstaNo:
+      case createTabbleRes.Tags.CtrUtenteTargetNonTrovatoInOrganiz:
+      case createTabbleRes.Tags.CtrVoleviCrearePerAltriMaNonSeiSuperv:
       {
         // Both rights outcomes need creation for another user. Folder shortcuts are created for
         // the current user, so reaching this is an internal failure.
@@ -463,5 +463,17 @@ internal sealed partial class BindCreateTabbleResultStep : FSharpFunc<AsyncActiv
 
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   public FSharpFunc<createTabbleRes, FSharpAsync<Unit>> binder;
+
+  [DebuggerNonUserCode]
+  internal BindCreateTabbleResultStep(FSharpAsync<createTabbleRes> computation, FSharpFunc<createTabbleRes, FSharpAsync<Unit>> binder)
+  {
+    this.computation = computation;
+    this.binder = binder;
+  }
+
+  public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+  {
+    return AsyncPrimitives.Bind(ctxt, computation, binder);
+  }
 }
 }

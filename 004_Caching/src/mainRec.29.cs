@@ -48,30 +48,30 @@ public static partial class mainRec
             switch (res.Tag)
             {
                 // we don't have to do anything in case of success.
-                case createTabbleRes.Tags.CrTagCreatedExtTabble:
+                case createTabbleRes.Tags.CtrOk:
                 // The success tag falls through to default, so it and any other unlisted result
                 // are reported to cont as a created extension tabble.
                 default:
                     return cont.Invoke(resCreateTabble.RctCreatedExtTabble);
-                case createTabbleRes.Tags.CrUnableToFindQueryResult:
-                case createTabbleRes.Tags.CrUserCancelledSubfolderSelectionDialog:
+                case createTabbleRes.Tags.CtrUtenteTargetNonTrovatoInOrganiz:
+                case createTabbleRes.Tags.CtrVoleviCrearePerAltriMaNonSeiSuperv:
                     // These outcomes belong to other creation paths. After fail2, cont is never
                     // invoked.
                     fail2<Unit>("dcdfvkfjkfjkfj should not happen because you are creating the tabble for yourself");
                     return zero();
                 // Each refusal shows a localized error first and then reports RctAborted, so the
                 // continuation still runs.
-                case createTabbleRes.Tags.CrCantCreateTabble:
+                case createTabbleRes.Tags.CtrNonHaiPermessiDiCreareTabble:
                     string permissionMsg = sd(Resource1.youDoNotHavePermissionToCreateTags);
                     TaggerLibCSharp.MessageBox.Show(permissionMsg, sd(Resource1.error), null, MessageBoxButton.OK, false);
                     return cont.Invoke(resCreateTabble.RctAborted);
-                case createTabbleRes.Tags.CrTagCreated:
+                case createTabbleRes.Tags.CtrEsisteGiaTag:
                     fail2<Unit>("gt9jkvnfn creating ext, not tag");
                     return zero();
-                case createTabbleRes.Tags.CrFolderShortcutCreated:
+                case createTabbleRes.Tags.CtrEsisteGiaFshortcut:
                     fail2<Unit>(" ddfd dffdcreating ext, not foldersh.");
                     return zero();
-                case createTabbleRes.Tags.CrYouCannotCreateExtension:
+                case createTabbleRes.Tags.CtrEsisteGiaExt:
                     // The "[1]" placeholder in the localized text becomes the requested extension.
                     string msg = sd(Resource1.cannotCreateExtension2).Replace("[1]", est_desiderata);
                     MessageBoxResult res2 = TaggerLibCSharp.MessageBox.Show(msg, sd(Resource1.error), null, MessageBoxButton.OK, false);

@@ -54,10 +54,10 @@ public static partial class mainRec
 
     /// <summary>
     /// Holds the values a panel rebuild step needs: the optional item to highlight, the list of
-    /// pairs, and uid. It defines no Invoke of its own.
+    /// pairs, and uid.
     /// </summary>
     [Serializable]
-    internal sealed class PanelRebuildState : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class PanelRebuildState : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpOption<ctToHighlight> ctToHighlight;
 

@@ -40,7 +40,7 @@ public static partial class mainRec
 
   public static FSharpAsync<Unit> addCtItemsToFp<d>(FSharpFunc<Unit, FSharpAsync<Unit>> funThatThrowsIfYouLostAccessToThisFp, FSharpOption<bool> onlyAFolderIsOpen, wnd_file_panel fp, FSharpList<ctInDbFormat> sortedCts1, FSharpOption<sqlServerInterop.suggestedTabblesAndCts1> suggestedTabblesAndAnnotatedCts, FSharpOption<ctToHighlight> ctToHighlight, bool thereIsAFolderInAtb, string file_filter_untrimmed, d dp, userData uid)
   {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new AddCtItemsToFpWorkflow<d>(funThatThrowsIfYouLostAccessToThisFp, onlyAFolderIsOpen, fp, sortedCts1, suggestedTabblesAndAnnotatedCts, ctToHighlight, thereIsAFolderInAtb, file_filter_untrimmed, dp, uid));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new PageSliceLoader<d>(funThatThrowsIfYouLostAccessToThisFp, onlyAFolderIsOpen, fp, sortedCts1, suggestedTabblesAndAnnotatedCts, ctToHighlight, thereIsAFolderInAtb, file_filter_untrimmed, dp, uid));
   }
 
   internal static FSharpAsync<Unit> HandleRedrawCancelled(Exception _arg345)
@@ -72,7 +72,7 @@ public static partial class mainRec
 
   public static FSharpAsync<Unit> uiQuickOpenTabbles(FSharpOption<string> prefill, FSharpOption<System.Windows.Window> parent, FSharpOption<wnd_file_panel> mfp, FSharpFunc<FSharpRef<quick_dialog_result>, FSharpFunc<wnd_quick_combine, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<userData, FSharpAsync<Unit>>>>> continuationAfterUserClosesDialog, QuickOpenDisableDropDownMenu disableDropdownMenu, userData uid)
   {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new UiQuickOpenTabblesWorkflow(prefill, parent, mfp, continuationAfterUserClosesDialog, disableDropdownMenu, uid));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new QuickDialogStateHolder(prefill, parent, mfp, continuationAfterUserClosesDialog, disableDropdownMenu, uid));
   }
 
   public static FSharpAsync<Unit> continueAfterQuickOpen<e>(FSharpRef<quick_dialog_result> result, wnd_quick_combine wnd, FSharpOption<e> mfp, userData uid) where e: wnd_file_panel
@@ -114,7 +114,7 @@ public static partial class mainRec
     Misc.QuickDialogSettings.gCcs = new FSharpOption<che_cosa_sto_digitando_da_tastiera>(ccs);
     // Header, create-new, tags and go-to-line typing share the tag arrange mode; every other
     // typing state uses the open arrange mode.
-    var armq = (ccs.IsCsdtHeader || ccs.IsCsdtCreateNewTabble || ccs.IsCsdtTags || ccs.IsCsdtGoToLine) ? Misc.gArrangeModeQuickTag : Misc.gArrangeModeQuickOpen;
+    var armq = (ccs.Tag == 1 || ccs.Tag == 2 || ccs.Tag == 3 || ccs.Tag == 4) ? Misc.gArrangeModeQuickTag : Misc.gArrangeModeQuickOpen;
 
     var name = ts.btnSortByName;
     var recent = ts.btnSortByRecentAddedToFiles;
@@ -189,7 +189,7 @@ public static partial class mainRec
     // entry in selected_cts already matches it, so selecting the same item twice does not add a
     // duplicate.
     ifi.ifi_state = ifi_st.ifi_st_selected_end;
-    if (!SeqModule.Exists(new SameCtAsIfiPredicate(ifi), fp.selected_cts))
+    if (!SeqModule.Exists(new mainSplit2b.ips(ifi), fp.selected_cts))
       fp.selected_cts = FSharpList<ctInDbFormat>.Cons(ifi.ifi_ct, fp.selected_cts);
     return;
   }

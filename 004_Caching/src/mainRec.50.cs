@@ -301,7 +301,7 @@ public static partial class mainRec
     {
       // Dispatch() is evaluated when this continuation runs, after the badge has been resolved,
       // not when the closure is built.
-      FSharpAsync<Unit> computation = Dispatch();
+      FSharpAsync<Unit> computation = disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ApplyTabbleControlState(this.Control, this.Tabble, this.labParent, this.CanvasTarget, this.selected, this.uid, this.text_short, this.nucl, this.color_main, this.short_text_fg_brush);
       return AsyncPrimitives.MakeAsync<Unit>(new BindUnitAsync12(computation, binder));
     }

@@ -304,7 +304,7 @@ public static partial class mainRec
           FrameworkElement fwEl = this.Control.tc_fwel;
           // In tiles or icons mode every chip gets the same 211 width. In any other view NaN makes
           // WPF size the chip to its content. For example, a list view gives Width = NaN (auto).
-          double num = !(Misc.gFileViewMode.IsModeTiles || Misc.gFileViewMode.IsModeIcons) ? double.NaN : 211.0;
+          double num = !(Misc.gFileViewMode.IsFvmCompact || Misc.gFileViewMode.IsFvmGallery) ? double.NaN : 211.0;
           fwEl.Width = num;
           hv = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;

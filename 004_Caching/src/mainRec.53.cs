@@ -433,9 +433,9 @@ public static partial class mainRec
     [Serializable]
     internal sealed class CreateTabbleAsync :  FSharpFunc<Unit, FSharpAsync<Unit>>
       { public TaggerLibCSharp.wnd_create_bookmark wnd;
-        public userData uid;
+        public Tabbles_decl.userData uid;
         [DebuggerNonUserCode()] internal CreateTabbleAsync(TaggerLibCSharp.wnd_create_bookmark wnd,
-                                             userData uid)
+                                             Tabbles_decl.userData uid)
           : base()
           { this.wnd = wnd;
             this.uid = uid;
@@ -463,9 +463,9 @@ public static partial class mainRec
     [Serializable]
     internal sealed class StartCreateTabbleHandler
       { public TaggerLibCSharp.wnd_create_bookmark wnd;
-        public userData uid;
+        public Tabbles_decl.userData uid;
         public StartCreateTabbleHandler(TaggerLibCSharp.wnd_create_bookmark wnd,
-                   userData uid)
+                   Tabbles_decl.userData uid)
           : base()
           { this.wnd = wnd;
             this.uid = uid;

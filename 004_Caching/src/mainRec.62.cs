@@ -430,7 +430,7 @@ public static partial class mainRec
       FSharpAsync<Unit> computation = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new mainRec.RemoveTabbleFromQuickDialogAsync(this.uid, this.ts, this.arm, this.wp_tabbles, this.disableDropdownMenu, this.new_item));
       // Starts on the UI thread so the first animation and panel changes happen in the click's own
       // thread. Exceptions are reported through the crash display, and cancellation is ignored.
-      FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled<Unit>(computation), null);
+      FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(computation), null);
     }
   }
 

@@ -18,7 +18,7 @@ public static partial class mainRec
         {
             // This is a continuation that completes immediately with unit. It is used to end a
             // bound chain without further work.
-            return AsyncPrimitives.MakeAsync<Unit>(mainRec.CompletedUnitContinuation.Instance);
+            return AsyncPrimitives.MakeAsync<Unit>(MiscBeforeDb.CompletedUnitContinuation.SharedInstance);
         }
 
         /// <summary>

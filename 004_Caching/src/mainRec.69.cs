@@ -152,7 +152,7 @@ public static partial class mainRec
             {
                 // The button is created only after Dispatch completes, because it is bound in
                 // sequence before the builder runs.
-                var dispatch = Dispatch();
+                var dispatch = disp();
                 var buildButton = new NextPageButtonBuilder(fp, ctToHighlight);
                 return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep9(dispatch, buildButton));
             }
@@ -268,7 +268,7 @@ public static partial class mainRec
                 if (suggestedTabblesAndAnnotatedCts != null)
                 {
                     var fs_suggestedTabblesAndCtsList = suggestedTabblesAndAnnotatedCts.Value;
-                    var sug = fs_suggestedTabblesAndCtsList.adnc;
+                    var sug = fs_suggestedTabblesAndCtsList.stca1TabblesOfCtLower;
                     var bind_1 = BuildCtItemsForPanel<d, Dictionary<ctInDbFormat, ctInfo>>(funThatThrowsIfYouLostAccessToThisFp, fp, ctToHighlight, thereIsAFolderInAtb, file_filter_untrimmed, dp, uid, sortedCtsPerCuiCreareUIelements, FSharpOption<Dictionary<ctInDbFormat, ctInfo>>.Some(sug));
                     var continuation =
                         PageAnnotatedLoader.Instance;

@@ -121,8 +121,8 @@ public static partial class mainRec
             TextBlock createNewLabel = wnd.ts.lblCreateNew;
             RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(
                     new TextBlockMouseDownSubscriber(createNewLabel),
-                    new TextBlockMouseDownUnsubscriber(createNewLabel),
-                    MouseButtonHandlerFactory6.Instance)
+                    new TextBlockMouseLeftButtonDownRemover(createNewLabel),
+                    MouseButtonHandlerFactory3.SharedFactory)
                 .AddHandler(new MouseButtonEventHandler(new TabbleCreateOnClickHandler(uid, wnd).Invoke));
 
             // The owner, focus and show steps all run after this second Dispatch completes.
@@ -207,9 +207,9 @@ public static partial class mainRec
 
             TextBox tabbleText = wnd.ts.txt_tabble;
             RuntimeHelpers.CreateEvent<TextChangedEventHandler, TextChangedEventArgs>(
-                    new TextChangedAdder(tabbleText),
-                    new TextChangedRemover(tabbleText),
-                    TextChangedHandlerFactory3.Instance)
+                    new AddTextChangedHandler(tabbleText),
+                    new RemoveTextChangedHandler(tabbleText),
+                    TextChangedHandlerFactory.Instance)
                 .AddHandler(new TextChangedEventHandler(new TextChangedHandler2(disableDropdownMenu, wnd).Invoke));
 
             // The TextChanged handler is already attached here, so setting Text below passes the

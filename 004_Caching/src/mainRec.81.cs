@@ -312,7 +312,7 @@ public static partial class mainRec
     {
       // FilePanel is passed twice: as the owner window and as the panel that the continuation
       // receives after the dialog closes.
-      FSharpAsync<Unit> work = mainRec.uiQuickOpenSytador(null, FSharpOption<Window>.Some(FilePanel), FSharpOption<TaggerLibCSharp.wnd_file_panel>.Some(FilePanel), mainRec.QuickOpenContinuation.Instance, Misc.QuickOpenDisableDropDownMenu.Qod_enableDropdownMenu, uid);
+      FSharpAsync<Unit> work = mainRec.uiQuickOpenTabbles(null, FSharpOption<Window>.Some(FilePanel), FSharpOption<TaggerLibCSharp.wnd_file_panel>.Some(FilePanel), mainRec.QuickOpenContinuation.Instance, Misc.QuickOpenDisableDropDownMenu.Qod_enableDropdownMenu, uid);
       // StartImmediate runs the workflow on the calling UI thread up to its first asynchronous
       // wait, so the dialog opens from the click handler's thread. The null argument means no
       // cancellation token is supplied. The wrapper shows a crash report for any failure except

@@ -200,7 +200,7 @@ public static partial class mainRec
         public override FSharpAsync<FSharpOption<Tuple<wnd_file_panel, bool>>> Invoke(FSharpOption<wnd_file_panel> mfp)
         {
             // Dispatch() is awaited before the found option is looked at.
-            FSharpAsync<Unit> computation = Dispatch();
+            FSharpAsync<Unit> computation = disp();
             FSharpFunc<Unit, FSharpAsync<FSharpOption<Tuple<wnd_file_panel, bool>>>> binder = new ResolvePanelOrCreate(ats, uid, mfp);
             return AsyncPrimitives.MakeAsync<FSharpOption<Tuple<wnd_file_panel, bool>>>(new AsyncBindThird4(computation, binder));
         }

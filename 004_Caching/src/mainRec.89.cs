@@ -335,7 +335,7 @@ public static partial class mainRec
     /// </summary>
     public override FSharpAsync<Unit> Invoke(FSharpList<Tabbles_decl.fileInDbFormat> files)
     {
-      return global::mainRec.locateFileInSytadorExistingWin(this.file, this.fp, this.uid);
+      return global::mainRec.locateFileInTabblesExistingWin(this.file, this.fp, this.uid);
     }
   }
 

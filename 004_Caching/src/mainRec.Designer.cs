@@ -71,10 +71,10 @@ public static partial class mainRec
         contextMenu.PlacementTarget = (global::System.Windows.UIElement)button1;
 
         contextMenu.Placement = global::System.Windows.Controls.Primitives.PlacementMode.Bottom;
-        computation1 = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero<global::Microsoft.FSharp.Core.Unit>();
+        computation1 = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       else
-        computation1 = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero<global::Microsoft.FSharp.Core.Unit>();
+        computation1 = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation2 =
       global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>((global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>)new mainRec.ContextMenuStepper(this.akas, this.MenuKind, this.FilePanel, this.cleanupCode, this.uid, contextMenu));
       global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> part2_ = new mainRec.DeferredAsyncStep(computation2);
@@ -197,16 +197,16 @@ public static partial class mainRec
             global::mainSplit1.g_never_clicked_on_folder_tabble =
             false;
 
-            return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero<global::Microsoft.FSharp.Core.Unit>();
+            return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
 
-          return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero<global::Microsoft.FSharp.Core.Unit>();
+          return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
-        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero<global::Microsoft.FSharp.Core.Unit>();
+        return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
 
-      return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero<global::Microsoft.FSharp.Core.Unit>();
+      return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
   }
 
@@ -390,7 +390,7 @@ public static partial class mainRec
     {
       if (this.thisTabbleIsInTheAddressBar)
       {
-      return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero<global::Microsoft.FSharp.Core.Unit>();
+      return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
 
     return mainRec.ShowFirstTimeClickDialog(this.t_cliccato, this.owner, null);

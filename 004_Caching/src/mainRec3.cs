@@ -325,7 +325,7 @@ public static partial class mainRec
     {
       // Passes None for the optional string mapping, so the address bar is rebuilt without any
       // path translation.
-      FSharpAsync<Unit> part2 = mainSplit2b.animateAddressBarAndRebuildFileWindow(this.fp, (FSharpOption<FSharpFunc<string, FSharpOption<string>>>) null, this.uid);
+      FSharpAsync<Unit> part2 = mainSplit2b.animateAddressBarAndRebuildFileWindow(this.fp, (FSharpOption<Misc.ctToHighlight>) null, this.uid);
       // The continuation only completes with unit, so the result of this workflow is simply the
       // end of the address-bar rebuild. Any exception raised by the rebuild still propagates to
       // whoever awaits it.

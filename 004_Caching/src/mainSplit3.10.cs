@@ -23,7 +23,7 @@ public static partial class mainSplit3
             // The F# callback is wrapped in a forwarder object whose Invoke method matches the
             // RoutedEventHandler signature. The same two-argument callback therefore serves as a
             // WPF click handler.
-            return new RoutedEventHandler(new mainSplit3.RoutedEventCallbackForwarder(callback).Invoke);
+            return new RoutedEventHandler(new mainSplit3.CallbackWrapper(callback).Invoke);
         }
 
         internal static readonly mainSplit3.RoutedHandlerFactory2 Instance = new mainSplit3.RoutedHandlerFactory2();

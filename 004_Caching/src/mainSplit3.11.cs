@@ -32,8 +32,8 @@ public static partial class mainSplit3
                     mil_folder.IsEnabled = false;
                     computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
-                else if (item.Tabble is phTabble.PhysicalSetCase pts && pts.Item.Tag == physicalSytaDoret.Tags.PtsFolder) {
-                    var folder = ((physicalSytaDoret.PtsFolder)pts.Item).Item;
+                else if (item.Tabble is phTabble.PhysicalSetCase pts && pts.Item.Tag == physicalTabbleSet.Tags.PtsFolder) {
+                    var folder = ((physicalTabbleSet.PtsFolder)pts.Item).Item;
                     // This wraps the folder as a directory file record (last argument true), so
                     // the shared file menu filler treats it as a folder in the user's
                     // organization.
@@ -287,9 +287,9 @@ public static partial class mainSplit3
                 var x9x = akas.HeadOrDefault;
                 switch (x9x.CanvasTarget.Tag) {
                     case what_canvas_to_put_tabble_into.Tags.Wctpti_file_panel:
-                    case what_canvas_to_put_tabble_into.Tags.Wctpti_tag:
+                    case what_canvas_to_put_tabble_into.Tags.WctTabblesMenu:
 
-                        if (x9x.Tabble is phTabble.PhysicalSetCase pts && pts.Item.Tag == physicalSytaDoret.Tags.PtsTag) {
+                        if (x9x.Tabble is phTabble.PhysicalSetCase pts && pts.Item.Tag == physicalTabbleSet.Tags.PtsTag) {
                             L__3 = true;
                         }
                         else {
@@ -314,7 +314,7 @@ public static partial class mainSplit3
             // for a disabled MenuItem.
             mil_unlink.AddHandler(
                 MenuItem.ClickEvent, new RoutedEventHandler(
-                    new UnlinkClickHandler(uid, akas, tkm, mfp2, cleanupCode).Invoke));
+                    new TabbleMenuClickStarter(uid, akas, tkm, mfp2, cleanupCode).Invoke));
             xxc = cm.Items.Add(mil_unlink);
 
             // This entry is added empty. Its header and state are set either below or inside

@@ -234,7 +234,7 @@ public static partial class mainSplit3
         // The single entry is captured now, so later changes to the list do not affect the
         // handler.
         AkaEntry HeadOrDefault = source.HeadOrDefault;
-        Item.Click += new RoutedEventHandler(new mainSplit3.btn(this.uid, this.MenuKind, this.FilePanel, this.cleanupCode, HeadOrDefault).Invoke);
+        Item.Click += new RoutedEventHandler(new mainSplit3.MenuClickCommand(this.uid, this.MenuKind, this.FilePanel, this.cleanupCode, HeadOrDefault).Invoke);
         fsharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       else
@@ -297,7 +297,7 @@ public static partial class mainSplit3
   /// itself.
   /// </summary>
   [Serializable]
-  internal sealed class MenuItemState : FSharpFunc<Unit, FSharpAsync<Unit>>
+  internal sealed partial class MenuItemState : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     public userData uid;
     public ItemsControl ItemsHost;

@@ -103,7 +103,7 @@ public static partial class mainSplit3{
       // The locate-in-file-manager item built in the previous step gets its click handler here and
       // only then joins the menu. This keeps the menu order as command item, separator, locate in
       // file manager, locate in app.
-      this.m_locate.Click += new RoutedEventHandler(new LocateClickInvoker(uid).Invoke);
+      this.m_locate.Click += new RoutedEventHandler(new FileActionClickHandler2(uid).Invoke);
       var a = cmToplevel.Items.Add(m_locate);
       var m_locate_in_tabbles = new MenuItem();
       string filters = sd(TaggerLibCSharp.Resource1.locateInTabbles);

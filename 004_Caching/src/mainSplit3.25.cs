@@ -59,13 +59,13 @@ public static partial class mainSplit3
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            // Delay keeps ctj from running when this step is built. It runs only once the bind
+            // Delay keeps SortCtsContinuation from running when this step is built. It runs only once the bind
             // below starts the computation. Its result, the sorted item list, becomes the input of
             // sortedCtsHandler.
-            FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> sortedCtsComputation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<Tabbles_decl.ctInDbFormat>>(new mainSplit3.ctj(fp, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, ctsFromFolders, unsortedCts1));
+            FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> sortedCtsComputation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<Tabbles_decl.ctInDbFormat>>(new mainSplit3.SortCtsContinuation(fp, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, ctsFromFolders, unsortedCts1));
             // The handler receives the sorted list instead of unsortedCts1, which is why
             // unsortedCts1 is not passed to it. The suggestion option is passed here and not to
-            // ctj, so it is only used after sorting.
+            // SortCtsContinuation, so it is only used after sorting.
             FSharpFunc<FSharpList<Tabbles_decl.ctInDbFormat>, FSharpAsync<Unit>> sortedCtsHandler = new mainSplit3.SortedCtsHandler(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, suggestedTabblesAndAnnotatedCts);
 
             // MakeAsync wraps the bind so that nothing runs until the caller starts the returned

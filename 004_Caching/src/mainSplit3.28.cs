@@ -48,7 +48,7 @@ public static partial class mainSplit3 {
 			FSharpAsync<bool> a = mainRec.uiInitOrUpdateTabbleElement<FSharpOption<object>>(t, this.Tabble, this.labParent, this.TargetCanvas, this.selected, this.FilePanel, null, this.uid, this.InitData);
 			// b takes the bool from the update and is built with the file panel, the user data and
 			// the same control t.
-			FSharpFunc<bool, FSharpAsync<TaggerLibCSharp.TabbleControl>> b = new mainSplit3.dac(this.FilePanel, this.uid, t);
+			FSharpFunc<bool, FSharpAsync<TaggerLibCSharp.TabbleControl>> b = new mainSplit3.AttachDragAndClickHandlers(this.FilePanel, this.uid, t);
 			// MakeAsync only wraps; neither a nor b runs until the returned async is started.
 			return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<TaggerLibCSharp.TabbleControl>(new mainSplit3.BindTabbleControl(a, b));
 		}
@@ -101,11 +101,11 @@ public static partial class mainSplit3 {
 		}
 		
 		public override FSharpAsync<TaggerLibCSharp.TabbleControl> Invoke(Unit unitVar) {
-			// Delay keeps cyb from running when the async is built. Only this first stage is
+			// Delay keeps CreateTabbleControlAsync from running when the async is built. Only this first stage is
 			// wrapped by tryFinallyDisp; the update in TabbleInitContinuation runs outside that
 			// wrapper.
-			FSharpAsync<TaggerLibCSharp.TabbleControl> a = Misc0.tryFinallyDisp<TaggerLibCSharp.TabbleControl>(global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<TaggerLibCSharp.TabbleControl>(new mainSplit3.cyb(this.Tabble, this.TargetCanvas, this.selected, this.uid, this.InitData)));
-			// labParent and FilePanel reach only the second stage; cyb is built without them.
+			FSharpAsync<TaggerLibCSharp.TabbleControl> a = Misc0.tryFinallyDisp<TaggerLibCSharp.TabbleControl>(global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<TaggerLibCSharp.TabbleControl>(new mainSplit3.CreateTabbleControlAsync(this.Tabble, this.TargetCanvas, this.selected, this.uid, this.InitData)));
+			// labParent and FilePanel reach only the second stage; CreateTabbleControlAsync is built without them.
 			FSharpFunc<TaggerLibCSharp.TabbleControl, FSharpAsync<TaggerLibCSharp.TabbleControl>> b = new mainSplit3.TabbleInitContinuation(this.Tabble, this.labParent, this.TargetCanvas, this.selected, this.FilePanel, this.uid, this.InitData);
 			return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<TaggerLibCSharp.TabbleControl>(new mainSplit3.BindAsyncContinuation(a, b));
 		}

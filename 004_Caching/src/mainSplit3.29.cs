@@ -538,5 +538,10 @@ public static partial class mainSplit3
         internal ActivateSearchFpFunc()
         {
         }
+
+        public override FSharpFunc<Misc.reset_file_filter, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<Unit>>>> Invoke(Tabbles_decl.phTabble ak, Tabbles_decl.TabOrigin htwa, bool save_undo_info, wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight)
+        {
+            return SearchFpClosure.DefaultFileFilterFactory.Invoke(ak, htwa, save_undo_info, fp, ctToHighlight);
+        }
     }
 }

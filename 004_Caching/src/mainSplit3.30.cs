@@ -9,8 +9,89 @@ using Microsoft.FSharp.Core;
 
 public static partial class mainSplit3
 {
+  /// <summary>
+  /// First stage of the tree-fill function: the first five of its fifteen arguments, the same
+  /// split as RecentTabblesFactory.
+  /// </summary>
+  [Serializable]
+  internal sealed class QuickFillTreeFactory : OptimizedClosures.FSharpFunc<FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>>, Misc.che_cosa_sto_digitando_da_tastiera, Tabbles_decl.suggestedTabblesComputationResult, Tabbles_decl.userData, DispatcherPriority, FSharpFunc<TreeView, FSharpFunc<WrapPanel, FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector, FSharpFunc<bool, FSharpFunc<string, FSharpFunc<Misc.matching_criterion, FSharpFunc<Window, FSharpFunc<Tabbles_decl.arrange_mode_quick_dialog, FSharpFunc<Style, FSharpFunc<Misc.QuickOpenDisableDropDownMenu, Microsoft.FSharp.Control.FSharpAsync<Unit>>>>>>>>>>>>
+  {
+    internal static readonly mainSplit3.QuickFillTreeFactory Instance = new mainSplit3.QuickFillTreeFactory();
+
+    [DebuggerNonUserCode]
+    internal QuickFillTreeFactory()
+    {
+    }
+
+    [DebuggerNonUserCode]
+    public override FSharpFunc<TreeView, FSharpFunc<WrapPanel, FSharpFunc<TaggerLibCSharp.uc_quick_tabble_selector, FSharpFunc<bool, FSharpFunc<string, FSharpFunc<Misc.matching_criterion, FSharpFunc<Window, FSharpFunc<Tabbles_decl.arrange_mode_quick_dialog, FSharpFunc<Style, FSharpFunc<Misc.QuickOpenDisableDropDownMenu, Microsoft.FSharp.Control.FSharpAsync<Unit>>>>>>>>>>> Invoke(
+      FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick,
+      Misc.che_cosa_sto_digitando_da_tastiera ccsddt,
+      Tabbles_decl.suggestedTabblesComputationResult treeData,
+      Tabbles_decl.userData uid,
+      DispatcherPriority dp)
+    {
+      return new mainSplit3.QuickFillTreeBinder(this, terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, ccsddt, treeData, uid, dp);
+    }
+  }
+
+  /// <summary>
+  /// Second stage of the tree-fill function: holds the first five arguments and takes the next
+  /// five.
+  /// </summary>
+  [Serializable]
+  internal sealed class QuickFillTreeBinder : OptimizedClosures.FSharpFunc<TreeView, WrapPanel, TaggerLibCSharp.uc_quick_tabble_selector, bool, string, FSharpFunc<Misc.matching_criterion, FSharpFunc<Window, FSharpFunc<Tabbles_decl.arrange_mode_quick_dialog, FSharpFunc<Style, FSharpFunc<Misc.QuickOpenDisableDropDownMenu, Microsoft.FSharp.Control.FSharpAsync<Unit>>>>>>>
+  {
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    public mainSplit3.QuickFillTreeFactory Factory;
+    public FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
+    public Misc.che_cosa_sto_digitando_da_tastiera ccsddt;
+    public Tabbles_decl.suggestedTabblesComputationResult treeData;
+    public Tabbles_decl.userData uid;
+    public DispatcherPriority dp;
+
+    [DebuggerNonUserCode]
+    internal QuickFillTreeBinder(
+      mainSplit3.QuickFillTreeFactory factory,
+      FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick,
+      Misc.che_cosa_sto_digitando_da_tastiera ccsddt,
+      Tabbles_decl.suggestedTabblesComputationResult treeData,
+      Tabbles_decl.userData uid,
+      DispatcherPriority dp)
+    {
+      this.Factory = factory;
+      this.terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
+      this.ccsddt = ccsddt;
+      this.treeData = treeData;
+      this.uid = uid;
+      this.dp = dp;
+    }
+
+    [DebuggerNonUserCode]
+    public override FSharpFunc<Misc.matching_criterion, FSharpFunc<Window, FSharpFunc<Tabbles_decl.arrange_mode_quick_dialog, FSharpFunc<Style, FSharpFunc<Misc.QuickOpenDisableDropDownMenu, Microsoft.FSharp.Control.FSharpAsync<Unit>>>>>> Invoke(TreeView tv, WrapPanel wp_tabbles, TaggerLibCSharp.uc_quick_tabble_selector ts, bool ho_digitato_qualcosa, string pat)
+    {
+      return new mainSplit3.QuickFillTreeClosure(this.Factory, this.terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, this.ccsddt, this.treeData, this.uid, this.dp, this, tv, wp_tabbles, ts, ho_digitato_qualcosa, pat);
+    }
+  }
+
+  [Serializable]
   internal sealed partial class QuickFillTreeClosure : OptimizedClosures.FSharpFunc<Misc.matching_criterion, Window, Tabbles_decl.arrange_mode_quick_dialog, Style, Misc.QuickOpenDisableDropDownMenu, Microsoft.FSharp.Control.FSharpAsync<Unit>>
   {
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    public mainSplit3.QuickFillTreeFactory OuterState;
+    public FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
+    public Misc.che_cosa_sto_digitando_da_tastiera ccsddt;
+    public Tabbles_decl.suggestedTabblesComputationResult treeData;
+    public Tabbles_decl.userData uid;
+    public DispatcherPriority dp;
+    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+    public mainSplit3.QuickFillTreeBinder CaptureState;
+    public TreeView tv;
+    public WrapPanel wp_tabbles;
+    public TaggerLibCSharp.uc_quick_tabble_selector ts;
+    public bool ho_digitato_qualcosa;
+    public string pat;
+
     /// <summary>
     /// This is the final stage of the tree-fill function. Ten values are fixed when it is built.
     /// The last five (criterion, window, arrange mode, item style, dropdown flag) arrive in Invoke,

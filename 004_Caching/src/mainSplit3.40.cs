@@ -150,9 +150,9 @@ public static partial class mainSplit3
             {
                 FSharpAsync<Unit> computation = mainRec.openNewWindow();
 
-                FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = mainSplit3.drg.ykw;
+                FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = mainSplit3.MakeAsyncUnitFunc.MakeAsyncInstance;
 
-                return AsyncPrimitives.MakeAsync(new mainSplit3.drh(computation, fSharpFunc));
+                return AsyncPrimitives.MakeAsync(new mainSplit3.BindAsyncComputation2(computation, fSharpFunc));
             }
 
             if (keyGesture5.Matches(null, kea))
@@ -163,7 +163,7 @@ public static partial class mainSplit3
                 // delete is started.
                 if (tailOrNull.TailOrNull == null)
                 {
-                    popup.showPopup3(sd(Resource1.error), sd(Resource1.you_havent), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, mainSplit3.drj.ykx);
+                    popup.showPopup3(sd(Resource1.error), sd(Resource1.you_havent), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, popupColor.PopupColorError, null, FSharpList<phTag>.Empty, mainSplit3.NoOpAsyncA.NoOpAsyncAInstance);
 
                     return DefaultAsyncBuilder.Zero();
                 }
@@ -172,9 +172,9 @@ public static partial class mainSplit3
                 // the removed files.
                 FSharpAsync<Unit> computation = MiscAfterDb.uiDeleteCtsFromDiskAndDb(recalculateSuggestedAndUpdateAks.DoNotUpdateAks, tailOrNull, FSharpOption<wnd_file_panel>.Some(fp));
 
-                FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = mainSplit3.drl.ykz;
+                FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = mainSplit3.MakeAsyncUnitFunc.MakeAsyncInstance;
 
-                return AsyncPrimitives.MakeAsync(new mainSplit3.drm(computation, fSharpFunc));
+                return AsyncPrimitives.MakeAsync(new mainSplit3.BindAsyncComputation2(computation, fSharpFunc));
             }
 
             // Only the gestures xxc checks are passed on; Ctrl+N and Delete have already been

@@ -38,6 +38,12 @@ public static partial class mainSplit3
     {
       this.FilePanel = fp;
     }
+
+    public override FSharpAsync<Unit> Invoke(Unit unitVar)
+    {
+      // Cut of the selected tags: they go on the clipboard of the tags, to be moved.
+      return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindAsyncFirst(Tabbles_decl.critSec<Unit>(new mainSplit3.CopyTabblesToClipboard(this.FilePanel)), mainSplit3.MakeCompleteAsync.Instance));
+    }
   }
 
   [Serializable]
@@ -273,6 +279,12 @@ public static partial class mainSplit3
     internal FilePanelContext(wnd_file_panel fp)
     {
       this.FilePanel = fp;
+    }
+
+    public override FSharpAsync<Unit> Invoke(Unit unitVar)
+    {
+      // Copy of the selected tags: they go on the clipboard of the tags, to be copied.
+      return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindAsyncThird(Tabbles_decl.critSec<Unit>(new mainSplit3.ClipboardCopyAction(this.FilePanel)), mainSplit3.MakeCompleteAsyncB.Instance));
     }
   }
 

@@ -544,5 +544,10 @@ public static partial class mainSplit3
             this.computation = computation;
             this.binder = binder;
         }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
+        {
+            return AsyncPrimitives.Bind(ctxt, computation, binder);
+        }
     }
 }

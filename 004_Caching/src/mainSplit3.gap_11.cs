@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
@@ -258,7 +260,7 @@ public static partial class mainSplit3
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new LoadCtsAndShowTagsStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, dbFunctionsWithTransactions.ctsFromFolders.NewCiSonoSoloCartelleAperte(folderCts), null, folderCts));
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new LoadCtsAndShowTagsStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, new dbFunctionsWithTransactions.ctsFromFolders.CiSonoSoloCartelleAperte(folderCts), null, folderCts));
         }
     }
 
@@ -354,6 +356,303 @@ public static partial class mainSplit3
                     dbFunctionsWithTransactions.resultComputeSuggestedStep2.NewRcs2Ok(((dbFunctionsWithTransactions.computeSuggestedTabblesResult.CsreOk)res).item));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new WorkspaceLoadState(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, step2));
             }));
+        }
+    }
+
+    /// <summary>
+    /// Keys of the file panel beside Ctrl+N and Delete: Backspace goes up to the parent folder,
+    /// Alt+T opens the dialog that opens tags, Alt+Y moves to the search box, Ctrl+C and Ctrl+X
+    /// copy and cut the selected tags, the arrow keys move the selection among the items and
+    /// Enter opens the selected item. Keys typed into a text box are left to it.
+    /// </summary>
+    internal static FSharpAsync<Unit> xxc(wnd_file_panel fp, Tabbles_decl.userData uid, System.Windows.Input.KeyEventArgs kea, System.Windows.Input.KeyGesture keyGesture, System.Windows.Input.KeyGesture keyGesture3, System.Windows.Input.KeyGesture keyGesture4, Unit unitVar)
+    {
+        if (kea.OriginalSource is System.Windows.Controls.TextBox)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+        if (keyGesture3.Matches(null, kea))
+        {
+            kea.Handled = true;
+            return mainRec.go_to_parent_dir(fp, uid, ActivateSearchFunc.Instance);
+        }
+        if (keyGesture4.Matches(null, kea))
+        {
+            kea.Handled = true;
+            return mainRec.uiQuickOpenTabbles(null, FSharpOption<Window>.Some(fp), FSharpOption<wnd_file_panel>.Some(fp), ContinueAfterQuickOpenFunc.Instance, Misc.QuickOpenDisableDropDownMenu.Qod_enableDropdownMenu, uid);
+        }
+        if (keyGesture.Matches(null, kea))
+        {
+            kea.Handled = true;
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new FocusSearchBox(fp));
+        }
+        if (!fp.sas.IsEmpty && new System.Windows.Input.KeyGesture(System.Windows.Input.Key.C, System.Windows.Input.ModifierKeys.Control).Matches(null, kea))
+        {
+            kea.Handled = true;
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new FilePanelContext(fp));
+        }
+        if (!fp.sas.IsEmpty && new System.Windows.Input.KeyGesture(System.Windows.Input.Key.X, System.Windows.Input.ModifierKeys.Control).Matches(null, kea))
+        {
+            kea.Handled = true;
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new FilePanelClosure(fp));
+        }
+        System.Windows.Controls.UIElementCollection items = Misc.getActivePanel(fp).Children;
+        int selected = -1;
+        for (int i = 0; i < items.Count; i++)
+        {
+            if (items[i] is i_file_item ifi && new FileSelectionExistsFirst(fp).Invoke(ifi))
+            {
+                selected = i;
+                break;
+            }
+        }
+        switch (kea.Key)
+        {
+            case System.Windows.Input.Key.Left:
+            case System.Windows.Input.Key.Up:
+            case System.Windows.Input.Key.Right:
+            case System.Windows.Input.Key.Down:
+                if (items.Count == 0)
+                {
+                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+                }
+                kea.Handled = true;
+                int step = kea.Key == System.Windows.Input.Key.Left || kea.Key == System.Windows.Input.Key.Up ? -1 : 1;
+                int next = selected < 0 ? 0 : Math.Max(0, Math.Min(items.Count - 1, selected + step));
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PanelIndexStep(fp, next));
+            case System.Windows.Input.Key.Enter:
+                if (selected < 0)
+                {
+                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+                }
+                kea.Handled = true;
+                return mainSplit2b.doubleClickedIfi((i_file_item)items[selected], fp, null, ShowShadowFilesDialog.ShowShadowDialogFn, uid);
+            default:
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    /// <summary>
+    /// A click on a tag of the side tree that has no children opens that tag in the panel.
+    /// </summary>
+    internal static FSharpAsync<Unit> xxr(wnd_file_panel fp, Tabbles_decl.userData uid, ISelectableTabble ist_cliccato, Unit unitVar)
+    {
+        return mainRec.activateSearchFp(ist_cliccato.ist_ak, Tabbles_decl.TabOrigin.NewHtwa_from_file_panel(Tabbles_decl.htwagf.Htwagf_none), true, fp, null, Misc.reset_file_filter.Rf_reset_filter, uid, ist_cliccato.ist_dat);
+    }
+
+    /// <summary>
+    /// The remove-from-parent entry of a tag clicked in a tree: enabled for one tag shown under
+    /// a parent tag, which the click then detaches it from.
+    /// </summary>
+    internal static FSharpAsync<Unit> BuildUnlinkItems(Tabbles_decl.userData uid, FSharpList<Misc.AkaEntry> akas, Misc.tabble_menu_kind tkm, FSharpFunc<Unit, Unit> cleanupCode, System.Windows.Controls.MenuItem mil_removeFromParentSic, Unit unitVar)
+    {
+        mil_removeFromParentSic.Header = Tabbles_decl.sd(Resource1.removeTabbleFromParentSic2);
+        if (tkm is Misc.tabble_menu_kind.Tkm_clickedTabbleInTree inTree && inTree.item.Item1 != null
+            && akas.TailOrNull != null && akas.TailOrNull.TailOrNull == null)
+        {
+            mil_removeFromParentSic.IsEnabled = true;
+            mil_removeFromParentSic.Click += new RoutedEventHandler(new RemoveFromParentClickStarter(uid, cleanupCode, inTree.item.Item1.Value, akas.HeadOrDefault).Invoke);
+        }
+        else
+        {
+            mil_removeFromParentSic.IsEnabled = false;
+        }
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+    }
+
+    /// <summary>
+    /// Fills the context menu of the tags in akas.
+    /// </summary>
+    public static FSharpAsync<Unit> fillTabbleContextMenu2(Tabbles_decl.userData uid, System.Windows.Controls.ItemsControl cm, FSharpList<Misc.AkaEntry> akas, Misc.tabble_menu_kind tkm, FSharpOption<wnd_file_panel> mfp2, FSharpFunc<Unit, Unit> cleanupCode)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new MenuItemState(uid, cm, akas, tkm, mfp2, cleanupCode));
+    }
+
+    /// <summary>
+    /// First part of the tag menu: the open entry.
+    /// </summary>
+    internal sealed partial class MenuItemState
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            string count = akas.Length.ToString();
+            FSharpList<Misc.AkaEntry> ists_non_neg = ListModule.Filter(FSharpFunc<Misc.AkaEntry, bool>.FromConverter(aka => !(aka.Tabble is Tabbles_decl.phTabble.PhysicalWhereCase ptw && ptw.Item is Tabbles_decl.physicalTabbleWhere.PtwDoesNotHaveTag)), akas);
+            Misc.tabble_menu_kind tkm = MenuKind;
+            FSharpFunc<Unit, Unit> close_dialog_if_open = FSharpFunc<Unit, Unit>.FromConverter(_ =>
+            {
+                xvy(tkm, null);
+                return null;
+            });
+            // What a double click on the tag does, which its menu entry shows in bold.
+            Misc.cosaSuccederebbeAlDoppioClickSulTabble cosa;
+            if (MenuKind.IsTkm_quick_dialog)
+            {
+                cosa = Misc.cosaSuccederebbeAlDoppioClickSulTabble.CsaOpen;
+            }
+            else if (FilePanel != null && akas.TailOrNull != null && akas.TailOrNull.TailOrNull == null)
+            {
+                cosa = new AkaInPanelPredicate(FilePanel.Value).Invoke(akas.HeadOrDefault) ? Misc.cosaSuccederebbeAlDoppioClickSulTabble.CsaClose : Misc.cosaSuccederebbeAlDoppioClickSulTabble.CsaCombine;
+            }
+            else
+            {
+                cosa = Misc.cosaSuccederebbeAlDoppioClickSulTabble.CsaUndefined;
+            }
+            MenuItem m_enter = new MenuItem();
+            if (cosa.Tag == 0)
+            {
+                TextBlock bold = new TextBlock();
+                bold.Inlines.Add(new System.Windows.Documents.Bold(new System.Windows.Documents.Run(Tabbles_decl.sd(Resource1.open_))));
+                m_enter.Header = bold;
+            }
+            else
+            {
+                m_enter.Header = Tabbles_decl.sd(Resource1.open_);
+            }
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new EnableAndWireMenu(uid, ItemsHost, akas, MenuKind, FilePanel, cleanupCode, close_dialog_if_open, count, cosa, m_enter, ists_non_neg, !ists_non_neg.IsEmpty));
+        }
+    }
+
+    /// <summary>
+    /// Fills the context menu of the files, folders and links in cts.
+    /// </summary>
+    public static FSharpAsync<Unit> fillFileContextMenu(System.Windows.Controls.ItemsControl cmToplevel, FSharpList<Tabbles_decl.ctInDbFormat> cts, wnd_file_panel fp, Tabbles_decl.userData uid)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+        {
+            // The open entry, in bold, opens one item as its kind asks: a folder is entered in
+            // the panel, a file opened, a link shown in the browser.
+            MenuItem miCom = new MenuItem();
+            TextBlock header = new TextBlock();
+            header.Inlines.Add(new System.Windows.Documents.Bold(new System.Windows.Documents.Run(Tabbles_decl.sd(Resource1.open_))));
+            miCom.Header = header;
+            if (cts.TailOrNull != null && cts.TailOrNull.TailOrNull == null)
+            {
+                Tabbles_decl.ctInDbFormat ct = cts.HeadOrDefault;
+                Misc.command2 cmd;
+                if (ct is Tabbles_decl.ctInDbFormat.CtUrl url)
+                {
+                    cmd = new Misc.command2.C2_open_url_in_browser(url.Item);
+                }
+                else if (ct is Tabbles_decl.ctInDbFormat.CtGen gen)
+                {
+                    cmd = new Misc.command2.C2_open_generic(gen.Item);
+                }
+                else if (((Tabbles_decl.ctInDbFormat.CtFile)ct).Item.fiIsDir)
+                {
+                    cmd = new Misc.command2.C2_enter_dir(((Tabbles_decl.ctInDbFormat.CtFile)ct).Item, false, Mouse.GetPosition(fp));
+                }
+                else
+                {
+                    cmd = new Misc.command2.C2_open_with_explorer(ct);
+                }
+                miCom.Tag = new Misc.command3(fp, cmd);
+                miCom.Click += new RoutedEventHandler(new FileActionClickHandler2(uid).Invoke);
+            }
+            else
+            {
+                miCom.IsEnabled = false;
+            }
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new LocateExplorerMenuBuilder(cmToplevel, cts, fp, uid, miCom));
+        }));
+    }
+
+    internal sealed partial class ExplorerMenuState
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new LocateExplorerMenuBuilder(cmToplevel, cts, fp, uid, miCom));
+        }
+    }
+
+    /// <summary>
+    /// Last part of the file menu: the properties entry, then a submenu with the path of the
+    /// item, the files of the folder that are no longer on disk and the disk that holds it.
+    /// </summary>
+    internal sealed partial class PropertiesMenuClosure
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            cmToplevel.Items.Add(PropertiesItem);
+            if (PropertiesItem.IsEnabled)
+            {
+                PropertiesItem.Click += new RoutedEventHandler(new FileActionMenuHandler(uid).Invoke);
+            }
+            MenuItem mAdvanced = new MenuItem();
+            mAdvanced.Header = "Advanced";
+            cmToplevel.Items.Add(mAdvanced);
+            MenuItem mCopyPathToClip = new MenuItem();
+            mCopyPathToClip.Header = Tabbles_decl.sd(Resource1.copypa);
+            bool singleFile = Selection.TailOrNull != null && Selection.TailOrNull.TailOrNull == null && Selection.HeadOrDefault is Tabbles_decl.ctInDbFormat.CtFile;
+            mCopyPathToClip.IsEnabled = singleFile;
+            FSharpAsync<Unit> shadowEntry = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            if (singleFile)
+            {
+                Tabbles_decl.fileInDbFormat file = ((Tabbles_decl.ctInDbFormat.CtFile)Selection.HeadOrDefault).Item;
+                mCopyPathToClip.Tag = new Misc.command3(FilePanel, new Misc.command2.C2_copy_path_to_clipboard(file.fiPath));
+                mCopyPathToClip.Click += new RoutedEventHandler(new FileActionClickRunner(uid).Invoke);
+                if (file.fiIsDir)
+                {
+                    MenuItem mShadow = new MenuItem();
+                    mShadow.Tag = new Misc.command3(FilePanel, new Misc.command2.C2_displayAllShadowFilesInThisFolder(file));
+                    mShadow.Click += new RoutedEventHandler(new FileActionClickRunnerSecond(uid).Invoke);
+                    shadowEntry = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new SingleTagLabelBuilder(Selection)), FSharpFunc<string, FSharpAsync<Unit>>.FromConverter(label =>
+                    {
+                        mShadow.Header = label;
+                        mAdvanced.Items.Add(mShadow);
+                        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+                    }));
+                }
+            }
+            FSharpAsync<Unit> rest = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new MenuBuildClosure(Selection, FilePanel, mAdvanced, mCopyPathToClip));
+            return AsyncPrimitives.MakeAsync(new BindStep(shadowEntry, new DelayedComputation(rest)));
+        }
+    }
+
+    /// <summary>
+    /// Readies a new file panel: its search options, tree, labels and event handlers.
+    /// </summary>
+    public static FSharpAsync<Unit> file_panel_init(wnd_file_panel fp, Tabbles_decl.userData uid)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ResetSearchPanel(fp, uid));
+    }
+
+    /// <summary>
+    /// Opens the panel of the search options under the search box.
+    /// </summary>
+    internal static void showSearchOptionPanel(wnd_file_panel fp)
+    {
+        fp.borderSearchOptions.Visibility = Visibility.Visible;
+    }
+
+    /// <summary>
+    /// First stage of building the element of a tabble: the nucleus that fits the tabble, in a
+    /// new TabbleControl; the parent it is shown under is set by the second stage.
+    /// </summary>
+    [Serializable]
+    internal sealed class CreateTabbleControlAsync : FSharpFunc<Unit, FSharpAsync<TabbleControl>>
+    {
+        public Tabbles_decl.phTabble Tabble;
+        public Tabbles_decl.what_canvas_to_put_tabble_into TargetCanvas;
+        public bool selected;
+        public Tabbles_decl.userData uid;
+        public Tabbles_decl.initTabbleElementData InitData;
+
+        internal CreateTabbleControlAsync(Tabbles_decl.phTabble ak2, Tabbles_decl.what_canvas_to_put_tabble_into wctpti, bool selected, Tabbles_decl.userData uid, Tabbles_decl.initTabbleElementData dat)
+        {
+            this.Tabble = ak2;
+            this.TargetCanvas = wctpti;
+            this.selected = selected;
+            this.uid = uid;
+            this.InitData = dat;
+        }
+
+        public override FSharpAsync<TabbleControl> Invoke(Unit unitVar)
+        {
+            Tabbles_decl.phTabble ak = Tabble;
+            Tabbles_decl.what_canvas_to_put_tabble_into wctpti = TargetCanvas;
+            Tabbles_decl.initTabbleElementData dat = InitData;
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(mainSplit2.uiCreateTabbleNucleusForLowMemoryOfAk(ak, uid, dat), FSharpFunc<FrameworkElement, FSharpAsync<TabbleControl>>.FromConverter(nucleus =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new TabbleControl((i_tabble_nucleus)nucleus, ak, wctpti, Tabbles_decl.labParentsForMoving.LpNotAvailable, dat))));
         }
     }
 }

@@ -33,7 +33,7 @@ public static partial class mainSplit4 {
             global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation = global::mainSplit1.addAppliedRuleToWndIfAppropriate(this.arg, this.TagFilter);
             // The follow-up gets the same rule, tag filter and popup flag as the window update,
             // plus the captured user.
-            global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> binder = new global::mainSplit4.brs(this.arg, this.TagFilter, this.suppressPopups, uid);
+            global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> binder = new global::mainSplit4.PopupGateComputation(this.arg, this.TagFilter, this.suppressPopups, uid);
             // Wrapping the bind in MakeAsync means nothing runs until the returned async is
             // started. The window update always comes before the follow-up step.
             return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::mainSplit4.BindContinuation2(computation, binder));

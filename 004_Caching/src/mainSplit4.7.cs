@@ -488,7 +488,7 @@ public static partial class mainSplit4
       if (!success)
       {
         // The popup has no labelled actions and no tags.
-        popup.showPopup3(Tabbles_decl.sd(Resource1.error), Tabbles_decl.sd(Resource1.yourWindowsClipboardIsNotWorkingAtThisTime), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorError, (string) null, FSharpList<phTag>.Empty, mainSplit4.NoActionAsync2.NoActionInstance);
+        popup.showPopup3(Tabbles_decl.sd(Resource1.error), Tabbles_decl.sd(Resource1.yourWindowsClipboardIsNotWorkingAtThisTime), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, popupKind.PkNormal, Misc.popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, FSharpList<phTag>.Empty, mainSplit4.NoActionAsync2.NoActionInstance);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

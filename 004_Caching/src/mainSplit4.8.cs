@@ -48,9 +48,9 @@ public static partial class mainSplit4
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // The clipboard write is retried inside setClipboardTextWithRetryText, which yields a
-            // bool result. The binder bpy.xvf receives that bool and decides what to show.
+            // bool result. The binder ClipboardFailurePopup2 receives that bool and decides what to show.
             FSharpAsync<bool> computation = Misc.setClipboardTextWithRetryText(fiFullPath);
-            FSharpFunc<bool, FSharpAsync<Unit>> binder = mainSplit4.bpy.xvf;
+            FSharpFunc<bool, FSharpAsync<Unit>> binder = mainSplit4.ClipboardFailurePopup2.ClipboardFailureInstance;
             // MakeAsync only wraps the bind, so nothing touches the clipboard until the returned
             // async is started.
             return AsyncPrimitives.MakeAsync(new mainSplit4.BindBoolContinuation(computation, binder));

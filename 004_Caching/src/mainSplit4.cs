@@ -125,14 +125,13 @@ static partial class mainSplit4
 
     internal static bool AnyPopupVisible(Unit unitVar0)
     {
-        // This is true when at least one popup in the global visible list passes the predicate.
+        // This is true when a popup that groups the one-click taggings is on screen.
         return ListModule.Exists<wnd_popup>(VisiblePopupPredicate.Instance, popupBeforeDb.g_visible_popups);
     }
 
     internal static bool HasVisiblePopups(Unit unitVar0)
     {
-        // This gives the same answer as AnyPopupVisible but builds a filtered list first. The two
-        // must stay in step if the predicate classes change.
+        // This is true when any one-click tagging popup, single or grouped, is on screen.
         return ListModule.Filter<wnd_popup>(VisiblePopupFilter.Instance, popupBeforeDb.g_visible_popups).Length > 0;
     }
 
@@ -143,7 +142,7 @@ static partial class mainSplit4
         if (ListModule.Filter<wnd_popup>(new PopupMatchesRuleFilter(rar), popupBeforeDb.g_visible_popups).TailOrNull == null)
         {
             var words = Tabbles_decl.sd(Resource1.filesTaggedAuto_6r);
-            FSharpAsync<Unit> details = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(ClickHereDetailsAction.Instance);
+            FSharpAsync<Unit> details = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(RestoreWindowAsync.RestoreWindowInstance);
             // The grouped popup offers only the "details" action and shows no tags.
             popup.showPopup3(
                   Tabbles_decl.sd(Resource1.oneClickTagging),
@@ -156,7 +155,7 @@ static partial class mainSplit4
                   Tabbles_decl.popupKind.PkOneClickTaggingGrouped,
                   Misc.popupColor.PopupColorOneClickTagging,
                   FSharpOption<System.Windows.Media.ImageSource>.Some(ic),
-                  FSharpList<Tabbles_decl.phTag>.Empty, OneClickTaggingCallback.Instance);
+                  FSharpList<Tabbles_decl.phTag>.Empty, NoActionStep.Instance);
         }
     }
 
@@ -197,7 +196,7 @@ static partial class mainSplit4
         FSharpList<Tuple<string, FSharpAsync<Unit>>> op_AppendHistory;
         if (mainSplit1.gOneClickPopupShowHistory)
         {
-            item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(ShowHistoryAction.Instance);
+            item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(ShowHistoryAction.RestoreWindowInstance);
             op_AppendHistory = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
                 new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.history), item),
                 FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
@@ -227,7 +226,7 @@ static partial class mainSplit4
             op_AppendOpen = FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty;
         }
         // The "disable these popups" action is always added, whatever the settings are.
-        item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(DisablePopupsAction.Instance);
+        item = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(DisablePopupsAction.DisablePopupsInstance);
         FSharpList<Tuple<string, FSharpAsync<Unit>>> op_Append5 =
             FSharpList<Tuple<string, FSharpAsync<Unit>>>.Cons(
                 new Tuple<string, FSharpAsync<Unit>>(Tabbles_decl.sd(Resource1.disableThesePopups),

@@ -407,11 +407,11 @@ public static partial class mainRec
             Tabbles_decl.ctInfo ctInfo1;
             // A missing key is not an error: the file is treated as having no tags and no
             // comments, so its display is reset to empty rather than left stale.
-            if (suggestedCts.adnc.ContainsKey(ctToLoad))
+            if (suggestedCts.stca1TabblesOfCtLower.ContainsKey(ctToLoad))
             {
                 // The lookup is guarded by ContainsKey, so the debug-string function is only used
                 // to describe a key if this indexed read still fails.
-                ctInfo1 = Misc.itemDicWithDebugInfo<Tabbles_decl.ctInDbFormat, Tabbles_decl.ctInfo>(suggestedCts.adnc, ctToLoad, CtDebugStringFunc.Instance);
+                ctInfo1 = Misc.itemDicWithDebugInfo<Tabbles_decl.ctInDbFormat, Tabbles_decl.ctInfo>(suggestedCts.stca1TabblesOfCtLower, ctToLoad, CtDebugStringFunc.Instance);
             }
             else
             {

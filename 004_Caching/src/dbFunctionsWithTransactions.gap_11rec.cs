@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using Db;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using static Tabbles_decl;
+
+/// <summary>
+/// Members of the database module that mainRec uses and no file held, written from their callers.
+/// </summary>
+public static partial class dbFunctionsWithTransactions
+{
+    /// <summary>
+    /// A file whose path changes when a folder is moved: its old path and its new one.
+    /// </summary>
+    public sealed class pathChanged : FsStructural<pathChanged>
+    {
+        internal readonly string _adgl;
+        internal readonly string _adgm;
+
+        public pathChanged(string adgl, string adgm) : base(0)
+        {
+            _adgl = adgl;
+            _adgm = adgm;
+        }
+
+        /// <summary>The old path.</summary>
+        public string adgl => _adgl;
+
+        /// <summary>The new path.</summary>
+        public string adgm => _adgm;
+    }
+
+    /// <summary>
+    /// Every file, web link and command that carries a tag the user can see.
+    /// </summary>
+    public static FSharpAsync<FSharpList<ctInDbFormat>> getAllTaggablesAccessibleToUser()
+    {
+        return withEntities((dd, uid) =>
+        {
+            int? noAuth = null;
+            getAllCtsTaggedVisibleToUserResult[] rows = dd.getAllCtsTaggedVisibleToUser(uid.udUserName, uid.udPassword, ref noAuth).ToArray();
+            Misc.failIfNoAuth(noAuth);
+            return ListModule.OfSeq(rows.Select(r =>
+                r.fiPath != null ? ctInDbFormat.NewCtFile(new fileInDbFormat(r.fiPath, r.fiDiskId, uid.udOrganization, r.fiIsDir ?? false))
+                : r.uUrl != null ? ctInDbFormat.NewCtUrl(new logicalUrl(r.uUrl, r.uOwner ?? uid.udUid, r.uDesc))
+                : ctInDbFormat.NewCtGen(new logicalGeneric(r.gCmdLine, r.gOwner ?? uid.udUid, r.gDesc))));
+        });
+    }
+
+    /// <summary>
+    /// A tag as the plug-ins see it.
+    /// </summary>
+    public static TaggerApi.Tag apiTagOfTag(phTag tag) => new TaggerApi.Tag(tag.pgName, tag.pgIdOwner);
+}
+
+namespace TaggerApi
+{
+    /// <summary>
+    /// A plug-in that wants to hear of what happens to the tags.
+    /// </summary>
+    public interface IEventListener : IPlugin
+    {
+        void onTagCreated(Tag tag);
+    }
+
+    /// <summary>
+    /// A tag handed to the plug-ins: its name and the id of the user who owns it.
+    /// </summary>
+    public sealed class Tag
+    {
+        public Tag(string name, int idOwner)
+        {
+            Name = name;
+            IdOwner = idOwner;
+        }
+
+        public string Name { get; }
+
+        public int IdOwner { get; }
+    }
+}
