@@ -346,7 +346,7 @@ public static partial class mainRec {
   }
 
   [Serializable]
-  internal sealed class LoadPathsWorkflow : FSharpFunc<Unit, FSharpAsync<Tuple<FSharpList<string>, int?>>> {
+  internal sealed partial class LoadPathsWorkflow : FSharpFunc<Unit, FSharpAsync<Tuple<FSharpList<string>, int?>>> {
     public userData uid;
     public string strPathToDelete;
     public tabblesEntities dd;

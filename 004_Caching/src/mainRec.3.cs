@@ -78,7 +78,7 @@ public static partial class mainRec
       if (pts.Item.Tag == 1)
       {
         string lfPath = ((physicalTabbleSet.PtsFolder) pts.Item).Item.lfPath;
-        return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<Unit, Unit>(mainSplit2b.enterDirectory(lfPath, (IFilePanelExplorer) fp, FSharpOption<Point>.Some(p_canvas), uid), (FSharpFunc<Unit, FSharpAsync<Unit>>) mainRec.AsyncUnitReturner.Instance);
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<Unit, Unit>(mainSplit2b.enterDirectory(lfPath, fp, FSharpOption<Point>.Some(p_canvas), uid), (FSharpFunc<Unit, FSharpAsync<Unit>>) mainRec.AsyncUnitReturner.Instance);
       }
     }
     bool flag;
@@ -86,7 +86,7 @@ public static partial class mainRec
     // search. Otherwise the tag is added to the existing combination.
     if (SeqModule.Exists<activeTabbleAndData>((FSharpFunc<activeTabbleAndData, bool>) new mainRec.WorkspaceTabbleMatcher(uid), (IEnumerable<activeTabbleAndData>) fp.ats))
     {
-      activeTabbleAndData[] ats = fp.ats;
+      FSharpList<activeTabbleAndData> ats = fp.ats;
       flag = ats.Length == 1;
     }
     else

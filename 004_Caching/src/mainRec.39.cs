@@ -189,7 +189,7 @@ public static partial class mainRec
             int index = this.Selector.wp_tabbles.Children.Add(this.new_item);
             // The selector is refreshed after the new child is added, so the refresh takes the new
             // item into account.
-            mainRec.RefreshTabbleSelector(this.Selector, null);
+            mainRec.UpdateQuickSelectorState(this.Selector, null);
             FSharpAsync<Unit> tupledArg2;
             // Both branches produce an empty async step. The only difference between them is the
             // border flash, which is a side effect that runs before the sequence is built.

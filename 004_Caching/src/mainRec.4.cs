@@ -67,7 +67,7 @@ public static partial class mainRec
     menu_item_at_or_subord.IsEnabled = !menu_item_at_or_subord.IsChecked;
     // The handler is attached through an F# event wrapper built on this menu item, so each click
     // sorts the panel that was passed in as fp.
-    Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new mainRec.AlphabeticalClickAdder(menu_item_at_or_subord), new mainRec.AlphabeticalClickRemover(menu_item_at_or_subord), mainRec.AlphabeticalHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new mainRec.SortAlphabeticalHandler(fp).Invoke));
+    Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new mainRec.AddClickHandler(menu_item_at_or_subord), new mainRec.RemoveClickHandler(menu_item_at_or_subord), mainRec.HandlerFactory3.Instance).AddHandler(new RoutedEventHandler(new mainRec.SortAlphabeticalHandler(fp).Invoke));
     // The items are added in a fixed order: alphabetical, similarity, size, then name descending.
     // Each item's checked state is read from the same sort mode tag.
     num = me.Items.Add((object) menu_item_at_or_subord);
@@ -108,7 +108,7 @@ public static partial class mainRec
         }
     menu_item_similarity1.IsChecked = flag1;
     menu_item_similarity.IsEnabled = !menu_item_similarity.IsChecked;
-    Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new mainRec.SimilarityClickAdder(menu_item_similarity), new mainRec.SimilarityClickRemover(menu_item_similarity), mainRec.SimilarityHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new mainRec.SortBySimilarityHandler(fp).Invoke));
+    Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new mainRec.AddClickHandler(menu_item_similarity), new mainRec.RemoveClickHandler(menu_item_similarity), mainRec.HandlerFactory3.Instance).AddHandler(new RoutedEventHandler(new mainRec.SortBySimilarityHandler(fp).Invoke));
     num = me.Items.Add((object) menu_item_similarity);
     menu_item_at_ord = new MenuItem();
     menu_item_at_ord.IsCheckable = true;
@@ -147,7 +147,7 @@ public static partial class mainRec
         }
     menu_item_at_ord1.IsChecked = flag2;
     menu_item_at_ord.IsEnabled = !menu_item_at_ord.IsChecked;
-    Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new mainRec.SizeClickAdder(menu_item_at_ord), new mainRec.SizeClickRemover(menu_item_at_ord), mainRec.SizeHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new mainRec.SortBySizeHandler(fp).Invoke));
+    Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new mainRec.AddClickHandler(menu_item_at_ord), new mainRec.RemoveClickHandler(menu_item_at_ord), mainRec.HandlerFactory3.Instance).AddHandler(new RoutedEventHandler(new mainRec.SortBySizeHandler(fp).Invoke));
     num = me.Items.Add((object) menu_item_at_ord);
     menu_item_name_descending = new MenuItem();
     menu_item_name_descending.IsCheckable = true;
@@ -220,7 +220,7 @@ public static partial class mainRec
   /// Called inside UI task. Adds a new element to the visual tree and to the logic tree.
   public static FSharpAsync<bool> uiInitOrUpdateTabbleElement<c>(TabbleControl tc, phTabble ak, labParentsForMoving labParent, what_canvas_to_put_tabble_into wctpti, bool selected, FSharpOption<wnd_file_panel> mfp, c overrideColor, userData uid, initTabbleElementData dat)
   {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>((FSharpFunc<Unit, FSharpAsync<bool>>) new mainRec.InitTabbleElementAsync(tc, ak, labParent, wctpti, selected, uid, dat));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>((FSharpFunc<Unit, FSharpAsync<bool>>) new mainRec.TabbleLabelAsync(tc, ak, labParent, wctpti, selected, uid, dat));
   }
 
   /// <summary>
@@ -246,18 +246,18 @@ public static partial class mainRec
     if (!(_arg250 is OperationCanceledException))
       ExceptionDispatchInfo.Capture(_arg250).Throw();
     else
-      myLog.logPrint(" operation canceled - add bookmark url title", (phAsyncOpLog) null, false);
+      myLog.logPrint(" operation canceled - add bookmark url title", (object) null, false);
     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
   }
 
   internal static FSharpAsync<Unit> RedrawBookmarkWindowAsync(wnd_create_bookmark wnd, FSharpRef<FSharpOption<CancellationTokenSource>> gPreviousThreadWhichRedraws, Unit unitVar0)
   {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.RedrawBookmarkTitleAsync(wnd, gPreviousThreadWhichRedraws));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.CreateBookmarkAsync(wnd, gPreviousThreadWhichRedraws));
   }
 
   public static FSharpAsync<Unit> ui_add_bookmark_with_quick_link(FSharpOption<Window> owner, FSharpOption<Tuple<string, string>> mPrefill)
   {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.AddBookmarkWorkflow(owner, mPrefill));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.CreateBookmarkWindowAsync(owner, mPrefill));
   }
 
   /// <summary>
@@ -268,12 +268,12 @@ public static partial class mainRec
   {
     if (_arg268 is ArgumentException)
     {
-      popup.showPopup3(sd(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.ArgumentErrorPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.ArgumentErrorPopupCallback.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     if (_arg268 is PathTooLongException)
     {
-      popup.showPopup3(sd(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.PathTooLongPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.PathTooLongPopupCallback.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     ExceptionDispatchInfo.Capture(_arg268).Throw();
@@ -288,40 +288,40 @@ public static partial class mainRec
   /// </summary>
   internal static FSharpAsync<Unit> DropCtsIntoFolderAsync(FSharpList<ctInDbFormat> cts, userData uid, logicalFolderShortcut destDir, Unit unitVar)
   {
-    bool flag1 = ListModule.Exists<ctInDbFormat>((FSharpFunc<ctInDbFormat, bool>) mainRec.CtIsUrlPredicate.Instance, cts);
-    bool flag2 = ListModule.Exists<ctInDbFormat>((FSharpFunc<ctInDbFormat, bool>) mainRec.CtIsGeneratedPredicate.Instance, cts);
+    bool flag1 = ListModule.Exists<ctInDbFormat>((FSharpFunc<ctInDbFormat, bool>) mainRec.ExcludeFileAndGenFilter.ExcludeFileAndGenFilterInstance, cts);
+    bool flag2 = ListModule.Exists<ctInDbFormat>((FSharpFunc<ctInDbFormat, bool>) mainRec.ExcludeFileAndUrlFilter.ExcludeFileAndUrlFilterInstance, cts);
     // URLs are checked before generated items, so a drop that holds both reports only the URL
     // error.
     if (flag1)
     {
-      popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotDropUrlIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.UrlDropPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotDropUrlIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.UrlDropPopupCallback.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     if (flag2)
     {
-      popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotDropGenIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.GenDropPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotDropGenIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.GenDropPopupCallback.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     // Items that map to no file are dropped by selsom. Files already in the destination folder are
     // then filtered out.
-    FSharpList<FSharpOption<fileInDbFormat>> options = ListModule.Map<ctInDbFormat, FSharpOption<fileInDbFormat>>((FSharpFunc<ctInDbFormat, FSharpOption<fileInDbFormat>>) mainRec.CtToFileOption.Instance, cts);
+    FSharpList<FSharpOption<fileInDbFormat>> options = ListModule.Map<ctInDbFormat, FSharpOption<fileInDbFormat>>((FSharpFunc<ctInDbFormat, FSharpOption<fileInDbFormat>>) mainRec.ToFileOption.ToFileOptionInstance, cts);
     FSharpList<fileInDbFormat> src = selsom<fileInDbFormat>((IEnumerable<FSharpOption<fileInDbFormat>>) options);
     FSharpList<fileInDbFormat> others = ListModule.Filter<fileInDbFormat>((FSharpFunc<fileInDbFormat, bool>) new mainRec.NotInDestDirFilter(destDir), src);
     // If nothing is left to move, for example when every file already sits in destDir, the drop is
     // refused as source equal to destination.
     if (others.IsEmpty)
     {
-      popup.showPopup3(sd(Resource1.error), sd(Resource1.sourceAndDestinationNamesEqual), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (lgTabbleOrArts) null, ListModule.Empty<phTag>(), mainRec.SameNamePopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), sd(Resource1.sourceAndDestinationNamesEqual), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.SameNamePopupCallback.Instance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     // The move body is wrapped but not run here. It runs only when the returned async is started.
-    FSharpAsync<Unit> body = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.MoveIntoFolderBody(cts, uid, destDir, others));
-    return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainRec.MoveIntoFolderStart(body));
+    FSharpAsync<Unit> body = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.PasteFilesWorkflow(cts, uid, destDir, others));
+    return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainRec.TryWithUnitAsync(body));
   }
 
   public static FSharpAsync<Unit> onCtsDroppedOnAtomsOrVicev(FSharpList<ctInDbFormat> cts, FSharpList<phTabble> aks, userData uid)
   {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.CtsDroppedOnTabblesWorkflow(cts, aks, uid));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.PasteWorkflowState(cts, aks, uid));
   }
 
   /// <summary>
@@ -381,15 +381,6 @@ public static partial class mainRec
   public static FSharpAsync<Unit> createOrActivateFp(userData uid)
   {
     return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainRec.LoadFilePanels(uid));
-  }
-
-  /// <summary>
-  /// Runs one step of folder untagging and returns the five accumulated lists as a tuple, in the
-  /// same order as the matching parameters.
-  /// </summary>
-  internal static FSharpAsync<Tuple<FSharpList<fileInDbFormat>, FSharpList<string>, FSharpList<fileInDbFormat>, FSharpList<ctInDbFormat>, FSharpList<fileInDbFormat>>> ClassifyUntaggingFoldersAsync(FSharpList<phTag> akStrL, Window owner, FSharpList<fileInDbFormat> folders, FSharpList<fileInDbFormat> untagged, FSharpList<string> notUntaggedNoPermission, FSharpList<fileInDbFormat> notUntaggedNoPermInGeneral, FSharpList<fileInDbFormat> startedUntaggingInBg, FSharpList<ctInDbFormat> decreasedTabbles, FSharpOption<UntagDialog.preference> whatToDoForThisFolder)
-  {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Tuple<FSharpList<fileInDbFormat>, FSharpList<string>, FSharpList<fileInDbFormat>, FSharpList<ctInDbFormat>, FSharpList<fileInDbFormat>>>((FSharpFunc<Unit, FSharpAsync<Tuple<FSharpList<fileInDbFormat>, FSharpList<string>, FSharpList<fileInDbFormat>, FSharpList<ctInDbFormat>, FSharpList<fileInDbFormat>>>>) new mainRec.UntagFolderStep(akStrL, owner, folders, untagged, notUntaggedNoPermission, notUntaggedNoPermInGeneral, startedUntaggingInBg, decreasedTabbles, whatToDoForThisFolder));
   }
 
   /// This un-tags the cts and, if necessary, their folders, too.

@@ -344,7 +344,7 @@ static public partial class mainRec
             ((System.Windows.Controls.Panel)TabbleSelector.wp_tabbles).Children.Remove((UIElement)TabbleTreeRef.contents);
             // Passing null leaves the selection to be recomputed from what is still in the panel;
             // no item is forced as the new selection.
-            mainRec.UpdateQuickSelectorSelection(TabbleSelector, null);
+            mainRec.UpdateQuickSelectorState(TabbleSelector, null);
             // Items that were disabled while this tag was shown are re-enabled only after the tag
             // is gone from the panel.
             mainSplit2.wnd_riattiva_gli_item_che_lo_richiedono(TabbleSelector);

@@ -74,7 +74,7 @@ public static partial class mainRec
       int num = ((Panel) ts.wp_tabbles).Children.Add((UIElement) uct.contents);
       // Refresh the quick selector only after the new element is in the panel, so the refresh sees
       // the added tag.
-      mainRec.UpdateQuickSelector(ts, null);
+      mainRec.UpdateQuickSelectorState(ts, null);
       // The flash runs for 3.0 at low intensity, and only on the first tag. Later additions skip
       // it so the border does not blink on every pick. Both branches return an empty async, so the
       // flash is the only difference.

@@ -345,7 +345,7 @@ public static partial class mainRec
   }
 
   [Serializable]
-  internal sealed class TabbleActivationState : FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+  internal sealed partial class TabbleActivationState : FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
   {
     public TaggerLibCSharp.wnd_file_panel fp;
     public Tabbles_decl.phTabble ak;

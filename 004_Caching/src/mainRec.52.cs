@@ -172,7 +172,7 @@ public static partial class mainRec
 			case 1:
 			case 2:
 			{
-				FSharpAsync<Tuple<nucleusKind, string>> nucleus = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Tuple<nucleusKind, string>>(new TabbleNucleusKindAsync(PhysicalTabble, uid));
+				FSharpAsync<Tuple<nucleusKind, string>> nucleus = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Tuple<nucleusKind, string>>(new ResolveNucleusKindAsync(PhysicalTabble, uid));
 				FSharpFunc<Tuple<nucleusKind, string>, FSharpAsync<Unit>> drawNucleus = new DrawNucleusLabelContinuation(Control, PhysicalTabble, labParent, CanvasTarget, selected, uid, labelText, labelBrush, textColor, foreground);
 				drawStep = AsyncPrimitives.MakeAsync<Unit>(new BindNucleusKindAsync(nucleus, drawNucleus));
 				break;

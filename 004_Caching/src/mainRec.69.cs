@@ -260,7 +260,7 @@ public static partial class mainRec
                 {
                     var bg = Tabbles_decl.bg();
                     var continuation = new ForEachCtStep<d>(funThatThrowsIfYouLostAccessToThisFp, fp, suggestedTabblesAndAnnotatedCts, thereIsAFolderInAtb, file_filter_untrimmed, dp, uid, sortedCtsPerCuiCreareUIelements);
-                    firstInstruction = AsyncPrimitives.MakeAsync<Unit>(new BindCancelStep(bg, continuation));
+                    firstInstruction = AsyncPrimitives.MakeAsync<Unit>(new BindCancelStep2(bg, continuation));
                 }
             }
             else

@@ -115,7 +115,7 @@ public static partial class mainRec {
       int numTabbles = TabbleSelector.wp_tabbles.Children.Count;
       wp_tabbles.Children.Add(new_item);
       mainSplit2.wnd_riattiva_gli_item_che_lo_richiedono(TabbleSelector);
-      mainRec.UpdateQuickSelectorAfterAdd(TabbleSelector, null);
+      mainRec.UpdateQuickSelectorState(TabbleSelector, null);
       FSharpAsync<Unit> firstFlash;
       if (numTabbles == 0) {
         // The border flash is started here and not awaited. Both branches yield an empty async, so

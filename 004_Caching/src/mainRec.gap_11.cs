@@ -15,4 +15,46 @@ public static partial class mainRec
         FSharpAsync<Unit> open = mainSplit1.openOptionsMenuFp(me, fp, mainSplit1.CloseAllFpsCallback.Instance, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>.FromConverter(createOrActivateFp), uid);
         FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(open), null);
     }
+
+    /// <summary>
+    /// The sort entries of the file panel, like SortBySizeHandler: the order is set for every
+    /// panel, fp goes back to its first page and is drawn again.
+    /// </summary>
+    internal sealed class SortAlphabeticalHandler
+    {
+        public wnd_file_panel fp;
+
+        public SortAlphabeticalHandler(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        internal void Invoke(object s, System.Windows.RoutedEventArgs ea)
+        {
+            sortAndRebuild(MiscAfterDb2.file_sort_mode.Fsm_name, fp);
+        }
+    }
+
+    internal sealed class SortBySimilarityHandler
+    {
+        public wnd_file_panel fp;
+
+        public SortBySimilarityHandler(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        internal void Invoke(object s, System.Windows.RoutedEventArgs ea)
+        {
+            sortAndRebuild(MiscAfterDb2.file_sort_mode.Fsm_similarity, fp);
+        }
+    }
+
+    private static void sortAndRebuild(MiscAfterDb2.file_sort_mode mode, wnd_file_panel fp)
+    {
+        MiscAfterDb2.g_file_sort_mode = mode;
+        fp.curPage = 0;
+        FSharpAsync<Unit> a = FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpAsync<Unit>>>>>>>, Misc.file_panel_rebuild_option>.InvokeFast<bool, wnd_file_panel, FSharpOption<Misc.ctToHighlight>, FSharpAsync<Unit>>(PanelRebuildFunc.Instance, mainSplit2b.gRebuildFilePanel, Misc.file_panel_rebuild_option.Fpr_recalc_files_yes, false, fp, null);
+        FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(a), null);
+    }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.Linq;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
@@ -356,6 +357,125 @@ public static partial class mainRec
             IEnumerable<phTag> parentTags = Misc.itemDefault(globalCacheTree.stcrParentsOfIncludingWs2, ak, new HashSet<logicalTabbleWithInitData>())
                 .Select(p => p.ltiLt).OfType<phTabble.PhysicalSetCase>().Select(p => p.Item).OfType<physicalTabbleSet.PtsTag>().Select(t => t.Item);
             return DefaultAsyncBuilder.For(ListModule.OfSeq(parentTags), new TagTabbleRefreshStep(uid, bringIntoView2, ak, fp));
+        }
+    }
+
+    // ---- Files of the database: deleting them, changing their machine, moving them ----
+
+    internal sealed partial class LoadPathsWorkflow
+    {
+        /// <summary>
+        /// Lists, without deleting anything, the files of this computer stored under the path,
+        /// with the database's answer on whether the user is a supervisor.
+        /// </summary>
+        public override FSharpAsync<Tuple<FSharpList<string>, int?>> Invoke(Unit unitVar)
+        {
+            int? noAuth = null;
+            int? notSupervisor = null;
+            FSharpList<string> paths = ListModule.OfSeq(dd.deleteAllFilesMatchingPathInOrg(Environment.MachineName, strPathToDelete, true, uid.udUserName, uid.udPassword, ref noAuth, ref notSupervisor).Select(r => r.fiPath).ToList());
+            Misc.failIfNoAuth(noAuth);
+            return AsyncPrimitives.MakeAsync(new SuccessResultWrapper(new Tuple<FSharpList<string>, int?>(paths, notSupervisor)));
+        }
+    }
+
+    /// <summary>
+    /// Lists, without changing anything, the files whose machine name would change.
+    /// </summary>
+    internal sealed class eyz : FSharpFunc<tabblesEntities, FSharpAsync<Tuple<FSharpList<string>, int?>>>
+    {
+        public userData uid;
+        public string machine_name_old;
+        public string machine_name_new;
+
+        internal eyz(userData uid, string machine_name_old, string machine_name_new)
+        {
+            this.uid = uid;
+            this.machine_name_old = machine_name_old;
+            this.machine_name_new = machine_name_new;
+        }
+
+        public override FSharpAsync<Tuple<FSharpList<string>, int?>> Invoke(tabblesEntities dd)
+        {
+            int? noAuth = null;
+            int? notSupervisor = null;
+            FSharpList<string> paths = ListModule.OfSeq(dd.replaceMachineNameOfAllFilesInOrg(machine_name_old, machine_name_new, true, uid.udUserName, uid.udPassword, ref noAuth, ref notSupervisor).Select(r => r.fiPath).ToList());
+            Misc.failIfNoAuth(noAuth);
+            return AsyncPrimitives.MakeAsync(new SuccessResultWrapper(new Tuple<FSharpList<string>, int?>(paths, notSupervisor)));
+        }
+    }
+
+    /// <summary>
+    /// Changes the machine name of the files.
+    /// </summary>
+    internal sealed class ezi : FSharpFunc<tabblesEntities, FSharpAsync<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>>>
+    {
+        public userData uid;
+        public string machine_name_old;
+        public string machine_name_new;
+
+        internal ezi(userData uid, string machine_name_old, string machine_name_new)
+        {
+            this.uid = uid;
+            this.machine_name_old = machine_name_old;
+            this.machine_name_new = machine_name_new;
+        }
+
+        public override FSharpAsync<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>> Invoke(tabblesEntities dd)
+        {
+            int? noAuth = null;
+            int? notSupervisor = null;
+            ISingleResult<replaceMachineNameOfAllFilesInOrgResult> changed = dd.replaceMachineNameOfAllFilesInOrg(machine_name_old, machine_name_new, false, uid.udUserName, uid.udPassword, ref noAuth, ref notSupervisor);
+            Misc.failIfNoAuth(noAuth);
+            return DefaultAsyncBuilder.Return(new Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>(changed, notSupervisor));
+        }
+    }
+
+    /// <summary>
+    /// Once the names are changed, the user is told and the window closes.
+    /// </summary>
+    internal sealed class ezj : FSharpFunc<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>, FSharpAsync<Unit>>
+    {
+        public wndDeleteFilesInDbStep2 wnd2;
+
+        internal ezj(wndDeleteFilesInDbStep2 wnd2)
+        {
+            this.wnd2 = wnd2;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?> result)
+        {
+            TaggerLibCSharp.MessageBox.Show(sd(Resource1.completed), sd(Resource1.infoLong), wnd2, MessageBoxButton.OK, false);
+            wnd2.Close();
+            return DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    internal sealed partial class BindReplaceResultContinuation
+    {
+        public FSharpAsync<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>> computation;
+        public FSharpFunc<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>, FSharpAsync<Unit>> binder;
+
+        internal BindReplaceResultContinuation(FSharpAsync<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>> computation, FSharpFunc<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+    }
+
+    internal sealed partial class PathChangeQueryBody
+    {
+        /// <summary>
+        /// The files of this computer stored under the old folder, each with the path it gets
+        /// under the new folder, and the authorisation answer of the database.
+        /// </summary>
+        public override FSharpAsync<Tuple<int?, FSharpList<dbFunctionsWithTransactions.pathChanged>>> Invoke(Unit unitVar)
+        {
+            string oldPath = strOldPathFull;
+            string newPath = strNewPathFull;
+            int? noAuth = null;
+            FSharpList<dbFunctionsWithTransactions.pathChanged> changes = ListModule.OfSeq(dd.getFilesToMove(ud.udUserName, ud.udPassword, ref noAuth, oldPath, Environment.MachineName).ToList()
+                .Select(f => new dbFunctionsWithTransactions.pathChanged(f.path, newPath + f.path.Substring(Math.Min(oldPath.Length, f.path.Length)))));
+            return AsyncPrimitives.MakeAsync(new ReturnPathChangesSuccess(new Tuple<int?, FSharpList<dbFunctionsWithTransactions.pathChanged>>(noAuth, changes)));
         }
     }
 }

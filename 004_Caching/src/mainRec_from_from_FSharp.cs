@@ -78,7 +78,7 @@ public static partial class mainRec {
       public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar){
           // The open file panels are read inside critSec so the list is taken under that critical
           // section. Each panel is then processed outside it.
-          Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Collections.FSharpList<TaggerLibCSharp.wnd_file_panel>> computation = Tabbles_decl.critSec<Microsoft.FSharp.Collections.FSharpList<TaggerLibCSharp.wnd_file_panel>>(mainRec.FilePanelsProvider.Instance);
+          Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Collections.FSharpList<TaggerLibCSharp.wnd_file_panel>> computation = Tabbles_decl.critSec<Microsoft.FSharp.Collections.FSharpList<TaggerLibCSharp.wnd_file_panel>>(mainRec.GetGlobalFilePanels.Instance);
           Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Collections.FSharpList<TaggerLibCSharp.wnd_file_panel>, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = new mainRec.ProcessPanelsAsync(akStrL,foldersThatDecreasedTabbles,resFile);
           return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new mainRec.BindPanelsAsync(computation, binder));
       }
@@ -142,7 +142,7 @@ public static partial class mainRec {
           if (!(resFile is dbFunctionsWithTransactions.untagResultSingleFile.UrNoPermission) && !(resFile is dbFunctionsWithTransactions.untagResultSingleFile._UrNoPermissionToUntagInGeneral)) {
               // DoNotUpdateAks is passed on purpose; akStrL is handed through unchanged.
               Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> afterUntagTaggables = MiscAfterDb.afterUntagTaggables(Misc.recalculateSuggestedAndUpdateAks.DoNotUpdateAks, akStrL);
-              value2 = Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new mainRec.AfterUntagBody(afterUntagTaggables, mainRec.NoOpUnitFunc.Instance));
+              value2 = Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new mainRec.AfterUntagBody(afterUntagTaggables, mainRec.NoOpUnitFunction.NoOpInstance));
           }
           else {
               // Zero keeps the sequence the same shape on the no-permission path, so the panel

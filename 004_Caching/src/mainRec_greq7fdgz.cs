@@ -637,6 +637,26 @@ public static partial class mainRec
             this.aks = aks;
             this.uid = uid;
         }
+
+        /// <summary>
+        /// Items dropped on tabbles (or tabbles on items): on a single folder tabble they are moved
+        /// into the folder; otherwise they are tagged with the tags among the tabbles.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            if (aks.TailOrNull != null && aks.TailOrNull.TailOrNull == null
+                && aks.HeadOrDefault is phTabble.PhysicalSetCase pts && pts.Item is physicalTabbleSet.PtsFolder folder)
+            {
+                return mainRec.DropCtsIntoFolderAsync(cts, uid, folder.Item, null);
+            }
+            FSharpList<phTag> tags = ListModule.Choose(FSharpFunc<phTabble, FSharpOption<phTag>>.FromConverter(ak =>
+                ak is phTabble.PhysicalSetCase s && s.Item is physicalTabbleSet.PtsTag t ? FSharpOption<phTag>.Some(t.Item) : null), aks);
+            if (tags.IsEmpty)
+            {
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
+            return MiscBeforeDb.callRef(mainRec.gTagCtsMaybeRecursiveAndCreateRulesAndPopup).Invoke(uid).Invoke(cts).Invoke(tags);
+        }
     }
 
     [Serializable]

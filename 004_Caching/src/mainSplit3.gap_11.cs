@@ -655,4 +655,48 @@ public static partial class mainSplit3
                 ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new TabbleControl((i_tabble_nucleus)nucleus, ak, wctpti, Tabbles_decl.labParentsForMoving.LpNotAvailable, dat))));
         }
     }
+
+    /// <summary>
+    /// After the database changed under a panel: its side tree, then its items, are read again.
+    /// </summary>
+    internal static FSharpAsync<Unit> refreshFilePanelAfterDbChange(Tabbles_decl.userData uid, FSharpList<Tabbles_decl.ctInDbFormat> cts, wnd_file_panel fp)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new SidePanelRebuildStep(fp));
+    }
+
+    /// <summary>
+    /// A file panel that closes leaves the list of the open panels and the record of which
+    /// redraw may draw on it.
+    /// </summary>
+    [Serializable]
+    internal sealed class FilePanelClosingWork : FSharpFunc<Unit, Unit>
+    {
+        public wnd_file_panel fp;
+
+        internal FilePanelClosingWork(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        public override Unit Invoke(Unit unitVar)
+        {
+            Misc.g_fps = ListModule.Filter(new mainSplit2b.IsOtherFilePanel(fp), Misc.g_fps);
+            Misc.gThreadEntitledToDrawFilePanel.Remove(fp);
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Nothing follows the closing work.
+    /// </summary>
+    [Serializable]
+    internal sealed class ClosingContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly ClosingContinuation Instance = new ClosingContinuation();
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+        }
+    }
 }
