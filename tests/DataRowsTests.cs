@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using Microsoft.FSharp.Core;
 using Xunit;
 
@@ -50,5 +51,13 @@ public class DataRowsTests
         Assert.True(sqlServerInterop.boolOfObjIntOrByte(Row(("b", typeof(int), 1)), "b"));
         Assert.False(sqlServerInterop.boolOfObjIntOrByte(Row(("b", typeof(byte), (byte)2)), "b"));
         Assert.ThrowsAny<Exception>(() => sqlServerInterop.boolOfObjIntOrByte(Row(("b", typeof(int), null)), "b"));
+    }
+
+    [Fact]
+    public void A_lookup_that_must_find_at_most_one_row_fails_on_two()
+    {
+        Assert.Null(dbFunctionsWithTransactions.exactlyOneOrNone(new int[0].AsQueryable()));
+        Assert.Equal(4, dbFunctionsWithTransactions.exactlyOneOrNone(new[] { 4 }.AsQueryable()).Value);
+        Assert.Throws<dbFunctionsWithTransactions.MoreThanOne>(() => dbFunctionsWithTransactions.exactlyOneOrNone(new[] { 4, 5 }.AsQueryable()));
     }
 }

@@ -268,12 +268,12 @@ public static partial class mainRec
   {
     if (_arg268 is ArgumentException)
     {
-      popup.showPopup3(sd(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.ArgumentErrorPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.NullAsyncUnitB.NullAsyncUnitBInstance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     if (_arg268 is PathTooLongException)
     {
-      popup.showPopup3(sd(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.PathTooLongPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), _arg268.Message, ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.NullAsyncUnitF.NullAsyncUnitFInstance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     ExceptionDispatchInfo.Capture(_arg268).Throw();
@@ -294,12 +294,12 @@ public static partial class mainRec
     // error.
     if (flag1)
     {
-      popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotDropUrlIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.UrlDropPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotDropUrlIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.NullAsyncUnitE.NullAsyncUnitEInstance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     if (flag2)
     {
-      popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotDropGenIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.GenDropPopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), sd(Resource1.cannotDropGenIntoFolder), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.NullAsyncUnitD.NullAsyncUnitDInstance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     // Items that map to no file are dropped by selsom. Files already in the destination folder are
@@ -311,7 +311,7 @@ public static partial class mainRec
     // refused as source equal to destination.
     if (others.IsEmpty)
     {
-      popup.showPopup3(sd(Resource1.error), sd(Resource1.sourceAndDestinationNamesEqual), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.SameNamePopupCallback.Instance);
+      popup.showPopup3(sd(Resource1.error), sd(Resource1.sourceAndDestinationNamesEqual), ListModule.Empty<Tuple<string, FSharpAsync<Unit>>>(), popupKind.PkNormal, popupColor.PopupColorError, (FSharpOption<System.Windows.Media.ImageSource>) null, ListModule.Empty<phTag>(), mainRec.NullAsyncUnitC.NullAsyncUnitCInstance);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
     // The move body is wrapped but not run here. It runs only when the returned async is started.
