@@ -8,3 +8,4 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyVersion("6.0.1.0")]
 
 [assembly: ComVisible(false)]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]

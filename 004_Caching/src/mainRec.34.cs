@@ -474,12 +474,12 @@ public static partial class mainRec
     }
 
     /// <summary>
-    /// This holds what the drag handlers for one node need and has no behavior of its own.
+    /// This holds what the drag handlers for one node need.
     /// </summary>
     [Serializable]
     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     [CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed class TabbleDragContext
+    internal sealed partial class TabbleDragContext
     {
         public phTabble TargetTabble;
 

@@ -273,7 +273,7 @@ public static partial class mainRec
     }
 
     [Serializable]
-    internal sealed class InsertContinuation : FSharpFunc<Unit, FSharpAsync<TreeViewItem>>
+    internal sealed partial class InsertContinuation : FSharpFunc<Unit, FSharpAsync<TreeViewItem>>
     {
         public Tabbles_decl.phTabble TabbleHandle;
 
@@ -364,11 +364,11 @@ public static partial class mainRec
             // the path that takes only the explorer and the item.
             if (this.whereToInsert.Tag == 1)
             {
-                finder = new mainRec.fxh(this.TabbleHandle, this.Explorer, this.TreeItem);
+                finder = new mainRec.InsertTopLevelInPlace(this.TabbleHandle, this.Explorer, this.TreeItem);
                 return AsyncPrimitives.MakeAsync<TreeViewItem>(new mainRec.ChainedTreeItemAsync(this.maybeCanc, finder));
             }
 
-            finder = new mainRec.fwv(this.Explorer, this.TreeItem);
+            finder = new mainRec.InsertTopLevelAtEnd(this.Explorer, this.TreeItem);
             return AsyncPrimitives.MakeAsync<TreeViewItem>(new mainRec.BindSequence(this.maybeCanc, finder));
         }
     }
@@ -442,26 +442,26 @@ public static partial class mainRec
             // Event wiring runs synchronously when this continuation is invoked, so every handler
             // is attached before the item is inserted anywhere. A drop or click can therefore
             // never reach a node without its handlers.
-            RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new mainRec.ftr(this.TreeItem), new mainRec.fts(this.TreeItem), mainRec.ftu.zel)
-                .AddHandler(new RoutedEventHandler(new mainRec.ftv(this.sugg, this.TabbleHandle, this.Explorer, this.TreeItem).Invoke));
+            RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new mainRec.TreeItemLoadedAdder(this.TreeItem), new mainRec.TreeItemLoadedRemover(this.TreeItem), mainRec.RoutedHandlerFactoryThree.Instance)
+                .AddHandler(new RoutedEventHandler(new mainRec.TriangleVisibilityUpdater(this.sugg, this.TabbleHandle, this.Explorer, this.TreeItem).Invoke));
             this.ball.VerticalAlignment = VerticalAlignment.Center;
             this.ControlKit.border_icon.Child = this.ball;
             // AllowDrop must be true before the three drag handlers below are attached. Without it
             // WPF never raises drag events on this item, and the handlers would never fire.
             this.TreeItem.AllowDrop = true;
-            RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>(new mainRec.ftw(this.TreeItem), new mainRec.ftx(this.TreeItem), mainRec.ftz.zem)
-                .AddHandler(new DragEventHandler(new mainRec.fub(this.TabbleHandle, this.Explorer, this.TreeItem, this.ControlKit).Invoke));
-            RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>(new mainRec.fuc(this.TreeItem), new mainRec.fud(this.TreeItem), mainRec.fuf.zen)
-                .AddHandler(new DragEventHandler(new mainRec.fug(this.Explorer, this.TreeItem, this.ControlKit).Invoke));
-            RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>(new mainRec.fuh(this.TreeItem), new mainRec.fui(this.TreeItem), mainRec.fuk.zeo)
-                .AddHandler(new DragEventHandler(new mainRec.fwd(this.TabbleHandle, this.uid, this.Explorer, this.ControlKit).Invoke));
-            RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new mainRec.fwe(this.ControlKit), new mainRec.fwf(this.ControlKit), mainRec.fwh.zex)
-                .AddHandler(new MouseButtonEventHandler(new mainRec.fwo(this.InitData, this.TabbleHandle, this.parent, this.uid, this.Explorer, this.TreeItem, this.ControlKit).Invoke));
+            RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>(new mainRec.TreeItemDragEnterAdder(this.TreeItem), new mainRec.TreeItemDragEnterRemover(this.TreeItem), mainRec.DragHandlerFactoryOne.Instance)
+                .AddHandler(new DragEventHandler(new mainRec.TabbleDragContext(this.TabbleHandle, this.Explorer, this.TreeItem, this.ControlKit).Invoke));
+            RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>(new mainRec.TreeItemDragLeaveAdder(this.TreeItem), new mainRec.TreeItemDragLeaveRemover(this.TreeItem), mainRec.DragHandlerFactoryTwo.Instance)
+                .AddHandler(new DragEventHandler(new mainRec.DragEnterHighlighter(this.Explorer, this.TreeItem, this.ControlKit).Invoke));
+            RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>(new mainRec.TreeItemDropAdder(this.TreeItem), new mainRec.TreeItemDropRemover(this.TreeItem), mainRec.DragEventHandlerFactory.Instance)
+                .AddHandler(new DragEventHandler(new mainRec.TreeItemDropHandler(this.TabbleHandle, this.uid, this.Explorer, this.ControlKit).Invoke));
+            RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new mainRec.AddPreviewRightClickHandler(this.ControlKit), new mainRec.RemovePreviewRightClickHandler(this.ControlKit), mainRec.MouseButtonHandlerFactory.HandlerFactoryInstance)
+                .AddHandler(new MouseButtonEventHandler(new mainRec.TreeItemContextMenuHandler(this.InitData, this.TabbleHandle, this.parent, this.uid, this.Explorer, this.TreeItem, this.ControlKit).Invoke));
             Border borderItem = this.ControlKit.border_item;
             // Only this handler is attached to the inner border rather than the tree item. Mouse
             // clicks on the item's margins outside border_item will not reach it.
-            RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new mainRec.fwp(borderItem), new mainRec.fwq(borderItem), mainRec.fws.zfa)
-                .AddHandler(new MouseButtonEventHandler(new mainRec.fwt(this.Explorer, this.TreeItem, this.ControlKit).Invoke));
+            RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new mainRec.AddLeftButtonDownHandler(borderItem), new mainRec.RemoveLeftButtonDownHandler(borderItem), mainRec.MouseButtonHandlerFactory2.Instance)
+                .AddHandler(new MouseButtonEventHandler(new mainRec.TreeItemLeftClickHandler(this.Explorer, this.TreeItem, this.ControlKit).Invoke));
             ((HeaderedItemsControl)this.TreeItem).Header = (object)this.ControlKit;
             // The Header is assigned before insertion is scheduled. TabbleMatchPredicate2 casts
             // the Header of every sibling to ucTabbleTree, so a node inserted without a header

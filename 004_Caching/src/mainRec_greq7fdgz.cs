@@ -381,6 +381,21 @@ public static partial class mainRec
             this.cts = cts;
             this.destDirFullPath = destDirFullPath;
         }
+
+        /// <summary>
+        /// True when every item sits on the drive of the destination, so the items are moved rather
+        /// than copied.
+        /// </summary>
+        public override FSharpAsync<bool> Invoke(Unit unitVar)
+        {
+            FSharpOption<string> destRoot = Misc.getPathRootMaybe2(destDirFullPath);
+            if (destRoot == null)
+            {
+                return AsyncPrimitives.MakeAsync<bool>(new BoolAsyncResult(false));
+            }
+            FSharpList<FSharpAsync<bool>> checks = ListModule.Map(FSharpFunc<ctInDbFormat, FSharpAsync<bool>>.FromConverter(ct => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new RootEqualsDestCheck(destRoot.Value, ct))), cts);
+            return AsyncPrimitives.MakeAsync<bool>(new BindBoolListAsync(Misc.execTasks(checks), AllTrueAsync.AllTrueAsyncInstance));
+        }
     }
 
     /// <summary>
