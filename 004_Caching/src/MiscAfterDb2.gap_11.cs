@@ -182,4 +182,32 @@ public static partial class MiscAfterDb2
             this.abhu = abhu;
         }
     }
+
+    /// <summary>
+    /// Fits the tags of the side tree of a panel to its suggestions: with the combinable tab
+    /// chosen only the suggested tags show, and a tag shows its triangle when it has children
+    /// among the suggestions.
+    /// </summary>
+    public static void aggiornaAspettoDeiTabbleNelSideTreeInBaseAllaSituazione(TaggerLibCSharp.wnd_file_panel fp)
+    {
+        if (fp.SuggestedTabbles == null)
+        {
+            return;
+        }
+        Tabbles_decl.suggestedTabblesComputationResult sugg = fp.SuggestedTabbles.Value;
+        bool all = fp.tiAllTabbles.IsSelected;
+        void update(System.Windows.Controls.ItemCollection items)
+        {
+            foreach (object it in items)
+            {
+                if (it is System.Windows.Controls.TreeViewItem tvi && tvi.Header is TaggerLibCSharp.ucTabbleTree t)
+                {
+                    tvi.Visibility = all || sugg.stcrAllSuggestedNodes2.Contains(t.m_ak) ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+                    Misc.tviSetVisibilityOfTriangle(tvi, Misc.itemDefault(sugg.stcrChildrenOf2, t.m_ak, new System.Collections.Generic.HashSet<Tabbles_decl.phTabble>()).Count > 0);
+                    update(tvi.Items);
+                }
+            }
+        }
+        update(fp.tv.Items);
+    }
 }

@@ -124,10 +124,10 @@ public static partial class mainRec
 
   /// <summary>
   /// Holds the owner window, the callback run on success, the table list and the user data for a
-  /// step bound to a list of (table, flag) pairs. Only construction is shown here.
+  /// step bound to a list of (table, flag) pairs.
   /// </summary>
   [Serializable]
-  internal sealed class PanelTablesState : FSharpFunc<FSharpList<Tuple<phTabble, bool>>, FSharpAsync<Unit>>
+  internal sealed partial class PanelTablesState : FSharpFunc<FSharpList<Tuple<phTabble, bool>>, FSharpAsync<Unit>>
   {
     public FSharpOption<wnd_file_panel> wndOwner;
     public FSharpFunc<Unit, Unit> contIfSuccess;
@@ -180,7 +180,7 @@ public static partial class mainRec
   /// the pair list.
   /// </summary>
   [Serializable]
-  internal sealed class PanelTablesContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
+  internal sealed partial class PanelTablesContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     public FSharpOption<wnd_file_panel> wndOwner;
     public FSharpFunc<Unit, Unit> contIfSuccess;

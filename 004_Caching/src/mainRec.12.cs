@@ -40,11 +40,10 @@ public static partial class mainRec
 
 	/// <summary>
 	/// Final continuation of the chain: holds the full dialog state, including the kitsInAtb list,
-	/// for the redraw routine. It defines no Invoke of its own, so the behaviour comes from the
-	/// FSharpFunc it derives from.
+	/// for the redraw routine.
 	/// </summary>
 	[global::System.Serializable]
-	internal sealed class QuickTabbleContinuation : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
+	internal sealed partial class QuickTabbleContinuation : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
 	{
 		/// <summary>
 		/// Check invoked at the start of the chain by ExitThenSelectorContinuation; it is carried
@@ -300,7 +299,7 @@ public static partial class mainRec
 	/// DispatchThenStateContinuation.
 	/// </summary>
 	[global::System.Serializable]
-	internal sealed class QuickTabbleStateLite : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
+	internal sealed partial class QuickTabbleStateLite : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
 	{
 		public global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
 		public global::Misc.che_cosa_sto_digitando_da_tastiera TypingState;

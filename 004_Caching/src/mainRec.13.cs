@@ -175,7 +175,7 @@ public static partial class mainRec
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // Background() is called on every Invoke, not once at construction.
-            FSharpAsync<Unit> computation = Background();
+            FSharpAsync<Unit> computation = bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new QuickOpenStep(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, ccsddt, treeData, uid, dp, tv, wp_tabbles, ts, ho_digitato_qualcosa, pat, mc, dialog_win, arm, tviStyle, disableDropdownMenu);
             return AsyncPrimitives.MakeAsync(new ComputationBindStep(computation, binder));
         }

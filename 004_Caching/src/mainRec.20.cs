@@ -15,7 +15,7 @@ public static partial class mainRec
     internal sealed partial class QuickFillTreeArgs : OptimizedClosures.FSharpFunc<TreeView, WrapPanel, uc_quick_tabble_selector, bool, string, FSharpFunc<matching_criterion, FSharpFunc<System.Windows.Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<Style, FSharpFunc<QuickOpenDisableDropDownMenu, FSharpAsync<Unit>>>>>>>
     {
         [DebuggerNonUserCode]
-        internal QuickFillTreeArgs(fgp context, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, che_cosa_sto_digitando_da_tastiera ccsddt, suggestedTabblesComputationResult treeData, userData uid, System.Windows.Threading.DispatcherPriority dp)
+        internal QuickFillTreeArgs(QuickFillState context, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, che_cosa_sto_digitando_da_tastiera ccsddt, suggestedTabblesComputationResult treeData, userData uid, System.Windows.Threading.DispatcherPriority dp)
         {
             Context = context;
             this.terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
@@ -38,7 +38,7 @@ public static partial class mainRec
     internal sealed class QuickFillTreeInvoker : OptimizedClosures.FSharpFunc<matching_criterion, System.Windows.Window, arrange_mode_quick_dialog, Style, QuickOpenDisableDropDownMenu, FSharpAsync<Unit>>
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        public fgp Context;
+        public QuickFillState Context;
         public FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
         public che_cosa_sto_digitando_da_tastiera KeyboardInput;
         public suggestedTabblesComputationResult treeData;
@@ -53,7 +53,7 @@ public static partial class mainRec
         public string pat;
 
         [DebuggerNonUserCode]
-        internal QuickFillTreeInvoker(fgp context, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, che_cosa_sto_digitando_da_tastiera ccsddt, suggestedTabblesComputationResult treeData, userData uid, System.Windows.Threading.DispatcherPriority dp, QuickFillTreeArgs quickFillArgs, TreeView tv, WrapPanel wp_tabbles, uc_quick_tabble_selector ts, bool ho_digitato_qualcosa, string pat)
+        internal QuickFillTreeInvoker(QuickFillState context, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, che_cosa_sto_digitando_da_tastiera ccsddt, suggestedTabblesComputationResult treeData, userData uid, System.Windows.Threading.DispatcherPriority dp, QuickFillTreeArgs quickFillArgs, TreeView tv, WrapPanel wp_tabbles, uc_quick_tabble_selector ts, bool ho_digitato_qualcosa, string pat)
         {
             Context = context;
             this.terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
@@ -76,7 +76,7 @@ public static partial class mainRec
         /// </summary>
         public override FSharpAsync<Unit> Invoke(matching_criterion mc, System.Windows.Window dialog_win, arrange_mode_quick_dialog arm, Style tviStyle, QuickOpenDisableDropDownMenu disableDropdownMenu)
         {
-            fgp context;
+            QuickFillState context;
             FSharpFunc<Unit, FSharpAsync<Unit>> tERMINASENONHAIPIULIDIRITTODIDISEGNARESULLAQUICK;
             che_cosa_sto_digitando_da_tastiera cCSDDT;
             suggestedTabblesComputationResult suggestedTabblesComputationResult;
@@ -277,7 +277,7 @@ public static partial class mainRec
             bool activated = wnd.Activate();
             // Dispatch is awaited before focusing so the text box gets focus only after the show
             // and activate work has gone through the dispatcher.
-            FSharpAsync<Unit> dispatch = Dispatch();
+            FSharpAsync<Unit> dispatch = disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> focusStep = new FocusTabbleTextAsync(wnd);
             // Bind runs Dispatch first and passes its result to FocusTabbleTextAsync.
             return AsyncPrimitives.MakeAsync(new AsyncBindActivation(dispatch, focusStep));

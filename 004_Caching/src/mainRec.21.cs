@@ -41,7 +41,7 @@ public static partial class mainRec
         {
             // Dispatch comes before ContinueQuickTagStep, so that step starts only after the
             // dispatch has completed.
-            FSharpAsync<Unit> computation = Dispatch();
+            FSharpAsync<Unit> computation = disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ContinueQuickTagStep(wnd);
 
             return AsyncPrimitives.MakeAsync(new AsyncBindHolder(computation, binder));
@@ -81,7 +81,7 @@ public static partial class mainRec
         {
             // Rebuilds the suggested-tag tree from the text currently in wnd.ts, using the
             // quick-tag arrange mode and with the dropdown menu enabled.
-            FSharpAsync<Unit> computation = mainSplit2.onTextChangedInQuickDialog_RebuildList(QuickFillTreeBuilder.Instance, RecentTabbleListBuilder.Instance, wnd.ts, wnd, gArrangeModeQuickTag, QuickOpenDisableDropDownMenu.Qod_enableDropdownMenu);
+            FSharpAsync<Unit> computation = mainSplit2.onTextChangedInQuickDialog_RebuildList(QuickFillState.Instance, RecentTabbleListBuilder.Instance, wnd.ts, wnd, gArrangeModeQuickTag, QuickOpenDisableDropDownMenu.Qod_enableDropdownMenu);
             // After the list is rebuilt, QuickTagStartStep dispatches again and then continues
             // with ContinueQuickTagStep.
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new QuickTagStartStep(wnd);
@@ -397,7 +397,7 @@ public static partial class mainRec
                     }
                     else
                     {
-                        FSharpAsync<Unit> computation2 = Dispatch();
+                        FSharpAsync<Unit> computation2 = disp();
                         FSharpFunc<Unit, FSharpAsync<Unit>> part3 = new FallbackIconStep(gWndQuickTag);
                         item = AsyncPrimitives.MakeAsync(new DisposeThenFallbackStep(computation2, part3));
                     }
@@ -406,7 +406,7 @@ public static partial class mainRec
                 {
                     // The first selected item is not a file, so no per-file icon is fetched and
                     // the fallback icon is used.
-                    FSharpAsync<Unit> computation = Dispatch();
+                    FSharpAsync<Unit> computation = disp();
                     FSharpFunc<Unit, FSharpAsync<Unit>> part3 = new FallbackIconStep(gWndQuickTag);
                     item = AsyncPrimitives.MakeAsync(new DisposeThenFallbackStep(computation, part3));
                 }
@@ -415,7 +415,7 @@ public static partial class mainRec
             {
                 // Empty selection: the dialog still opens with the fallback icon and the label
                 // still gets set afterwards.
-                FSharpAsync<Unit> computation = Dispatch();
+                FSharpAsync<Unit> computation = disp();
                 FSharpFunc<Unit, FSharpAsync<Unit>> part4 = new FallbackIconStep(gWndQuickTag);
                 item = AsyncPrimitives.MakeAsync(new DisposeThenFallbackStep(computation, part4));
             }
@@ -478,7 +478,7 @@ public static partial class mainRec
         {
             // Dispatch runs before the reset so that the control changes in ResetQuickDialogStep
             // happen after it completes; WPF controls may only be touched on their owning thread.
-            FSharpAsync<Unit> computation = Dispatch();
+            FSharpAsync<Unit> computation = disp();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ResetQuickDialogStep(cts2, whoCalledQuickCategorize, uncategorizing, uid);
 
             return AsyncPrimitives.MakeAsync(new BindResetDialogStep(computation, binder));

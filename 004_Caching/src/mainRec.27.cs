@@ -23,7 +23,7 @@ public static partial class mainRec
             string tabbleName = Misc.stringOfAkForTabble(Misc.whatNameForFolderTabble.WhatNameForFolderTabble_readableName, TabbleHandle);
 
             string message;
-            if (parent.IsFolderShortcut)
+            if (TabbleHandle is Tabbles_decl.phTabble.PhysicalSetCase created && created.Item is Tabbles_decl.physicalTabbleSet.PtsFolder)
             {
                 message = Tabbles_decl.sd(Resource1.folderShortcutCreated);
             }

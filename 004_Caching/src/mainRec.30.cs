@@ -18,7 +18,7 @@ public static partial class mainRec {
         }
 
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit _arg161) {
-            return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(global::mainRec.ReturnUnitE.Instance);
+            return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(global::mainRec.SucceedWithUnit.Instance);
         }
 
         internal static readonly global::mainRec.EmptyCategoryNavigation Instance = new global::mainRec.EmptyCategoryNavigation();
@@ -335,7 +335,7 @@ public static partial class mainRec {
             // started; it gets the selector, owner window, arrange mode and user data that were
             // captured when the key was pressed.
             global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation1 = global::mainRec.ui_create_tabble_on_the_fly(global::mainSplit2.gHideFileNamePatternToCreateRule, tabbleNameToCreate, this.Selector, this.OwnerWindow, this.ArrangeMode, this.uid);
-            global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> part2 = global::mainRec.ContinuationFactory.Instance;
+            global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> part2 = global::mainRec.EmptyAsyncStarter.Instance;
             // The create step runs first and the continuation from ContinuationFactory runs only
             // after it completes, so the ordering of the two is fixed by this bind.
             return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::mainRec.CloseDialogBinder(computation1, part2));

@@ -268,10 +268,10 @@ public static partial class mainRec
       tvi.Cursor = System.Windows.Input.Cursors.Hand;
       // The item-level handler for this event runs ItemClickHandler with the entry's tag and user;
       // ItemEnterHandler and ItemLeaveHandler attach and detach it on the item.
-      Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.RoutedEventHandler, System.Windows.RoutedEventArgs>(new mainRec.ItemEnterHandler(tvi), new mainRec.ItemLeaveHandler(tvi), mainRec.HandlerFactory2.zej).AddHandler(new System.Windows.RoutedEventHandler(new mainRec.ItemClickHandler(this.ak, this.uid).Invoke));
+      Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.RoutedEventHandler, System.Windows.RoutedEventArgs>(new mainRec.ItemEnterHandler(tvi), new mainRec.ItemLeaveHandler(tvi), mainRec.HandlerFactory2.Instance).AddHandler(new System.Windows.RoutedEventHandler(new mainRec.ItemClickHandler(this.ak, this.uid).Invoke));
       // A second event is wired the same way to ItemSecondaryHandler; ItemSelectHandler and
       // ItemDeselectHandler attach and detach it.
-      Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.RoutedEventHandler, System.Windows.RoutedEventArgs>(new mainRec.ItemSelectHandler(tvi), new mainRec.ItemDeselectHandler(tvi), mainRec.SecondaryHandlerFactory.zek).AddHandler(new System.Windows.RoutedEventHandler(new mainRec.ItemSecondaryHandler(this.ak, this.uid).Invoke));
+      Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.RoutedEventHandler, System.Windows.RoutedEventArgs>(new mainRec.ItemSelectHandler(tvi), new mainRec.ItemDeselectHandler(tvi), mainRec.SecondaryHandlerFactory.Instance).AddHandler(new System.Windows.RoutedEventHandler(new mainRec.ItemSecondaryHandler(this.ak, this.uid).Invoke));
       Tabbles_decl.phTabble ak = this.uid.udWorkspaceTabble;
       Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> fsharpAsync;
       // Only the workspace, computer and favorites root entries get an extra left margin, and the

@@ -11,7 +11,6 @@ using TabbleFactory = Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.phTabble, Mi
 
 static public partial class mainRec
 {
-    [Serializable]
     internal sealed partial class CallRefFactory : FSharpFunc<FSharpRef<FSharpOption<TabbleFactory>>, TabbleFactory>
     {
         /// <summary>

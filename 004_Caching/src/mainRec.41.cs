@@ -368,7 +368,7 @@ public static partial class mainRec
   /// dialog, arrange mode, user data and init data.
   /// </summary>
   [Serializable]
-  internal sealed class PendingTabbleAddData : FSharpFunc<Unit, FSharpAsync<Unit>>
+  internal sealed partial class PendingTabbleAddData : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     public UIElement chosenKit;
     public Tabbles_decl.phTabble ak;

@@ -328,7 +328,7 @@ public static partial class mainRec {
   /// later; OptionalPanel may be None when no panel is involved.
   /// </summary>
   [Serializable]
-  internal sealed class PendingTabbleAction : FSharpFunc<Unit, FSharpAsync<Unit>> {
+  internal sealed partial class PendingTabbleAction : FSharpFunc<Unit, FSharpAsync<Unit>> {
     public TaggerLibCSharp.TabbleControl Tabble;
     public FSharpOption<TaggerLibCSharp.wnd_file_panel> OptionalPanel;
     public Tabbles_decl.userData uid;

@@ -77,7 +77,7 @@ public static partial class mainRec
 
   public static FSharpAsync<Unit> continueAfterQuickOpen<e>(FSharpRef<quick_dialog_result> result, wnd_quick_combine wnd, FSharpOption<e> mfp, userData uid) where e: wnd_file_panel
   {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new ContinueAfterQuickOpenWorkflow<e>(result, wnd, mfp, uid));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new QuickDialogClosureState<e>(result, wnd, mfp, uid));
   }
 
   public static FSharpAsync<Unit> riempi_lista_tabble_recenti_per_dialog_bg(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, DispatcherPriority dp, System.Windows.Controls.ListView lv_recenti, bool devoVedereSoloTabbleNormaliLocali, System.Windows.Controls.Panel wp_tabbles, uc_quick_tabble_selector ts, compact_sort cs, FSharpList<logicalTabbleWithInitData> aks_che_matchano_col_pat, bool ho_digitato_qualcosa, string pat, matching_criterion mc, System.Windows.Window dialog_win, arrange_mode_quick_dialog arm, userData uid)
@@ -171,7 +171,7 @@ public static partial class mainRec
 
   internal static FSharpAsync<Unit> ProcessIfiInPanel(i_file_item ifi, wnd_file_panel fp, Unit unitVar0)
   {
-    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new ProcessIfiWorkflow(ifi, fp));
+    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new mainSplit2b.SelectAndHighlightAsync(ifi, fp));
   }
 
   internal static void SelectIfiAtIndex(wnd_file_panel fp, FSharpList<i_file_item> allIfis, int i_da_0)
@@ -202,7 +202,7 @@ public static partial class mainRec
     var missingKey = _arg412 as KeyNotFoundException;
     if (missingKey != null)
     {
-      var gv = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(ProcessIfiInPanel(ifi, fp, null), AfterProcessIfiStep.Instance);
+      var gv = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(ProcessIfiInPanel(ifi, fp, null), EmptyAsyncStarter.Instance);
       return gv;
     }
     else

@@ -16,7 +16,7 @@ public static partial class mainRec
         /// arguments can be supplied later in one call.
         /// </summary>
         [DebuggerNonUserCode]
-        internal RecentTabblesDialogClosure(RecentListContext context, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, DispatcherPriority dp, ListView lv_recenti, bool devoVedereSoloTabbleNormaliLocali, WrapPanel wp_tabbles, RecentListState state, TaggerLibCSharp.uc_quick_tabble_selector ts, Tabbles_decl.compact_sort cs, FSharpList<Tabbles_decl.logicalTabbleWithInitData> aks_che_matchano_col_pat, bool ho_digitato_qualcosa, string pat)
+        internal RecentTabblesDialogClosure(RecentListStage context, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, DispatcherPriority dp, ListView lv_recenti, bool devoVedereSoloTabbleNormaliLocali, WrapPanel wp_tabbles, RecentListInvocation state, TaggerLibCSharp.uc_quick_tabble_selector ts, Tabbles_decl.compact_sort cs, FSharpList<Tabbles_decl.logicalTabbleWithInitData> aks_che_matchano_col_pat, bool ho_digitato_qualcosa, string pat)
         {
             Context = context;
             this.terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
@@ -33,7 +33,7 @@ public static partial class mainRec
         }
         public override FSharpAsync<Unit> Invoke(Misc.matching_criterion mc, Window dialog_win, Tabbles_decl.arrange_mode_quick_dialog arm, Tabbles_decl.userData uid)
         {
-            RecentListState state = State;
+            RecentListInvocation state = State;
             // The drawing-right check, dispatcher priority, recent list view, local-only flag and
             // tag wrap panel come from the shared state, while the selector, sort, matching tags,
             // typed flag and pattern come from this closure's own fields. Keep both sources in
@@ -115,7 +115,7 @@ public static partial class mainRec
             // The rebuild runs with the quick-tag arrange mode and the drop-down menu disabled;
             // other quick dialogs pass their own arrange mode and drop-down choice to the same
             // rebuild.
-            rebuild = mainSplit2.onTextChangedInQuickDialog_RebuildList<Misc.QuickOpenDisableDropDownMenu>(QuickDialogCallbacks.Instance, RecentListContext.Instance, wnd.ts, wnd, Misc.gArrangeModeQuickTag, Misc.QuickOpenDisableDropDownMenu.Qod_disableDropdownMenu);
+            rebuild = mainSplit2.onTextChangedInQuickDialog_RebuildList<Misc.QuickOpenDisableDropDownMenu>(QuickFillState.Instance, RecentListStage.Instance, wnd.ts, wnd, Misc.gArrangeModeQuickTag, Misc.QuickOpenDisableDropDownMenu.Qod_disableDropdownMenu);
             FSharpFunc<Unit, FSharpAsync<Unit>> continuation;
             continuation = DelayedAsyncStart.Instance;
             // Runs the rebuild first and then a step that only completes with unit, so the whole

@@ -32,14 +32,15 @@ public static partial class mainRec
 
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
 		{
-			rename_tabble_or_file rename_tabble_or_file = new rename_tabble_or_file();
+			wnd_rename_file rename_tabble_or_file = new wnd_rename_file();
+			rename_tabble_or_file.btnOk.Click += (s, e) => rename_tabble_or_file.DialogResult = true;
 			// The prefilled text is the readable name of the target, so the dialog opens showing
 			// the current name rather than an empty box.
-			string text2 = (rename_tabble_or_file.tbox.Text = stringOfAkForTabble(whatNameForFolderTabble.WhatNameForFolderTabble_readableName, Target.Tabble));
-			setFocus(rename_tabble_or_file.tbox);
+			string text2 = (rename_tabble_or_file.txt_name.Text = stringOfAkForTabble(whatNameForFolderTabble.WhatNameForFolderTabble_readableName, Target.Tabble));
+			setFocus(rename_tabble_or_file.txt_name);
 			// The selection is set only after Text is assigned, so SelectionLength covers the
 			// whole prefilled name and the first keystroke replaces it.
-			TextBox tbox = rename_tabble_or_file.tbox;
+			TextBox tbox = rename_tabble_or_file.txt_name;
 			tbox.SelectionStart = 0;
 			tbox.SelectionLength = tbox.Text.Length;
 			FSharpAsync<Unit> fSharpAsync;
@@ -80,10 +81,10 @@ public static partial class mainRec
 
 		public userData uid;
 
-		public rename_tabble_or_file Dialog;
+		public wnd_rename_file Dialog;
 
 		[DebuggerNonUserCode]
-		internal enh(AkaEntry target, userData uid, rename_tabble_or_file dialog)
+		internal enh(AkaEntry target, userData uid, wnd_rename_file dialog)
 		{
 			this.Target = target;
 			this.uid = uid;
@@ -93,7 +94,7 @@ public static partial class mainRec
 		public override FSharpAsync<Unit> Invoke(Unit unitVar)
 		{
 			bool? ok = Dialog.ShowDialog();
-			string newName = Dialog.tbox.Text.Trim();
+			string newName = Dialog.txt_name.Text.Trim();
 			if (nullableIsTrue(ok) && newName != "" && Target.Tabble is phTabble.PhysicalSetCase pts && pts.Item is physicalTabbleSet.PtsTag tag && !string.Equals(newName, tag.Item.pgName))
 			{
 				return mainRec.renameTagAndShowPopup(tag.Item, newName, Target, uid);
@@ -226,7 +227,7 @@ public static partial class mainRec
 		{
 			// This is set when Invoke is called, before the returned async is started. The panel
 			// records the highlight even if the activation below is never run.
-			fp.last_highlighted_ct = FSharpOption<ctInDbFormat>.Some(ctInDbFormat.NewCtFile(new fileInDbFormat(cur_dir.lfPath, cur_dir.lfMachineName, uid.udOrganization, assume_shortcut_is_valid: true)));
+			fp.last_highlighted_ct = FSharpOption<ctInDbFormat>.Some(ctInDbFormat.NewCtFile(new fileInDbFormat(cur_dir.lfPath, cur_dir.lfMachineName, uid.udOrganization, true)));
 			// A null parent path is reported through fail2 before any shortcut is built from it.
 			if (string.Equals(parent_dir.FullName, (string)null))
 			{
@@ -238,7 +239,7 @@ public static partial class mainRec
 			phTabble phTabble2 = phTabble.NewPts(physicalTabbleSet.NewPtsFolder(new logicalFolderShortcut(cur_dir.lfMachineName, parent_dir.FullName, uid.udUid, parent_dir.FullName)));
 			// This is built from the same path, machine and organization as the value stored in
 			// last_highlighted_ct, so both refer to the same file entry.
-			ctToHighlight value = new ctToHighlight(ctInDbFormat.NewCtFile(new fileInDbFormat(cur_dir.lfPath, cur_dir.lfMachineName, uid.udOrganization, assume_shortcut_is_valid: true)), false);
+			ctToHighlight value = new ctToHighlight(ctInDbFormat.NewCtFile(new fileInDbFormat(cur_dir.lfPath, cur_dir.lfMachineName, uid.udOrganization, true)), false);
 			FSharpOption<ctToHighlight> cth = FSharpOption<ctToHighlight>.Some(value);
 			// The tag element is named from the parent's readable name, so the panel title matches
 			// what the rename dialog would show for that folder.

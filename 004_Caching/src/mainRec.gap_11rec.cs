@@ -15,6 +15,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using TaggerLibCSharp;
 using static Tabbles_decl;
+using static Misc;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using DialogContinuation = Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpRef<Misc.quick_dialog_result>, Microsoft.FSharp.Core.FSharpFunc<TaggerLibCSharp.wnd_quick_combine, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpOption<TaggerLibCSharp.wnd_file_panel>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.userData, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>>>;
 
@@ -477,5 +478,893 @@ public static partial class mainRec
                 .Select(f => new dbFunctionsWithTransactions.pathChanged(f.path, newPath + f.path.Substring(Math.Min(oldPath.Length, f.path.Length)))));
             return AsyncPrimitives.MakeAsync(new ReturnPathChangesSuccess(new Tuple<int?, FSharpList<dbFunctionsWithTransactions.pathChanged>>(noAuth, changes)));
         }
+    }
+
+    // ---- One item of the tree beside a file panel: where it goes, what its events do ----
+
+    internal sealed partial class ChainedTreeItemAsync
+    {
+        public FSharpAsync<Unit> maybeCanc;
+        public FSharpFunc<Unit, FSharpAsync<TreeViewItem>> binder;
+
+        internal ChainedTreeItemAsync(FSharpAsync<Unit> maybeCanc, FSharpFunc<Unit, FSharpAsync<TreeViewItem>> binder)
+        {
+            this.maybeCanc = maybeCanc;
+            this.binder = binder;
+        }
+    }
+
+    /// <summary>
+    /// Where an item of the tabble goes among the items: before the first one whose tabble comes
+    /// after it in the order of the tabbles (the order the tree's children are sorted in).
+    /// </summary>
+    internal static int positionAmongSiblings(ItemCollection items, phTabble ak)
+    {
+        int i = 0;
+        foreach (object it in items)
+        {
+            TreeViewItem tvi = it as TreeViewItem;
+            FSharpOption<phTabble> other = tvi == null ? null : tabbleOfTreeItem(tvi);
+            if (other != null && other.Value.CompareTo(ak) > 0)
+            {
+                return i;
+            }
+            i++;
+        }
+        return items.Count;
+    }
+
+    internal sealed partial class InsertContinuation
+    {
+        /// <summary>
+        /// Puts the item under its parent, at the end or at its place in the order; an insertion
+        /// that fails adds it at the end (AddItemToParentOnError).
+        /// </summary>
+        public override FSharpAsync<TreeViewItem> Invoke(Unit unitVar)
+        {
+            int pos = whereToInsert.Tag == 1 ? positionAmongSiblings(tviParent.Items, TabbleHandle) : tviParent.Items.Count;
+            FSharpAsync<Unit> insert = DefaultAsyncBuilder.Delay(new InsertItemAsync(Item, tviParent, pos));
+            FSharpAsync<Unit> guarded = AsyncPrimitives.MakeAsync(new TryInsertAsync(Item, tviParent, insert));
+            return AsyncPrimitives.MakeAsync(new BindSequence(guarded, new MakeItemAsync(Item)));
+        }
+    }
+
+    /// <summary>
+    /// Puts a root item of the tree at its place in the order of the tabbles.
+    /// </summary>
+    internal sealed class InsertTopLevelInPlace : FSharpFunc<Unit, FSharpAsync<TreeViewItem>>
+    {
+        public phTabble TabbleHandle;
+        public IFilePanelExplorer Explorer;
+        public TreeViewItem TreeItem;
+
+        internal InsertTopLevelInPlace(phTabble tabbleHandle, IFilePanelExplorer explorer, TreeViewItem treeItem)
+        {
+            this.TabbleHandle = tabbleHandle;
+            this.Explorer = explorer;
+            this.TreeItem = treeItem;
+        }
+
+        public override FSharpAsync<TreeViewItem> Invoke(Unit unitVar)
+        {
+            ItemCollection items = Explorer.treeView.Items;
+            items.Insert(positionAmongSiblings(items, TabbleHandle), TreeItem);
+            return AsyncPrimitives.MakeAsync(new SuccessReturn(TreeItem));
+        }
+    }
+
+    /// <summary>
+    /// Puts a root item of the tree after the others.
+    /// </summary>
+    internal sealed class InsertTopLevelAtEnd : FSharpFunc<Unit, FSharpAsync<TreeViewItem>>
+    {
+        public IFilePanelExplorer Explorer;
+        public TreeViewItem TreeItem;
+
+        internal InsertTopLevelAtEnd(IFilePanelExplorer explorer, TreeViewItem treeItem)
+        {
+            this.Explorer = explorer;
+            this.TreeItem = treeItem;
+        }
+
+        public override FSharpAsync<TreeViewItem> Invoke(Unit unitVar)
+        {
+            Explorer.treeView.Items.Add(TreeItem);
+            return AsyncPrimitives.MakeAsync(new SuccessReturn(TreeItem));
+        }
+    }
+
+    internal sealed partial class TabbleDragContext
+    {
+        /// <summary>
+        /// Something dragged over the item: the item is lit (DragEnterHighlighter puts it back
+        /// when the drag leaves) and, if it is closed, it opens when the open timer fires.
+        /// </summary>
+        internal void Invoke(object s, DragEventArgs ea)
+        {
+            ((RoutedEventArgs)ea).Handled = true;
+            System.Windows.Media.SolidColorBrush scb = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(80, 200, 200, 200));
+            scb.Freeze();
+            TabbleTree.border_item.Background = scb;
+            if (!TreeItem.IsExpanded)
+            {
+                mainSplit2.timerOpenTvi.tvi = FSharpOption<TreeViewItem>.Some(TreeItem);
+                mainSplit2.timerOpenTvi.timer.Enabled = true;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A drop on an item of the tree: tabbles dropped go under the item's tabble, files and
+    /// folders dropped are tagged with it.
+    /// </summary>
+    internal sealed class TreeItemDropHandler
+    {
+        public phTabble TargetTabble;
+        public userData uid;
+        public IFilePanelExplorer FilePanel;
+        public ucTabbleTree TabbleTree;
+
+        public TreeItemDropHandler(phTabble ak, userData uid, IFilePanelExplorer fp, ucTabbleTree kit)
+        {
+            this.TargetTabble = ak;
+            this.uid = uid;
+            this.FilePanel = fp;
+            this.TabbleTree = kit;
+        }
+
+        internal void Invoke(object s, DragEventArgs ea)
+        {
+            ((RoutedEventArgs)ea).Handled = true;
+            TabbleTree.border_item.Background = System.Windows.Media.Brushes.Transparent;
+            FSharpAsync<Unit> a;
+            AkDataObject ado = ea.Data.GetData(typeof(AkDataObject)) as AkDataObject;
+            if (ado != null)
+            {
+                FSharpList<akAndParent> aks = ListModule.Filter(new ExcludesTabblePredicate(TargetTabble), ado.aks);
+                a = onAksDroppedOnAk(TargetTabble, aks, Misc.copyOrMove.CmUnspecified, uid);
+            }
+            else if (ea.Data.GetData(DataFormats.FileDrop) is string[] paths)
+            {
+                FSharpList<ctInDbFormat> cts = ListModule.OfSeq(paths.Select(p => ctInDbFormat.NewCtFile(new fileInDbFormat(p, Environment.MachineName, uid.udOrganization, System.IO.Directory.Exists(p)))));
+                a = onCtsDroppedOnAtomsOrVicev(cts, FSharpList<phTabble>.Cons(TargetTabble, FSharpList<phTabble>.Empty), uid);
+            }
+            else
+            {
+                a = DefaultAsyncBuilder.Zero();
+            }
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(a), null);
+        }
+    }
+
+    /// <summary>
+    /// The right button on an item of the tree opens the menu of its tabble.
+    /// </summary>
+    internal sealed class TreeItemContextMenuHandler
+    {
+        public initTabbleElementData InitData;
+        public phTabble TargetTabble;
+        public FSharpOption<TreeViewItem> parent;
+        public userData uid;
+        public IFilePanelExplorer FilePanel;
+        public TreeViewItem TreeItem;
+        public ucTabbleTree TabbleTree;
+
+        public TreeItemContextMenuHandler(initTabbleElementData initData, phTabble ak, FSharpOption<TreeViewItem> parent, userData uid, IFilePanelExplorer fp, TreeViewItem tvi, ucTabbleTree kit)
+        {
+            this.InitData = initData;
+            this.TargetTabble = ak;
+            this.parent = parent;
+            this.uid = uid;
+            this.FilePanel = fp;
+            this.TreeItem = tvi;
+            this.TabbleTree = kit;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            ((RoutedEventArgs)ea).Handled = true;
+            FSharpOption<phTabble> parentAk = parent == null ? null : tabbleOfTreeItem(parent.Value);
+            FSharpOption<phTag> parentTag = parentAk != null && parentAk.Value is phTabble.PhysicalSetCase pts && pts.Item is physicalTabbleSet.PtsTag tag ? FSharpOption<phTag>.Some(tag.Item) : null;
+            Misc.AkaEntry entry = new Misc.AkaEntry(TargetTabble, what_canvas_to_put_tabble_into.WctTreeFp, Misc.ListItemOrigin.AkpOther, InitData, false);
+            wnd_file_panel fp = FilePanel as wnd_file_panel;
+            FSharpAsync<Unit> a = openTabbleContextMenu2(FSharpList<Misc.AkaEntry>.Cons(entry, FSharpList<Misc.AkaEntry>.Empty), null,
+                Misc.tabble_menu_kind.NewTkm_clickedTabbleInTree(new Tuple<FSharpOption<phTag>, TreeViewItem>(parentTag, TreeItem)),
+                fp == null ? null : FSharpOption<wnd_file_panel>.Some(fp), NoOpUnitFunction.NoOpInstance, uid);
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(a), null);
+        }
+    }
+
+    /// <summary>
+    /// The left button on an item of the tree: a double click opens or closes it, a single one may
+    /// start dragging it.
+    /// </summary>
+    internal sealed class TreeItemLeftClickHandler
+    {
+        public IFilePanelExplorer FilePanel;
+        public TreeViewItem TreeItem;
+        public ucTabbleTree TabbleTree;
+
+        public TreeItemLeftClickHandler(IFilePanelExplorer fp, TreeViewItem tvi, ucTabbleTree kit)
+        {
+            this.FilePanel = fp;
+            this.TreeItem = tvi;
+            this.TabbleTree = kit;
+        }
+
+        internal void Invoke(object s, MouseButtonEventArgs ea)
+        {
+            if (FilePanel is wnd_file_panel fp)
+            {
+                left_mouse_clicked_on_some_part_of_tabble_tree_fp(TabbleTree, ea, fp, TreeItem);
+            }
+        }
+    }
+
+    // ---- Creating tabbles, the quick dialogs ----
+
+    /// <summary>
+    /// Creating an extension tabble: the extension is checked and created by
+    /// uiCreateNewTabbleWithDialogPart2_5, which reports to the continuation.
+    /// </summary>
+    internal sealed class CreateTabbleContinuation2 : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public string est_desiderata;
+        public int colorDesired;
+        public userData uid;
+        public FSharpFunc<mainSplit1.resCreateTabble, FSharpAsync<Unit>> cont;
+
+        internal CreateTabbleContinuation2(string est_desiderata, int colorDesired, userData uid, FSharpFunc<mainSplit1.resCreateTabble, FSharpAsync<Unit>> cont)
+        {
+            this.est_desiderata = est_desiderata;
+            this.colorDesired = colorDesired;
+            this.uid = uid;
+            this.cont = cont;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) => uiCreateNewTabbleWithDialogPart2_5(est_desiderata, colorDesired, uid, cont);
+    }
+
+    /// <summary>
+    /// After a tabble was added to the chosen ones, the selector's other items are enabled again
+    /// where they may be.
+    /// </summary>
+    internal sealed class RefreshQuickSelector : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public uc_quick_tabble_selector ts;
+
+        internal RefreshQuickSelector(uc_quick_tabble_selector ts)
+        {
+            this.ts = ts;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) => wnd_riattiva_gli_item_che_lo_richiedono(ts);
+    }
+
+    /// <summary>
+    /// The OK and menu buttons of a quick selector are enabled only while some tabble is chosen.
+    /// </summary>
+    internal static void UpdateQuickSelectorState(uc_quick_tabble_selector ts, Unit unitVar0)
+    {
+        bool some = ts.wp_tabbles.Children.Count > 0;
+        ts.btn_ok.IsEnabled = some;
+        ts.btn_menu.IsEnabled = some;
+    }
+
+    /// <summary>
+    /// The item before tvi among its siblings, or None when tvi is the first (or has no parent
+    /// that can be walked).
+    /// </summary>
+    internal static FSharpOption<TreeViewItem> FindPreviousSiblingItem(TreeViewItem tvi)
+    {
+        FSharpOption<mainSplit2.virtualTreeNode> parent = mainSplit2.createVirtualTreeNode(tvi.Parent);
+        if (parent == null)
+        {
+            return null;
+        }
+        ItemCollection items = mainSplit2.vtnGetItems(parent.Value);
+        int i = items.IndexOf(tvi);
+        return i > 0 ? FSharpOption<TreeViewItem>.Some((TreeViewItem)items.GetItemAt(i - 1)) : null;
+    }
+
+    internal sealed partial class QuickDialogClosureState<TPanel>
+    {
+        /// <summary>
+        /// When the dialog closed with its main action, the chosen tabbles are opened together: in
+        /// the panel the dialog was opened from, or else in a panel of their own.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            if (!result.contents.IsQdr_main_action)
+            {
+                return DefaultAsyncBuilder.Zero();
+            }
+            FSharpList<logicalTabbleWithInitData> chosen = ListModule.OfSeq(wnd.ts.wp_tabbles.Children.OfType<ucTabbleTree>().Select(kit => new logicalTabbleWithInitData(kit.m_ak, kit.mInitTabbleElementData)));
+            if (chosen.IsEmpty)
+            {
+                return DefaultAsyncBuilder.Zero();
+            }
+            FSharpList<Tuple<logicalTabbleWithInitData, TabOrigin>> pairs = ListModule.Map(PairWithEmptyTabbleState.Instance, chosen);
+            if (mfp != null)
+            {
+                return mainSplit2b.createComboSearchFp(true, ListModule.Map(CreateAttachmentFromTabble.Instance, pairs), true, mfp.Value, uid);
+            }
+            return createComboSearchDesktop(null, pairs, uid);
+        }
+    }
+
+    // ---- The side panel (the tree beside a file panel) ----
+
+    /// <summary>
+    /// The latest rebuild asked for each panel's tree; an older one still running stops.
+    /// </summary>
+    private static readonly Dictionary<wnd_file_panel, long> sidePanelRebuildEntitled = new Dictionary<wnd_file_panel, long>();
+
+    private static long sidePanelRebuildCount;
+
+    /// <summary>
+    /// Rebuilds the tree beside the panel; a rebuild asked for later cancels this one, which ends
+    /// quietly (HandleRedrawCancelled).
+    /// </summary>
+    internal sealed class RebuildSidePanelWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public wnd_file_panel fp;
+
+        internal RebuildSidePanelWorkflow(wnd_file_panel fp)
+        {
+            this.fp = fp;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            long myUniqueId = Interlocked.Increment(ref sidePanelRebuildCount);
+            lock (sidePanelRebuildEntitled)
+            {
+                sidePanelRebuildEntitled[fp] = myUniqueId;
+            }
+            return DefaultAsyncBuilder.TryWith(RebuildPanelIfCurrent(fp, Misc.getUid(), myUniqueId), FSharpFunc<Exception, FSharpAsync<Unit>>.FromConverter(HandleRedrawCancelled));
+        }
+    }
+
+    /// <summary>
+    /// Fills the tree while this rebuild is still the latest one asked for the panel.
+    /// </summary>
+    internal sealed class RebuildPanelIfCurrentWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public wnd_file_panel fp;
+        public userData uid;
+        public long myUniqueId;
+
+        internal RebuildPanelIfCurrentWorkflow(wnd_file_panel fp, userData uid, long myUniqueId)
+        {
+            this.fp = fp;
+            this.uid = uid;
+            this.myUniqueId = myUniqueId;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            wnd_file_panel panel = fp;
+            long id = myUniqueId;
+            FSharpAsync<Unit> terminaSeNonHaiPiuIlDiritto = DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            {
+                lock (sidePanelRebuildEntitled)
+                {
+                    if (sidePanelRebuildEntitled.TryGetValue(panel, out long entitled) && entitled != id)
+                    {
+                        throw new OperationCanceledException();
+                    }
+                }
+                return DefaultAsyncBuilder.Zero();
+            }));
+            return fpFillTreeInBg(terminaSeNonHaiPiuIlDiritto, Misc.ampiezzaOProfondità.AopAmpiezza, DispatcherPriority.Normal, fp, uid);
+        }
+    }
+
+    // ---- Files: pasting, selecting, locating ----
+
+    /// <summary>
+    /// Pastes the files and folders of the clipboard into the folder: moved if they were cut,
+    /// copied otherwise.
+    /// </summary>
+    internal sealed class PasteFilesInClipboardWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public fileInDbFormat destDir;
+
+        internal PasteFilesInClipboardWorkflow(fileInDbFormat destDir)
+        {
+            this.destDir = destDir;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            if (!Clipboard.ContainsData(DataFormats.FileDrop))
+            {
+                popup.showPopup(sd(Resource1.infoLong), sd(Resource1.the_clip_does_not_3), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+                return DefaultAsyncBuilder.Zero();
+            }
+            string[] paths = (string[])Clipboard.GetData(DataFormats.FileDrop);
+            // The program that cut the files says so with the "Preferred DropEffect" format (2 is
+            // a move).
+            bool cut = Clipboard.GetData("Preferred DropEffect") is System.IO.MemoryStream ms && ms.Length > 0 && (ms.ReadByte() & 2) != 0;
+            int org = Misc.getUid().udOrganization;
+            FSharpList<fileInDbFormat> files = ListModule.OfSeq(paths.Select(p => new fileInDbFormat(p, Environment.MachineName, org, System.IO.Directory.Exists(p))));
+            return mainSplit2b.pasteFilesToDir(files, destDir, !cut);
+        }
+    }
+
+    /// <summary>
+    /// A click on a file: with Ctrl it joins or leaves the selection, without it becomes the only
+    /// file selected (and is previewed).
+    /// </summary>
+    internal sealed class SelectOrDeselectFileStep<g> : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public i_file_item ifi;
+        public wnd_file_panel fp;
+        public FSharpFunc<ContextMenu, FSharpFunc<ctInDbFormat, FSharpFunc<wnd_file_panel, FSharpFunc<g, FSharpFunc<FSharpFunc<userData, FSharpFunc<ItemsControl, FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<Misc.tabble_menu_kind, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpAsync<Unit>>>>>>>, FSharpAsync<Unit>>>>>> fillMenuWithTabblesOfCt;
+        public FSharpFunc<FSharpList<fileInDbFormat>, FSharpAsync<Unit>> showDialogWhichDisplaysAndSolvesShadowFiles;
+        public g uid;
+
+        internal SelectOrDeselectFileStep(i_file_item ifi, wnd_file_panel fp, FSharpFunc<ContextMenu, FSharpFunc<ctInDbFormat, FSharpFunc<wnd_file_panel, FSharpFunc<g, FSharpFunc<FSharpFunc<userData, FSharpFunc<ItemsControl, FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<Misc.tabble_menu_kind, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpAsync<Unit>>>>>>>, FSharpAsync<Unit>>>>>> fillMenuWithTabblesOfCt, FSharpFunc<FSharpList<fileInDbFormat>, FSharpAsync<Unit>> showDialogWhichDisplaysAndSolvesShadowFiles, g uid)
+        {
+            this.ifi = ifi;
+            this.fp = fp;
+            this.fillMenuWithTabblesOfCt = fillMenuWithTabblesOfCt;
+            this.showDialogWhichDisplaysAndSolvesShadowFiles = showDialogWhichDisplaysAndSolvesShadowFiles;
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            ctInDbFormat ct = ifi.ifi_ct;
+            FSharpList<ctInDbFormat> selection;
+            if ((Keyboard.Modifiers & ModifierKeys.Control) != 0)
+            {
+                bool wasSelected = SeqModule.Exists(new mainSplit2b.ips(ifi), fp.selected_cts);
+                selection = wasSelected ? ListModule.Filter(FSharpFunc<ctInDbFormat, bool>.FromConverter(c => !c.Equals(ct)), fp.selected_cts) : FSharpList<ctInDbFormat>.Cons(ct, fp.selected_cts);
+            }
+            else
+            {
+                selection = FSharpList<ctInDbFormat>.Cons(ct, FSharpList<ctInDbFormat>.Empty);
+            }
+            FSharpAsync<Unit> marks = Misc.setta_stato_selected_di_tutti_i_ct_item(selection, fp);
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(marks, new MiscAfterDb2.SelectCtsAsync(fp, selection)));
+        }
+    }
+
+    /// <summary>
+    /// A right click on the empty part of a file panel: no file stays selected and the panel's
+    /// menu opens.
+    /// </summary>
+    internal sealed class OpenFilePanelContextMenuStep : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public wnd_file_panel fp;
+        public userData uid;
+
+        internal OpenFilePanelContextMenuStep(wnd_file_panel fp, userData uid)
+        {
+            this.fp = fp;
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsync<Unit> deselect = DefaultAsyncBuilder.Delay(new MiscAfterDb2.SelectCtsAsync(fp, FSharpList<ctInDbFormat>.Empty));
+            FSharpAsync<Unit> marks = Misc.setta_stato_selected_di_tutti_i_ct_item(FSharpList<ctInDbFormat>.Empty, fp);
+            FSharpAsync<Unit> cleared = AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(marks, new ConstantAsync4(deselect)));
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(cleared, new mainSplit3.BuildContextMenu(uid, FSharpList<ctInDbFormat>.Empty, fp)));
+        }
+    }
+
+    /// <summary>
+    /// The tabble of the folder a file is in, and the file as the item to highlight there.
+    /// </summary>
+    internal static Tuple<logicalTabbleWithInitData, FSharpOption<ctToHighlight>> folderTabbleOfFile(fileInDbFormat fi, userData uid)
+    {
+        string dir = System.IO.Path.GetDirectoryName(fi.fiPath.TrimEnd(System.IO.Path.DirectorySeparatorChar)) ?? fi.fiPath;
+        initTabbleElementData dat = new initTabbleElementData("---unused---", FSharpOption<string>.Some("--dir"), false, true, uid.udColorGeneric, false, FSharpOption<string>.Some(uid.udUserName), false, null);
+        phTabble ak = phTabble.NewPts(physicalTabbleSet.NewPtsFolder(new logicalFolderShortcut(fi.fiMachineName, dir, uid.udUid, dir)));
+        return new Tuple<logicalTabbleWithInitData, FSharpOption<ctToHighlight>>(new logicalTabbleWithInitData(ak, dat), FSharpOption<ctToHighlight>.Some(new ctToHighlight(ctInDbFormat.NewCtFile(fi), true)));
+    }
+
+    /// <summary>
+    /// Shows a file in a new panel: its folder, with the file highlighted.
+    /// </summary>
+    internal sealed class LocateFileNewWinStep : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public fileInDbFormat fpath;
+        public userData uid;
+
+        internal LocateFileNewWinStep(fileInDbFormat fpath, userData uid)
+        {
+            this.fpath = fpath;
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            Tuple<logicalTabbleWithInitData, FSharpOption<ctToHighlight>> folder = folderTabbleOfFile(fpath, uid);
+            FSharpList<Tuple<logicalTabbleWithInitData, TabOrigin>> pairs = FSharpList<Tuple<logicalTabbleWithInitData, TabOrigin>>.Cons(new Tuple<logicalTabbleWithInitData, TabOrigin>(folder.Item1, TabOrigin.NewHtwa_from_ground_floor(htwagf.Htwagf_none)), FSharpList<Tuple<logicalTabbleWithInitData, TabOrigin>>.Empty);
+            return createComboSearchDesktop(folder.Item2, pairs, uid);
+        }
+    }
+
+    /// <summary>
+    /// Shows a file in the panel: its folder, with the file highlighted.
+    /// </summary>
+    internal sealed class LocateFileExistingWinStep : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public fileInDbFormat fi;
+        public wnd_file_panel fp;
+        public userData uid;
+
+        internal LocateFileExistingWinStep(fileInDbFormat fi, wnd_file_panel fp, userData uid)
+        {
+            this.fi = fi;
+            this.fp = fp;
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            Tuple<logicalTabbleWithInitData, FSharpOption<ctToHighlight>> folder = folderTabbleOfFile(fi, uid);
+            return activateSearchFp(folder.Item1.ltiLt, TabOrigin.NewHtwa_from_ground_floor(htwagf.Htwagf_none), true, fp, folder.Item2, Misc.reset_file_filter.Rf_reset_filter, uid, folder.Item1.ltiDat);
+        }
+    }
+
+    // ---- Tabbles: creating them, clicking them ----
+
+    internal sealed partial class ShowCreatedPopupAsync
+    {
+        public dbFunctionsWithTransactions.parent parent;
+        public dbFunctionsWithTransactions.createTabbleRes res;
+        public phTabble TabbleHandle;
+
+        internal ShowCreatedPopupAsync(dbFunctionsWithTransactions.parent parent, dbFunctionsWithTransactions.createTabbleRes res, phTabble tabbleHandle)
+        {
+            this.parent = parent;
+            this.res = res;
+            this.TabbleHandle = tabbleHandle;
+        }
+    }
+
+    /// <summary>
+    /// Once the rule on the file-name pattern is stored, the binder (which clears the rules cache)
+    /// gets the rules.
+    /// </summary>
+    internal sealed class BindRulesAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+        public FSharpAsync<FSharpList<logicalRule>> computation;
+        public FSharpFunc<FSharpList<logicalRule>, FSharpAsync<Unit>> binder;
+
+        internal BindRulesAsync(FSharpAsync<FSharpList<logicalRule>> computation, FSharpFunc<FSharpList<logicalRule>, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, FSharpList<logicalRule>>(ctxt, computation, binder);
+    }
+
+    internal sealed partial class AsyncBindStep13
+    {
+        public FSharpAsync<Unit> computation;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+
+        internal AsyncBindStep13(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+    }
+
+    /// <summary>
+    /// Opens a file panel for the user (or brings one back).
+    /// </summary>
+    internal sealed class CreateFilePanelAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) => createOrActivateFp(Misc.getUid());
+
+        internal static readonly CreateFilePanelAsync Instance = new CreateFilePanelAsync();
+    }
+
+    internal sealed partial class BringExplorerOnTopAction
+    {
+        /// <summary>
+        /// The open file panels come back on top of the other windows.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            foreach (wnd_file_panel fp in Misc.g_fps)
+            {
+                if (fp.WindowState == WindowState.Minimized)
+                {
+                    fp.WindowState = WindowState.Normal;
+                }
+                fp.Activate();
+            }
+            return DefaultAsyncBuilder.Zero();
+        }
+    }
+
+    /// <summary>
+    /// The colours of the user's palette, in the order the dialogs show them.
+    /// </summary>
+    internal sealed class PaletteColorsQuery : FSharpFunc<Unit, FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>>>
+    {
+        public userData uid;
+
+        internal PaletteColorsQuery(userData uid)
+        {
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>> Invoke(Unit unitVar) => dbFunctionsWithTransactions.getColorsOrderedForDialog(uid.udUid);
+    }
+
+    /// <summary>
+    /// The three colour combos of the dialog that creates a tabble get the palette.
+    /// </summary>
+    internal sealed class ApplyPaletteColorsToWindow : FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>>
+    {
+        public win_create_tabble wnd;
+
+        internal ApplyPaletteColorsToWindow(win_create_tabble wnd)
+        {
+            this.wnd = wnd;
+        }
+
+        public override FSharpAsync<Unit> Invoke(FSharpList<getColorsInPaletteOfUserSortedResult> colors)
+        {
+            FSharpAsync<Unit> normal = new mainSplit2b.ColorComboUpdater(wnd.cmb_normal_category).Invoke(colors);
+            FSharpAsync<Unit> special = new mainSplit2b.ColorComboUpdater(wnd.cmb_special_category).Invoke(colors);
+            FSharpAsync<Unit> extension = new mainSplit2b.ColorComboUpdater(wnd.cmb_color_extension).Invoke(colors);
+            return DefaultAsyncBuilder.Bind(normal, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => DefaultAsyncBuilder.Bind(special, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(__ => extension))));
+        }
+    }
+
+    internal sealed class BindPaletteColorsAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    {
+        public FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>> computation;
+        public FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder;
+
+        internal BindPaletteColorsAsync(FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>> computation, FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder)
+        {
+            this.computation = computation;
+            this.binder = binder;
+        }
+
+        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, FSharpList<getColorsInPaletteOfUserSortedResult>>(ctxt, computation, binder);
+    }
+
+    internal sealed partial class PendingTabbleAction
+    {
+        /// <summary>
+        /// Once the tabble is opened (HandleTabbleClick), the panel goes to it.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) =>
+            OptionalPanel == null ? DefaultAsyncBuilder.Zero() : SelectTabbleInPanel(OptionalPanel.Value, Tabble.ak, Tabble.tc_ist, uid, null);
+    }
+
+    internal sealed partial class TabbleActivationState
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) => SelectTabbleInPanel(fp, ak, ist, uid, null);
+    }
+
+    internal sealed partial class PendingTabbleAddData
+    {
+        /// <summary>
+        /// Adds the tabble to the ones chosen in the quick selector (unless it is there already):
+        /// its line is made with the tabble's element as icon, then the choice is cleared and the
+        /// line flies in (SelectCategoryAndAddStep).
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            phTabble chosen = ak;
+            if (ts.wp_tabbles.Children.OfType<ucTabbleTree>().Any(k => k.m_ak.Equals(chosen)))
+            {
+                return DefaultAsyncBuilder.Zero();
+            }
+            FSharpRef<ucTabbleTree> uct = new FSharpRef<ucTabbleTree>(new ucTabbleTree(akStr, ak, what_canvas_to_put_tabble_into.Wctpti_dialog, labParentsForMoving.LpNotAvailable, dat));
+            MiscAfterDb.initUcTabbleTree(uct.contents);
+            FSharpFunc<phTabble, FSharpFunc<labParentsForMoving, FSharpFunc<what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<userData, FSharpFunc<initTabbleElementData, FSharpAsync<TabbleControl>>>>>>>> factory = MiscBeforeDb.callRef(mainSplit2b.gUiCreateTabbleElementOfAk);
+            FSharpAsync<TabbleControl> element = FSharpFunc<FSharpOption<wnd_file_panel>, userData>.InvokeFast(
+                FSharpFunc<phTabble, labParentsForMoving>.InvokeFast(factory, ak, labParentsForMoving.LpNotAvailable, what_canvas_to_put_tabble_into.Wctpti_dialog, false), null, uid, dat);
+            FSharpAsync<Unit> added = AsyncPrimitives.MakeAsync(new BindTabbleStep(element, new TabbleAddStep(ak, ts, dialog_win, arm, uid, dat, uct)));
+            FSharpAsync<Unit> animated = DefaultAsyncBuilder.Delay(new SelectCategoryAndAddStep(chosenKit, ak, akStr, ts, arm, uid, uct));
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(added, new ConstantAsync4(animated)));
+        }
+    }
+
+    /// <summary>
+    /// A press on a tabble of the panel (in the address bar or among the files) may start dragging
+    /// it: the press is remembered with its place.
+    /// </summary>
+    internal static void HandleMouseDownInFilePanel(TabbleControl t, MouseButtonEventArgs ea, wnd_file_panel fp, Unit unitVar)
+    {
+        Point pos = ea.GetPosition(fp);
+        if (t.tc_ist.ist_wctpti.Tag == 4)
+        {
+            new TabbleTreeDragStarter(t.tc_ist, pos).Invoke(null);
+        }
+        else
+        {
+            new mainSplit2b.LeftMouseDragStart(t.tc_ist, pos).Invoke(null);
+        }
+    }
+
+    /// <summary>
+    /// A press on a tabble of the desktop: the press is remembered, as it may start a drag.
+    /// </summary>
+    internal static void TabbleMouseDown(TabbleControl t, MouseButtonEventArgs ea, wnd_file_panel fp, Unit unitVar)
+    {
+        new mainSplit2b.LeftMouseDragStart(t.tc_ist, ea.GetPosition(fp)).Invoke(null);
+    }
+
+    /// <summary>
+    /// A press on the name of a tabble beside the files: the press is remembered, as it may start
+    /// a drag.
+    /// </summary>
+    internal static void yto(TabbleControl t, MouseButtonEventArgs ea, wnd_file_panel fp, FSharpOption<Unit> unitVar)
+    {
+        new mainSplit2b.LeftMouseDragStart(t.tc_ist, ea.GetPosition(fp)).Invoke(null);
+    }
+
+    // ---- The quick dialog's tree ----
+
+    internal sealed partial class QuickTabbleContinuation
+    {
+        /// <summary>
+        /// Redraws the quick dialog's tree: with something typed, the tabbles whose name matches
+        /// it; otherwise the tabbles of the workspace; in the order of their names.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            TreeViewControl.Items.Clear();
+            IEnumerable<phTabble> candidates = ho_digitato_qualcosa
+                ? treeData.stcrAllSuggestedNodes2.Where(ak => Misc.stringMatchesPattern(Misc.stringOfAkForTabble(Misc.whatNameForFolderTabble.WhatNameForFolderTabble_readableName, ak), SearchPattern, MatchCriterion))
+                : Misc.itemDefault(treeData.stcrChildrenOf2, uid.udWorkspaceTabble, new HashSet<phTabble>());
+            FSharpList<phTabble> aks = ListModule.SortWith(CompareByNameFunc.Singleton, ListModule.OfSeq(candidates));
+            return DefaultAsyncBuilder.Delay(new QuickDialogRefreshAsync(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, TypingState, treeData, uid, DispatchPriority, TreeViewControl, wp_tabbles, TabbleSelector, ho_digitato_qualcosa, SearchPattern, MatchCriterion, dialog_win, ArrangeMode, tviStyle, disableDropdownMenu, kitsInAtb, aks));
+        }
+    }
+
+    internal sealed partial class QuickTabbleStateLite
+    {
+        /// <summary>
+        /// The same redraw, with the tabbles already chosen read from the selector.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpList<ucTabbleTree> kitsInAtb = ListModule.OfSeq(wp_tabbles.Children.OfType<ucTabbleTree>());
+            return new QuickTabbleContinuation(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, TypingState, treeData, uid, DispatchPriority, TreeViewControl, wp_tabbles, TabbleSelector, ho_digitato_qualcosa, SearchPattern, MatchCriterion, dialog_win, ArrangeMode, tviStyle, disableDropdownMenu, kitsInAtb).Invoke(null);
+        }
+    }
+
+    internal sealed partial class QuickTagDispatchClosure
+    {
+        /// <summary>
+        /// Fills the quick dialog's tree, as QuickFillState does.
+        /// </summary>
+        public override FSharpFunc<TreeView, FSharpFunc<WrapPanel, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<bool, FSharpFunc<string, FSharpFunc<Misc.matching_criterion, FSharpFunc<Window, FSharpFunc<arrange_mode_quick_dialog, FSharpFunc<Style, FSharpFunc<Misc.QuickOpenDisableDropDownMenu, FSharpAsync<Unit>>>>>>>>>>> Invoke(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, Misc.che_cosa_sto_digitando_da_tastiera ccsddt, suggestedTabblesComputationResult treeData, userData uid, DispatcherPriority dp) =>
+            QuickFillState.Instance.Invoke(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, ccsddt, treeData, uid, dp);
+    }
+
+    // ---- Deleting tabbles ----
+
+    internal sealed partial class PanelTablesContinuation
+    {
+        /// <summary>
+        /// First asks the database whether each tabble may be deleted.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            userData u = uid;
+            FSharpAsync<FSharpList<Tuple<phTabble, bool>>> checks = Misc.execTasks(ListModule.Map(FSharpFunc<phTabble, FSharpAsync<Tuple<phTabble, bool>>>.FromConverter(ak => DefaultAsyncBuilder.Delay(new CheckEliminableTabble(u, ak))), Tables));
+            return AsyncPrimitives.MakeAsync(new TupleListBindStep(checks, new PanelTablesState(wndOwner, contIfSuccess, Tables, uid)));
+        }
+    }
+
+    internal sealed partial class PanelTablesState
+    {
+        /// <summary>
+        /// A tabble the user may not delete stops the whole deletion; otherwise the user confirms,
+        /// the tabbles are deleted (AccumulateTabblesStep) and the caller's continuation runs.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(FSharpList<Tuple<phTabble, bool>> pairs)
+        {
+            Window owner = wndOwner == null ? null : wndOwner.Value;
+            if (pairs.Any(p => NegateEliminableFlag.Instance.Invoke(p)))
+            {
+                TaggerLibCSharp.MessageBox.Show(sd(Resource1.noPermissionToPerformAction), sd(Resource1.error), owner, MessageBoxButton.OK, false);
+                return DefaultAsyncBuilder.Zero();
+            }
+            string names = string.Join(", ", Tables.Select(ak => Misc.stringOfAkForTabble(Misc.whatNameForFolderTabble.WhatNameForFolderTabble_readableName, ak)));
+            if (TaggerLibCSharp.MessageBox.Show(sd(Resource1.deletet2) + ": " + names + "?", sd(Resource1.confirm), owner, MessageBoxButton.YesNo, false) != MessageBoxResult.Yes)
+            {
+                return DefaultAsyncBuilder.Zero();
+            }
+            FSharpFunc<Unit, Unit> cont = contIfSuccess;
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(DefaultAsyncBuilder.Delay(new AccumulateTabblesStep(Tables, uid)), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            {
+                cont.Invoke(null);
+                return DefaultAsyncBuilder.Zero();
+            })));
+        }
+    }
+
+    internal sealed partial class DeleteRulesState
+    {
+        /// <summary>
+        /// The rules of the tabbles are gone and none was refused: the report follows.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) =>
+            new RuleDeletionState(aks, rulesDeleted, FSharpList<phTabble>.Empty, FSharpList<phTabble>.Empty).Invoke(null);
+    }
+
+    internal sealed partial class RuleDeletionState
+    {
+        /// <summary>
+        /// The tabbles not refused are the deleted ones; the report follows.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpList<phTabble> refused = ListModule.Append(nonEliminatiPerPermessiInsuffInGeneral, nonEliminatiPerPermessiInsuff);
+            FSharpList<phTabble> eliminati = ListModule.Filter(FSharpFunc<phTabble, bool>.FromConverter(ak => !refused.Contains(ak)), aks);
+            return new DeleteTabblesContinuation(aks, rulesDeleted, nonEliminatiPerPermessiInsuffInGeneral, nonEliminatiPerPermessiInsuff, eliminati).Invoke(null);
+        }
+    }
+
+    internal sealed partial class DeleteTabblesContinuation
+    {
+        /// <summary>
+        /// The end of a deletion: the plug-ins hear of the deleted tabbles, and the user is told of
+        /// those that could not be deleted.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            myLog.logPrint("tabbles deleted: " + eliminati.Length + ", rules deleted with them: " + rulesDeleted, null, false);
+            FSharpList<phTabble> refused = ListModule.Append(nonEliminatiPerPermessiInsuffInGeneral, nonEliminatiPerPermessiInsuff);
+            if (!refused.IsEmpty)
+            {
+                string names = string.Join(", ", refused.Select(ak => Misc.stringOfAkForTabble(Misc.whatNameForFolderTabble.WhatNameForFolderTabble_readableName, ak)));
+                popup.showPopup(sd(Resource1.error), sd(Resource1.noPermissionToPerformAction) + " " + names, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
+            }
+            return new NotifyPluginsAsync(eliminati).Invoke(null);
+        }
+    }
+
+    internal sealed partial class PluginNotifier
+    {
+        /// <summary>
+        /// The plug-in interface carries no notice of deleted tags, so a plug-in learns nothing here.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(TaggerApi.IPlugin plugin) => DefaultAsyncBuilder.Zero();
+    }
+
+    internal sealed partial class QuickFillTreeArgs
+    {
+        public QuickFillState Context;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
+        public Misc.che_cosa_sto_digitando_da_tastiera KeyboardInput;
+        public suggestedTabblesComputationResult treeData;
+        public userData uid;
+        public DispatcherPriority Priority;
+    }
+
+    internal sealed partial class RecentTabblesDialogClosure
+    {
+        public RecentListStage Context;
+        public FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
+        public DispatcherPriority dp;
+        public ListView lv_recenti;
+        public bool devoVedereSoloTabbleNormaliLocali;
+        public WrapPanel wp_tabbles;
+        public RecentListInvocation State;
+        public uc_quick_tabble_selector ts;
+        public compact_sort cs;
+        public FSharpList<logicalTabbleWithInitData> aks_che_matchano_col_pat;
+        public bool ho_digitato_qualcosa;
+        public string pat;
     }
 }

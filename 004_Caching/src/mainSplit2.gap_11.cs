@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Controls;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
@@ -91,5 +92,52 @@ public static partial class mainSplit2
             }
         }
         kit.Opacity = 1.0;
+    }
+
+    /// <summary>
+    /// Puts the files among cts on the clipboard of Windows, to be moved (cut) or copied.
+    /// </summary>
+    public static FSharpAsync<Unit> uiCopyCtsToClipboard(FSharpList<Tabbles_decl.ctInDbFormat> cts, bool move)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ClipboardCopyWorkflow(cts, move));
+    }
+
+    /// <summary>
+    /// Whether a text dropped or pasted is an internet address: an absolute http, https or ftp
+    /// address, or one that starts with "www.".
+    /// </summary>
+    public static bool testo_è_un_indirizzo_internet(string text)
+    {
+        string t = text.Trim();
+        if (t.StartsWith("www.", StringComparison.OrdinalIgnoreCase))
+        {
+            return true;
+        }
+        return Uri.TryCreate(t, UriKind.Absolute, out Uri uri)
+            && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps || uri.Scheme == Uri.UriSchemeFtp);
+    }
+
+    /// <summary>
+    /// Fills a menu with the tags of ct; each tag opens the context menu of that tag.
+    /// </summary>
+    public static FSharpAsync<Unit> fillMenuWithTabblesOfCt(ContextMenu mi, Tabbles_decl.ctInDbFormat ct, wnd_file_panel fp, Tabbles_decl.userData uid,
+        FSharpFunc<Tabbles_decl.userData, FSharpFunc<ItemsControl, FSharpFunc<FSharpList<Misc.AkaEntry>, FSharpFunc<Misc.tabble_menu_kind, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<FSharpFunc<Unit, Unit>, FSharpAsync<Unit>>>>>>> fillTabbleContextMenu2)
+    {
+        FSharpAsync<Tabbles_decl.ctInfo> info = dbFunctionsWithTransactions.getTabblesOfCtIncludingFextensionWithData2("fillMenuWithTabblesOfCt", ct, uid);
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(info, FSharpFunc<Tabbles_decl.ctInfo, FSharpAsync<Unit>>.FromConverter(cti =>
+        {
+            FSharpAsync<Unit> all = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            foreach (Tabbles_decl.logicalTabbleWithInitDataAndWhoAssignedIt tag in cti.ctiTags)
+            {
+                MenuItem item = new MenuItem();
+                item.Header = Misc.stringOfAkForTabble(Misc.whatNameForFolderTabble.WhatNameForFolderTabble_readableName, tag.ltiaLt);
+                mi.Items.Add(item);
+                Misc.AkaEntry aka = new Misc.AkaEntry(tag.ltiaLt, Tabbles_decl.what_canvas_to_put_tabble_into.NewWctpti_file_panel(ct), Misc.ListItemOrigin.AkpOther, tag.ltiaDat, false);
+                FSharpAsync<Unit> fill = fillTabbleContextMenu2.Invoke(uid).Invoke(item).Invoke(FSharpList<Misc.AkaEntry>.Cons(aka, FSharpList<Misc.AkaEntry>.Empty)).Invoke(Misc.tabble_menu_kind.Tkm_selected_tabbles).Invoke(FSharpOption<wnd_file_panel>.Some(fp)).Invoke(FSharpFunc<Unit, Unit>.FromConverter(_ => null));
+                FSharpAsync<Unit> before = all;
+                all = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(before, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => fill));
+            }
+            return all;
+        }));
     }
 }

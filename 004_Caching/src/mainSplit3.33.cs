@@ -63,7 +63,7 @@ public static partial class mainSplit3
     /// </summary>
     public override FSharpAsync<Unit> Invoke(FSharpFunc<Unit, FSharpAsync<Unit>> contWhenClosed, wnd_file_panel wndOwner)
     {
-      return SyncHandlers.onManageGroupsClicked(contWhenClosed, wndOwner);
+      return SyncHandlers.manageGroupsWindowNew(contWhenClosed, wndOwner);
     }
     internal static readonly mainSplit3.ManageGroupsClickedHandler ManageGroupsClickedInstance;
     static ManageGroupsClickedHandler()

@@ -257,7 +257,7 @@ public static partial class mainSplit3
       // views.
       switch (removeResult.Tag)
       {
-        case dbFunctionsWithTransactions.resultRemoveTabblesFromParent.Tags.RrtWorkspaceIsOnlyParent:
+        case dbFunctionsWithTransactions.resultRemoveTabblesFromParent.Tags.RrtNotDoneWorkspaceIsTheOnlyParent:
           popup.showPopup(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.cannotRemoveFromParentBecauseWorkspaceIsTheOnlyParent2), FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
           outcome = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
