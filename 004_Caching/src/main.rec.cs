@@ -344,7 +344,7 @@ public static partial class mainRec
   /// pattern and the flag limiting the view to local normal tags.
   /// </summary>
   [Serializable]
-  internal sealed class MatchingTabblesState : FSharpFunc<Unit, FSharpAsync<Unit>>
+  internal sealed partial class MatchingTabblesState : FSharpFunc<Unit, FSharpAsync<Unit>>
   {
     public FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
     public ListView lv_recenti;

@@ -173,7 +173,7 @@ public static partial class mainRec
 			case 2:
 			{
 				FSharpAsync<Tuple<nucleusKind, string>> nucleus = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Tuple<nucleusKind, string>>(new ResolveNucleusKindAsync(PhysicalTabble, uid));
-				FSharpFunc<Tuple<nucleusKind, string>, FSharpAsync<Unit>> drawNucleus = new DrawNucleusLabelContinuation(Control, PhysicalTabble, labParent, CanvasTarget, selected, uid, labelText, labelBrush, textColor, foreground);
+				FSharpFunc<Tuple<nucleusKind, string>, FSharpAsync<Unit>> drawNucleus = new ApplyControlStateAfterDisposeAsync(Control, PhysicalTabble, labParent, CanvasTarget, selected, uid, labelText, labelBrush, textColor, foreground);
 				drawStep = AsyncPrimitives.MakeAsync<Unit>(new BindNucleusKindAsync(nucleus, drawNucleus));
 				break;
 			}
@@ -184,7 +184,7 @@ public static partial class mainRec
 			case 7:
 			{
 				FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
-				FSharpFunc<Unit, FSharpAsync<Unit>> drawLabel = new DrawLabelContinuation(Control, PhysicalTabble, labParent, CanvasTarget, selected, labelText, labelBrush, textColor, foreground);
+				FSharpFunc<Unit, FSharpAsync<Unit>> drawLabel = new UpdateTabbleControlAsync(Control, PhysicalTabble, labParent, CanvasTarget, selected, labelText, labelBrush, textColor, foreground);
 				drawStep = AsyncPrimitives.MakeAsync<Unit>(new BindUnitStep2(dispatch, drawLabel));
 				break;
 			}
@@ -195,7 +195,7 @@ public static partial class mainRec
 			}
 			// The finish step always runs after drawStep completes, and its bool becomes the
 			// result of the whole label computation.
-			FSharpAsync<bool> finish = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new FinishTabbleLabelAsync(Control, PhysicalTabble, CanvasTarget, uid, InitData, isUnwatchedDir, folderText));
+			FSharpAsync<bool> finish = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<bool>(new AllowDropStep(Control, PhysicalTabble, CanvasTarget, uid, InitData, isUnwatchedDir, folderText));
 			FSharpFunc<Unit, FSharpAsync<bool>> finishThunk = new ConstantAsync(finish);
 			return AsyncPrimitives.MakeAsync<bool>(new BindBoolAsync2(drawStep, finishThunk));
 		}

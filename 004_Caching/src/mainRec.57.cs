@@ -16,7 +16,7 @@ public static partial class mainRec
         /// arguments can be supplied later in one call.
         /// </summary>
         [DebuggerNonUserCode]
-        internal RecentTabblesDialogClosure(RecentListStage context, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, DispatcherPriority dp, ListView lv_recenti, bool devoVedereSoloTabbleNormaliLocali, WrapPanel wp_tabbles, RecentListInvocation state, TaggerLibCSharp.uc_quick_tabble_selector ts, Tabbles_decl.compact_sort cs, FSharpList<Tabbles_decl.logicalTabbleWithInitData> aks_che_matchano_col_pat, bool ho_digitato_qualcosa, string pat)
+        internal RecentTabblesDialogClosure(RecentListStage context, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, DispatcherPriority dp, ListView lv_recenti, bool devoVedereSoloTabbleNormaliLocali, WrapPanel wp_tabbles, RecentListInvocation state, TaggerLibCSharp.uc_quick_tabble_selector ts, Tabbles_decl.compact_sort cs, Microsoft.FSharp.Collections.FSharpList<Tabbles_decl.logicalTabbleWithInitData> aks_che_matchano_col_pat, bool ho_digitato_qualcosa, string pat)
         {
             Context = context;
             this.terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;

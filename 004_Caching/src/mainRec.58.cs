@@ -412,7 +412,7 @@ public static partial class mainRec {
   /// </summary>
   [global::System.Serializable]
   [global::System.Runtime.CompilerServices.CompilerGenerated]
-  internal sealed class CreateBookmarkAsyncClosure : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
+  internal sealed partial class CreateBookmarkAsyncClosure : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
     public global::TaggerLibCSharp.wnd_create_bookmark wnd; 
     
     public Tabbles_decl.userData uid; 

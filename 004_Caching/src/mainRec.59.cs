@@ -205,8 +205,8 @@ public static partial class mainRec
             // The handler is attached on every Invoke and never detached here. Invoking this
             // closure twice on the same window fires the text-changed logic twice per edit.
             RuntimeHelpers.CreateEvent<TextChangedEventHandler, TextChangedEventArgs>(
-                new TextChangedHandlerAdder(textBox),
-                new TextChangedHandlerRemover(textBox),
+                new AddTextChangedHandler(textBox),
+                new RemoveTextChangedHandler(textBox),
                 TextChangedHandlerFactory.Instance).AddHandler(new TextChangedEventHandler(new TextChangedHandler(wnd).Invoke));
 
             // PreviewKeyDown is hooked on the window, so keys reach this handler before the tag
@@ -297,7 +297,7 @@ public static partial class mainRec
     }
 
     [Serializable]
-    internal sealed class PrefillDialogState : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class PrefillDialogState : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpOption<System.Windows.Window> owner;
         public FSharpOption<Tuple<string, string>> mPrefill;

@@ -38,7 +38,7 @@ public static partial class mainRec
             FSharpAsync.StartImmediate(
                 Misc.catchAsyncExcAndShowCrashExceptCanceled(
                     Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Core.FSharpFunc<Misc.file_panel_rebuild_option, Microsoft.FSharp.Core.FSharpFunc<bool, Microsoft.FSharp.Core.FSharpFunc<wnd_file_panel, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpOption<ctToHighlight>, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>>>>>, Misc.file_panel_rebuild_option>.InvokeFast<bool, wnd_file_panel, FSharpOption<ctToHighlight>, FSharpAsync<Unit>>(
-                        mainRec.PageRebuildFunc.Instance,
+                        mainRec.RebuildFilePanelRefCaller.Instance,
                         mainSplit2b.gRebuildFilePanel,
                         Misc.file_panel_rebuild_option.Fpr_recalc_files_yes,
                         true,
@@ -271,8 +271,8 @@ public static partial class mainRec
                     var sug = fs_suggestedTabblesAndCtsList.stca1TabblesOfCtLower;
                     var bind_1 = BuildCtItemsForPanel<d, Dictionary<ctInDbFormat, ctInfo>>(funThatThrowsIfYouLostAccessToThisFp, fp, ctToHighlight, thereIsAFolderInAtb, file_filter_untrimmed, dp, uid, sortedCtsPerCuiCreareUIelements, FSharpOption<Dictionary<ctInDbFormat, ctInfo>>.Some(sug));
                     var continuation =
-                        PageAnnotatedLoader.Instance;
-                    firstInstruction = AsyncPrimitives.MakeAsync<Unit>(new AnnotatedPageAsync(bind_1, continuation));
+                        DefaultPageLoader.Instance;
+                    firstInstruction = AsyncPrimitives.MakeAsync<Unit>(new DefaultPageAsync(bind_1, continuation));
                 }
                 else
                 {

@@ -22,7 +22,7 @@ public static partial class mainRec {
       // Runs on every keystroke; the rebuild is an async step, and RebuildListContinuation is
       // chained after it through RebuildListBindStep, so the continuation starts only once the
       // rebuild finishes.
-      FSharpAsync<Unit> a = mainSplit2.onTextChangedInQuickDialog_RebuildList<Misc.QuickOpenDisableDropDownMenu>(QuickDialogTreeFiller.TreeFillerInstance, QuickDialogListFiller.ListFillerInstance, this.wnd.ts, this.wnd, Misc.gArrangeModeQuickOpen, this.disableDropdownMenu);
+      FSharpAsync<Unit> a = mainSplit2.onTextChangedInQuickDialog_RebuildList<Misc.QuickOpenDisableDropDownMenu>(TreeClosureFactory.Instance, ListClosureFactory.Instance, this.wnd.ts, this.wnd, Misc.gArrangeModeQuickOpen, this.disableDropdownMenu);
       FSharpFunc<Unit, FSharpAsync<Unit>> b = RebuildListContinuation.ContinuationInstance;
       return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindContinuation7(a, b));
     }

@@ -28,7 +28,7 @@ public static partial class mainRec
         {
             // The list is built from the text box content and the current arrange mode. The
             // dropdown option passed in is forwarded as is.
-            FSharpAsync<Unit> asyncVar = mainSplit2.onTextChangedInQuickDialog_RebuildList<Misc.QuickOpenDisableDropDownMenu>(mainRec.QuickOpenTreeFillFactory.Instance, mainRec.QuickOpenRecentListFactory.Instance, wnd.ts, wnd, Misc.gArrangeModeQuickOpen, disableDropdownMenu);
+            FSharpAsync<Unit> asyncVar = mainSplit2.onTextChangedInQuickDialog_RebuildList<Misc.QuickOpenDisableDropDownMenu>(mainRec.TreeClosureFactory.Instance, mainRec.ListClosureFactory.Instance, wnd.ts, wnd, Misc.gArrangeModeQuickOpen, disableDropdownMenu);
             // QuickCombineInit gets every captured value, including the continuation to call once
             // the user closes the dialog.
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new mainRec.QuickCombineInit(prefill, parent, mfp, continuationAfterUserClosesDialog, disableDropdownMenu, uid, wnd);
@@ -115,7 +115,7 @@ public static partial class mainRec
             wnd.ts.lbl_btn_ok.Text = Tabbles_decl.sd(Resource1.open_);
             // The handler is attached only after the saved width and height have been set. Those
             // two assignments therefore happen before any recorder is listening.
-            Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.SizeChangedEventHandler, System.Windows.SizeChangedEventArgs>(new mainRec.QuickSizeChangedAdder(wnd), new mainRec.QuickSizeChangedRemover(wnd), mainRec.QuickSizeChangedHandlerFactory.Instance).AddHandler(new System.Windows.SizeChangedEventHandler(new mainRec.QuickSizeChangedRecorder(wnd).Invoke));
+            Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.SizeChangedEventHandler, System.Windows.SizeChangedEventArgs>(new mainRec.QuickSizeChangedAdder(wnd), new mainRec.QuickSizeChangedRemover(wnd), mainRec.SizeChangedHandlerFactory.Instance).AddHandler(new System.Windows.SizeChangedEventHandler(new mainRec.QuickSizeChangedRecorder(wnd).Invoke));
             FSharpAsync<Unit> async;
             // The arrange mode is read from the global at this moment. QuickCombineState reads it
             // again later, so both reads see the same value only if nothing changes it in between.

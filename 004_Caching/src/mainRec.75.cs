@@ -71,9 +71,9 @@ public static partial class mainRec
             // This and the item event below pair an adder and a remover around one control, so a
             // handler attached here can later be detached the same way.
             var iconEvent = (IDelegateEvent<MouseButtonEventHandler>)RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(
-                new BorderIconEventAdder(kit),
-                new BorderIconEventRemover(kit),
-                BorderIconHandlerFactory.Instance);
+                new MouseLeftDownAdder(kit.border_icon),
+                new MouseLeftDownRemover(kit.border_icon),
+                LeftButtonHandlerFactory2.Instance);
             // A click on the icon is handled separately from a click on the rest of the item and
             // also receives the recent list and the dialog window.
             iconEvent.AddHandler(new MouseButtonEventHandler(new TabbleItemClickHandler(lv_recenti, dialog_win, uid, ak, dat, kit).Invoke));

@@ -44,7 +44,7 @@ public static partial class mainRec
             // Switches to a background thread, so the steps that follow do not block the UI.
             global::Microsoft.FSharp.Control.FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, global::Microsoft.FSharp.Control.FSharpAsync<Unit>> binder = new ShowImageViewerContinuation<f>(FileItem, FilePanel, aggiorna_pic_nel_viewer, wnd);
-            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new BindImageViewerStep(computation, binder));
+            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new BindStep3(computation, binder));
         }
     }
 

@@ -10,7 +10,7 @@ public static partial class mainRec
 {
     internal sealed partial class AsyncThunk2 : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public override FSharpAsync<Unit> Invoke(Unit unitArg) => AsyncPrimitives.MakeAsync<Unit>(QuickMenuDoneActivation.Instance);
+        public override FSharpAsync<Unit> Invoke(Unit unitArg) => AsyncPrimitives.MakeAsync<Unit>(ReturnUnitStep.ReturnUnitInstance);
         /// <summary>
         /// Stateless, so one shared instance serves every call.
         /// </summary>
@@ -91,7 +91,7 @@ public static partial class mainRec
                 aks3, null,
                 Misc.tabble_menu_kind.NewTkm_quick_dialog(qd),
                 null,
-                QuickMenuCallback.Instance,
+                UnitIdentity2.Instance,
                 uid);
 
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = AsyncThunk2.Instance;

@@ -1367,4 +1367,121 @@ public static partial class mainRec
         public bool ho_digitato_qualcosa;
         public string pat;
     }
+
+    // ---- tabble nucleus picture (mainRec.52) ----
+
+    /// <summary>
+    /// The picture in the nucleus of a tag's tabble. A tag holds only its name and owner, so it
+    /// has no picture of its own: the nucleus shows the short form of the name instead.
+    /// </summary>
+    internal static mainSplit1.drawingbrush_type TagDrawingBrush(what_canvas_to_put_tabble_into wctpti, userData uid, phTag tag, Unit unitVar) =>
+        mainSplit1.drawingbrush_type.Dbr_none;
+
+    /// <summary>
+    /// The brush and the text a nucleus shows for a picture: the picture's brush and no text, or
+    /// neither when there is no picture.
+    /// </summary>
+    internal static Tuple<System.Windows.Media.TileBrush, string> BrushTupleOfDrawingBrush(mainSplit1.drawingbrush_type brushType, Unit unitVar)
+    {
+        if (brushType is mainSplit1.drawingbrush_type.Dbr_imagebrush image)
+        {
+            return new Tuple<System.Windows.Media.TileBrush, string>(image.item, null);
+        }
+        if (brushType is mainSplit1.drawingbrush_type.Dbr_parsed parsed)
+        {
+            return new Tuple<System.Windows.Media.TileBrush, string>(parsed.item, null);
+        }
+        return new Tuple<System.Windows.Media.TileBrush, string>(null, null);
+    }
+
+    // ---- next page of a file panel and the per-item tag refresh (mainRec.69, mainrec.68) ----
+
+    internal sealed partial class PageNextClickHandler
+    {
+        public wnd_file_panel FilePanel;
+        public FSharpOption<ctToHighlight> ctToHighlight;
+    }
+
+    /// <summary>
+    /// The file item of the panel that shows the item ctl (compared in lower case), if the panel
+    /// shows it.
+    /// </summary>
+    internal sealed partial class FileItemLookup
+    {
+        public override FSharpOption<i_file_item> Invoke(Unit unitVar)
+        {
+            ctInDbFormat ctLower = sqlServerInterop.ctLowercaseOfCt(ctl);
+            foreach (UIElement child in getActivePanel(fp).Children)
+            {
+                if (child is i_file_item ifi && sqlServerInterop.ctLowercaseOfCt(ifi.ifi_ct).Equals(ctLower))
+                {
+                    return FSharpOption<i_file_item>.Some(ifi);
+                }
+            }
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// For one item of the page: on the UI thread, finds the item's file item in the panel, then
+    /// refreshes its tags from the suggested tags (nothing when the panel does not show it).
+    /// </summary>
+    internal sealed partial class CtTabblesPreparationStep<TDp>
+    {
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            ctInDbFormat ctToLoad = sqlServerInterop.ctLowercaseOfCt(CtItem);
+            FSharpFunc<Unit, FSharpAsync<Unit>> lookupAndUpdate = FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            {
+                FSharpOption<i_file_item> fileItem = new FileItemLookup(FilePanel, ctToLoad).Invoke(null);
+                return DefaultAsyncBuilder.Delay<Unit>(new CtFileItemUpdateStep<TDp>(FilePanel, thereIsAFolderInAtb, file_filter_untrimmed, DataProvider, uid, SuggestedCts, CtItem, ctToLoad, fileItem));
+            });
+            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep<Unit, Unit>(disp(), lookupAndUpdate));
+        }
+    }
+
+    /// <summary>
+    /// Folder views (not a folder alone): after checking the panel is still the user's, refreshes
+    /// the tags of every item of the page from the suggested tags, one item after the other.
+    /// Without suggested tags there is nothing to show.
+    /// </summary>
+    internal sealed class ForEachCtStep<d> : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public FSharpFunc<Unit, FSharpAsync<Unit>> funThatThrowsIfYouLostAccessToThisFp;
+        public wnd_file_panel fp;
+        public FSharpOption<sqlServerInterop.suggestedTabblesAndCts1> suggestedTabblesAndAnnotatedCts;
+        public bool thereIsAFolderInAtb;
+        public string file_filter_untrimmed;
+        public d dp;
+        public userData uid;
+        public FSharpList<ctInDbFormat> sortedCtsPerCuiCreareUIelements;
+
+        internal ForEachCtStep(FSharpFunc<Unit, FSharpAsync<Unit>> funThatThrowsIfYouLostAccessToThisFp, wnd_file_panel fp, FSharpOption<sqlServerInterop.suggestedTabblesAndCts1> suggestedTabblesAndAnnotatedCts, bool thereIsAFolderInAtb, string file_filter_untrimmed, d dp, userData uid, FSharpList<ctInDbFormat> sortedCtsPerCuiCreareUIelements)
+        {
+            this.funThatThrowsIfYouLostAccessToThisFp = funThatThrowsIfYouLostAccessToThisFp;
+            this.fp = fp;
+            this.suggestedTabblesAndAnnotatedCts = suggestedTabblesAndAnnotatedCts;
+            this.thereIsAFolderInAtb = thereIsAFolderInAtb;
+            this.file_filter_untrimmed = file_filter_untrimmed;
+            this.dp = dp;
+            this.uid = uid;
+            this.sortedCtsPerCuiCreareUIelements = sortedCtsPerCuiCreareUIelements;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            if (suggestedTabblesAndAnnotatedCts == null)
+            {
+                return DefaultAsyncBuilder.Zero();
+            }
+            sqlServerInterop.suggestedTabblesAndCts1 suggested = suggestedTabblesAndAnnotatedCts.Value;
+            FSharpList<FSharpAsync<Unit>> tasks = ListModule.Map<ctInDbFormat, FSharpAsync<Unit>>(
+                FSharpFunc<ctInDbFormat, FSharpAsync<Unit>>.FromConverter(ct =>
+                    DefaultAsyncBuilder.Delay<Unit>(new CtTabblesPreparationStep<d>(fp, thereIsAFolderInAtb, file_filter_untrimmed, dp, uid, suggested, ct))),
+                sortedCtsPerCuiCreareUIelements);
+            FSharpFunc<Unit, FSharpAsync<Unit>> refreshAll = FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+                AsyncPrimitives.MakeAsync<Unit>(new ListBindActivation(execTasks<Unit>(tasks), EmptyAsyncContinuation.Instance)));
+            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep<Unit, Unit>(funThatThrowsIfYouLostAccessToThisFp.Invoke(null), refreshAll));
+        }
+    }
 }

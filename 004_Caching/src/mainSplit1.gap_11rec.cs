@@ -38,4 +38,59 @@ public static partial class mainSplit1
     /// </summary>
     public static FSharpAsync<Unit> reenable_all_hints_and_confirmations(System.Windows.Window owner) =>
         DefaultAsyncBuilder.Delay<Unit>(new EnableContextMenuAsync(owner));
+
+    /// <summary>
+    /// The picture a tabble's nucleus shows: none (the nucleus shows a short text instead), an
+    /// image brush, or a brush parsed from a drawing. Equality is F#'s for a union whose fields
+    /// are WPF brushes: same case and the same brush objects; F# gives such a union no ordering.
+    /// </summary>
+    [System.Serializable]
+    public abstract class drawingbrush_type : System.IEquatable<drawingbrush_type>, System.Collections.IStructuralEquatable
+    {
+        internal drawingbrush_type(int tag) { Tag = tag; }
+
+        public int Tag { get; }
+
+        public bool IsDbr_none => Tag == 0;
+
+        public static drawingbrush_type Dbr_none { get; } = new _Dbr_none();
+
+        public static drawingbrush_type NewDbr_imagebrush(System.Windows.Media.ImageBrush item) => new Dbr_imagebrush(item);
+
+        [System.Serializable]
+        internal sealed class _Dbr_none : drawingbrush_type
+        {
+            internal _Dbr_none() : base(0) { }
+        }
+
+        [System.Serializable]
+        public sealed class Dbr_imagebrush : drawingbrush_type
+        {
+            internal Dbr_imagebrush(System.Windows.Media.ImageBrush item) : base(1) { this.item = item; }
+
+            public readonly System.Windows.Media.ImageBrush item;
+        }
+
+        [System.Serializable]
+        public sealed class Dbr_parsed : drawingbrush_type
+        {
+            internal Dbr_parsed(System.Windows.Media.TileBrush item) : base(2) { this.item = item; }
+
+            public readonly System.Windows.Media.TileBrush item;
+        }
+
+        private object brushOf() =>
+            this is Dbr_imagebrush i ? (object)i.item : this is Dbr_parsed p ? p.item : null;
+
+        public bool Equals(drawingbrush_type other) =>
+            other != null && other.Tag == Tag && Equals(brushOf(), other.brushOf());
+
+        public override bool Equals(object obj) => Equals(obj as drawingbrush_type);
+
+        public bool Equals(object other, System.Collections.IEqualityComparer comp) => Equals(other as drawingbrush_type);
+
+        public override int GetHashCode() => Tag * 31 + (brushOf()?.GetHashCode() ?? 0);
+
+        public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
+    }
 }

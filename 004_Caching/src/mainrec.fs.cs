@@ -219,7 +219,7 @@ public static partial class mainRec
                     FSharpAsync<Unit> element = mainRec.onAksDroppedOnAk(ak, Misc.clipboardTabbles.l, m, uid);
                     // The drop runs first, and AfterDropFunc is bound to run only after it
                     // completes.
-                    FSharpFunc<Unit, FSharpAsync<Unit>> binder = AfterDropFunc.AfterDropInstance;
+                    FSharpFunc<Unit, FSharpAsync<Unit>> binder = ReturnUnitAsync5.ReturnUnitAsyncInstance;
                     return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncFunc(element, binder));
                 }
             }
