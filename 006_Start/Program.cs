@@ -28,7 +28,7 @@ public static class Program
 
         protected override bool OnStartup(Microsoft.VisualBasic.ApplicationServices.StartupEventArgs e)
         {
-            Application app = new Application { ShutdownMode = ShutdownMode.OnExplicitShutdown };
+            Application app = new Application { ShutdownMode = System.Windows.ShutdownMode.OnExplicitShutdown };
             Tabbles_decl.gContextOfDispatcher = new DispatcherSynchronizationContext(app.Dispatcher);
             Tabbles_logic.registerGlobalFunctions(app);
             FSharpList<string> args = ListModule.OfSeq(e.CommandLine);
