@@ -416,9 +416,9 @@ public static partial class Misc
     public static bool gFoldersBeforeFiles { get; set; } = true;
 
     /// <summary>
-    /// The window that lists the tasks running, created on first use (on the UI thread).
+    /// The window that lists the tasks running, created and wired on first use (on the UI thread).
     /// </summary>
-    public static wndTasks gWndTasks => gWndTasksCreated ?? (gWndTasksCreated = new wndTasks());
+    public static wndTasks gWndTasks => gWndTasksCreated ?? (gWndTasksCreated = Tabbles_logic.initWndTasks(new wndTasks()));
     private static wndTasks gWndTasksCreated;
 
     /// <summary>

@@ -21,8 +21,8 @@ public static partial class MiscAfterDb
 
     /// <summary>
     /// Fills and opens the Sharing menu of a file panel: the sync groups, the groups of users,
-    /// the users, the sharing of a tag and of every tag, and whether the tags of the subordinate
-    /// users show.
+    /// the users, the network drives, the sharing of a tag and of every tag, and whether the tags
+    /// of the subordinate users show.
     /// </summary>
     public static FSharpAsync<Unit> openSharingMenu2<c, d, e, f, g, h, i, j, k, l>(FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>, FSharpFunc<Misc.che_cosa_sto_digitando_da_tastiera, FSharpFunc<Tabbles_decl.suggestedTabblesComputationResult, FSharpFunc<Tabbles_decl.userData, FSharpFunc<System.Windows.Threading.DispatcherPriority, FSharpFunc<TreeView, FSharpFunc<WrapPanel, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<bool, FSharpFunc<string, FSharpFunc<Misc.matching_criterion, FSharpFunc<Window, FSharpFunc<Tabbles_decl.arrange_mode_quick_dialog, FSharpFunc<Style, FSharpFunc<Misc.QuickOpenDisableDropDownMenu, FSharpAsync<Unit>>>>>>>>>>>>>>>> quickFillTreeBg, FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>, FSharpFunc<System.Windows.Threading.DispatcherPriority, FSharpFunc<ListView, FSharpFunc<bool, FSharpFunc<WrapPanel, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<Tabbles_decl.compact_sort, FSharpFunc<FSharpList<Tabbles_decl.logicalTabbleWithInitData>, FSharpFunc<bool, FSharpFunc<string, FSharpFunc<Misc.matching_criterion, FSharpFunc<Window, FSharpFunc<Tabbles_decl.arrange_mode_quick_dialog, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>>>>>>>> riempi_lista_tabble_recenti_per_dialog_bg, c uiChooseTabblesGeneralPurpose,
         FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>, FSharpFunc<wnd_file_panel, FSharpAsync<Unit>>> onManageGroupsClicked, d onAksModifiedInDbUpdateDesktopAndFps,
@@ -49,6 +49,10 @@ public static partial class MiscAfterDb
                     initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, showManageGroupsWindow,
                     showManageUsersWindow, menuItem, filePanel))), null));
             menuItem.Items.Add(users);
+            MenuItem miS = new MenuItem { Header = "Network drives" };
+            Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AddMenuItemClickHandler(miS), new RemoveMenuItemClickHandler(miS), CallbackHandlerFactory2.Instance)
+                .AddHandler(new RoutedEventHandler(new OpenDrivePanelHandler(filePanel, Misc.getUid()).Invoke));
+            menuItem.Items.Add(miS);
             menuItem.Items.Add(new Separator());
             MenuItem sharing = new MenuItem { Header = Tabbles_decl.sd(Resource1.sharing) };
             sharing.Click += new RoutedEventHandler(SharingTipPopupHandler.Invoke);

@@ -325,6 +325,24 @@ public static partial class Tabbles_logic
         }
     }
 
+    /// <summary>
+    /// Wires the tasks window when it is made (Misc.gWndTasks): closing it hides it, its cancel
+    /// button cancels the running task, and it shows when a task is queued in its list.
+    /// </summary>
+    internal static wndTasks initWndTasks(wndTasks w)
+    {
+        ((Microsoft.FSharp.Control.IDelegateEvent<System.ComponentModel.CancelEventHandler>)Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.ComponentModel.CancelEventHandler, System.ComponentModel.CancelEventArgs>(new AddClosingHandler(w), new CloseHandlerDetacher(w), CancelEventHandlerFactory.SharedInstance)).AddHandler(new System.ComponentModel.CancelEventHandler(HideOnCloseHandler.Invoke));
+        ((Microsoft.FSharp.Control.IDelegateEvent<RoutedEventHandler>)Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickSubscriber(w.btnCancel), new ButtonClickUnsubscriber(w.btnCancel), RoutedEventHandlerFactory.SharedInstance)).AddHandler(new RoutedEventHandler(CatchAndStartHandler.Invoke));
+        ((System.Collections.Specialized.INotifyCollectionChanged)w.lb.Items).CollectionChanged += (s, e) =>
+        {
+            if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add)
+            {
+                w.Show();
+            }
+        };
+        return w;
+    }
+
     [CompilerGenerated]
     [Serializable]
     internal sealed class TextBlockMouseDownSubscriber : FSharpFunc<MouseButtonEventHandler, Unit>

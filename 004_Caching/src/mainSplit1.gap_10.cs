@@ -339,7 +339,8 @@ public static partial class mainSplit1
     }
 
     /// <summary>
-    /// Opens the options menu of a file panel: the submenu of its options menu item.
+    /// Fills and opens the options (Tools) menu of a file panel: new window and closing every
+    /// panel, then mainRec's item handlers. Headers the resources don't hold are plain English.
     /// </summary>
     internal sealed class OpenOptionsMenuComputation : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
@@ -360,8 +361,73 @@ public static partial class mainSplit1
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
+            me.Items.Clear();
+            toolsItem(me, Tabbles_decl.sd(Resource1.newWindow)).Click += new RoutedEventHandler(new AsyncClickHandler<Tabbles_decl.userData>(createOrActivateFp, uid).Invoke);
+            toolsItem(me, "Close all windows").Click += new RoutedEventHandler(new AsyncClickHandler<Unit>(closeAllFps, null).Invoke);
+            me.Items.Add(new Separator());
+            MenuItem mi = toolsItem(me, Tabbles_decl.sd(Resource1.quick_open_tabbles_shortc2));
+            onClick(new mainRec.ClickSubscriber3(mi), new mainRec.ClickUnsubscriber3(mi), mainRec.CallbackRoutedHandlerFactory3.Instance, new mainRec.QuickOpenClickHandler(fp, uid).Invoke);
+            mi = toolsItem(me, Tabbles_decl.sd(Resource1.search_tabbles_2));
+            onClick(new mainRec.ClickSubscriber4(mi), new mainRec.ClickUnsubscriber4(mi), mainRec.CallbackRoutedHandlerFactory4.Instance, mainRec.GlobalSearchClickHandler.Invoke);
+            mi = toolsItem(me, "Add a bookmark");
+            onClick(new mainRec.ClickSubscriber5(mi), new mainRec.ClickUnsubscriber5(mi), mainRec.CallbackRoutedHandlerFactory5.Instance, new mainRec.AddBookmarkClickHandler(fp).Invoke);
+            mi = toolsItem(me, "Tagging rules");
+            onClick(new mainRec.ClickSubscriber6(mi), new mainRec.ClickUnsubscriber6(mi), mainRec.CallbackRoutedHandlerFactory6.Instance, new mainRec.RulesDialogClickHandler(uid).Invoke);
+            me.Items.Add(new Separator());
+            mi = toolsItem(me, "Wizard");
+            onClick(new mainRec.MenuClickAttacherB(mi), new mainRec.MenuClickDetacherB(mi), mainRec.CallbackToHandlerConverterC.Instance, new mainRec.WizardOpenHandler(fp).Invoke);
+            mi = toolsItem(me, "Reactivate hints and confirmations");
+            onClick(new mainRec.MenuClickAttacherD(mi), new mainRec.MenuClickDetacherD(mi), mainRec.CallbackToHandlerConverterE.Instance, new mainRec.HintsReenableHandler(fp).Invoke);
+            me.Items.Add(new Separator());
+            mi = toolsItem(me, "Register");
+            onClick(new mainRec.MenuClickAttacher(mi), new mainRec.MenuClickDetacher(mi), mainRec.CallbackToHandlerConverter.Instance, mainRec.RegisterWindowHandler.Invoke);
+            mi = toolsItem(me, "Check for updates");
+            onClick(new mainRec.MenuClickSubscriber(mi), new mainRec.MenuClickUnsubscriber(mi), mainRec.CallbackToHandlerConverterB.Instance, new mainRec.StartupUpdateHandler(fp).Invoke);
+            me.Items.Add(new Separator());
+            mi = toolsItem(me, "Manual");
+            onClick(new mainRec.MenuClickAttacherC(mi), new mainRec.MenuClickDetacherC(mi), mainRec.CallbackToHandlerConverterD.Instance, mainRec.ManualOpenHandler.Invoke);
+            mi = toolsItem(me, "Forum");
+            onClick(new mainRec.MenuClickAttacherE(mi), new mainRec.MenuClickDetacherE(mi), mainRec.RoutedHandlerFactory.Instance, mainRec.ForumLinkOpener.Invoke);
+            mi = toolsItem(me, "Home page");
+            onClick(new mainRec.ClickSubscriber22(mi), new mainRec.ClickUnsubscriber22(mi), mainRec.CallbackRoutedHandlerFactory2.Instance, mainRec.HomepageOpener.Invoke);
+            mi = toolsItem(me, "Report a bug");
+            onClick(new mainRec.ClickSubscriber2(mi), new mainRec.ClickUnsubscriber2(mi), mainRec.CallbackRoutedHandlerFactory.Instance, mainRec.BugMailOpener.Invoke);
+            mi = toolsItem(me, "About");
+            onClick(new mainRec.MenuItemClickAttacher(mi), new mainRec.MenuItemClickDetacher(mi), mainRec.RoutedEventHandlerFactoryFour.Instance, mainRec.AboutBoxHandler.Invoke);
             me.IsSubmenuOpen = true;
             return DefaultAsyncBuilder.Zero();
+        }
+
+        private static MenuItem toolsItem(MenuItem me, string header)
+        {
+            MenuItem mi = new MenuItem { Header = header };
+            me.Items.Add(mi);
+            return mi;
+        }
+
+        private static void onClick(FSharpFunc<RoutedEventHandler, Unit> add, FSharpFunc<RoutedEventHandler, Unit> remove, FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler> factory, RoutedEventHandler handler)
+        {
+            ((IDelegateEvent<RoutedEventHandler>)Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(add, remove, factory)).AddHandler(handler);
+        }
+    }
+
+    /// <summary>
+    /// A menu item that starts f arg on the UI thread, showing any failure but a cancel.
+    /// </summary>
+    internal sealed class AsyncClickHandler<T>
+    {
+        public FSharpFunc<T, FSharpAsync<Unit>> f;
+        public T arg;
+
+        internal AsyncClickHandler(FSharpFunc<T, FSharpAsync<Unit>> f, T arg)
+        {
+            this.f = f;
+            this.arg = arg;
+        }
+
+        internal void Invoke(object s, RoutedEventArgs ea)
+        {
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => f.Invoke(arg)))), null);
         }
     }
 
