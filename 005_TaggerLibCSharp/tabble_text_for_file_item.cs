@@ -47,6 +47,19 @@ namespace TaggerLibCSharp
 
         public UIElement ist_uiel_for_detecting_right_mouse_click => border_click;
 
-        public bool istIsSelected { get; set; }
+        private bool isSelected;
+
+        /// <summary>
+        /// Whether the tag shows as selected; setting it also takes away the tint the pointer gave it.
+        /// </summary>
+        public bool istIsSelected
+        {
+            get => isSelected;
+            set
+            {
+                isSelected = value;
+                border_click.Background = value ? Brushes.LightSteelBlue : Brushes.Transparent;
+            }
+        }
     }
 }

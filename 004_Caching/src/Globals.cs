@@ -17,9 +17,12 @@ public static class Globals
         set => StateStore.EncryptDb = value;
     }
 
+    /// <summary>
+    /// Made, with its handlers, the first time it is read, as the applied-rules window is.
+    /// </summary>
     public static TaggerLibCSharp.wnd_rules gWndRules
     {
-        get => StateStore.WndRules;
+        get => StateStore.WndRules ?? (StateStore.WndRules = Tabbles_logic.newWndRules(Misc.getUid()));
         set => StateStore.WndRules = value;
     }
 

@@ -56,9 +56,10 @@ public static partial class MiscAfterDb
     private static wndAppliedRules wndAppliedRules;
 
     /// <summary>
-    /// The window listing the tagging rules applied lately; made the first time it is needed.
+    /// The window listing the tagging rules applied lately; made, with its handlers, the first time
+    /// it is needed.
     /// </summary>
-    public static wndAppliedRules gWndAppliedRules => wndAppliedRules ?? (wndAppliedRules = new wndAppliedRules());
+    public static wndAppliedRules gWndAppliedRules => wndAppliedRules ?? (wndAppliedRules = Tabbles_logic.wireWndAppliedRules(new wndAppliedRules()));
 
     // ---- the suggested tabbles ----
 

@@ -661,7 +661,8 @@ public static partial class Tabbles_logic
 
     /// <summary>
     /// Creates the window in which files are tagged quickly (its pictures are read from it at
-    /// start) and connects its OK button and its "create tabble" link.
+    /// start) and connects its OK button, its "create tabble" link, its text box and its keys.
+    /// The window is shown again for each request, so Esc and closing it only hide it.
     /// </summary>
     internal static void initWndQuickTag(userData uid)
     {
@@ -669,6 +670,50 @@ public static partial class Tabbles_logic
         Misc.gWndQuickTag = w;
         new ButtonClickSubscriber2(w.ts.btn_ok).Invoke(new System.Windows.RoutedEventHandler(new OkButtonPressedHandler(uid).Invoke));
         new MouseDownSubscriber2(w.ts.lblCreateNew).Invoke(new System.Windows.Input.MouseButtonEventHandler(new CreateTabbleClickHandler(uid).Invoke));
+        // As in the bookmark dialog: what is typed is tags to add, and the list follows it.
+        w.ts.txt_tabble.TextChanged += (s, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+        {
+            Misc.QuickDialogSettings.gCcs = FSharpOption<Misc.che_cosa_sto_digitando_da_tastiera>.Some(Misc.che_cosa_sto_digitando_da_tastiera.Ccsddt_tabbles_to_add_to_files);
+            return mainSplit2.onTextChangedInQuickDialog_RebuildList(mainRec.QuickFillState.Instance, mainRec.RecentTabbleListBuilder.Instance, w.ts, w, Misc.gArrangeModeQuickTag, Misc.QuickOpenDisableDropDownMenu.Qod_enableDropdownMenu);
+        }))), null);
+        // The main action of the keys (Enter) is the OK button's.
+        FSharpFunc<Unit, Unit> hide = FSharpFunc<Unit, Unit>.FromConverter(_ => { w.Hide(); return null; });
+        w.PreviewKeyDown += (s, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(mainRec.onTextBoxKeyDownQuick(ea, w.ts, false, false, w, mainRec.on_ok_button_pressed_in_wnd_quick_link(false, uid), Misc.gArrangeModeQuickTag, hide, uid)), null);
+        w.Closing += (s, ea) => { ea.Cancel = true; w.Hide(); };
+    }
+
+    // ---- The rules window and the applied-rules window (Tabbles_logic.18 to .23) ----
+
+    /// <summary>
+    /// The rules window, made the first time Globals.gWndRules is read: closing hides it, Ctrl+F
+    /// and Ctrl+E go to its search box, whose text filters the list, and its links make, edit,
+    /// delete a rule and undo the last deletion.
+    /// </summary>
+    internal static wnd_rules newWndRules(userData uid)
+    {
+        wnd_rules w = new wnd_rules();
+        new WindowClosingAdder(w).Invoke(new System.ComponentModel.CancelEventHandler(WindowCloseHandler.Invoke));
+        new KeyDownAdder(w).Invoke(new System.Windows.Input.KeyEventHandler(SearchShortcutHandler.Invoke));
+        new SearchTextChangedSubscriber(w.txtSearch).Invoke(new TextChangedEventHandler((s, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(rulesDialog.fillListboxWithRules(mainRec.EditRuleFunc(), uid)), null)));
+        new AddLeftButtonHandlerSetter(w.lblNewRule).Invoke(new System.Windows.Input.MouseButtonEventHandler(new EditSingleRuleClickHandler(uid).Invoke));
+        new MouseDownSubscriber(w.lblEditRule).Invoke(new System.Windows.Input.MouseButtonEventHandler(new EditRuleClickHandler(uid).Invoke));
+        new AddLeftClickHandler(w.lblDeleteRule).Invoke(new System.Windows.Input.MouseButtonEventHandler(new SelectedRulesClickHandler(uid).Invoke));
+        new AddLeftClickHandler(w.lblUndo).Invoke(new System.Windows.Input.MouseButtonEventHandler(new DelayedClickHandler(uid).Invoke));
+        return w;
+    }
+
+    /// <summary>
+    /// Connects the applied-rules window when it is made: closing it and its Close button hide it
+    /// (the tray shows it again), Undo untags what the selected rules tagged, Locate shows their
+    /// files.
+    /// </summary>
+    internal static wndAppliedRules wireWndAppliedRules(wndAppliedRules w)
+    {
+        new AppliedRulesCloseSubscriber(w).Invoke(new System.ComponentModel.CancelEventHandler(HideAppliedRulesOnClose.Invoke));
+        new ButtonClickAttacher(w.btnClose).Invoke(new System.Windows.RoutedEventHandler(HideAppliedRulesWindow.Invoke));
+        new ButtonClickSubscribeSecond(w.btnUndo).Invoke(new System.Windows.RoutedEventHandler(RunSelectedRulesLoopHandler.Invoke));
+        new ButtonClickSubscribeThird(w.btnLocate).Invoke(new System.Windows.RoutedEventHandler(RunSelectedRulesLoopSecondHandler.Invoke));
+        return w;
     }
 
     /// <summary>

@@ -428,11 +428,11 @@ public static partial class mainRec
     }
 
     /// <summary>
-    /// Body of maybeShowDialogThatAsksHowToTagThisFolder. A choice already made for the earlier
-    /// folders is reused without asking. Otherwise the user is asked whether the tags also go to
-    /// what the folder holds now (Yes: the whole folder, in a background task; No: only the
-    /// folder); either way a rule on the folder tags the files added later. Cancel gives None.
-    /// The answer is kept for the folders that follow.
+    /// Body of maybeShowDialogThatAsksHowToTagThisFolder. A choice kept from an earlier folder is
+    /// reused without asking. Otherwise the user is asked whether a rule on the folder tags the
+    /// files added to it later (No: CrnNo), then whether the tags also go to what the folder holds
+    /// now (Yes: the whole folder, in a background task; No: only the folder), and, when folders
+    /// remain, whether they get the same choice. Cancel gives None.
     /// </summary>
     [global::System.Serializable]
     internal sealed class AskHowToTagFolderBody : FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<FSharpOption<global::MiscAfterDb2.folderCatResult>>>
@@ -448,24 +448,25 @@ public static partial class mainRec
 
         public override FSharpAsync<FSharpOption<global::MiscAfterDb2.folderCatResult>> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
         {
-            global::MiscAfterDb2.dct.t choice;
             if (whatToDoForThisFolder != null)
             {
-                choice = whatToDoForThisFolder.Value;
+                return DefaultAsyncBuilder.Return(FSharpOption<global::MiscAfterDb2.folderCatResult>.Some(new global::MiscAfterDb2.folderCatResult(folder, whatToDoForThisFolder.Value, whatToDoForThisFolder)));
             }
-            else
+            return DefaultAsyncBuilder.Bind(global::Tabbles_decl.disp(), FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<FSharpOption<global::MiscAfterDb2.folderCatResult>>>.FromConverter(_ =>
             {
-                global::System.Windows.MessageBoxResult answer = global::TaggerLibCSharp.MessageBox.Show(global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.doYouWantToApplyRuleNow), global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.applyRuleNow), null, global::System.Windows.MessageBoxButton.YesNoCancel, false);
-                if (answer == global::System.Windows.MessageBoxResult.Cancel)
+                string caption = global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.applyRuleNow);
+                global::System.Windows.MessageBoxResult rule = global::TaggerLibCSharp.MessageBox.Show("Files added to " + folder.fiPath + " later get the same tags through a rule. Create the rule?", caption, null, global::System.Windows.MessageBoxButton.YesNoCancel, false);
+                global::System.Windows.MessageBoxResult apply = rule == global::System.Windows.MessageBoxResult.Cancel ? rule : global::TaggerLibCSharp.MessageBox.Show(global::Tabbles_decl.sd(global::TaggerLibCSharp.Resource1.doYouWantToApplyRuleNow), caption, null, global::System.Windows.MessageBoxButton.YesNoCancel, false);
+                if (apply == global::System.Windows.MessageBoxResult.Cancel)
                 {
                     return DefaultAsyncBuilder.Return<FSharpOption<global::MiscAfterDb2.folderCatResult>>(null);
                 }
-                global::MiscAfterDb2.dct.applyRuleNow apply = answer == global::System.Windows.MessageBoxResult.Yes
-                    ? global::MiscAfterDb2.dct.applyRuleNow.NewArnYesRecursive(new global::MiscAfterDb2.dct.tagFolderRecOptions(null, null))
-                    : global::MiscAfterDb2.dct.applyRuleNow.ArnYesSimple;
-                choice = new global::MiscAfterDb2.dct.t(apply, global::MiscAfterDb2.dct.createRuleNow.NewCrnYes(false));
-            }
-            return DefaultAsyncBuilder.Return(FSharpOption<global::MiscAfterDb2.folderCatResult>.Some(new global::MiscAfterDb2.folderCatResult(folder, choice, FSharpOption<global::MiscAfterDb2.dct.t>.Some(choice))));
+                global::MiscAfterDb2.dct.t choice = new global::MiscAfterDb2.dct.t(
+                    apply == global::System.Windows.MessageBoxResult.Yes ? global::MiscAfterDb2.dct.applyRuleNow.NewArnYesRecursive(new global::MiscAfterDb2.dct.tagFolderRecOptions(null, null)) : global::MiscAfterDb2.dct.applyRuleNow.ArnYesSimple,
+                    rule == global::System.Windows.MessageBoxResult.Yes ? global::MiscAfterDb2.dct.createRuleNow.NewCrnYes(false) : global::MiscAfterDb2.dct.createRuleNow.CrnNo);
+                bool sameForTheRest = howManyFoldersRemain > 0 && global::TaggerLibCSharp.MessageBox.Show("Do the same for the other " + howManyFoldersRemain + " folders?", caption, null, global::System.Windows.MessageBoxButton.YesNo, false) == global::System.Windows.MessageBoxResult.Yes;
+                return DefaultAsyncBuilder.Return(FSharpOption<global::MiscAfterDb2.folderCatResult>.Some(new global::MiscAfterDb2.folderCatResult(folder, choice, sameForTheRest ? FSharpOption<global::MiscAfterDb2.dct.t>.Some(choice) : null)));
+            }));
         }
     }
 }

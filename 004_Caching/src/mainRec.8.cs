@@ -72,7 +72,8 @@ public static partial class mainRec
 
 	/// <summary>
 	/// Body of the rename dialog: shows it, and on OK with a new, non-empty name renames the tag
-	/// through renameTagAndShowPopup. Other kinds of tabble have no name of their own to change.
+	/// through renameTagAndShowPopup, or the folder tag through renameFolderShortcut. Other kinds of
+	/// tabble have no name of their own to change.
 	/// </summary>
 	[Serializable]
 	internal sealed class enh : FSharpFunc<Unit, FSharpAsync<Unit>>
@@ -98,6 +99,10 @@ public static partial class mainRec
 			if (nullableIsTrue(ok) && newName != "" && Target.Tabble is phTabble.PhysicalSetCase pts && pts.Item is physicalTabbleSet.PtsTag tag && !string.Equals(newName, tag.Item.pgName))
 			{
 				return mainRec.renameTagAndShowPopup(tag.Item, newName, Target, uid);
+			}
+			if (nullableIsTrue(ok) && newName != "" && Target.Tabble is phTabble.PhysicalSetCase ptsF && ptsF.Item is physicalTabbleSet.PtsFolder folder && !string.Equals(newName, folder.Item.lfName))
+			{
+				return MiscAfterDb.renameFolderShortcut(folder.Item, newName);
 			}
 			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}

@@ -392,7 +392,40 @@ public static partial class mainSplit2b
                 Tabbles_decl.windowsColorOfColor(lt.ltiaDat.uiuTextColor), labParentsForMoving.LpNotAvailable, lt.ltiaDat);
             but.lbl.Text = lt.ltiaDat.uiuName;
             CreateTabbleImage(FilePanel, uid, lt.ltiaLt, lt.ltiaDat.uiuTextColor, but, null);
+            // A click opens the tag, the pointer lights it, and files dropped on it are tagged.
+            new BorderLeftMouseDownAdder(but.border_click).Invoke(new MouseButtonEventHandler(new TabbleClickHandler(FilePanel, uid, but).Invoke));
+            new BorderMouseEnterAdder(but.border_click).Invoke(new MouseEventHandler(new TabbleHoverHighlighter(but).Invoke));
+            new BorderMouseLeaveAdder(but.border_click).Invoke(new MouseEventHandler(new SelectionStateSync(but).Invoke));
+            new TabbleDropAdder(but).Invoke(new DragEventHandler(new TextTabbleDropHandler(uid, but).Invoke));
             return but;
+        }
+    }
+
+    /// <summary>
+    /// Files dropped on a tag shown under a file item are tagged with that tag; the drop stops
+    /// there, so the file item under it does not take it as a move into a folder.
+    /// </summary>
+    internal sealed class TextTabbleDropHandler
+    {
+        public userData uid;
+        public tabble_text_for_file_item Tabble;
+
+        internal TextTabbleDropHandler(userData uid, tabble_text_for_file_item but)
+        {
+            this.uid = uid;
+            this.Tabble = but;
+        }
+
+        internal void Invoke(object s, DragEventArgs ea)
+        {
+            ea.Handled = true;
+            if (!(ea.Data.GetData(DataFormats.FileDrop) is string[] paths))
+            {
+                return;
+            }
+            FSharpList<ctInDbFormat> cts = ListModule.OfArray(Array.ConvertAll(paths, p => ctInDbFormat.NewCtFile(new fileInDbFormat(p, Environment.MachineName, uid.udOrganization, Directory.Exists(p)))));
+            FSharpAsync<Unit> tag = RefCallWrapper.Instance.Invoke(gonCtsDroppedOnAtomsOrVicev).Invoke(cts).Invoke(FSharpList<phTabble>.Cons(Tabble.ist_ak, FSharpList<phTabble>.Empty)).Invoke(uid);
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(tag), null);
         }
     }
 

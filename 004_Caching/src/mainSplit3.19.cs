@@ -179,6 +179,13 @@ public static partial class mainSplit3{
     }
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
       var a = cmToplevel.Items.Add(miCom);
+      // Tag and untag open the quick-tag window for the selected items.
+      var m_tag = new MenuItem{ Header = sd(TaggerLibCSharp.Resource1.tagVerb2), Tag = new Misc.command3(fp,new Misc.command2.C2_special_attach_tabbles_to_cts(cts)) };
+      m_tag.Click += new RoutedEventHandler(new FileActionClickHandler2(uid).Invoke);
+      a = cmToplevel.Items.Add(m_tag);
+      var m_untag = new MenuItem{ Header = sd(TaggerLibCSharp.Resource1.untag), Tag = new Misc.command3(fp,new Misc.command2.C2_special_detach_tabbles_from_cts(cts)) };
+      m_untag.Click += new RoutedEventHandler(new FileActionClickHandler2(uid).Invoke);
+      a = cmToplevel.Items.Add(m_untag);
       a = cmToplevel.Items.Add(new Separator());
       var m_locate_file_in_explorer = new MenuItem();
       // Same exactly-one-file test as in the cut/copy step. When it fails, the entry is added

@@ -201,7 +201,8 @@ public static partial class mainSplit3
         }
 
         /// <summary>
-        /// Uses PreviewKeyDown, so this runs before the focused child control sees the key.
+        /// Subscribed to KeyDown, so a key that the focused text box handles itself (Delete in the
+        /// search box) does not reach it.
         /// </summary>
         internal void Invoke(object s, KeyEventArgs kea)
         {

@@ -251,7 +251,9 @@ public static partial class mainSplit3
       // the panel's own keys go to FilePanelKeyDownHandler.
       ((IDelegateEvent<EventHandler>) RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new mainSplit3.AddActivatedHandler(this.fp), new mainSplit3.RemoveActivatedHandler(this.fp), mainSplit3.ToActivatedEventHandler.ToEventHandlerInstance)).AddHandler(new EventHandler(mainSplit3.UnregisterAltCHotKeyHandler.Invoke));
       ((IDelegateEvent<EventHandler>) RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new mainSplit3.AddDeactivatedHandler(this.fp), new mainSplit3.RemoveDeactivatedHandler(this.fp), mainSplit3.ToDeactivatedEventHandler.ToDeactivatedInstance)).AddHandler(new EventHandler(mainSplit3.RegisterAltCHotKeyHandler.Invoke));
-      ((IDelegateEvent<KeyEventHandler>) RuntimeHelpers.CreateEvent<KeyEventHandler, KeyEventArgs>(new mainSplit3.AddPreviewKeyDownHandler(this.fp), new mainSplit3.RemovePreviewKeyDownHandler(this.fp), mainSplit3.ToPreviewKeyDownEventHandler.ToPreviewKeyDownInstance)).AddHandler(new KeyEventHandler(new mainSplit3.FilePanelKeyDownHandler(this.fp, this.uid).Invoke));
+      ((IDelegateEvent<KeyEventHandler>) RuntimeHelpers.CreateEvent<KeyEventHandler, KeyEventArgs>(new mainSplit3.KeyDownAdder(this.fp), new mainSplit3.KeyDownRemover(this.fp), mainSplit3.KeyEventHandlerFactory.DefaultKeyConverter)).AddHandler(new KeyEventHandler(new mainSplit3.FilePanelKeyDownHandler(this.fp, this.uid).Invoke));
+      // The new-tag button creates a tag in the workspace and scrolls the tag tree to show it.
+      this.fp.btnNewTabble.Click += (s, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(mainRec.uiCreateNewTabbleInWorkspaceAndScrollTreeToShowIt(this.fp, this.uid)), null);
       // The returned computation completes only after rebuildSidePanel finishes, so callers
       // awaiting it see a populated panel.
       FSharpAsync<Unit> computation = mainRec.rebuildSidePanel(this.fp);

@@ -311,8 +311,10 @@ public static partial class sqlServerInterop {
 
         /// <summary>
         /// Builds the command for the procedure with one SqlParameter per param: a table parameter
-        /// gets a table filled by its function, and an output parameter is sent with its initial
-        /// value and kept, so that its value can be read back after the call.
+        /// gets a table filled by its function, and an output parameter is kept, so that its value
+        /// can be read back after the call. An output parameter starts as DBNull: SqlClient sends no
+        /// value for an Output one, its given value only sets its type, so a value the procedure
+        /// leaves unset reads back DBNull.
         /// </summary>
         public override FSharpAsync<storedProcResult> Invoke(Unit unitVar) {
             SqlCommand cmd = new SqlCommand(this.procName, this.con);
@@ -326,7 +328,7 @@ public static partial class sqlServerInterop {
                 else if (p is param.ParScalarOut) {
                     paramScalar ps = ((param.ParScalarOut)p).Item;
                     SqlParameter sp = new SqlParameter(ps.psName, ps.psValue ?? DBNull.Value);
-                    sp.Direction = ParameterDirection.InputOutput;
+                    sp.Direction = ParameterDirection.Output;
                     if (ps.psValue is string) {
                         sp.Size = -1;
                     }

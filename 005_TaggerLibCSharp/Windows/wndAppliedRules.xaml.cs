@@ -12,10 +12,5 @@ namespace TaggerLibCSharp
         {
             InitializeComponent();
         }
-
-        private void Close_Click(object sender, RoutedEventArgs e)
-        {
-            Close();
-        }
     }
 }
