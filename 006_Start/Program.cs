@@ -32,7 +32,7 @@ public static class Program
             Tabbles_decl.gContextOfDispatcher = new DispatcherSynchronizationContext(app.Dispatcher);
             Tabbles_logic.registerGlobalFunctions(app);
             FSharpList<string> args = ListModule.OfSeq(e.CommandLine);
-            app.Startup += (sender, ea) => FSharpAsync.StartImmediate(StartUp(app, args), null);
+            app.Startup += (sender, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(StartUp(app, args)), null);
             app.Run();
             return false;
         }
@@ -44,7 +44,8 @@ public static class Program
     }
 
     // Settings and command line first; a launch that only hands on its arguments ends there. Then
-    // the splash and the login; the program ends when the user gives up the login.
+    // the splash and the login; the program ends when the user gives up the login. An error on the way
+    // shows the crash window, as at the program's other entry points.
     private static FSharpAsync<Unit> StartUp(Application app, FSharpList<string> args)
     {
         FSharpAsyncBuilder b = ExtraTopLevelOperators.DefaultAsyncBuilder;

@@ -827,6 +827,7 @@ public static partial class Tabbles_logic
         wndInvisible.gactivateSearchDesktop.contents = FSharpOption<FSharpFunc<FSharpOption<string>, FSharpFunc<logicalTabbleWithInitData, FSharpFunc<TabOrigin, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>.Some(SearchDesktopActivator.Instance);
         MiscAfterDb.guiOpenRulesDialog.contents = FSharpOption<FSharpFunc<FSharpOption<logicalRule>, FSharpFunc<userData, FSharpAsync<Unit>>>>.Some(RulesDialogOpener2.Instance);
         retry.gSaveDbBlocking.contents = FSharpOption<FSharpFunc<FSharpOption<userData>, FSharpAsync<bool>>>.Some(SaveDbHandler.SaveDbInstance);
+        retry.showPopup2.contents = FSharpOption<FSharpFunc<string, FSharpFunc<string, FSharpFunc<FSharpList<Tuple<string, FSharpAsync<Unit>>>, FSharpFunc<popupKind, FSharpFunc<Misc.popupColor, FSharpFunc<FSharpOption<ImageSource>, FSharpFunc<FSharpList<phTag>, Unit>>>>>>>>.Some(popupBeforeDb.PopupShower.Instance);
         Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Threading.DispatcherUnhandledExceptionEventHandler, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs>(
                 new UnhandledExceptionHook(app), new UnhandledExceptionUnhook(app), DispatcherHandlerFactory.Instance)
             .AddHandler(new System.Windows.Threading.DispatcherUnhandledExceptionEventHandler(onUnhandledUiException));
@@ -852,8 +853,9 @@ public static partial class Tabbles_logic
     {
         /// <summary>
         /// Starts the jobs that run for as long as the program does: the one that takes the
-        /// changes seen in the file system into the database, the updater of the file panels and
-        /// the smooth scroll; then goes on with the end of the start-up.
+        /// changes seen in the file system into the database, the updater of the file panels,
+        /// the smooth scroll, the processing of the file-system watchers' events and the daily
+        /// update check; then goes on with the end of the start-up.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
@@ -861,23 +863,65 @@ public static partial class Tabbles_logic
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.Delay(new DelayedStart(uid))), null);
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.Delay(new UserDataAsyncStep(uid))), null);
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.Delay(DelayedLoop.DelayedLoopInstance)), null);
+            FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(fsWatcher.taskCheProcessaGliEventiFileSystemWatcher), null);
+            FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.While(AlwaysTrue.Instance, b.Delay(DailyUpdateCheckPass.Instance))), null);
             FSharpAsync<Unit> rest = b.Delay(new UserRandomContext(uid, new Random()));
             return AsyncPrimitives.MakeAsync(new SequenceParts(b.Zero(), new ReturnSecondComputation2(rest)));
+        }
+    }
+
+    /// <summary>
+    /// One pass of the daily update check: the check, when a day has passed since the last one
+    /// (a check never made counts as long ago), then the background and the sleep before the
+    /// next pass.
+    /// </summary>
+    internal sealed class DailyUpdateCheckPass : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        internal static readonly DailyUpdateCheckPass Instance = new DailyUpdateCheckPass();
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpOption<DateTime> last = MiscAfterDb2.g_last_check_for_new_version;
+            FSharpAsync<Unit> check = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new DailyUpdateCheck(last == null ? DateTime.MinValue : last.Value));
+            FSharpAsync<Unit> sleep = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(StartDeclThenSleepStep.StartDeclThenSleepInstance);
+            return AsyncPrimitives.MakeAsync(new BindTwoPartsStep(check, new ConstantComputationStep(sleep)));
         }
     }
 
     internal sealed partial class UserRandomContext
     {
         /// <summary>
-        /// The last step of the start-up: the tray icon, with the kind of database in use.
+        /// The last step of the start-up: the tray icon, with the kind of database in use, and
+        /// the plug-ins of the plugins folder beside the program.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             FSharpOption<tabblesMode> mode = Tabbles_decl.gTabblesMode;
             string cloudOrLan = mode == null ? "unknown" : mode.Value.IsTmCloud ? "Cloud" : mode.Value.IsTmLan ? "Lan" : "Local";
-            FSharpAsync<Unit> rest = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new StartupContinuation(uid, cloudOrLan, MiscBeforeDb.gPlugins));
+            FSharpList<TaggerApi.IPlugin> plugins = loadPlugins(Path.Combine(Misc.g_tabbles_root_dir_common, "plugins"));
+            FSharpAsync<Unit> rest = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new StartupContinuation(uid, cloudOrLan, plugins));
             return AsyncPrimitives.MakeAsync(new SequenceComputations(ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(), new ReturnComputation2(rest)));
         }
+    }
+
+    /// <summary>
+    /// The plug-ins in the assemblies (*.dll) of the folder: each public class that implements
+    /// IPlugin, made with its parameterless constructor; none when there is no such folder.
+    /// </summary>
+    internal static FSharpList<TaggerApi.IPlugin> loadPlugins(string folder)
+    {
+        System.Collections.Generic.List<TaggerApi.IPlugin> plugins = new System.Collections.Generic.List<TaggerApi.IPlugin>();
+        foreach (string file in Directory.Exists(folder) ? Directory.GetFiles(folder, "*.dll") : new string[0])
+        {
+            foreach (Type t in System.Reflection.Assembly.LoadFrom(file).GetExportedTypes())
+            {
+                if (t.IsClass && !t.IsAbstract && typeof(TaggerApi.IPlugin).IsAssignableFrom(t))
+                {
+                    plugins.Add((TaggerApi.IPlugin)Activator.CreateInstance(t));
+                }
+            }
+        }
+        return ListModule.OfSeq(plugins);
     }
 
     internal sealed class TrayMouseClickAdder : FSharpFunc<System.Windows.Forms.MouseEventHandler, Unit>

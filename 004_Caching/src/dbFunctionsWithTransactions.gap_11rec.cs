@@ -63,6 +63,12 @@ namespace TaggerApi
     public interface IEventListener : IPlugin
     {
         void onTagCreated(Tag tag);
+
+        /// <summary>
+        /// The tags were taken off the items (a file's or folder's path, a link's address, another
+        /// item's command line).
+        /// </summary>
+        void onTagsRemoved(System.Collections.Generic.IList<Tag> tags, System.Collections.Generic.IList<string> items);
     }
 
     /// <summary>

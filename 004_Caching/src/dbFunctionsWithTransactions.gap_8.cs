@@ -6368,12 +6368,18 @@ public static partial class dbFunctionsWithTransactions
     }
 
     /// <summary>
-    /// The plug-in interface carries no notice of removed tags, so a plug-in learns nothing here.
+    /// A plug-in that listens to the tags hears which tags were removed and which items lost one
+    /// of them; other plug-ins are skipped.
     /// </summary>
     internal sealed partial class PluginUpdateClosure
     {
         public override FSharpAsync<Unit> Invoke(TaggerApi.IPlugin plugin)
         {
+            TaggerApi.IEventListener listener = plugin as TaggerApi.IEventListener;
+            if (listener != null)
+            {
+                listener.onTagsRemoved(tagsToRemove.Select(apiTagOfTag).ToList(), ctsWhichDecreasedTags.Select(comments.getFileOrUrlFullpath).ToList());
+            }
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }

@@ -3,8 +3,8 @@ using System.Windows;
 namespace TaggerLibCSharp
 {
     /// <summary>
-    /// A notice that pops up at the corner of the screen: its title, its text and the actions it offers. kind
-    /// tells what it is about.
+    /// A notice that pops up at the corner of the screen: its picture, title, text, tags and the
+    /// actions it offers. kind tells what it is about.
     /// </summary>
     public partial class wnd_popup : Window
     {
