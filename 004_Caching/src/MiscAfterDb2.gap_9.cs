@@ -1367,12 +1367,32 @@ public static partial class MiscAfterDb2
     internal sealed partial class UserDataElementHandler
     {
         /// <summary>
-        /// A message of the mail integration for this user, which the program only logs.
+        /// A message of the mail integration for this user (form chosen here, as the add-in is
+        /// not in this source):
+        ///   &lt;tag_email cmd_line="" subject=""&gt;&lt;tag name="" r="" g="" b=""/&gt;...&lt;/tag_email&gt;: the
+        ///     mail gets exactly these tags, the missing ones made with their colour (else the
+        ///     user's colour for new tabbles);
+        ///   &lt;entry_id_changed old_cmd_line="" new_cmd_line=""/&gt;: the mail's entry in the database
+        ///     takes its new command line.
+        /// Any other message is only logged.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(XElement xml)
         {
-            myLog.logPrint("outlook-integration: message for user " + ud.udUid + ": " + xml.Name.LocalName, null, false);
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            switch (xml.Name.LocalName)
+            {
+                case "tag_email":
+                    FSharpList<tagWithColor> tags = ListModule.OfSeq(System.Linq.Enumerable.Select(xml.Elements("tag"), t => new tagWithColor(new phTag((string)t.Attribute("name"), ud.udUid),
+                        (byte?)(int?)t.Attribute("r") ?? ud.udColorGeneric.cR, (byte?)(int?)t.Attribute("g") ?? ud.udColorGeneric.cG, (byte?)(int?)t.Attribute("b") ?? ud.udColorGeneric.cB)));
+                    FSharpAsync<dbFunctionsWithTransactions.tagEmailResult> tagging = dbFunctionsWithTransactions.dbTagEmailExactlyWithTheseTags((string)xml.Attribute("cmd_line"), (string)xml.Attribute("subject") ?? "", tags);
+                    return AsyncPrimitives.MakeAsync(new TagEmailBindContinuation(tagging, TagEmailResultLogger.Instance));
+                case "entry_id_changed":
+                    string oldCmdLine = (string)xml.Attribute("old_cmd_line");
+                    string newCmdLine = (string)xml.Attribute("new_cmd_line");
+                    return AsyncPrimitives.MakeAsync(new UnitAsyncBind(sqlServerInterop.ccr_toDel(new EntryIdChangeDelay(ud, oldCmdLine, newCmdLine)), new EntryIdChangeLogger(oldCmdLine, newCmdLine)));
+                default:
+                    myLog.logPrint("outlook-integration: message for user " + ud.udUid + ": " + xml.Name.LocalName, null, false);
+                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
         }
     }
 

@@ -340,6 +340,11 @@ static public partial class comments
         FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
             FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => FSharpAsync.AwaitTask(preview())));
         FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(computation), null);
+        // The item's comments fill the pane below the pictures: the comments step of
+        // PreviewFileAsync (comments.8), whose picture step is the job above.
+        FSharpAsync<Unit> commentsStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(),
+            FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => new CommentsContentSetter(ct, fp, new ucComments()).Invoke(null)));
+        FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(AsyncPrimitives.MakeAsync(new TryWithComputation(commentsStep))), null);
     }
 
 }

@@ -6379,8 +6379,9 @@ public static partial class dbFunctionsWithTransactions
     }
 
     /// <summary>
-    /// Nothing beyond the database holds the tags of a mail here, so once the database has dropped
-    /// them there is nothing more to remove.
+    /// The mails are among the items of the untag procedure (@cts), which drops their tags. Beyond
+    /// the database only the mail client could hold them, and the program has no way to tell it:
+    /// the pipe from Outlook is read only, and no function takes tags and mails to send there.
     /// </summary>
     internal sealed partial class EmailTagRemovalClosure
     {
