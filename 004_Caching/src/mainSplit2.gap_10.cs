@@ -566,7 +566,12 @@ public static partial class mainSplit2
 
         public override FSharpAsync<createDbResult> Invoke(Unit unitVar)
         {
-            string[] pieces = ScriptPieces(createDbWhere.IsCdbwLocal ? ResourcesNotToLocalize.createDbLocal : ResourcesNotToLocalize.createDb);
+            string[] pieces = ScriptPieces(ResourcesNotToLocalize.createDbPart2);
+            string createDbScript = createDbWhere.IsCdbwLocal ? ResourcesNotToLocalize.createDbLocal : ResourcesNotToLocalize.createDb;
+            if (pieces.Length == 0 || (!justFillDbNotCreate && string.IsNullOrWhiteSpace(createDbScript)))
+            {
+                return Tabbles_decl.fail2<FSharpAsync<createDbResult>>("the database's creation script is missing or empty");
+            }
             FSharpFunc<CancellationToken, FSharpFunc<ProgressBar, FSharpAsync<createDbResult>>> work =
                 CreateDbStepFunc<CancellationToken>(createDbWhere, justFillDbNotCreate, conStringNoDbTimeoutLungo, dbnameChosen, createLoginWithRestrictedPermissions, pieces);
             FSharpAsync<Tuple<bool, FSharpOption<createDbResult>>> run = progressBar.executeLongBlockingOperation(null, FSharpOption<double>.Some(pieces.Length),
@@ -578,7 +583,7 @@ public static partial class mainSplit2
 
     /// <summary>
     /// One run of the creation: connections to the server (without the database) with the long
-    /// and the short timeout, then the pieces of the script.
+    /// and the short timeout; createDb (none when only filling), then the pieces of the schema.
     /// </summary>
     internal sealed class CreateDbStepAsync<T> : OptimizedClosures.FSharpFunc<T, ProgressBar, FSharpAsync<createDbResult>>
     {
@@ -605,8 +610,9 @@ public static partial class mainSplit2
             shortTimeout.ConnectTimeout = 9;
             SqlConnection conLungo = new SqlConnection(conStringNoDbTimeoutLungo);
             SqlConnection conBreve = new SqlConnection(shortTimeout.ConnectionString);
-            FSharpAsync<createDbResult> create = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CreateDatabaseWorkflow2(createDbWhere, justFillDbNotCreate, dbnameChosen,
-                createLoginWithRestrictedPermissions, pieces, pb, conLungo, conBreve, null, null));
+            FSharpAsync<createDbResult> part1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CreateOrFillDbAsync(createDbWhere, justFillDbNotCreate, dbnameChosen, conBreve));
+            FSharpAsync<createDbResult> create = AsyncPrimitives.MakeAsync(new BindCreateDbResult2(part1, new ErrorHandlerFunc(createDbWhere, justFillDbNotCreate, dbnameChosen,
+                createLoginWithRestrictedPermissions, pieces, pb, conLungo, conBreve, null, null)));
             return ExtraTopLevelOperators.DefaultAsyncBuilder.TryFinally(create, FSharpFunc<Unit, Unit>.FromConverter(u =>
             {
                 conLungo.Dispose();

@@ -1,7 +1,8 @@
-// Strings that are not translated. createDb and createDbLocal are the database's own creation scripts:
-// that SQL belongs to the database host, so the .resx leaves them out and both read null (see README).
+// Strings that are not translated: the scripts that create the database. createDb and createDbLocal
+// hold the CREATE DATABASE alone; createDbPart2 is the schema, the file createDbPart2.sql (see README).
 // Written by hand in the shape of a generated resource accessor, because dotnet build does not run
-// the resx code generator. ResourcesNotToLocalize.resx is embedded as TaggerLibCSharp.ResourcesNotToLocalize.resources (see the .csproj).
+// the resx code generator. ResourcesNotToLocalize.resx is embedded as TaggerLibCSharp.ResourcesNotToLocalize.resources,
+// createDbPart2.sql as TaggerLibCSharp.createDbPart2.sql (see the .csproj).
 using System.Resources;
 
 namespace TaggerLibCSharp
@@ -26,5 +27,14 @@ namespace TaggerLibCSharp
 
         public static string createDb => ResourceManager.GetString("createDb");
         public static string createDbLocal => ResourceManager.GetString("createDbLocal");
+        /// <summary>The schema script, createDbPart2.sql, embedded as it stands; null when it is missing.</summary>
+        public static string createDbPart2
+        {
+            get
+            {
+                using (System.IO.Stream s = typeof(ResourcesNotToLocalize).Assembly.GetManifestResourceStream("TaggerLibCSharp.createDbPart2.sql"))
+                    return s == null ? null : new System.IO.StreamReader(s).ReadToEnd();
+            }
+        }
     }
 }

@@ -1,0 +1,1101 @@
+-- The schema of the program's database, written for SQL Server (T-SQL). The program runs it after
+-- createDb (the CREATE DATABASE alone), piece by piece: it splits this script on the lines that
+-- say GO, writes the chosen database name over the name this script uses, and runs the piece that
+-- makes the login with restricted permissions only when that login is asked for.
+-- Every procedure takes its values as parameters. A procedure that takes @uname, @pwd and
+-- @noAuth OUTPUT checks the user first: @noAuth is 0 when the name and password are right, 1 when
+-- they are not (and then nothing else is done). Passwords are kept as the hash hashString makes.
+
+-- The first piece runs on the program's short-timeout connection, every later one on its
+-- long-timeout connection: each of the two is pointed at the database once.
+USE [tabbles4]
+GO
+USE [tabbles4]
+GO
+CREATE LOGIN [tabblesClient] WITH PASSWORD = 'client', CHECK_POLICY = OFF;
+CREATE USER [tabblesClient] FOR LOGIN [tabblesClient];
+-- The restricted login may only run the procedures (and pass the table types they take).
+GRANT EXECUTE ON SCHEMA::dbo TO [tabblesClient];
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Tables
+-- ---------------------------------------------------------------------------------------------
+
+-- The version of this schema, read by getDbVersion and getFixedUserData.
+CREATE TABLE dbo.misc (
+    id int NOT NULL PRIMARY KEY CHECK (id = 1),
+    dbVersion int NOT NULL
+);
+-- This script is the first version of the schema.
+INSERT INTO dbo.misc (id, dbVersion) VALUES (1, 1);
+
+CREATE TABLE dbo.organization (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    name nvarchar(200) NOT NULL,
+    sharedFileDataFolder nvarchar(250) NULL
+);
+-- The organisation of the users that are made without a supervisor.
+INSERT INTO dbo.organization (name) VALUES (N'organization');
+
+CREATE TABLE dbo.color (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    r tinyint NOT NULL,
+    g tinyint NOT NULL,
+    b tinyint NOT NULL,
+    name nvarchar(max) NULL
+);
+
+CREATE TABLE dbo.[user] (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    name nvarchar(50) NOT NULL UNIQUE,
+    pwdHash varbinary(max) NULL,
+    can_create_tags bit NOT NULL DEFAULT 1,
+    can_delete_tags bit NOT NULL DEFAULT 1,
+    can_rename_tags bit NOT NULL DEFAULT 1,
+    can_share_tags bit NOT NULL DEFAULT 1,
+    can_tag_files bit NOT NULL DEFAULT 1,
+    can_untag_files bit NOT NULL DEFAULT 1,
+    can_move_shared_tags bit NULL,
+    is_super_user bit NOT NULL DEFAULT 0,
+    id_organization int NOT NULL REFERENCES dbo.organization (id),
+    id_supervisor int NULL REFERENCES dbo.[user] (id),
+    special_tags_are_confidential bit NOT NULL DEFAULT 0,
+    id_color_generic int NULL REFERENCES dbo.color (id),
+    id_color_computer int NULL REFERENCES dbo.color (id),
+    id_last_color_used int NULL REFERENCES dbo.color (id),
+    should_create_example_tags bit NOT NULL DEFAULT 1,
+    activation_key nvarchar(250) NULL,
+    windows_username nvarchar(250) NULL,
+    special_overlay_is_enabled bit NULL,
+    thumbnailCacheActive bit NULL,
+    thumbnailCacheFolder nvarchar(255) NULL
+);
+
+CREATE TABLE dbo.color_is_in_palette_of_user (
+    id_user int NOT NULL REFERENCES dbo.[user] (id),
+    id_color int NOT NULL REFERENCES dbo.color (id),
+    specialRank int NOT NULL DEFAULT 0,
+    PRIMARY KEY (id_user, id_color)
+);
+
+-- Groups of users. is_all_users_special marks the group that holds every user of the organisation.
+CREATE TABLE dbo.ugroup (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    name nvarchar(200) NOT NULL,
+    id_organization int NOT NULL REFERENCES dbo.organization (id),
+    is_all_users_special bit NOT NULL DEFAULT 0,
+    UNIQUE (id_organization, name)
+);
+
+CREATE TABLE dbo.user_belongs_to_group (
+    id_user int NOT NULL REFERENCES dbo.[user] (id),
+    id_group int NOT NULL REFERENCES dbo.ugroup (id),
+    admin bit NOT NULL DEFAULT 0,
+    is_member bit NOT NULL DEFAULT 1,
+    PRIMARY KEY (id_user, id_group)
+);
+
+-- A tabble is one of: a tag, a file extension, a folder shortcut, "is a folder", "is tagged",
+-- "is a link". Each kind has its own table pointing at its tabble.
+CREATE TABLE dbo.tabble (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    kind nvarchar(10) NOT NULL CHECK (kind IN (N'tag', N'fext', N'fsh', N'isafolder', N'istagged', N'isurl'))
+);
+
+-- confid_level: the tag's level of confidentiality; confid_level_tag: the level (0 to 3) whose
+-- name this tag holds. is_*_for_user: the user whose workspace, favourites or computer tag it is.
+CREATE TABLE dbo.tag (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_tabble int NOT NULL UNIQUE REFERENCES dbo.tabble (id),
+    name nvarchar(150) NOT NULL,
+    id_user_owner int NOT NULL REFERENCES dbo.[user] (id),
+    id_color int NOT NULL REFERENCES dbo.color (id),
+    confid_level int NOT NULL DEFAULT 0,
+    confid_level_tag int NULL,
+    is_computer_for_user int NULL REFERENCES dbo.[user] (id),
+    is_favorites_for_user int NULL REFERENCES dbo.[user] (id),
+    is_workspace_for_user int NULL REFERENCES dbo.[user] (id),
+    UNIQUE (id_user_owner, name)
+);
+
+CREATE TABLE dbo.fextension (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_tabble int NOT NULL UNIQUE REFERENCES dbo.tabble (id),
+    ext nvarchar(50) NOT NULL,
+    id_user_owner int NOT NULL REFERENCES dbo.[user] (id),
+    id_color int NOT NULL REFERENCES dbo.color (id),
+    UNIQUE (id_user_owner, ext)
+);
+
+CREATE TABLE dbo.fshortcut (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_tabble int NOT NULL UNIQUE REFERENCES dbo.tabble (id),
+    disk_Id nvarchar(50) NOT NULL,
+    path nvarchar(255) NOT NULL,
+    readable_name nvarchar(200) NOT NULL,
+    id_user_owner int NOT NULL REFERENCES dbo.[user] (id),
+    UNIQUE (id_user_owner, disk_Id, path)
+);
+
+CREATE TABLE dbo.isafolder (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_tabble int NOT NULL UNIQUE REFERENCES dbo.tabble (id),
+    id_user_owner int NOT NULL UNIQUE REFERENCES dbo.[user] (id)
+);
+
+CREATE TABLE dbo.istagged (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_tabble int NOT NULL UNIQUE REFERENCES dbo.tabble (id),
+    id_user_owner int NOT NULL UNIQUE REFERENCES dbo.[user] (id)
+);
+
+CREATE TABLE dbo.isurl (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_tabble int NOT NULL UNIQUE REFERENCES dbo.tabble (id),
+    id_user_owner int NOT NULL UNIQUE REFERENCES dbo.[user] (id)
+);
+
+-- Which tabbles a user sees under a tag (the tag tree of each user).
+CREATE TABLE dbo.tabble_is_child_of_tag_for_user (
+    id_tabble_child int NOT NULL REFERENCES dbo.tabble (id),
+    id_tag_parent int NOT NULL REFERENCES dbo.tag (id),
+    id_user int NOT NULL REFERENCES dbo.[user] (id),
+    PRIMARY KEY (id_tabble_child, id_tag_parent, id_user)
+);
+
+-- permission: N'r' (read) or N'w' (read and write).
+CREATE TABLE dbo.tag_shared_with_group (
+    id_tag int NOT NULL REFERENCES dbo.tag (id),
+    id_group int NOT NULL REFERENCES dbo.ugroup (id),
+    permission nvarchar(1) NOT NULL CHECK (permission IN (N'r', N'w')),
+    PRIMARY KEY (id_tag, id_group)
+);
+
+CREATE TABLE dbo.tabble_last_opened_by_user (
+    id_tabble int NOT NULL REFERENCES dbo.tabble (id),
+    id_user int NOT NULL REFERENCES dbo.[user] (id),
+    date_opened datetime NOT NULL,
+    PRIMARY KEY (id_tabble, id_user)
+);
+
+-- A combination of tabbles that a user opened, and how often and when last.
+CREATE TABLE dbo.combo (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_user int NOT NULL REFERENCES dbo.[user] (id),
+    times_used int NOT NULL DEFAULT 0,
+    date_last_used datetime NOT NULL
+);
+
+CREATE TABLE dbo.combo_elem (
+    id_combo int NOT NULL REFERENCES dbo.combo (id),
+    id_tabble int NOT NULL REFERENCES dbo.tabble (id),
+    PRIMARY KEY (id_combo, id_tabble)
+);
+
+-- A taggable is one of: a file or folder, a link (url), a generic item (a command line, e.g. a mail).
+CREATE TABLE dbo.taggable (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    kind nvarchar(10) NOT NULL CHECK (kind IN (N'file', N'url', N'generic'))
+);
+
+-- machineName: the machine (or disk id) that the path is on.
+CREATE TABLE dbo.[file] (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_taggable int NOT NULL UNIQUE REFERENCES dbo.taggable (id),
+    path nvarchar(255) NOT NULL,
+    machineName nvarchar(250) NOT NULL,
+    isDir bit NOT NULL,
+    id_organization int NOT NULL REFERENCES dbo.organization (id),
+    UNIQUE (id_organization, machineName, path, isDir)
+);
+
+CREATE TABLE dbo.url (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_taggable int NOT NULL UNIQUE REFERENCES dbo.taggable (id),
+    url nvarchar(max) NOT NULL,
+    description nvarchar(200) NULL,
+    id_user_owner int NOT NULL REFERENCES dbo.[user] (id)
+);
+
+CREATE TABLE dbo.generic (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_taggable int NOT NULL UNIQUE REFERENCES dbo.taggable (id),
+    cmdLine nvarchar(250) NOT NULL,
+    description nvarchar(200) NULL,
+    id_user_owner int NOT NULL REFERENCES dbo.[user] (id),
+    icon int NULL
+);
+
+CREATE TABLE dbo.taggable_has_tag (
+    id_taggable int NOT NULL REFERENCES dbo.taggable (id),
+    id_tag int NOT NULL REFERENCES dbo.tag (id),
+    id_user_tagger int NULL REFERENCES dbo.[user] (id),
+    date_tagged datetime NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY (id_taggable, id_tag)
+);
+
+CREATE TABLE dbo.comment (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_taggable int NOT NULL REFERENCES dbo.taggable (id),
+    id_user_author int NOT NULL REFERENCES dbo.[user] (id),
+    commentText nvarchar(max) NOT NULL,
+    dateCreated datetime NOT NULL,
+    dateModified datetime NOT NULL
+);
+
+-- Tagging rules: the columns of the rules the program sends (sqlServerInterop's Atrule4 shape),
+-- the folders they watch, their name patterns and the tags they give.
+CREATE TABLE dbo.atrule (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    regexp nvarchar(max) NULL,
+    pattern_end nvarchar(max) NULL,
+    show_popup bit NOT NULL,
+    id_user_owner int NOT NULL REFERENCES dbo.[user] (id),
+    pattern_match_whole_word bit NOT NULL,
+    pattern_search_in_file_path bit NOT NULL,
+    pattern_search_in_file_name bit NOT NULL,
+    pattern_search_in_file_content bit NOT NULL,
+    pattern_neg_match_whole_word bit NOT NULL,
+    pattern_neg_search_in_file_path bit NOT NULL,
+    pattern_neg_search_in_file_name bit NOT NULL,
+    pattern_neg_search_in_file_content bit NOT NULL,
+    name nvarchar(max) NULL,
+    regexp_in_content bit NULL,
+    startMonth int NULL,
+    startDay int NULL,
+    startYear int NULL,
+    endMonth int NULL,
+    endDay int NULL,
+    endYear int NULL
+);
+
+CREATE TABLE dbo.atrule_path (
+    idAtrule int NOT NULL REFERENCES dbo.atrule (id),
+    diskId nvarchar(250) NOT NULL,
+    path nvarchar(255) NOT NULL,
+    match_subfolders bit NOT NULL
+);
+
+CREATE TABLE dbo.atrule_pattern (
+    id_atrule int NOT NULL REFERENCES dbo.atrule (id),
+    neg bit NOT NULL,
+    pattern nvarchar(max) NOT NULL
+);
+
+CREATE TABLE dbo.atrule_tag (
+    id_atrule int NOT NULL REFERENCES dbo.atrule (id),
+    id_tag int NOT NULL REFERENCES dbo.tag (id),
+    PRIMARY KEY (id_atrule, id_tag)
+);
+
+-- Folders watched for automatic tagging, or excluded from it.
+CREATE TABLE dbo.atruleFolderToExcludeOrInclude (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    path nvarchar(255) NOT NULL,
+    machineName nvarchar(200) NOT NULL,
+    idUser int NOT NULL REFERENCES dbo.[user] (id),
+    exclude bit NOT NULL
+);
+
+-- Sync groups: folders of several machines kept tagged alike, each with the rule that tags it.
+CREATE TABLE dbo.sync_folder_group (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    name nvarchar(150) NOT NULL,
+    idOrg int NOT NULL REFERENCES dbo.organization (id),
+    uncPath nvarchar(max) NULL,
+    UNIQUE (idOrg, name)
+);
+
+CREATE TABLE dbo.synced_folder (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_group int NOT NULL REFERENCES dbo.sync_folder_group (id),
+    idRule int NOT NULL REFERENCES dbo.atrule (id),
+    path nvarchar(255) NOT NULL,
+    machineName nvarchar(250) NOT NULL
+);
+
+CREATE TABLE dbo.name_of_diskid (
+    diskId nvarchar(250) NOT NULL PRIMARY KEY,
+    label nvarchar(max) NULL
+);
+
+CREATE TABLE dbo.user_created_default_shortcuts_on_machine (
+    id_user int NOT NULL REFERENCES dbo.[user] (id),
+    machineName nvarchar(250) NOT NULL,
+    PRIMARY KEY (id_user, machineName)
+);
+
+-- The drive letters that the whole organisation treats as network drives.
+CREATE TABLE dbo.network_drive_org_level (
+    id_organization int NOT NULL REFERENCES dbo.organization (id),
+    letter nvarchar(10) NOT NULL,
+    PRIMARY KEY (id_organization, letter)
+);
+
+-- How a path of a machine (a drive letter, or a folder of the server) reads as a network path.
+CREATE TABLE dbo.path_translation_rule (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_organization int NOT NULL REFERENCES dbo.organization (id),
+    machineName nvarchar(250) NOT NULL,
+    localPath nvarchar(255) NOT NULL,
+    uncPath nvarchar(255) NOT NULL
+);
+
+CREATE TABLE dbo.location_where_tagging_is_forbidden (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    id_organization int NOT NULL REFERENCES dbo.organization (id),
+    prefixToPrevent nvarchar(250) NOT NULL
+);
+
+-- The activation answer that the program stored for a user on a machine (writeAcResponse).
+CREATE TABLE dbo.activation_response (
+    id_user int NOT NULL REFERENCES dbo.[user] (id),
+    machineName nvarchar(250) NOT NULL,
+    response nvarchar(max) NOT NULL,
+    PRIMARY KEY (id_user, machineName)
+);
+
+-- Work tables of the procedures that hand their results over in two steps (the *Aux procedures
+-- write the rows of one call, @spid, and the caller reads them). inserted lets the old rows be
+-- purged.
+CREATE TABLE dbo.spid_id (
+    spid int NOT NULL,
+    id int NOT NULL,
+    inserted datetime NOT NULL DEFAULT GETDATE()
+);
+
+CREATE TABLE dbo.spid_phCt (
+    spid int NOT NULL,
+    idCt int NULL,
+    idLocal int NULL,
+    fiDiskId nvarchar(max) NULL,
+    fiIsDir bit NULL,
+    fiPath nvarchar(max) NULL,
+    uDesc nvarchar(max) NULL,
+    uOwner int NULL,
+    uUrl nvarchar(max) NULL,
+    gCmdLine nvarchar(max) NULL,
+    gDesc nvarchar(max) NULL,
+    gIcon int NULL,
+    gOwner int NULL,
+    inserted datetime NOT NULL DEFAULT GETDATE()
+);
+
+CREATE TABLE dbo.spid_phTabble (
+    spid int NOT NULL,
+    idTabble int NULL,
+    tagName nvarchar(150) NULL,
+    tagIdOwner int NULL,
+    fshIdOwner int NULL,
+    fshPath nvarchar(255) NULL,
+    fshDiskId nvarchar(50) NULL,
+    extIdOwner int NULL,
+    extExt nvarchar(50) NULL,
+    isAFolderIdOwner int NULL,
+    isTaggedIdOwner int NULL,
+    isUrlIdOwner int NULL,
+    idLocal int NULL,
+    inserted datetime NOT NULL DEFAULT GETDATE()
+);
+
+CREATE TABLE dbo.spid_initDataOfTabble (
+    spid int NOT NULL,
+    idTabble int NOT NULL,
+    name nvarchar(255) NULL,
+    idOwner int NULL,
+    ownerName nvarchar(50) NULL,
+    r tinyint NULL,
+    g tinyint NULL,
+    b tinyint NULL,
+    colorName nvarchar(max) NULL,
+    confidLevel int NULL,
+    inserted datetime NOT NULL DEFAULT GETDATE()
+);
+
+-- Db4's spid_ctAndTag, with the call it belongs to.
+CREATE TABLE dbo.spid_ctAndTag (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    spid int NOT NULL,
+    idTag int NOT NULL,
+    fiPath nvarchar(255) NULL,
+    fiMachineName nvarchar(200) NULL,
+    fiIsDir bit NULL,
+    fiOrg int NULL,
+    uUrl nvarchar(250) NULL,
+    uDesc nvarchar(200) NULL,
+    uOwner int NULL,
+    gCmdLine nvarchar(250) NULL,
+    gDesc nvarchar(200) NULL,
+    gOwner int NULL,
+    inserted datetime NOT NULL DEFAULT GETDATE()
+);
+
+-- Db4's aux_* work tables, as its classes map them.
+CREATE TABLE dbo.aux_ctsToFindTagsMerged (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    fiPath nvarchar(255) NULL, fiMachineName nvarchar(200) NULL, fiIsDir bit NULL, fiOrg int NULL,
+    uUrl nvarchar(250) NULL, uDesc nvarchar(200) NULL, uOwner int NULL,
+    gCmdLine nvarchar(250) NULL, gDesc nvarchar(200) NULL, gOwner int NULL
+);
+
+CREATE TABLE dbo.aux_ctToGetTwins (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    fiPath nvarchar(255) NULL, fiMachineName nvarchar(200) NULL, fiIsDir bit NULL, fiOrg int NULL,
+    uUrl nvarchar(250) NULL, uDesc nvarchar(200) NULL, uOwner int NULL,
+    gCmdLine nvarchar(250) NULL, gDesc nvarchar(200) NULL, gOwner int NULL
+);
+
+CREATE TABLE dbo.aux_ctToRetrieveTags (
+    id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    fiPath nvarchar(255) NULL, fiMachineName nvarchar(200) NULL, fiIsDir bit NULL, fiOrg int NULL,
+    uUrl nvarchar(250) NULL, uDesc nvarchar(200) NULL, uOwner int NULL,
+    gCmdLine nvarchar(250) NULL, gDesc nvarchar(200) NULL, gOwner int NULL
+);
+
+CREATE TABLE dbo.aux_frontiera_ctsIndirectly (primaryKey int IDENTITY(1,1) NOT NULL PRIMARY KEY, myId int NOT NULL);
+CREATE TABLE dbo.aux_frontierExpandTags (primaryKey int IDENTITY(1,1) NOT NULL PRIMARY KEY, myId int NOT NULL);
+CREATE TABLE dbo.aux_tabbleIdToGetTabble (primaryKey int IDENTITY(1,1) NOT NULL PRIMARY KEY, myId int NOT NULL);
+CREATE TABLE dbo.aux_tabbleSistemati (primaryKey int IDENTITY(1,1) NOT NULL PRIMARY KEY, myId int NOT NULL);
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Table types: the tables that the program passes to the procedures (sqlServerInterop's
+-- datatableAddColumnsFor* and the fillers of dbFunctionsWithTransactions). Their columns are
+-- matched by position.
+-- ---------------------------------------------------------------------------------------------
+CREATE TYPE dbo.LogicalFileList AS TABLE (fiPath nvarchar(255), fiMachineName nvarchar(250), fiIsDir bit, fiOrg int);
+GO
+CREATE TYPE dbo.StringList AS TABLE ([string] nvarchar(max));
+GO
+CREATE TYPE dbo.IntList AS TABLE ([int] int);
+GO
+CREATE TYPE dbo.UsernameList AS TABLE (username nvarchar(50));
+GO
+CREATE TYPE dbo.GroupAndSharingList AS TABLE (idGroup int, r tinyint, w tinyint);
+GO
+CREATE TYPE dbo.LetterAndUncList AS TABLE (letterColon nvarchar(10), uncPath nvarchar(255));
+GO
+CREATE TYPE dbo.PhysicalPathOnServerAndUncList AS TABLE (physicalPathOnServer nvarchar(255), uncPath nvarchar(255));
+GO
+CREATE TYPE dbo.UserAndPermissionList AS TABLE (idUser int, admin tinyint, is_member tinyint);
+GO
+CREATE TYPE dbo.UserAndPermission2List AS TABLE (usernameEmail nvarchar(50), admin tinyint, is_member tinyint);
+GO
+CREATE TYPE dbo.CtList AS TABLE (
+    fiPath nvarchar(255), fiMachineName nvarchar(250), fiIsDir bit, fiOrg int,
+    uUrl nvarchar(max), uOwner int, gCmdLine nvarchar(250), gOwner int, idLocal int,
+    uUrlDesc nvarchar(200), gDesc nvarchar(200), gIcon int);
+GO
+CREATE TYPE dbo.Atrule4List AS TABLE (
+    id int, regexp nvarchar(max), pattern_end nvarchar(max), show_popup bit, id_user_owner int,
+    pattern_match_whole_word bit, pattern_search_in_file_path bit, pattern_search_in_file_name bit,
+    pattern_search_in_file_content bit, pattern_neg_match_whole_word bit, pattern_neg_search_in_file_path bit,
+    pattern_neg_search_in_file_name bit, pattern_neg_search_in_file_content bit, name nvarchar(max),
+    regexp_in_content bit, startMonth int, startDay int, startYear int, endMonth int, endDay int, endYear int);
+GO
+CREATE TYPE dbo.AtrulePathList AS TABLE (id_atrule int, diskId nvarchar(250), path nvarchar(255), match_subfolders bit);
+GO
+CREATE TYPE dbo.AtrulePatternList AS TABLE (id_atrule int, neg bit, pattern nvarchar(max));
+GO
+CREATE TYPE dbo.AtruleTagList AS TABLE (id_atrule int, tagName nvarchar(150), tagIdOwner int);
+GO
+CREATE TYPE dbo.ServerTabbleList AS TABLE (
+    tagName nvarchar(150), tagIdOwner int, notTagName nvarchar(150), notTagIdOwner int,
+    isTaggedIdOwner int, isNotTaggedIdOwner int, idLocal int);
+GO
+CREATE TYPE dbo.LogicalTabbleList AS TABLE (
+    tagName nvarchar(150), tagIdOwner int, fshIdOwner int, fshPath nvarchar(255), fshDiskId nvarchar(50),
+    extIdOwner int, extExt nvarchar(50), isAFolderIdOwner int, isTaggedIdOwner int, isUrlIdOwner int, idLocal int);
+GO
+CREATE TYPE dbo.TagWithColorList AS TABLE (tagName nvarchar(150), tagIdOwner int, r tinyint, g tinyint, b tinyint, colorName nvarchar(max));
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Users, login, groups, activation
+-- ---------------------------------------------------------------------------------------------
+
+-- The id of the user with that name and password, NULL when there is none.
+CREATE FUNCTION dbo.userIdOfNameAndPwd (@uname nvarchar(max), @pwd nvarchar(max))
+RETURNS int
+AS
+BEGIN
+    RETURN (SELECT id FROM dbo.[user] WHERE name = @uname AND pwdHash = HASHBYTES('SHA2_256', @pwd));
+END
+GO
+
+-- The hash under which a password is kept.
+CREATE PROCEDURE dbo.hashString @str nvarchar(max), @hash varbinary(32) OUTPUT
+AS
+SET @hash = HASHBYTES('SHA2_256', @str);
+GO
+
+-- Login: @idUser is 0 when the name or the password is wrong.
+CREATE PROCEDURE dbo.getUserIdOfNameAndPwd @userName nvarchar(max), @pwd nvarchar(max), @machineName nvarchar(max), @idUser int OUTPUT
+AS
+SET @idUser = ISNULL(dbo.userIdOfNameAndPwd(@userName, @pwd), 0);
+GO
+
+CREATE PROCEDURE dbo.getDbVersion @ver int OUTPUT
+AS
+SELECT @ver = dbVersion FROM dbo.misc;
+GO
+
+-- Makes a user with the special tags (workspace, favourites, computer) and the two colours that
+-- every user has: the generic colour of new tags and the colour of the computer tag. The default
+-- rules that @createDefaultRules asks for are not known, so none are made.
+CREATE PROCEDURE dbo.createUserWithSpecialTags @name nvarchar(50), @pwd nvarchar(max), @idOrganization int,
+    @idSupervisor int, @isSuperUser bit, @specialTagsAreConfidential bit, @idUser int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idColGen int, @idColComp int, @idTabble int;
+    INSERT INTO dbo.color (r, g, b, name) VALUES (200, 200, 200, N'generic');
+    SET @idColGen = SCOPE_IDENTITY();
+    INSERT INTO dbo.color (r, g, b, name) VALUES (120, 160, 220, N'computer');
+    SET @idColComp = SCOPE_IDENTITY();
+    INSERT INTO dbo.[user] (name, pwdHash, is_super_user, id_organization, id_supervisor, special_tags_are_confidential, id_color_generic, id_color_computer)
+    VALUES (@name, HASHBYTES('SHA2_256', @pwd), @isSuperUser, @idOrganization, @idSupervisor, @specialTagsAreConfidential, @idColGen, @idColComp);
+    SET @idUser = SCOPE_IDENTITY();
+    INSERT INTO dbo.color_is_in_palette_of_user (id_user, id_color, specialRank) VALUES (@idUser, @idColGen, 1), (@idUser, @idColComp, 2);
+    INSERT INTO dbo.tabble (kind) VALUES (N'tag');
+    SET @idTabble = SCOPE_IDENTITY();
+    INSERT INTO dbo.tag (id_tabble, name, id_user_owner, id_color, is_workspace_for_user) VALUES (@idTabble, N'Workspace', @idUser, @idColGen, @idUser);
+    INSERT INTO dbo.tabble (kind) VALUES (N'tag');
+    SET @idTabble = SCOPE_IDENTITY();
+    INSERT INTO dbo.tag (id_tabble, name, id_user_owner, id_color, is_favorites_for_user) VALUES (@idTabble, N'Favorites', @idUser, @idColGen, @idUser);
+    INSERT INTO dbo.tabble (kind) VALUES (N'tag');
+    SET @idTabble = SCOPE_IDENTITY();
+    INSERT INTO dbo.tag (id_tabble, name, id_user_owner, id_color, is_computer_for_user) VALUES (@idTabble, N'Computer', @idUser, @idColComp, @idUser);
+    -- The user joins the group of all the users of the organisation, where there is one.
+    INSERT INTO dbo.user_belongs_to_group (id_user, id_group, admin, is_member)
+    SELECT @idUser, id, 0, 1 FROM dbo.ugroup WHERE id_organization = @idOrganization AND is_all_users_special = 1;
+END
+GO
+
+-- @error: 0 done; 1 a user with that name exists; 3 the supervisor's name or password is wrong;
+-- 4 he is not a supervisor. (The program reads 2 as 1; this procedure does not give it.)
+-- Without a supervisor the user goes to the first organisation, and is its supervisor when he is
+-- the first user of the database.
+CREATE PROCEDURE dbo.addUser @unameSuperv nvarchar(max), @pwdSuperv nvarchar(max), @unameTarget nvarchar(max), @pwdTarget nvarchar(max),
+    @specialTagsAreConfidential bit, @createDefaultRules bit, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idSuperv int = NULL, @idOrg int, @isSuper bit = 0, @idNew int;
+    SET @error = 0;
+    IF @unameSuperv IS NOT NULL
+    BEGIN
+        SET @idSuperv = dbo.userIdOfNameAndPwd(@unameSuperv, @pwdSuperv);
+        IF @idSuperv IS NULL BEGIN SET @error = 3; RETURN; END
+        IF NOT EXISTS (SELECT * FROM dbo.[user] WHERE id = @idSuperv AND is_super_user = 1) BEGIN SET @error = 4; RETURN; END
+        SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idSuperv;
+    END
+    ELSE
+    BEGIN
+        SELECT @idOrg = MIN(id) FROM dbo.organization;
+        IF NOT EXISTS (SELECT * FROM dbo.[user]) SET @isSuper = 1;
+    END
+    IF EXISTS (SELECT * FROM dbo.[user] WHERE name = @unameTarget) BEGIN SET @error = 1; RETURN; END
+    BEGIN TRANSACTION;
+    EXEC dbo.createUserWithSpecialTags @unameTarget, @pwdTarget, @idOrg, @idSuperv, @isSuper, @specialTagsAreConfidential, @idNew OUTPUT;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- A supervisor makes a user of his organisation. @errorNotSupervisor: 1 when the caller is not a
+-- supervisor; @errorAddUser: 1 when a user with that name exists.
+CREATE PROCEDURE dbo.addUserSupervised @unameNewUser nvarchar(max), @pwdNewUser nvarchar(max), @unameSuperv nvarchar(max), @pwdSuperv nvarchar(max),
+    @isConfidential bit, @createDefaultRules bit, @noAuth int OUTPUT, @idNewUser int OUTPUT, @errorAddUser int OUTPUT, @errorNotSupervisor int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idSuperv int = dbo.userIdOfNameAndPwd(@unameSuperv, @pwdSuperv), @idOrg int;
+    SELECT @noAuth = CASE WHEN @idSuperv IS NULL THEN 1 ELSE 0 END, @idNewUser = 0, @errorAddUser = 0, @errorNotSupervisor = 0;
+    IF @idSuperv IS NULL RETURN;
+    IF NOT EXISTS (SELECT * FROM dbo.[user] WHERE id = @idSuperv AND is_super_user = 1) BEGIN SET @errorNotSupervisor = 1; RETURN; END
+    IF EXISTS (SELECT * FROM dbo.[user] WHERE name = @unameNewUser) BEGIN SET @errorAddUser = 1; RETURN; END
+    SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idSuperv;
+    BEGIN TRANSACTION;
+    EXEC dbo.createUserWithSpecialTags @unameNewUser, @pwdNewUser, @idOrg, @idSuperv, 0, @isConfidential, @idNewUser OUTPUT;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- What the program keeps of the user while it runs.
+CREATE PROCEDURE dbo.getFixedUserData @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT (SELECT dbVersion FROM dbo.misc) AS dbVersion, u.id AS uid,
+        ws.id AS wsTagId, ws.id_tabble AS wsTabbleId, ws.name AS wsTagName,
+        fav.id AS favTagId, fav.id_tabble AS favTabbleId, fav.name AS favTagName,
+        comp.id AS compTagId, comp.id_tabble AS compTabbleId, comp.name AS compTagName,
+        cg.r AS colGenR, cg.g AS colGenG, cg.b AS colGenB, cg.id AS colGenId,
+        cc.r AS colCompR, cc.g AS colCompG, cc.b AS colCompB, cg.id AS colGenId1, cc.id AS colCompId,
+        u.activation_key, u.windows_username, u.special_overlay_is_enabled, u.id_organization AS organization, u.is_super_user,
+        u.thumbnailCacheActive, u.thumbnailCacheFolder,
+        (SELECT TOP 1 t.name FROM dbo.tag t JOIN dbo.[user] o ON o.id = t.id_user_owner WHERE o.id_organization = u.id_organization AND t.confid_level_tag = 0) AS nameTagConfid0,
+        (SELECT TOP 1 t.name FROM dbo.tag t JOIN dbo.[user] o ON o.id = t.id_user_owner WHERE o.id_organization = u.id_organization AND t.confid_level_tag = 1) AS nameTagConfid1,
+        (SELECT TOP 1 t.name FROM dbo.tag t JOIN dbo.[user] o ON o.id = t.id_user_owner WHERE o.id_organization = u.id_organization AND t.confid_level_tag = 2) AS nameTagConfid2,
+        (SELECT TOP 1 t.name FROM dbo.tag t JOIN dbo.[user] o ON o.id = t.id_user_owner WHERE o.id_organization = u.id_organization AND t.confid_level_tag = 3) AS nameTagConfid3,
+        (SELECT TOP 1 t.id_user_owner FROM dbo.tag t JOIN dbo.[user] o ON o.id = t.id_user_owner WHERE o.id_organization = u.id_organization AND t.confid_level_tag = 0) AS idOwnerTagConfid0,
+        (SELECT TOP 1 t.id_user_owner FROM dbo.tag t JOIN dbo.[user] o ON o.id = t.id_user_owner WHERE o.id_organization = u.id_organization AND t.confid_level_tag = 1) AS idOwnerTagConfid1,
+        (SELECT TOP 1 t.id_user_owner FROM dbo.tag t JOIN dbo.[user] o ON o.id = t.id_user_owner WHERE o.id_organization = u.id_organization AND t.confid_level_tag = 2) AS idOwnerTagConfid2,
+        (SELECT TOP 1 t.id_user_owner FROM dbo.tag t JOIN dbo.[user] o ON o.id = t.id_user_owner WHERE o.id_organization = u.id_organization AND t.confid_level_tag = 3) AS idOwnerTagConfid3,
+        org.sharedFileDataFolder
+    FROM dbo.[user] u
+    JOIN dbo.organization org ON org.id = u.id_organization
+    JOIN dbo.tag ws ON ws.is_workspace_for_user = u.id
+    JOIN dbo.tag fav ON fav.is_favorites_for_user = u.id
+    JOIN dbo.tag comp ON comp.is_computer_for_user = u.id
+    JOIN dbo.color cg ON cg.id = u.id_color_generic
+    JOIN dbo.color cc ON cc.id = u.id_color_computer
+    WHERE u.id = @idUser;
+END
+GO
+
+-- Checks the user and reads the version of the database. The program hands its own licence
+-- figures in; this procedure judges none of them: @res, @out and the @info outputs stay NULL.
+CREATE PROCEDURE dbo.userTests @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @licComprataSecondoIlClient int, @licenzaData datetime,
+    @tabblesMode int, @machineName nvarchar(max), @windowsUsername nvarchar(max), @res int OUTPUT, @info1 nvarchar(max) OUTPUT,
+    @info2 nvarchar(max) OUTPUT, @info3 int OUTPUT, @info4 int OUTPUT, @in int, @out int OUTPUT, @dbVersion int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @noAuth = CASE WHEN dbo.userIdOfNameAndPwd(@uname, @pwd) IS NULL THEN 1 ELSE 0 END;
+    SELECT @dbVersion = dbVersion FROM dbo.misc;
+END
+GO
+
+-- The users of the organisation whose name holds @filter (all of them when it is NULL).
+CREATE PROCEDURE dbo.getUsersInYourOrganization @filter nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT u.name, u.id FROM dbo.[user] u
+    WHERE u.id_organization = (SELECT id_organization FROM dbo.[user] WHERE id = @idUser)
+      AND (@filter IS NULL OR CHARINDEX(@filter, u.name) > 0)
+    ORDER BY u.name;
+END
+GO
+
+-- The users of the caller's organisation, when he is a supervisor (@error 1 when he is not).
+CREATE PROCEDURE dbo.getUsersOfWhichYouAreSupervisor @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    IF NOT EXISTS (SELECT * FROM dbo.[user] WHERE id = @idUser AND is_super_user = 1) BEGIN SET @error = 1; RETURN; END
+    SELECT u.id, u.name FROM dbo.[user] u
+    WHERE u.id_organization = (SELECT id_organization FROM dbo.[user] WHERE id = @idUser)
+    ORDER BY u.name;
+END
+GO
+
+-- For a supervisor: the named users of his organisation with their rights, their groups, and the
+-- groups' names. @error 1 when the caller is not a supervisor (he has no organisation to manage).
+CREATE PROCEDURE dbo.getUserInfoForSupervisor @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @usernames dbo.StringList READONLY, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idOrg int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idUser AND is_super_user = 1;
+    IF @idOrg IS NULL BEGIN SET @error = 1; RETURN; END
+    SELECT u.id AS idUser, u.name AS usernameEmail, u.is_super_user AS isSupervisor, u.can_create_tags AS canCreateTags,
+        u.can_share_tags AS canShareTags, u.can_tag_files AS canTagFiles, u.can_untag_files AS canUntagFiles,
+        u.can_delete_tags AS canDeleteTags, u.can_rename_tags AS canRenameTags, u.activation_key AS activationKey,
+        ISNULL(u.can_move_shared_tags, 0) AS canMoveSharedTags
+    FROM dbo.[user] u JOIN @usernames n ON n.[string] = u.name
+    WHERE u.id_organization = @idOrg;
+    SELECT b.id_user AS idUser, b.id_group AS idGroup, b.admin
+    FROM dbo.user_belongs_to_group b JOIN dbo.[user] u ON u.id = b.id_user JOIN @usernames n ON n.[string] = u.name
+    WHERE u.id_organization = @idOrg;
+    SELECT g.name, g.id AS idGroup FROM dbo.ugroup g WHERE g.id_organization = @idOrg ORDER BY g.name;
+END
+GO
+
+-- A supervisor changes users of his organisation. Flags: 0 no, 1 yes, 2 left as they are.
+-- @error: 1 the caller is not a supervisor; 2 some user is not of his organisation; 3 he is not
+-- an admin of some group he adds or removes; 4 the new activation key is held by another user
+-- (@errorInfo1: that user). The outputs of the deactivated licence are the old key and Windows
+-- user of the target whose key is replaced. @errorActivate stays 0: no key is checked here.
+CREATE PROCEDURE dbo.setUserData @usernamesTarget dbo.StringList READONLY, @canCreateTags int, @canDeleteTags int, @canRenameTags int,
+    @canShareTags int, @canTagFiles int, @canUntagFiles int, @canMoveSharedTags int, @isSupervisor int,
+    @groupsToAddAsAdmin dbo.IntList READONLY, @groupsToAddAsMember dbo.IntList READONLY, @groupsToRemove dbo.IntList READONLY,
+    @newPwd nvarchar(max), @newPasswordHash varbinary(max), @newUserName nvarchar(50), @newActivationKey nvarchar(250),
+    @usernameSupervisor nvarchar(max), @pwdSupervisor nvarchar(max), @noAuth int OUTPUT, @error int OUTPUT, @errorActivate int OUTPUT,
+    @errorInfo1 nvarchar(max) OUTPUT, @errorInfo2 nvarchar(max) OUTPUT, @windowsUsernameOfDeactivatedUser nvarchar(max) OUTPUT,
+    @oldActivationKeyDeactivated nvarchar(max) OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idSuperv int = dbo.userIdOfNameAndPwd(@usernameSupervisor, @pwdSupervisor), @idOrg int;
+    DECLARE @targets TABLE (id int PRIMARY KEY);
+    SELECT @noAuth = CASE WHEN @idSuperv IS NULL THEN 1 ELSE 0 END, @error = 0, @errorActivate = 0,
+        @errorInfo1 = NULL, @errorInfo2 = NULL, @windowsUsernameOfDeactivatedUser = NULL, @oldActivationKeyDeactivated = NULL;
+    IF @idSuperv IS NULL RETURN;
+    SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idSuperv AND is_super_user = 1;
+    IF @idOrg IS NULL BEGIN SET @error = 1; RETURN; END
+    IF EXISTS (SELECT * FROM @usernamesTarget n LEFT JOIN dbo.[user] u ON u.name = n.[string] AND u.id_organization = @idOrg WHERE u.id IS NULL)
+    BEGIN SET @error = 2; RETURN; END
+    IF EXISTS (SELECT g.[int] FROM (SELECT [int] FROM @groupsToAddAsAdmin UNION SELECT [int] FROM @groupsToAddAsMember UNION SELECT [int] FROM @groupsToRemove) g
+               WHERE NOT EXISTS (SELECT * FROM dbo.user_belongs_to_group b WHERE b.id_group = g.[int] AND b.id_user = @idSuperv AND b.admin = 1))
+    BEGIN SET @error = 3; RETURN; END
+    INSERT INTO @targets (id) SELECT u.id FROM dbo.[user] u JOIN @usernamesTarget n ON n.[string] = u.name;
+    IF @newActivationKey IS NOT NULL
+    BEGIN
+        SELECT TOP 1 @errorInfo1 = name FROM dbo.[user] WHERE activation_key = @newActivationKey AND id NOT IN (SELECT id FROM @targets);
+        IF @errorInfo1 IS NOT NULL BEGIN SET @error = 4; RETURN; END
+        SELECT TOP 1 @oldActivationKeyDeactivated = activation_key, @windowsUsernameOfDeactivatedUser = windows_username
+        FROM dbo.[user] WHERE id IN (SELECT id FROM @targets) AND activation_key IS NOT NULL AND activation_key <> @newActivationKey;
+    END
+    BEGIN TRANSACTION;
+    UPDATE dbo.[user] SET
+        can_create_tags = CASE WHEN @canCreateTags = 2 THEN can_create_tags ELSE @canCreateTags END,
+        can_delete_tags = CASE WHEN @canDeleteTags = 2 THEN can_delete_tags ELSE @canDeleteTags END,
+        can_rename_tags = CASE WHEN @canRenameTags = 2 THEN can_rename_tags ELSE @canRenameTags END,
+        can_share_tags = CASE WHEN @canShareTags = 2 THEN can_share_tags ELSE @canShareTags END,
+        can_tag_files = CASE WHEN @canTagFiles = 2 THEN can_tag_files ELSE @canTagFiles END,
+        can_untag_files = CASE WHEN @canUntagFiles = 2 THEN can_untag_files ELSE @canUntagFiles END,
+        can_move_shared_tags = CASE WHEN @canMoveSharedTags = 2 THEN can_move_shared_tags ELSE @canMoveSharedTags END,
+        is_super_user = CASE WHEN @isSupervisor = 2 THEN is_super_user ELSE @isSupervisor END,
+        pwdHash = COALESCE(@newPasswordHash, HASHBYTES('SHA2_256', @newPwd), pwdHash),
+        name = COALESCE(@newUserName, name),
+        activation_key = COALESCE(@newActivationKey, activation_key),
+        windows_username = CASE WHEN @newActivationKey IS NULL THEN windows_username ELSE NULL END
+    WHERE id IN (SELECT id FROM @targets);
+    DELETE b FROM dbo.user_belongs_to_group b WHERE b.id_user IN (SELECT id FROM @targets) AND b.id_group IN (SELECT [int] FROM @groupsToRemove);
+    MERGE dbo.user_belongs_to_group AS b
+    USING (SELECT t.id AS id_user, g.id_group, MAX(g.admin) AS admin
+           FROM @targets t CROSS JOIN (SELECT [int] AS id_group, 1 AS admin FROM @groupsToAddAsAdmin
+                                       UNION ALL SELECT [int], 0 FROM @groupsToAddAsMember) g
+           GROUP BY t.id, g.id_group) AS s
+    ON b.id_user = s.id_user AND b.id_group = s.id_group
+    WHEN MATCHED THEN UPDATE SET admin = s.admin, is_member = 1
+    WHEN NOT MATCHED THEN INSERT (id_user, id_group, admin, is_member) VALUES (s.id_user, s.id_group, s.admin, 1);
+    COMMIT TRANSACTION;
+END
+GO
+
+-- A supervisor stores the activation key that the program hands him for a user of his
+-- organisation. @noAuthSubordinate: 1 when there is no such user; @error: 1 when the caller is
+-- not a supervisor or the user is not of his organisation; @errorActivate: 1 when another user
+-- holds the key. Nothing is checked about the key itself.
+CREATE PROCEDURE dbo.activateUserSubordinate @unameSupervisor nvarchar(max), @pwdSupervisor nvarchar(max), @noAuthSupervisor int OUTPUT,
+    @unameToActivate nvarchar(max), @activationKey nvarchar(max), @noAuthSubordinate int OUTPUT, @error int OUTPUT, @errorActivate int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idSuperv int = dbo.userIdOfNameAndPwd(@unameSupervisor, @pwdSupervisor), @idTarget int;
+    SELECT @noAuthSupervisor = CASE WHEN @idSuperv IS NULL THEN 1 ELSE 0 END, @noAuthSubordinate = 0, @error = 0, @errorActivate = 0;
+    IF @idSuperv IS NULL RETURN;
+    SELECT @idTarget = id FROM dbo.[user] WHERE name = @unameToActivate;
+    IF @idTarget IS NULL BEGIN SET @noAuthSubordinate = 1; RETURN; END
+    IF NOT EXISTS (SELECT * FROM dbo.[user] s JOIN dbo.[user] t ON t.id_organization = s.id_organization
+                   WHERE s.id = @idSuperv AND s.is_super_user = 1 AND t.id = @idTarget)
+    BEGIN SET @error = 1; RETURN; END
+    IF EXISTS (SELECT * FROM dbo.[user] WHERE activation_key = @activationKey AND id <> @idTarget) BEGIN SET @errorActivate = 1; RETURN; END
+    UPDATE dbo.[user] SET activation_key = @activationKey WHERE id = @idTarget;
+END
+GO
+
+-- Stores the activation key that the program hands in for the user @unameTarget: the caller
+-- himself, or a user of his organisation when he is a supervisor. @error: 1 no such user or not
+-- allowed; 2 another user holds the key. Nothing is checked about the key itself.
+CREATE PROCEDURE dbo.activateTabblesCorporate @unameYou nvarchar(max), @pwdYou nvarchar(max), @noAuth int OUTPUT,
+    @unameTarget nvarchar(max), @activationKey nvarchar(max), @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idYou int = dbo.userIdOfNameAndPwd(@unameYou, @pwdYou), @idTarget int;
+    SELECT @noAuth = CASE WHEN @idYou IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idYou IS NULL RETURN;
+    SELECT @idTarget = t.id FROM dbo.[user] t JOIN dbo.[user] y ON y.id = @idYou
+    WHERE t.name = @unameTarget AND (t.id = @idYou OR (y.is_super_user = 1 AND t.id_organization = y.id_organization));
+    IF @idTarget IS NULL BEGIN SET @error = 1; RETURN; END
+    IF EXISTS (SELECT * FROM dbo.[user] WHERE activation_key = @activationKey AND id <> @idTarget) BEGIN SET @error = 2; RETURN; END
+    UPDATE dbo.[user] SET activation_key = @activationKey WHERE id = @idTarget;
+END
+GO
+
+-- Releases the user's licence: his key and Windows user come back, and are cleared.
+-- The program maps this procedure in two forms; the older one passes no outputs for them.
+CREATE PROCEDURE dbo.deactivateTabbles @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT,
+    @windowsUsername nvarchar(max) = NULL OUTPUT, @activationKey nvarchar(max) = NULL OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT @windowsUsername = windows_username, @activationKey = activation_key FROM dbo.[user] WHERE id = @idUser;
+    UPDATE dbo.[user] SET windows_username = NULL, activation_key = NULL WHERE id = @idUser;
+    DELETE FROM dbo.activation_response WHERE id_user = @idUser;
+END
+GO
+
+-- A supervisor releases the licences of users of his organisation; one row for each, with what
+-- was released. @error: 1 the caller is not a supervisor; 2 some user is not of his organisation.
+CREATE PROCEDURE dbo.deactivateTabblesForUsersSubordinate @users dbo.UsernameList READONLY, @uname nvarchar(max), @pwd nvarchar(max),
+    @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idSuperv int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idOrg int;
+    SELECT @noAuth = CASE WHEN @idSuperv IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idSuperv IS NULL RETURN;
+    SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idSuperv AND is_super_user = 1;
+    IF @idOrg IS NULL BEGIN SET @error = 1; RETURN; END
+    IF EXISTS (SELECT * FROM @users n LEFT JOIN dbo.[user] u ON u.name = n.username AND u.id_organization = @idOrg WHERE u.id IS NULL)
+    BEGIN SET @error = 2; RETURN; END
+    SELECT u.windows_username AS windowsUsername, u.name AS username, u.activation_key AS activationKey
+    FROM dbo.[user] u JOIN @users n ON n.username = u.name;
+    BEGIN TRANSACTION;
+    DELETE r FROM dbo.activation_response r JOIN dbo.[user] u ON u.id = r.id_user JOIN @users n ON n.username = u.name;
+    UPDATE u SET windows_username = NULL, activation_key = NULL FROM dbo.[user] u JOIN @users n ON n.username = u.name;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- The activation answer stored for the user on this machine (NULL when there is none).
+CREATE PROCEDURE dbo.getResponse @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @machineName nvarchar(max), @response nvarchar(max) OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @response = NULL;
+    IF @idUser IS NULL RETURN;
+    SELECT @response = response FROM dbo.activation_response WHERE id_user = @idUser AND machineName = @machineName;
+END
+GO
+
+-- Stores the activation answer that the program hands in for the user on this machine.
+CREATE PROCEDURE dbo.writeAcResponse @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @machineName nvarchar(max), @response nvarchar(max)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    MERGE dbo.activation_response AS r
+    USING (SELECT @idUser AS id_user, @machineName AS machineName) AS s
+    ON r.id_user = s.id_user AND r.machineName = s.machineName
+    WHEN MATCHED THEN UPDATE SET response = @response
+    WHEN NOT MATCHED THEN INSERT (id_user, machineName, response) VALUES (s.id_user, s.machineName, @response);
+END
+GO
+
+-- The name and activation key of each user of the caller's organisation.
+CREATE PROCEDURE dbo.summarizeActivationKeysOfUsers @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT u.name, u.activation_key FROM dbo.[user] u
+    WHERE u.id_organization = (SELECT id_organization FROM dbo.[user] WHERE id = @idUser)
+    ORDER BY u.name;
+END
+GO
+
+-- A supervisor deletes a user of his organisation, with what the user owned alone.
+-- @noAuth: 1 when the caller's name or password is wrong or he is not a supervisor (the program
+-- reads it so); @error: 1 when there is no such user in his organisation.
+CREATE PROCEDURE dbo.deleteUserSubordinate @usernameToDel nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idSuperv int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idDel int;
+    SELECT @noAuth = CASE WHEN EXISTS (SELECT * FROM dbo.[user] WHERE id = @idSuperv AND is_super_user = 1) THEN 0 ELSE 1 END, @error = 0;
+    IF @noAuth = 1 RETURN;
+    SELECT @idDel = d.id FROM dbo.[user] d JOIN dbo.[user] s ON s.id = @idSuperv
+    WHERE d.name = @usernameToDel AND d.id_organization = s.id_organization AND d.id <> @idSuperv;
+    IF @idDel IS NULL BEGIN SET @error = 1; RETURN; END
+    BEGIN TRANSACTION;
+    DECLARE @tags TABLE (id int PRIMARY KEY, id_tabble int);
+    DECLARE @tabbles TABLE (id int PRIMARY KEY);
+    INSERT INTO @tags SELECT id, id_tabble FROM dbo.tag WHERE id_user_owner = @idDel;
+    INSERT INTO @tabbles SELECT id_tabble FROM @tags
+        UNION SELECT id_tabble FROM dbo.fextension WHERE id_user_owner = @idDel
+        UNION SELECT id_tabble FROM dbo.fshortcut WHERE id_user_owner = @idDel
+        UNION SELECT id_tabble FROM dbo.isafolder WHERE id_user_owner = @idDel
+        UNION SELECT id_tabble FROM dbo.istagged WHERE id_user_owner = @idDel
+        UNION SELECT id_tabble FROM dbo.isurl WHERE id_user_owner = @idDel;
+    -- His rules, and the sync folders that they tag.
+    DELETE FROM dbo.synced_folder WHERE idRule IN (SELECT id FROM dbo.atrule WHERE id_user_owner = @idDel);
+    DELETE FROM dbo.atrule_path WHERE idAtrule IN (SELECT id FROM dbo.atrule WHERE id_user_owner = @idDel);
+    DELETE FROM dbo.atrule_pattern WHERE id_atrule IN (SELECT id FROM dbo.atrule WHERE id_user_owner = @idDel);
+    DELETE FROM dbo.atrule_tag WHERE id_atrule IN (SELECT id FROM dbo.atrule WHERE id_user_owner = @idDel) OR id_tag IN (SELECT id FROM @tags);
+    DELETE FROM dbo.atrule WHERE id_user_owner = @idDel;
+    -- His tags and tabbles, wherever they are used.
+    DELETE FROM dbo.taggable_has_tag WHERE id_tag IN (SELECT id FROM @tags);
+    DELETE FROM dbo.tag_shared_with_group WHERE id_tag IN (SELECT id FROM @tags);
+    DELETE FROM dbo.tabble_is_child_of_tag_for_user WHERE id_user = @idDel OR id_tag_parent IN (SELECT id FROM @tags) OR id_tabble_child IN (SELECT id FROM @tabbles);
+    DELETE FROM dbo.tabble_last_opened_by_user WHERE id_user = @idDel OR id_tabble IN (SELECT id FROM @tabbles);
+    DELETE FROM dbo.combo_elem WHERE id_combo IN (SELECT id FROM dbo.combo WHERE id_user = @idDel) OR id_tabble IN (SELECT id FROM @tabbles);
+    DELETE FROM dbo.combo WHERE id_user = @idDel;
+    DELETE FROM dbo.tag WHERE id_user_owner = @idDel;
+    DELETE FROM dbo.fextension WHERE id_user_owner = @idDel;
+    DELETE FROM dbo.fshortcut WHERE id_user_owner = @idDel;
+    DELETE FROM dbo.isafolder WHERE id_user_owner = @idDel;
+    DELETE FROM dbo.istagged WHERE id_user_owner = @idDel;
+    DELETE FROM dbo.isurl WHERE id_user_owner = @idDel;
+    DELETE FROM dbo.tabble WHERE id IN (SELECT id FROM @tabbles);
+    -- His links, generic items and comments pass to the supervisor; his taggings stay, untold by whom.
+    UPDATE dbo.url SET id_user_owner = @idSuperv WHERE id_user_owner = @idDel;
+    UPDATE dbo.generic SET id_user_owner = @idSuperv WHERE id_user_owner = @idDel;
+    UPDATE dbo.comment SET id_user_author = @idSuperv WHERE id_user_author = @idDel;
+    UPDATE dbo.taggable_has_tag SET id_user_tagger = NULL WHERE id_user_tagger = @idDel;
+    UPDATE dbo.[user] SET id_supervisor = NULL WHERE id_supervisor = @idDel;
+    DELETE FROM dbo.user_belongs_to_group WHERE id_user = @idDel;
+    DELETE FROM dbo.color_is_in_palette_of_user WHERE id_user = @idDel;
+    DELETE FROM dbo.atruleFolderToExcludeOrInclude WHERE idUser = @idDel;
+    DELETE FROM dbo.user_created_default_shortcuts_on_machine WHERE id_user = @idDel;
+    DELETE FROM dbo.activation_response WHERE id_user = @idDel;
+    DELETE FROM dbo.[user] WHERE id = @idDel;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- Makes a group of the caller's organisation, of which he is admin and member.
+-- @error 1: a group of that name exists (or the name is empty), or he may not make it: the group
+-- of all users (@organizationGroupSpecial) only a supervisor makes.
+CREATE PROCEDURE dbo.createGroup @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @organizationGroupSpecial bit,
+    @groupName nvarchar(max), @idGroup int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idOrg int, @isSuper bit;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0, @idGroup = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @idOrg = id_organization, @isSuper = is_super_user FROM dbo.[user] WHERE id = @idUser;
+    IF ISNULL(@groupName, N'') = N'' OR LEN(@groupName) > 200 OR (@organizationGroupSpecial = 1 AND @isSuper = 0)
+       OR EXISTS (SELECT * FROM dbo.ugroup WHERE id_organization = @idOrg AND name = @groupName)
+    BEGIN SET @error = 1; RETURN; END
+    BEGIN TRANSACTION;
+    INSERT INTO dbo.ugroup (name, id_organization, is_all_users_special) VALUES (@groupName, @idOrg, ISNULL(@organizationGroupSpecial, 0));
+    SET @idGroup = SCOPE_IDENTITY();
+    INSERT INTO dbo.user_belongs_to_group (id_user, id_group, admin, is_member) VALUES (@idUser, @idGroup, 1, 1);
+    IF @organizationGroupSpecial = 1
+        INSERT INTO dbo.user_belongs_to_group (id_user, id_group, admin, is_member)
+        SELECT id, @idGroup, 0, 1 FROM dbo.[user] WHERE id_organization = @idOrg AND id <> @idUser;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- Deletes a group when the caller is its admin: @hasPermission 1 when it was deleted, 0 when not.
+CREATE PROCEDURE dbo.deleteUserGroup @idGroup int, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @hasPermission int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @hasPermission = 0;
+    IF @idUser IS NULL RETURN;
+    IF NOT EXISTS (SELECT * FROM dbo.user_belongs_to_group WHERE id_group = @idGroup AND id_user = @idUser AND admin = 1) RETURN;
+    BEGIN TRANSACTION;
+    DELETE FROM dbo.tag_shared_with_group WHERE id_group = @idGroup;
+    DELETE FROM dbo.user_belongs_to_group WHERE id_group = @idGroup;
+    DELETE FROM dbo.ugroup WHERE id = @idGroup;
+    COMMIT TRANSACTION;
+    SET @hasPermission = 1;
+END
+GO
+
+-- The groups the user belongs to or administers.
+CREATE PROCEDURE dbo.getGroupsOfUser @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT g.name, g.id FROM dbo.ugroup g JOIN dbo.user_belongs_to_group b ON b.id_group = g.id
+    WHERE b.id_user = @idUser ORDER BY g.name;
+END
+GO
+
+-- The users of the caller's organisation whose name holds @pattern (all when NULL), each with
+-- whether he is admin and member of the group (0 or 1).
+CREATE PROCEDURE dbo.getUsersOfGroup @idGroup int, @pattern nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT u.name AS userName, u.id AS idUser, CAST(ISNULL(b.admin, 0) AS int) AS admin, CAST(ISNULL(b.is_member, 0) AS int) AS member
+    FROM dbo.[user] u LEFT JOIN dbo.user_belongs_to_group b ON b.id_user = u.id AND b.id_group = @idGroup
+    WHERE u.id_organization = (SELECT id_organization FROM dbo.[user] WHERE id = @idUser)
+      AND (@pattern IS NULL OR CHARINDEX(@pattern, u.name) > 0)
+    ORDER BY u.name;
+END
+GO
+
+-- The members of every group of that name.
+CREATE PROCEDURE dbo.getAllUserIdsOfGroupName @groupName nvarchar(max)
+AS
+SELECT DISTINCT b.id_user FROM dbo.user_belongs_to_group b JOIN dbo.ugroup g ON g.id = b.id_group
+WHERE g.name = @groupName AND b.is_member = 1;
+GO
+
+-- Sets who is admin and member of a group the caller administers; a user with neither leaves it.
+-- @error: 1 the caller is not an admin of the group; 2 some user is not of his organisation.
+CREATE PROCEDURE dbo.setUsersOfGroup @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @idGroup int,
+    @users dbo.UserAndPermissionList READONLY, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    IF NOT EXISTS (SELECT * FROM dbo.user_belongs_to_group WHERE id_group = @idGroup AND id_user = @idUser AND admin = 1) BEGIN SET @error = 1; RETURN; END
+    IF EXISTS (SELECT * FROM @users p LEFT JOIN dbo.[user] u ON u.id = p.idUser
+               AND u.id_organization = (SELECT id_organization FROM dbo.ugroup WHERE id = @idGroup) WHERE u.id IS NULL)
+    BEGIN SET @error = 2; RETURN; END
+    BEGIN TRANSACTION;
+    DELETE b FROM dbo.user_belongs_to_group b JOIN @users p ON p.idUser = b.id_user
+    WHERE b.id_group = @idGroup AND p.admin = 0 AND p.is_member = 0;
+    MERGE dbo.user_belongs_to_group AS b
+    USING (SELECT idUser, admin, is_member FROM @users WHERE admin <> 0 OR is_member <> 0) AS s
+    ON b.id_group = @idGroup AND b.id_user = s.idUser
+    WHEN MATCHED THEN UPDATE SET admin = CASE WHEN s.admin = 1 THEN 1 ELSE 0 END, is_member = CASE WHEN s.is_member = 1 THEN 1 ELSE 0 END
+    WHEN NOT MATCHED THEN INSERT (id_user, id_group, admin, is_member)
+        VALUES (s.idUser, @idGroup, CASE WHEN s.admin = 1 THEN 1 ELSE 0 END, CASE WHEN s.is_member = 1 THEN 1 ELSE 0 END);
+    COMMIT TRANSACTION;
+END
+GO
+
+-- setUsersOfGroup for the group of that name in the caller's organisation, the users given by
+-- name. @error: 1 there is no such group or the caller is not its admin; 2 some user is not of
+-- his organisation.
+CREATE PROCEDURE dbo.setUsersOfGroupByName @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @groupName nvarchar(max),
+    @users dbo.UserAndPermission2List READONLY, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idGroup int;
+    DECLARE @byId dbo.UserAndPermissionList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @idGroup = g.id FROM dbo.ugroup g JOIN dbo.[user] u ON u.id_organization = g.id_organization
+    WHERE u.id = @idUser AND g.name = @groupName;
+    IF @idGroup IS NULL BEGIN SET @error = 1; RETURN; END
+    IF EXISTS (SELECT * FROM @users p LEFT JOIN dbo.[user] u ON u.name = p.usernameEmail
+               AND u.id_organization = (SELECT id_organization FROM dbo.ugroup WHERE id = @idGroup) WHERE u.id IS NULL)
+    BEGIN SET @error = 2; RETURN; END
+    INSERT INTO @byId (idUser, admin, is_member) SELECT u.id, p.admin, p.is_member FROM @users p JOIN dbo.[user] u ON u.name = p.usernameEmail;
+    EXEC dbo.setUsersOfGroup @uname, @pwd, @noAuth OUTPUT, @idGroup, @byId, @error OUTPUT;
+END
+GO

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Linq.Mapping;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Microsoft.SqlServer.TransactSql.ScriptDom;
+using Xunit;
+
+// The database's creation script (ResourcesNotToLocalize.createDbPart2) against what the code calls:
+// the procedures that Db maps and those that 004_Caching calls by name through its raw helpers.
+public class SchemaScriptTests
+{
+    // Procedures that the code calls and the script does not hold yet (tags, tagging, comments;
+    // colours, rules, sync groups, watched folders, disks, export and upkeep).
+    private static readonly string[] StillToCome =
+    {
+        "addCommentToTaggable", "AddFolderToSyncGroup", "addFolderToWatch", "addParentToAk", "addRule",
+        "addSyncGroup", "autoCreatePathTranslationRules", "colorIsUsed", "computeSuggestedTabblesAndCtsOfOpenTabbles",
+        "computeSuggestedTabblesTreeForWorkspace", "createColor", "createColorOrSelectEquivalentColor",
+        "createDefaultShortcutsIfNeeded", "createTabble", "ctuIsInAksIndirectlyServer",
+        "deleteAllFilesMatchingPathInOrg", "deleteColorAndReplaceWithGenericColor", "deleteComment",
+        "deleteCtsAndChildren", "deleteCtsNoChildren", "deleteFolderShortcutWithPath", "deleteFolderToWatchOrExclude",
+        "deleteLogicalRule", "deleteSyncGroup", "deleteTabbleAndRelatedRules", "editComment", "exportDb",
+        "fileExtensionExistsInDb", "filesAreTaggedForUser", "filesAreTaggedForUserConfidentialAllTogether",
+        "folderShortcutExistsInDb", "getAllCtsTaggedVisibleToUser", "getAllCtsTaggedVisibleToUserAux",
+        "getAllFilesInOrg", "getCategoriesForMenue", "getColorData", "getColorOfExt", "getColorOfTag",
+        "getColorsInPaletteOfUserSorted", "getCommentsOfTaggable", "getCtsOfTag", "getCtsOfTagIndirectly",
+        "getDataOfFsh", "getDataOfFshsOfUser", "getDiskLabelOfDiskId", "getEquivalentUrlDescription", "getFilesInDb",
+        "getFilesToMove", "getFoldersInSyncGroup", "getFoldersToWatchOrExcludeFromAutoTagging",
+        "getGroupsThatUserCanAssignToTabble", "getLastColorUsedForNewTabble", "getLocationsWhereTaggingIsForbidden",
+        "getLogicalTabblesParentsOfLogicalTabble", "getNamesOfConfidTags", "getNetworkDrivesOrgLevel", "getRuleOfId",
+        "getRulesOfUser", "getSyncGroupOfFolderForUser", "getSyncGroupsOfUser", "getTabblesChildrenOfTagForUser",
+        "getTabblesInComp", "getTabblesInFav", "getTabblesInWorkspace", "getTabblesVisibleToUserExceptWs",
+        "getTabblesVisibleToUserExceptWs2", "getTagsOfConfidLevel", "getTagsOfCtsMerged",
+        "getTagsOfCtsWithDataMerged", "getTagsSharedInGroup", "getUrlsOwnedByOrAccessibleToUser",
+        "getUrlsOwnedByOrAccessibleToUserAux", "logicalFileHasTag", "logicalFileIsInDb", "moveGeneric",
+        "moveSingleCtWithTags", "purgeFilesWithNoTagsInAllDb", "purgeOldRowsInSpidTables",
+        "removeFolderFromSyncGroup", "removeParentsOfAk", "removeTabbleFromParent", "renameFolderShortcut",
+        "renameTag", "replaceMachineNameOfAllFilesInOrg", "resyncFile", "resyncGroupNow", "saveThumbSettings",
+        "setColorData", "setColorOfExt", "setColorOfTag", "setConfidLevelOfTag", "setDiskLabelOfDiskId",
+        "setGenDescription", "setNetworkDrivesOrgLevel", "setUrlDescription", "shareAllYourTags",
+        "shareTabbleWithGroups", "shouldCreateExampleTags", "tabbleIsInDb", "tagCtsWithoutDescendants",
+        "tagEmailExactlyWithTheseTags", "uiInitOrUpdateTabbleElementGetData", "untagCtsWithoutDescendants",
+        "update_usage_of_formula", "updateNameOfDiskOrCreateNewFshortcut", "updateOpenTimeOfTabble",
+    };
+
+    private sealed class Procedures : TSqlFragmentVisitor
+    {
+        public readonly Dictionary<string, HashSet<string>> Found = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+        private void Add(SchemaObjectName name, IEnumerable<ProcedureParameter> ps) =>
+            Found[name.BaseIdentifier.Value] = new HashSet<string>(ps.Select(p => p.VariableName.Value), StringComparer.OrdinalIgnoreCase);
+        public override void Visit(ProcedureStatementBody node) => Add(node.ProcedureReference.Name, node.Parameters);
+        public override void Visit(FunctionStatementBody node) => Add(node.Name, node.Parameters);
+    }
+
+    // Procedure name -> the parameters that some caller binds.
+    private static readonly Dictionary<string, HashSet<string>> Called = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+
+    private static void Call(string proc, IEnumerable<string> pars)
+    {
+        if (!Called.TryGetValue(proc, out var set)) Called[proc] = set = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        set.UnionWith(pars);
+    }
+
+    // The raw helpers and the position of the procedure's name among their arguments.
+    private static readonly Dictionary<string, int> Helpers = new Dictionary<string, int>
+    {
+        { "procOfUser", 1 }, { "procAsUser", 2 }, { "execStoredProcWithRetryDebugInfo", 3 }, { "executeStoredProcLowLevel", 2 }
+    };
+
+    // The top-level arguments of the call whose "(" is at i, and where it ends.
+    private static List<string> Args(string t, int i, out int end)
+    {
+        var args = new List<string>();
+        int depth = 0, start = i + 1;
+        for (int j = i; ; j++)
+        {
+            char c = t[j];
+            if (c == '(' || c == '[' || c == '{') depth++;
+            else if (c == ')' || c == ']' || c == '}') depth--;
+            if ((c == ',' && depth == 1) || depth == 0) { args.Add(t.Substring(start, j - start).Trim()); start = j + 1; }
+            if (depth == 0) { end = j; return args; }
+        }
+    }
+
+    // The raw calls of one source file: the name is a literal argument; the parameters are the "@x"
+    // literals between the start of the calling member (or the call before) and the end of the call.
+    private static void ReadRawCalls(string text)
+    {
+        string g = text, prev;
+        do { prev = g; g = Regex.Replace(g, @"(\w)\s*<[\w\s,.?\[\]]*>", m => m.Groups[1].Value + new string(' ', m.Length - 1)); } while (g != prev);
+        var members = Regex.Matches(g, @"^\s*(public|internal|private|protected)\b[^;=]*\(", RegexOptions.Multiline).Cast<Match>().Select(m => m.Index).ToList();
+        int lastEnd = 0;
+        foreach (Match m in Regex.Matches(g, @"\b(" + string.Join("|", Helpers.Keys) + @")\s*\("))
+        {
+            var args = Args(g, m.Index + m.Length - 1, out int end);
+            int k = Helpers[m.Groups[1].Value];
+            if (args.Count <= k || !Regex.IsMatch(args[k], "^\"\\w+\"$")) continue;
+            int from = Math.Max(lastEnd, members.LastOrDefault(x => x < m.Index));
+            var pars = Regex.Matches(text.Substring(from, end - from), "\"(@\\w+)\"(?!\\s*\\+)").Cast<Match>().Select(p => p.Groups[1].Value).ToList();
+            if (m.Groups[1].Value.StartsWith("proc")) pars.AddRange(new[] { "@uname", "@pwd", "@noAuth" });
+            Call(args[k].Trim('"'), pars);
+            lastEnd = end;
+        }
+    }
+
+    [Fact]
+    public void The_schema_script_parses_and_holds_every_procedure_the_code_calls_with_its_parameters()
+    {
+        string script = TaggerLibCSharp.ResourcesNotToLocalize.createDbPart2;
+        Assert.False(string.IsNullOrWhiteSpace(script));
+        TSqlFragment tree = new TSql160Parser(true).Parse(new StringReader(script), out IList<ParseError> errors);
+        Assert.True(errors.Count == 0, string.Join("\n", errors.Select(e => e.Line + ": " + e.Message)));
+        var inScript = new Procedures();
+        tree.Accept(inScript);
+
+        foreach (MethodInfo m in typeof(Db.tabblesEntities).Assembly.GetTypes().SelectMany(t => t.GetMethods()))
+        {
+            var f = m.GetCustomAttribute<FunctionAttribute>();
+            if (f != null) Call(f.Name.Substring(f.Name.IndexOf('.') + 1),
+                m.GetParameters().Select(p => "@" + (p.GetCustomAttribute<ParameterAttribute>()?.Name ?? p.Name)));
+        }
+        string repo = Path.GetDirectoryName(typeof(SchemaScriptTests).Assembly.Location);
+        while (!Directory.Exists(Path.Combine(repo, "004_Caching"))) repo = Path.GetDirectoryName(repo);
+        foreach (string f in Directory.GetFiles(Path.Combine(repo, "004_Caching", "src"), "*.cs")) ReadRawCalls(File.ReadAllText(f));
+
+        var faults = new List<string>();
+        foreach (var c in Called.OrderBy(c => c.Key))
+        {
+            if (StillToCome.Contains(c.Key)) continue;
+            if (!inScript.Found.TryGetValue(c.Key, out var declared)) faults.Add(c.Key + ": missing");
+            else if (c.Value.Any(p => !declared.Contains(p))) faults.Add(c.Key + ": lacks " + string.Join(", ", c.Value.Where(p => !declared.Contains(p))));
+        }
+        faults.AddRange(StillToCome.Where(p => inScript.Found.ContainsKey(p) || !Called.ContainsKey(p)).Select(p => p + ": written or not called, off the list"));
+        Assert.True(faults.Count == 0, string.Join("\n", faults));
+    }
+}
