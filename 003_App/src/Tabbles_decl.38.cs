@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Windows.Controls;
@@ -11,15 +13,67 @@ using Microsoft.FSharp.Core.CompilerServices;
 using static Microsoft.FSharp.Core.LanguagePrimitives.HashCompare;
 
 // The members that the other parts of Tabbles_decl call or declare and that no copy holds: the
-// structural equality and comparison of records and unions, written as F# generates them (field by
-// field, in declaration order), the helpers that those members hand their remaining fields to, and
-// the closures and steps of the serial check.
+// structural equality and comparison of records and unions (field by field, in declaration order),
+// the helpers that those members hand their remaining fields to, and the closures and steps of the
+// serial check.
 public static partial class Tabbles_decl
 {
-  // Folds one field hash into the running hash, the step every generated GetHashCode uses.
-  private static int fold(int num, int h)
+  private static readonly ConcurrentDictionary<Type, FieldInfo[]> structFields = new ConcurrentDictionary<Type, FieldInfo[]>();
+
+  /// <summary>
+  /// The instance fields of a value's class and of its bases, base fields first, in declaration
+  /// order: the fields that F# equality, hashing and ordering of a record or union case walk.
+  /// </summary>
+  private static FieldInfo[] structFieldsOf(Type t)
   {
-    return -1640531527 + (h + ((num << 6) + (num >> 2)));
+    return structFields.GetOrAdd(t, ty =>
+    {
+      List<FieldInfo> all = new List<FieldInfo>();
+      for (Type c = ty; c != typeof(object); c = c.BaseType)
+        all.InsertRange(0, c.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly));
+      return all.ToArray();
+    });
+  }
+
+  /// <summary>
+  /// The structural equality of a record or union written here: values of one class whose fields
+  /// are equal through comp.
+  /// </summary>
+  internal static bool structEquals(object x, object y, IEqualityComparer comp)
+  {
+    if (x == null || y == null || x.GetType() != y.GetType())
+      return x == null && y == null;
+    foreach (FieldInfo f in structFieldsOf(x.GetType()))
+      if (!GenericEqualityWithComparerIntrinsic(comp, f.GetValue(x), f.GetValue(y)))
+        return false;
+    return true;
+  }
+
+  internal static int structHash(object x, IEqualityComparer comp)
+  {
+    int h = 0;
+    foreach (FieldInfo f in structFieldsOf(x.GetType()))
+      h = -1640531527 + (GenericHashWithComparerIntrinsic(comp, f.GetValue(x)) + ((h << 6) + (h >> 2)));
+    return h;
+  }
+
+  /// <summary>
+  /// The F# order of a record or union written here: a null sorts first, cases by their Tag, then
+  /// the fields in declaration order.
+  /// </summary>
+  internal static int structCompare(object x, object y, IComparer comp)
+  {
+    if (y == null)
+      return 1;
+    PropertyInfo tag = x.GetType().GetProperty("Tag", typeof(int));
+    int c = tag == null ? 0 : (int) tag.GetValue(x, null) - (int) tag.GetValue(y, null);
+    foreach (FieldInfo f in structFieldsOf(x.GetType()))
+    {
+      if (c != 0)
+        return c;
+      c = GenericComparisonWithComparerIntrinsic(comp, f.GetValue(x), f.GetValue(y));
+    }
+    return c;
   }
 
   private static int compareBool(bool x, bool y)
@@ -260,6 +314,42 @@ public static partial class Tabbles_decl
   #endregion
 
   /// <summary>
+  /// One step of a generated sequence that maps the items of src. The states are 0 (not started),
+  /// 1 (enumerator made), 2 (an item given) and 3 (finished); a finished sequence gives no item.
+  /// </summary>
+  internal static int seqNext<T, U>(IEnumerable<T> src, ref IEnumerator<T> e, ref int state, ref U current, Func<T, U> map)
+  {
+    if (state != 3 && state != 1)
+    {
+      if (state != 2)
+      {
+        e = src.GetEnumerator();
+        state = 1;
+      }
+      if (e.MoveNext())
+      {
+        state = 2;
+        current = map(e.Current);
+        return 1;
+      }
+    }
+    seqClose(ref e, ref state, ref current);
+    return 0;
+  }
+
+  /// <summary>
+  /// Finishes a generated sequence: it drops and disposes its enumerator.
+  /// </summary>
+  internal static void seqClose<T, U>(ref IEnumerator<T> e, ref int state, ref U current)
+  {
+    IEnumerator<T> en = e;
+    e = null;
+    state = 3;
+    current = default(U);
+    LanguagePrimitives.IntrinsicFunctions.Dispose(en);
+  }
+
+  /// <summary>
   /// The tabbles of a combo formula, in order.
   /// </summary>
   [Serializable]
@@ -267,14 +357,8 @@ public static partial class Tabbles_decl
   internal sealed class ed : GeneratedSequenceBase<phTabble>
   {
     public FSharpList<logicalTabbleWithInitData> item;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public IEnumerator<logicalTabbleWithInitData> @enum;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public int State;
-
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public phTabble current;
 
     public ed(FSharpList<logicalTabbleWithInitData> item, IEnumerator<logicalTabbleWithInitData> @enum, int pc, phTabble current)
@@ -285,223 +369,26 @@ public static partial class Tabbles_decl
       this.current = current;
     }
 
-    public override int GenerateNext(ref IEnumerable<phTabble> next)
-    {
-      if (this.State == 3)
-      {
-        this.current = null;
-        return 0;
-      }
-      if (this.State != 1)
-      {
-        if (this.State != 2)
-        {
-          this.@enum = ((IEnumerable<logicalTabbleWithInitData>) this.item).GetEnumerator();
-          this.State = 1;
-        }
-        if (this.@enum.MoveNext())
-        {
-          this.State = 2;
-          this.current = this.@enum.Current.ltiLt;
-          return 1;
-        }
-      }
-      LanguagePrimitives.IntrinsicFunctions.Dispose<IEnumerator<logicalTabbleWithInitData>>(this.@enum);
-      this.@enum = null;
-      this.State = 3;
-      this.current = null;
-      return 0;
-    }
+    public override int GenerateNext(ref IEnumerable<phTabble> next) => seqNext(item, ref @enum, ref State, ref current, x => x.ltiLt);
 
-    public override void Close()
-    {
-      Exception exception = null;
-      while (this.State != 3)
-      {
-        try
-        {
-          if (this.State != 0)
-          {
-            this.State = 3;
-            LanguagePrimitives.IntrinsicFunctions.Dispose<IEnumerator<logicalTabbleWithInitData>>(this.@enum);
-          }
-          this.State = 3;
-          this.current = null;
-        }
-        catch (Exception exception2)
-        {
-          exception = exception2 is RuntimeWrappedException ? (Exception) ((RuntimeWrappedException) exception2).WrappedException : exception2;
-        }
-      }
-      if (exception != null)
-      {
-        throw exception;
-      }
-    }
+    public override void Close() => seqClose(ref @enum, ref State, ref current);
 
-    public override bool CheckClose
-    {
-      get
-      {
-        return this.State != 0 && this.State != 3;
-      }
-    }
+    public override bool CheckClose => State != 0 && State != 3;
 
-    public override phTabble LastGenerated
-    {
-      [DebuggerNonUserCode]
-      get
-      {
-        return this.current;
-      }
-    }
+    public override phTabble LastGenerated => current;
 
-    [DebuggerNonUserCode]
-    public override IEnumerator<phTabble> GetFreshEnumerator()
-    {
-      return new ed(this.item, null, 0, null);
-    }
+    public override IEnumerator<phTabble> GetFreshEnumerator() => new ed(item, null, 0, null);
   }
 
   public sealed partial class userData
   {
-    public int CompareTo(object obj, IComparer comp)
-    {
-      userData that = (userData) obj;
-      if (that == null)
-        return 1;
-      int c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.userId, that.userId)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.workspaceTabble, that.workspaceTabble)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.favoritesTabble, that.favoritesTabble)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.computerTabble, that.computerTabble)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.generalColor, that.generalColor)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.workspaceTag, that.workspaceTag)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.computerTag, that.computerTag)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.favoritesTag, that.favoritesTag)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.generalColorId, that.generalColorId)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.computerColorId, that.computerColorId)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.organizationId, that.organizationId)) != 0) return c;
-      if ((c = string.CompareOrdinal(this.userName, that.userName)) != 0) return c;
-      if ((c = string.CompareOrdinal(this.password, that.password)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.dto, that.dto)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.license, that.license)) != 0) return c;
-      if ((c = compareBool(this.specialOverlayEnabled, that.specialOverlayEnabled)) != 0) return c;
-      return ju(this, that, null);
-    }
+    public int CompareTo(object obj, IComparer comp) => structCompare(this, obj, comp);
 
-    public int GetHashCode(IEqualityComparer comp)
-    {
-      int num = 0;
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.confidTag3OwnerId));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.confidTag2OwnerId));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.confidTag1OwnerId));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.confidTag0OwnerId));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.sharedDataFolder));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.confidTag3Name));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.confidTag2Name));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.confidTag1Name));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.confidTag0Name));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.thumbCacheFolder));
-      num = fold(num, this.thumbCacheEnabled ? 1 : 0);
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.dbVersion));
-      num = fold(num, this.isSuperuser ? 1 : 0);
-      num = fold(num, this.specialOverlayEnabled ? 1 : 0);
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.license));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.dto));
-      num = fold(num, this.password != null ? this.password.GetHashCode() : 0);
-      num = fold(num, this.userName != null ? this.userName.GetHashCode() : 0);
-      num = fold(num, this.organizationId);
-      num = fold(num, this.computerColorId);
-      num = fold(num, this.generalColorId);
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.favoritesTag));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.computerTag));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.workspaceTag));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.generalColor));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.computerTabble));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.favoritesTabble));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.workspaceTabble));
-      return fold(num, this.userId);
-    }
+    public int GetHashCode(IEqualityComparer comp) => structHash(this, comp);
 
-    public sealed override int GetHashCode()
-    {
-      return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-    }
+    public bool Equals(object obj, IEqualityComparer comp) => structEquals(this, obj, comp);
 
-    public bool Equals(object obj, IEqualityComparer comp)
-    {
-      userData that = obj as userData;
-      return that != null
-        && this.userId == that.userId
-        && GenericEqualityWithComparerIntrinsic(comp, this.workspaceTabble, that.workspaceTabble)
-        && GenericEqualityWithComparerIntrinsic(comp, this.favoritesTabble, that.favoritesTabble)
-        && GenericEqualityWithComparerIntrinsic(comp, this.computerTabble, that.computerTabble)
-        && GenericEqualityWithComparerIntrinsic(comp, this.generalColor, that.generalColor)
-        && GenericEqualityWithComparerIntrinsic(comp, this.workspaceTag, that.workspaceTag)
-        && GenericEqualityWithComparerIntrinsic(comp, this.computerTag, that.computerTag)
-        && GenericEqualityWithComparerIntrinsic(comp, this.favoritesTag, that.favoritesTag)
-        && this.generalColorId == that.generalColorId
-        && this.computerColorId == that.computerColorId
-        && this.organizationId == that.organizationId
-        && string.Equals(this.userName, that.userName)
-        && string.Equals(this.password, that.password)
-        && GenericEqualityWithComparerIntrinsic(comp, this.dto, that.dto)
-        && GenericEqualityWithComparerIntrinsic(comp, this.license, that.license)
-        && this.specialOverlayEnabled == that.specialOverlayEnabled
-        && this.isSuperuser == that.isSuperuser
-        && GenericEqualityWithComparerIntrinsic(comp, this.dbVersion, that.dbVersion)
-        && this.thumbCacheEnabled == that.thumbCacheEnabled
-        && GenericEqualityWithComparerIntrinsic(comp, this.thumbCacheFolder, that.thumbCacheFolder)
-        && GenericEqualityWithComparerIntrinsic(comp, this.confidTag0Name, that.confidTag0Name)
-        && GenericEqualityWithComparerIntrinsic(comp, this.confidTag1Name, that.confidTag1Name)
-        && GenericEqualityWithComparerIntrinsic(comp, this.confidTag2Name, that.confidTag2Name)
-        && GenericEqualityWithComparerIntrinsic(comp, this.confidTag3Name, that.confidTag3Name)
-        && GenericEqualityWithComparerIntrinsic(comp, this.sharedDataFolder, that.sharedDataFolder)
-        && GenericEqualityWithComparerIntrinsic(comp, this.confidTag0OwnerId, that.confidTag0OwnerId)
-        && GenericEqualityWithComparerIntrinsic(comp, this.confidTag1OwnerId, that.confidTag1OwnerId)
-        && GenericEqualityWithComparerIntrinsic(comp, this.confidTag2OwnerId, that.confidTag2OwnerId)
-        && GenericEqualityWithComparerIntrinsic(comp, this.confidTag3OwnerId, that.confidTag3OwnerId);
-    }
-
-    public bool Equals(userData obj)
-    {
-      return obj != null
-        && this.userId == obj.userId
-        && GenericEqualityERIntrinsic(this.workspaceTabble, obj.workspaceTabble)
-        && GenericEqualityERIntrinsic(this.favoritesTabble, obj.favoritesTabble)
-        && GenericEqualityERIntrinsic(this.computerTabble, obj.computerTabble)
-        && GenericEqualityERIntrinsic(this.generalColor, obj.generalColor)
-        && GenericEqualityERIntrinsic(this.workspaceTag, obj.workspaceTag)
-        && GenericEqualityERIntrinsic(this.computerTag, obj.computerTag)
-        && GenericEqualityERIntrinsic(this.favoritesTag, obj.favoritesTag)
-        && this.generalColorId == obj.generalColorId
-        && this.computerColorId == obj.computerColorId
-        && this.organizationId == obj.organizationId
-        && string.Equals(this.userName, obj.userName)
-        && string.Equals(this.password, obj.password)
-        && GenericEqualityERIntrinsic(this.dto, obj.dto)
-        && GenericEqualityERIntrinsic(this.license, obj.license)
-        && this.specialOverlayEnabled == obj.specialOverlayEnabled
-        && this.isSuperuser == obj.isSuperuser
-        && GenericEqualityERIntrinsic(this.dbVersion, obj.dbVersion)
-        && this.thumbCacheEnabled == obj.thumbCacheEnabled
-        && GenericEqualityERIntrinsic(this.thumbCacheFolder, obj.thumbCacheFolder)
-        && GenericEqualityERIntrinsic(this.confidTag0Name, obj.confidTag0Name)
-        && GenericEqualityERIntrinsic(this.confidTag1Name, obj.confidTag1Name)
-        && GenericEqualityERIntrinsic(this.confidTag2Name, obj.confidTag2Name)
-        && GenericEqualityERIntrinsic(this.confidTag3Name, obj.confidTag3Name)
-        && GenericEqualityERIntrinsic(this.sharedDataFolder, obj.sharedDataFolder)
-        && GenericEqualityERIntrinsic(this.confidTag0OwnerId, obj.confidTag0OwnerId)
-        && GenericEqualityERIntrinsic(this.confidTag1OwnerId, obj.confidTag1OwnerId)
-        && GenericEqualityERIntrinsic(this.confidTag2OwnerId, obj.confidTag2OwnerId)
-        && GenericEqualityERIntrinsic(this.confidTag3OwnerId, obj.confidTag3OwnerId);
-    }
-
-    public sealed override bool Equals(object obj)
-    {
-      return this.Equals(obj as userData);
-    }
+    public bool Equals(userData obj) => structEquals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
   }
 
   public sealed partial class initTabbleElementData
@@ -534,85 +421,21 @@ public static partial class Tabbles_decl
     [CompilationMapping(SourceConstructFlags.Field, 6)]
     public FSharpOption<string> uiuOwnerName { get { return this.optionalText2; } }
 
-    public int CompareTo(initTabbleElementData obj)
-    {
-      return this.CompareTo(obj, LanguagePrimitives.GenericComparer);
-    }
+    public int CompareTo(initTabbleElementData obj) => structCompare(this, obj, LanguagePrimitives.GenericComparer);
 
-    public int CompareTo(object obj)
-    {
-      return this.CompareTo((initTabbleElementData) obj);
-    }
+    public int CompareTo(object obj) => structCompare(this, (initTabbleElementData) obj, LanguagePrimitives.GenericComparer);
 
-    public int CompareTo(object obj, IComparer comp)
-    {
-      initTabbleElementData that = (initTabbleElementData) obj;
-      if (that == null)
-        return 1;
-      int c;
-      if ((c = string.CompareOrdinal(this.uiuNameValue, that.uiuNameValue)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.optionalText1, that.optionalText1)) != 0) return c;
-      if ((c = compareBool(this.flag1, that.flag1)) != 0) return c;
-      if ((c = compareBool(this.flag2, that.flag2)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.colorValue, that.colorValue)) != 0) return c;
-      if ((c = compareBool(this.flag3, that.flag3)) != 0) return c;
-      if ((c = GenericComparisonWithComparerIntrinsic(comp, this.optionalText2, that.optionalText2)) != 0) return c;
-      if ((c = compareBool(this.flag4, that.flag4)) != 0) return c;
-      return GenericComparisonWithComparerIntrinsic(comp, this.optionalNumber, that.optionalNumber);
-    }
+    public int CompareTo(object obj, IComparer comp) => structCompare(this, (initTabbleElementData) obj, comp);
 
-    public int GetHashCode(IEqualityComparer comp)
-    {
-      int num = 0;
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.optionalNumber));
-      num = fold(num, this.flag4 ? 1 : 0);
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.optionalText2));
-      num = fold(num, this.flag3 ? 1 : 0);
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.colorValue));
-      num = fold(num, this.flag2 ? 1 : 0);
-      num = fold(num, this.flag1 ? 1 : 0);
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.optionalText1));
-      return fold(num, this.uiuNameValue != null ? this.uiuNameValue.GetHashCode() : 0);
-    }
+    public int GetHashCode(IEqualityComparer comp) => structHash(this, comp);
 
-    public sealed override int GetHashCode()
-    {
-      return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-    }
+    public sealed override int GetHashCode() => structHash(this, LanguagePrimitives.GenericEqualityComparer);
 
-    public bool Equals(object obj, IEqualityComparer comp)
-    {
-      initTabbleElementData that = obj as initTabbleElementData;
-      return that != null
-        && string.Equals(this.uiuNameValue, that.uiuNameValue)
-        && GenericEqualityWithComparerIntrinsic(comp, this.optionalText1, that.optionalText1)
-        && this.flag1 == that.flag1
-        && this.flag2 == that.flag2
-        && GenericEqualityWithComparerIntrinsic(comp, this.colorValue, that.colorValue)
-        && this.flag3 == that.flag3
-        && GenericEqualityWithComparerIntrinsic(comp, this.optionalText2, that.optionalText2)
-        && this.flag4 == that.flag4
-        && GenericEqualityWithComparerIntrinsic(comp, this.optionalNumber, that.optionalNumber);
-    }
+    public bool Equals(object obj, IEqualityComparer comp) => structEquals(this, obj, comp);
 
-    public bool Equals(initTabbleElementData obj)
-    {
-      return obj != null
-        && string.Equals(this.uiuNameValue, obj.uiuNameValue)
-        && GenericEqualityERIntrinsic(this.optionalText1, obj.optionalText1)
-        && this.flag1 == obj.flag1
-        && this.flag2 == obj.flag2
-        && GenericEqualityERIntrinsic(this.colorValue, obj.colorValue)
-        && this.flag3 == obj.flag3
-        && GenericEqualityERIntrinsic(this.optionalText2, obj.optionalText2)
-        && this.flag4 == obj.flag4
-        && GenericEqualityERIntrinsic(this.optionalNumber, obj.optionalNumber);
-    }
+    public bool Equals(initTabbleElementData obj) => structEquals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
 
-    public sealed override bool Equals(object obj)
-    {
-      return this.Equals(obj as initTabbleElementData);
-    }
+    public sealed override bool Equals(object obj) => structEquals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
   }
 
   public abstract partial class labParentsForMoving
@@ -625,8 +448,6 @@ public static partial class Tabbles_decl
     {
     }
 
-    [DebuggerNonUserCode]
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public static labParentsForMoving LpNotAvailable
     {
       [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
@@ -639,13 +460,7 @@ public static partial class Tabbles_decl
       return new LpSingleLab(item);
     }
 
-    [DebuggerNonUserCode]
-    [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    public int Tag
-    {
-      [DebuggerNonUserCode]
-      get { return this is LpSingleLab ? 2 : (this is ListParent ? 1 : 0); }
-    }
+    public int Tag => this is LpSingleLab ? 2 : (this is ListParent ? 1 : 0);
 
     [SpecialName]
     [DebuggerNonUserCode]
@@ -654,66 +469,19 @@ public static partial class Tabbles_decl
       return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<labParentsForMoving, string>>(new PrintfFormat<FSharpFunc<labParentsForMoving, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
     }
 
-    public int CompareTo(labParentsForMoving obj)
-    {
-      return this.CompareTo(obj, LanguagePrimitives.GenericComparer);
-    }
+    public int CompareTo(labParentsForMoving obj) => structCompare(this, obj, LanguagePrimitives.GenericComparer);
 
-    public int CompareTo(object obj)
-    {
-      return this.CompareTo((labParentsForMoving) obj);
-    }
+    public int CompareTo(object obj) => structCompare(this, (labParentsForMoving) obj, LanguagePrimitives.GenericComparer);
 
-    public int CompareTo(object obj, IComparer comp)
-    {
-      labParentsForMoving that = (labParentsForMoving) obj;
-      if (that == null)
-        return 1;
-      if (this.Tag != that.Tag)
-        return this.Tag - that.Tag;
-      if (this is ListParent)
-        return GenericComparisonWithComparerIntrinsic(comp, ((ListParent) this).item, ((ListParent) that).item);
-      if (this is LpSingleLab)
-        return GenericComparisonWithComparerIntrinsic(comp, ((LpSingleLab) this).item, ((LpSingleLab) that).item);
-      return 0;
-    }
+    public int CompareTo(object obj, IComparer comp) => structCompare(this, (labParentsForMoving) obj, comp);
 
-    public int GetHashCode(IEqualityComparer comp)
-    {
-      if (this is ListParent)
-        return fold(1, GenericHashWithComparerIntrinsic(comp, ((ListParent) this).item));
-      if (this is LpSingleLab)
-        return fold(2, GenericHashWithComparerIntrinsic(comp, ((LpSingleLab) this).item));
-      return 0;
-    }
+    public int GetHashCode(IEqualityComparer comp) => structHash(this, comp);
 
-    public sealed override int GetHashCode()
-    {
-      return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-    }
+    public sealed override int GetHashCode() => structHash(this, LanguagePrimitives.GenericEqualityComparer);
 
-    public bool Equals(object obj, IEqualityComparer comp)
-    {
-      labParentsForMoving that = obj as labParentsForMoving;
-      if (that == null || this.Tag != that.Tag)
-        return false;
-      if (this is ListParent)
-        return GenericEqualityWithComparerIntrinsic(comp, ((ListParent) this).item, ((ListParent) that).item);
-      if (this is LpSingleLab)
-        return GenericEqualityWithComparerIntrinsic(comp, ((LpSingleLab) this).item, ((LpSingleLab) that).item);
-      return true;
-    }
+    public bool Equals(object obj, IEqualityComparer comp) => structEquals(this, obj, comp);
 
-    public bool Equals(labParentsForMoving obj)
-    {
-      if (obj == null || this.Tag != obj.Tag)
-        return false;
-      if (this is ListParent)
-        return GenericEqualityERIntrinsic(((ListParent) this).item, ((ListParent) obj).item);
-      if (this is LpSingleLab)
-        return GenericEqualityERIntrinsic(((LpSingleLab) this).item, ((LpSingleLab) obj).item);
-      return true;
-    }
+    public bool Equals(labParentsForMoving obj) => structEquals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
   }
 
   [Serializable]
@@ -761,50 +529,13 @@ public static partial class Tabbles_decl
     [CompilationMapping(SourceConstructFlags.Field, 6)]
     public string taOnlyFileWithExt { get { return this.onlyFileWithExt; } }
 
-    public int GetHashCode(IEqualityComparer comp)
-    {
-      int num = 0;
-      num = fold(num, this.fromFolderNames ? 1 : 0);
-      num = fold(num, this.onlyFileWithExt != null ? this.onlyFileWithExt.GetHashCode() : 0);
-      num = fold(num, this.onlyFilesWithNameContains != null ? this.onlyFilesWithNameContains.GetHashCode() : 0);
-      num = fold(num, this.isTagging ? 1 : 0);
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.pb));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.timeCreated));
-      num = fold(num, GenericHashWithComparerIntrinsic(comp, this.folder));
-      return fold(num, GenericHashWithComparerIntrinsic(comp, this.labels));
-    }
+    public int GetHashCode(IEqualityComparer comp) => structHash(this, comp);
 
-    public sealed override int GetHashCode()
-    {
-      return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-    }
+    public sealed override int GetHashCode() => structHash(this, LanguagePrimitives.GenericEqualityComparer);
 
-    public bool Equals(object obj, IEqualityComparer comp)
-    {
-      taskTagFolder that = obj as taskTagFolder;
-      return that != null
-        && GenericEqualityWithComparerIntrinsic(comp, this.labels, that.labels)
-        && GenericEqualityWithComparerIntrinsic(comp, this.folder, that.folder)
-        && GenericEqualityWithComparerIntrinsic(comp, this.timeCreated, that.timeCreated)
-        && GenericEqualityWithComparerIntrinsic(comp, this.pb, that.pb)
-        && this.isTagging == that.isTagging
-        && string.Equals(this.onlyFilesWithNameContains, that.onlyFilesWithNameContains)
-        && string.Equals(this.onlyFileWithExt, that.onlyFileWithExt)
-        && this.fromFolderNames == that.fromFolderNames;
-    }
+    public bool Equals(object obj, IEqualityComparer comp) => structEquals(this, obj, comp);
 
-    public bool Equals(taskTagFolder obj)
-    {
-      return obj != null
-        && GenericEqualityERIntrinsic(this.labels, obj.labels)
-        && GenericEqualityERIntrinsic(this.folder, obj.folder)
-        && GenericEqualityERIntrinsic(this.timeCreated, obj.timeCreated)
-        && GenericEqualityERIntrinsic(this.pb, obj.pb)
-        && this.isTagging == obj.isTagging
-        && string.Equals(this.onlyFilesWithNameContains, obj.onlyFilesWithNameContains)
-        && string.Equals(this.onlyFileWithExt, obj.onlyFileWithExt)
-        && this.fromFolderNames == obj.fromFolderNames;
-    }
+    public bool Equals(taskTagFolder obj) => structEquals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
   }
 
   /// <summary>
@@ -813,7 +544,7 @@ public static partial class Tabbles_decl
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.RecordType)]
-  public sealed class taskResyncFiles : IEquatable<taskResyncFiles>, IStructuralEquatable
+  public sealed class taskResyncFiles
   {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal ProgressBar pb;
@@ -832,41 +563,12 @@ public static partial class Tabbles_decl
     [CompilationMapping(SourceConstructFlags.Field, 1)]
     public bool tarUserPressedApplyRule { get { return this.userPressedApplyRule; } }
 
-    public override string ToString()
-    {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<taskResyncFiles, string>>(new PrintfFormat<FSharpFunc<taskResyncFiles, string>, Unit, string, string, taskResyncFiles>("%+A")).Invoke(this);
-    }
+    public int GetHashCode(IEqualityComparer comp) => structHash(this, comp);
 
-    public int GetHashCode(IEqualityComparer comp)
-    {
-      int num = 0;
-      num = fold(num, this.userPressedApplyRule ? 1 : 0);
-      return fold(num, GenericHashWithComparerIntrinsic(comp, this.pb));
-    }
+    public override int GetHashCode() => structHash(this, LanguagePrimitives.GenericEqualityComparer);
 
-    public sealed override int GetHashCode()
-    {
-      return this.GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-    }
+    public bool Equals(object obj, IEqualityComparer comp) => structEquals(this, obj, comp);
 
-    public bool Equals(object obj, IEqualityComparer comp)
-    {
-      taskResyncFiles that = obj as taskResyncFiles;
-      return that != null
-        && GenericEqualityWithComparerIntrinsic(comp, this.pb, that.pb)
-        && this.userPressedApplyRule == that.userPressedApplyRule;
-    }
-
-    public bool Equals(taskResyncFiles obj)
-    {
-      return obj != null
-        && GenericEqualityERIntrinsic(this.pb, obj.pb)
-        && this.userPressedApplyRule == obj.userPressedApplyRule;
-    }
-
-    public sealed override bool Equals(object obj)
-    {
-      return this.Equals(obj as taskResyncFiles);
-    }
+    public override bool Equals(object obj) => structEquals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
   }
 }

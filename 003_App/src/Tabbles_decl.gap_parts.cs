@@ -10,7 +10,7 @@ public static partial class Tabbles_decl
     public abstract partial class physicalTabbleWhere
     {
         /// <summary>
-        /// The values of Tag, one for each case.
+        /// The values of Tag that the code reads.
         /// </summary>
         public static class Tags
         {
@@ -19,7 +19,6 @@ public static partial class Tabbles_decl
             public const int PtwExtensionIsNot = 2;
             public const int PtwDoesNotHaveTag = 3;
             public const int PtwIsNotAnUrl = 4;
-            public const int PtwIsNotTagged = 5;
         }
     }
 
@@ -30,7 +29,6 @@ public static partial class Tabbles_decl
             public const int PtsTag = 0;
             public const int PtsFolder = 1;
             public const int PtsIsUrl = 2;
-            public const int PtsIsTagged = 3;
         }
     }
 
@@ -51,7 +49,6 @@ public static partial class Tabbles_decl
             public const int Cv_corporate = 10;
             public const int Cv_business = 11;
             public const int Cv_basic = 12;
-            public const int Cv_free = 13;
         }
     }
 
@@ -59,13 +56,7 @@ public static partial class Tabbles_decl
     {
         public static class Tags
         {
-            public const int WctptiDesktop = 0;
-            public const int Wctpti_atb = 1;
-            public const int WctChildOfOpenTabble = 2;
-            public const int WctTreeCombinableChildren = 3;
-            public const int WctTreeFp = 4;
             public const int Wctpti_file_panel = 5;
-            public const int Wctpti_dialog = 6;
             public const int WctTabblesMenu = 7;
         }
     }

@@ -15,14 +15,8 @@ public static partial class Tabbles_decl
     internal sealed partial class ByteValueSequenceA : GeneratedSequenceBase<int>
     {
         public FSharpList<byte> inPosizDispari;
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public IEnumerator<byte> @enum;
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public int State;
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public int current;
 
         public ByteValueSequenceA(FSharpList<byte> inPosizDispari, IEnumerator<byte> @enum, int pc, int current)
@@ -33,77 +27,13 @@ public static partial class Tabbles_decl
             this.current = current;
         }
 
-        public override int GenerateNext(ref IEnumerable<int> next)
-        {
-            // Same states as ByteSequence, over the list of bytes taken from the odd positions.
-            if (this.State == 3)
-            {
-                this.current = 0;
-                return 0;
-            }
-            if (this.State != 1)
-            {
-                if (this.State != 2)
-                {
-                    this.@enum = ((IEnumerable<byte>) this.inPosizDispari).GetEnumerator();
-                    this.State = 1;
-                }
-                if (this.@enum.MoveNext())
-                {
-                    this.State = 2;
-                    this.current = Convert.ToInt32(this.@enum.Current);
-                    return 1;
-                }
-            }
-            LanguagePrimitives.IntrinsicFunctions.Dispose<IEnumerator<byte>>(this.@enum);
-            this.@enum = null;
-            this.State = 3;
-            this.current = 0;
-            return 0;
-        }
+        public override int GenerateNext(ref IEnumerable<int> next) => seqNext(inPosizDispari, ref @enum, ref State, ref current, Convert.ToInt32);
 
-        public override void Close()
-        {
-            Exception exception = null;
-            while (this.State != 3)
-            {
-                try
-                {
-                    if (this.State != 0)
-                    {
-                        this.State = 3;
-                        LanguagePrimitives.IntrinsicFunctions.Dispose<IEnumerator<byte>>(this.@enum);
-                    }
-                    this.State = 3;
-                    this.current = 0;
-                }
-                catch (Exception exception2)
-                {
-                    exception = exception2 is RuntimeWrappedException ? (Exception) ((RuntimeWrappedException) exception2).WrappedException : exception2;
-                }
-            }
-            if (exception != null)
-            {
-                throw exception;
-            }
-        }
+        public override void Close() => seqClose(ref @enum, ref State, ref current);
 
-        public override bool CheckClose
-        {
-            get
-            {
-                return this.State != 0 && this.State != 3;
-            }
-        }
+        public override bool CheckClose => State != 0 && State != 3;
 
-        public override int LastGenerated
-        {
-            [DebuggerNonUserCode]
-            get
-            {
-                return this.current;
-            }
-        }
+        public override int LastGenerated => current;
 
         [DebuggerNonUserCode]
         public override IEnumerator<int> GetFreshEnumerator()
