@@ -6,34 +6,56 @@ namespace Db
 {
 	using System.Collections.Generic;
 	
+	/// <summary>
+	/// The lists that an export of either database holds, by the row and record types of its
+	/// version (FromTabbles3, FromTabbles4).
+	/// </summary>
+	public class exportOfDb<TUser, TColor, TGroup, TTag, TTaggables, TChild, TExt, TRuleTag, TRulePath, TRulePattern>
+	{
+		public List<TUser> users;
+		
+		public List<TColor> colors;
+		
+		public List<TGroup> groupsAndUsers;
+		
+		public List<TTag> tags;
+		
+		public List<TTaggables> tagsWithTaggables;
+		
+		public List<TChild> tabble_is_child_of_tag_for_its_owner;
+		
+		public List<TExt> fextensions;
+		
+		public List<TRuleTag> atrule_tag;
+		
+		public List<TRulePath> atrulePath;
+		
+		public List<TRulePattern> atrulePattern;
+	}
+	
+	/// <summary>
+	/// What both exports tell of a tag: its old colour and the users whose computer, favourites or
+	/// workspace tag it is.
+	/// </summary>
+	public class tagOfExport
+	{
+		public int tagIdColorOld;
+		
+		public System.Nullable<int> isComputerForUser;
+		
+		public System.Nullable<int> isFavoritesForUser;
+		
+		public System.Nullable<int> isWorkspaceForUser;
+	}
+	
 	public static partial class FromTabbles3
 	{
-		public class ReturnValueExportDb
+		public class ReturnValueExportDb : exportOfDb<Db3.user, Db3.color, groupAndUsers, Db3.tag, tagWithItsTaggables, tabble_is_child_of_tag2, fextension2, Db3.atrule_tag, Db3.atrule_path, Db3.atrule_pattern>
 		{
-			public List<Db3.user> users;
-			
-			public List<Db3.color> colors;
-			
-			public List<groupAndUsers> groupsAndUsers;
-			
-			public List<Db3.tag> tags;
-			
-			public List<tagWithItsTaggables> tagsWithTaggables;
-			
-			public List<tabble_is_child_of_tag2> tabble_is_child_of_tag_for_its_owner;
-			
-			public List<fextension2> fextensions;
-			
 			public List<Db3.atrule> atrules;
-			
-			public List<Db3.atrule_tag> atrule_tag;
-			
-			public List<Db3.atrule_path> atrulePath;
-			
-			public List<Db3.atrule_pattern> atrulePattern;
 		}
 		
-		public class tagWithItsTaggables
+		public class tagWithItsTaggables : tagOfExport
 		{
 			public int tagId;
 			
@@ -42,14 +64,6 @@ namespace Db
 			public string tagNote;
 			
 			public string tagAssociations;
-			
-			public int tagIdColorOld;
-			
-			public System.Nullable<int> isComputerForUser;
-			
-			public System.Nullable<int> isFavoritesForUser;
-			
-			public System.Nullable<int> isWorkspaceForUser;
 		}
 		
 		public class groupAndUsers

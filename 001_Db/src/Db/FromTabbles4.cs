@@ -10,44 +10,17 @@ namespace Db
 	
 	public static partial class FromTabbles4
 	{
-		public class ReturnValueExportDb
+		public class ReturnValueExportDb : exportOfDb<Db4.user2, Db4.color, groupAndUsers, Db4.tag, tagWithItsTaggables, tabble_is_child_of_tag2, fextension2, Db4.atrule_tag, Db4.atrulePath2, Db4.atrule_pattern>
 		{
 			public int error;
-			
-			public List<Db4.user2> users;
-			
-			public List<Db4.color> colors;
-			
-			public List<groupAndUsers> groupsAndUsers;
-			
-			public List<Db4.tag> tags;
-			
-			public List<tagWithItsTaggables> tagsWithTaggables;
-			
-			public List<tabble_is_child_of_tag2> tabble_is_child_of_tag_for_its_owner;
-			
-			public List<fextension2> fextensions;
 			
 			public List<fshortcut2> fshortcuts;
 			
 			public List<Db4.atrule> atrules2;
-			
-			public List<Db4.atrule_tag> atrule_tag;
-			
-			public List<Db4.atrulePath2> atrulePath;
-			
-			public List<Db4.atrule_pattern> atrulePattern;
 		}
 		
-		public class tagWithItsTaggables
+		public class tagWithItsTaggables : tagOfExport
 		{
-			public int tagIdColorOld;
-			
-			public System.Nullable<int> isComputerForUser;
-			
-			public System.Nullable<int> isFavoritesForUser;
-			
-			public System.Nullable<int> isWorkspaceForUser;
 		}
 		
 		public class groupAndUsers

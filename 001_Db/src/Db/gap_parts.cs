@@ -34,49 +34,37 @@ namespace Db
 			noAuth = ((System.Nullable<int>)(result.GetParameterValue(2)));
 			return ((ISingleResult<summarizeActivationKeysOfUsersResult>)(result.ReturnValue));
 		}
+		
+		/// <summary>
+		/// Gives the files of the organisation stored under machineNameOld the machine name
+		/// machineNameNew (with simulate, only lists them); only a supervisor may do it.
+		/// </summary>
+		[global::System.Data.Linq.Mapping.FunctionAttribute(Name="dbo.replaceMachineNameOfAllFilesInOrg")]
+		public ISingleResult<replaceMachineNameOfAllFilesInOrgResult> replaceMachineNameOfAllFilesInOrg([global::System.Data.Linq.Mapping.ParameterAttribute(DbType="NVarChar(MAX)")] string machineNameOld, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="NVarChar(MAX)")] string machineNameNew, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="Bit")] System.Nullable<bool> simulate, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="NVarChar(MAX)")] string unameSuperv, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="NVarChar(MAX)")] string pwdSuperv, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="Int")] ref System.Nullable<int> noAuth, [global::System.Data.Linq.Mapping.ParameterAttribute(DbType="Int")] ref System.Nullable<int> errorNotSupervisor)
+		{
+			IExecuteResult result = this.ExecuteMethodCall(this, ((MethodInfo)(MethodInfo.GetCurrentMethod())), machineNameOld, machineNameNew, simulate, unameSuperv, pwdSuperv, noAuth, errorNotSupervisor);
+			noAuth = ((System.Nullable<int>)(result.GetParameterValue(5)));
+			errorNotSupervisor = ((System.Nullable<int>)(result.GetParameterValue(6)));
+			return ((ISingleResult<replaceMachineNameOfAllFilesInOrgResult>)(result.ReturnValue));
+		}
 	}
 	
 	public partial class summarizeActivationKeysOfUsersResult
 	{
-		private string _name;
+		[Column(DbType="NVarChar(MAX)")]
+		public string name { get; set; }
 		
-		private string _activation_key;
+		[Column(DbType="NVarChar(MAX)")]
+		public string activation_key { get; set; }
+	}
+	
+	public partial class replaceMachineNameOfAllFilesInOrgResult
+	{
+		[Column(DbType="Int")]
+		public System.Nullable<int> idTaggable { get; set; }
 		
-		public summarizeActivationKeysOfUsersResult()
-		{
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_name", DbType="NVarChar(MAX)")]
-		public string name
-		{
-			get
-			{
-				return this._name;
-			}
-			set
-			{
-				if ((this._name != value))
-				{
-					this._name = value;
-				}
-			}
-		}
-		
-		[global::System.Data.Linq.Mapping.ColumnAttribute(Storage="_activation_key", DbType="NVarChar(MAX)")]
-		public string activation_key
-		{
-			get
-			{
-				return this._activation_key;
-			}
-			set
-			{
-				if ((this._activation_key != value))
-				{
-					this._activation_key = value;
-				}
-			}
-		}
+		[Column(DbType="NVarChar(MAX)")]
+		public string fiPath { get; set; }
 	}
 }
 #pragma warning restore 1591
