@@ -8,7 +8,6 @@ namespace System.Diagnostics.CodeAnalysis;
 [Flags]
 public enum DynamicallyAccessedMemberTypes
 {
-    None = 0,
     PublicFields = 1,
     NonPublicFields = 2,
     PublicProperties = 4,
@@ -22,11 +21,5 @@ public sealed class DynamicDependencyAttribute : Attribute
 {
     public DynamicDependencyAttribute(DynamicallyAccessedMemberTypes memberTypes, Type type)
     {
-        MemberTypes = memberTypes;
-        Type = type;
     }
-
-    public DynamicallyAccessedMemberTypes MemberTypes { get; }
-
-    public Type Type { get; }
 }
