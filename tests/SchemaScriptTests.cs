@@ -12,38 +12,37 @@ using Xunit;
 // the procedures that Db maps and those that 004_Caching calls by name through its raw helpers.
 public class SchemaScriptTests
 {
-    // Procedures that the code calls and the script does not hold yet (tags, tagging, comments;
-    // colours, rules, sync groups, watched folders, disks, export and upkeep).
+    // Procedures that the code calls and the script does not hold yet (tags, tagging, comments).
     private static readonly string[] StillToCome =
     {
-        "addCommentToTaggable", "AddFolderToSyncGroup", "addFolderToWatch", "addParentToAk", "addRule",
-        "addSyncGroup", "autoCreatePathTranslationRules", "colorIsUsed", "computeSuggestedTabblesAndCtsOfOpenTabbles",
-        "computeSuggestedTabblesTreeForWorkspace", "createColor", "createColorOrSelectEquivalentColor",
-        "createDefaultShortcutsIfNeeded", "createTabble", "ctuIsInAksIndirectlyServer",
-        "deleteAllFilesMatchingPathInOrg", "deleteColorAndReplaceWithGenericColor", "deleteComment",
-        "deleteCtsAndChildren", "deleteCtsNoChildren", "deleteFolderShortcutWithPath", "deleteFolderToWatchOrExclude",
-        "deleteLogicalRule", "deleteSyncGroup", "deleteTabbleAndRelatedRules", "editComment", "exportDb",
+        "addCommentToTaggable", "addParentToAk",
+        "computeSuggestedTabblesAndCtsOfOpenTabbles",
+        "computeSuggestedTabblesTreeForWorkspace",
+        "createTabble", "ctuIsInAksIndirectlyServer",
+        "deleteAllFilesMatchingPathInOrg", "deleteComment",
+        "deleteCtsAndChildren", "deleteCtsNoChildren",
+        "deleteTabbleAndRelatedRules", "editComment",
         "fileExtensionExistsInDb", "filesAreTaggedForUser", "filesAreTaggedForUserConfidentialAllTogether",
-        "folderShortcutExistsInDb", "getAllCtsTaggedVisibleToUser", "getAllCtsTaggedVisibleToUserAux",
-        "getAllFilesInOrg", "getCategoriesForMenue", "getColorData", "getColorOfExt", "getColorOfTag",
-        "getColorsInPaletteOfUserSorted", "getCommentsOfTaggable", "getCtsOfTag", "getCtsOfTagIndirectly",
-        "getDataOfFsh", "getDataOfFshsOfUser", "getDiskLabelOfDiskId", "getEquivalentUrlDescription", "getFilesInDb",
-        "getFilesToMove", "getFoldersInSyncGroup", "getFoldersToWatchOrExcludeFromAutoTagging",
-        "getGroupsThatUserCanAssignToTabble", "getLastColorUsedForNewTabble", "getLocationsWhereTaggingIsForbidden",
-        "getLogicalTabblesParentsOfLogicalTabble", "getNamesOfConfidTags", "getNetworkDrivesOrgLevel", "getRuleOfId",
-        "getRulesOfUser", "getSyncGroupOfFolderForUser", "getSyncGroupsOfUser", "getTabblesChildrenOfTagForUser",
+        "getAllCtsTaggedVisibleToUser", "getAllCtsTaggedVisibleToUserAux",
+        "getAllFilesInOrg", "getCategoriesForMenue",
+        "getCommentsOfTaggable", "getCtsOfTag", "getCtsOfTagIndirectly",
+        "getEquivalentUrlDescription", "getFilesInDb",
+        "getFilesToMove",
+        "getGroupsThatUserCanAssignToTabble",
+        "getLogicalTabblesParentsOfLogicalTabble", "getNamesOfConfidTags",
+        "getTabblesChildrenOfTagForUser",
         "getTabblesInComp", "getTabblesInFav", "getTabblesInWorkspace", "getTabblesVisibleToUserExceptWs",
         "getTabblesVisibleToUserExceptWs2", "getTagsOfConfidLevel", "getTagsOfCtsMerged",
         "getTagsOfCtsWithDataMerged", "getTagsSharedInGroup", "getUrlsOwnedByOrAccessibleToUser",
         "getUrlsOwnedByOrAccessibleToUserAux", "logicalFileHasTag", "logicalFileIsInDb", "moveGeneric",
-        "moveSingleCtWithTags", "purgeFilesWithNoTagsInAllDb", "purgeOldRowsInSpidTables",
-        "removeFolderFromSyncGroup", "removeParentsOfAk", "removeTabbleFromParent", "renameFolderShortcut",
-        "renameTag", "replaceMachineNameOfAllFilesInOrg", "resyncFile", "resyncGroupNow", "saveThumbSettings",
-        "setColorData", "setColorOfExt", "setColorOfTag", "setConfidLevelOfTag", "setDiskLabelOfDiskId",
-        "setGenDescription", "setNetworkDrivesOrgLevel", "setUrlDescription", "shareAllYourTags",
+        "moveSingleCtWithTags",
+        "removeParentsOfAk", "removeTabbleFromParent",
+        "renameTag", "replaceMachineNameOfAllFilesInOrg", "resyncFile",
+        "setConfidLevelOfTag",
+        "setGenDescription", "setUrlDescription", "shareAllYourTags",
         "shareTabbleWithGroups", "shouldCreateExampleTags", "tabbleIsInDb", "tagCtsWithoutDescendants",
         "tagEmailExactlyWithTheseTags", "uiInitOrUpdateTabbleElementGetData", "untagCtsWithoutDescendants",
-        "update_usage_of_formula", "updateNameOfDiskOrCreateNewFshortcut", "updateOpenTimeOfTabble",
+        "update_usage_of_formula", "updateOpenTimeOfTabble",
     };
 
     private sealed class Procedures : TSqlFragmentVisitor
@@ -92,6 +91,16 @@ public class SchemaScriptTests
         string g = text, prev;
         do { prev = g; g = Regex.Replace(g, @"(\w)\s*<[\w\s,.?\[\]]*>", m => m.Groups[1].Value + new string(' ', m.Length - 1)); } while (g != prev);
         var members = Regex.Matches(g, @"^\s*(public|internal|private|protected)\b[^;=]*\(", RegexOptions.Multiline).Cast<Match>().Select(m => m.Index).ToList();
+        // Members that make parameter names from a prefix they are given (prefix + "Name"): a call
+        // f("@x", ...) binds "@x" + each Name, and not "@x".
+        var prefixed = new Dictionary<string, List<string>>();
+        foreach (Match d in Regex.Matches(g, @"\b(\w+)\(string (\w+)[,)]"))
+        {
+            int next = members.FirstOrDefault(x => x > d.Index);
+            string body = g.Substring(d.Index, (next == 0 ? g.Length : next) - d.Index);
+            var suffixes = Regex.Matches(body, @"\b" + d.Groups[2].Value + @"\s*\+\s*""(\w+)""").Cast<Match>().Select(s => s.Groups[1].Value).ToList();
+            if (suffixes.Count > 0) prefixed[d.Groups[1].Value] = suffixes;
+        }
         int lastEnd = 0;
         foreach (Match m in Regex.Matches(g, @"\b(" + string.Join("|", Helpers.Keys) + @")\s*\("))
         {
@@ -100,6 +109,12 @@ public class SchemaScriptTests
             if (args.Count <= k || !Regex.IsMatch(args[k], "^\"\\w+\"$")) continue;
             int from = Math.Max(lastEnd, members.LastOrDefault(x => x < m.Index));
             var pars = Regex.Matches(text.Substring(from, end - from), "\"(@\\w+)\"(?!\\s*\\+)").Cast<Match>().Select(p => p.Groups[1].Value).ToList();
+            foreach (Match c in Regex.Matches(text.Substring(from, end - from), @"\b(\w+)\(""(@\w*)"""))
+                if (prefixed.TryGetValue(c.Groups[1].Value, out var suffixes))
+                {
+                    pars.Remove(c.Groups[2].Value);
+                    pars.AddRange(suffixes.Select(s => c.Groups[2].Value + s));
+                }
             if (m.Groups[1].Value.StartsWith("proc")) pars.AddRange(new[] { "@uname", "@pwd", "@noAuth" });
             Call(args[k].Trim('"'), pars);
             lastEnd = end;

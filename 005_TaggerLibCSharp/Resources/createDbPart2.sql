@@ -1109,3 +1109,865 @@ GO
 -- Colours, rules, sync groups, watched folders, disks and shortcuts, export and upkeep
 -- ================================================================================================
 
+
+-- ---------------------------------------------------------------------------------------------
+-- Colours
+-- ---------------------------------------------------------------------------------------------
+
+-- Whether some tag or file extension has the colour.
+CREATE PROCEDURE dbo.colorIsUsed @idCol int, @IsUsed bit OUTPUT
+AS
+SET @IsUsed = CASE WHEN EXISTS (SELECT * FROM dbo.tag WHERE id_color = @idCol)
+                     OR EXISTS (SELECT * FROM dbo.fextension WHERE id_color = @idCol) THEN 1 ELSE 0 END;
+GO
+
+-- Adds a new colour to the palette of @unameTarget: the caller himself, or a user of his
+-- organisation when he is a supervisor. @error 1 when there is no such user or it is not allowed.
+CREATE PROCEDURE dbo.createColor @r tinyint, @g tinyint, @b tinyint, @name nvarchar(max), @idColor int OUTPUT,
+    @unameYou nvarchar(max), @pwdYou nvarchar(max), @unameTarget nvarchar(max), @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idYou int = dbo.userIdOfNameAndPwd(@unameYou, @pwdYou), @idTarget int;
+    SELECT @noAuth = CASE WHEN @idYou IS NULL THEN 1 ELSE 0 END, @error = 0, @idColor = 0;
+    IF @idYou IS NULL RETURN;
+    SELECT @idTarget = t.id FROM dbo.[user] t JOIN dbo.[user] y ON y.id = @idYou
+    WHERE t.name = @unameTarget AND (t.id = @idYou OR (y.is_super_user = 1 AND t.id_organization = y.id_organization));
+    IF @idTarget IS NULL BEGIN SET @error = 1; RETURN; END
+    BEGIN TRANSACTION;
+    INSERT INTO dbo.color (r, g, b, name) VALUES (@r, @g, @b, @name);
+    SET @idColor = SCOPE_IDENTITY();
+    INSERT INTO dbo.color_is_in_palette_of_user (id_user, id_color) VALUES (@idTarget, @idColor);
+    COMMIT TRANSACTION;
+END
+GO
+
+-- The colour of the caller's palette with the same red, green and blue (the oldest one; the name
+-- is not compared), or else a new colour added to his palette.
+CREATE PROCEDURE dbo.createColorOrSelectEquivalentColor @r tinyint, @g tinyint, @b tinyint, @name nvarchar(max), @idColor int OUTPUT,
+    @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @idColor = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT TOP 1 @idColor = c.id FROM dbo.color c JOIN dbo.color_is_in_palette_of_user p ON p.id_color = c.id
+    WHERE p.id_user = @idUser AND c.r = @r AND c.g = @g AND c.b = @b ORDER BY c.id;
+    IF @idColor <> 0 RETURN;
+    BEGIN TRANSACTION;
+    INSERT INTO dbo.color (r, g, b, name) VALUES (@r, @g, @b, @name);
+    SET @idColor = SCOPE_IDENTITY();
+    INSERT INTO dbo.color_is_in_palette_of_user (id_user, id_color) VALUES (@idUser, @idColor);
+    COMMIT TRANSACTION;
+END
+GO
+
+-- Takes a colour of the caller's palette away: the tags and extensions that had it get his
+-- generic colour. A colour not in his palette, or that is some user's generic or computer colour,
+-- is left as it is.
+CREATE PROCEDURE dbo.deleteColorAndReplaceWithGenericColor @idCol int, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idGeneric int;
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    IF NOT EXISTS (SELECT * FROM dbo.color_is_in_palette_of_user WHERE id_user = @idUser AND id_color = @idCol)
+       OR EXISTS (SELECT * FROM dbo.[user] WHERE id_color_generic = @idCol OR id_color_computer = @idCol) RETURN;
+    SELECT @idGeneric = id_color_generic FROM dbo.[user] WHERE id = @idUser;
+    BEGIN TRANSACTION;
+    UPDATE dbo.tag SET id_color = @idGeneric WHERE id_color = @idCol;
+    UPDATE dbo.fextension SET id_color = @idGeneric WHERE id_color = @idCol;
+    UPDATE dbo.[user] SET id_last_color_used = NULL WHERE id_last_color_used = @idCol;
+    DELETE FROM dbo.color_is_in_palette_of_user WHERE id_color = @idCol;
+    DELETE FROM dbo.color WHERE id = @idCol;
+    COMMIT TRANSACTION;
+END
+GO
+
+CREATE PROCEDURE dbo.getColorData @idColor int
+AS
+SELECT id, r, g, b, name FROM dbo.color WHERE id = @idColor;
+GO
+
+-- Changes a colour of the caller's palette (other colours are left as they are).
+CREATE PROCEDURE dbo.setColorData @idColor int, @r tinyint, @g tinyint, @b tinyint, @name nvarchar(max),
+    @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    UPDATE c SET r = @r, g = @g, b = @b, name = @name
+    FROM dbo.color c JOIN dbo.color_is_in_palette_of_user p ON p.id_color = c.id
+    WHERE c.id = @idColor AND p.id_user = @idUser;
+END
+GO
+
+-- The colour of the extension tabble of that owner; all NULL when there is none.
+CREATE PROCEDURE dbo.getColorOfExt @ext nvarchar(max), @idOwner int, @r tinyint OUTPUT, @g tinyint OUTPUT, @b tinyint OUTPUT,
+    @colorName nvarchar(max) OUTPUT, @idColor int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT @r = NULL, @g = NULL, @b = NULL, @colorName = NULL, @idColor = NULL;
+    SELECT @r = c.r, @g = c.g, @b = c.b, @colorName = c.name, @idColor = c.id
+    FROM dbo.fextension e JOIN dbo.color c ON c.id = e.id_color
+    WHERE e.ext = @ext AND e.id_user_owner = @idOwner;
+END
+GO
+
+-- Gives the caller's extension tabble the colour. @oldColor: the colour it had, NULL when he has
+-- no tabble of that extension.
+CREATE PROCEDURE dbo.setColorOfExt @ext nvarchar(max), @idColor int, @oldColor int OUTPUT, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @oldColor = NULL;
+    IF @idUser IS NULL RETURN;
+    UPDATE dbo.fextension SET @oldColor = id_color, id_color = @idColor WHERE ext = @ext AND id_user_owner = @idUser;
+END
+GO
+
+-- The colour and the level of confidentiality of the tag of that owner; all NULL when there is none.
+CREATE PROCEDURE dbo.getColorOfTag @name nvarchar(max), @idOwner int, @r tinyint OUTPUT, @g tinyint OUTPUT, @b tinyint OUTPUT,
+    @colorName nvarchar(max) OUTPUT, @idColor int OUTPUT, @confidLevel int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SELECT @r = NULL, @g = NULL, @b = NULL, @colorName = NULL, @idColor = NULL, @confidLevel = NULL;
+    SELECT @r = c.r, @g = c.g, @b = c.b, @colorName = c.name, @idColor = c.id, @confidLevel = t.confid_level
+    FROM dbo.tag t JOIN dbo.color c ON c.id = t.id_color
+    WHERE t.name = @name AND t.id_user_owner = @idOwner;
+END
+GO
+
+-- Gives the caller's tag of that name the colour. @oldColor: the colour it had, NULL when he has
+-- no such tag.
+CREATE PROCEDURE dbo.setColorOfTag @name nvarchar(max), @idColor int, @oldColor int OUTPUT, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @oldColor = NULL;
+    IF @idUser IS NULL RETURN;
+    UPDATE dbo.tag SET @oldColor = id_color, id_color = @idColor WHERE name = @name AND id_user_owner = @idUser;
+END
+GO
+
+-- The colours of the user's palette: his special colours first, by rank (generic, computer), then
+-- the others in the order they were made.
+CREATE PROCEDURE dbo.getColorsInPaletteOfUserSorted @idUser int
+AS
+SELECT c.id, c.r, c.g, c.b, c.name, p.id_user, p.id_color, p.specialRank
+FROM dbo.color_is_in_palette_of_user p JOIN dbo.color c ON c.id = p.id_color
+WHERE p.id_user = @idUser
+ORDER BY CASE WHEN p.specialRank = 0 THEN 1 ELSE 0 END, p.specialRank, c.id;
+GO
+
+-- The colour that the caller gave the last tabble he made (dbo.[user].id_last_color_used), NULL
+-- when none is stored.
+CREATE PROCEDURE dbo.getLastColorUsedForNewTabble @idLastColor int OUTPUT, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @idLastColor = NULL;
+    IF @idUser IS NULL RETURN;
+    SELECT @idLastColor = id_last_color_used FROM dbo.[user] WHERE id = @idUser;
+END
+GO
+
+-- The caller's cache of thumbnails: whether it is on, and its folder.
+CREATE PROCEDURE dbo.saveThumbSettings @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @thumbPath nvarchar(255), @thumbEnabled bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    UPDATE dbo.[user] SET thumbnailCacheActive = @thumbEnabled, thumbnailCacheFolder = @thumbPath WHERE id = @idUser;
+END
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Rules. The program names a rule by what it holds (it keeps no id): the tables of parsOfRule
+-- (sqlServerInterop's Atrule4, AtrulePath, AtrulePattern and AtruleTag shapes, id_atrule 0).
+-- The rules of the folders of sync groups belong to their groups and are not the user's rules.
+-- ---------------------------------------------------------------------------------------------
+
+-- The ids of the user's rules that hold just what the tables describe.
+CREATE FUNCTION dbo.atrulesMatching (@idUser int, @Atrule dbo.Atrule4List READONLY, @Paths dbo.AtrulePathList READONLY,
+    @Patterns dbo.AtrulePatternList READONLY, @Tags dbo.AtruleTagList READONLY)
+RETURNS TABLE
+AS
+RETURN
+SELECT a.id FROM dbo.atrule a
+WHERE a.id_user_owner = @idUser AND a.id NOT IN (SELECT idRule FROM dbo.synced_folder)
+  AND EXISTS (SELECT a.regexp, a.pattern_end, a.show_popup, a.pattern_match_whole_word, a.pattern_search_in_file_path,
+                  a.pattern_search_in_file_name, a.pattern_search_in_file_content, a.pattern_neg_match_whole_word,
+                  a.pattern_neg_search_in_file_path, a.pattern_neg_search_in_file_name, a.pattern_neg_search_in_file_content,
+                  a.name, a.regexp_in_content, a.startMonth, a.startDay, a.startYear, a.endMonth, a.endDay, a.endYear
+              INTERSECT
+              SELECT r.regexp, r.pattern_end, r.show_popup, r.pattern_match_whole_word, r.pattern_search_in_file_path,
+                  r.pattern_search_in_file_name, r.pattern_search_in_file_content, r.pattern_neg_match_whole_word,
+                  r.pattern_neg_search_in_file_path, r.pattern_neg_search_in_file_name, r.pattern_neg_search_in_file_content,
+                  r.name, r.regexp_in_content, r.startMonth, r.startDay, r.startYear, r.endMonth, r.endDay, r.endYear
+              FROM @Atrule r)
+  AND NOT EXISTS (SELECT diskId, path, match_subfolders FROM dbo.atrule_path WHERE idAtrule = a.id
+                  EXCEPT SELECT diskId, path, match_subfolders FROM @Paths)
+  AND NOT EXISTS (SELECT diskId, path, match_subfolders FROM @Paths
+                  EXCEPT SELECT diskId, path, match_subfolders FROM dbo.atrule_path WHERE idAtrule = a.id)
+  AND NOT EXISTS (SELECT neg, pattern FROM dbo.atrule_pattern WHERE id_atrule = a.id
+                  EXCEPT SELECT neg, pattern FROM @Patterns)
+  AND NOT EXISTS (SELECT neg, pattern FROM @Patterns
+                  EXCEPT SELECT neg, pattern FROM dbo.atrule_pattern WHERE id_atrule = a.id)
+  AND NOT EXISTS (SELECT t.name, t.id_user_owner FROM dbo.atrule_tag rt JOIN dbo.tag t ON t.id = rt.id_tag WHERE rt.id_atrule = a.id
+                  EXCEPT SELECT tagName, tagIdOwner FROM @Tags)
+  AND NOT EXISTS (SELECT tagName, tagIdOwner FROM @Tags
+                  EXCEPT SELECT t.name, t.id_user_owner FROM dbo.atrule_tag rt JOIN dbo.tag t ON t.id = rt.id_tag WHERE rt.id_atrule = a.id);
+GO
+
+-- Deletes the rules, with their folders, patterns and tags (the caller holds the transaction).
+CREATE PROCEDURE dbo.deleteAtrules @ids dbo.IntList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE FROM dbo.atrule_path WHERE idAtrule IN (SELECT [int] FROM @ids);
+    DELETE FROM dbo.atrule_pattern WHERE id_atrule IN (SELECT [int] FROM @ids);
+    DELETE FROM dbo.atrule_tag WHERE id_atrule IN (SELECT [int] FROM @ids);
+    DELETE FROM dbo.atrule WHERE id IN (SELECT [int] FROM @ids);
+END
+GO
+
+-- Adds the rule that the tables describe, owned by the caller (the owner column the program sends
+-- is his id); with @replace 1 the rule that the @del tables describe goes in its place. @error:
+-- 1 a tag of the rule no longer exists; 2 the rule to replace no longer exists.
+CREATE PROCEDURE dbo.addRule @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT,
+    @Atrule dbo.Atrule4List READONLY, @Paths dbo.AtrulePathList READONLY, @Patterns dbo.AtrulePatternList READONLY, @Tags dbo.AtruleTagList READONLY,
+    @delAtrule dbo.Atrule4List READONLY, @delPaths dbo.AtrulePathList READONLY, @delPatterns dbo.AtrulePatternList READONLY,
+    @delTags dbo.AtruleTagList READONLY, @replace bit, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idRule int;
+    DECLARE @old dbo.IntList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    IF EXISTS (SELECT * FROM @Tags n LEFT JOIN dbo.tag t ON t.name = n.tagName AND t.id_user_owner = n.tagIdOwner WHERE t.id IS NULL)
+    BEGIN SET @error = 1; RETURN; END
+    IF @replace = 1
+    BEGIN
+        INSERT INTO @old ([int]) SELECT id FROM dbo.atrulesMatching(@idUser, @delAtrule, @delPaths, @delPatterns, @delTags);
+        IF NOT EXISTS (SELECT * FROM @old) BEGIN SET @error = 2; RETURN; END
+    END
+    BEGIN TRANSACTION;
+    EXEC dbo.deleteAtrules @old;
+    INSERT INTO dbo.atrule (regexp, pattern_end, show_popup, id_user_owner, pattern_match_whole_word, pattern_search_in_file_path,
+        pattern_search_in_file_name, pattern_search_in_file_content, pattern_neg_match_whole_word, pattern_neg_search_in_file_path,
+        pattern_neg_search_in_file_name, pattern_neg_search_in_file_content, name, regexp_in_content,
+        startMonth, startDay, startYear, endMonth, endDay, endYear)
+    SELECT TOP 1 regexp, pattern_end, show_popup, @idUser, pattern_match_whole_word, pattern_search_in_file_path,
+        pattern_search_in_file_name, pattern_search_in_file_content, pattern_neg_match_whole_word, pattern_neg_search_in_file_path,
+        pattern_neg_search_in_file_name, pattern_neg_search_in_file_content, name, regexp_in_content,
+        startMonth, startDay, startYear, endMonth, endDay, endYear
+    FROM @Atrule;
+    SET @idRule = SCOPE_IDENTITY();
+    INSERT INTO dbo.atrule_path (idAtrule, diskId, path, match_subfolders) SELECT @idRule, diskId, path, match_subfolders FROM @Paths;
+    INSERT INTO dbo.atrule_pattern (id_atrule, neg, pattern) SELECT @idRule, neg, pattern FROM @Patterns;
+    INSERT INTO dbo.atrule_tag (id_atrule, id_tag)
+    SELECT DISTINCT @idRule, t.id FROM @Tags n JOIN dbo.tag t ON t.name = n.tagName AND t.id_user_owner = n.tagIdOwner;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- Deletes the caller's rules that hold just what the tables describe.
+CREATE PROCEDURE dbo.deleteLogicalRule @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT,
+    @Atrule dbo.Atrule4List READONLY, @Paths dbo.AtrulePathList READONLY, @Patterns dbo.AtrulePatternList READONLY, @Tags dbo.AtruleTagList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    DECLARE @ids dbo.IntList;
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    INSERT INTO @ids ([int]) SELECT id FROM dbo.atrulesMatching(@idUser, @Atrule, @Paths, @Patterns, @Tags);
+    BEGIN TRANSACTION;
+    EXEC dbo.deleteAtrules @ids;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- The columns of a rule that the older result classes read: "whole path" is the search in the
+-- file's path.
+CREATE PROCEDURE dbo.getRuleOfId @idAtRule int
+AS
+SELECT id, regexp, pattern_end, show_popup, id_user_owner, pattern_match_whole_word,
+    pattern_search_in_file_path AS pattern_match_whole_path, pattern_neg_match_whole_word,
+    pattern_neg_search_in_file_path AS pattern_neg_whole_path
+FROM dbo.atrule WHERE id = @idAtRule;
+GO
+
+-- The caller's rules in the five tables that the program reads (sqlServerInterop's
+-- DataTablesLogicalRulesAsync): the rules (all the columns of atrule, and those of the older
+-- result class: the "whole path" columns as in getRuleOfId, and id1, the owner's id), their
+-- folders, their patterns, their tags, and the colours of those tags.
+CREATE PROCEDURE dbo.getRulesOfUser @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    DECLARE @ids TABLE (id int PRIMARY KEY);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    INSERT INTO @ids SELECT id FROM dbo.atrule WHERE id_user_owner = @idUser AND id NOT IN (SELECT idRule FROM dbo.synced_folder);
+    SELECT a.*, a.pattern_search_in_file_path AS pattern_match_whole_path, a.pattern_neg_search_in_file_path AS pattern_neg_whole_path,
+        a.id_user_owner AS id1
+    FROM dbo.atrule a JOIN @ids i ON i.id = a.id ORDER BY a.id;
+    SELECT p.idAtrule AS id_atrule, p.diskId, p.path, p.match_subfolders FROM dbo.atrule_path p JOIN @ids i ON i.id = p.idAtrule;
+    SELECT p.id_atrule, p.neg, p.pattern FROM dbo.atrule_pattern p JOIN @ids i ON i.id = p.id_atrule;
+    SELECT rt.id_atrule, t.name AS tagName, t.id_user_owner AS tagIdOwner
+    FROM dbo.atrule_tag rt JOIN @ids i ON i.id = rt.id_atrule JOIN dbo.tag t ON t.id = rt.id_tag;
+    SELECT DISTINCT t.name AS tagName, t.id_user_owner AS tagIdOwner, c.r, c.g, c.b, c.name AS colorName
+    FROM dbo.atrule_tag rt JOIN @ids i ON i.id = rt.id_atrule JOIN dbo.tag t ON t.id = rt.id_tag JOIN dbo.color c ON c.id = t.id_color;
+END
+GO
+
+-- The beginnings of the paths where the caller's organisation does not tag.
+CREATE PROCEDURE dbo.getLocationsWhereTaggingIsForbidden @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT l.prefixToPrevent FROM dbo.location_where_tagging_is_forbidden l JOIN dbo.[user] u ON u.id_organization = l.id_organization
+    WHERE u.id = @idUser;
+END
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Sync groups: folders of several machines that hold the same files (the group's shared folder,
+-- uncPath, as each machine has it), kept tagged alike. Each folder has a rule on it (the folder
+-- and its subfolders, no tags of its own, named after the group); resyncGroupNow gives each file
+-- of a folder the tags of its twins, the files at the same place in the other folders.
+-- ---------------------------------------------------------------------------------------------
+
+-- The id of the sync group of that name in the user's organisation, NULL when there is none.
+CREATE FUNCTION dbo.syncGroupOfName (@idUser int, @groupName nvarchar(max))
+RETURNS int
+AS
+BEGIN
+    RETURN (SELECT g.id FROM dbo.sync_folder_group g JOIN dbo.[user] u ON u.id_organization = g.idOrg
+            WHERE u.id = @idUser AND g.name = @groupName);
+END
+GO
+
+-- @error 1: the name is empty or too long, or the organisation has a sync group of that name.
+CREATE PROCEDURE dbo.addSyncGroup @groupName nvarchar(max), @uncPath nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max),
+    @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    IF ISNULL(@groupName, N'') = N'' OR LEN(@groupName) > 150 OR dbo.syncGroupOfName(@idUser, @groupName) IS NOT NULL
+    BEGIN SET @error = 1; RETURN; END
+    INSERT INTO dbo.sync_folder_group (name, idOrg, uncPath)
+    SELECT @groupName, id_organization, @uncPath FROM dbo.[user] WHERE id = @idUser;
+END
+GO
+
+-- Deletes the group with its folders and their rules. @error 1: there is no such group.
+CREATE PROCEDURE dbo.deleteSyncGroup @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @groupName nvarchar(max), @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idGroup int;
+    DECLARE @rules dbo.IntList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SET @idGroup = dbo.syncGroupOfName(@idUser, @groupName);
+    IF @idGroup IS NULL BEGIN SET @error = 1; RETURN; END
+    INSERT INTO @rules ([int]) SELECT idRule FROM dbo.synced_folder WHERE id_group = @idGroup;
+    BEGIN TRANSACTION;
+    DELETE FROM dbo.synced_folder WHERE id_group = @idGroup;
+    EXEC dbo.deleteAtrules @rules;
+    DELETE FROM dbo.sync_folder_group WHERE id = @idGroup;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- Puts the folder of that machine in the group, with its rule owned by the caller. @error: 1 there
+-- is no such group; 2 the folder is in a sync group already.
+CREATE PROCEDURE dbo.AddFolderToSyncGroup @path nvarchar(max), @machineName nvarchar(max), @groupName nvarchar(max),
+    @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idGroup int, @idRule int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SET @idGroup = dbo.syncGroupOfName(@idUser, @groupName);
+    IF @idGroup IS NULL BEGIN SET @error = 1; RETURN; END
+    IF EXISTS (SELECT * FROM dbo.synced_folder s JOIN dbo.sync_folder_group g ON g.id = s.id_group
+               WHERE s.path = @path AND s.machineName = @machineName AND g.idOrg = (SELECT idOrg FROM dbo.sync_folder_group WHERE id = @idGroup))
+    BEGIN SET @error = 2; RETURN; END
+    BEGIN TRANSACTION;
+    INSERT INTO dbo.atrule (show_popup, id_user_owner, pattern_match_whole_word, pattern_search_in_file_path, pattern_search_in_file_name,
+        pattern_search_in_file_content, pattern_neg_match_whole_word, pattern_neg_search_in_file_path, pattern_neg_search_in_file_name,
+        pattern_neg_search_in_file_content, name)
+    VALUES (0, @idUser, 0, 0, 0, 0, 0, 0, 0, 0, @groupName);
+    SET @idRule = SCOPE_IDENTITY();
+    INSERT INTO dbo.atrule_path (idAtrule, diskId, path, match_subfolders) VALUES (@idRule, @machineName, @path, 1);
+    INSERT INTO dbo.synced_folder (id_group, idRule, path, machineName) VALUES (@idGroup, @idRule, @path, @machineName);
+    COMMIT TRANSACTION;
+END
+GO
+
+-- Takes the folder of that machine out of its sync group, with its rule. @error: 1 the caller may
+-- not (the folder's rule is not his and he is not a supervisor: "administrator of the group");
+-- 2 the folder is in no sync group of his organisation.
+CREATE PROCEDURE dbo.removeFolderFromSyncGroup @path nvarchar(max), @machineName nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max),
+    @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idFolder int, @idRule int;
+    DECLARE @rules dbo.IntList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @idFolder = s.id, @idRule = s.idRule FROM dbo.synced_folder s JOIN dbo.sync_folder_group g ON g.id = s.id_group
+    JOIN dbo.[user] u ON u.id_organization = g.idOrg
+    WHERE u.id = @idUser AND s.path = @path AND s.machineName = @machineName;
+    IF @idFolder IS NULL BEGIN SET @error = 2; RETURN; END
+    IF NOT EXISTS (SELECT * FROM dbo.atrule WHERE id = @idRule AND id_user_owner = @idUser)
+       AND NOT EXISTS (SELECT * FROM dbo.[user] WHERE id = @idUser AND is_super_user = 1)
+    BEGIN SET @error = 1; RETURN; END
+    INSERT INTO @rules ([int]) VALUES (@idRule);
+    BEGIN TRANSACTION;
+    DELETE FROM dbo.synced_folder WHERE id = @idFolder;
+    EXEC dbo.deleteAtrules @rules;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- The folders of the group of that name in the caller's organisation.
+CREATE PROCEDURE dbo.getFoldersInSyncGroup @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @groupName nvarchar(max)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT id, idRule, path, machineName FROM dbo.synced_folder
+    WHERE id_group = dbo.syncGroupOfName(@idUser, @groupName) ORDER BY machineName, path;
+END
+GO
+
+-- The sync group (of the caller's organisation) of the folder that holds the path on that
+-- machine, or is it; NULL and NULL when there is none.
+CREATE PROCEDURE dbo.getSyncGroupOfFolderForUser @path nvarchar(max), @machineName nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max),
+    @noAuth int OUTPUT, @groupName nvarchar(max) OUTPUT, @idGroup int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @groupName = NULL, @idGroup = NULL;
+    IF @idUser IS NULL RETURN;
+    SELECT TOP 1 @groupName = g.name, @idGroup = g.id
+    FROM dbo.synced_folder s JOIN dbo.sync_folder_group g ON g.id = s.id_group JOIN dbo.[user] u ON u.id_organization = g.idOrg
+    WHERE u.id = @idUser AND s.machineName = @machineName AND (s.path = @path OR LEFT(@path, LEN(s.path) + 1) = s.path + N'\')
+    ORDER BY LEN(s.path) DESC;
+END
+GO
+
+-- The sync groups of the caller's organisation whose name holds @filter (all of them when it is
+-- NULL or empty).
+CREATE PROCEDURE dbo.getSyncGroupsOfUser @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @filter nvarchar(max)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT g.id, g.name, g.idOrg FROM dbo.sync_folder_group g JOIN dbo.[user] u ON u.id_organization = g.idOrg
+    WHERE u.id = @idUser AND (ISNULL(@filter, N'') = N'' OR CHARINDEX(@filter, g.name) > 0)
+    ORDER BY g.name;
+END
+GO
+
+-- Gives each file and folder that the database holds in a folder of the group the tags of its
+-- twins (the same path below another folder of the group), and returns those that got new tags.
+-- Twins that the database does not hold yet are not made. @error 1: there is no such group.
+CREATE PROCEDURE dbo.resyncGroupNow @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @groupName nvarchar(max), @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idGroup int;
+    DECLARE @files TABLE (id_taggable int, id_folder int, relPath nvarchar(255), isDir bit);
+    DECLARE @tagged TABLE (id_taggable int);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SET @idGroup = dbo.syncGroupOfName(@idUser, @groupName);
+    IF @idGroup IS NULL BEGIN SET @error = 1; RETURN; END
+    INSERT INTO @files (id_taggable, id_folder, relPath, isDir)
+    SELECT f.id_taggable, s.id, SUBSTRING(f.path, LEN(s.path) + 1, 255), f.isDir
+    FROM dbo.synced_folder s JOIN dbo.sync_folder_group g ON g.id = s.id_group
+    JOIN dbo.[file] f ON f.id_organization = g.idOrg AND f.machineName = s.machineName AND LEFT(f.path, LEN(s.path) + 1) = s.path + N'\'
+    WHERE s.id_group = @idGroup;
+    INSERT INTO dbo.taggable_has_tag (id_taggable, id_tag, id_user_tagger)
+    OUTPUT inserted.id_taggable INTO @tagged
+    SELECT DISTINCT twin.id_taggable, h.id_tag, @idUser
+    FROM @files f JOIN dbo.taggable_has_tag h ON h.id_taggable = f.id_taggable
+    JOIN @files twin ON twin.relPath = f.relPath AND twin.isDir = f.isDir AND twin.id_folder <> f.id_folder
+    WHERE NOT EXISTS (SELECT * FROM dbo.taggable_has_tag x WHERE x.id_taggable = twin.id_taggable AND x.id_tag = h.id_tag);
+    SELECT f.path AS fiPath, f.isDir AS fiIsDir, f.id_organization AS fiIdOrg, f.machineName AS fiMachineName
+    FROM dbo.[file] f WHERE f.id_taggable IN (SELECT id_taggable FROM @tagged);
+END
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Folders watched for automatic tagging, or excluded from it
+-- ---------------------------------------------------------------------------------------------
+
+-- Adds the folder of that machine to the caller's watched (or, with @exclude, excluded) folders.
+-- The return value is the error: 1 when the folder is on that list already.
+CREATE PROCEDURE dbo.addFolderToWatch @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @path nvarchar(max), @machineName nvarchar(max), @exclude bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN 0;
+    IF EXISTS (SELECT * FROM dbo.atruleFolderToExcludeOrInclude WHERE idUser = @idUser AND path = @path AND machineName = @machineName AND exclude = @exclude)
+        RETURN 1;
+    INSERT INTO dbo.atruleFolderToExcludeOrInclude (path, machineName, idUser, exclude) VALUES (@path, @machineName, @idUser, @exclude);
+    RETURN 0;
+END
+GO
+
+CREATE PROCEDURE dbo.deleteFolderToWatchOrExclude @id int
+AS
+DELETE FROM dbo.atruleFolderToExcludeOrInclude WHERE id = @id;
+GO
+
+-- The caller's watched (or, with @exclude, excluded) folders of every machine.
+CREATE PROCEDURE dbo.getFoldersToWatchOrExcludeFromAutoTagging @exclude bit, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT id, path, machineName, idUser, exclude FROM dbo.atruleFolderToExcludeOrInclude
+    WHERE idUser = @idUser AND exclude = @exclude ORDER BY machineName, path;
+END
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Disks, folder shortcuts and network drives
+-- ---------------------------------------------------------------------------------------------
+
+-- The label given to the disk, NULL when it has none.
+CREATE PROCEDURE dbo.getDiskLabelOfDiskId @diskId nvarchar(max), @label nvarchar(max) OUTPUT
+AS
+SET @label = (SELECT label FROM dbo.name_of_diskid WHERE diskId = @diskId);
+GO
+
+-- @error 1: the disk id is empty or too long.
+CREATE PROCEDURE dbo.setDiskLabelOfDiskId @diskId nvarchar(max), @label nvarchar(max), @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    SET @error = 0;
+    IF ISNULL(@diskId, N'') = N'' OR LEN(@diskId) > 250 BEGIN SET @error = 1; RETURN; END
+    UPDATE dbo.name_of_diskid SET label = @label WHERE diskId = @diskId;
+    IF @@ROWCOUNT = 0 INSERT INTO dbo.name_of_diskid (diskId, label) VALUES (@diskId, @label);
+END
+GO
+
+-- The caller's folder shortcut of that path and machine gets the name, or is made with it.
+-- @created 1 when it was made.
+CREATE PROCEDURE dbo.updateNameOfDiskOrCreateNewFshortcut @name nvarchar(max), @machineName nvarchar(max), @path nvarchar(max),
+    @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @created bit OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idTabble int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @created = 0;
+    IF @idUser IS NULL RETURN;
+    UPDATE dbo.fshortcut SET readable_name = @name WHERE id_user_owner = @idUser AND disk_Id = @machineName AND path = @path;
+    IF @@ROWCOUNT > 0 RETURN;
+    BEGIN TRANSACTION;
+    INSERT INTO dbo.tabble (kind) VALUES (N'fsh');
+    SET @idTabble = SCOPE_IDENTITY();
+    INSERT INTO dbo.fshortcut (id_tabble, disk_Id, path, readable_name, id_user_owner) VALUES (@idTabble, @machineName, @path, @name, @idUser);
+    COMMIT TRANSACTION;
+    SET @created = 1;
+END
+GO
+
+-- Deletes the caller's folder shortcut of that path and machine, wherever his tree holds it.
+-- @nameOfFshDeleted: its name, NULL when he had none.
+CREATE PROCEDURE dbo.deleteFolderShortcutWithPath @path nvarchar(max), @machineName nvarchar(max), @nameOfFshDeleted nvarchar(max) OUTPUT,
+    @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idTabble int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @nameOfFshDeleted = NULL;
+    IF @idUser IS NULL RETURN;
+    SELECT @idTabble = id_tabble, @nameOfFshDeleted = readable_name FROM dbo.fshortcut
+    WHERE id_user_owner = @idUser AND disk_Id = @machineName AND path = @path;
+    IF @idTabble IS NULL RETURN;
+    BEGIN TRANSACTION;
+    DELETE FROM dbo.tabble_is_child_of_tag_for_user WHERE id_tabble_child = @idTabble;
+    DELETE FROM dbo.tabble_last_opened_by_user WHERE id_tabble = @idTabble;
+    DELETE FROM dbo.combo_elem WHERE id_tabble = @idTabble;
+    DELETE FROM dbo.fshortcut WHERE id_tabble = @idTabble;
+    DELETE FROM dbo.tabble WHERE id = @idTabble;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- @exists: whether the caller has a folder shortcut of that path and machine (0 or 1).
+CREATE PROCEDURE dbo.folderShortcutExistsInDb @path nvarchar(max), @machineName nvarchar(max), @exists bit OUTPUT,
+    @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    SET @exists = CASE WHEN EXISTS (SELECT * FROM dbo.fshortcut WHERE id_user_owner = @idUser AND disk_Id = @machineName AND path = @path) THEN 1 ELSE 0 END;
+END
+GO
+
+CREATE PROCEDURE dbo.renameFolderShortcut @path nvarchar(max), @machineName nvarchar(max), @name nvarchar(max),
+    @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    UPDATE dbo.fshortcut SET readable_name = @name WHERE id_user_owner = @idUser AND disk_Id = @machineName AND path = @path;
+END
+GO
+
+-- A folder shortcut, with the item (idCt: the taggable, idFile: the file row) of its folder when
+-- the database holds the folder.
+CREATE PROCEDURE dbo.getDataOfFsh @idFsh int
+AS
+SELECT s.id, s.disk_Id, s.path, s.readable_name, s.id_tabble, s.id_user_owner, f.id_taggable AS idCt, f.id AS idFile
+FROM dbo.fshortcut s JOIN dbo.[user] u ON u.id = s.id_user_owner
+LEFT JOIN dbo.[file] f ON f.id_organization = u.id_organization AND f.machineName = s.disk_Id AND f.path = s.path AND f.isDir = 1
+WHERE s.id = @idFsh;
+GO
+
+-- The user's folder shortcuts, as getDataOfFsh gives one.
+CREATE PROCEDURE dbo.getDataOfFshsOfUser @idUser int
+AS
+SELECT s.id, s.disk_Id, s.path, s.readable_name, s.id_tabble, s.id_user_owner, f.id AS idFile, f.id_taggable AS idCt
+FROM dbo.fshortcut s JOIN dbo.[user] u ON u.id = s.id_user_owner
+LEFT JOIN dbo.[file] f ON f.id_organization = u.id_organization AND f.machineName = s.disk_Id AND f.path = s.path AND f.isDir = 1
+WHERE s.id_user_owner = @idUser ORDER BY s.readable_name;
+GO
+
+-- The first time for the caller on this machine: the folder shortcuts of his usual folders (those
+-- given, that he has no shortcut of yet), returned as tabbles. @shortcutsAreadyCreatedOnThisMachine
+-- 1 (and no rows) when that was done before.
+CREATE PROCEDURE dbo.createDefaultShortcutsIfNeeded @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT,
+    @homeFolderPath nvarchar(max), @homeFolderName nvarchar(max), @desktopFolderPath nvarchar(max), @desktopFolderName nvarchar(max),
+    @documentsFolderPath nvarchar(max), @documentsFolderName nvarchar(max), @videoFolderPath nvarchar(max), @videoFolderName nvarchar(max),
+    @picturesFolderPath nvarchar(max), @picturesFolderName nvarchar(max), @downloadsFolderPath nvarchar(max), @downloadsFolderName nvarchar(max),
+    @musicFolderPath nvarchar(max), @musicFolderName nvarchar(max), @machineName nvarchar(max), @shortcutsAreadyCreatedOnThisMachine bit OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @n int = 1, @idTabble int;
+    DECLARE @folders TABLE (n int IDENTITY(1,1) PRIMARY KEY, path nvarchar(255), name nvarchar(200));
+    DECLARE @made TABLE (id_tabble int);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @shortcutsAreadyCreatedOnThisMachine = 0;
+    IF @idUser IS NULL RETURN;
+    IF EXISTS (SELECT * FROM dbo.user_created_default_shortcuts_on_machine WHERE id_user = @idUser AND machineName = @machineName)
+    BEGIN SET @shortcutsAreadyCreatedOnThisMachine = 1; RETURN; END
+    INSERT INTO @folders (path, name)
+    SELECT v.path, MIN(v.name) FROM (VALUES (@homeFolderPath, @homeFolderName), (@desktopFolderPath, @desktopFolderName),
+        (@documentsFolderPath, @documentsFolderName), (@videoFolderPath, @videoFolderName), (@picturesFolderPath, @picturesFolderName),
+        (@downloadsFolderPath, @downloadsFolderName), (@musicFolderPath, @musicFolderName)) v (path, name)
+    WHERE ISNULL(v.path, N'') <> N''
+      AND NOT EXISTS (SELECT * FROM dbo.fshortcut s WHERE s.id_user_owner = @idUser AND s.disk_Id = @machineName AND s.path = v.path)
+    GROUP BY v.path;
+    BEGIN TRANSACTION;
+    WHILE @n <= (SELECT COUNT(*) FROM @folders)
+    BEGIN
+        INSERT INTO dbo.tabble (kind) VALUES (N'fsh');
+        SET @idTabble = SCOPE_IDENTITY();
+        INSERT INTO dbo.fshortcut (id_tabble, disk_Id, path, readable_name, id_user_owner)
+        SELECT @idTabble, @machineName, path, ISNULL(name, path), @idUser FROM @folders WHERE n = @n;
+        INSERT INTO @made (id_tabble) VALUES (@idTabble);
+        SET @n += 1;
+    END
+    INSERT INTO dbo.user_created_default_shortcuts_on_machine (id_user, machineName) VALUES (@idUser, @machineName);
+    COMMIT TRANSACTION;
+    SELECT NULL AS tagName, NULL AS tagIdOwner, s.id_user_owner AS fshIdOwner, s.path AS fshPath, s.disk_Id AS fshMachineName,
+        NULL AS extIdOwner, NULL AS extExt, NULL AS isAFolderIdOwner, NULL AS isTaggedIdOwner, NULL AS isUrlIdOwner,
+        s.id_tabble AS idTabble, NULL AS idTag, NULL AS idExt, s.id AS idFsh, s.id_user_owner AS idOwner, s.readable_name AS fshName
+    FROM dbo.fshortcut s JOIN @made m ON m.id_tabble = s.id_tabble;
+END
+GO
+
+-- Stores how the paths of this machine read as network paths, for the caller's organisation: its
+-- drive letters (letterColon) and, when it is a server, its shared folders (physicalPathOnServer).
+-- A path already stored for the machine gets the new network path.
+CREATE PROCEDURE dbo.autoCreatePathTranslationRules @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @machineName nvarchar(max),
+    @letterAndUnc dbo.LetterAndUncList READONLY, @physicalPathOnServerAndUnc dbo.PhysicalPathOnServerAndUncList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idOrg int;
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idUser;
+    MERGE dbo.path_translation_rule AS r
+    USING (SELECT letterColon AS localPath, MIN(uncPath) AS uncPath FROM @letterAndUnc GROUP BY letterColon
+           UNION SELECT physicalPathOnServer, MIN(uncPath) FROM @physicalPathOnServerAndUnc GROUP BY physicalPathOnServer) AS s
+    ON r.id_organization = @idOrg AND r.machineName = @machineName AND r.localPath = s.localPath
+    WHEN MATCHED THEN UPDATE SET uncPath = s.uncPath
+    WHEN NOT MATCHED THEN INSERT (id_organization, machineName, localPath, uncPath) VALUES (@idOrg, @machineName, s.localPath, s.uncPath);
+END
+GO
+
+-- A supervisor sets the drive letters that his organisation treats as network drives (these
+-- replace the ones set before). @error 1: the caller is not a supervisor.
+CREATE PROCEDURE dbo.setNetworkDrivesOrgLevel @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @letters dbo.StringList READONLY, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idOrg int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idUser AND is_super_user = 1;
+    IF @idOrg IS NULL BEGIN SET @error = 1; RETURN; END
+    BEGIN TRANSACTION;
+    DELETE FROM dbo.network_drive_org_level WHERE id_organization = @idOrg;
+    INSERT INTO dbo.network_drive_org_level (id_organization, letter)
+    SELECT DISTINCT @idOrg, [string] FROM @letters WHERE ISNULL([string], N'') <> N'';
+    COMMIT TRANSACTION;
+END
+GO
+
+-- The drive letters that the caller's organisation treats as network drives.
+CREATE PROCEDURE dbo.getNetworkDrivesOrgLevel @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT n.letter FROM dbo.network_drive_org_level n JOIN dbo.[user] u ON u.id_organization = n.id_organization
+    WHERE u.id = @idUser ORDER BY n.letter;
+END
+GO
+
+-- ---------------------------------------------------------------------------------------------
+-- Export and upkeep
+-- ---------------------------------------------------------------------------------------------
+
+-- The caller's part of the database, as an export hands it to an import: result sets in the order
+-- of Db.FromTabbles4.ReturnValueExportDb's lists, the colours first (the program's mapping of this
+-- procedure reads them): colours, the caller, his groups with their members, the tags (his, and
+-- with @exportTagsNotOwned those shared with his groups), what they tag (none with
+-- @onlyDbStructure), his tree of tabbles, his extensions, folder shortcuts and rules with their
+-- tags, folders and patterns. @idUser: the caller's id (0 when the name or password is wrong).
+CREATE PROCEDURE dbo.exportDb @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @idUser int OUTPUT,
+    @onlyDbStructure bit, @exportTagsNotOwned bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @tags TABLE (id int PRIMARY KEY);
+    DECLARE @rules TABLE (id int PRIMARY KEY);
+    SET @idUser = ISNULL(dbo.userIdOfNameAndPwd(@uname, @pwd), 0);
+    SET @noAuth = CASE WHEN @idUser = 0 THEN 1 ELSE 0 END;
+    IF @idUser = 0 RETURN;
+    INSERT INTO @tags SELECT id FROM dbo.tag WHERE id_user_owner = @idUser
+        UNION SELECT s.id_tag FROM dbo.tag_shared_with_group s JOIN dbo.user_belongs_to_group b ON b.id_group = s.id_group
+        WHERE @exportTagsNotOwned = 1 AND b.id_user = @idUser AND b.is_member = 1;
+    INSERT INTO @rules SELECT id FROM dbo.atrule WHERE id_user_owner = @idUser AND id NOT IN (SELECT idRule FROM dbo.synced_folder);
+
+    SELECT c.id, c.r, c.g, c.b, c.name FROM dbo.color c
+    WHERE c.id IN (SELECT id_color FROM dbo.color_is_in_palette_of_user WHERE id_user = @idUser)
+       OR c.id IN (SELECT t.id_color FROM dbo.tag t JOIN @tags x ON x.id = t.id)
+       OR c.id IN (SELECT id_color FROM dbo.fextension WHERE id_user_owner = @idUser);
+    SELECT id, name, pwdHash, can_create_tags, can_delete_tags, can_rename_tags, can_share_tags, can_tag_files, can_untag_files,
+        can_move_shared_tags, is_super_user
+    FROM dbo.[user] WHERE id = @idUser;
+    SELECT g.name AS groupName, g.is_all_users_special AS isAllUsersSpecialGroup, u.name AS username, m.admin, m.is_member
+    FROM dbo.user_belongs_to_group b JOIN dbo.ugroup g ON g.id = b.id_group
+    JOIN dbo.user_belongs_to_group m ON m.id_group = g.id JOIN dbo.[user] u ON u.id = m.id_user
+    WHERE b.id_user = @idUser;
+    SELECT t.id, t.name, t.id_user_owner, o.name AS ownerName, t.id_color AS tagIdColorOld, t.confid_level,
+        t.is_computer_for_user AS isComputerForUser, t.is_favorites_for_user AS isFavoritesForUser, t.is_workspace_for_user AS isWorkspaceForUser
+    FROM dbo.tag t JOIN @tags x ON x.id = t.id JOIN dbo.[user] o ON o.id = t.id_user_owner;
+    SELECT h.id_tag AS idTag, f.path AS fiPath, f.machineName AS fiMachineName, f.isDir AS fiIsDir,
+        u.url AS uUrl, u.description AS uDesc, gn.cmdLine AS gCmdLine, gn.description AS gDesc, gn.icon AS gIcon
+    FROM dbo.taggable_has_tag h JOIN @tags x ON x.id = h.id_tag
+    LEFT JOIN dbo.[file] f ON f.id_taggable = h.id_taggable
+    LEFT JOIN dbo.url u ON u.id_taggable = h.id_taggable
+    LEFT JOIN dbo.generic gn ON gn.id_taggable = h.id_taggable
+    WHERE ISNULL(@onlyDbStructure, 0) = 0;
+    SELECT p.name AS tagParentName, p.id_user_owner AS tagParentIdOwner, ct.name AS TagName, ct.id_user_owner AS TagIdOwner,
+        e.ext AS ExtExt, e.id_user_owner AS ExtIdOwner, s.path AS FshPath, s.disk_Id AS FshMachineName,
+        s.readable_name AS FshReadableName, s.id_user_owner AS FshIdOwner
+    FROM dbo.tabble_is_child_of_tag_for_user c JOIN dbo.tag p ON p.id = c.id_tag_parent
+    LEFT JOIN dbo.tag ct ON ct.id_tabble = c.id_tabble_child
+    LEFT JOIN dbo.fextension e ON e.id_tabble = c.id_tabble_child
+    LEFT JOIN dbo.fshortcut s ON s.id_tabble = c.id_tabble_child
+    WHERE c.id_user = @idUser;
+    SELECT e.ext, u.name AS ownerNameEmail, e.id_color AS idColor
+    FROM dbo.fextension e JOIN dbo.[user] u ON u.id = e.id_user_owner WHERE e.id_user_owner = @idUser;
+    SELECT u.name AS ownerNameEmail, s.readable_name AS readableName, s.path, s.disk_Id
+    FROM dbo.fshortcut s JOIN dbo.[user] u ON u.id = s.id_user_owner WHERE s.id_user_owner = @idUser;
+    SELECT a.* FROM dbo.atrule a JOIN @rules r ON r.id = a.id;
+    SELECT rt.id_atrule, t.name AS tagName, t.id_user_owner AS tagIdOwner
+    FROM dbo.atrule_tag rt JOIN @rules r ON r.id = rt.id_atrule JOIN dbo.tag t ON t.id = rt.id_tag;
+    SELECT p.idAtrule, p.diskId, p.path, p.match_subfolders FROM dbo.atrule_path p JOIN @rules r ON r.id = p.idAtrule;
+    SELECT p.id_atrule, p.neg, p.pattern FROM dbo.atrule_pattern p JOIN @rules r ON r.id = p.id_atrule;
+END
+GO
+
+-- Deletes, in every organisation, the files and folders that no tag holds. Those with comments
+-- stay (a comment holds its item).
+CREATE PROCEDURE dbo.purgeFilesWithNoTagsInAllDb
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @ids TABLE (id int PRIMARY KEY);
+    INSERT INTO @ids SELECT f.id_taggable FROM dbo.[file] f
+    WHERE NOT EXISTS (SELECT * FROM dbo.taggable_has_tag h WHERE h.id_taggable = f.id_taggable)
+      AND NOT EXISTS (SELECT * FROM dbo.comment c WHERE c.id_taggable = f.id_taggable);
+    BEGIN TRANSACTION;
+    DELETE FROM dbo.[file] WHERE id_taggable IN (SELECT id FROM @ids);
+    DELETE FROM dbo.taggable WHERE id IN (SELECT id FROM @ids);
+    COMMIT TRANSACTION;
+END
+GO
+
+-- Deletes the rows that calls left in the work tables more than a day ago.
+CREATE PROCEDURE dbo.purgeOldRowsInSpidTables
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @before datetime = DATEADD(day, -1, GETDATE());
+    DELETE FROM dbo.spid_id WHERE inserted < @before;
+    DELETE FROM dbo.spid_phCt WHERE inserted < @before;
+    DELETE FROM dbo.spid_phTabble WHERE inserted < @before;
+    DELETE FROM dbo.spid_initDataOfTabble WHERE inserted < @before;
+    DELETE FROM dbo.spid_ctAndTag WHERE inserted < @before;
+END
+GO
