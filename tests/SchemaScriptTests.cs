@@ -12,38 +12,21 @@ using Xunit;
 // the procedures that Db maps and those that 004_Caching calls by name through its raw helpers.
 public class SchemaScriptTests
 {
-    // Procedures that the code calls and the script does not hold yet (tags, tagging, comments;
-    // colours, rules, sync groups, watched folders, disks, export and upkeep).
+    // Procedures that the code calls and the script does not hold yet (colours, rules, sync
+    // groups, watched folders, disks, export and upkeep).
     private static readonly string[] StillToCome =
     {
-        "addCommentToTaggable", "AddFolderToSyncGroup", "addFolderToWatch", "addParentToAk", "addRule",
-        "addSyncGroup", "autoCreatePathTranslationRules", "colorIsUsed", "computeSuggestedTabblesAndCtsOfOpenTabbles",
-        "computeSuggestedTabblesTreeForWorkspace", "createColor", "createColorOrSelectEquivalentColor",
-        "createDefaultShortcutsIfNeeded", "createTabble", "ctuIsInAksIndirectlyServer",
-        "deleteAllFilesMatchingPathInOrg", "deleteColorAndReplaceWithGenericColor", "deleteComment",
-        "deleteCtsAndChildren", "deleteCtsNoChildren", "deleteFolderShortcutWithPath", "deleteFolderToWatchOrExclude",
-        "deleteLogicalRule", "deleteSyncGroup", "deleteTabbleAndRelatedRules", "editComment", "exportDb",
-        "fileExtensionExistsInDb", "filesAreTaggedForUser", "filesAreTaggedForUserConfidentialAllTogether",
-        "folderShortcutExistsInDb", "getAllCtsTaggedVisibleToUser", "getAllCtsTaggedVisibleToUserAux",
-        "getAllFilesInOrg", "getCategoriesForMenue", "getColorData", "getColorOfExt", "getColorOfTag",
-        "getColorsInPaletteOfUserSorted", "getCommentsOfTaggable", "getCtsOfTag", "getCtsOfTagIndirectly",
-        "getDataOfFsh", "getDataOfFshsOfUser", "getDiskLabelOfDiskId", "getEquivalentUrlDescription", "getFilesInDb",
-        "getFilesToMove", "getFoldersInSyncGroup", "getFoldersToWatchOrExcludeFromAutoTagging",
-        "getGroupsThatUserCanAssignToTabble", "getLastColorUsedForNewTabble", "getLocationsWhereTaggingIsForbidden",
-        "getLogicalTabblesParentsOfLogicalTabble", "getNamesOfConfidTags", "getNetworkDrivesOrgLevel", "getRuleOfId",
-        "getRulesOfUser", "getSyncGroupOfFolderForUser", "getSyncGroupsOfUser", "getTabblesChildrenOfTagForUser",
-        "getTabblesInComp", "getTabblesInFav", "getTabblesInWorkspace", "getTabblesVisibleToUserExceptWs",
-        "getTabblesVisibleToUserExceptWs2", "getTagsOfConfidLevel", "getTagsOfCtsMerged",
-        "getTagsOfCtsWithDataMerged", "getTagsSharedInGroup", "getUrlsOwnedByOrAccessibleToUser",
-        "getUrlsOwnedByOrAccessibleToUserAux", "logicalFileHasTag", "logicalFileIsInDb", "moveGeneric",
-        "moveSingleCtWithTags", "purgeFilesWithNoTagsInAllDb", "purgeOldRowsInSpidTables",
-        "removeFolderFromSyncGroup", "removeParentsOfAk", "removeTabbleFromParent", "renameFolderShortcut",
-        "renameTag", "replaceMachineNameOfAllFilesInOrg", "resyncFile", "resyncGroupNow", "saveThumbSettings",
-        "setColorData", "setColorOfExt", "setColorOfTag", "setConfidLevelOfTag", "setDiskLabelOfDiskId",
-        "setGenDescription", "setNetworkDrivesOrgLevel", "setUrlDescription", "shareAllYourTags",
-        "shareTabbleWithGroups", "shouldCreateExampleTags", "tabbleIsInDb", "tagCtsWithoutDescendants",
-        "tagEmailExactlyWithTheseTags", "uiInitOrUpdateTabbleElementGetData", "untagCtsWithoutDescendants",
-        "update_usage_of_formula", "updateNameOfDiskOrCreateNewFshortcut", "updateOpenTimeOfTabble",
+        "AddFolderToSyncGroup", "addFolderToWatch", "addRule", "addSyncGroup", "autoCreatePathTranslationRules",
+        "colorIsUsed", "createColor", "createColorOrSelectEquivalentColor", "createDefaultShortcutsIfNeeded",
+        "deleteColorAndReplaceWithGenericColor", "deleteFolderShortcutWithPath", "deleteFolderToWatchOrExclude",
+        "deleteLogicalRule", "deleteSyncGroup", "exportDb", "folderShortcutExistsInDb", "getColorData", "getColorOfExt",
+        "getColorOfTag", "getColorsInPaletteOfUserSorted", "getDataOfFsh", "getDataOfFshsOfUser",
+        "getDiskLabelOfDiskId", "getFoldersInSyncGroup", "getFoldersToWatchOrExcludeFromAutoTagging",
+        "getLastColorUsedForNewTabble", "getLocationsWhereTaggingIsForbidden", "getNetworkDrivesOrgLevel",
+        "getRuleOfId", "getRulesOfUser", "getSyncGroupOfFolderForUser", "getSyncGroupsOfUser",
+        "purgeFilesWithNoTagsInAllDb", "purgeOldRowsInSpidTables", "removeFolderFromSyncGroup", "renameFolderShortcut",
+        "resyncGroupNow", "saveThumbSettings", "setColorData", "setColorOfExt", "setColorOfTag", "setDiskLabelOfDiskId",
+        "setNetworkDrivesOrgLevel", "updateNameOfDiskOrCreateNewFshortcut",
     };
 
     private sealed class Procedures : TSqlFragmentVisitor

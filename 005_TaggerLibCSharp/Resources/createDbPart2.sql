@@ -1104,6 +1104,1546 @@ GO
 -- Tags and tabbles, tagging, files and links, comments
 -- ================================================================================================
 
+-- The pieces these procedures share. A tabble reaches the program as the columns of
+-- sqlServerInterop's logical tabble (tagName, tagIdOwner, fsh*, ext*, is*IdOwner), an item as
+-- the columns of its ct (fi*, u*, g*); both are read back by those names. A folder shortcut's
+-- machine name is kept in fshortcut.disk_Id (objArrOfAk sends it as fshDiskId).
+
+-- Each tabble with its kind's columns, its owner, the name and colour it is shown with
+-- (a folder shortcut and the special tabbles have no colour of their own: the owner's generic
+-- one), and whether it is a tag shared with some group. tagId is the tag's own id.
+CREATE VIEW dbo.tabbleRow
+AS
+SELECT tb.id AS idTabble, t.id AS tagId,
+    t.name AS tagName, t.id_user_owner AS tagIdOwner,
+    s.id_user_owner AS fshIdOwner, s.path AS fshPath, s.disk_Id AS fshMachineName, s.readable_name AS fshName,
+    e.id_user_owner AS extIdOwner, e.ext AS extExt,
+    af.id_user_owner AS isAFolderIdOwner, it.id_user_owner AS isTaggedIdOwner, iu.id_user_owner AS isUrlIdOwner,
+    o.id AS idOwner, o.name AS ownerUserName, COALESCE(t.name, s.readable_name, e.ext) AS name,
+    c.r, c.g, c.b, c.name AS colorName, t.confid_level AS confidLevel,
+    CASE WHEN EXISTS (SELECT * FROM dbo.tag_shared_with_group sh WHERE sh.id_tag = t.id) THEN 1 ELSE 0 END AS isShared
+FROM dbo.tabble tb
+LEFT JOIN dbo.tag t ON t.id_tabble = tb.id
+LEFT JOIN dbo.fshortcut s ON s.id_tabble = tb.id
+LEFT JOIN dbo.fextension e ON e.id_tabble = tb.id
+LEFT JOIN dbo.isafolder af ON af.id_tabble = tb.id
+LEFT JOIN dbo.istagged it ON it.id_tabble = tb.id
+LEFT JOIN dbo.isurl iu ON iu.id_tabble = tb.id
+JOIN dbo.[user] o ON o.id = COALESCE(t.id_user_owner, s.id_user_owner, e.id_user_owner, af.id_user_owner, it.id_user_owner, iu.id_user_owner)
+LEFT JOIN dbo.color c ON c.id = COALESCE(t.id_color, e.id_color, o.id_color_generic);
+GO
+
+-- Each item (idCt is its taggable id) in the columns of a ct. ctOfDataRow casts the description
+-- of a link or a generic item to a string, so theirs is never NULL.
+CREATE VIEW dbo.ctRow
+AS
+SELECT ta.id AS idCt,
+    f.path AS fiPath, f.machineName AS fiMachineName, f.isDir AS fiIsDir, f.id_organization AS fiOrg,
+    u.url AS uUrl, CASE WHEN u.id IS NOT NULL THEN ISNULL(u.description, N'') END AS uDesc, u.id_user_owner AS uOwner,
+    g.cmdLine AS gCmdLine, CASE WHEN g.id IS NOT NULL THEN ISNULL(g.description, N'') END AS gDesc, g.id_user_owner AS gOwner, g.icon AS gIcon
+FROM dbo.taggable ta
+LEFT JOIN dbo.[file] f ON f.id_taggable = ta.id
+LEFT JOIN dbo.url u ON u.id_taggable = ta.id
+LEFT JOIN dbo.generic g ON g.id_taggable = ta.id;
+GO
+
+-- The tabbles a user sees: his own, the tags shared with a group he belongs to and, with
+-- @includeSubord, the tags of the users he supervises.
+CREATE FUNCTION dbo.tabblesVisibleToUser (@idUser int, @includeSubord bit)
+RETURNS TABLE
+AS
+RETURN
+SELECT v.* FROM dbo.tabbleRow v
+WHERE v.idOwner = @idUser
+   OR (v.tagId IS NOT NULL AND EXISTS (SELECT * FROM dbo.tag_shared_with_group sh
+           JOIN dbo.user_belongs_to_group b ON b.id_group = sh.id_group AND b.id_user = @idUser WHERE sh.id_tag = v.tagId))
+   OR (v.tagId IS NOT NULL AND @includeSubord = 1 AND EXISTS (SELECT * FROM dbo.[user] o WHERE o.id = v.idOwner AND o.id_supervisor = @idUser));
+GO
+
+-- The tags a user may give and take away: his own, those shared with a group of his with the
+-- write permission, and those of the users he supervises.
+CREATE FUNCTION dbo.tagsWritableByUser (@idUser int)
+RETURNS TABLE
+AS
+RETURN
+SELECT t.id FROM dbo.tag t
+WHERE t.id_user_owner = @idUser
+   OR EXISTS (SELECT * FROM dbo.tag_shared_with_group sh JOIN dbo.user_belongs_to_group b ON b.id_group = sh.id_group AND b.id_user = @idUser
+              WHERE sh.id_tag = t.id AND sh.permission = N'w')
+   OR EXISTS (SELECT * FROM dbo.[user] o WHERE o.id = t.id_user_owner AND o.id_supervisor = @idUser);
+GO
+
+-- The tag and the tags below it in the user's tree. A tree may hold a cycle, so the walk stops
+-- 30 levels down.
+CREATE FUNCTION dbo.tagAndDescendants (@idTag int, @idUser int)
+RETURNS TABLE
+AS
+RETURN
+WITH d (id, depth) AS (
+    SELECT @idTag, 0
+    UNION ALL
+    SELECT t.id, d.depth + 1 FROM d
+    JOIN dbo.tabble_is_child_of_tag_for_user c ON c.id_tag_parent = d.id AND c.id_user = @idUser
+    JOIN dbo.tag t ON t.id_tabble = c.id_tabble_child
+    WHERE d.depth < 30)
+SELECT DISTINCT id FROM d;
+GO
+
+-- The id of each tabble of the list (NULL when it is not in the database).
+CREATE FUNCTION dbo.tabbleIdsOf (@aks dbo.LogicalTabbleList READONLY)
+RETURNS TABLE
+AS
+RETURN
+SELECT a.idLocal, COALESCE(t.id_tabble, s.id_tabble, e.id_tabble, af.id_tabble, it.id_tabble, iu.id_tabble) AS idTabble
+FROM @aks a
+LEFT JOIN dbo.tag t ON t.name = a.tagName AND t.id_user_owner = a.tagIdOwner
+LEFT JOIN dbo.fshortcut s ON s.path = a.fshPath AND s.disk_Id = a.fshDiskId AND s.id_user_owner = a.fshIdOwner
+LEFT JOIN dbo.fextension e ON e.ext = a.extExt AND e.id_user_owner = a.extIdOwner
+LEFT JOIN dbo.isafolder af ON af.id_user_owner = a.isAFolderIdOwner
+LEFT JOIN dbo.istagged it ON it.id_user_owner = a.isTaggedIdOwner
+LEFT JOIN dbo.isurl iu ON iu.id_user_owner = a.isUrlIdOwner;
+GO
+
+-- The taggable id of each item of the list (NULL when it is not in the database): a file by
+-- its organisation, machine, path and kind, a link by its address and owner, a generic item by
+-- its command line and owner.
+CREATE FUNCTION dbo.taggableIdsOf (@cts dbo.CtList READONLY)
+RETURNS TABLE
+AS
+RETURN
+SELECT c.idLocal, COALESCE(f.id_taggable, u.id_taggable, g.id_taggable) AS idTaggable
+FROM @cts c
+LEFT JOIN dbo.[file] f ON f.path = c.fiPath AND f.machineName = c.fiMachineName AND f.isDir = c.fiIsDir AND f.id_organization = c.fiOrg
+LEFT JOIN dbo.url u ON c.fiPath IS NULL AND u.url = c.uUrl AND u.id_user_owner = c.uOwner
+LEFT JOIN dbo.generic g ON c.fiPath IS NULL AND c.uUrl IS NULL AND g.cmdLine = c.gCmdLine AND g.id_user_owner = c.gOwner;
+GO
+
+-- 1 when @path lies below the folder @folder.
+CREATE FUNCTION dbo.isUnder (@path nvarchar(max), @folder nvarchar(max))
+RETURNS bit
+AS
+BEGIN
+    DECLARE @prefix nvarchar(max) = CASE WHEN RIGHT(@folder, 1) = N'\' THEN @folder ELSE @folder + N'\' END;
+    RETURN CASE WHEN LEN(@path) > LEN(@prefix) AND LEFT(@path, LEN(@prefix)) = @prefix THEN 1 ELSE 0 END;
+END
+GO
+
+-- The rows of @aks (server tabbles) that do not hold the item: a tag holds the items tagged with
+-- it or with a tag below it in the user's tree, a negated tag the others; "is tagged" holds the
+-- items with some tag, "is not tagged" those with none. An item not in the database (@idCt NULL)
+-- has no tags.
+CREATE FUNCTION dbo.serverTabblesWithoutCt (@idCt int, @idUser int, @aks dbo.ServerTabbleList READONLY)
+RETURNS TABLE
+AS
+RETURN
+SELECT s.idLocal FROM @aks s
+WHERE NOT (
+       (s.tagName IS NOT NULL AND EXISTS (SELECT * FROM dbo.tag t CROSS APPLY dbo.tagAndDescendants(t.id, @idUser) d
+            JOIN dbo.taggable_has_tag h ON h.id_tag = d.id
+            WHERE t.name = s.tagName AND t.id_user_owner = s.tagIdOwner AND h.id_taggable = @idCt))
+    OR (s.notTagName IS NOT NULL AND NOT EXISTS (SELECT * FROM dbo.tag t CROSS APPLY dbo.tagAndDescendants(t.id, @idUser) d
+            JOIN dbo.taggable_has_tag h ON h.id_tag = d.id
+            WHERE t.name = s.notTagName AND t.id_user_owner = s.notTagIdOwner AND h.id_taggable = @idCt))
+    OR (s.isTaggedIdOwner IS NOT NULL AND EXISTS (SELECT * FROM dbo.taggable_has_tag h WHERE h.id_taggable = @idCt))
+    OR (s.isNotTaggedIdOwner IS NOT NULL AND NOT EXISTS (SELECT * FROM dbo.taggable_has_tag h WHERE h.id_taggable = @idCt)));
+GO
+
+-- Makes a tag of the user, under his workspace when @underWorkspace is 1.
+CREATE PROCEDURE dbo.createTagOfUser @idUser int, @name nvarchar(max), @idColor int, @confidLevel int, @underWorkspace bit, @idTag int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idTabble int;
+    INSERT INTO dbo.tabble (kind) VALUES (N'tag');
+    SET @idTabble = SCOPE_IDENTITY();
+    INSERT INTO dbo.tag (id_tabble, name, id_user_owner, id_color, confid_level)
+    SELECT @idTabble, @name, @idUser, COALESCE(@idColor, id_color_generic), ISNULL(@confidLevel, 0) FROM dbo.[user] WHERE id = @idUser;
+    SET @idTag = SCOPE_IDENTITY();
+    IF @underWorkspace = 1
+        INSERT INTO dbo.tabble_is_child_of_tag_for_user (id_tabble_child, id_tag_parent, id_user)
+        SELECT @idTabble, id, @idUser FROM dbo.tag WHERE is_workspace_for_user = @idUser;
+END
+GO
+
+-- Makes the "is a folder", "is tagged" and "is a link" tabbles that @aks names and the database
+-- lacks (the users are made without them), so that they can be placed and counted.
+CREATE PROCEDURE dbo.addMissingSpecialTabbles @aks dbo.LogicalTabbleList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @owner int, @idTabble int;
+    WHILE 1 = 1
+    BEGIN
+        SELECT TOP 1 @owner = a.isAFolderIdOwner FROM @aks a
+        WHERE a.isAFolderIdOwner IS NOT NULL AND NOT EXISTS (SELECT * FROM dbo.isafolder x WHERE x.id_user_owner = a.isAFolderIdOwner);
+        IF @@ROWCOUNT = 0 BREAK;
+        INSERT INTO dbo.tabble (kind) VALUES (N'isafolder');
+        SET @idTabble = SCOPE_IDENTITY();
+        INSERT INTO dbo.isafolder (id_tabble, id_user_owner) VALUES (@idTabble, @owner);
+    END
+    WHILE 1 = 1
+    BEGIN
+        SELECT TOP 1 @owner = a.isTaggedIdOwner FROM @aks a
+        WHERE a.isTaggedIdOwner IS NOT NULL AND NOT EXISTS (SELECT * FROM dbo.istagged x WHERE x.id_user_owner = a.isTaggedIdOwner);
+        IF @@ROWCOUNT = 0 BREAK;
+        INSERT INTO dbo.tabble (kind) VALUES (N'istagged');
+        SET @idTabble = SCOPE_IDENTITY();
+        INSERT INTO dbo.istagged (id_tabble, id_user_owner) VALUES (@idTabble, @owner);
+    END
+    WHILE 1 = 1
+    BEGIN
+        SELECT TOP 1 @owner = a.isUrlIdOwner FROM @aks a
+        WHERE a.isUrlIdOwner IS NOT NULL AND NOT EXISTS (SELECT * FROM dbo.isurl x WHERE x.id_user_owner = a.isUrlIdOwner);
+        IF @@ROWCOUNT = 0 BREAK;
+        INSERT INTO dbo.tabble (kind) VALUES (N'isurl');
+        SET @idTabble = SCOPE_IDENTITY();
+        INSERT INTO dbo.isurl (id_tabble, id_user_owner) VALUES (@idTabble, @owner);
+    END
+END
+GO
+
+-- Puts the items of @cts that the database lacks into it (a file, a link with its description,
+-- a generic item with its description and icon).
+CREATE PROCEDURE dbo.addMissingCts @cts dbo.CtList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idLocal int = -2147483648, @id int;
+    WHILE 1 = 1
+    BEGIN
+        SELECT TOP 1 @idLocal = i.idLocal FROM dbo.taggableIdsOf(@cts) i JOIN @cts c ON c.idLocal = i.idLocal
+        WHERE i.idTaggable IS NULL AND i.idLocal > @idLocal AND COALESCE(c.fiPath, c.uUrl, c.gCmdLine) IS NOT NULL
+        ORDER BY i.idLocal;
+        IF @@ROWCOUNT = 0 BREAK;
+        INSERT INTO dbo.taggable (kind)
+        SELECT CASE WHEN fiPath IS NOT NULL THEN N'file' WHEN uUrl IS NOT NULL THEN N'url' ELSE N'generic' END FROM @cts WHERE idLocal = @idLocal;
+        SET @id = SCOPE_IDENTITY();
+        INSERT INTO dbo.[file] (id_taggable, path, machineName, isDir, id_organization)
+        SELECT @id, fiPath, fiMachineName, fiIsDir, fiOrg FROM @cts WHERE idLocal = @idLocal AND fiPath IS NOT NULL;
+        INSERT INTO dbo.url (id_taggable, url, description, id_user_owner)
+        SELECT @id, uUrl, uUrlDesc, uOwner FROM @cts WHERE idLocal = @idLocal AND fiPath IS NULL AND uUrl IS NOT NULL;
+        INSERT INTO dbo.generic (id_taggable, cmdLine, description, id_user_owner, icon)
+        SELECT @id, gCmdLine, gDesc, gOwner, gIcon FROM @cts WHERE idLocal = @idLocal AND fiPath IS NULL AND uUrl IS NULL;
+    END
+END
+GO
+
+-- Takes the items out of the database, with their tags and comments.
+CREATE PROCEDURE dbo.deleteTaggables @ids dbo.IntList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    BEGIN TRANSACTION;
+    DELETE FROM dbo.taggable_has_tag WHERE id_taggable IN (SELECT [int] FROM @ids);
+    DELETE FROM dbo.comment WHERE id_taggable IN (SELECT [int] FROM @ids);
+    DELETE FROM dbo.[file] WHERE id_taggable IN (SELECT [int] FROM @ids);
+    DELETE FROM dbo.url WHERE id_taggable IN (SELECT [int] FROM @ids);
+    DELETE FROM dbo.generic WHERE id_taggable IN (SELECT [int] FROM @ids);
+    DELETE FROM dbo.taggable WHERE id IN (SELECT [int] FROM @ids);
+    COMMIT TRANSACTION;
+END
+GO
+
+-- Gives the tags the groups' permissions: write when w is 1, read when only r is, none (the
+-- sharing is taken away) when neither. Groups not in @groups keep what they had.
+CREATE PROCEDURE dbo.setSharingOfTags @tags dbo.IntList READONLY, @groups dbo.GroupAndSharingList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DELETE s FROM dbo.tag_shared_with_group s JOIN @tags t ON t.[int] = s.id_tag JOIN @groups g ON g.idGroup = s.id_group
+    WHERE ISNULL(g.r, 0) = 0 AND ISNULL(g.w, 0) = 0;
+    MERGE dbo.tag_shared_with_group AS s
+    USING (SELECT t.[int] AS id_tag, g.idGroup, CASE WHEN g.w = 1 THEN N'w' ELSE N'r' END AS permission
+           FROM @tags t CROSS JOIN @groups g WHERE g.r = 1 OR g.w = 1) AS n
+    ON s.id_tag = n.id_tag AND s.id_group = n.idGroup
+    WHEN MATCHED THEN UPDATE SET permission = n.permission
+    WHEN NOT MATCHED THEN INSERT (id_tag, id_group, permission) VALUES (n.id_tag, n.idGroup, n.permission);
+END
+GO
+
+-- ---- Tags and tabbles ----
+
+-- Makes a tag (@tagName), a folder shortcut (@fshName, @fshPath, @fshMachineName) or an
+-- extension tabble (@extExt) of the user @unameTarget (the caller when NULL), with the colour
+-- @idColor (his generic colour when NULL), under his workspace when @parent is 1. @r, @g, @b:
+-- that colour. @error: 1 @unameTarget is no user of the caller's organisation; 2 the caller
+-- makes it for another and is not a supervisor; 3 the caller may not make tags; 4 the tag
+-- exists; 5 the folder has a shortcut (@errFshName: its name); 6 the extension has a tabble.
+-- The one row is the new tabble.
+CREATE PROCEDURE dbo.createTabble @unameYou nvarchar(max), @pwdYou nvarchar(max), @unameTarget nvarchar(max), @tagName nvarchar(max),
+    @fshName nvarchar(max), @fshPath nvarchar(max), @fshMachineName nvarchar(max), @extExt nvarchar(max), @confidLevel int,
+    @idColor int, @parent int, @r tinyint OUTPUT, @g tinyint OUTPUT, @b tinyint OUTPUT, @error int OUTPUT,
+    @errFshName nvarchar(max) OUTPUT, @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idYou int = dbo.userIdOfNameAndPwd(@unameYou, @pwdYou), @idTarget int, @idCol int, @idTabble int, @idTag int;
+    SELECT @noAuth = CASE WHEN @idYou IS NULL THEN 1 ELSE 0 END, @error = 0, @errFshName = NULL, @r = NULL, @g = NULL, @b = NULL;
+    IF @idYou IS NULL RETURN;
+    SELECT @idTarget = t.id FROM dbo.[user] t JOIN dbo.[user] y ON y.id = @idYou
+    WHERE t.name = ISNULL(@unameTarget, y.name) AND t.id_organization = y.id_organization;
+    IF @idTarget IS NULL BEGIN SET @error = 1; RETURN; END
+    IF @idTarget <> @idYou AND NOT EXISTS (SELECT * FROM dbo.[user] WHERE id = @idYou AND is_super_user = 1) BEGIN SET @error = 2; RETURN; END
+    IF EXISTS (SELECT * FROM dbo.[user] WHERE id = @idYou AND can_create_tags = 0) BEGIN SET @error = 3; RETURN; END
+    IF @tagName IS NOT NULL AND EXISTS (SELECT * FROM dbo.tag WHERE name = @tagName AND id_user_owner = @idTarget) BEGIN SET @error = 4; RETURN; END
+    SELECT @errFshName = readable_name FROM dbo.fshortcut WHERE @tagName IS NULL AND path = @fshPath AND disk_Id = @fshMachineName AND id_user_owner = @idTarget;
+    IF @errFshName IS NOT NULL BEGIN SET @error = 5; RETURN; END
+    IF @tagName IS NULL AND @fshPath IS NULL AND EXISTS (SELECT * FROM dbo.fextension WHERE ext = @extExt AND id_user_owner = @idTarget) BEGIN SET @error = 6; RETURN; END
+    SELECT @idCol = COALESCE(@idColor, id_color_generic) FROM dbo.[user] WHERE id = @idTarget;
+    BEGIN TRANSACTION;
+    IF @tagName IS NOT NULL
+    BEGIN
+        EXEC dbo.createTagOfUser @idTarget, @tagName, @idCol, @confidLevel, 0, @idTag OUTPUT;
+        SELECT @idTabble = id_tabble FROM dbo.tag WHERE id = @idTag;
+    END
+    ELSE IF @fshPath IS NOT NULL
+    BEGIN
+        INSERT INTO dbo.tabble (kind) VALUES (N'fsh');
+        SET @idTabble = SCOPE_IDENTITY();
+        INSERT INTO dbo.fshortcut (id_tabble, disk_Id, path, readable_name, id_user_owner) VALUES (@idTabble, @fshMachineName, @fshPath, ISNULL(@fshName, @fshPath), @idTarget);
+    END
+    ELSE IF @extExt IS NOT NULL
+    BEGIN
+        INSERT INTO dbo.tabble (kind) VALUES (N'fext');
+        SET @idTabble = SCOPE_IDENTITY();
+        INSERT INTO dbo.fextension (id_tabble, ext, id_user_owner, id_color) VALUES (@idTabble, @extExt, @idTarget, @idCol);
+    END
+    IF @parent = 1 AND @idTabble IS NOT NULL
+        INSERT INTO dbo.tabble_is_child_of_tag_for_user (id_tabble_child, id_tag_parent, id_user)
+        SELECT @idTabble, id, @idTarget FROM dbo.tag WHERE is_workspace_for_user = @idTarget;
+    -- The colour chosen is the last one the user gave a new tabble.
+    IF @idColor IS NOT NULL UPDATE dbo.[user] SET id_last_color_used = @idColor WHERE id = @idYou;
+    COMMIT TRANSACTION;
+    SELECT @r = r, @g = g, @b = b FROM dbo.color WHERE id = @idCol;
+    SELECT v.tagName, v.tagIdOwner, v.fshIdOwner, v.fshPath, v.fshMachineName, v.extIdOwner, v.extExt, v.isAFolderIdOwner,
+        v.isTaggedIdOwner, v.isUrlIdOwner, v.idTabble, v.tagId AS idTag, e.id AS idExt, s.id AS idFsh, v.idOwner, v.fshName
+    FROM dbo.tabbleRow v LEFT JOIN dbo.fextension e ON e.id_tabble = v.idTabble LEFT JOIN dbo.fshortcut s ON s.id_tabble = v.idTabble
+    WHERE v.idTabble = @idTabble;
+END
+GO
+
+-- Renames the tag. @noPermission 1: the caller is neither its owner nor the owner's supervisor,
+-- or may not rename tags; @tabbleNotFound, @nameAlreadyExists: 1 when so; @confidLevel: the
+-- tag's. The rows are the files tagged with it (no comment is given with them).
+CREATE PROCEDURE dbo.renameTag @oldName nvarchar(max), @idOwner int, @newName nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max),
+    @noAuth int OUTPUT, @noPermission int OUTPUT, @tabbleNotFound bit OUTPUT, @nameAlreadyExists bit OUTPUT, @confidLevel int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idTag int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @noPermission = 0, @tabbleNotFound = 0, @nameAlreadyExists = 0, @confidLevel = NULL;
+    IF @idUser IS NULL RETURN;
+    SELECT @idTag = id, @confidLevel = confid_level FROM dbo.tag WHERE name = @oldName AND id_user_owner = @idOwner;
+    IF @idTag IS NULL BEGIN SET @tabbleNotFound = 1; RETURN; END
+    IF NOT EXISTS (SELECT * FROM dbo.[user] u WHERE u.id = @idUser AND u.can_rename_tags = 1
+                   AND (u.id = @idOwner OR EXISTS (SELECT * FROM dbo.[user] o WHERE o.id = @idOwner AND o.id_supervisor = @idUser)))
+    BEGIN SET @noPermission = 1; RETURN; END
+    IF EXISTS (SELECT * FROM dbo.tag WHERE name = @newName AND id_user_owner = @idOwner AND id <> @idTag) BEGIN SET @nameAlreadyExists = 1; RETURN; END
+    UPDATE dbo.tag SET name = @newName WHERE id = @idTag;
+    SELECT f.id, f.path, f.isDir, f.machineName, f.id_taggable AS idTaggable, f.id_organization AS idOrganization, CAST(NULL AS nvarchar(max)) AS comment
+    FROM dbo.[file] f JOIN dbo.taggable_has_tag h ON h.id_taggable = f.id_taggable WHERE h.id_tag = @idTag;
+END
+GO
+
+-- Deletes a tag (@tagName, @tagIdOwner) or a folder shortcut (@fshPath, @fshIdOwner,
+-- @fshMachineName) or an extension tabble (@extExt, @extIdOwner), with the rules left without a
+-- tag by it (@rulesDeleted: how many) and the combinations that held it. @tbId: the tabble's id.
+-- @noPermission: 1 the caller is neither the owner nor his supervisor, or may not delete tags;
+-- 2 the workspace, favourites and computer tags are not deleted; 3 there is no such tabble.
+-- The rows are the files that were tagged with the tag. Tabbles left without a parent go to
+-- their user's workspace.
+CREATE PROCEDURE dbo.deleteTabbleAndRelatedRules @tagName nvarchar(max), @tagIdOwner int, @fshPath nvarchar(max), @fshIdOwner int,
+    @fshMachineName nvarchar(max), @extExt nvarchar(max), @extIdOwner int, @rulesDeleted int OUTPUT, @tbId int OUTPUT,
+    @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @noPermission int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idTag int, @idOwner int, @special bit = 0;
+    DECLARE @rules TABLE (id int PRIMARY KEY);
+    DECLARE @orphans TABLE (id_tabble int, id_user int);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @rulesDeleted = 0, @tbId = NULL, @noPermission = 0;
+    IF @idUser IS NULL RETURN;
+    IF @tagName IS NOT NULL
+        SELECT @tbId = id_tabble, @idTag = id, @idOwner = id_user_owner,
+            @special = CASE WHEN COALESCE(is_workspace_for_user, is_favorites_for_user, is_computer_for_user) IS NULL THEN 0 ELSE 1 END
+        FROM dbo.tag WHERE name = @tagName AND id_user_owner = @tagIdOwner;
+    ELSE IF @fshPath IS NOT NULL
+        SELECT @tbId = id_tabble, @idOwner = id_user_owner FROM dbo.fshortcut WHERE path = @fshPath AND disk_Id = @fshMachineName AND id_user_owner = @fshIdOwner;
+    ELSE
+        SELECT @tbId = id_tabble, @idOwner = id_user_owner FROM dbo.fextension WHERE ext = @extExt AND id_user_owner = @extIdOwner;
+    IF @tbId IS NULL BEGIN SET @noPermission = 3; RETURN; END
+    IF @special = 1 BEGIN SET @noPermission = 2; RETURN; END
+    IF NOT EXISTS (SELECT * FROM dbo.[user] u WHERE u.id = @idUser AND u.can_delete_tags = 1
+                   AND (u.id = @idOwner OR EXISTS (SELECT * FROM dbo.[user] o WHERE o.id = @idOwner AND o.id_supervisor = @idUser)))
+    BEGIN SET @noPermission = 1; RETURN; END
+    SELECT f.path AS filePath, f.machineName FROM dbo.[file] f JOIN dbo.taggable_has_tag h ON h.id_taggable = f.id_taggable WHERE h.id_tag = @idTag;
+    BEGIN TRANSACTION;
+    INSERT INTO @rules (id) SELECT DISTINCT id_atrule FROM dbo.atrule_tag WHERE id_tag = @idTag;
+    DELETE FROM dbo.atrule_tag WHERE id_tag = @idTag;
+    DELETE FROM @rules WHERE id IN (SELECT id_atrule FROM dbo.atrule_tag);
+    DELETE FROM dbo.synced_folder WHERE idRule IN (SELECT id FROM @rules);
+    DELETE FROM dbo.atrule_path WHERE idAtrule IN (SELECT id FROM @rules);
+    DELETE FROM dbo.atrule_pattern WHERE id_atrule IN (SELECT id FROM @rules);
+    DELETE FROM dbo.atrule WHERE id IN (SELECT id FROM @rules);
+    SET @rulesDeleted = (SELECT COUNT(*) FROM @rules);
+    DELETE FROM dbo.combo_elem WHERE id_combo IN (SELECT id_combo FROM dbo.combo_elem WHERE id_tabble = @tbId);
+    DELETE FROM dbo.combo WHERE NOT EXISTS (SELECT * FROM dbo.combo_elem e WHERE e.id_combo = combo.id);
+    INSERT INTO @orphans (id_tabble, id_user) SELECT id_tabble_child, id_user FROM dbo.tabble_is_child_of_tag_for_user WHERE id_tag_parent = @idTag;
+    DELETE FROM dbo.tabble_is_child_of_tag_for_user WHERE id_tag_parent = @idTag OR id_tabble_child = @tbId;
+    INSERT INTO dbo.tabble_is_child_of_tag_for_user (id_tabble_child, id_tag_parent, id_user)
+    SELECT o.id_tabble, w.id, o.id_user FROM @orphans o JOIN dbo.tag w ON w.is_workspace_for_user = o.id_user
+    WHERE NOT EXISTS (SELECT * FROM dbo.tabble_is_child_of_tag_for_user c WHERE c.id_tabble_child = o.id_tabble AND c.id_user = o.id_user);
+    DELETE FROM dbo.tabble_last_opened_by_user WHERE id_tabble = @tbId;
+    DELETE FROM dbo.taggable_has_tag WHERE id_tag = @idTag;
+    DELETE FROM dbo.tag_shared_with_group WHERE id_tag = @idTag;
+    DELETE FROM dbo.tag WHERE id_tabble = @tbId;
+    DELETE FROM dbo.fshortcut WHERE id_tabble = @tbId;
+    DELETE FROM dbo.fextension WHERE id_tabble = @tbId;
+    DELETE FROM dbo.tabble WHERE id = @tbId;
+    COMMIT TRANSACTION;
+END
+GO
+
+-- The tabbles under the tag in the caller's tree.
+CREATE PROCEDURE dbo.getTabblesChildrenOfTagForUser @tagName nvarchar(max), @tagIdOwner int, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT v.* FROM dbo.tabbleRow v JOIN dbo.tabble_is_child_of_tag_for_user c ON c.id_tabble_child = v.idTabble AND c.id_user = @idUser
+    JOIN dbo.tag p ON p.id = c.id_tag_parent WHERE p.name = @tagName AND p.id_user_owner = @tagIdOwner;
+END
+GO
+
+-- The tabbles under the caller's computer tag; with @machineName, the folder shortcuts of other
+-- machines are left out.
+CREATE PROCEDURE dbo.getTabblesInComp @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @machineName nvarchar(max) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT v.* FROM dbo.tabbleRow v JOIN dbo.tabble_is_child_of_tag_for_user c ON c.id_tabble_child = v.idTabble AND c.id_user = @idUser
+    JOIN dbo.tag p ON p.id = c.id_tag_parent WHERE p.is_computer_for_user = @idUser
+      AND (v.fshMachineName IS NULL OR @machineName IS NULL OR v.fshMachineName = @machineName);
+END
+GO
+
+-- The tabbles under the caller's favourites tag (@machineName is not needed).
+CREATE PROCEDURE dbo.getTabblesInFav @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @machineName nvarchar(max) = NULL
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT v.* FROM dbo.tabbleRow v JOIN dbo.tabble_is_child_of_tag_for_user c ON c.id_tabble_child = v.idTabble AND c.id_user = @idUser
+    JOIN dbo.tag p ON p.id = c.id_tag_parent WHERE p.is_favorites_for_user = @idUser;
+END
+GO
+
+-- The tabbles under the caller's workspace tag.
+CREATE PROCEDURE dbo.getTabblesInWorkspace @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT v.* FROM dbo.tabbleRow v JOIN dbo.tabble_is_child_of_tag_for_user c ON c.id_tabble_child = v.idTabble AND c.id_user = @idUser
+    JOIN dbo.tag p ON p.id = c.id_tag_parent WHERE p.is_workspace_for_user = @idUser;
+END
+GO
+
+-- The tabbles the caller sees, his workspace tag aside (with @topLevelOnly, only those directly
+-- under it), with the data they are shown with. @sort 0: the last opened first; 1: those he last
+-- tagged something with first. The columns are the same whatever @outputTabblesWithInitData says.
+CREATE PROCEDURE dbo.getTabblesVisibleToUserExceptWs @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @sort int,
+    @topLevelOnly bit, @outputTabblesWithInitData bit, @includeTagsOfSubordUsers bit = 0
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idWs int;
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT @idWs = id FROM dbo.tag WHERE is_workspace_for_user = @idUser;
+    SELECT v.* FROM dbo.tabblesVisibleToUser(@idUser, ISNULL(@includeTagsOfSubordUsers, 0)) v
+    WHERE (v.tagId IS NULL OR v.tagId <> @idWs)
+      AND (ISNULL(@topLevelOnly, 0) = 0 OR EXISTS (SELECT * FROM dbo.tabble_is_child_of_tag_for_user c
+                                                   WHERE c.id_tabble_child = v.idTabble AND c.id_tag_parent = @idWs AND c.id_user = @idUser))
+    ORDER BY CASE WHEN @sort = 0
+                  THEN (SELECT o.date_opened FROM dbo.tabble_last_opened_by_user o WHERE o.id_tabble = v.idTabble AND o.id_user = @idUser)
+                  ELSE (SELECT MAX(h.date_tagged) FROM dbo.taggable_has_tag h WHERE h.id_tag = v.tagId AND h.id_user_tagger = @idUser) END DESC,
+             v.name;
+END
+GO
+
+-- The tabbles the user sees, his workspace tag aside, written for the call @spid into
+-- spid_phTabble and spid_initDataOfTabble.
+CREATE PROCEDURE dbo.getTabblesVisibleToUserExceptWs2 @idUser int, @spid int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @v TABLE (idTabble int PRIMARY KEY);
+    INSERT INTO @v (idTabble) SELECT idTabble FROM dbo.tabblesVisibleToUser(@idUser, 0)
+    WHERE ISNULL(tagId, 0) NOT IN (SELECT id FROM dbo.tag WHERE is_workspace_for_user = @idUser);
+    INSERT INTO dbo.spid_phTabble (spid, idTabble, tagName, tagIdOwner, fshIdOwner, fshPath, fshDiskId, extIdOwner, extExt,
+        isAFolderIdOwner, isTaggedIdOwner, isUrlIdOwner)
+    SELECT @spid, r.idTabble, r.tagName, r.tagIdOwner, r.fshIdOwner, r.fshPath, r.fshMachineName, r.extIdOwner, r.extExt,
+        r.isAFolderIdOwner, r.isTaggedIdOwner, r.isUrlIdOwner
+    FROM dbo.tabbleRow r JOIN @v v ON v.idTabble = r.idTabble;
+    INSERT INTO dbo.spid_initDataOfTabble (spid, idTabble, name, idOwner, ownerName, r, g, b, colorName, confidLevel)
+    SELECT @spid, r.idTabble, r.name, r.idOwner, r.ownerUserName, r.r, r.g, r.b, r.colorName, r.confidLevel
+    FROM dbo.tabbleRow r JOIN @v v ON v.idTabble = r.idTabble;
+END
+GO
+
+-- The tags shared with the group, when the caller belongs to it, with their permission there.
+CREATE PROCEDURE dbo.getTagsSharedInGroup @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @groupId int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT v.tagIdOwner AS tagOwner, v.tagName, sh.permission, v.r, v.g, v.b, v.ownerUserName AS tagOwnerName
+    FROM dbo.tag_shared_with_group sh JOIN dbo.tabbleRow v ON v.tagId = sh.id_tag
+    WHERE sh.id_group = @groupId AND EXISTS (SELECT * FROM dbo.user_belongs_to_group b WHERE b.id_group = @groupId AND b.id_user = @idUser)
+    ORDER BY v.tagName;
+END
+GO
+
+-- The groups the caller belongs to, with whether the tag is shared there to read (read or
+-- write) and to write (0 or 1).
+CREATE PROCEDURE dbo.getGroupsThatUserCanAssignToTabble @tagName nvarchar(max), @tagOwner int, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT g.name, g.id, b.admin,
+        CASE WHEN sh.permission = N'w' THEN 1 ELSE 0 END AS tabbleIsInGroupW,
+        CASE WHEN sh.permission IS NOT NULL THEN 1 ELSE 0 END AS tabbleIsInGroupR
+    FROM dbo.ugroup g JOIN dbo.user_belongs_to_group b ON b.id_group = g.id AND b.id_user = @idUser
+    LEFT JOIN dbo.tag t ON t.name = @tagName AND t.id_user_owner = @tagOwner
+    LEFT JOIN dbo.tag_shared_with_group sh ON sh.id_tag = t.id AND sh.id_group = g.id
+    ORDER BY g.name;
+END
+GO
+
+-- The caller's tag that holds the name of the confidentiality level (or, with @includeSubord,
+-- one of the users he supervises); the outputs stay NULL when there is none.
+CREATE PROCEDURE dbo.getTagsOfConfidLevel @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @includeSubord bit, @confidLevel int,
+    @tagName nvarchar(max) OUTPUT, @tagIdOwner int OUTPUT, @idTag int OUTPUT, @idTabble int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @tagName = NULL, @tagIdOwner = NULL, @idTag = NULL, @idTabble = NULL;
+    IF @idUser IS NULL RETURN;
+    SELECT TOP 1 @tagName = t.name, @tagIdOwner = t.id_user_owner, @idTag = t.id, @idTabble = t.id_tabble
+    FROM dbo.tag t JOIN dbo.[user] o ON o.id = t.id_user_owner
+    WHERE t.confid_level_tag = @confidLevel AND (o.id = @idUser OR (@includeSubord = 1 AND o.id_supervisor = @idUser))
+    ORDER BY CASE WHEN o.id = @idUser THEN 0 ELSE 1 END;
+END
+GO
+
+-- Sets the confidentiality level of the caller's tag of that name.
+CREATE PROCEDURE dbo.setConfidLevelOfTag @name nvarchar(max), @confidLevel int, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    UPDATE dbo.tag SET confid_level = @confidLevel WHERE name = @name AND id_user_owner = @idUser;
+END
+GO
+
+-- The names of the tags that hold the confidentiality levels 0 to 3 in the caller's
+-- organisation (as getFixedUserData reads them); NULL where there is none.
+CREATE PROCEDURE dbo.getNamesOfConfidTags @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT,
+    @confid0 nvarchar(max) OUTPUT, @confid1 nvarchar(max) OUTPUT, @confid2 nvarchar(max) OUTPUT, @confid3 nvarchar(max) OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idOrg int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @confid0 = NULL, @confid1 = NULL, @confid2 = NULL, @confid3 = NULL;
+    IF @idUser IS NULL RETURN;
+    SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idUser;
+    SELECT @confid0 = MIN(CASE WHEN t.confid_level_tag = 0 THEN t.name END), @confid1 = MIN(CASE WHEN t.confid_level_tag = 1 THEN t.name END),
+        @confid2 = MIN(CASE WHEN t.confid_level_tag = 2 THEN t.name END), @confid3 = MIN(CASE WHEN t.confid_level_tag = 3 THEN t.name END)
+    FROM dbo.tag t JOIN dbo.[user] o ON o.id = t.id_user_owner WHERE o.id_organization = @idOrg;
+END
+GO
+
+-- 1 the first time it is asked for the user (then it is cleared), 0 after: the example tags are
+-- made once.
+CREATE PROCEDURE dbo.shouldCreateExampleTags @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @shouldCreateExampleTags int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @shouldCreateExampleTags = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @shouldCreateExampleTags = CASE WHEN should_create_example_tags = 1 THEN 1 ELSE 0 END FROM dbo.[user] WHERE id = @idUser;
+    UPDATE dbo.[user] SET should_create_example_tags = 0 WHERE id = @idUser;
+END
+GO
+
+-- The tree of the tabbles the caller sees: the tabbles with their data (idTag is the tabble's
+-- id, which the second table refers to), then which tabble stands under which tag in his tree.
+CREATE PROCEDURE dbo.computeSuggestedTabblesTreeForWorkspace @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT v.idTabble AS idTag, v.* FROM dbo.tabblesVisibleToUser(@idUser, 0) v;
+    SELECT c.id_tabble_child AS idTagChild, p.id_tabble AS idTagParent
+    FROM dbo.tabble_is_child_of_tag_for_user c JOIN dbo.tag p ON p.id = c.id_tag_parent WHERE c.id_user = @idUser;
+END
+GO
+
+-- The items of the open tabbles of a file panel and what the panel shows with them. The items are
+-- those in every tabble of @tags and in none of @tagsNeg (server tabbles), passing the filters:
+-- @isUrlIsOpen only links, @isGen only generic items, @isNotUrl and @isNotGen none of those,
+-- @isAFolderIsOpen only folders, @isNotAFolderIsOpen no folders, @extName only files of that
+-- extension, @negExts none of those, @isTaggedIsOpen only tagged items, @isNotTaggedIsOpen only
+-- untagged ones. They are taken among the items of the open folder (@ctsFromFolder) when
+-- @folderShortcutIsOpenOnClient, else among those tagged with a tag the caller sees and the links
+-- and generic items he owns. The panel reads every file as a file of its own machine, so files of
+-- other machines than @machineName are left out. The tables, in the order the panel reads them:
+-- the items; who tagged each with which tag; the tabbles the caller sees with their data (idTag,
+-- the tabble's id, is what the other tables refer to); which tabble stands under which tag; the
+-- comments of the items; whether each item's path, address or command line holds each of
+-- @patterns, then each of @patternsNeg; the other server-side filters (none: every filter above
+-- is applied here). The panel searches inside files itself (@searchInsideFiles). A path too long
+-- for the database fails the call (error 8152) before this runs, so @error stays 0.
+CREATE PROCEDURE dbo.computeSuggestedTabblesAndCtsOfOpenTabbles @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT,
+    @tags dbo.ServerTabbleList READONLY, @tagsNeg dbo.ServerTabbleList READONLY, @ctsFromFolder dbo.CtList READONLY,
+    @includeTagsOfSubordUsers bit, @searchInsideFiles bit, @isGen bit, @isNotUrl bit, @isNotGen bit, @extName nvarchar(max),
+    @negExts dbo.StringList READONLY, @folderShortcutIsOpenOnClient bit, @isUrlIsOpen bit, @isTaggedIsOpen bit, @isAFolderIsOpen bit,
+    @isNotAFolderIsOpen bit, @isNotTaggedIsOpen bit, @patterns dbo.StringList READONLY, @patternsNeg dbo.StringList READONLY,
+    @machineName nvarchar(max), @error int OUTPUT, @errorPathTooLong nvarchar(max) OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @negCount int = (SELECT COUNT(*) FROM @tagsNeg);
+    DECLARE @visible TABLE (idTabble int PRIMARY KEY, tagId int);
+    DECLARE @items TABLE (id int PRIMARY KEY);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0, @errorPathTooLong = NULL;
+    IF @idUser IS NULL RETURN;
+    INSERT INTO @visible (idTabble, tagId) SELECT idTabble, tagId FROM dbo.tabblesVisibleToUser(@idUser, ISNULL(@includeTagsOfSubordUsers, 0));
+    IF @folderShortcutIsOpenOnClient = 1
+        INSERT INTO @items (id) SELECT DISTINCT idTaggable FROM dbo.taggableIdsOf(@ctsFromFolder) WHERE idTaggable IS NOT NULL;
+    ELSE
+        INSERT INTO @items (id)
+        SELECT h.id_taggable FROM dbo.taggable_has_tag h JOIN @visible v ON v.tagId = h.id_tag
+        UNION SELECT id_taggable FROM dbo.url WHERE id_user_owner = @idUser
+        UNION SELECT id_taggable FROM dbo.generic WHERE id_user_owner = @idUser;
+    DELETE i FROM @items i JOIN dbo.ctRow r ON r.idCt = i.id
+    WHERE (r.fiPath IS NOT NULL AND r.fiMachineName <> @machineName)
+       OR (@isUrlIsOpen = 1 AND r.uUrl IS NULL)
+       OR (@isGen = 1 AND r.gCmdLine IS NULL)
+       OR (@isNotUrl = 1 AND r.uUrl IS NOT NULL)
+       OR (@isNotGen = 1 AND r.gCmdLine IS NOT NULL)
+       OR (@isAFolderIsOpen = 1 AND ISNULL(r.fiIsDir, 0) = 0)
+       OR (@isNotAFolderIsOpen = 1 AND r.fiIsDir = 1)
+       OR (@extName IS NOT NULL AND (r.fiPath IS NULL OR r.fiIsDir = 1 OR RIGHT(r.fiPath, LEN(@extName) + 1) <> N'.' + @extName))
+       OR (r.fiIsDir = 0 AND EXISTS (SELECT * FROM @negExts x WHERE RIGHT(r.fiPath, LEN(x.[string]) + 1) = N'.' + x.[string]))
+       OR (@isTaggedIsOpen = 1 AND NOT EXISTS (SELECT * FROM dbo.taggable_has_tag h JOIN @visible v ON v.tagId = h.id_tag WHERE h.id_taggable = i.id))
+       OR (@isNotTaggedIsOpen = 1 AND EXISTS (SELECT * FROM dbo.taggable_has_tag h JOIN @visible v ON v.tagId = h.id_tag WHERE h.id_taggable = i.id))
+       OR EXISTS (SELECT * FROM dbo.serverTabblesWithoutCt(i.id, @idUser, @tags))
+       OR (SELECT COUNT(*) FROM dbo.serverTabblesWithoutCt(i.id, @idUser, @tagsNeg)) < @negCount;
+    SELECT r.* FROM dbo.ctRow r JOIN @items i ON i.id = r.idCt;
+    SELECT v.idTabble AS idTag, h.id_taggable AS idCt, u.name AS userNameEmailWhoTagged, h.date_tagged AS whenTagged
+    FROM dbo.taggable_has_tag h JOIN @items i ON i.id = h.id_taggable JOIN @visible v ON v.tagId = h.id_tag
+    LEFT JOIN dbo.[user] u ON u.id = h.id_user_tagger;
+    SELECT v.idTabble AS idTag, v.* FROM dbo.tabblesVisibleToUser(@idUser, ISNULL(@includeTagsOfSubordUsers, 0)) v;
+    SELECT c.id_tabble_child AS idTagChild, p.id_tabble AS idTagParent
+    FROM dbo.tabble_is_child_of_tag_for_user c JOIN dbo.tag p ON p.id = c.id_tag_parent WHERE c.id_user = @idUser;
+    -- A comment comes with its first 200 characters.
+    SELECT c.id AS idComment, c.id_taggable AS idTaggable, LEFT(c.commentText, 200) AS commentTextTrunc, c.dateCreated, c.dateModified,
+        c.id_user_author AS idUserAuthor, u.name AS userName
+    FROM dbo.comment c JOIN @items i ON i.id = c.id_taggable JOIN dbo.[user] u ON u.id = c.id_user_author;
+    SELECT r.idCt, p.[string] AS pattern,
+        CAST(CASE WHEN CHARINDEX(p.[string], COALESCE(r.fiPath, r.uUrl, r.gCmdLine) + N' ' + COALESCE(r.uDesc, r.gDesc, N'')) > 0 THEN 1 ELSE 0 END AS bit) AS matchesPatternServerSide
+    FROM dbo.ctRow r JOIN @items i ON i.id = r.idCt CROSS JOIN @patterns p;
+    SELECT r.idCt, p.[string] AS patternNeg,
+        CAST(CASE WHEN CHARINDEX(p.[string], COALESCE(r.fiPath, r.uUrl, r.gCmdLine) + N' ' + COALESCE(r.uDesc, r.gDesc, N'')) > 0 THEN 1 ELSE 0 END AS bit) AS matchesPatternNegServerSide
+    FROM dbo.ctRow r JOIN @items i ON i.id = r.idCt CROSS JOIN @patternsNeg p;
+    SELECT CAST(NULL AS int) AS idCt, CAST(NULL AS int) AS idServerSideFilter, CAST(NULL AS bit) AS passed WHERE 1 = 0;
+END
+GO
+
+-- The items shown in the menu of categories: the code names no caller and reads them as items;
+-- taken as the items tagged with the caller's favourites tag. (@machineName is not needed.)
+CREATE PROCEDURE dbo.getCategoriesForMenue @uname nvarchar(max), @pwd nvarchar(max), @machineName nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT r.* FROM dbo.ctRow r JOIN dbo.taggable_has_tag h ON h.id_taggable = r.idCt JOIN dbo.tag t ON t.id = h.id_tag
+    WHERE t.is_favorites_for_user = @idUser;
+END
+GO
+
+-- Puts the tabble @ak under the tag in the caller's tree. @error: 1 the tabble is not in the
+-- database; 2 the tag is not; 3 the tabble is a tag shared with a group, of another owner, and
+-- the caller may not move shared tags.
+CREATE PROCEDURE dbo.addParentToAk @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @parentName nvarchar(max), @parentIdOwner int,
+    @ak dbo.LogicalTabbleList READONLY, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idChild int, @idParent int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    EXEC dbo.addMissingSpecialTabbles @ak;
+    SELECT TOP 1 @idChild = idTabble FROM dbo.tabbleIdsOf(@ak);
+    SELECT @idParent = id FROM dbo.tag WHERE name = @parentName AND id_user_owner = @parentIdOwner;
+    IF @idChild IS NULL BEGIN SET @error = 1; RETURN; END
+    IF @idParent IS NULL BEGIN SET @error = 2; RETURN; END
+    IF EXISTS (SELECT * FROM dbo.tag t JOIN dbo.[user] u ON u.id = @idUser
+               WHERE t.id_tabble = @idChild AND t.id_user_owner <> @idUser AND ISNULL(u.can_move_shared_tags, 0) = 0
+                 AND EXISTS (SELECT * FROM dbo.tag_shared_with_group sh WHERE sh.id_tag = t.id))
+    BEGIN SET @error = 3; RETURN; END
+    IF NOT EXISTS (SELECT * FROM dbo.tabble_is_child_of_tag_for_user WHERE id_tabble_child = @idChild AND id_tag_parent = @idParent AND id_user = @idUser)
+        INSERT INTO dbo.tabble_is_child_of_tag_for_user (id_tabble_child, id_tag_parent, id_user) VALUES (@idChild, @idParent, @idUser);
+END
+GO
+
+-- Takes the tabble @ak from under the tags @parents in the caller's tree. @error 1: it is a tag
+-- shared with a group, of another owner, and the caller may not move shared tags.
+CREATE PROCEDURE dbo.removeParentsOfAk @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @parents dbo.LogicalTabbleList READONLY,
+    @ak dbo.LogicalTabbleList READONLY, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idChild int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT TOP 1 @idChild = idTabble FROM dbo.tabbleIdsOf(@ak);
+    IF EXISTS (SELECT * FROM dbo.tag t JOIN dbo.[user] u ON u.id = @idUser
+               WHERE t.id_tabble = @idChild AND t.id_user_owner <> @idUser AND ISNULL(u.can_move_shared_tags, 0) = 0
+                 AND EXISTS (SELECT * FROM dbo.tag_shared_with_group sh WHERE sh.id_tag = t.id))
+    BEGIN SET @error = 1; RETURN; END
+    DELETE c FROM dbo.tabble_is_child_of_tag_for_user c
+    JOIN dbo.tag p ON p.id = c.id_tag_parent JOIN dbo.tabbleIdsOf(@parents) ps ON ps.idTabble = p.id_tabble
+    WHERE c.id_tabble_child = @idChild AND c.id_user = @idUser;
+END
+GO
+
+-- Takes the tabble @child from under the tag in the caller's tree. @removed 0: refused, as the
+-- tag is his workspace and it is the tabble's only parent (or the tabble is not under it);
+-- @movedToDesktop 1: the tabble had no other parent and went to his workspace.
+CREATE PROCEDURE dbo.removeTabbleFromParent @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @child dbo.LogicalTabbleList READONLY,
+    @parentName nvarchar(max), @parentIdOwner int, @removed bit OUTPUT, @movedToDesktop bit OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idChild int, @idParent int, @idWs int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @removed = 0, @movedToDesktop = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT TOP 1 @idChild = idTabble FROM dbo.tabbleIdsOf(@child);
+    SELECT @idParent = id FROM dbo.tag WHERE name = @parentName AND id_user_owner = @parentIdOwner;
+    SELECT @idWs = id FROM dbo.tag WHERE is_workspace_for_user = @idUser;
+    IF NOT EXISTS (SELECT * FROM dbo.tabble_is_child_of_tag_for_user WHERE id_tabble_child = @idChild AND id_tag_parent = @idParent AND id_user = @idUser) RETURN;
+    IF @idParent = @idWs AND NOT EXISTS (SELECT * FROM dbo.tabble_is_child_of_tag_for_user
+                                         WHERE id_tabble_child = @idChild AND id_tag_parent <> @idParent AND id_user = @idUser) RETURN;
+    BEGIN TRANSACTION;
+    DELETE FROM dbo.tabble_is_child_of_tag_for_user WHERE id_tabble_child = @idChild AND id_tag_parent = @idParent AND id_user = @idUser;
+    IF NOT EXISTS (SELECT * FROM dbo.tabble_is_child_of_tag_for_user WHERE id_tabble_child = @idChild AND id_user = @idUser)
+    BEGIN
+        INSERT INTO dbo.tabble_is_child_of_tag_for_user (id_tabble_child, id_tag_parent, id_user) VALUES (@idChild, @idWs, @idUser);
+        SET @movedToDesktop = 1;
+    END
+    COMMIT TRANSACTION;
+    SET @removed = 1;
+END
+GO
+
+-- The tags the tabble @ak stands directly under in the caller's tree.
+CREATE PROCEDURE dbo.getLogicalTabblesParentsOfLogicalTabble @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @ak dbo.LogicalTabbleList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT v.* FROM dbo.tabbleRow v JOIN dbo.tag p ON p.id = v.tagId
+    JOIN dbo.tabble_is_child_of_tag_for_user c ON c.id_tag_parent = p.id AND c.id_user = @idUser
+    JOIN dbo.tabbleIdsOf(@ak) a ON a.idTabble = c.id_tabble_child;
+END
+GO
+
+-- @isInDb: 1 when the tabble @ak is in the database.
+CREATE PROCEDURE dbo.tabbleIsInDb @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @ak dbo.LogicalTabbleList READONLY, @isInDb bit OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @isInDb = 0;
+    IF @idUser IS NULL RETURN;
+    IF EXISTS (SELECT * FROM dbo.tabbleIdsOf(@ak) WHERE idTabble IS NOT NULL) SET @isInDb = 1;
+END
+GO
+
+-- Shares every tag of the caller (his workspace, favourites and computer tags aside) with the
+-- groups as @groups says (see setSharingOfTags). @error 1: he may not share tags.
+CREATE PROCEDURE dbo.shareAllYourTags @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @groups dbo.GroupAndSharingList READONLY, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    DECLARE @tags dbo.IntList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    IF EXISTS (SELECT * FROM dbo.[user] WHERE id = @idUser AND can_share_tags = 0) BEGIN SET @error = 1; RETURN; END
+    INSERT INTO @tags ([int]) SELECT id FROM dbo.tag
+    WHERE id_user_owner = @idUser AND COALESCE(is_workspace_for_user, is_favorites_for_user, is_computer_for_user) IS NULL;
+    EXEC dbo.setSharingOfTags @tags, @groups;
+END
+GO
+
+-- Shares the tag with the groups as @groups says (see setSharingOfTags), and with
+-- @alsoShareDescendentTagsOwnedByYou the caller's tags below it in his tree. @error: 1 he does
+-- not own the tag (only the owner sets its groups); 2 he may not share tags.
+CREATE PROCEDURE dbo.shareTabbleWithGroups @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @tagName nvarchar(max), @tagIdOwner int,
+    @alsoShareDescendentTagsOwnedByYou bit, @groups dbo.GroupAndSharingList READONLY, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idTag int;
+    DECLARE @tags dbo.IntList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @idTag = id FROM dbo.tag WHERE name = @tagName AND id_user_owner = @tagIdOwner AND id_user_owner = @idUser;
+    IF @idTag IS NULL BEGIN SET @error = 1; RETURN; END
+    IF EXISTS (SELECT * FROM dbo.[user] WHERE id = @idUser AND can_share_tags = 0) BEGIN SET @error = 2; RETURN; END
+    INSERT INTO @tags ([int]) SELECT @idTag;
+    IF @alsoShareDescendentTagsOwnedByYou = 1
+        INSERT INTO @tags ([int]) SELECT d.id FROM dbo.tagAndDescendants(@idTag, @idUser) d JOIN dbo.tag t ON t.id = d.id
+        WHERE d.id <> @idTag AND t.id_user_owner = @idUser;
+    EXEC dbo.setSharingOfTags @tags, @groups;
+END
+GO
+
+-- Notes that the caller opened the tabbles @aks now.
+CREATE PROCEDURE dbo.updateOpenTimeOfTabble @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @aks dbo.LogicalTabbleList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    EXEC dbo.addMissingSpecialTabbles @aks;
+    MERGE dbo.tabble_last_opened_by_user AS o
+    USING (SELECT DISTINCT idTabble FROM dbo.tabbleIdsOf(@aks) WHERE idTabble IS NOT NULL) AS a
+    ON o.id_tabble = a.idTabble AND o.id_user = @idUser
+    WHEN MATCHED THEN UPDATE SET date_opened = GETDATE()
+    WHEN NOT MATCHED THEN INSERT (id_tabble, id_user, date_opened) VALUES (a.idTabble, @idUser, GETDATE());
+END
+GO
+
+-- Notes that the caller opened the combination of the tabbles @aks now: its count grows by one
+-- (a combination seen the first time is kept with a count of 1).
+CREATE PROCEDURE dbo.update_usage_of_formula @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @aks dbo.LogicalTabbleList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idCombo int;
+    DECLARE @ids TABLE (id int PRIMARY KEY);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    EXEC dbo.addMissingSpecialTabbles @aks;
+    INSERT INTO @ids (id) SELECT DISTINCT idTabble FROM dbo.tabbleIdsOf(@aks) WHERE idTabble IS NOT NULL;
+    IF NOT EXISTS (SELECT * FROM @ids) RETURN;
+    SELECT TOP 1 @idCombo = c.id FROM dbo.combo c
+    WHERE c.id_user = @idUser
+      AND NOT EXISTS (SELECT id FROM @ids EXCEPT SELECT id_tabble FROM dbo.combo_elem WHERE id_combo = c.id)
+      AND NOT EXISTS (SELECT id_tabble FROM dbo.combo_elem WHERE id_combo = c.id EXCEPT SELECT id FROM @ids);
+    IF @idCombo IS NOT NULL
+        UPDATE dbo.combo SET times_used = times_used + 1, date_last_used = GETDATE() WHERE id = @idCombo;
+    ELSE
+    BEGIN
+        BEGIN TRANSACTION;
+        INSERT INTO dbo.combo (id_user, times_used, date_last_used) VALUES (@idUser, 1, GETDATE());
+        SET @idCombo = SCOPE_IDENTITY();
+        INSERT INTO dbo.combo_elem (id_combo, id_tabble) SELECT @idCombo, id FROM @ids;
+        COMMIT TRANSACTION;
+    END
+END
+GO
+
+-- The tabbles @aks that the caller sees, with the data they are shown with.
+CREATE PROCEDURE dbo.uiInitOrUpdateTabbleElementGetData @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @aks dbo.LogicalTabbleList READONLY,
+    @includeTagsOfSubordUsers bit
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT v.* FROM dbo.tabblesVisibleToUser(@idUser, ISNULL(@includeTagsOfSubordUsers, 0)) v
+    WHERE v.idTabble IN (SELECT idTabble FROM dbo.tabbleIdsOf(@aks));
+END
+GO
+
+-- @isIn: 1 when the item @ct is in every server tabble of @aks (see serverTabblesWithoutCt).
+CREATE PROCEDURE dbo.ctuIsInAksIndirectlyServer @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @aks dbo.ServerTabbleList READONLY,
+    @ct dbo.CtList READONLY, @isIn bit OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idCt int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @isIn = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT TOP 1 @idCt = idTaggable FROM dbo.taggableIdsOf(@ct);
+    IF NOT EXISTS (SELECT * FROM dbo.serverTabblesWithoutCt(@idCt, @idUser, @aks)) SET @isIn = 1;
+END
+GO
+
+-- ---- Tagging, files and links ----
+
+-- The items tagged with a tag the user sees, written for the call @spid into spid_phCt.
+CREATE PROCEDURE dbo.getAllCtsTaggedVisibleToUserAux @idUser int, @spid int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.spid_phCt (spid, idCt, fiDiskId, fiIsDir, fiPath, uDesc, uOwner, uUrl, gCmdLine, gDesc, gIcon, gOwner)
+    SELECT @spid, r.idCt, r.fiMachineName, r.fiIsDir, r.fiPath, r.uDesc, r.uOwner, r.uUrl, r.gCmdLine, r.gDesc, r.gIcon, r.gOwner
+    FROM dbo.ctRow r
+    WHERE EXISTS (SELECT * FROM dbo.taggable_has_tag h JOIN dbo.tabblesVisibleToUser(@idUser, 0) v ON v.tagId = h.id_tag WHERE h.id_taggable = r.idCt);
+END
+GO
+
+-- The items tagged with a tag the caller sees (fiDiskId: a file's machine name).
+CREATE PROCEDURE dbo.getAllCtsTaggedVisibleToUser @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @spid int = @@SPID;
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    EXEC dbo.getAllCtsTaggedVisibleToUserAux @idUser, @spid;
+    SELECT spid, idCt, idLocal, fiDiskId, fiIsDir, fiPath, uDesc, uOwner, uUrl, gCmdLine, gDesc, gIcon, gOwner FROM dbo.spid_phCt WHERE spid = @spid;
+    DELETE FROM dbo.spid_phCt WHERE spid = @spid;
+END
+GO
+
+-- The items tagged with the tag (fiDiskId: a file's machine name).
+CREATE PROCEDURE dbo.getCtsOfTag @tagName nvarchar(max), @idOwner int
+AS
+SELECT ta.id AS idTaggable, f.id AS idFile, f.path AS fiPath, f.isDir AS fiIsDir, f.machineName AS fiDiskId,
+    u.id AS idUrl, u.url AS urlUrl, u.description AS urlDesc, u.id_user_owner AS urlIdOwner,
+    g.id AS idGen, g.cmdLine AS genCmdLine, g.description AS genDesc, g.id_user_owner AS genIdOwner, g.description AS genDesc1, g.icon AS genIcon
+FROM dbo.tag t JOIN dbo.taggable_has_tag h ON h.id_tag = t.id JOIN dbo.taggable ta ON ta.id = h.id_taggable
+LEFT JOIN dbo.[file] f ON f.id_taggable = ta.id LEFT JOIN dbo.url u ON u.id_taggable = ta.id LEFT JOIN dbo.generic g ON g.id_taggable = ta.id
+WHERE t.name = @tagName AND t.id_user_owner = @idOwner;
+GO
+
+-- The items tagged with the tag or a tag below it in the user's tree, written for the call
+-- @spid into spid_id.
+CREATE PROCEDURE dbo.getCtsOfTagIndirectly @idTag int, @idUser int, @spid int
+AS
+INSERT INTO dbo.spid_id (spid, id)
+SELECT DISTINCT @spid, h.id_taggable FROM dbo.tagAndDescendants(@idTag, @idUser) d JOIN dbo.taggable_has_tag h ON h.id_tag = d.id;
+GO
+
+-- @hasTag: 1 when the file (@fiDiskId: its machine name) has the tag.
+CREATE PROCEDURE dbo.logicalFileHasTag @fiPath nvarchar(max), @fiDiskId nvarchar(max), @fiIsDir bit, @idTag int, @hasTag bit OUTPUT
+AS
+SET @hasTag = CASE WHEN EXISTS (SELECT * FROM dbo.[file] f JOIN dbo.taggable_has_tag h ON h.id_taggable = f.id_taggable
+                                WHERE f.path = @fiPath AND f.machineName = @fiDiskId AND f.isDir = @fiIsDir AND h.id_tag = @idTag) THEN 1 ELSE 0 END;
+GO
+
+-- @isInDb: 1 when the file (@fiDiskId: its machine name) is in the database.
+CREATE PROCEDURE dbo.logicalFileIsInDb @fiPath nvarchar(max), @fiDiskId nvarchar(max), @fiIsDir bit, @isInDb bit OUTPUT
+AS
+SET @isInDb = CASE WHEN EXISTS (SELECT * FROM dbo.[file] WHERE path = @fiPath AND machineName = @fiDiskId AND isDir = @fiIsDir) THEN 1 ELSE 0 END;
+GO
+
+-- Moves the file or folder @pathOld to @pathNew in the database, with its tags and comments
+-- (with @simulate, only tells). Where an item already stands at the new place, it takes them and
+-- the old one goes. @moved 1: the item was in the database; @error 1: the new path is too long
+-- for it. The one row is the item as it stands after the move (fiDiskId: its machine name).
+CREATE PROCEDURE dbo.moveSingleCtWithTags @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @pathOld nvarchar(max), @pathNew nvarchar(max),
+    @machineNameOld nvarchar(max), @machineNameNew nvarchar(max), @orgOld int, @orgNew int, @simulate bit, @moved bit OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idOld int, @isDir bit, @idNew int;
+    DECLARE @gone dbo.IntList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @moved = 0, @error = 0;
+    IF @idUser IS NULL RETURN;
+    IF LEN(@pathNew) > 255 BEGIN SET @error = 1; RETURN; END
+    SELECT TOP 1 @idOld = id_taggable, @isDir = isDir FROM dbo.[file] WHERE path = @pathOld AND machineName = @machineNameOld AND id_organization = @orgOld;
+    IF @idOld IS NULL RETURN;
+    SET @moved = 1;
+    SELECT @idNew = id_taggable FROM dbo.[file] WHERE path = @pathNew AND machineName = @machineNameNew AND id_organization = @orgNew AND isDir = @isDir;
+    IF @simulate = 0
+    BEGIN
+        BEGIN TRANSACTION;
+        IF @idNew IS NULL
+            UPDATE dbo.[file] SET path = @pathNew, machineName = @machineNameNew, id_organization = @orgNew WHERE id_taggable = @idOld;
+        ELSE
+        BEGIN
+            INSERT INTO dbo.taggable_has_tag (id_taggable, id_tag, id_user_tagger, date_tagged)
+            SELECT @idNew, h.id_tag, h.id_user_tagger, h.date_tagged FROM dbo.taggable_has_tag h
+            WHERE h.id_taggable = @idOld AND NOT EXISTS (SELECT * FROM dbo.taggable_has_tag x WHERE x.id_taggable = @idNew AND x.id_tag = h.id_tag);
+            UPDATE dbo.comment SET id_taggable = @idNew WHERE id_taggable = @idOld;
+            INSERT INTO @gone ([int]) VALUES (@idOld);
+            EXEC dbo.deleteTaggables @gone;
+        END
+        COMMIT TRANSACTION;
+    END
+    SELECT ISNULL(@idNew, @idOld) AS idTaggable, f.id AS idFile, @pathNew AS fiPath, f.isDir AS fiIsDir, @machineNameNew AS fiDiskId,
+        CAST(NULL AS int) AS idUrl, CAST(NULL AS nvarchar(max)) AS uUrl, CAST(NULL AS nvarchar(200)) AS uDesc, CAST(NULL AS int) AS uOwner,
+        CAST(NULL AS int) AS idGen, CAST(NULL AS nvarchar(250)) AS gCmdLine, CAST(NULL AS nvarchar(200)) AS gDesc, CAST(NULL AS int) AS gOwner,
+        CAST(NULL AS nvarchar(200)) AS genDesc, CAST(NULL AS int) AS gIcon
+    FROM dbo.[file] f WHERE f.id_taggable = CASE WHEN @simulate = 1 THEN @idOld ELSE ISNULL(@idNew, @idOld) END;
+END
+GO
+
+-- Gives the owner's generic item @oldCmdLine the command line @newCmdLine.
+CREATE PROCEDURE dbo.moveGeneric @oldCmdLine nvarchar(max), @newCmdLine nvarchar(max), @idOwner int
+AS
+UPDATE dbo.generic SET cmdLine = @newCmdLine WHERE cmdLine = @oldCmdLine AND id_user_owner = @idOwner;
+GO
+
+-- Gives the file the tags of its twins: the files at the same place below the other folders of
+-- each sync group whose folder holds it. @error 1: the file is not in the database. The one
+-- row is the file.
+CREATE PROCEDURE dbo.resyncFile @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @path nvarchar(max), @idOrg int, @machineName nvarchar(max),
+    @isDir bit, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @id int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @id = id_taggable FROM dbo.[file] WHERE path = @path AND machineName = @machineName AND id_organization = @idOrg AND isDir = @isDir;
+    IF @id IS NULL BEGIN SET @error = 1; RETURN; END
+    INSERT INTO dbo.taggable_has_tag (id_taggable, id_tag, id_user_tagger)
+    SELECT DISTINCT @id, h.id_tag, @idUser
+    FROM dbo.synced_folder s1 JOIN dbo.synced_folder s2 ON s2.id_group = s1.id_group AND s2.id <> s1.id
+    JOIN dbo.[file] f2 ON f2.machineName = s2.machineName AND f2.id_organization = @idOrg AND f2.isDir = @isDir
+                       AND f2.path = s2.path + SUBSTRING(@path, LEN(s1.path) + 1, LEN(@path))
+    JOIN dbo.taggable_has_tag h ON h.id_taggable = f2.id_taggable
+    WHERE s1.machineName = @machineName AND dbo.isUnder(@path, s1.path) = 1
+      AND NOT EXISTS (SELECT * FROM dbo.taggable_has_tag x WHERE x.id_taggable = @id AND x.id_tag = h.id_tag);
+    SELECT r.idCt AS idTaggable, f.id AS idFile, r.fiPath, r.fiIsDir, r.fiMachineName, r.fiOrg,
+        CAST(NULL AS int) AS idUrl, r.uUrl, r.uDesc, r.uOwner, CAST(NULL AS int) AS idGen, r.gCmdLine, r.gDesc, r.gOwner, r.gDesc AS genDesc, r.gIcon
+    FROM dbo.ctRow r JOIN dbo.[file] f ON f.id_taggable = r.idCt WHERE r.idCt = @id;
+END
+GO
+
+-- The files and folders of the caller's organisation on the machine that lie at or below the
+-- folder @pathOld.
+CREATE PROCEDURE dbo.getFilesToMove @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @pathOld nvarchar(max), @machineName nvarchar(max)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT f.isDir, f.path, f.machineName FROM dbo.[file] f
+    WHERE f.machineName = @machineName AND f.id_organization = (SELECT id_organization FROM dbo.[user] WHERE id = @idUser)
+      AND (f.path = @pathOld OR dbo.isUnder(f.path, @pathOld) = 1);
+END
+GO
+
+-- Every file and folder in the database.
+CREATE PROCEDURE dbo.getFilesInDb
+AS
+SELECT path, machineName, isDir, id_organization FROM dbo.[file];
+GO
+
+-- For a supervisor: the files and folders of his organisation, then their tags. @error 1: the
+-- caller is not a supervisor.
+CREATE PROCEDURE dbo.getAllFilesInOrg @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idOrg int;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idUser AND is_super_user = 1;
+    IF @idOrg IS NULL BEGIN SET @error = 1; RETURN; END
+    SELECT f.path AS fiPath, f.machineName AS fiMachineName, f.id_organization AS fiOrg, f.isDir AS fiIsDir, f.id AS idFile
+    FROM dbo.[file] f WHERE f.id_organization = @idOrg;
+    SELECT t.name AS tagName, t.id_user_owner AS tagIdOwner, f.id AS idFile
+    FROM dbo.[file] f JOIN dbo.taggable_has_tag h ON h.id_taggable = f.id_taggable JOIN dbo.tag t ON t.id = h.id_tag
+    WHERE f.id_organization = @idOrg;
+END
+GO
+
+-- For a supervisor: takes out of the database the files and folders of his organisation on the
+-- machine at or below @startPath (with @simulate, only lists them). The rows are those files.
+CREATE PROCEDURE dbo.deleteAllFilesMatchingPathInOrg @machineName nvarchar(max), @startPath nvarchar(max), @simulate bit,
+    @unameSuperv nvarchar(max), @pwdSuperv nvarchar(max), @noAuth int OUTPUT, @errorNotSupervisor int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@unameSuperv, @pwdSuperv), @idOrg int;
+    DECLARE @ids dbo.IntList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @errorNotSupervisor = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idUser AND is_super_user = 1;
+    IF @idOrg IS NULL BEGIN SET @errorNotSupervisor = 1; RETURN; END
+    INSERT INTO @ids ([int]) SELECT id_taggable FROM dbo.[file]
+    WHERE id_organization = @idOrg AND machineName = @machineName AND (path = @startPath OR dbo.isUnder(path, @startPath) = 1);
+    SELECT f.id_taggable AS idTaggable, f.path AS fiPath FROM dbo.[file] f JOIN @ids i ON i.[int] = f.id_taggable;
+    IF @simulate = 0 EXEC dbo.deleteTaggables @ids;
+END
+GO
+
+-- For a supervisor: gives the files and folders of his organisation on the machine
+-- @machineNameOld the machine name @machineNameNew (with @simulate, only lists them). A file that
+-- the new machine already has in the database stays as it is. The rows are the files changed.
+CREATE PROCEDURE dbo.replaceMachineNameOfAllFilesInOrg @machineNameOld nvarchar(max), @machineNameNew nvarchar(max), @simulate bit,
+    @unameSuperv nvarchar(max), @pwdSuperv nvarchar(max), @noAuth int OUTPUT, @errorNotSupervisor int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@unameSuperv, @pwdSuperv), @idOrg int;
+    DECLARE @ids TABLE (id int PRIMARY KEY);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @errorNotSupervisor = 0;
+    IF @idUser IS NULL RETURN;
+    SELECT @idOrg = id_organization FROM dbo.[user] WHERE id = @idUser AND is_super_user = 1;
+    IF @idOrg IS NULL BEGIN SET @errorNotSupervisor = 1; RETURN; END
+    INSERT INTO @ids (id) SELECT f.id FROM dbo.[file] f
+    WHERE f.id_organization = @idOrg AND f.machineName = @machineNameOld
+      AND NOT EXISTS (SELECT * FROM dbo.[file] n WHERE n.id_organization = @idOrg AND n.machineName = @machineNameNew AND n.path = f.path AND n.isDir = f.isDir);
+    SELECT f.id_taggable AS idTaggable, f.path AS fiPath FROM dbo.[file] f JOIN @ids i ON i.id = f.id;
+    IF @simulate = 0 UPDATE dbo.[file] SET machineName = @machineNameNew WHERE id IN (SELECT id FROM @ids);
+END
+GO
+
+-- @exists: 1 when the caller has an extension tabble of @ext.
+CREATE PROCEDURE dbo.fileExtensionExistsInDb @ext nvarchar(max), @exists bit OUTPUT, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @exists = 0;
+    IF @idUser IS NULL RETURN;
+    IF EXISTS (SELECT * FROM dbo.fextension WHERE ext = @ext AND id_user_owner = @idUser) SET @exists = 1;
+END
+GO
+
+-- The descriptions that links of that address have, whoever owns them.
+CREATE PROCEDURE dbo.getEquivalentUrlDescription @url nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT DISTINCT description FROM dbo.url WHERE url = @url AND description IS NOT NULL;
+END
+GO
+
+-- Gives the caller's links of that address the description.
+CREATE PROCEDURE dbo.setUrlDescription @url nvarchar(max), @desc nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    UPDATE dbo.url SET description = @desc WHERE url = @url AND id_user_owner = @idUser;
+END
+GO
+
+-- Gives the caller's generic items of that command line the description.
+CREATE PROCEDURE dbo.setGenDescription @cmdLine nvarchar(max), @desc nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    UPDATE dbo.generic SET description = @desc WHERE cmdLine = @cmdLine AND id_user_owner = @idUser;
+END
+GO
+
+-- The links the user owns or that are tagged with a tag he sees, written for the call @spid
+-- into spid_phCt.
+CREATE PROCEDURE dbo.getUrlsOwnedByOrAccessibleToUserAux @idUser int, @spid int
+AS
+BEGIN
+    SET NOCOUNT ON;
+    INSERT INTO dbo.spid_phCt (spid, idCt, uUrl, uDesc, uOwner)
+    SELECT @spid, r.idCt, r.uUrl, r.uDesc, r.uOwner FROM dbo.ctRow r
+    WHERE r.uUrl IS NOT NULL
+      AND (r.uOwner = @idUser OR EXISTS (SELECT * FROM dbo.taggable_has_tag h JOIN dbo.tabblesVisibleToUser(@idUser, 0) v ON v.tagId = h.id_tag
+                                         WHERE h.id_taggable = r.idCt));
+END
+GO
+
+-- The links the caller owns or that are tagged with a tag he sees.
+CREATE PROCEDURE dbo.getUrlsOwnedByOrAccessibleToUser @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @spid int = @@SPID;
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    EXEC dbo.getUrlsOwnedByOrAccessibleToUserAux @idUser, @spid;
+    SELECT idCt, uUrl, uDesc, uOwner FROM dbo.spid_phCt WHERE spid = @spid;
+    DELETE FROM dbo.spid_phCt WHERE spid = @spid;
+END
+GO
+
+-- Takes the items @ct out of the database, with their tags and comments. The tables: the tags
+-- they had, then the items.
+CREATE PROCEDURE dbo.deleteCtsNoChildren @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @ct dbo.CtList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    DECLARE @ids dbo.IntList;
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    INSERT INTO @ids ([int]) SELECT DISTINCT idTaggable FROM dbo.taggableIdsOf(@ct) WHERE idTaggable IS NOT NULL;
+    SELECT v.* FROM dbo.tabbleRow v WHERE v.tagId IN (SELECT h.id_tag FROM dbo.taggable_has_tag h JOIN @ids i ON i.[int] = h.id_taggable);
+    SELECT r.* FROM dbo.ctRow r JOIN @ids i ON i.[int] = r.idCt;
+    EXEC dbo.deleteTaggables @ids;
+END
+GO
+
+-- deleteCtsNoChildren, with the files and folders below the folders of @ct.
+CREATE PROCEDURE dbo.deleteCtsAndChildren @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @ct dbo.CtList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    DECLARE @ids dbo.IntList;
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    INSERT INTO @ids ([int])
+    SELECT idTaggable FROM dbo.taggableIdsOf(@ct) WHERE idTaggable IS NOT NULL
+    UNION SELECT f.id_taggable FROM dbo.[file] f JOIN @ct c ON c.fiIsDir = 1 AND f.machineName = c.fiMachineName AND f.id_organization = c.fiOrg
+    WHERE dbo.isUnder(f.path, c.fiPath) = 1;
+    SELECT v.* FROM dbo.tabbleRow v WHERE v.tagId IN (SELECT h.id_tag FROM dbo.taggable_has_tag h JOIN @ids i ON i.[int] = h.id_taggable);
+    SELECT r.* FROM dbo.ctRow r JOIN @ids i ON i.[int] = r.idCt;
+    EXEC dbo.deleteTaggables @ids;
+END
+GO
+
+-- Whether each file of @files has a tag that the caller sees (isTagged 0 or 1).
+CREATE PROCEDURE dbo.filesAreTaggedForUser @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @files dbo.LogicalFileList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT x.fiPath, x.fiMachineName, x.fiOrg, x.fiIsDir,
+        CASE WHEN EXISTS (SELECT * FROM dbo.[file] f JOIN dbo.taggable_has_tag h ON h.id_taggable = f.id_taggable
+                          JOIN dbo.tabblesVisibleToUser(@idUser, 0) v ON v.tagId = h.id_tag
+                          WHERE f.path = x.fiPath AND f.machineName = x.fiMachineName AND f.isDir = x.fiIsDir AND f.id_organization = x.fiOrg)
+             THEN 1 ELSE 0 END AS isTagged
+    FROM @files x;
+END
+GO
+
+-- For each file of @files, the overlay values of the shell: correctValue 1 when it has a tag
+-- that the caller sees, and for each confidentiality level N from 0 to 3 correctValueHandlerN 1
+-- when N is the highest level of those tags (one overlay a file).
+CREATE PROCEDURE dbo.filesAreTaggedForUserConfidentialAllTogether @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT,
+    @files dbo.LogicalFileList READONLY
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT x.fiPath, x.fiMachineName, x.fiOrg, x.fiIsDir,
+        CASE WHEN l.tagged = 1 THEN 1 ELSE 0 END AS correctValue,
+        CASE WHEN l.tagged = 1 AND l.maxLevel = 0 THEN 1 ELSE 0 END AS correctValueHandler0,
+        CASE WHEN l.tagged = 1 AND l.maxLevel = 1 THEN 1 ELSE 0 END AS correctValueHandler1,
+        CASE WHEN l.tagged = 1 AND l.maxLevel = 2 THEN 1 ELSE 0 END AS correctValueHandler2,
+        CASE WHEN l.tagged = 1 AND l.maxLevel = 3 THEN 1 ELSE 0 END AS correctValueHandler3
+    FROM @files x
+    OUTER APPLY (SELECT 1 AS tagged, MAX(v.confidLevel) AS maxLevel
+                 FROM dbo.[file] f JOIN dbo.taggable_has_tag h ON h.id_taggable = f.id_taggable
+                 JOIN dbo.tabblesVisibleToUser(@idUser, 0) v ON v.tagId = h.id_tag
+                 WHERE f.path = x.fiPath AND f.machineName = x.fiMachineName AND f.isDir = x.fiIsDir AND f.id_organization = x.fiOrg
+                 HAVING COUNT(*) > 0) l;
+END
+GO
+
+-- What the item @ct has, as its tabbles show it: the tags it has that the caller sees with their
+-- data (idTag, the tabble's id, is what the second table refers to), who tagged it with each and
+-- when, and its comments (each with its first 200 characters). (@machineName is not needed.)
+CREATE PROCEDURE dbo.getTagsOfCtsWithDataMerged @ct dbo.CtList READONLY, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT,
+    @includeTagsOfSubordUsers bit, @machineName nvarchar(max)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    DECLARE @ids TABLE (id int PRIMARY KEY);
+    DECLARE @visible TABLE (idTabble int PRIMARY KEY, tagId int);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    INSERT INTO @ids (id) SELECT DISTINCT idTaggable FROM dbo.taggableIdsOf(@ct) WHERE idTaggable IS NOT NULL;
+    INSERT INTO @visible (idTabble, tagId) SELECT idTabble, tagId FROM dbo.tabblesVisibleToUser(@idUser, ISNULL(@includeTagsOfSubordUsers, 0));
+    SELECT v.idTabble AS idTag, v.* FROM dbo.tabblesVisibleToUser(@idUser, ISNULL(@includeTagsOfSubordUsers, 0)) v
+    WHERE v.tagId IN (SELECT h.id_tag FROM dbo.taggable_has_tag h JOIN @ids i ON i.id = h.id_taggable);
+    SELECT v.idTabble AS idTag, h.id_taggable AS idCt, u.name AS userNameEmailWhoTagged, h.date_tagged AS whenTagged
+    FROM dbo.taggable_has_tag h JOIN @ids i ON i.id = h.id_taggable JOIN @visible v ON v.tagId = h.id_tag
+    LEFT JOIN dbo.[user] u ON u.id = h.id_user_tagger;
+    SELECT c.id AS idComment, c.id_taggable AS idTaggable, LEFT(c.commentText, 200) AS commentTextTrunc, c.dateCreated, c.dateModified,
+        c.id_user_author AS idUserAuthor, u.name AS userName
+    FROM dbo.comment c JOIN @ids i ON i.id = c.id_taggable JOIN dbo.[user] u ON u.id = c.id_user_author
+    ORDER BY c.dateCreated;
+END
+GO
+
+-- The tags that the items @cts have and the caller sees, each once. (@machineName is not needed.)
+CREATE PROCEDURE dbo.getTagsOfCtsMerged @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @cts dbo.CtList READONLY,
+    @includeTagsOfSubordUsers bit, @machineName nvarchar(max)
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    SELECT v.* FROM dbo.tabblesVisibleToUser(@idUser, ISNULL(@includeTagsOfSubordUsers, 0)) v
+    WHERE v.tagId IN (SELECT h.id_tag FROM dbo.taggable_has_tag h JOIN dbo.taggableIdsOf(@cts) i ON i.idTaggable = h.id_taggable);
+END
+GO
+
+-- Gives the items @cts the tags @tags (none to their descendants), putting into the database the
+-- items it lacks and the caller's own tags it lacks (with his generic colour, under his
+-- workspace). A tag he may not give (see tagsWritableByUser; a missing tag of another user, or a
+-- missing tag of his when he may not make tags) refuses the whole call, named in
+-- @tagWithNoPermission (which stays NULL otherwise), or with @skipTagsForWhichYouDontHavePermission
+-- is left out. @error: 1 he may not tag; 2 a file lies where his organisation forbids tagging;
+-- 3 (a path too long) is not given: such a path fails the call (error 8152) before this runs.
+-- The tables: the items whose tags grew, then the tags given that already stood in the database.
+-- (@machineName is not needed.)
+CREATE PROCEDURE dbo.tagCtsWithoutDescendants @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @cts dbo.CtList READONLY,
+    @tags dbo.LogicalTabbleList READONLY, @skipTagsForWhichYouDontHavePermission bit, @machineName nvarchar(max), @error int OUTPUT,
+    @errorInfo1 nvarchar(max) OUTPUT, @tagWithNoPermission nvarchar(max) OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @canCreate bit, @name nvarchar(max), @idTag int;
+    DECLARE @t TABLE (tagName nvarchar(150), tagIdOwner int, idTag int, existed bit, allowed bit);
+    DECLARE @grown TABLE (id int PRIMARY KEY);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0, @errorInfo1 = NULL, @tagWithNoPermission = NULL;
+    IF @idUser IS NULL RETURN;
+    IF EXISTS (SELECT * FROM dbo.[user] WHERE id = @idUser AND can_tag_files = 0) BEGIN SET @error = 1; RETURN; END
+    IF EXISTS (SELECT * FROM @cts c JOIN dbo.location_where_tagging_is_forbidden l ON l.id_organization = c.fiOrg
+               WHERE LEFT(c.fiPath, LEN(l.prefixToPrevent)) = l.prefixToPrevent)
+    BEGIN SET @error = 2; RETURN; END
+    SELECT @canCreate = can_create_tags FROM dbo.[user] WHERE id = @idUser;
+    INSERT INTO @t (tagName, tagIdOwner, idTag, existed, allowed)
+    SELECT DISTINCT a.tagName, a.tagIdOwner, t.id, CASE WHEN t.id IS NULL THEN 0 ELSE 1 END,
+        CASE WHEN t.id IS NULL THEN CASE WHEN a.tagIdOwner = @idUser AND @canCreate = 1 THEN 1 ELSE 0 END
+             WHEN t.id IN (SELECT id FROM dbo.tagsWritableByUser(@idUser)) THEN 1 ELSE 0 END
+    FROM @tags a LEFT JOIN dbo.tag t ON t.name = a.tagName AND t.id_user_owner = a.tagIdOwner
+    WHERE a.tagName IS NOT NULL;
+    IF ISNULL(@skipTagsForWhichYouDontHavePermission, 0) = 0
+    BEGIN
+        SELECT TOP 1 @tagWithNoPermission = tagName FROM @t WHERE allowed = 0;
+        IF @tagWithNoPermission IS NOT NULL RETURN;
+    END
+    DELETE FROM @t WHERE allowed = 0;
+    BEGIN TRANSACTION;
+    WHILE EXISTS (SELECT * FROM @t WHERE idTag IS NULL)
+    BEGIN
+        SELECT TOP 1 @name = tagName FROM @t WHERE idTag IS NULL;
+        EXEC dbo.createTagOfUser @idUser, @name, NULL, 0, 1, @idTag OUTPUT;
+        UPDATE @t SET idTag = @idTag WHERE tagName = @name AND idTag IS NULL;
+    END
+    EXEC dbo.addMissingCts @cts;
+    INSERT INTO @grown (id)
+    SELECT DISTINCT i.idTaggable FROM dbo.taggableIdsOf(@cts) i CROSS JOIN @t t
+    WHERE i.idTaggable IS NOT NULL AND NOT EXISTS (SELECT * FROM dbo.taggable_has_tag h WHERE h.id_taggable = i.idTaggable AND h.id_tag = t.idTag);
+    INSERT INTO dbo.taggable_has_tag (id_taggable, id_tag, id_user_tagger, date_tagged)
+    SELECT DISTINCT i.idTaggable, t.idTag, @idUser, GETDATE() FROM dbo.taggableIdsOf(@cts) i CROSS JOIN @t t
+    WHERE i.idTaggable IS NOT NULL AND NOT EXISTS (SELECT * FROM dbo.taggable_has_tag h WHERE h.id_taggable = i.idTaggable AND h.id_tag = t.idTag);
+    COMMIT TRANSACTION;
+    SELECT r.* FROM dbo.ctRow r JOIN @grown g ON g.id = r.idCt;
+    SELECT v.* FROM dbo.tabbleRow v WHERE v.tagId IN (SELECT idTag FROM @t WHERE existed = 1);
+END
+GO
+
+-- Takes the tags @tags off the items @cts (none off their descendants). @error 1: the caller may
+-- not untag; @tagWithNoPermission: a tag he may not take away (see tagsWritableByUser), NULL when
+-- there is none. The table: the items whose tags decreased.
+CREATE PROCEDURE dbo.untagCtsWithoutDescendants @tags dbo.LogicalTabbleList READONLY, @cts dbo.CtList READONLY, @uname nvarchar(max), @pwd nvarchar(max),
+    @noAuth int OUTPUT, @error int OUTPUT, @tagWithNoPermission nvarchar(max) OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    DECLARE @gone TABLE (id_taggable int, id_tag int);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0, @tagWithNoPermission = NULL;
+    IF @idUser IS NULL RETURN;
+    IF EXISTS (SELECT * FROM dbo.[user] WHERE id = @idUser AND can_untag_files = 0) BEGIN SET @error = 1; RETURN; END
+    SELECT TOP 1 @tagWithNoPermission = t.name FROM @tags a JOIN dbo.tag t ON t.name = a.tagName AND t.id_user_owner = a.tagIdOwner
+    WHERE t.id NOT IN (SELECT id FROM dbo.tagsWritableByUser(@idUser));
+    IF @tagWithNoPermission IS NOT NULL RETURN;
+    DELETE h OUTPUT deleted.id_taggable, deleted.id_tag INTO @gone
+    FROM dbo.taggable_has_tag h
+    JOIN dbo.taggableIdsOf(@cts) i ON i.idTaggable = h.id_taggable
+    JOIN dbo.tag t ON t.id = h.id_tag JOIN @tags a ON a.tagName = t.name AND a.tagIdOwner = t.id_user_owner;
+    SELECT r.* FROM dbo.ctRow r WHERE r.idCt IN (SELECT id_taggable FROM @gone);
+END
+GO
+
+-- Makes the tags of the caller's mail (generic item @cmdLine, described by @desc, put into the
+-- database when it is not there) exactly @tags: his tags of the list that do not exist are made
+-- with their colour (taken from his palette, or added to it); a tag of the list that he may not
+-- give, or that does not exist and is not his, is left out. @error 1: he may not tag.
+CREATE PROCEDURE dbo.tagEmailExactlyWithTheseTags @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @cmdLine nvarchar(max),
+    @desc nvarchar(max), @tags dbo.TagWithColorList READONLY, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idItem int, @name nvarchar(150), @r tinyint, @g tinyint, @b tinyint,
+        @idColor int, @idTag int;
+    DECLARE @item dbo.CtList;
+    DECLARE @t TABLE (tagName nvarchar(150), r tinyint, g tinyint, b tinyint, idTag int);
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    IF EXISTS (SELECT * FROM dbo.[user] WHERE id = @idUser AND can_tag_files = 0) BEGIN SET @error = 1; RETURN; END
+    INSERT INTO @t (tagName, r, g, b, idTag)
+    SELECT a.tagName, a.r, a.g, a.b, t.id FROM @tags a LEFT JOIN dbo.tag t ON t.name = a.tagName AND t.id_user_owner = a.tagIdOwner
+    WHERE (t.id IS NULL AND a.tagIdOwner = @idUser) OR t.id IN (SELECT id FROM dbo.tagsWritableByUser(@idUser));
+    BEGIN TRANSACTION;
+    WHILE EXISTS (SELECT * FROM @t WHERE idTag IS NULL)
+    BEGIN
+        SELECT TOP 1 @name = tagName, @r = r, @g = g, @b = b FROM @t WHERE idTag IS NULL;
+        SET @idColor = NULL;
+        SELECT TOP 1 @idColor = c.id FROM dbo.color c JOIN dbo.color_is_in_palette_of_user p ON p.id_color = c.id AND p.id_user = @idUser
+        WHERE c.r = @r AND c.g = @g AND c.b = @b;
+        IF @idColor IS NULL AND @r IS NOT NULL AND @g IS NOT NULL AND @b IS NOT NULL
+        BEGIN
+            INSERT INTO dbo.color (r, g, b) VALUES (@r, @g, @b);
+            SET @idColor = SCOPE_IDENTITY();
+            INSERT INTO dbo.color_is_in_palette_of_user (id_user, id_color) VALUES (@idUser, @idColor);
+        END
+        EXEC dbo.createTagOfUser @idUser, @name, @idColor, 0, 1, @idTag OUTPUT;
+        UPDATE @t SET idTag = @idTag WHERE tagName = @name AND idTag IS NULL;
+    END
+    INSERT INTO @item (fiPath, gCmdLine, gOwner, idLocal, gDesc) VALUES (NULL, @cmdLine, @idUser, 0, @desc);
+    EXEC dbo.addMissingCts @item;
+    SELECT @idItem = id_taggable FROM dbo.generic WHERE cmdLine = @cmdLine AND id_user_owner = @idUser;
+    UPDATE dbo.generic SET description = @desc WHERE id_taggable = @idItem;
+    DELETE FROM dbo.taggable_has_tag WHERE id_taggable = @idItem AND id_tag NOT IN (SELECT idTag FROM @t);
+    INSERT INTO dbo.taggable_has_tag (id_taggable, id_tag, id_user_tagger, date_tagged)
+    SELECT DISTINCT @idItem, t.idTag, @idUser, GETDATE() FROM @t t
+    WHERE NOT EXISTS (SELECT * FROM dbo.taggable_has_tag h WHERE h.id_taggable = @idItem AND h.id_tag = t.idTag);
+    COMMIT TRANSACTION;
+END
+GO
+
+-- ---- Comments ----
+
+-- Adds the caller's comment to the item (a file by @fi*, a link by @u*, a generic item by @g*),
+-- putting the item into the database when it is not there. @error 1: no item is named. The one
+-- row tells whether the caller is a supervisor. (@machineName, where it was written, is not kept.)
+CREATE PROCEDURE dbo.addCommentToTaggable @comment nvarchar(max), @machineName nvarchar(max), @fiMachineName nvarchar(max), @fiPath nvarchar(max),
+    @fiIsDir bit, @fiOrg int, @uUrl nvarchar(max), @uDesc nvarchar(max), @uIdOwner int, @gDesc nvarchar(max), @gCmdLine nvarchar(max),
+    @gIdOwner int, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @id int;
+    DECLARE @ct dbo.CtList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    INSERT INTO @ct (fiPath, fiMachineName, fiIsDir, fiOrg, uUrl, uOwner, gCmdLine, gOwner, idLocal, uUrlDesc, gDesc)
+    VALUES (@fiPath, @fiMachineName, @fiIsDir, @fiOrg, @uUrl, @uIdOwner, @gCmdLine, @gIdOwner, 0, @uDesc, @gDesc);
+    BEGIN TRANSACTION;
+    EXEC dbo.addMissingCts @ct;
+    SELECT @id = idTaggable FROM dbo.taggableIdsOf(@ct);
+    IF @id IS NOT NULL
+        INSERT INTO dbo.comment (id_taggable, id_user_author, commentText, dateCreated, dateModified) VALUES (@id, @idUser, @comment, GETDATE(), GETDATE());
+    COMMIT TRANSACTION;
+    IF @id IS NULL SET @error = 1;
+    SELECT is_super_user FROM dbo.[user] WHERE id = @idUser;
+END
+GO
+
+-- The comments of the item, the oldest first. canEditOrDelete: 1 on the caller's own comments.
+CREATE PROCEDURE dbo.getCommentsOfTaggable @fiMachineName nvarchar(max), @fiPath nvarchar(max), @fiIsDir bit, @fiOrg int, @uUrl nvarchar(max),
+    @uDesc nvarchar(max), @uIdOwner int, @gDesc nvarchar(max), @gCmdLine nvarchar(max), @gIdOwner int, @uname nvarchar(max), @pwd nvarchar(max),
+    @noAuth int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd);
+    DECLARE @ct dbo.CtList;
+    SET @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END;
+    IF @idUser IS NULL RETURN;
+    INSERT INTO @ct (fiPath, fiMachineName, fiIsDir, fiOrg, uUrl, uOwner, gCmdLine, gOwner, idLocal)
+    VALUES (@fiPath, @fiMachineName, @fiIsDir, @fiOrg, @uUrl, @uIdOwner, @gCmdLine, @gIdOwner, 0);
+    SELECT u.name AS userName, c.commentText, c.dateCreated, c.dateModified, c.id_taggable AS idTaggable, c.id AS idComment,
+        c.id_user_author AS idUserAuthor, CASE WHEN c.id_user_author = @idUser THEN 1 ELSE 0 END AS canEditOrDelete
+    FROM dbo.comment c JOIN dbo.taggableIdsOf(@ct) i ON i.idTaggable = c.id_taggable JOIN dbo.[user] u ON u.id = c.id_user_author
+    ORDER BY c.dateCreated;
+END
+GO
+
+-- Gives the item's comment of that text and creation date the text @newComment. @error: 1 there
+-- is no such comment; 2 it is not the caller's.
+CREATE PROCEDURE dbo.editComment @comment nvarchar(max), @commentCreationDate datetime, @newComment nvarchar(max), @fiMachineName nvarchar(max),
+    @fiPath nvarchar(max), @fiIsDir bit, @fiOrg int, @uUrl nvarchar(max), @uDesc nvarchar(max), @uIdOwner int, @gDesc nvarchar(max),
+    @gCmdLine nvarchar(max), @gIdOwner int, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idComment int, @idAuthor int;
+    DECLARE @ct dbo.CtList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    INSERT INTO @ct (fiPath, fiMachineName, fiIsDir, fiOrg, uUrl, uOwner, gCmdLine, gOwner, idLocal)
+    VALUES (@fiPath, @fiMachineName, @fiIsDir, @fiOrg, @uUrl, @uIdOwner, @gCmdLine, @gIdOwner, 0);
+    SELECT TOP 1 @idComment = c.id, @idAuthor = c.id_user_author FROM dbo.comment c JOIN dbo.taggableIdsOf(@ct) i ON i.idTaggable = c.id_taggable
+    WHERE c.commentText = @comment AND c.dateCreated = @commentCreationDate;
+    IF @idComment IS NULL BEGIN SET @error = 1; RETURN; END
+    IF @idAuthor <> @idUser BEGIN SET @error = 2; RETURN; END
+    UPDATE dbo.comment SET commentText = @newComment, dateModified = GETDATE() WHERE id = @idComment;
+END
+GO
+
+-- Deletes the item's comment of that text and creation date. @error: 1 there is no such
+-- comment; 2 it is not the caller's.
+CREATE PROCEDURE dbo.deleteComment @comment nvarchar(max), @commentCreationDate datetime, @fiMachineName nvarchar(max), @fiPath nvarchar(max),
+    @fiIsDir bit, @fiOrg int, @uUrl nvarchar(max), @uDesc nvarchar(max), @uIdOwner int, @gDesc nvarchar(max), @gCmdLine nvarchar(max),
+    @gIdOwner int, @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT, @error int OUTPUT
+AS
+BEGIN
+    SET NOCOUNT ON;
+    DECLARE @idUser int = dbo.userIdOfNameAndPwd(@uname, @pwd), @idComment int, @idAuthor int;
+    DECLARE @ct dbo.CtList;
+    SELECT @noAuth = CASE WHEN @idUser IS NULL THEN 1 ELSE 0 END, @error = 0;
+    IF @idUser IS NULL RETURN;
+    INSERT INTO @ct (fiPath, fiMachineName, fiIsDir, fiOrg, uUrl, uOwner, gCmdLine, gOwner, idLocal)
+    VALUES (@fiPath, @fiMachineName, @fiIsDir, @fiOrg, @uUrl, @uIdOwner, @gCmdLine, @gIdOwner, 0);
+    SELECT TOP 1 @idComment = c.id, @idAuthor = c.id_user_author FROM dbo.comment c JOIN dbo.taggableIdsOf(@ct) i ON i.idTaggable = c.id_taggable
+    WHERE c.commentText = @comment AND c.dateCreated = @commentCreationDate;
+    IF @idComment IS NULL BEGIN SET @error = 1; RETURN; END
+    IF @idAuthor <> @idUser BEGIN SET @error = 2; RETURN; END
+    DELETE FROM dbo.comment WHERE id = @idComment;
+END
+GO
 
 -- ================================================================================================
 -- Colours, rules, sync groups, watched folders, disks and shortcuts, export and upkeep
