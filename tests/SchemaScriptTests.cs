@@ -12,39 +12,6 @@ using Xunit;
 // the procedures that Db maps and those that 004_Caching calls by name through its raw helpers.
 public class SchemaScriptTests
 {
-    // Procedures that the code calls and the script does not hold yet (tags, tagging, comments).
-    private static readonly string[] StillToCome =
-    {
-        "addCommentToTaggable", "addParentToAk",
-        "computeSuggestedTabblesAndCtsOfOpenTabbles",
-        "computeSuggestedTabblesTreeForWorkspace",
-        "createTabble", "ctuIsInAksIndirectlyServer",
-        "deleteAllFilesMatchingPathInOrg", "deleteComment",
-        "deleteCtsAndChildren", "deleteCtsNoChildren",
-        "deleteTabbleAndRelatedRules", "editComment",
-        "fileExtensionExistsInDb", "filesAreTaggedForUser", "filesAreTaggedForUserConfidentialAllTogether",
-        "getAllCtsTaggedVisibleToUser", "getAllCtsTaggedVisibleToUserAux",
-        "getAllFilesInOrg", "getCategoriesForMenue",
-        "getCommentsOfTaggable", "getCtsOfTag", "getCtsOfTagIndirectly",
-        "getEquivalentUrlDescription", "getFilesInDb",
-        "getFilesToMove",
-        "getGroupsThatUserCanAssignToTabble",
-        "getLogicalTabblesParentsOfLogicalTabble", "getNamesOfConfidTags",
-        "getTabblesChildrenOfTagForUser",
-        "getTabblesInComp", "getTabblesInFav", "getTabblesInWorkspace", "getTabblesVisibleToUserExceptWs",
-        "getTabblesVisibleToUserExceptWs2", "getTagsOfConfidLevel", "getTagsOfCtsMerged",
-        "getTagsOfCtsWithDataMerged", "getTagsSharedInGroup", "getUrlsOwnedByOrAccessibleToUser",
-        "getUrlsOwnedByOrAccessibleToUserAux", "logicalFileHasTag", "logicalFileIsInDb", "moveGeneric",
-        "moveSingleCtWithTags",
-        "removeParentsOfAk", "removeTabbleFromParent",
-        "renameTag", "replaceMachineNameOfAllFilesInOrg", "resyncFile",
-        "setConfidLevelOfTag",
-        "setGenDescription", "setUrlDescription", "shareAllYourTags",
-        "shareTabbleWithGroups", "shouldCreateExampleTags", "tabbleIsInDb", "tagCtsWithoutDescendants",
-        "tagEmailExactlyWithTheseTags", "uiInitOrUpdateTabbleElementGetData", "untagCtsWithoutDescendants",
-        "update_usage_of_formula", "updateOpenTimeOfTabble",
-    };
-
     private sealed class Procedures : TSqlFragmentVisitor
     {
         public readonly Dictionary<string, HashSet<string>> Found = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
@@ -144,11 +111,9 @@ public class SchemaScriptTests
         var faults = new List<string>();
         foreach (var c in Called.OrderBy(c => c.Key))
         {
-            if (StillToCome.Contains(c.Key)) continue;
             if (!inScript.Found.TryGetValue(c.Key, out var declared)) faults.Add(c.Key + ": missing");
             else if (c.Value.Any(p => !declared.Contains(p))) faults.Add(c.Key + ": lacks " + string.Join(", ", c.Value.Where(p => !declared.Contains(p))));
         }
-        faults.AddRange(StillToCome.Where(p => inScript.Found.ContainsKey(p) || !Called.ContainsKey(p)).Select(p => p + ": written or not called, off the list"));
         Assert.True(faults.Count == 0, string.Join("\n", faults));
     }
 }

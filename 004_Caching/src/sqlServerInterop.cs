@@ -408,7 +408,13 @@ public static partial class sqlServerInterop
     {
         // The order of these checks matters. The first non-null owner column decides the kind of
         // tabble, so a row must have only one owner column set.
-        if (!r.IsNull("fshIdOwner"))
+        if (!r.IsNull("tagIdOwner"))
+        {   return
+                Tabbles_decl.phTabble.NewPts(
+                Tabbles_decl.physicalTabbleSet.NewPtsTag(
+                new Tabbles_decl.phTag((string)(r["tagName"]), (int)(r["tagIdOwner"]))));
+        }
+        else if (!r.IsNull("fshIdOwner"))
         {   var addr1 = (string)(r["fshPath"]);
             if (string.Equals(((string)(Microsoft.FSharp.Core.LanguagePrimitives.PhysicalEquality<string>(addr1, (string)null) ? ((object)(null))            : ((object)(addr1)))), null))
             {
