@@ -45,6 +45,26 @@ public class DataRowsTests
         Assert.True(sqlServerInterop.ctOfDataRow(null, CtRow(null, null, "cmd")).IsCtGen);
     }
 
+    private static DataRow TabbleRow(object tagIdOwner, object fshIdOwner, object fshName) => Row(
+        ("tagName", typeof(string), tagIdOwner == null ? null : "invoices"), ("tagIdOwner", typeof(int), tagIdOwner),
+        ("fshIdOwner", typeof(int), fshIdOwner), ("fshPath", typeof(string), fshIdOwner == null ? null : @"C:\a\docs"),
+        ("fshMachineName", typeof(string), "PC1"), ("fshName", typeof(string), fshName),
+        ("extIdOwner", typeof(int), null), ("extExt", typeof(string), null), ("isAFolderIdOwner", typeof(int), null),
+        ("isTaggedIdOwner", typeof(int), null), ("isUrlIdOwner", typeof(int), null));
+
+    [Fact]
+    public void A_tabble_row_reads_back_as_a_tag_or_a_folder_named_by_its_path()
+    {
+        var tag = (Tabbles_decl.physicalTabbleSet.PtsTag)((Tabbles_decl.phTabble.PhysicalSetCase)sqlServerInterop.PhTabbleFromDataRow(TabbleRow(4, null, null), null)).Item;
+        Assert.Equal("invoices", tag.Item.pgName);
+        Assert.Equal(4, tag.Item.pgIdOwner);
+
+        var folder = (Tabbles_decl.physicalTabbleSet.PtsFolder)((Tabbles_decl.phTabble.PhysicalSetCase)sqlServerInterop.PhTabbleFromDataRow(TabbleRow(null, 2, null), null)).Item;
+        Assert.Equal("docs", folder.Item.lfName);
+        Assert.Equal("PC1", folder.Item.lfMachineName);
+        Assert.ThrowsAny<Exception>(() => sqlServerInterop.PhTabbleFromDataRow(TabbleRow(null, null, null), null));
+    }
+
     [Fact]
     public void Bool_columns_may_come_as_bit_int_or_byte()
     {
