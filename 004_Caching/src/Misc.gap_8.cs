@@ -15,293 +15,65 @@ public static partial class Misc
     /// <summary>
     /// Whether a change to items also recomputes the suggested tabbles and updates the tabbles.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.SumType)]
-    public sealed partial class recalculateSuggestedAndUpdateAks : IEquatable<recalculateSuggestedAndUpdateAks>, IStructuralEquatable, IComparable<recalculateSuggestedAndUpdateAks>, IComparable, IStructuralComparable
+    public sealed class recalculateSuggestedAndUpdateAks
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly int _tag;
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly recalculateSuggestedAndUpdateAks _unique_RecalculateSuggestedAndUpdateAks_Slow = new recalculateSuggestedAndUpdateAks(0);
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly recalculateSuggestedAndUpdateAks _unique_DoNotUpdateAks = new recalculateSuggestedAndUpdateAks(1);
-
-        [DebuggerNonUserCode]
-        internal recalculateSuggestedAndUpdateAks(int _tag)
+        internal recalculateSuggestedAndUpdateAks(int tag)
         {
-            this._tag = _tag;
+            Tag = tag;
         }
 
-        public int Tag
-        {
-            [DebuggerNonUserCode]
-            get { return _tag; }
-        }
+        public int Tag { get; }
 
-        public static recalculateSuggestedAndUpdateAks RecalculateSuggestedAndUpdateAks_Slow
-        {
-            [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-            get { return _unique_RecalculateSuggestedAndUpdateAks_Slow; }
-        }
+        public static recalculateSuggestedAndUpdateAks RecalculateSuggestedAndUpdateAks_Slow { get; } = new recalculateSuggestedAndUpdateAks(0);
 
-        public bool IsRecalculateSuggestedAndUpdateAks_Slow
-        {
-            [DebuggerNonUserCode]
-            get { return _tag == 0; }
-        }
-
-        public static recalculateSuggestedAndUpdateAks DoNotUpdateAks
-        {
-            [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-            get { return _unique_DoNotUpdateAks; }
-        }
-
-        public bool IsDoNotUpdateAks
-        {
-            [DebuggerNonUserCode]
-            get { return _tag == 1; }
-        }
-
-        public static class Tags
-        {
-            public const int RecalculateSuggestedAndUpdateAks_Slow = 0;
-            public const int DoNotUpdateAks = 1;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<recalculateSuggestedAndUpdateAks, string>>(new PrintfFormat<FSharpFunc<recalculateSuggestedAndUpdateAks, string>, Unit, string, string, recalculateSuggestedAndUpdateAks>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(recalculateSuggestedAndUpdateAks obj)
-        {
-            return obj == null ? 1 : _tag - obj._tag;
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((recalculateSuggestedAndUpdateAks)obj);
-        }
-
-        public int CompareTo(object obj, IComparer comp)
-        {
-            return CompareTo((recalculateSuggestedAndUpdateAks)obj);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            return _tag;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return _tag;
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            return Equals(obj as recalculateSuggestedAndUpdateAks);
-        }
-
-        public bool Equals(recalculateSuggestedAndUpdateAks obj)
-        {
-            return obj != null && _tag == obj._tag;
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as recalculateSuggestedAndUpdateAks);
-        }
+        public static recalculateSuggestedAndUpdateAks DoNotUpdateAks { get; } = new recalculateSuggestedAndUpdateAks(1);
     }
 
     /// <summary>
     /// Why an item shown in the file panels is being updated.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.SumType)]
-    public sealed partial class whyIsTheCtBeingUpdated : IEquatable<whyIsTheCtBeingUpdated>, IStructuralEquatable, IComparable<whyIsTheCtBeingUpdated>, IComparable, IStructuralComparable
+    public sealed class whyIsTheCtBeingUpdated
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly int _tag;
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly whyIsTheCtBeingUpdated _unique_WctbuContentChanged = new whyIsTheCtBeingUpdated(0);
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly whyIsTheCtBeingUpdated _unique_WctbuRenamed = new whyIsTheCtBeingUpdated(1);
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly whyIsTheCtBeingUpdated _unique_WctbuCreated = new whyIsTheCtBeingUpdated(2);
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly whyIsTheCtBeingUpdated _unique_WctbuMoved = new whyIsTheCtBeingUpdated(3);
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly whyIsTheCtBeingUpdated _unique_WctbuTagsChanged = new whyIsTheCtBeingUpdated(4);
-
-        [DebuggerNonUserCode]
-        internal whyIsTheCtBeingUpdated(int _tag)
+        internal whyIsTheCtBeingUpdated(int tag)
         {
-            this._tag = _tag;
+            Tag = tag;
         }
 
-        public int Tag
-        {
-            [DebuggerNonUserCode]
-            get { return _tag; }
-        }
+        public int Tag { get; }
 
-        public static whyIsTheCtBeingUpdated WctbuContentChanged
-        {
-            [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-            get { return _unique_WctbuContentChanged; }
-        }
+        public static whyIsTheCtBeingUpdated WctbuContentChanged { get; } = new whyIsTheCtBeingUpdated(0);
 
-        public bool IsWctbuContentChanged
-        {
-            [DebuggerNonUserCode]
-            get { return _tag == 0; }
-        }
+        public static whyIsTheCtBeingUpdated WctbuRenamed { get; } = new whyIsTheCtBeingUpdated(1);
 
-        public static whyIsTheCtBeingUpdated WctbuRenamed
-        {
-            [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-            get { return _unique_WctbuRenamed; }
-        }
+        public static whyIsTheCtBeingUpdated WctbuCreated { get; } = new whyIsTheCtBeingUpdated(2);
 
-        public bool IsWctbuRenamed
-        {
-            [DebuggerNonUserCode]
-            get { return _tag == 1; }
-        }
+        public static whyIsTheCtBeingUpdated WctbuMoved { get; } = new whyIsTheCtBeingUpdated(3);
 
-        public static whyIsTheCtBeingUpdated WctbuCreated
-        {
-            [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
-            get { return _unique_WctbuCreated; }
-        }
+        public static whyIsTheCtBeingUpdated WctbuTagsChanged { get; } = new whyIsTheCtBeingUpdated(4);
 
-        public bool IsWctbuCreated
-        {
-            [DebuggerNonUserCode]
-            get { return _tag == 2; }
-        }
-
-        public static whyIsTheCtBeingUpdated WctbuMoved
-        {
-            [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
-            get { return _unique_WctbuMoved; }
-        }
-
-        public bool IsWctbuMoved
-        {
-            [DebuggerNonUserCode]
-            get { return _tag == 3; }
-        }
-
-        public static whyIsTheCtBeingUpdated WctbuTagsChanged
-        {
-            [CompilationMapping(SourceConstructFlags.UnionCase, 4)]
-            get { return _unique_WctbuTagsChanged; }
-        }
-
-        public bool IsWctbuTagsChanged
-        {
-            [DebuggerNonUserCode]
-            get { return _tag == 4; }
-        }
-
-        public static class Tags
-        {
-            public const int WctbuContentChanged = 0;
-            public const int WctbuRenamed = 1;
-            public const int WctbuCreated = 2;
-            public const int WctbuMoved = 3;
-            public const int WctbuTagsChanged = 4;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<whyIsTheCtBeingUpdated, string>>(new PrintfFormat<FSharpFunc<whyIsTheCtBeingUpdated, string>, Unit, string, string, whyIsTheCtBeingUpdated>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(whyIsTheCtBeingUpdated obj)
-        {
-            return obj == null ? 1 : _tag - obj._tag;
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((whyIsTheCtBeingUpdated)obj);
-        }
-
-        public int CompareTo(object obj, IComparer comp)
-        {
-            return CompareTo((whyIsTheCtBeingUpdated)obj);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            return _tag;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return _tag;
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            return Equals(obj as whyIsTheCtBeingUpdated);
-        }
-
-        public bool Equals(whyIsTheCtBeingUpdated obj)
-        {
-            return obj != null && _tag == obj._tag;
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as whyIsTheCtBeingUpdated);
-        }
+        public override string ToString() => new[] { "WctbuContentChanged", "WctbuRenamed", "WctbuCreated", "WctbuMoved", "WctbuTagsChanged" }[Tag];
     }
 
     /// <summary>
     /// A path as stored in the database, with its machine name and organisation.
     /// </summary>
-    [Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class pathAndMachineName : IEquatable<pathAndMachineName>, IStructuralEquatable, IComparable<pathAndMachineName>, IComparable, IStructuralComparable
+    public sealed class pathAndMachineName
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal string _aebt;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+
         internal string _aebu;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+
         internal int _aebv;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public string aebt
-        {
-            [DebuggerNonUserCode]
-            get { return _aebt; }
-        }
+        public string aebt => _aebt;
 
         [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public string aebu
-        {
-            [DebuggerNonUserCode]
-            get { return _aebu; }
-        }
+        public string aebu => _aebu;
 
         [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public int aebv
-        {
-            [DebuggerNonUserCode]
-            get { return _aebv; }
-        }
+        public int aebv => _aebv;
 
         public pathAndMachineName(string aebt, string aebu, int aebv)
         {
@@ -309,104 +81,29 @@ public static partial class Misc
             _aebu = aebu;
             _aebv = aebv;
         }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<pathAndMachineName, string>>(new PrintfFormat<FSharpFunc<pathAndMachineName, string>, Unit, string, string, pathAndMachineName>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(pathAndMachineName obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((pathAndMachineName)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            pathAndMachineName that = (pathAndMachineName)obj;
-            if (that == null)
-                return 1;
-            int c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<string>(comp, this._aebt, that._aebt);
-            if (c != 0) return c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<string>(comp, this._aebu, that._aebu);
-            if (c != 0) return c;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<int>(comp, this._aebv, that._aebv);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<int>(comp, this._aebv) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, this._aebu) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, this._aebt) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            pathAndMachineName that = obj as pathAndMachineName;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, this._aebt, that._aebt) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, this._aebu, that._aebu) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<int>(comp, this._aebv, that._aebv);
-        }
-
-        public bool Equals(pathAndMachineName obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as pathAndMachineName);
-        }
     }
 
     /// <summary>
     /// A file or folder that may or may not be in the database, with the other path it may
     /// stand under (the old path of a rename).
     /// </summary>
-    [Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class fileKeyUnknown : IEquatable<fileKeyUnknown>, IStructuralEquatable, IComparable<fileKeyUnknown>, IComparable, IStructuralComparable
+    public sealed class fileKeyUnknown
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal pathAndMachineName _aebw;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+
         internal bool _aebx;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+
         internal FSharpOption<pathAndMachineName> _aeby;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public pathAndMachineName aebw
-        {
-            [DebuggerNonUserCode]
-            get { return _aebw; }
-        }
+        public pathAndMachineName aebw => _aebw;
 
         [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public bool aebx
-        {
-            [DebuggerNonUserCode]
-            get { return _aebx; }
-        }
+        public bool aebx => _aebx;
 
         [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public FSharpOption<pathAndMachineName> aeby
-        {
-            [DebuggerNonUserCode]
-            get { return _aeby; }
-        }
+        public FSharpOption<pathAndMachineName> aeby => _aeby;
 
         public fileKeyUnknown(pathAndMachineName aebw, bool aebx, FSharpOption<pathAndMachineName> aeby)
         {
@@ -414,220 +111,39 @@ public static partial class Misc
             _aebx = aebx;
             _aeby = aeby;
         }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<fileKeyUnknown, string>>(new PrintfFormat<FSharpFunc<fileKeyUnknown, string>, Unit, string, string, fileKeyUnknown>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(fileKeyUnknown obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((fileKeyUnknown)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            fileKeyUnknown that = (fileKeyUnknown)obj;
-            if (that == null)
-                return 1;
-            int c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<pathAndMachineName>(comp, this._aebw, that._aebw);
-            if (c != 0) return c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<bool>(comp, this._aebx, that._aebx);
-            if (c != 0) return c;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<pathAndMachineName>>(comp, this._aeby, that._aeby);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<pathAndMachineName>>(comp, this._aeby) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<bool>(comp, this._aebx) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<pathAndMachineName>(comp, this._aebw) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            fileKeyUnknown that = obj as fileKeyUnknown;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<pathAndMachineName>(comp, this._aebw, that._aebw) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<bool>(comp, this._aebx, that._aebx) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<pathAndMachineName>>(comp, this._aeby, that._aeby);
-        }
-
-        public bool Equals(fileKeyUnknown obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as fileKeyUnknown);
-        }
     }
 
     /// <summary>
     /// A web link that may or may not be in the database.
     /// </summary>
-    [Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class urlUnknown : IEquatable<urlUnknown>, IStructuralEquatable, IComparable<urlUnknown>, IComparable, IStructuralComparable
+    public sealed class urlUnknown
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal Tabbles_decl.logicalUrl _aebz;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public Tabbles_decl.logicalUrl aebz
-        {
-            [DebuggerNonUserCode]
-            get { return _aebz; }
-        }
+        public Tabbles_decl.logicalUrl aebz => _aebz;
 
         public urlUnknown(Tabbles_decl.logicalUrl aebz)
         {
             _aebz = aebz;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<urlUnknown, string>>(new PrintfFormat<FSharpFunc<urlUnknown, string>, Unit, string, string, urlUnknown>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(urlUnknown obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((urlUnknown)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            urlUnknown that = (urlUnknown)obj;
-            if (that == null)
-                return 1;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Tabbles_decl.logicalUrl>(comp, this._aebz, that._aebz);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Tabbles_decl.logicalUrl>(comp, this._aebz) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            urlUnknown that = obj as urlUnknown;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Tabbles_decl.logicalUrl>(comp, this._aebz, that._aebz);
-        }
-
-        public bool Equals(urlUnknown obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as urlUnknown);
         }
     }
 
     /// <summary>
     /// A command-line item that may or may not be in the database.
     /// </summary>
-    [Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class genUnknown : IEquatable<genUnknown>, IStructuralEquatable, IComparable<genUnknown>, IComparable, IStructuralComparable
+    public sealed class genUnknown
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal Tabbles_decl.logicalGeneric _aecb;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public Tabbles_decl.logicalGeneric aecb
-        {
-            [DebuggerNonUserCode]
-            get { return _aecb; }
-        }
+        public Tabbles_decl.logicalGeneric aecb => _aecb;
 
         public genUnknown(Tabbles_decl.logicalGeneric aecb)
         {
             _aecb = aecb;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<genUnknown, string>>(new PrintfFormat<FSharpFunc<genUnknown, string>, Unit, string, string, genUnknown>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(genUnknown obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((genUnknown)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            genUnknown that = (genUnknown)obj;
-            if (that == null)
-                return 1;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Tabbles_decl.logicalGeneric>(comp, this._aecb, that._aecb);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Tabbles_decl.logicalGeneric>(comp, this._aecb) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            genUnknown that = obj as genUnknown;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Tabbles_decl.logicalGeneric>(comp, this._aecb, that._aecb);
-        }
-
-        public bool Equals(genUnknown obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as genUnknown);
         }
     }
 
@@ -635,691 +151,135 @@ public static partial class Misc
     /// An item that may or may not be in the database: a file or folder, a web link or a command
     /// line.
     /// </summary>
-    [Serializable]
     [CompilationMapping(SourceConstructFlags.SumType)]
-    public abstract partial class ctUnknown : IEquatable<ctUnknown>, IStructuralEquatable, IComparable<ctUnknown>, IComparable, IStructuralComparable
+    public abstract class ctUnknown
     {
-        [DebuggerNonUserCode]
-        internal ctUnknown()
-        {
-        }
-
-        /// <summary>
-        /// Case number, in declaration order: 0 CtuFile, 1 CtuUrl, 2 CtuGen.
-        /// </summary>
         public abstract int Tag { get; }
 
         [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-        public static ctUnknown NewCtuFile(fileKeyUnknown item)
-        {
-            return new CtuFile(item);
-        }
-
-        public bool IsCtuFile
-        {
-            [DebuggerNonUserCode]
-            get { return this is CtuFile; }
-        }
+        public static ctUnknown NewCtuFile(fileKeyUnknown item) => new CtuFile(item);
 
         [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-        public static ctUnknown NewCtuUrl(urlUnknown item)
-        {
-            return new CtuUrl(item);
-        }
-
-        public bool IsCtuUrl
-        {
-            [DebuggerNonUserCode]
-            get { return this is CtuUrl; }
-        }
+        public static ctUnknown NewCtuUrl(urlUnknown item) => new CtuUrl(item);
 
         [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
-        public static ctUnknown NewCtuGen(genUnknown item)
-        {
-            return new CtuGen(item);
-        }
+        public static ctUnknown NewCtuGen(genUnknown item) => new CtuGen(item);
 
-        public bool IsCtuGen
-        {
-            [DebuggerNonUserCode]
-            get { return this is CtuGen; }
-        }
+        public override string ToString() => ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ctUnknown, string>>(new PrintfFormat<FSharpFunc<ctUnknown, string>, Unit, string, string, ctUnknown>("%+A")).Invoke(this);
 
-        public static class Tags
+        public sealed class CtuFile : ctUnknown
         {
-            public const int CtuFile = 0;
-            public const int CtuUrl = 1;
-            public const int CtuGen = 2;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ctUnknown, string>>(new PrintfFormat<FSharpFunc<ctUnknown, string>, Unit, string, string, ctUnknown>("%+A")).Invoke(this);
-        }
-
-        internal virtual int CompareFields(ctUnknown that, IComparer comp)
-        {
-            return 0;
-        }
-
-        public int CompareTo(ctUnknown obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((ctUnknown)obj);
-        }
-
-        /// <summary>
-        /// Orders by case number first; two values of one case compare their fields in order.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            ctUnknown that = (ctUnknown)obj;
-            if (that == null)
-                return 1;
-            if (Tag != that.Tag)
-                return Tag - that.Tag;
-            return CompareFields(that, comp);
-        }
-
-        internal virtual bool EqualsFields(ctUnknown that, IEqualityComparer comp)
-        {
-            return true;
-        }
-
-        public virtual int GetHashCode(IEqualityComparer comp)
-        {
-            return Tag;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            ctUnknown that = obj as ctUnknown;
-            return that != null && Tag == that.Tag && EqualsFields(that, comp);
-        }
-
-        public bool Equals(ctUnknown obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as ctUnknown);
-        }
-
-        [Serializable]
-        [SpecialName]
-        public class CtuFile : ctUnknown
-        {
-            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly fileKeyUnknown item;
 
-            [DebuggerNonUserCode]
             internal CtuFile(fileKeyUnknown item)
             {
                 this.item = item;
             }
 
-            public override int Tag
-            {
-                get { return 0; }
-            }
+            public override int Tag => 0;
 
             [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
-            public fileKeyUnknown Item
-            {
-                [DebuggerNonUserCode]
-                get { return item; }
-            }
-
-            internal override int CompareFields(ctUnknown obj, IComparer comp)
-            {
-                CtuFile that = (CtuFile)obj;
-                return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<fileKeyUnknown>(comp, this.item, that.item);
-            }
-
-            internal override bool EqualsFields(ctUnknown obj, IEqualityComparer comp)
-            {
-                CtuFile that = (CtuFile)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<fileKeyUnknown>(comp, this.item, that.item);
-            }
-
-            public override int GetHashCode(IEqualityComparer comp)
-            {
-                int num = 0;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<fileKeyUnknown>(comp, item) + ((num << 6) + (num >> 2)));
-                return num;
-            }
+            public fileKeyUnknown Item => item;
         }
 
-        [Serializable]
-        [SpecialName]
-        public class CtuUrl : ctUnknown
+        public sealed class CtuUrl : ctUnknown
         {
-            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly urlUnknown item;
 
-            [DebuggerNonUserCode]
             internal CtuUrl(urlUnknown item)
             {
                 this.item = item;
             }
 
-            public override int Tag
-            {
-                get { return 1; }
-            }
+            public override int Tag => 1;
 
             [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
-            public urlUnknown Item
-            {
-                [DebuggerNonUserCode]
-                get { return item; }
-            }
-
-            internal override int CompareFields(ctUnknown obj, IComparer comp)
-            {
-                CtuUrl that = (CtuUrl)obj;
-                return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<urlUnknown>(comp, this.item, that.item);
-            }
-
-            internal override bool EqualsFields(ctUnknown obj, IEqualityComparer comp)
-            {
-                CtuUrl that = (CtuUrl)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<urlUnknown>(comp, this.item, that.item);
-            }
-
-            public override int GetHashCode(IEqualityComparer comp)
-            {
-                int num = 1;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<urlUnknown>(comp, item) + ((num << 6) + (num >> 2)));
-                return num;
-            }
+            public urlUnknown Item => item;
         }
 
-        [Serializable]
-        [SpecialName]
-        public class CtuGen : ctUnknown
+        public sealed class CtuGen : ctUnknown
         {
-            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal readonly genUnknown item;
 
-            [DebuggerNonUserCode]
             internal CtuGen(genUnknown item)
             {
                 this.item = item;
             }
 
-            public override int Tag
-            {
-                get { return 2; }
-            }
+            public override int Tag => 2;
 
             [CompilationMapping(SourceConstructFlags.Field, 2, 0)]
-            public genUnknown Item
-            {
-                [DebuggerNonUserCode]
-                get { return item; }
-            }
-
-            internal override int CompareFields(ctUnknown obj, IComparer comp)
-            {
-                CtuGen that = (CtuGen)obj;
-                return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<genUnknown>(comp, this.item, that.item);
-            }
-
-            internal override bool EqualsFields(ctUnknown obj, IEqualityComparer comp)
-            {
-                CtuGen that = (CtuGen)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<genUnknown>(comp, this.item, that.item);
-            }
-
-            public override int GetHashCode(IEqualityComparer comp)
-            {
-                int num = 2;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<genUnknown>(comp, item) + ((num << 6) + (num >> 2)));
-                return num;
-            }
+            public genUnknown Item => item;
         }
     }
 
     /// <summary>
     /// A file and whether the user has tagged it.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class logicalFileWithTagInfo : IEquatable<logicalFileWithTagInfo>, IStructuralEquatable, IComparable<logicalFileWithTagInfo>, IComparable, IStructuralComparable
+    public sealed class logicalFileWithTagInfo
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal Tabbles_decl.fileInDbFormat _lftiFile;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal bool _lftiIsTagged;
-
-        [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public Tabbles_decl.fileInDbFormat lftiFile
-        {
-            [DebuggerNonUserCode]
-            get { return _lftiFile; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public bool lftiIsTagged
-        {
-            [DebuggerNonUserCode]
-            get { return _lftiIsTagged; }
-        }
-
-        public logicalFileWithTagInfo(Tabbles_decl.fileInDbFormat lftiFile, bool lftiIsTagged)
-        {
-            _lftiFile = lftiFile;
-            _lftiIsTagged = lftiIsTagged;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<logicalFileWithTagInfo, string>>(new PrintfFormat<FSharpFunc<logicalFileWithTagInfo, string>, Unit, string, string, logicalFileWithTagInfo>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(logicalFileWithTagInfo obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((logicalFileWithTagInfo)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            logicalFileWithTagInfo that = (logicalFileWithTagInfo)obj;
-            if (that == null)
-                return 1;
-            int c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Tabbles_decl.fileInDbFormat>(comp, this._lftiFile, that._lftiFile);
-            if (c != 0) return c;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<bool>(comp, this._lftiIsTagged, that._lftiIsTagged);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<bool>(comp, this._lftiIsTagged) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Tabbles_decl.fileInDbFormat>(comp, this._lftiFile) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            logicalFileWithTagInfo that = obj as logicalFileWithTagInfo;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Tabbles_decl.fileInDbFormat>(comp, this._lftiFile, that._lftiFile) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<bool>(comp, this._lftiIsTagged, that._lftiIsTagged);
-        }
-
-        public bool Equals(logicalFileWithTagInfo obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as logicalFileWithTagInfo);
-        }
+        public logicalFileWithTagInfo(Tabbles_decl.fileInDbFormat lftiFile, bool lftiIsTagged) { }
     }
 
     /// <summary>
     /// A file with the overlay value the shell handlers show for it: one for each of the four
     /// confidentiality handlers, and the one shown when confidentiality is off.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class logicalFileWithTagInfoAllTogether : IEquatable<logicalFileWithTagInfoAllTogether>, IStructuralEquatable, IComparable<logicalFileWithTagInfoAllTogether>, IComparable, IStructuralComparable
+    public sealed class logicalFileWithTagInfoAllTogether
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal Tabbles_decl.fileInDbFormat _LogicalFile;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal int _CorrectValue;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal int _CorrectValueHandler0;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal int _CorrectValueHandler1;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal int _CorrectValueHandler2;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal int _CorrectValueHandler3;
+        public Tabbles_decl.fileInDbFormat LogicalFile { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public Tabbles_decl.fileInDbFormat LogicalFile
-        {
-            [DebuggerNonUserCode]
-            get { return _LogicalFile; }
-        }
+        public int CorrectValue { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public int CorrectValue
-        {
-            [DebuggerNonUserCode]
-            get { return _CorrectValue; }
-        }
+        public int CorrectValueHandler0 { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public int CorrectValueHandler0
-        {
-            [DebuggerNonUserCode]
-            get { return _CorrectValueHandler0; }
-        }
+        public int CorrectValueHandler1 { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 3)]
-        public int CorrectValueHandler1
-        {
-            [DebuggerNonUserCode]
-            get { return _CorrectValueHandler1; }
-        }
+        public int CorrectValueHandler2 { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 4)]
-        public int CorrectValueHandler2
-        {
-            [DebuggerNonUserCode]
-            get { return _CorrectValueHandler2; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 5)]
-        public int CorrectValueHandler3
-        {
-            [DebuggerNonUserCode]
-            get { return _CorrectValueHandler3; }
-        }
+        public int CorrectValueHandler3 { get; }
 
         public logicalFileWithTagInfoAllTogether(Tabbles_decl.fileInDbFormat LogicalFile, int CorrectValue, int CorrectValueHandler0, int CorrectValueHandler1, int CorrectValueHandler2, int CorrectValueHandler3)
         {
-            _LogicalFile = LogicalFile;
-            _CorrectValue = CorrectValue;
-            _CorrectValueHandler0 = CorrectValueHandler0;
-            _CorrectValueHandler1 = CorrectValueHandler1;
-            _CorrectValueHandler2 = CorrectValueHandler2;
-            _CorrectValueHandler3 = CorrectValueHandler3;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<logicalFileWithTagInfoAllTogether, string>>(new PrintfFormat<FSharpFunc<logicalFileWithTagInfoAllTogether, string>, Unit, string, string, logicalFileWithTagInfoAllTogether>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(logicalFileWithTagInfoAllTogether obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((logicalFileWithTagInfoAllTogether)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            logicalFileWithTagInfoAllTogether that = (logicalFileWithTagInfoAllTogether)obj;
-            if (that == null)
-                return 1;
-            int c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<Tabbles_decl.fileInDbFormat>(comp, this._LogicalFile, that._LogicalFile);
-            if (c != 0) return c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<int>(comp, this._CorrectValue, that._CorrectValue);
-            if (c != 0) return c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<int>(comp, this._CorrectValueHandler0, that._CorrectValueHandler0);
-            if (c != 0) return c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<int>(comp, this._CorrectValueHandler1, that._CorrectValueHandler1);
-            if (c != 0) return c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<int>(comp, this._CorrectValueHandler2, that._CorrectValueHandler2);
-            if (c != 0) return c;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<int>(comp, this._CorrectValueHandler3, that._CorrectValueHandler3);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<int>(comp, this._CorrectValueHandler3) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<int>(comp, this._CorrectValueHandler2) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<int>(comp, this._CorrectValueHandler1) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<int>(comp, this._CorrectValueHandler0) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<int>(comp, this._CorrectValue) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Tabbles_decl.fileInDbFormat>(comp, this._LogicalFile) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            logicalFileWithTagInfoAllTogether that = obj as logicalFileWithTagInfoAllTogether;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Tabbles_decl.fileInDbFormat>(comp, this._LogicalFile, that._LogicalFile) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<int>(comp, this._CorrectValue, that._CorrectValue) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<int>(comp, this._CorrectValueHandler0, that._CorrectValueHandler0) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<int>(comp, this._CorrectValueHandler1, that._CorrectValueHandler1) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<int>(comp, this._CorrectValueHandler2, that._CorrectValueHandler2) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<int>(comp, this._CorrectValueHandler3, that._CorrectValueHandler3);
-        }
-
-        public bool Equals(logicalFileWithTagInfoAllTogether obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as logicalFileWithTagInfoAllTogether);
+            this.LogicalFile = LogicalFile;
+            this.CorrectValue = CorrectValue;
+            this.CorrectValueHandler0 = CorrectValueHandler0;
+            this.CorrectValueHandler1 = CorrectValueHandler1;
+            this.CorrectValueHandler2 = CorrectValueHandler2;
+            this.CorrectValueHandler3 = CorrectValueHandler3;
         }
     }
 
     /// <summary>
     /// Items whose tags changed, and when, queued for the file panels to show.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class operationUpdateTagsOfCts : IEquatable<operationUpdateTagsOfCts>, IStructuralEquatable, IComparable<operationUpdateTagsOfCts>, IComparable, IStructuralComparable
+    public sealed class operationUpdateTagsOfCts
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpList<Tabbles_decl.ctInDbFormat> _ouCts;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal DateTime _ouTime;
-
-        [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public FSharpList<Tabbles_decl.ctInDbFormat> ouCts
-        {
-            [DebuggerNonUserCode]
-            get { return _ouCts; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public DateTime ouTime
-        {
-            [DebuggerNonUserCode]
-            get { return _ouTime; }
-        }
+        public FSharpList<Tabbles_decl.ctInDbFormat> ouCts { get; }
 
         public operationUpdateTagsOfCts(FSharpList<Tabbles_decl.ctInDbFormat> ouCts, DateTime ouTime)
         {
-            _ouCts = ouCts;
-            _ouTime = ouTime;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<operationUpdateTagsOfCts, string>>(new PrintfFormat<FSharpFunc<operationUpdateTagsOfCts, string>, Unit, string, string, operationUpdateTagsOfCts>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(operationUpdateTagsOfCts obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((operationUpdateTagsOfCts)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            operationUpdateTagsOfCts that = (operationUpdateTagsOfCts)obj;
-            if (that == null)
-                return 1;
-            int c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpList<Tabbles_decl.ctInDbFormat>>(comp, this._ouCts, that._ouCts);
-            if (c != 0) return c;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<DateTime>(comp, this._ouTime, that._ouTime);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<DateTime>(comp, this._ouTime) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<Tabbles_decl.ctInDbFormat>>(comp, this._ouCts) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            operationUpdateTagsOfCts that = obj as operationUpdateTagsOfCts;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<Tabbles_decl.ctInDbFormat>>(comp, this._ouCts, that._ouCts) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<DateTime>(comp, this._ouTime, that._ouTime);
-        }
-
-        public bool Equals(operationUpdateTagsOfCts obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as operationUpdateTagsOfCts);
+            this.ouCts = ouCts;
         }
     }
 
     /// <summary>
     /// Which name a folder tabble is shown by: its readable name or the file name of its path.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.SumType)]
-    public sealed partial class whatNameForFolderTabble : IEquatable<whatNameForFolderTabble>, IStructuralEquatable, IComparable<whatNameForFolderTabble>, IComparable, IStructuralComparable
+    public sealed class whatNameForFolderTabble
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly int _tag;
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly whatNameForFolderTabble _unique_WhatNameForFolderTabble_readableName = new whatNameForFolderTabble(0);
-
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly whatNameForFolderTabble _unique_WhatNameForFolderTabble_fileName = new whatNameForFolderTabble(1);
-
-        [DebuggerNonUserCode]
-        internal whatNameForFolderTabble(int _tag)
+        internal whatNameForFolderTabble(int tag)
         {
-            this._tag = _tag;
+            Tag = tag;
         }
 
-        public int Tag
-        {
-            [DebuggerNonUserCode]
-            get { return _tag; }
-        }
+        public int Tag { get; }
 
-        public static whatNameForFolderTabble WhatNameForFolderTabble_readableName
-        {
-            [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-            get { return _unique_WhatNameForFolderTabble_readableName; }
-        }
+        public static whatNameForFolderTabble WhatNameForFolderTabble_readableName { get; } = new whatNameForFolderTabble(0);
 
-        public bool IsWhatNameForFolderTabble_readableName
-        {
-            [DebuggerNonUserCode]
-            get { return _tag == 0; }
-        }
+        public static whatNameForFolderTabble WhatNameForFolderTabble_fileName { get; } = new whatNameForFolderTabble(1);
 
-        public static whatNameForFolderTabble WhatNameForFolderTabble_fileName
-        {
-            [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-            get { return _unique_WhatNameForFolderTabble_fileName; }
-        }
-
-        public bool IsWhatNameForFolderTabble_fileName
-        {
-            [DebuggerNonUserCode]
-            get { return _tag == 1; }
-        }
-
-        public static class Tags
-        {
-            public const int WhatNameForFolderTabble_readableName = 0;
-            public const int WhatNameForFolderTabble_fileName = 1;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<whatNameForFolderTabble, string>>(new PrintfFormat<FSharpFunc<whatNameForFolderTabble, string>, Unit, string, string, whatNameForFolderTabble>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(whatNameForFolderTabble obj)
-        {
-            return obj == null ? 1 : _tag - obj._tag;
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((whatNameForFolderTabble)obj);
-        }
-
-        public int CompareTo(object obj, IComparer comp)
-        {
-            return CompareTo((whatNameForFolderTabble)obj);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            return _tag;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return _tag;
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            return Equals(obj as whatNameForFolderTabble);
-        }
-
-        public bool Equals(whatNameForFolderTabble obj)
-        {
-            return obj != null && _tag == obj._tag;
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as whatNameForFolderTabble);
-        }
+        public bool IsWhatNameForFolderTabble_fileName => Tag == 1;
     }
 
     /// <summary>

@@ -21,287 +21,64 @@ public static partial class sqlServerInterop
     /// What a stored procedure gives back: the tables of its result sets, in order, and its
     /// output parameters with the values the procedure left in them.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class storedProcResult : IEquatable<storedProcResult>, IStructuralEquatable
+    public sealed class storedProcResult
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal DataTable[] _tables;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpList<SqlParameter> _outParams;
+        public DataTable[] tables { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public DataTable[] tables
-        {
-            [DebuggerNonUserCode]
-            get { return _tables; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public FSharpList<SqlParameter> outParams
-        {
-            [DebuggerNonUserCode]
-            get { return _outParams; }
-        }
+        public FSharpList<SqlParameter> outParams { get; }
 
         public storedProcResult(DataTable[] tables, FSharpList<SqlParameter> outParams)
         {
-            _tables = tables;
-            _outParams = outParams;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<storedProcResult, string>>(new PrintfFormat<FSharpFunc<storedProcResult, string>, Unit, string, string, storedProcResult>("%+A")).Invoke(this);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<SqlParameter>>(comp, this._outParams) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<DataTable[]>(comp, this._tables) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            storedProcResult that = obj as storedProcResult;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<DataTable[]>(comp, this._tables, that._tables) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<SqlParameter>>(comp, this._outParams, that._outParams);
-        }
-
-        public bool Equals(storedProcResult obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as storedProcResult);
+            this.tables = tables;
+            this.outParams = outParams;
         }
     }
 
     /// <summary>
     /// A named scalar value for a stored procedure; null is sent as DBNull.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class paramScalar : IEquatable<paramScalar>, IStructuralEquatable, IComparable<paramScalar>, IComparable, IStructuralComparable
+    public sealed class paramScalar
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal string _psName;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal object _psValue;
+        public string psName { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public string psName
-        {
-            [DebuggerNonUserCode]
-            get { return _psName; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public object psValue
-        {
-            [DebuggerNonUserCode]
-            get { return _psValue; }
-        }
+        public object psValue { get; }
 
         public paramScalar(string psName, object psValue)
         {
-            _psName = psName;
-            _psValue = psValue;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<paramScalar, string>>(new PrintfFormat<FSharpFunc<paramScalar, string>, Unit, string, string, paramScalar>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(paramScalar obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((paramScalar)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            paramScalar that = (paramScalar)obj;
-            if (that == null)
-                return 1;
-            int c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<string>(comp, this._psName, that._psName);
-            if (c != 0) return c;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<object>(comp, this._psValue, that._psValue);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<object>(comp, this._psValue) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, this._psName) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            paramScalar that = obj as paramScalar;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, this._psName, that._psName) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<object>(comp, this._psValue, that._psValue);
-        }
-
-        public bool Equals(paramScalar obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as paramScalar);
+            this.psName = psName;
+            this.psValue = psValue;
         }
     }
 
     /// <summary>
     /// A named varbinary value for a stored procedure; None is sent as DBNull.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class paramScalarBinary : IEquatable<paramScalarBinary>, IStructuralEquatable, IComparable<paramScalarBinary>, IComparable, IStructuralComparable
+    public sealed class paramScalarBinary
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal string _psbName;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpOption<byte[]> _psbValue;
+        public string psbName { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public string psbName
-        {
-            [DebuggerNonUserCode]
-            get { return _psbName; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public FSharpOption<byte[]> psbValue
-        {
-            [DebuggerNonUserCode]
-            get { return _psbValue; }
-        }
+        public FSharpOption<byte[]> psbValue { get; }
 
         public paramScalarBinary(string psbName, FSharpOption<byte[]> psbValue)
         {
-            _psbName = psbName;
-            _psbValue = psbValue;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<paramScalarBinary, string>>(new PrintfFormat<FSharpFunc<paramScalarBinary, string>, Unit, string, string, paramScalarBinary>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(paramScalarBinary obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((paramScalarBinary)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            paramScalarBinary that = (paramScalarBinary)obj;
-            if (that == null)
-                return 1;
-            int c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<string>(comp, this._psbName, that._psbName);
-            if (c != 0) return c;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<byte[]>>(comp, this._psbValue, that._psbValue);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<byte[]>>(comp, this._psbValue) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, this._psbName) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            paramScalarBinary that = obj as paramScalarBinary;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, this._psbName, that._psbName) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<byte[]>>(comp, this._psbValue, that._psbValue);
-        }
-
-        public bool Equals(paramScalarBinary obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as paramScalarBinary);
+            this.psbName = psbName;
+            this.psbValue = psbValue;
         }
     }
 
     /// <summary>
     /// A table-valued parameter: the function adds the columns and rows to an empty table.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class paramTable
+    public sealed class paramTable
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal string _ptName;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpFunc<DataTable, Unit> _ptFill;
+        public string ptName { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public string ptName
-        {
-            [DebuggerNonUserCode]
-            get { return _ptName; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public FSharpFunc<DataTable, Unit> ptFill
-        {
-            [DebuggerNonUserCode]
-            get { return _ptFill; }
-        }
+        public FSharpFunc<DataTable, Unit> ptFill { get; }
 
         public paramTable(string ptName, FSharpFunc<DataTable, Unit> ptFill)
         {
-            _ptName = ptName;
-            _ptFill = ptFill;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<paramTable, string>>(new PrintfFormat<FSharpFunc<paramTable, string>, Unit, string, string, paramTable>("%+A")).Invoke(this);
+            this.ptName = ptName;
+            this.ptFill = ptFill;
         }
     }
 
@@ -309,378 +86,89 @@ public static partial class sqlServerInterop
     /// One parameter of a stored procedure call. ParScalarOut is sent with its value and read
     /// back after the call, among the outParams of the result.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.SumType)]
-    public abstract partial class param
+    public abstract class param
     {
-        [DebuggerNonUserCode]
-        internal param()
+        public static param NewParScalar(paramScalar item) => new ParScalar(item);
+
+        public static param NewParScalarOut(paramScalar item) => new ParScalarOut(item);
+
+        public static param NewParTable(paramTable item) => new ParTable(item);
+
+        public static param NewParScalarBinary(paramScalarBinary item) => new ParScalarBinary(item);
+
+        public sealed class ParScalar : param
         {
-        }
-
-        /// <summary>
-        /// Case number, in declaration order: 0 ParScalar, 1 ParScalarOut, 2 ParTable, 3 ParScalarBinary.
-        /// </summary>
-        public abstract int Tag { get; }
-
-        [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-        public static param NewParScalar(paramScalar item)
-        {
-            return new ParScalar(item);
-        }
-
-        public bool IsParScalar
-        {
-            [DebuggerNonUserCode]
-            get { return this is ParScalar; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-        public static param NewParScalarOut(paramScalar item)
-        {
-            return new ParScalarOut(item);
-        }
-
-        public bool IsParScalarOut
-        {
-            [DebuggerNonUserCode]
-            get { return this is ParScalarOut; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
-        public static param NewParTable(paramTable item)
-        {
-            return new ParTable(item);
-        }
-
-        public bool IsParTable
-        {
-            [DebuggerNonUserCode]
-            get { return this is ParTable; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
-        public static param NewParScalarBinary(paramScalarBinary item)
-        {
-            return new ParScalarBinary(item);
-        }
-
-        public bool IsParScalarBinary
-        {
-            [DebuggerNonUserCode]
-            get { return this is ParScalarBinary; }
-        }
-
-        public static class Tags
-        {
-            public const int ParScalar = 0;
-            public const int ParScalarOut = 1;
-            public const int ParTable = 2;
-            public const int ParScalarBinary = 3;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<param, string>>(new PrintfFormat<FSharpFunc<param, string>, Unit, string, string, param>("%+A")).Invoke(this);
-        }
-
-        [Serializable]
-        [SpecialName]
-        public class ParScalar : param
-        {
-            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            internal readonly paramScalar item;
-
-            [DebuggerNonUserCode]
             internal ParScalar(paramScalar item)
             {
-                this.item = item;
+                Item = item;
             }
 
-            public override int Tag
-            {
-                get { return 0; }
-            }
-
-            [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
-            public paramScalar Item
-            {
-                [DebuggerNonUserCode]
-                get { return item; }
-            }
+            public paramScalar Item { get; }
         }
 
-        [Serializable]
-        [SpecialName]
-        public class ParScalarOut : param
+        public sealed class ParScalarOut : param
         {
-            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            internal readonly paramScalar item;
-
-            [DebuggerNonUserCode]
             internal ParScalarOut(paramScalar item)
             {
-                this.item = item;
+                Item = item;
             }
 
-            public override int Tag
-            {
-                get { return 1; }
-            }
-
-            [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
-            public paramScalar Item
-            {
-                [DebuggerNonUserCode]
-                get { return item; }
-            }
+            public paramScalar Item { get; }
         }
 
-        [Serializable]
-        [SpecialName]
-        public class ParTable : param
+        public sealed class ParTable : param
         {
-            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            internal readonly paramTable item;
-
-            [DebuggerNonUserCode]
             internal ParTable(paramTable item)
             {
-                this.item = item;
+                Item = item;
             }
 
-            public override int Tag
-            {
-                get { return 2; }
-            }
-
-            [CompilationMapping(SourceConstructFlags.Field, 2, 0)]
-            public paramTable Item
-            {
-                [DebuggerNonUserCode]
-                get { return item; }
-            }
+            public paramTable Item { get; }
         }
 
-        [Serializable]
-        [SpecialName]
-        public class ParScalarBinary : param
+        public sealed class ParScalarBinary : param
         {
-            [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            internal readonly paramScalarBinary item;
-
-            [DebuggerNonUserCode]
             internal ParScalarBinary(paramScalarBinary item)
             {
-                this.item = item;
+                Item = item;
             }
 
-            public override int Tag
-            {
-                get { return 3; }
-            }
-
-            [CompilationMapping(SourceConstructFlags.Field, 3, 0)]
-            public paramScalarBinary Item
-            {
-                [DebuggerNonUserCode]
-                get { return item; }
-            }
+            public paramScalarBinary Item { get; }
         }
     }
 
     /// <summary>
     /// A user whose licence was released: Windows user name, user name and activation key.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class winusernameNameAndActKey : IEquatable<winusernameNameAndActKey>, IStructuralEquatable, IComparable<winusernameNameAndActKey>, IComparable, IStructuralComparable
+    public sealed class winusernameNameAndActKey
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpOption<string> _adkb;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpOption<string> _adkc;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpOption<string> _adkd;
+        public FSharpOption<string> adkb { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public FSharpOption<string> adkb
-        {
-            [DebuggerNonUserCode]
-            get { return _adkb; }
-        }
+        public FSharpOption<string> adkc { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public FSharpOption<string> adkc
-        {
-            [DebuggerNonUserCode]
-            get { return _adkc; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public FSharpOption<string> adkd
-        {
-            [DebuggerNonUserCode]
-            get { return _adkd; }
-        }
+        public FSharpOption<string> adkd { get; }
 
         public winusernameNameAndActKey(FSharpOption<string> adkb, FSharpOption<string> adkc, FSharpOption<string> adkd)
         {
-            _adkb = adkb;
-            _adkc = adkc;
-            _adkd = adkd;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<winusernameNameAndActKey, string>>(new PrintfFormat<FSharpFunc<winusernameNameAndActKey, string>, Unit, string, string, winusernameNameAndActKey>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(winusernameNameAndActKey obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((winusernameNameAndActKey)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            winusernameNameAndActKey that = (winusernameNameAndActKey)obj;
-            if (that == null)
-                return 1;
-            int c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this._adkb, that._adkb);
-            if (c != 0) return c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this._adkc, that._adkc);
-            if (c != 0) return c;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<string>>(comp, this._adkd, that._adkd);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this._adkd) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this._adkc) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this._adkb) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            winusernameNameAndActKey that = obj as winusernameNameAndActKey;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, this._adkb, that._adkb) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, this._adkc, that._adkc) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, this._adkd, that._adkd);
-        }
-
-        public bool Equals(winusernameNameAndActKey obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as winusernameNameAndActKey);
+            this.adkb = adkb;
+            this.adkc = adkc;
+            this.adkd = adkd;
         }
     }
 
     /// <summary>
     /// A group of the supervisor's organisation: its name and its id.
     /// </summary>
-    [Serializable]
-    [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed partial class groupInfoForSupervisor : IEquatable<groupInfoForSupervisor>, IStructuralEquatable, IComparable<groupInfoForSupervisor>, IComparable, IStructuralComparable
+    public sealed class groupInfoForSupervisor
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal string _adll;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal int _adlm;
+        public string adll { get; }
 
-        [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public string adll
-        {
-            [DebuggerNonUserCode]
-            get { return _adll; }
-        }
-
-        [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public int adlm
-        {
-            [DebuggerNonUserCode]
-            get { return _adlm; }
-        }
+        public int adlm { get; }
 
         public groupInfoForSupervisor(string adll, int adlm)
         {
-            _adll = adll;
-            _adlm = adlm;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<groupInfoForSupervisor, string>>(new PrintfFormat<FSharpFunc<groupInfoForSupervisor, string>, Unit, string, string, groupInfoForSupervisor>("%+A")).Invoke(this);
-        }
-
-        public int CompareTo(groupInfoForSupervisor obj)
-        {
-            return CompareTo(obj, LanguagePrimitives.GenericComparer);
-        }
-
-        public int CompareTo(object obj)
-        {
-            return CompareTo((groupInfoForSupervisor)obj);
-        }
-
-        /// <summary>
-        /// Field by field in declaration order; the first field that differs decides. A null argument sorts first.
-        /// </summary>
-        public int CompareTo(object obj, IComparer comp)
-        {
-            groupInfoForSupervisor that = (groupInfoForSupervisor)obj;
-            if (that == null)
-                return 1;
-            int c;
-            c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<string>(comp, this._adll, that._adll);
-            if (c != 0) return c;
-            return LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<int>(comp, this._adlm, that._adlm);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<int>(comp, this._adlm) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, this._adll) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        }
-
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            groupInfoForSupervisor that = obj as groupInfoForSupervisor;
-            return that != null && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, this._adll, that._adll) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<int>(comp, this._adlm, that._adlm);
-        }
-
-        public bool Equals(groupInfoForSupervisor obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as groupInfoForSupervisor);
+            this.adll = adll;
+            this.adlm = adlm;
         }
     }
 
@@ -836,27 +324,16 @@ public static partial class sqlServerInterop
     /// </summary>
     public sealed partial class userInfoForSupervisor
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal int userId;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal string adlo;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal bool adlp;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal bool canCreateTags;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal bool adlr;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal bool adls;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal bool adlt;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal bool adlu;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal bool canRenameTags;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FSharpOption<string> activationKey;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal bool canMoveSharedTags;
     }
 
@@ -868,42 +345,22 @@ public static partial class sqlServerInterop
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed partial class whoTagged
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FSharpOption<string> UserNameEmail;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FSharpOption<DateTime> WhenTagged;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal int TagId;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal int adky;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public FSharpOption<string> wtUserNameEmailWhoTagged
-        {
-            [DebuggerNonUserCode]
-            get { return UserNameEmail; }
-        }
+        public FSharpOption<string> wtUserNameEmailWhoTagged => UserNameEmail;
 
         [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public FSharpOption<DateTime> wtWhenTagged
-        {
-            [DebuggerNonUserCode]
-            get { return WhenTagged; }
-        }
+        public FSharpOption<DateTime> wtWhenTagged => WhenTagged;
 
         [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public int wtIdTag
-        {
-            [DebuggerNonUserCode]
-            get { return TagId; }
-        }
+        public int wtIdTag => TagId;
 
         [CompilationMapping(SourceConstructFlags.Field, 3)]
-        public int wtIdCt
-        {
-            [DebuggerNonUserCode]
-            get { return adky; }
-        }
+        public int wtIdCt => adky;
 
         public whoTagged(FSharpOption<string> wtUserNameEmailWhoTagged, FSharpOption<DateTime> wtWhenTagged, int wtIdTag, int wtIdCt)
         {
@@ -1115,58 +572,30 @@ public static partial class sqlServerInterop
     /// parents of each tabble, the suggested tabbles, the tabbles of the workspace and the data each
     /// tabble is shown with.
     /// </summary>
-    public sealed partial class suggestedTabblesCalculationOutputIntermediate
+    public sealed partial class suggestedTabblesCalculationOutputIntermediate : FsStructural<suggestedTabblesCalculationOutputIntermediate>
     {
         [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.phTabble>> stcChildrenOfAk2
-        {
-            [DebuggerNonUserCode]
-            get { return PhChildren; }
-        }
+        public Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.phTabble>> stcChildrenOfAk2 => PhChildren;
 
         [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk2
-        {
-            [DebuggerNonUserCode]
-            get { return PhToLogicalChildren; }
-        }
+        public Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk2 => PhToLogicalChildren;
 
         [CompilationMapping(SourceConstructFlags.Field, 3)]
-        public Dictionary<Tabbles_decl.logicalTabbleWithInitData, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk
-        {
-            [DebuggerNonUserCode]
-            get { return LogicalRelationsMap; }
-        }
+        public Dictionary<Tabbles_decl.logicalTabbleWithInitData, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk => LogicalRelationsMap;
 
         [CompilationMapping(SourceConstructFlags.Field, 4)]
-        public HashSet<Tabbles_decl.logicalTabbleWithInitData> stcAllSuggested
-        {
-            [DebuggerNonUserCode]
-            get { return LogicalTabbles; }
-        }
+        public HashSet<Tabbles_decl.logicalTabbleWithInitData> stcAllSuggested => LogicalTabbles;
 
         [CompilationMapping(SourceConstructFlags.Field, 5)]
-        public HashSet<Tabbles_decl.phTabble> stcAllSuggested2
-        {
-            [DebuggerNonUserCode]
-            get { return PhTabbles; }
-        }
+        public HashSet<Tabbles_decl.phTabble> stcAllSuggested2 => PhTabbles;
 
         [CompilationMapping(SourceConstructFlags.Field, 6)]
-        public HashSet<Tabbles_decl.phTabble> stcTabblesInWs
-        {
-            [DebuggerNonUserCode]
-            get { return PhTabblesUsed; }
-        }
+        public HashSet<Tabbles_decl.phTabble> stcTabblesInWs => PhTabblesUsed;
 
         [CompilationMapping(SourceConstructFlags.Field, 7)]
-        public Dictionary<Tabbles_decl.phTabble, Tabbles_decl.initTabbleElementData> stcInitDataOfTabble
-        {
-            [DebuggerNonUserCode]
-            get { return PhInitData; }
-        }
+        public Dictionary<Tabbles_decl.phTabble, Tabbles_decl.initTabbleElementData> stcInitDataOfTabble => PhInitData;
 
-        public suggestedTabblesCalculationOutputIntermediate(Dictionary<Tabbles_decl.logicalTabbleWithInitData, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcChildrenOfAk, Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.phTabble>> stcChildrenOfAk2, Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk2, Dictionary<Tabbles_decl.logicalTabbleWithInitData, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk, HashSet<Tabbles_decl.logicalTabbleWithInitData> stcAllSuggested, HashSet<Tabbles_decl.phTabble> stcAllSuggested2, HashSet<Tabbles_decl.phTabble> stcTabblesInWs, Dictionary<Tabbles_decl.phTabble, Tabbles_decl.initTabbleElementData> stcInitDataOfTabble)
+        public suggestedTabblesCalculationOutputIntermediate(Dictionary<Tabbles_decl.logicalTabbleWithInitData, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcChildrenOfAk, Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.phTabble>> stcChildrenOfAk2, Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk2, Dictionary<Tabbles_decl.logicalTabbleWithInitData, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk, HashSet<Tabbles_decl.logicalTabbleWithInitData> stcAllSuggested, HashSet<Tabbles_decl.phTabble> stcAllSuggested2, HashSet<Tabbles_decl.phTabble> stcTabblesInWs, Dictionary<Tabbles_decl.phTabble, Tabbles_decl.initTabbleElementData> stcInitDataOfTabble) : base(0)
         {
             LogicalChildrenMap = stcChildrenOfAk;
             PhChildren = stcChildrenOfAk2;
@@ -1176,57 +605,6 @@ public static partial class sqlServerInterop
             PhTabbles = stcAllSuggested2;
             PhTabblesUsed = stcTabblesInWs;
             PhInitData = stcInitDataOfTabble;
-        }
-
-        public override string ToString()
-        {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<suggestedTabblesCalculationOutputIntermediate, string>>(new PrintfFormat<FSharpFunc<suggestedTabblesCalculationOutputIntermediate, string>, Unit, string, string, suggestedTabblesCalculationOutputIntermediate>("%+A")).Invoke(this);
-        }
-
-        /// <summary>
-        /// The dictionaries and sets are compared as F# compares them: by reference.
-        /// </summary>
-        public bool Equals(object obj, IEqualityComparer comp)
-        {
-            suggestedTabblesCalculationOutputIntermediate that = obj as suggestedTabblesCalculationOutputIntermediate;
-            return that != null
-                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, LogicalChildrenMap, that.LogicalChildrenMap)
-                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, PhChildren, that.PhChildren)
-                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, PhToLogicalChildren, that.PhToLogicalChildren)
-                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, LogicalRelationsMap, that.LogicalRelationsMap)
-                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, LogicalTabbles, that.LogicalTabbles)
-                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, PhTabbles, that.PhTabbles)
-                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, PhTabblesUsed, that.PhTabblesUsed)
-                && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, PhInitData, that.PhInitData);
-        }
-
-        public bool Equals(suggestedTabblesCalculationOutputIntermediate obj)
-        {
-            return Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
-        }
-
-        public sealed override bool Equals(object obj)
-        {
-            return Equals(obj as suggestedTabblesCalculationOutputIntermediate);
-        }
-
-        public int GetHashCode(IEqualityComparer comp)
-        {
-            int num = 0;
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, PhInitData) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, PhTabblesUsed) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, PhTabbles) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, LogicalTabbles) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, LogicalRelationsMap) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, PhToLogicalChildren) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, PhChildren) + ((num << 6) + (num >> 2)));
-            num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, LogicalChildrenMap) + ((num << 6) + (num >> 2)));
-            return num;
-        }
-
-        public sealed override int GetHashCode()
-        {
-            return GetHashCode(LanguagePrimitives.GenericEqualityComparer);
         }
     }
 
