@@ -14,15 +14,9 @@ public static partial class Misc
     /// </summary>
     public sealed class recalculateSuggestedAndUpdateAks
     {
-        internal recalculateSuggestedAndUpdateAks(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal recalculateSuggestedAndUpdateAks(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static recalculateSuggestedAndUpdateAks RecalculateSuggestedAndUpdateAks_Slow { get; } = new recalculateSuggestedAndUpdateAks(0);
-
         public static recalculateSuggestedAndUpdateAks DoNotUpdateAks { get; } = new recalculateSuggestedAndUpdateAks(1);
     }
 
@@ -31,23 +25,13 @@ public static partial class Misc
     /// </summary>
     public sealed class whyIsTheCtBeingUpdated
     {
-        internal whyIsTheCtBeingUpdated(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal whyIsTheCtBeingUpdated(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static whyIsTheCtBeingUpdated WctbuContentChanged { get; } = new whyIsTheCtBeingUpdated(0);
-
         public static whyIsTheCtBeingUpdated WctbuRenamed { get; } = new whyIsTheCtBeingUpdated(1);
-
         public static whyIsTheCtBeingUpdated WctbuCreated { get; } = new whyIsTheCtBeingUpdated(2);
-
         public static whyIsTheCtBeingUpdated WctbuMoved { get; } = new whyIsTheCtBeingUpdated(3);
-
         public static whyIsTheCtBeingUpdated WctbuTagsChanged { get; } = new whyIsTheCtBeingUpdated(4);
-
         public override string ToString() => new[] { "WctbuContentChanged", "WctbuRenamed", "WctbuCreated", "WctbuMoved", "WctbuTagsChanged" }[Tag];
     }
 
@@ -58,9 +42,7 @@ public static partial class Misc
     public sealed class pathAndMachineName
     {
         internal string _aebt;
-
         internal string _aebu;
-
         internal int _aebv;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
@@ -88,9 +70,7 @@ public static partial class Misc
     public sealed class fileKeyUnknown
     {
         internal pathAndMachineName _aebw;
-
         internal bool _aebx;
-
         internal FSharpOption<pathAndMachineName> _aeby;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
@@ -225,15 +205,10 @@ public static partial class Misc
     public sealed class logicalFileWithTagInfoAllTogether
     {
         public Tabbles_decl.fileInDbFormat LogicalFile { get; }
-
         public int CorrectValue { get; }
-
         public int CorrectValueHandler0 { get; }
-
         public int CorrectValueHandler1 { get; }
-
         public int CorrectValueHandler2 { get; }
-
         public int CorrectValueHandler3 { get; }
 
         public logicalFileWithTagInfoAllTogether(Tabbles_decl.fileInDbFormat LogicalFile, int CorrectValue, int CorrectValueHandler0, int CorrectValueHandler1, int CorrectValueHandler2, int CorrectValueHandler3)
@@ -265,17 +240,10 @@ public static partial class Misc
     /// </summary>
     public sealed class whatNameForFolderTabble
     {
-        internal whatNameForFolderTabble(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal whatNameForFolderTabble(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static whatNameForFolderTabble WhatNameForFolderTabble_readableName { get; } = new whatNameForFolderTabble(0);
-
         public static whatNameForFolderTabble WhatNameForFolderTabble_fileName { get; } = new whatNameForFolderTabble(1);
-
         public bool IsWhatNameForFolderTabble_fileName => Tag == 1;
     }
 

@@ -1,9 +1,9 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Collections;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
@@ -20,15 +20,9 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class AsyncPayload
     {
-        internal AsyncPayload(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal AsyncPayload(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static AsyncPayload CiaYes { get; } = new AsyncPayload(0);
-
         public static AsyncPayload CiaNo { get; } = new AsyncPayload(1);
     }
 
@@ -36,25 +30,18 @@ public static partial class dbFunctionsWithTransactions
     /// Outcome of tagging items: the items tagged and the tags that already stood in the
     /// database, or the reason nothing was tagged.
     /// </summary>
-    public abstract class tagResult
+    public class tagResult
     {
-        public abstract int Tag { get; }
-
+        internal tagResult(int tag) { Tag = tag; }
+        public int Tag { get; }
         public static tagResult NewTagged(FSharpList<Tabbles_decl.ctInDbFormat> ctsWhichIncreasedTheirTags, FSharpList<Tabbles_decl.phTag> tagsThatExistedInDb) => new Tagged(ctsWhichIncreasedTheirTags, tagsThatExistedInDb);
-
         public static tagResult NewNotTagged_TagWithoutPermission(string item) => new NotTagged_TagWithoutPermission(item);
-
-        public static tagResult NotTagged_YouDontHavePermissionToTagFiles { get; } = new _NotTagged_YouDontHavePermissionToTagFiles();
-
-        public bool IsNotTagged_YouDontHavePermissionToTagFiles => this is _NotTagged_YouDontHavePermissionToTagFiles;
-
-        public static tagResult NotTagged_DriveForbidden { get; } = new _NotTagged_DriveForbidden();
-
+        public static tagResult NotTagged_YouDontHavePermissionToTagFiles { get; } = new tagResult(2);
+        public bool IsNotTagged_YouDontHavePermissionToTagFiles => Tag == 2;
+        public static tagResult NotTagged_DriveForbidden { get; } = new tagResult(3);
         public static tagResult NewNotTagged_filePathTooLongForDb(string item) => new NotTagged_filePathTooLongForDb(item);
-
-        public static tagResult NotTagged_urlTooLong { get; } = new _NotTagged_urlTooLong();
-
-        public bool IsNotTagged_urlTooLong => this is _NotTagged_urlTooLong;
+        public static tagResult NotTagged_urlTooLong { get; } = new tagResult(5);
+        public bool IsNotTagged_urlTooLong => Tag == 5;
 
         public static class Tags
         {
@@ -68,19 +55,15 @@ public static partial class dbFunctionsWithTransactions
         public sealed class Tagged : tagResult
         {
             internal readonly FSharpList<Tabbles_decl.ctInDbFormat> _ctsWhichIncreasedTheirTags;
-
             internal readonly FSharpList<Tabbles_decl.phTag> _tagsThatExistedInDb;
 
-            internal Tagged(FSharpList<Tabbles_decl.ctInDbFormat> ctsWhichIncreasedTheirTags, FSharpList<Tabbles_decl.phTag> tagsThatExistedInDb)
+            internal Tagged(FSharpList<Tabbles_decl.ctInDbFormat> ctsWhichIncreasedTheirTags, FSharpList<Tabbles_decl.phTag> tagsThatExistedInDb) : base(0)
             {
                 this._ctsWhichIncreasedTheirTags = ctsWhichIncreasedTheirTags;
                 this._tagsThatExistedInDb = tagsThatExistedInDb;
             }
 
-            public override int Tag => 0;
-
             public FSharpList<Tabbles_decl.ctInDbFormat> ctsWhichIncreasedTheirTags => _ctsWhichIncreasedTheirTags;
-
             public FSharpList<Tabbles_decl.phTag> tagsThatExistedInDb => _tagsThatExistedInDb;
         }
 
@@ -88,41 +71,22 @@ public static partial class dbFunctionsWithTransactions
         {
             internal readonly string item;
 
-            internal NotTagged_TagWithoutPermission(string item)
+            internal NotTagged_TagWithoutPermission(string item) : base(1)
             {
                 this.item = item;
             }
 
-            public override int Tag => 1;
-
             public string Item => item;
-        }
-
-        internal sealed class _NotTagged_YouDontHavePermissionToTagFiles : tagResult
-        {
-            public override int Tag => 2;
-        }
-
-        internal sealed class _NotTagged_DriveForbidden : tagResult
-        {
-            public override int Tag => 3;
         }
 
         public sealed class NotTagged_filePathTooLongForDb : tagResult
         {
             internal readonly string item;
 
-            internal NotTagged_filePathTooLongForDb(string item)
+            internal NotTagged_filePathTooLongForDb(string item) : base(4)
             {
                 this.item = item;
             }
-
-            public override int Tag => 4;
-        }
-
-        internal sealed class _NotTagged_urlTooLong : tagResult
-        {
-            public override int Tag => 5;
         }
     }
 
@@ -131,17 +95,10 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class tagEmailResult
     {
-        internal tagEmailResult(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal tagEmailResult(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static tagEmailResult ETagged { get; } = new tagEmailResult(0);
-
         public static tagEmailResult ENotTagged_youDontHavePermissionToTag { get; } = new tagEmailResult(1);
-
         public static tagEmailResult ENotTagged_filePathTooLongForDb { get; } = new tagEmailResult(2);
     }
 
@@ -151,15 +108,10 @@ public static partial class dbFunctionsWithTransactions
     public abstract class untagResultSingleFile : FsStructural<untagResultSingleFile>
     {
         internal untagResultSingleFile(int tag) : base(tag) { }
-
         public static untagResultSingleFile NewUrOk(FSharpList<Tabbles_decl.ctInDbFormat> item) => new UrOk(item);
-
         public static untagResultSingleFile NewUrNoPermission(string tagForWhichYouDontHavePermission) => new UrNoPermission(tagForWhichYouDontHavePermission);
-
         public bool IsUrNoPermission => this is UrNoPermission;
-
         public static untagResultSingleFile UrNoPermissionToUntagInGeneral { get; } = new _UrNoPermissionToUntagInGeneral();
-
         public bool IsUrNoPermissionToUntagInGeneral => this is _UrNoPermissionToUntagInGeneral;
 
         public sealed class UrOk : untagResultSingleFile
@@ -193,180 +145,98 @@ public static partial class dbFunctionsWithTransactions
     /// <summary>
     /// Outcome of applying one rule to one file.
     /// </summary>
-    public abstract class applySingleRuleToSingleFileRes
+    public class applySingleRuleToSingleFileRes
     {
-        public abstract int Tag { get; }
-
-        public static applySingleRuleToSingleFileRes AsrAborted { get; } = new _AsrAborted();
-
+        internal applySingleRuleToSingleFileRes(int tag) { Tag = tag; }
+        public int Tag { get; }
+        public static applySingleRuleToSingleFileRes AsrAborted { get; } = new applySingleRuleToSingleFileRes(0);
         public static applySingleRuleToSingleFileRes NewAsrRuleNotAppliedPermission(string item) => new AsrRuleNotAppliedPermission(item);
-
-        public static applySingleRuleToSingleFileRes AsrRuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral { get; } = new _AsrRuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral();
-
-        public bool IsAsrRuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral => this is _AsrRuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral;
-
-        public static applySingleRuleToSingleFileRes AsrRuleNotAppliedBecauseTaggingFromForbiddenDrive { get; } = new _AsrRuleNotAppliedBecauseTaggingFromForbiddenDrive();
-
-        public bool IsAsrRuleNotAppliedBecauseTaggingFromForbiddenDrive => this is _AsrRuleNotAppliedBecauseTaggingFromForbiddenDrive;
-
+        public static applySingleRuleToSingleFileRes AsrRuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral { get; } = new applySingleRuleToSingleFileRes(2);
+        public bool IsAsrRuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral => Tag == 2;
+        public static applySingleRuleToSingleFileRes AsrRuleNotAppliedBecauseTaggingFromForbiddenDrive { get; } = new applySingleRuleToSingleFileRes(3);
+        public bool IsAsrRuleNotAppliedBecauseTaggingFromForbiddenDrive => Tag == 3;
         public static applySingleRuleToSingleFileRes NewAsrRuleNotAppliedPathTooLongForDb(string item) => new AsrRuleNotAppliedPathTooLongForDb(item);
-
-        public static applySingleRuleToSingleFileRes AsrRuleDoesNotApply { get; } = new _AsrRuleDoesNotApply();
-
-        public bool IsAsrRuleApplied => this is _AsrRuleApplied;
-
+        public static applySingleRuleToSingleFileRes AsrRuleDoesNotApply { get; } = new applySingleRuleToSingleFileRes(5);
+        public bool IsAsrRuleApplied => Tag == 6;
         public static applySingleRuleToSingleFileRes NewAsrRulePopupNeeded(Tabbles_decl.appliedRuleGrouped item) => new AsrRulePopupNeeded(item);
-
         public static applySingleRuleToSingleFileRes NewAsrRuleAppliedNoPopup(Tabbles_decl.appliedRuleGrouped item) => new AsrRuleAppliedNoPopup(item);
-
         public bool IsAsrRuleAppliedNoPopup => this is AsrRuleAppliedNoPopup;
-
-        internal sealed class _AsrAborted : applySingleRuleToSingleFileRes
-        {
-            public override int Tag => 0;
-        }
 
         public sealed class AsrRuleNotAppliedPermission : applySingleRuleToSingleFileRes
         {
-            internal AsrRuleNotAppliedPermission(string item)
+            internal AsrRuleNotAppliedPermission(string item) : base(1)
             {
                 Item = item;
             }
 
-            public override int Tag => 1;
-
             public string Item { get; }
-        }
-
-        internal sealed class _AsrRuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral : applySingleRuleToSingleFileRes
-        {
-            public override int Tag => 2;
-        }
-
-        internal sealed class _AsrRuleNotAppliedBecauseTaggingFromForbiddenDrive : applySingleRuleToSingleFileRes
-        {
-            public override int Tag => 3;
         }
 
         public sealed class AsrRuleNotAppliedPathTooLongForDb : applySingleRuleToSingleFileRes
         {
-            internal AsrRuleNotAppliedPathTooLongForDb(string item)
+            internal AsrRuleNotAppliedPathTooLongForDb(string item) : base(4)
             {
                 Item = item;
             }
-
-            public override int Tag => 4;
 
             public string Item { get; }
         }
 
-        internal sealed class _AsrRuleDoesNotApply : applySingleRuleToSingleFileRes
-        {
-            public override int Tag => 5;
-        }
-
-        internal sealed class _AsrRuleApplied : applySingleRuleToSingleFileRes
-        {
-            public override int Tag => 6;
-        }
-
         public sealed class AsrRulePopupNeeded : applySingleRuleToSingleFileRes
         {
-            internal AsrRulePopupNeeded(Tabbles_decl.appliedRuleGrouped item)
+            internal AsrRulePopupNeeded(Tabbles_decl.appliedRuleGrouped item) : base(7)
             {
                 Item = item;
             }
-
-            public override int Tag => 7;
 
             public Tabbles_decl.appliedRuleGrouped Item { get; }
         }
 
         public sealed class AsrRuleAppliedNoPopup : applySingleRuleToSingleFileRes
         {
-            internal AsrRuleAppliedNoPopup(Tabbles_decl.appliedRuleGrouped item) { }
-
-            public override int Tag => 8;
+            internal AsrRuleAppliedNoPopup(Tabbles_decl.appliedRuleGrouped item) : base(8) { }
         }
     }
 
     /// <summary>
     /// Outcome of applying all the rules to one file.
     /// </summary>
-    public abstract class applyAllRulesToSingleFileRes
+    public class applyAllRulesToSingleFileRes
     {
-        public abstract int Tag { get; }
-
-        public static applyAllRulesToSingleFileRes Aar2NoRuleApplied { get; } = new _Aar2NoRuleApplied();
-
-        public static applyAllRulesToSingleFileRes Aar2RulesApplied { get; } = new _Aar2RulesApplied();
-
+        internal applyAllRulesToSingleFileRes(int tag) { Tag = tag; }
+        public int Tag { get; }
+        public static applyAllRulesToSingleFileRes Aar2NoRuleApplied { get; } = new applyAllRulesToSingleFileRes(0);
+        public static applyAllRulesToSingleFileRes Aar2RulesApplied { get; } = new applyAllRulesToSingleFileRes(1);
         public static applyAllRulesToSingleFileRes NewAar2RulePopupNeeded(Tabbles_decl.appliedRuleGrouped item) => new Aar2RulePopupNeeded(item);
-
-        public static applyAllRulesToSingleFileRes Aar2Aborted { get; } = new _Aar2Aborted();
-
+        public static applyAllRulesToSingleFileRes Aar2Aborted { get; } = new applyAllRulesToSingleFileRes(3);
         public static applyAllRulesToSingleFileRes NewAar2RuleNotAppliedPermission(string item) => new Aar2RuleNotAppliedPermission(item);
-
-        public static applyAllRulesToSingleFileRes Aar2RuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral { get; } = new _Aar2RuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral();
-
-        public static applyAllRulesToSingleFileRes Aar2RuleNotAppliedBecauseTaggingFromForbiddenDrive { get; } = new _Aar2RuleNotAppliedBecauseTaggingFromForbiddenDrive();
-
+        public static applyAllRulesToSingleFileRes Aar2RuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral { get; } = new applyAllRulesToSingleFileRes(5);
+        public static applyAllRulesToSingleFileRes Aar2RuleNotAppliedBecauseTaggingFromForbiddenDrive { get; } = new applyAllRulesToSingleFileRes(6);
         public static applyAllRulesToSingleFileRes NewAar2RuleNotAppliedPathTooLongForDb(string item) => new Aar2RuleNotAppliedPathTooLongForDb(item);
-
-        internal sealed class _Aar2NoRuleApplied : applyAllRulesToSingleFileRes
-        {
-            public override int Tag => 0;
-        }
-
-        internal sealed class _Aar2RulesApplied : applyAllRulesToSingleFileRes
-        {
-            public override int Tag => 1;
-        }
 
         public sealed class Aar2RulePopupNeeded : applyAllRulesToSingleFileRes
         {
             internal readonly Tabbles_decl.appliedRuleGrouped item;
 
-            internal Aar2RulePopupNeeded(Tabbles_decl.appliedRuleGrouped item)
+            internal Aar2RulePopupNeeded(Tabbles_decl.appliedRuleGrouped item) : base(2)
             {
                 this.item = item;
             }
-
-            public override int Tag => 2;
-        }
-
-        internal sealed class _Aar2Aborted : applyAllRulesToSingleFileRes
-        {
-            public override int Tag => 3;
         }
 
         public sealed class Aar2RuleNotAppliedPermission : applyAllRulesToSingleFileRes
         {
             internal readonly string item;
 
-            internal Aar2RuleNotAppliedPermission(string item)
+            internal Aar2RuleNotAppliedPermission(string item) : base(4)
             {
                 this.item = item;
             }
-
-            public override int Tag => 4;
-        }
-
-        internal sealed class _Aar2RuleNotAppliedBecauseYouDoNotHavePermissionToTagInGeneral : applyAllRulesToSingleFileRes
-        {
-            public override int Tag => 5;
-        }
-
-        internal sealed class _Aar2RuleNotAppliedBecauseTaggingFromForbiddenDrive : applyAllRulesToSingleFileRes
-        {
-            public override int Tag => 6;
         }
 
         public sealed class Aar2RuleNotAppliedPathTooLongForDb : applyAllRulesToSingleFileRes
         {
-            internal Aar2RuleNotAppliedPathTooLongForDb(string item) { }
-
-            public override int Tag => 7;
+            internal Aar2RuleNotAppliedPathTooLongForDb(string item) : base(7) { }
         }
     }
 
@@ -376,7 +246,6 @@ public static partial class dbFunctionsWithTransactions
     public sealed class showWndLoginResult
     {
         public string adbm { get; }
-
         public string adbn { get; }
 
         public showWndLoginResult(Tabbles_decl.tabblesMode adbk, int adbl, string adbm, string adbn)
@@ -389,19 +258,15 @@ public static partial class dbFunctionsWithTransactions
     /// <summary>
     /// Outcome of checking a user name and password against the database.
     /// </summary>
-    public abstract class authResult
+    public class authResult
     {
-        public abstract int Tag { get; }
-
+        internal authResult(int tag) { Tag = tag; }
+        public int Tag { get; }
         public static authResult NewAuthOk(showWndLoginResult item) => new AuthOk(item);
-
         public static authResult NewArUserNotFound(string userEmail) => new ArUserNotFound(userEmail);
-
-        public static authResult ArTryingToConnectToTabbles3Db { get; } = new _ArTryingToConnectToTabbles3Db();
-
-        public static authResult ArErrorOverflowExceptionLocalDb { get; } = new _ArErrorOverflowExceptionLocalDb();
-
-        public bool IsArErrorOverflowExceptionLocalDb => this is _ArErrorOverflowExceptionLocalDb;
+        public static authResult ArTryingToConnectToTabbles3Db { get; } = new authResult(3);
+        public static authResult ArErrorOverflowExceptionLocalDb { get; } = new authResult(4);
+        public bool IsArErrorOverflowExceptionLocalDb => Tag == 4;
 
         public static class Tags
         {
@@ -414,12 +279,10 @@ public static partial class dbFunctionsWithTransactions
         {
             internal readonly showWndLoginResult item;
 
-            internal AuthOk(showWndLoginResult item)
+            internal AuthOk(showWndLoginResult item) : base(0)
             {
                 this.item = item;
             }
-
-            public override int Tag => 0;
 
             public showWndLoginResult Item => item;
         }
@@ -428,22 +291,10 @@ public static partial class dbFunctionsWithTransactions
         {
             internal readonly string _userEmail;
 
-            internal ArUserNotFound(string userEmail)
+            internal ArUserNotFound(string userEmail) : base(1)
             {
                 this._userEmail = userEmail;
             }
-
-            public override int Tag => 1;
-        }
-
-        internal sealed class _ArTryingToConnectToTabbles3Db : authResult
-        {
-            public override int Tag => 3;
-        }
-
-        internal sealed class _ArErrorOverflowExceptionLocalDb : authResult
-        {
-            public override int Tag => 4;
         }
     }
 
@@ -455,7 +306,6 @@ public static partial class dbFunctionsWithTransactions
     public sealed class rsudOk
     {
         internal FSharpOption<string> _adcz;
-
         internal FSharpOption<string> _adda;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
@@ -475,7 +325,7 @@ public static partial class dbFunctionsWithTransactions
     /// Outcome of changing the data of several users at once.
     /// </summary>
     [CompilationMapping(SourceConstructFlags.SumType)]
-    public abstract class resultSetUserDataInBatch : FsStructural<resultSetUserDataInBatch>
+    public class resultSetUserDataInBatch : FsStructural<resultSetUserDataInBatch>
     {
         internal resultSetUserDataInBatch(int tag) : base(tag) { }
 
@@ -483,17 +333,14 @@ public static partial class dbFunctionsWithTransactions
         public static resultSetUserDataInBatch NewRsudOk(rsudOk item) => new RsudOk(item);
 
         public bool IsRsudOk => this is RsudOk;
-
-        public static resultSetUserDataInBatch RsudYouAreNotSupervisor { [CompilationMapping(SourceConstructFlags.UnionCase, 1)] get; } = new _RsudYouAreNotSupervisor();
-
-        public static resultSetUserDataInBatch RsudSomeUserIsNotInYourOrganiz { [CompilationMapping(SourceConstructFlags.UnionCase, 2)] get; } = new _RsudSomeUserIsNotInYourOrganiz();
-
-        public static resultSetUserDataInBatch RsudYouAreNotAdminOfSomeGroup { [CompilationMapping(SourceConstructFlags.UnionCase, 3)] get; } = new _RsudYouAreNotAdminOfSomeGroup();
+        public static resultSetUserDataInBatch RsudYouAreNotSupervisor { [CompilationMapping(SourceConstructFlags.UnionCase, 1)] get; } = new resultSetUserDataInBatch(1);
+        public static resultSetUserDataInBatch RsudSomeUserIsNotInYourOrganiz { [CompilationMapping(SourceConstructFlags.UnionCase, 2)] get; } = new resultSetUserDataInBatch(2);
+        public static resultSetUserDataInBatch RsudYouAreNotAdminOfSomeGroup { [CompilationMapping(SourceConstructFlags.UnionCase, 3)] get; } = new resultSetUserDataInBatch(3);
 
         [CompilationMapping(SourceConstructFlags.UnionCase, 4)]
         public static resultSetUserDataInBatch NewRsudActivationKeyAlreadyUsedByAnotherTabblesUser(string item) => new RsudActivationKeyAlreadyUsedByAnotherTabblesUser(item);
 
-        public static resultSetUserDataInBatch RsudActivationKeyErrorAuthentication { [CompilationMapping(SourceConstructFlags.UnionCase, 5)] get; } = new _RsudActivationKeyErrorAuthentication();
+        public static resultSetUserDataInBatch RsudActivationKeyErrorAuthentication { [CompilationMapping(SourceConstructFlags.UnionCase, 5)] get; } = new resultSetUserDataInBatch(5);
 
         public sealed class RsudOk : resultSetUserDataInBatch
         {
@@ -508,21 +355,6 @@ public static partial class dbFunctionsWithTransactions
             public rsudOk Item => item;
         }
 
-        internal sealed class _RsudYouAreNotSupervisor : resultSetUserDataInBatch
-        {
-            internal _RsudYouAreNotSupervisor() : base(1) { }
-        }
-
-        internal sealed class _RsudSomeUserIsNotInYourOrganiz : resultSetUserDataInBatch
-        {
-            internal _RsudSomeUserIsNotInYourOrganiz() : base(2) { }
-        }
-
-        internal sealed class _RsudYouAreNotAdminOfSomeGroup : resultSetUserDataInBatch
-        {
-            internal _RsudYouAreNotAdminOfSomeGroup() : base(3) { }
-        }
-
         public sealed class RsudActivationKeyAlreadyUsedByAnotherTabblesUser : resultSetUserDataInBatch
         {
             internal readonly string item;
@@ -535,32 +367,23 @@ public static partial class dbFunctionsWithTransactions
             [CompilationMapping(SourceConstructFlags.Field, 4, 0)]
             public string Item => item;
         }
-
-        internal sealed class _RsudActivationKeyErrorAuthentication : resultSetUserDataInBatch
-        {
-            internal _RsudActivationKeyErrorAuthentication() : base(5) { }
-        }
     }
 
     /// <summary>
     /// Outcome of releasing the licences of several users.
     /// </summary>
-    public abstract class resultDeactivateForUsers
+    public class resultDeactivateForUsers
     {
+        internal resultDeactivateForUsers(int tag) { Tag = tag; }
+        public int Tag { get; }
         public static resultDeactivateForUsers NewRdfOk(FSharpList<sqlServerInterop.winusernameNameAndActKey> item) => new RdfOk(item);
-
-        public static resultDeactivateForUsers RdfYouAreNotSupervisor { get; } = new _RdfYouAreNotSupervisor();
-
-        public static resultDeactivateForUsers RdfSomeUserIsNotInYourOrganiz { get; } = new _RdfSomeUserIsNotInYourOrganiz();
+        public static resultDeactivateForUsers RdfYouAreNotSupervisor { get; } = new resultDeactivateForUsers(1);
+        public static resultDeactivateForUsers RdfSomeUserIsNotInYourOrganiz { get; } = new resultDeactivateForUsers(2);
 
         public sealed class RdfOk : resultDeactivateForUsers
         {
-            internal RdfOk(FSharpList<sqlServerInterop.winusernameNameAndActKey> item) { }
+            internal RdfOk(FSharpList<sqlServerInterop.winusernameNameAndActKey> item) : base(0) { }
         }
-
-        internal sealed class _RdfYouAreNotSupervisor : resultDeactivateForUsers { }
-
-        internal sealed class _RdfSomeUserIsNotInYourOrganiz : resultDeactivateForUsers { }
     }
 
     /// <summary>
@@ -569,7 +392,6 @@ public static partial class dbFunctionsWithTransactions
     public abstract class resultGetUserInfoForSupervisor
     {
         public static resultGetUserInfoForSupervisor NewRguOk(sqlServerInterop.usersInfoForSupervisor item) => new RguOk(item);
-
         public static resultGetUserInfoForSupervisor RguFailNoOrganization { get; } = new _RguFailNoOrganization();
 
         public sealed class RguOk : resultGetUserInfoForSupervisor
@@ -590,19 +412,11 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class addParentResult
     {
-        internal addParentResult(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal addParentResult(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static addParentResult AddParentOk { get; } = new addParentResult(0);
-
         public static addParentResult ChildDoesNotExist { get; } = new addParentResult(1);
-
         public static addParentResult ParentDoesNotExist { get; } = new addParentResult(2);
-
         public static addParentResult CannotMoveSharedTags { get; } = new addParentResult(3);
 
         public static class Tags
@@ -621,15 +435,9 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class removeParentsResult
     {
-        internal removeParentsResult(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal removeParentsResult(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static removeParentsResult RemoveParentsOk { get; } = new removeParentsResult(0);
-
         public static removeParentsResult RemoveParentsCannotMoveSharedTags { get; } = new removeParentsResult(1);
     }
 
@@ -650,45 +458,36 @@ public static partial class dbFunctionsWithTransactions
     /// <summary>
     /// Outcome of moving or copying a tabble under another tag.
     /// </summary>
-    public abstract class moveOrCopyTabblesResult
+    public class moveOrCopyTabblesResult
     {
+        internal moveOrCopyTabblesResult(int tag) { Tag = tag; }
+        public int Tag { get; }
         public static moveOrCopyTabblesResult NewMocrTabbleMoved(tabbleMovedInfo item) => new MocrTabbleMoved(item);
-
-        public static moveOrCopyTabblesResult MocrChildDoesNotExistAnymore { get; } = new _MocrChildDoesNotExistAnymore();
-
-        public static moveOrCopyTabblesResult MocrParentDoesNotExistAnymore { get; } = new _MocrParentDoesNotExistAnymore();
-
-        public static moveOrCopyTabblesResult MocrCannotMoveSharedTags { get; } = new _MocrCannotMoveSharedTags();
-
-        public bool IsMocrCannotMoveSharedTags => this is _MocrCannotMoveSharedTags;
+        public static moveOrCopyTabblesResult MocrChildDoesNotExistAnymore { get; } = new moveOrCopyTabblesResult(1);
+        public static moveOrCopyTabblesResult MocrParentDoesNotExistAnymore { get; } = new moveOrCopyTabblesResult(2);
+        public static moveOrCopyTabblesResult MocrCannotMoveSharedTags { get; } = new moveOrCopyTabblesResult(3);
+        public bool IsMocrCannotMoveSharedTags => Tag == 3;
 
         public sealed class MocrTabbleMoved : moveOrCopyTabblesResult
         {
-            internal MocrTabbleMoved(tabbleMovedInfo item)
+            internal MocrTabbleMoved(tabbleMovedInfo item) : base(0)
             {
                 Item = item;
             }
 
             public tabbleMovedInfo Item { get; }
         }
-
-        internal sealed class _MocrChildDoesNotExistAnymore : moveOrCopyTabblesResult { }
-
-        internal sealed class _MocrParentDoesNotExistAnymore : moveOrCopyTabblesResult { }
-
-        internal sealed class _MocrCannotMoveSharedTags : moveOrCopyTabblesResult { }
     }
 
     /// <summary>
     /// Outcome of taking a tabble out of a parent tag; RrtDone may carry a message for the user.
     /// </summary>
-    public abstract class resultRemoveTabblesFromParent
+    public class resultRemoveTabblesFromParent
     {
-        public abstract int Tag { get; }
-
+        internal resultRemoveTabblesFromParent(int tag) { Tag = tag; }
+        public int Tag { get; }
         public static resultRemoveTabblesFromParent NewRrtDone(FSharpOption<string> item) => new RrtDone(item);
-
-        public static resultRemoveTabblesFromParent RrtNotDoneWorkspaceIsTheOnlyParent { get; } = new _RrtNotDoneWorkspaceIsTheOnlyParent();
+        public static resultRemoveTabblesFromParent RrtNotDoneWorkspaceIsTheOnlyParent { get; } = new resultRemoveTabblesFromParent(1);
 
         public static class Tags
         {
@@ -702,17 +501,10 @@ public static partial class dbFunctionsWithTransactions
         {
             internal readonly FSharpOption<string> item;
 
-            internal RrtDone(FSharpOption<string> item)
+            internal RrtDone(FSharpOption<string> item) : base(0)
             {
                 this.item = item;
             }
-
-            public override int Tag => 0;
-        }
-
-        internal sealed class _RrtNotDoneWorkspaceIsTheOnlyParent : resultRemoveTabblesFromParent
-        {
-            public override int Tag => 1;
         }
     }
 
@@ -721,17 +513,10 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class shareTagResult
     {
-        internal shareTagResult(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal shareTagResult(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static shareTagResult StrOnlyOwnerCanSetGroups { get; } = new shareTagResult(0);
-
         public static shareTagResult StrYouDontHavePermissionToShareTags { get; } = new shareTagResult(1);
-
         public static shareTagResult StrOk { get; } = new shareTagResult(2);
     }
 
@@ -740,15 +525,9 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class shareAllTagsResult
     {
-        internal shareAllTagsResult(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal shareAllTagsResult(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static shareAllTagsResult SatrYouDontHavePermissionToShareTags { get; } = new shareAllTagsResult(0);
-
         public static shareAllTagsResult SatrOk { get; } = new shareAllTagsResult(1);
     }
 
@@ -758,7 +537,6 @@ public static partial class dbFunctionsWithTransactions
     public abstract class computeSuggestedTabblesResult
     {
         public static computeSuggestedTabblesResult NewCsreOk(sqlServerInterop.suggestedTabblesAndCts1 item) => new CsreOk(item);
-
         public static computeSuggestedTabblesResult NewCsreSomeInputPathTooLong(string item) => new CsreSomeInputPathTooLong(item);
 
         public sealed class CsreOk : computeSuggestedTabblesResult
@@ -787,15 +565,9 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class sortMode
     {
-        internal sortMode(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal sortMode(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static sortMode SmLastOpened { get; } = new sortMode(0);
-
         public static sortMode SmLastAddedToCt { get; } = new sortMode(1);
     }
 
@@ -804,17 +576,10 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class skipTags
     {
-        internal skipTags(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal skipTags(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static skipTags SkipTagsForWhichYouDontHavePermission { get; } = new skipTags(0);
-
         public bool IsSkipTagsForWhichYouDontHavePermission => Tag == 0;
-
         public static skipTags DoNotSkipTags { get; } = new skipTags(1);
     }
 
@@ -823,34 +588,26 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class addRuleResult
     {
-        internal addRuleResult(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal addRuleResult(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static addRuleResult ArrCannotCreateRuleSomeTagDoesNotExistAnymore { get; } = new addRuleResult(0);
-
         public static addRuleResult ArrOk { get; } = new addRuleResult(1);
-
         public static addRuleResult ArrRuleToReplaceDoesNotExistAnymore { get; } = new addRuleResult(2);
     }
 
     /// <summary>
     /// Outcome of adding a folder to the folders watched for, or kept out of, automatic tagging.
     /// </summary>
-    public abstract class addFolderToWatchRes
+    public class addFolderToWatchRes
     {
-        public static addFolderToWatchRes AftwOk { get; } = new _AftwOk();
-
+        internal addFolderToWatchRes(int tag) { Tag = tag; }
+        public int Tag { get; }
+        public static addFolderToWatchRes AftwOk { get; } = new addFolderToWatchRes(0);
         public static addFolderToWatchRes NewAftwError(int item) => new AftwError(item);
-
-        internal sealed class _AftwOk : addFolderToWatchRes { }
 
         public sealed class AftwError : addFolderToWatchRes
         {
-            internal AftwError(int item) { }
+            internal AftwError(int item) : base(1) { }
         }
     }
 
@@ -859,15 +616,9 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class parent
     {
-        internal parent(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal parent(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static parent ParWorkspace { get; } = new parent(1);
-
         public bool IsParWorkspace => Tag == 1;
     }
 
@@ -891,9 +642,7 @@ public static partial class dbFunctionsWithTransactions
 
         // The interfaces that the other half of the class declares.
         public bool Equals(resultComputeSuggestedStep2 obj) => StructuralUnion.Equals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
-
         public bool Equals(object obj, IEqualityComparer comp) => StructuralUnion.Equals(this, obj, comp);
-
         public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
 
         public sealed class Rcs2Ok : resultComputeSuggestedStep2
@@ -913,19 +662,12 @@ public static partial class dbFunctionsWithTransactions
     public sealed class flagsSetUserData
     {
         public FSharpOption<bool> addb { get; }
-
         public FSharpOption<bool> addc { get; }
-
         public FSharpOption<bool> addd { get; }
-
         public FSharpOption<bool> adde { get; }
-
         public FSharpOption<bool> addf { get; }
-
         public FSharpOption<bool> addg { get; }
-
         public FSharpOption<bool> addh { get; }
-
         public FSharpOption<bool> addi { get; }
 
         public flagsSetUserData(FSharpOption<bool> addb, FSharpOption<bool> addc, FSharpOption<bool> addd, FSharpOption<bool> adde, FSharpOption<bool> addf, FSharpOption<bool> addg, FSharpOption<bool> addh, FSharpOption<bool> addi)
@@ -956,7 +698,6 @@ public static partial class dbFunctionsWithTransactions
     public sealed class LetteraEUnc
     {
         public string letterColon { get; }
-
         public string uncPath { get; }
     }
 
@@ -966,7 +707,6 @@ public static partial class dbFunctionsWithTransactions
     public sealed class UncAndPathOnServer
     {
         public string uncPath { get; }
-
         public string physicalPathOnServer { get; }
     }
 
@@ -1717,11 +1457,8 @@ public static partial class dbFunctionsWithTransactions
     public abstract partial class untagFolderResult
     {
         public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
-
         public int CompareTo(object obj, IComparer comp) => StructuralUnion.CompareTo(this, obj, comp);
-
         public int CompareTo(untagFolderResult obj) => CompareTo(obj, LanguagePrimitives.GenericComparer);
-
         public int CompareTo(object obj) => CompareTo(obj, LanguagePrimitives.GenericComparer);
     }
 
@@ -1839,7 +1576,7 @@ public static partial class dbFunctionsWithTransactions
 
     // ---- tagging ----
 
-    internal sealed class SqlExceptionTagTooLongResult : FSharpFunc<AsyncActivation<tagEmailResult>, AsyncReturn>
+    internal class SqlExceptionTagTooLongResult : FSharpFunc<AsyncActivation<tagEmailResult>, AsyncReturn>
     {
         public tagEmailResult value;
 
@@ -1854,18 +1591,10 @@ public static partial class dbFunctionsWithTransactions
         }
     }
 
-    internal sealed class FakeSqlExceptionTagTooLongResult : FSharpFunc<AsyncActivation<tagEmailResult>, AsyncReturn>
+    internal sealed class FakeSqlExceptionTagTooLongResult : SqlExceptionTagTooLongResult
     {
-        public tagEmailResult value;
-
-        internal FakeSqlExceptionTagTooLongResult(tagEmailResult value)
+        internal FakeSqlExceptionTagTooLongResult(tagEmailResult value) : base(value)
         {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<tagEmailResult> ctxt)
-        {
-            return AsyncActivation<tagEmailResult>.Success(ctxt, value);
         }
     }
 

@@ -1,8 +1,8 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
+using System.Collections;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
@@ -19,48 +19,35 @@ public static partial class dbImportExport
     /// </summary>
     public sealed class assumeEnc
     {
-        internal assumeEnc(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal assumeEnc(int tag) { Tag = tag; }
         public int Tag { get; }
-
         public static assumeEnc AssumeEncryptedIfNotSpecified { get; } = new assumeEnc(0);
-
         public bool IsAssumeEncryptedIfNotSpecified => Tag == 0;
-
         public static assumeEnc AssumeUnencryptedIfNotSpecified { get; } = new assumeEnc(1);
     }
 
     /// <summary>
     /// Outcome of reading an exported database: what it holds, or why it could not be read.
     /// </summary>
-    public abstract class xml_import_result
+    public class xml_import_result
     {
+        internal xml_import_result(int tag) { Tag = tag; }
+        public int Tag { get; }
         public static xml_import_result NewXirOk(xmlDb item) => new XirOk(item);
-
-        public static xml_import_result XirErrorNoAccessRights { get; } = new _XirErrorNoAccessRights();
-
-        public bool IsXirErrorNoAccessRights => this is _XirErrorNoAccessRights;
-
-        public static xml_import_result XirErrorCorruptZip { get; } = new _XirErrorCorruptZip();
-
-        public bool IsXirErrorCorruptZip => this is _XirErrorCorruptZip;
+        public static xml_import_result XirErrorNoAccessRights { get; } = new xml_import_result(1);
+        public bool IsXirErrorNoAccessRights => Tag == 1;
+        public static xml_import_result XirErrorCorruptZip { get; } = new xml_import_result(2);
+        public bool IsXirErrorCorruptZip => Tag == 2;
 
         public sealed class XirOk : xml_import_result
         {
-            internal XirOk(xmlDb item)
+            internal XirOk(xmlDb item) : base(0)
             {
                 Item = item;
             }
 
             public xmlDb Item { get; }
         }
-
-        internal sealed class _XirErrorNoAccessRights : xml_import_result { }
-
-        internal sealed class _XirErrorCorruptZip : xml_import_result { }
     }
 
     /// <summary>
@@ -69,7 +56,6 @@ public static partial class dbImportExport
     public sealed class category_data
     {
         public string acpk { get; }
-
         public FSharpOption<string> acpl { get; }
 
         public category_data(string acpk, FSharpOption<string> acpl)
@@ -86,13 +72,9 @@ public static partial class dbImportExport
     public sealed class gen_data : FsStructural<gen_data>
     {
         public string gd_description { get; }
-
         public int gd_usage_count { get; }
-
         public FSharpOption<DateTime> gd_last_usage_time { get; }
-
         public FSharpList<string> gd_tabbles { get; }
-
         public FSharpOption<DateTime> gd_date_added_latest_tabble { get; }
 
         public gen_data(string gd_description, int gd_usage_count, FSharpOption<DateTime> gd_last_usage_time, FSharpList<string> gd_tabbles, FSharpOption<DateTime> gd_date_added_latest_tabble) : base(0)
@@ -116,23 +98,14 @@ public static partial class dbImportExport
     public sealed class xml_tabble
     {
         public string Name { get; }
-
         public int CategoryId { get; }
-
         public FSharpOption<string> ColorName { get; }
-
         public FSharpList<xctMaybeUntranslatable> TaggedFiles { get; }
-
         public FSharpOption<DateTime> LastUsedInCombo { get; }
-
         public FSharpList<xTabble> Tabbles { get; }
-
         public FSharpList<string> Parents { get; }
-
         public FSharpOption<DateTime> LastUsageTime { get; }
-
         public FSharpOption<int> Color { get; }
-
         public FSharpOption<common_data> CommonData { get; }
 
         public xml_tabble(string Name, int CategoryId, FSharpOption<string> ColorName, FSharpList<xctMaybeUntranslatable> TaggedFiles, FSharpOption<DateTime> LastUsedInCombo, FSharpList<xTabble> Tabbles, FSharpList<string> Parents, FSharpOption<DateTime> LastUsageTime, FSharpOption<int> Color, FSharpOption<common_data> CommonData)
@@ -156,15 +129,10 @@ public static partial class dbImportExport
     public sealed class xml_favorite_folder
     {
         public string DiskId { get; }
-
         public int CategoryId { get; }
-
         public FSharpOption<DateTime> LastUsageTime { get; }
-
         public string Name { get; }
-
         public string Path { get; }
-
         public FSharpOption<common_data> CommonData { get; }
 
         public xml_favorite_folder(string DiskId, int CategoryId, FSharpOption<DateTime> LastUsageTime, string Name, string Path, FSharpOption<common_data> CommonData)
@@ -205,13 +173,11 @@ public static partial class dbImportExport
         // The ordering and hashing of the interfaces that the other half of the class declares,
         // field by field in declaration order.
         public int CompareTo(file_data obj) => StructuralUnion.CompareTo(this, obj, LanguagePrimitives.GenericComparer);
-
         public int CompareTo(object obj) => CompareTo((file_data)obj);
-
         public int CompareTo(object obj, IComparer comp) => StructuralUnion.CompareTo(this, obj, comp);
-
         public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
     }
+
     // ------------------------------------------------------------------------------------------
     // Reading an export: the steps that no file holds. An element or attribute of the export is
     // named as the field it fills.

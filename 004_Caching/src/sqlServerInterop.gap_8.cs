@@ -1,9 +1,9 @@
 using System;
 using System.Collections;
-using System.Diagnostics;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Diagnostics;
 using System.Linq;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
@@ -23,7 +23,6 @@ public static partial class sqlServerInterop
     public sealed class storedProcResult
     {
         public DataTable[] tables { get; }
-
         public FSharpList<SqlParameter> outParams { get; }
 
         public storedProcResult(DataTable[] tables, FSharpList<SqlParameter> outParams)
@@ -39,7 +38,6 @@ public static partial class sqlServerInterop
     public sealed class paramScalar
     {
         public string psName { get; }
-
         public object psValue { get; }
 
         public paramScalar(string psName, object psValue)
@@ -55,7 +53,6 @@ public static partial class sqlServerInterop
     public sealed class paramScalarBinary
     {
         public string psbName { get; }
-
         public FSharpOption<byte[]> psbValue { get; }
 
         public paramScalarBinary(string psbName, FSharpOption<byte[]> psbValue)
@@ -71,7 +68,6 @@ public static partial class sqlServerInterop
     public sealed class paramTable
     {
         public string ptName { get; }
-
         public FSharpFunc<DataTable, Unit> ptFill { get; }
 
         public paramTable(string ptName, FSharpFunc<DataTable, Unit> ptFill)
@@ -88,11 +84,8 @@ public static partial class sqlServerInterop
     public abstract class param
     {
         public static param NewParScalar(paramScalar item) => new ParScalar(item);
-
         public static param NewParScalarOut(paramScalar item) => new ParScalarOut(item);
-
         public static param NewParTable(paramTable item) => new ParTable(item);
-
         public static param NewParScalarBinary(paramScalarBinary item) => new ParScalarBinary(item);
 
         public sealed class ParScalar : param
@@ -142,9 +135,7 @@ public static partial class sqlServerInterop
     public sealed class winusernameNameAndActKey
     {
         public FSharpOption<string> adkb { get; }
-
         public FSharpOption<string> adkc { get; }
-
         public FSharpOption<string> adkd { get; }
 
         public winusernameNameAndActKey(FSharpOption<string> adkb, FSharpOption<string> adkc, FSharpOption<string> adkd)
@@ -161,7 +152,6 @@ public static partial class sqlServerInterop
     public sealed class groupInfoForSupervisor
     {
         public string adll { get; }
-
         public int adlm { get; }
 
         public groupInfoForSupervisor(string adll, int adlm)
