@@ -90,7 +90,17 @@ public static partial class dbImportExport
     /// <summary>
     /// A disk id of an export and the path on this machine that stands for it.
     /// </summary>
-    public sealed class translatedDiskId { }
+    public sealed class translatedDiskId
+    {
+        public string DiskId { get; }
+        public string Path { get; }
+
+        public translatedDiskId(string DiskId, string Path)
+        {
+            this.DiskId = DiskId;
+            this.Path = Path;
+        }
+    }
 
     /// <summary>
     /// A tabble as an export describes it.
