@@ -697,6 +697,12 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class LetteraEUnc
     {
+        public LetteraEUnc(string letterColon, string uncPath)
+        {
+            this.letterColon = letterColon;
+            this.uncPath = uncPath;
+        }
+
         public string letterColon { get; }
         public string uncPath { get; }
     }
