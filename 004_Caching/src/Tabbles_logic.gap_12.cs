@@ -17,15 +17,17 @@ using static Tabbles_decl;
 public static partial class Tabbles_logic
 {
     /// <summary>
-    /// What handling the command line decided: go on (MclOk), or the launch only handed its
-    /// arguments on and the program ends (MclQuit).
+    /// What handling the command line decided: go on (MclOk, tag 0), or the launch only handed its
+    /// arguments on and the program ends (MclQuit, tag 1).
     /// </summary>
-    public sealed class manageCommandLineResult : FsStructural<manageCommandLineResult>
+    public sealed class manageCommandLineResult
     {
-        private manageCommandLineResult(int tag) : base(tag)
+        private manageCommandLineResult(int tag)
         {
+            Tag = tag;
         }
 
+        public int Tag { get; }
         public static manageCommandLineResult MclOk { get; } = new manageCommandLineResult(0);
         public static manageCommandLineResult MclQuit { get; } = new manageCommandLineResult(1);
         public bool IsMclOk => Tag == 0;
@@ -34,40 +36,27 @@ public static partial class Tabbles_logic
     /// <summary>
     /// Whether the start-up checks passed, so the program goes on to the login.
     /// </summary>
-    public sealed class tabblesStartupResult : FsStructural<tabblesStartupResult>
+    public sealed class tabblesStartupResult
     {
-        private tabblesStartupResult(int tag) : base(tag)
-        {
-        }
-
-        public static tabblesStartupResult Success { get; } = new tabblesStartupResult(0);
-        public static tabblesStartupResult Failure { get; } = new tabblesStartupResult(1);
-        public bool IsSuccess => Tag == 0;
+        public static tabblesStartupResult Success { get; } = new tabblesStartupResult();
+        public bool IsSuccess => this == Success;
     }
 
     /// <summary>
     /// What the program's own clipboard holds; it starts empty.
     /// </summary>
-    public sealed class clipboard : FsStructural<clipboard>
+    public sealed class clipboard
     {
-        private clipboard(int tag) : base(tag)
-        {
-        }
-
-        public static clipboard Cl_empty { get; } = new clipboard(0);
+        public static clipboard Cl_empty { get; } = new clipboard();
     }
 
     /// <summary>
     /// The animation state of the cross on the ground floor: at rest it is not animated and the
     /// mouse is not over it.
     /// </summary>
-    public sealed class stato_animazione_croce_1_piano : FsStructural<stato_animazione_croce_1_piano>
+    public sealed class stato_animazione_croce_1_piano
     {
-        private stato_animazione_croce_1_piano(int tag) : base(tag)
-        {
-        }
-
-        public static stato_animazione_croce_1_piano Sac_non_animato_non_mouse_over { get; } = new stato_animazione_croce_1_piano(0);
+        public static stato_animazione_croce_1_piano Sac_non_animato_non_mouse_over { get; } = new stato_animazione_croce_1_piano();
     }
 
     // ---- The internet icons (Tabbles_logic.4) ----
@@ -757,11 +746,8 @@ public static partial class Tabbles_logic
     /// A message from one of Explorer's overlay icon handlers; the refresh only checks that there
     /// was one.
     /// </summary>
-    public sealed class messageFromOverlayHandler : FsStructural<messageFromOverlayHandler>
+    public sealed class messageFromOverlayHandler
     {
-        public messageFromOverlayHandler() : base(0)
-        {
-        }
     }
 
     internal sealed partial class FileElementWriter

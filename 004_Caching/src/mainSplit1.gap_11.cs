@@ -10,48 +10,28 @@ public static partial class mainSplit1
     /// How the create-tag dialog ended: cancelled, or which kind of tag it created (a named tag
     /// with its colour, a folder tag, an extension tag).
     /// </summary>
-    public abstract class resCreateTabble : FsStructural<resCreateTabble>
+    public class resCreateTabble
     {
-        internal resCreateTabble(int tag) : base(tag)
+        internal resCreateTabble(int tag)
         {
+            Tag = tag;
         }
 
-        public static resCreateTabble RctAborted { get; } = new _RctAborted();
+        public int Tag { get; }
+
+        public static resCreateTabble RctAborted { get; } = new resCreateTabble(0);
         public static resCreateTabble NewRctCreatedNormalTabbleWithName(Tuple<Tabbles_decl.phTag, Tabbles_decl.color> item) => new RctCreatedNormalTabbleWithName(item);
-        public static resCreateTabble RctCreatedFolderTabble { get; } = new _RctCreatedFolderTabble();
-        public static resCreateTabble RctCreatedExtTabble { get; } = new _RctCreatedExtTabble();
-
-        internal sealed class _RctAborted : resCreateTabble
-        {
-            internal _RctAborted() : base(0)
-            {
-            }
-        }
+        public static resCreateTabble RctCreatedFolderTabble { get; } = new resCreateTabble(2);
+        public static resCreateTabble RctCreatedExtTabble { get; } = new resCreateTabble(3);
 
         public sealed class RctCreatedNormalTabbleWithName : resCreateTabble
         {
-            public readonly Tuple<Tabbles_decl.phTag, Tabbles_decl.color> item;
-
             internal RctCreatedNormalTabbleWithName(Tuple<Tabbles_decl.phTag, Tabbles_decl.color> item) : base(1)
             {
-                this.item = item;
+                Item = item;
             }
 
-            public Tuple<Tabbles_decl.phTag, Tabbles_decl.color> Item => item;
-        }
-
-        internal sealed class _RctCreatedFolderTabble : resCreateTabble
-        {
-            internal _RctCreatedFolderTabble() : base(2)
-            {
-            }
-        }
-
-        internal sealed class _RctCreatedExtTabble : resCreateTabble
-        {
-            internal _RctCreatedExtTabble() : base(3)
-            {
-            }
+            public Tuple<Tabbles_decl.phTag, Tabbles_decl.color> Item { get; }
         }
     }
 }

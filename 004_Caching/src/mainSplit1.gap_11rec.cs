@@ -41,56 +41,30 @@ public static partial class mainSplit1
 
     /// <summary>
     /// The picture a tabble's nucleus shows: none (the nucleus shows a short text instead), an
-    /// image brush, or a brush parsed from a drawing. Equality is F#'s for a union whose fields
-    /// are WPF brushes: same case and the same brush objects; F# gives such a union no ordering.
+    /// image brush, or a brush parsed from a drawing.
     /// </summary>
-    [System.Serializable]
-    public abstract class drawingbrush_type : System.IEquatable<drawingbrush_type>, System.Collections.IStructuralEquatable
+    public class drawingbrush_type
     {
-        internal drawingbrush_type(int tag) { Tag = tag; }
+        internal drawingbrush_type() { }
 
-        public int Tag { get; }
+        public static drawingbrush_type Dbr_none { get; } = new drawingbrush_type();
 
-        public bool IsDbr_none => Tag == 0;
-
-        public static drawingbrush_type Dbr_none { get; } = new _Dbr_none();
+        public bool IsDbr_none => this == Dbr_none;
 
         public static drawingbrush_type NewDbr_imagebrush(System.Windows.Media.ImageBrush item) => new Dbr_imagebrush(item);
 
-        [System.Serializable]
-        internal sealed class _Dbr_none : drawingbrush_type
-        {
-            internal _Dbr_none() : base(0) { }
-        }
-
-        [System.Serializable]
         public sealed class Dbr_imagebrush : drawingbrush_type
         {
-            internal Dbr_imagebrush(System.Windows.Media.ImageBrush item) : base(1) { this.item = item; }
+            internal Dbr_imagebrush(System.Windows.Media.ImageBrush item) { this.item = item; }
 
             public readonly System.Windows.Media.ImageBrush item;
         }
 
-        [System.Serializable]
         public sealed class Dbr_parsed : drawingbrush_type
         {
-            internal Dbr_parsed(System.Windows.Media.TileBrush item) : base(2) { this.item = item; }
+            internal Dbr_parsed(System.Windows.Media.TileBrush item) { this.item = item; }
 
             public readonly System.Windows.Media.TileBrush item;
         }
-
-        private object brushOf() =>
-            this is Dbr_imagebrush i ? (object)i.item : this is Dbr_parsed p ? p.item : null;
-
-        public bool Equals(drawingbrush_type other) =>
-            other != null && other.Tag == Tag && Equals(brushOf(), other.brushOf());
-
-        public override bool Equals(object obj) => Equals(obj as drawingbrush_type);
-
-        public bool Equals(object other, System.Collections.IEqualityComparer comp) => Equals(other as drawingbrush_type);
-
-        public override int GetHashCode() => Tag * 31 + (brushOf()?.GetHashCode() ?? 0);
-
-        public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
     }
 }

@@ -25,34 +25,32 @@ public static partial class mainSplit2
     /// Whether the connection string names the catalog: left out only when the database is about
     /// to be created.
     /// </summary>
-    public sealed class setTabblesAsDefaultDatabase : FsStructural<setTabblesAsDefaultDatabase>
+    public sealed class setTabblesAsDefaultDatabase
     {
-        private setTabblesAsDefaultDatabase(int tag) : base(tag)
-        {
-        }
-
-        public static setTabblesAsDefaultDatabase SetTabblesAsDefaultDatabase { get; } = new setTabblesAsDefaultDatabase(0);
-        public static setTabblesAsDefaultDatabase DoNotSetAnyDefaultDatabase_ItWontFindStoredProcedures { get; } = new setTabblesAsDefaultDatabase(1);
-        public bool IsSetTabblesAsDefaultDatabase => Tag == 0;
+        public static setTabblesAsDefaultDatabase SetTabblesAsDefaultDatabase { get; } = new setTabblesAsDefaultDatabase();
+        public static setTabblesAsDefaultDatabase DoNotSetAnyDefaultDatabase_ItWontFindStoredProcedures { get; } = new setTabblesAsDefaultDatabase();
+        public bool IsSetTabblesAsDefaultDatabase => this == SetTabblesAsDefaultDatabase;
     }
 
     /// <summary>
     /// A connection string (tag 0), or the first field found missing or invalid (tags 1 to 4).
     /// </summary>
-    public class createConnectionStringResult : FsStructural<createConnectionStringResult>
+    public class createConnectionStringResult
     {
         public static class Tags
         {
-            public const int Ok = 0;
             public const int InvalidServerNotSpecified = 1;
             public const int InvalidSqlSaLoginNameNotSpecified = 2;
             public const int InvalidSqlSaPwdNotSpecified = 3;
             public const int InvalidDbNameNotValid = 4;
         }
 
-        internal createConnectionStringResult(int tag) : base(tag)
+        internal createConnectionStringResult(int tag)
         {
+            Tag = tag;
         }
+
+        public int Tag { get; }
 
         public static createConnectionStringResult NewCsrOk(string item) => new Ok(item);
         public static createConnectionStringResult CsrErrorNoServerSpecified { get; } = new createConnectionStringResult(Tags.InvalidServerNotSpecified);
@@ -64,12 +62,10 @@ public static partial class mainSplit2
         {
             internal readonly string item;
 
-            internal Ok(string item) : base(Tags.Ok)
+            internal Ok(string item) : base(0)
             {
                 this.item = item;
             }
-
-            public string Item => item;
         }
     }
 
@@ -77,63 +73,35 @@ public static partial class mainSplit2
     /// What the web service answered when asked for the cloud's SQL server, or why it could not
     /// be asked.
     /// </summary>
-    public class getConnectionStringResult : FsStructural<getConnectionStringResult>
+    public class getConnectionStringResult
     {
-        internal getConnectionStringResult(int tag) : base(tag)
-        {
-        }
-
-        public static getConnectionStringResult NewGcsOk(CrashReport.TabblesServ.Tabbles4CloudSqlServerData item) => new GcsOk(item);
-        public static getConnectionStringResult NewGcsErrorOther(Exception item) => new GcsErrorOther(item);
-        public static getConnectionStringResult NewGcsProxyBlocked(string item) => new GcsProxyBlocked(item);
-        public static getConnectionStringResult NewGcsEndpointNotFoundMaybeFirewallToWebService(string item) => new GcsEndpointNotFoundMaybeFirewallToWebService(item);
-        public static getConnectionStringResult GcsTimeOutWebService { get; } = new getConnectionStringResult(4);
+        public static getConnectionStringResult NewGcsOk(CrashReport.TabblesServ.Tabbles4CloudSqlServerData item) => new GcsOk { item = item };
+        public static getConnectionStringResult NewGcsErrorOther(Exception item) => new GcsErrorOther { item = item };
+        public static getConnectionStringResult NewGcsProxyBlocked(string item) => new GcsProxyBlocked { item = item };
+        public static getConnectionStringResult NewGcsEndpointNotFoundMaybeFirewallToWebService(string item) => new GcsEndpointNotFoundMaybeFirewallToWebService { item = item };
+        public static getConnectionStringResult GcsTimeOutWebService { get; } = new getConnectionStringResult();
 
         public sealed class GcsOk : getConnectionStringResult
         {
-            internal readonly CrashReport.TabblesServ.Tabbles4CloudSqlServerData item;
-
-            internal GcsOk(CrashReport.TabblesServ.Tabbles4CloudSqlServerData item) : base(0)
-            {
-                this.item = item;
-            }
-
+            internal CrashReport.TabblesServ.Tabbles4CloudSqlServerData item;
             public CrashReport.TabblesServ.Tabbles4CloudSqlServerData Item => item;
         }
 
         public sealed class GcsErrorOther : getConnectionStringResult
         {
-            internal readonly Exception item;
-
-            internal GcsErrorOther(Exception item) : base(1)
-            {
-                this.item = item;
-            }
-
+            internal Exception item;
             public Exception Item => item;
         }
 
         public sealed class GcsProxyBlocked : getConnectionStringResult
         {
-            internal readonly string item;
-
-            internal GcsProxyBlocked(string item) : base(2)
-            {
-                this.item = item;
-            }
-
+            internal string item;
             public string Item => item;
         }
 
         public sealed class GcsEndpointNotFoundMaybeFirewallToWebService : getConnectionStringResult
         {
-            internal readonly string item;
-
-            internal GcsEndpointNotFoundMaybeFirewallToWebService(string item) : base(3)
-            {
-                this.item = item;
-            }
-
+            internal string item;
             public string Item => item;
         }
     }
@@ -141,33 +109,32 @@ public static partial class mainSplit2
     /// <summary>
     /// How a login attempt ended: the user check ran (its authResult), or SQL Server failed.
     /// </summary>
-    public class resultTryLoginCommon : FsStructural<resultTryLoginCommon>
+    public class resultTryLoginCommon
     {
         public static class Tags
         {
-            public const int RtlAuthFinished = 0;
             public const int RtlSqlException = 1;
             public const int RtlNetError = 2;
             public const int RtlUsernameNotFound = 3;
             public const int RtlWrongPassword = 4;
         }
 
-        internal resultTryLoginCommon(int tag) : base(tag)
+        internal resultTryLoginCommon(int tag)
         {
+            Tag = tag;
         }
+
+        public int Tag { get; }
 
         public static resultTryLoginCommon NewRtlAuthFinished(dbFunctionsWithTransactions.authResult item) => new RtlAuthFinished(item);
         public static resultTryLoginCommon NewRtlSqlException(SqlException item) => new RtlSqlException(item);
-        public static resultTryLoginCommon RtlNetError { get; } = new resultTryLoginCommon(Tags.RtlNetError);
-        public static resultTryLoginCommon RtlUsernameNotFound { get; } = new resultTryLoginCommon(Tags.RtlUsernameNotFound);
-        public static resultTryLoginCommon RtlWrongPassword { get; } = new resultTryLoginCommon(Tags.RtlWrongPassword);
         public bool IsRtlNetError => Tag == Tags.RtlNetError;
 
         public sealed class RtlAuthFinished : resultTryLoginCommon
         {
             internal readonly dbFunctionsWithTransactions.authResult item;
 
-            internal RtlAuthFinished(dbFunctionsWithTransactions.authResult item) : base(Tags.RtlAuthFinished)
+            internal RtlAuthFinished(dbFunctionsWithTransactions.authResult item) : base(0)
             {
                 this.item = item;
             }
@@ -183,39 +150,24 @@ public static partial class mainSplit2
             {
                 this.item = item;
             }
-
-            public SqlException Item => item;
         }
     }
 
     /// <summary>
     /// The local user was created, or SQL Server refused.
     /// </summary>
-    public class createUserLocalRet : FsStructural<createUserLocalRet>
+    public class createUserLocalRet
     {
-        internal createUserLocalRet(int tag) : base(tag)
-        {
-        }
-
         public static createUserLocalRet CluOk { get; } = new CreateUserOkCase();
-        public static createUserLocalRet NewCluSqlException(SqlException item) => new CluSqlException(item);
+        public static createUserLocalRet NewCluSqlException(SqlException item) => new CluSqlException { item = item };
 
         public sealed class CreateUserOkCase : createUserLocalRet
         {
-            internal CreateUserOkCase() : base(0)
-            {
-            }
         }
 
         public sealed class CluSqlException : createUserLocalRet
         {
-            internal readonly SqlException item;
-
-            internal CluSqlException(SqlException item) : base(1)
-            {
-                this.item = item;
-            }
-
+            internal SqlException item;
             public SqlException Item => item;
         }
     }
@@ -223,25 +175,14 @@ public static partial class mainSplit2
     /// <summary>
     /// The database was upgraded, or the upgrade failed after it began and was rolled back.
     /// </summary>
-    public class upgradeDbResult : FsStructural<upgradeDbResult>
+    public class upgradeDbResult
     {
-        internal upgradeDbResult(int tag) : base(tag)
-        {
-        }
-
-        public static upgradeDbResult UdrOkUpgradedOk { get; } = new upgradeDbResult(0);
-        public static upgradeDbResult NewUdrTriedToUpgradeButFailedPart2(Exception item) => new UdrTriedToUpgradeButFailedPart2(item);
+        public static upgradeDbResult UdrOkUpgradedOk { get; } = new upgradeDbResult();
+        public static upgradeDbResult NewUdrTriedToUpgradeButFailedPart2(Exception item) => new UdrTriedToUpgradeButFailedPart2 { item = item };
 
         public sealed class UdrTriedToUpgradeButFailedPart2 : upgradeDbResult
         {
-            internal readonly Exception item;
-
-            internal UdrTriedToUpgradeButFailedPart2(Exception item) : base(1)
-            {
-                this.item = item;
-            }
-
-            public Exception Item => item;
+            internal Exception item;
         }
     }
 
@@ -249,25 +190,14 @@ public static partial class mainSplit2
     /// Why the version of the database could not be read: the database predates the version
     /// procedure, or SQL Server failed.
     /// </summary>
-    public class erroreGetDbVersion : FsStructural<erroreGetDbVersion>
+    public class erroreGetDbVersion
     {
-        internal erroreGetDbVersion(int tag) : base(tag)
-        {
-        }
-
-        public static erroreGetDbVersion EgdThereIsNoVersionOldDb { get; } = new erroreGetDbVersion(0);
-        public static erroreGetDbVersion NewEgdSqlError(SqlException item) => new EgdSqlError(item);
+        public static erroreGetDbVersion EgdThereIsNoVersionOldDb { get; } = new erroreGetDbVersion();
+        public static erroreGetDbVersion NewEgdSqlError(SqlException item) => new EgdSqlError { item = item };
 
         public sealed class EgdSqlError : erroreGetDbVersion
         {
-            internal readonly SqlException item;
-
-            internal EgdSqlError(SqlException item) : base(1)
-            {
-                this.item = item;
-            }
-
-            public SqlException Item => item;
+            internal SqlException item;
         }
     }
 
