@@ -89,20 +89,7 @@ public static partial class Tabbles_logic
         return blankIcon(16);
     }
 
-    internal sealed class IconResult : FSharpFunc<AsyncActivation<BitmapSource>, AsyncReturn>
-    {
-        public BitmapSource value;
-
-        internal IconResult(BitmapSource value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<BitmapSource> ctxt)
-        {
-            return AsyncActivation<BitmapSource>.Success(ctxt, value);
-        }
-    }
+    internal sealed class IconResult : AsyncValue<BitmapSource> { internal IconResult(BitmapSource v) : base(v) { } }
 
     /// <summary>
     /// The browser's own icon, or the no-browser icon when it cannot be read.
@@ -117,22 +104,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    internal sealed class OptionIconBindContinuation : FSharpFunc<AsyncActivation<BitmapSource>, AsyncReturn>
-    {
-        public FSharpAsync<FSharpOption<BitmapSource>> computation;
-        public FSharpFunc<FSharpOption<BitmapSource>, FSharpAsync<BitmapSource>> binder;
-
-        internal OptionIconBindContinuation(FSharpAsync<FSharpOption<BitmapSource>> computation, FSharpFunc<FSharpOption<BitmapSource>, FSharpAsync<BitmapSource>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<BitmapSource> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation, binder);
-        }
-    }
+    internal sealed class OptionIconBindContinuation : AsyncBinding<BitmapSource, FSharpOption<BitmapSource>> { internal OptionIconBindContinuation(FSharpAsync<FSharpOption<BitmapSource>> c, FSharpFunc<FSharpOption<BitmapSource>, FSharpAsync<BitmapSource>> b) : base(c, b) { } }
 
     /// <summary>
     /// The large internet icons, for the views that show big icons.
@@ -157,20 +129,7 @@ public static partial class Tabbles_logic
 
     // ---- Login (tabbles_logic.3) ----
 
-    internal sealed class ReturnUserDataOption : FSharpFunc<AsyncActivation<FSharpOption<userData>>, AsyncReturn>
-    {
-        public FSharpOption<userData> value;
-
-        internal ReturnUserDataOption(FSharpOption<userData> value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<FSharpOption<userData>> ctxt)
-        {
-            return AsyncActivation<FSharpOption<userData>>.Success(ctxt, value);
-        }
-    }
+    internal sealed class ReturnUserDataOption : AsyncValue<FSharpOption<userData>> { internal ReturnUserDataOption(FSharpOption<userData> v) : base(v) { } }
 
     /// <summary>
     /// No login came back: there is no user.
@@ -185,22 +144,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    internal sealed class BindDispatchThenNoUserData : FSharpFunc<AsyncActivation<FSharpOption<userData>>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>> binder;
-
-        internal BindDispatchThenNoUserData(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<FSharpOption<userData>> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation, binder);
-        }
-    }
+    internal sealed class BindDispatchThenNoUserData : AsyncBinding<FSharpOption<userData>, Unit> { internal BindDispatchThenNoUserData(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>> b) : base(c, b) { } }
 
     /// <summary>
     /// A login that already succeeded (with the credentials saved from the last session) is used

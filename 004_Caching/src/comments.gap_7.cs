@@ -422,23 +422,7 @@ public static partial class comments
     /// <summary>
     /// Runs the first computation and then the binder on its result.
     /// </summary>
-    [Serializable]
-    internal sealed class AsyncChainStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal AsyncChainStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
-        {
-            return AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
-        }
-    }
+    internal sealed class AsyncChainStep : AsyncBinding<Unit, Unit> { internal AsyncChainStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
 
     /// <summary>
     /// Loads the icon and then hands it (with its flag) to the binder that shows it.

@@ -26,23 +26,6 @@ using DialogContinuation = Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Cor
 /// </summary>
 public static partial class mainRec
 {
-    /// <summary>
-    /// Runs the first computation, then the binder with its result.
-    /// </summary>
-    internal sealed class BindAsyncStep<T, U> : FSharpFunc<AsyncActivation<U>, AsyncReturn>
-    {
-        public FSharpAsync<T> computation;
-        public FSharpFunc<T, FSharpAsync<U>> binder;
-
-        internal BindAsyncStep(FSharpAsync<T> computation, FSharpFunc<T, FSharpAsync<U>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<U> ctxt) => AsyncPrimitives.Bind<U, T>(ctxt, computation, binder);
-    }
-
     internal sealed partial class BindUnitState
     {
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
@@ -928,7 +911,7 @@ public static partial class mainRec
                 selection = FSharpList<ctInDbFormat>.Cons(ct, FSharpList<ctInDbFormat>.Empty);
             }
             FSharpAsync<Unit> marks = Misc.setta_stato_selected_di_tutti_i_ct_item(selection, fp);
-            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(marks, new MiscAfterDb2.SelectCtsAsync(fp, selection)));
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep(marks, new MiscAfterDb2.SelectCtsAsync(fp, selection)));
         }
     }
 
@@ -951,8 +934,8 @@ public static partial class mainRec
         {
             FSharpAsync<Unit> deselect = DefaultAsyncBuilder.Delay(new MiscAfterDb2.SelectCtsAsync(fp, FSharpList<ctInDbFormat>.Empty));
             FSharpAsync<Unit> marks = Misc.setta_stato_selected_di_tutti_i_ct_item(FSharpList<ctInDbFormat>.Empty, fp);
-            FSharpAsync<Unit> cleared = AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(marks, new ConstantAsync4(deselect)));
-            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(cleared, new mainSplit3.BuildContextMenu(uid, FSharpList<ctInDbFormat>.Empty, fp)));
+            FSharpAsync<Unit> cleared = AsyncPrimitives.MakeAsync(new BindAsyncStep(marks, new ConstantAsync4(deselect)));
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep(cleared, new mainSplit3.BuildContextMenu(uid, FSharpList<ctInDbFormat>.Empty, fp)));
         }
     }
 
@@ -1172,7 +1155,7 @@ public static partial class mainRec
                 FSharpFunc<phTabble, labParentsForMoving>.InvokeFast(factory, ak, labParentsForMoving.LpNotAvailable, what_canvas_to_put_tabble_into.Wctpti_dialog, false), null, uid, dat);
             FSharpAsync<Unit> added = AsyncPrimitives.MakeAsync(new BindTabbleStep(element, new TabbleAddStep(ak, ts, dialog_win, arm, uid, dat, uct)));
             FSharpAsync<Unit> animated = DefaultAsyncBuilder.Delay(new SelectCategoryAndAddStep(chosenKit, ak, akStr, ts, arm, uid, uct));
-            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(added, new ConstantAsync4(animated)));
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep(added, new ConstantAsync4(animated)));
         }
     }
 
@@ -1285,7 +1268,7 @@ public static partial class mainRec
                 return DefaultAsyncBuilder.Zero();
             }
             FSharpFunc<Unit, Unit> cont = contIfSuccess;
-            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(DefaultAsyncBuilder.Delay(new AccumulateTabblesStep(Tables, uid)), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep(DefaultAsyncBuilder.Delay(new AccumulateTabblesStep(Tables, uid)), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
             {
                 cont.Invoke(null);
                 return DefaultAsyncBuilder.Zero();
@@ -1436,7 +1419,7 @@ public static partial class mainRec
                 FSharpOption<i_file_item> fileItem = new FileItemLookup(FilePanel, ctToLoad).Invoke(null);
                 return DefaultAsyncBuilder.Delay<Unit>(new CtFileItemUpdateStep<TDp>(FilePanel, thereIsAFolderInAtb, file_filter_untrimmed, DataProvider, uid, SuggestedCts, CtItem, ctToLoad, fileItem));
             });
-            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep<Unit, Unit>(disp(), lookupAndUpdate));
+            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(disp(), lookupAndUpdate));
         }
     }
 
@@ -1481,7 +1464,7 @@ public static partial class mainRec
                 sortedCtsPerCuiCreareUIelements);
             FSharpFunc<Unit, FSharpAsync<Unit>> refreshAll = FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
                 AsyncPrimitives.MakeAsync<Unit>(new ListBindActivation(execTasks<Unit>(tasks), EmptyAsyncContinuation.Instance)));
-            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep<Unit, Unit>(funThatThrowsIfYouLostAccessToThisFp.Invoke(null), refreshAll));
+            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(funThatThrowsIfYouLostAccessToThisFp.Invoke(null), refreshAll));
         }
     }
 
@@ -1606,7 +1589,7 @@ public static partial class mainRec
                     rest);
                 return addOneAkToTreeQuick(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected || selectedNow, frontier, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu);
             });
-            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep<Unit, Unit>(disp(), place));
+            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(disp(), place));
         }
     }
 }

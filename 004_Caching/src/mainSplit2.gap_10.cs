@@ -408,53 +408,13 @@ public static partial class mainSplit2
     /// <summary>
     /// The results of the stored procedure that creates the local user.
     /// </summary>
-    internal sealed class kfz : FSharpFunc<AsyncActivation<createUserLocalRet>, AsyncReturn>
-    {
-        public createUserLocalRet value;
+    internal sealed class kfz : AsyncValue<createUserLocalRet> { internal kfz(createUserLocalRet v) : base(v) { } }
 
-        internal kfz(createUserLocalRet value)
-        {
-            this.value = value;
-        }
+    internal sealed class kga : AsyncValue<createUserLocalRet> { internal kga(createUserLocalRet v) : base(v) { } }
 
-        public override AsyncReturn Invoke(AsyncActivation<createUserLocalRet> ctxt) => AsyncActivation<createUserLocalRet>.Success(ctxt, value);
-    }
+    internal sealed class kgb : AsyncValue<createUserLocalRet> { internal kgb(createUserLocalRet v) : base(v) { } }
 
-    internal sealed class kga : FSharpFunc<AsyncActivation<createUserLocalRet>, AsyncReturn>
-    {
-        public createUserLocalRet value;
-
-        internal kga(createUserLocalRet value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<createUserLocalRet> ctxt) => AsyncActivation<createUserLocalRet>.Success(ctxt, value);
-    }
-
-    internal sealed class kgb : FSharpFunc<AsyncActivation<createUserLocalRet>, AsyncReturn>
-    {
-        public createUserLocalRet value;
-
-        internal kgb(createUserLocalRet value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<createUserLocalRet> ctxt) => AsyncActivation<createUserLocalRet>.Success(ctxt, value);
-    }
-
-    internal sealed class kgc : FSharpFunc<AsyncActivation<createUserLocalRet>, AsyncReturn>
-    {
-        public createUserLocalRet value;
-
-        internal kgc(createUserLocalRet value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<createUserLocalRet> ctxt) => AsyncActivation<createUserLocalRet>.Success(ctxt, value);
-    }
+    internal sealed class kgc : AsyncValue<createUserLocalRet> { internal kgc(createUserLocalRet v) : base(v) { } }
 
     // ---- creating and upgrading the database ----
 
@@ -1275,59 +1235,13 @@ public static partial class mainSplit2
         public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
 
-    internal sealed class CategoryResultYield : FSharpFunc<AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>, AsyncReturn>
-    {
-        public Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> value;
+    internal sealed class CategoryResultYield : AsyncValue<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> { internal CategoryResultYield(Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> v) : base(v) { } }
 
-        internal CategoryResultYield(Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> value)
-        {
-            this.value = value;
-        }
+    internal sealed class CategoryResultReturn : AsyncValue<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> { internal CategoryResultReturn(Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> v) : base(v) { } }
 
-        public override AsyncReturn Invoke(AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> ctxt) =>
-            AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>.Success(ctxt, value);
-    }
+    internal sealed class CategoryToColorBind : AsyncBinding<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>, Tuple<byte?, byte?, byte?, string, int?>> { internal CategoryToColorBind(FSharpAsync<Tuple<byte?, byte?, byte?, string, int?>> c, FSharpFunc<Tuple<byte?, byte?, byte?, string, int?>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> b) : base(c, b) { } }
 
-    internal sealed class CategoryResultReturn : FSharpFunc<AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>, AsyncReturn>
-    {
-        public Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> value;
-
-        internal CategoryResultReturn(Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> ctxt) =>
-            AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>.Success(ctxt, value);
-    }
-
-    internal sealed class CategoryToColorBind : FSharpFunc<AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>, AsyncReturn>
-    {
-        public FSharpAsync<Tuple<byte?, byte?, byte?, string, int?>> computation;
-        public FSharpFunc<Tuple<byte?, byte?, byte?, string, int?>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> binder;
-
-        internal CategoryToColorBind(FSharpAsync<Tuple<byte?, byte?, byte?, string, int?>> computation, FSharpFunc<Tuple<byte?, byte?, byte?, string, int?>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class CategoryBindContinuation : FSharpFunc<AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>, AsyncReturn>
-    {
-        public FSharpAsync<Tuple<byte?, byte?, byte?, string, int?, int>> computation;
-        public FSharpFunc<Tuple<byte?, byte?, byte?, string, int?, int>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> binder;
-
-        internal CategoryBindContinuation(FSharpAsync<Tuple<byte?, byte?, byte?, string, int?, int>> computation, FSharpFunc<Tuple<byte?, byte?, byte?, string, int?, int>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
+    internal sealed class CategoryBindContinuation : AsyncBinding<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>, Tuple<byte?, byte?, byte?, string, int?, int>> { internal CategoryBindContinuation(FSharpAsync<Tuple<byte?, byte?, byte?, string, int?, int>> c, FSharpFunc<Tuple<byte?, byte?, byte?, string, int?, int>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> b) : base(c, b) { } }
 
     /// <summary>
     /// The OK button of the tabble's properties closes the window as accepted.

@@ -22,103 +22,19 @@ public static partial class mainSplit2b
     /// <summary>
     /// Runs the computation, then the binder, on the same activation.
     /// </summary>
-    internal sealed class UnitBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+    internal sealed class UnitBind : AsyncBinding<Unit, Unit> { internal UnitBind(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
 
-        internal UnitBind(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
+    internal sealed class CalculatedInsertBindStep : AsyncBinding<Unit, Unit> { internal CalculatedInsertBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
 
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
+    internal sealed class AsyncSequenceStep2 : AsyncBinding<Unit, Unit> { internal AsyncSequenceStep2(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
 
-    internal sealed class CalculatedInsertBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
+    internal sealed class AsyncBindStep4 : AsyncBinding<Unit, Unit> { internal AsyncBindStep4(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
 
-        internal CalculatedInsertBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
+    internal sealed class NewTabbleBindStep : AsyncBinding<Unit, Unit> { internal NewTabbleBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
 
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
+    internal sealed class FromPointBindStep : AsyncBinding<Unit, Unit> { internal FromPointBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
 
-    internal sealed class AsyncSequenceStep2 : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal AsyncSequenceStep2(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class AsyncBindStep4 : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal AsyncBindStep4(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class NewTabbleBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal NewTabbleBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class FromPointBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal FromPointBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class NoPointBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal NoPointBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
+    internal sealed class NoPointBindStep : AsyncBinding<Unit, Unit> { internal NoPointBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
 
     /// <summary>
     /// The step after an animation of the address bar: nothing more.
@@ -147,29 +63,9 @@ public static partial class mainSplit2b
     /// <summary>
     /// Ignores its unit argument and gives back the stored computation.
     /// </summary>
-    internal sealed class ReturnComputationStep : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        public FSharpAsync<Unit> computation2;
+    internal sealed class ReturnComputationStep : AsyncThen<Unit> { internal ReturnComputationStep(FSharpAsync<Unit> c) : base(c) { } }
 
-        internal ReturnComputationStep(FSharpAsync<Unit> computation2)
-        {
-            this.computation2 = computation2;
-        }
-
-        public override FSharpAsync<Unit> Invoke(Unit u) => computation2;
-    }
-
-    internal sealed class FileItemComputationThunk : FSharpFunc<Unit, FSharpAsync<i_file_item>>
-    {
-        public FSharpAsync<i_file_item> computation2;
-
-        internal FileItemComputationThunk(FSharpAsync<i_file_item> computation2)
-        {
-            this.computation2 = computation2;
-        }
-
-        public override FSharpAsync<i_file_item> Invoke(Unit u) => computation2;
-    }
+    internal sealed class FileItemComputationThunk : AsyncThen<i_file_item> { internal FileItemComputationThunk(FSharpAsync<i_file_item> c) : base(c) { } }
 
     /// <summary>
     /// Completes with the file item.
@@ -186,19 +82,7 @@ public static partial class mainSplit2b
         public override FSharpAsync<i_file_item> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(FileItem);
     }
 
-    internal sealed class FileItemBindStep : FSharpFunc<AsyncActivation<i_file_item>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<i_file_item>> binder;
-
-        internal FileItemBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<i_file_item>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<i_file_item> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
+    internal sealed class FileItemBindStep : AsyncBinding<i_file_item, Unit> { internal FileItemBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<i_file_item>> b) : base(c, b) { } }
 
     // ---- putting a file item in a panel ----
 
