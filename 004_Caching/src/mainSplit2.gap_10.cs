@@ -45,11 +45,7 @@ public static partial class mainSplit2
             public const int InvalidDbNameNotValid = 4;
         }
 
-        internal createConnectionStringResult(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal createConnectionStringResult(int tag) { Tag = tag; }
         public int Tag { get; }
 
         public static createConnectionStringResult NewCsrOk(string item) => new Ok(item);
@@ -119,11 +115,7 @@ public static partial class mainSplit2
             public const int RtlWrongPassword = 4;
         }
 
-        internal resultTryLoginCommon(int tag)
-        {
-            Tag = tag;
-        }
-
+        internal resultTryLoginCommon(int tag) { Tag = tag; }
         public int Tag { get; }
 
         public static resultTryLoginCommon NewRtlAuthFinished(dbFunctionsWithTransactions.authResult item) => new RtlAuthFinished(item);
@@ -1001,37 +993,28 @@ public static partial class mainSplit2
         }
     }
 
-    internal sealed class MenuItemClickAttacher : FSharpFunc<RoutedEventHandler, Unit>
+    /// <summary>
+    /// Adds or removes a handler of one event of one element: the add and remove steps that
+    /// RuntimeHelpers.CreateEvent takes.
+    /// </summary>
+    internal class EventHook<H> : FSharpFunc<H, Unit>
     {
-        public MenuItem x;
+        public Action<H> hook;
 
-        internal MenuItemClickAttacher(MenuItem x)
+        internal EventHook(Action<H> hook)
         {
-            this.x = x;
+            this.hook = hook;
         }
 
-        public override Unit Invoke(RoutedEventHandler h)
+        public override Unit Invoke(H h)
         {
-            x.Click += h;
+            hook(h);
             return null;
         }
     }
 
-    internal sealed class MenuItemClickDetacher : FSharpFunc<RoutedEventHandler, Unit>
-    {
-        public MenuItem x;
-
-        internal MenuItemClickDetacher(MenuItem x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(RoutedEventHandler h)
-        {
-            x.Click -= h;
-            return null;
-        }
-    }
+    internal sealed class MenuItemClickAttacher : EventHook<RoutedEventHandler> { internal MenuItemClickAttacher(MenuItem x) : base(h => x.Click += h) { } }
+    internal sealed class MenuItemClickDetacher : EventHook<RoutedEventHandler> { internal MenuItemClickDetacher(MenuItem x) : base(h => x.Click -= h) { } }
 
     // ---- colours, groups and sharing of the tabbles ----
 

@@ -535,131 +535,20 @@ public static partial class mainSplit2b
 
     // ---- events of the file items ----
 
-    internal sealed class DragEnterAdder : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
-
-        internal DragEnterAdder(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.DragEnter += h;
-            return null;
-        }
-    }
-
-    internal sealed class DragEnterRemover : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
-
-        internal DragEnterRemover(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.DragEnter -= h;
-            return null;
-        }
-    }
-
-    internal sealed class FileItemDragEnterAdder : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
-
-        internal FileItemDragEnterAdder(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.DragEnter += h;
-            return null;
-        }
-    }
-
-    internal sealed class FileItemDragEnterRemover : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
-
-        internal FileItemDragEnterRemover(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.DragEnter -= h;
-            return null;
-        }
-    }
+    internal sealed class DragEnterAdder : mainSplit2.EventHook<DragEventHandler> { internal DragEnterAdder(FrameworkElement x) : base(h => x.DragEnter += h) { } }
+    internal sealed class DragEnterRemover : mainSplit2.EventHook<DragEventHandler> { internal DragEnterRemover(FrameworkElement x) : base(h => x.DragEnter -= h) { } }
+    internal sealed class FileItemDragEnterAdder : mainSplit2.EventHook<DragEventHandler> { internal FileItemDragEnterAdder(FrameworkElement x) : base(h => x.DragEnter += h) { } }
+    internal sealed class FileItemDragEnterRemover : mainSplit2.EventHook<DragEventHandler> { internal FileItemDragEnterRemover(FrameworkElement x) : base(h => x.DragEnter -= h) { } }
 
     /// <summary>
     /// The files are dropped, not only dragged away: the drop handler is hooked to Drop.
     /// </summary>
-    internal sealed class DragLeaveAdder : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
+    internal sealed class DragLeaveAdder : mainSplit2.EventHook<DragEventHandler> { internal DragLeaveAdder(FrameworkElement x) : base(h => x.Drop += h) { } }
+    internal sealed class DragLeaveRemover : mainSplit2.EventHook<DragEventHandler> { internal DragLeaveRemover(FrameworkElement x) : base(h => x.Drop -= h) { } }
 
-        internal DragLeaveAdder(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.Drop += h;
-            return null;
-        }
-    }
-
-    internal sealed class DragLeaveRemover : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
-
-        internal DragLeaveRemover(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.Drop -= h;
-            return null;
-        }
-    }
-
-    /// <summary>
-    /// Turns an F# handler into the drag event's delegate.
-    /// </summary>
-    internal sealed class DragEnterEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
-    {
-        internal static readonly DragEnterEventFactory Instance = new DragEnterEventFactory();
-
-        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, DragEventArgs>.InvokeFast(f, s, e);
-    }
-
-    internal sealed class DragLeaveEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
-    {
-        internal static readonly DragLeaveEventFactory Instance = new DragLeaveEventFactory();
-
-        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, DragEventArgs>.InvokeFast(f, s, e);
-    }
-
-    internal sealed class FileItemDragEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
-    {
-        internal static readonly FileItemDragEventFactory Instance = new FileItemDragEventFactory();
-
-        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, DragEventArgs>.InvokeFast(f, s, e);
-    }
+    internal static class DragEnterEventFactory { internal static readonly DragEventHandlerConverter Instance = new DragEventHandlerConverter(); }
+    internal static class DragLeaveEventFactory { internal static readonly DragEventHandlerConverter Instance = DragEnterEventFactory.Instance; }
+    internal static class FileItemDragEventFactory { internal static readonly DragEventHandlerConverter Instance = DragEnterEventFactory.Instance; }
 
     /// <summary>
     /// Files dragged over a folder item may be dropped there: moved, or copied from another
@@ -681,190 +570,57 @@ public static partial class mainSplit2b
         ea.Handled = true;
     }
 
-    internal sealed class DragEnterForwarder
+    internal class DragEnterForwarder
     {
-        public wnd_file_panel FilePanel;
         public i_file_item FileItem;
 
         internal DragEnterForwarder(wnd_file_panel fp, i_file_item ifi)
         {
-            this.FilePanel = fp;
             this.FileItem = ifi;
         }
 
         internal void Invoke(object s, DragEventArgs ea) => ShowDropEffect(FileItem, ea);
     }
 
-    internal sealed class FileItemDragForwarder
-    {
-        public wnd_file_panel FilePanel;
-        public i_file_item FileItem;
+    internal sealed class FileItemDragForwarder : DragEnterForwarder { internal FileItemDragForwarder(wnd_file_panel fp, i_file_item ifi) : base(fp, ifi) { } }
 
-        internal FileItemDragForwarder(wnd_file_panel fp, i_file_item ifi)
-        {
-            this.FilePanel = fp;
-            this.FileItem = ifi;
-        }
+    internal sealed class TabbleBallEnterAdder : mainSplit2.EventHook<MouseEventHandler> { internal TabbleBallEnterAdder(UIElement x) : base(h => x.MouseEnter += h) { } }
+    internal sealed class TabbleBallEnterRemover : mainSplit2.EventHook<MouseEventHandler> { internal TabbleBallEnterRemover(UIElement x) : base(h => x.MouseEnter -= h) { } }
+    internal sealed class TabbleBallLeaveAdder : mainSplit2.EventHook<MouseEventHandler> { internal TabbleBallLeaveAdder(UIElement x) : base(h => x.MouseLeave += h) { } }
+    internal sealed class TabbleBallLeaveRemover : mainSplit2.EventHook<MouseEventHandler> { internal TabbleBallLeaveRemover(UIElement x) : base(h => x.MouseLeave -= h) { } }
 
-        internal void Invoke(object s, DragEventArgs ea) => ShowDropEffect(FileItem, ea);
-    }
-
-    internal sealed class TabbleBallEnterAdder : FSharpFunc<MouseEventHandler, Unit>
-    {
-        public UIElement x;
-
-        internal TabbleBallEnterAdder(UIElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(MouseEventHandler h)
-        {
-            x.MouseEnter += h;
-            return null;
-        }
-    }
-
-    internal sealed class TabbleBallEnterRemover : FSharpFunc<MouseEventHandler, Unit>
-    {
-        public UIElement x;
-
-        internal TabbleBallEnterRemover(UIElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(MouseEventHandler h)
-        {
-            x.MouseEnter -= h;
-            return null;
-        }
-    }
-
-    internal sealed class TabbleBallLeaveAdder : FSharpFunc<MouseEventHandler, Unit>
-    {
-        public UIElement x;
-
-        internal TabbleBallLeaveAdder(UIElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(MouseEventHandler h)
-        {
-            x.MouseLeave += h;
-            return null;
-        }
-    }
-
-    internal sealed class TabbleBallLeaveRemover : FSharpFunc<MouseEventHandler, Unit>
-    {
-        public UIElement x;
-
-        internal TabbleBallLeaveRemover(UIElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(MouseEventHandler h)
-        {
-            x.MouseLeave -= h;
-            return null;
-        }
-    }
-
-    internal sealed class TabbleBallEnterEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
-    {
-        internal static readonly TabbleBallEnterEventFactory Instance = new TabbleBallEnterEventFactory();
-
-        public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, MouseEventArgs>.InvokeFast(f, s, e);
-    }
-
-    internal sealed class TabbleBallLeaveEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
-    {
-        internal static readonly TabbleBallLeaveEventFactory Instance = new TabbleBallLeaveEventFactory();
-
-        public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, MouseEventArgs>.InvokeFast(f, s, e);
-    }
+    internal static class TabbleBallEnterEventFactory { internal static readonly MouseEventHandlerConverter Instance = new MouseEventHandlerConverter(); }
+    internal static class TabbleBallLeaveEventFactory { internal static readonly MouseEventHandlerConverter Instance = TabbleBallEnterEventFactory.Instance; }
 
     /// <summary>
-    /// The ball of the item's tags grows while the mouse is on it.
+    /// The ball of the item's tags grows while the mouse is on it (scale 1.3), and shrinks back
+    /// when it leaves (scale 1).
     /// </summary>
-    internal sealed class TabbleBallEnterForwarder
+    internal class TabbleBallEnterForwarder
     {
         public ucTabbleBall Ball;
+        public double Scale;
 
-        internal TabbleBallEnterForwarder(ucTabbleBall ball)
+        internal TabbleBallEnterForwarder(ucTabbleBall ball, double scale = 1.3)
         {
             this.Ball = ball;
+            this.Scale = scale;
         }
 
         internal void Invoke(object s, MouseEventArgs ea)
         {
-            Ball.scaleTransf.ScaleX = 1.3;
-            Ball.scaleTransf.ScaleY = 1.3;
+            Ball.scaleTransf.ScaleX = Scale;
+            Ball.scaleTransf.ScaleY = Scale;
         }
     }
 
-    internal sealed class TabbleBallLeaveForwarder
-    {
-        public ucTabbleBall Ball;
-
-        internal TabbleBallLeaveForwarder(ucTabbleBall ball)
-        {
-            this.Ball = ball;
-        }
-
-        internal void Invoke(object s, MouseEventArgs ea)
-        {
-            Ball.scaleTransf.ScaleX = 1.0;
-            Ball.scaleTransf.ScaleY = 1.0;
-        }
-    }
+    internal sealed class TabbleBallLeaveForwarder : TabbleBallEnterForwarder { internal TabbleBallLeaveForwarder(ucTabbleBall ball) : base(ball, 1.0) { } }
 
     // ---- the comments window ----
 
-    internal sealed class CommentsKeyDownHandler : FSharpFunc<KeyEventHandler, Unit>
-    {
-        public Window wnd;
-
-        internal CommentsKeyDownHandler(Window wnd)
-        {
-            this.wnd = wnd;
-        }
-
-        public override Unit Invoke(KeyEventHandler h)
-        {
-            wnd.KeyDown += h;
-            return null;
-        }
-    }
-
-    internal sealed class CommentsKeyUpHandler : FSharpFunc<KeyEventHandler, Unit>
-    {
-        public Window wnd;
-
-        internal CommentsKeyUpHandler(Window wnd)
-        {
-            this.wnd = wnd;
-        }
-
-        public override Unit Invoke(KeyEventHandler h)
-        {
-            wnd.KeyDown -= h;
-            return null;
-        }
-    }
-
-    internal sealed class CommentsKeyEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>>, KeyEventHandler>
-    {
-        internal static readonly CommentsKeyEventFactory Instance = new CommentsKeyEventFactory();
-
-        public override KeyEventHandler Invoke(FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, KeyEventArgs>.InvokeFast(f, s, e);
-    }
+    internal sealed class CommentsKeyDownHandler : mainSplit2.EventHook<KeyEventHandler> { internal CommentsKeyDownHandler(Window wnd) : base(h => wnd.KeyDown += h) { } }
+    internal sealed class CommentsKeyUpHandler : mainSplit2.EventHook<KeyEventHandler> { internal CommentsKeyUpHandler(Window wnd) : base(h => wnd.KeyDown -= h) { } }
+    internal static class CommentsKeyEventFactory { internal static readonly groupsDialog.KeyEventHandlerFactory Instance = new groupsDialog.KeyEventHandlerFactory(); }
 
     /// <summary>
     /// Escape closes the comments window.
