@@ -427,23 +427,7 @@ public static partial class comments
     /// <summary>
     /// Loads the icon and then hands it (with its flag) to the binder that shows it.
     /// </summary>
-    [Serializable]
-    internal sealed class IconLoadBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Tuple<ImageSource, bool>> computation;
-        public FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<Unit>> binder;
-
-        internal IconLoadBindStep(FSharpAsync<Tuple<ImageSource, bool>> computation, FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
-        {
-            return AsyncPrimitives.Bind<Unit, Tuple<ImageSource, bool>>(ctxt, computation, binder);
-        }
-    }
+    internal sealed class IconLoadBindStep : AsyncBinding<Unit, Tuple<ImageSource, bool>> { internal IconLoadBindStep(FSharpAsync<Tuple<ImageSource, bool>> c, FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<Unit>> b) : base(c, b) { } }
 
     internal sealed partial class BoundComputation
     {

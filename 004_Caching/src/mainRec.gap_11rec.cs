@@ -1015,19 +1015,7 @@ public static partial class mainRec
     /// Once the rule on the file-name pattern is stored, the binder (which clears the rules cache)
     /// gets the rules.
     /// </summary>
-    internal sealed class BindRulesAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<FSharpList<logicalRule>> computation;
-        public FSharpFunc<FSharpList<logicalRule>, FSharpAsync<Unit>> binder;
-
-        internal BindRulesAsync(FSharpAsync<FSharpList<logicalRule>> computation, FSharpFunc<FSharpList<logicalRule>, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, FSharpList<logicalRule>>(ctxt, computation, binder);
-    }
+    internal sealed class BindRulesAsync : AsyncBinding<Unit, FSharpList<logicalRule>> { internal BindRulesAsync(FSharpAsync<FSharpList<logicalRule>> c, FSharpFunc<FSharpList<logicalRule>, FSharpAsync<Unit>> b) : base(c, b) { } }
 
     internal sealed partial class AsyncBindStep13
     {
@@ -1106,19 +1094,7 @@ public static partial class mainRec
         }
     }
 
-    internal sealed class BindPaletteColorsAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>> computation;
-        public FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder;
-
-        internal BindPaletteColorsAsync(FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>> computation, FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, FSharpList<getColorsInPaletteOfUserSortedResult>>(ctxt, computation, binder);
-    }
+    internal sealed class BindPaletteColorsAsync : AsyncBinding<Unit, FSharpList<getColorsInPaletteOfUserSortedResult>> { internal BindPaletteColorsAsync(FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>> c, FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> b) : base(c, b) { } }
 
     internal sealed partial class PendingTabbleAction
     {

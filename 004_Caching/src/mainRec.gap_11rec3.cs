@@ -79,36 +79,14 @@ public static partial class mainRec
     /// What follows the flat ordering of the quick open dialog's tags: nothing; the rebuild is
     /// bound after it by QuickCombineState's caller.
     /// </summary>
-    [Serializable]
-    internal sealed class OrderedTabblesContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly OrderedTabblesContinuation Instance = new OrderedTabblesContinuation();
-
-        [DebuggerNonUserCode]
-        internal OrderedTabblesContinuation()
-        {
-        }
-
-        public override FSharpAsync<Unit> Invoke(Unit unitVar) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
+    internal static class OrderedTabblesContinuation { internal static readonly EmptyAsyncFactory Instance = EmptyAsyncFactory.Instance; }
 
     // ---- quick open dialog, text changed (mainRec.70) ----
 
     /// <summary>
     /// What follows the rebuild of the quick dialog's list on a keystroke: nothing more.
     /// </summary>
-    [Serializable]
-    internal sealed class RebuildListContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly RebuildListContinuation ContinuationInstance = new RebuildListContinuation();
-
-        [DebuggerNonUserCode]
-        internal RebuildListContinuation()
-        {
-        }
-
-        public override FSharpAsync<Unit> Invoke(Unit unitVar) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
+    internal static class RebuildListContinuation { internal static readonly EmptyAsyncFactory ContinuationInstance = EmptyAsyncFactory.Instance; }
 
     // ---- paste from the clipboard onto tabbles (mainrec.fs.cs) ----
 

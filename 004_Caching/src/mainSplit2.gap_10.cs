@@ -1204,19 +1204,8 @@ public static partial class mainSplit2
         public override bool Invoke(Tabbles_decl.phTabble ak) => ak is Tabbles_decl.phTabble.PhysicalWhereCase;
     }
 
-    internal sealed class DelayUnitBody : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly DelayUnitBody Instance = new DelayUnitBody();
-
-        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
-
-    internal sealed class UnitAsyncFactory3 : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly UnitAsyncFactory3 Instance = new UnitAsyncFactory3();
-
-        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
+    internal static class DelayUnitBody { internal static readonly UnitAsyncFactory Instance = UnitAsyncFactory.Instance; }
+    internal static class UnitAsyncFactory3 { internal static readonly UnitAsyncFactory Instance = UnitAsyncFactory.Instance; }
 
     internal sealed class CategoryResultYield : AsyncValue<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> { internal CategoryResultYield(Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> v) : base(v) { } }
 

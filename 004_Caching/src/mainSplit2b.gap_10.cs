@@ -20,45 +20,21 @@ public static partial class mainSplit2b
     // ---- generic steps of the workflows ----
 
     /// <summary>
-    /// Runs the computation, then the binder, on the same activation.
+    /// Run the computation, then the binder, on the same activation.
     /// </summary>
-    internal sealed class UnitBind : AsyncBinding<Unit, Unit> { internal UnitBind(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
-
     internal sealed class CalculatedInsertBindStep : AsyncBinding<Unit, Unit> { internal CalculatedInsertBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
-
     internal sealed class AsyncSequenceStep2 : AsyncBinding<Unit, Unit> { internal AsyncSequenceStep2(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
-
     internal sealed class AsyncBindStep4 : AsyncBinding<Unit, Unit> { internal AsyncBindStep4(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
-
     internal sealed class NewTabbleBindStep : AsyncBinding<Unit, Unit> { internal NewTabbleBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
-
     internal sealed class FromPointBindStep : AsyncBinding<Unit, Unit> { internal FromPointBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
-
     internal sealed class NoPointBindStep : AsyncBinding<Unit, Unit> { internal NoPointBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
 
     /// <summary>
     /// The step after an animation of the address bar: nothing more.
     /// </summary>
-    internal sealed class NewTabbleUnitWrapper : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly NewTabbleUnitWrapper Instance = new NewTabbleUnitWrapper();
-
-        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
-
-    internal sealed class FromPointUnitWrapper : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly FromPointUnitWrapper Instance = new FromPointUnitWrapper();
-
-        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
-
-    internal sealed class NoPointUnitWrapper : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly NoPointUnitWrapper Instance = new NoPointUnitWrapper();
-
-        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
+    internal static class NewTabbleUnitWrapper { internal static readonly CompleteAsyncFactory Instance = CompleteAsyncFactory.Instance; }
+    internal static class FromPointUnitWrapper { internal static readonly CompleteAsyncFactory Instance = CompleteAsyncFactory.Instance; }
+    internal static class NoPointUnitWrapper { internal static readonly CompleteAsyncFactory Instance = CompleteAsyncFactory.Instance; }
 
     /// <summary>
     /// Ignores its unit argument and gives back the stored computation.
@@ -459,7 +435,7 @@ public static partial class mainSplit2b
             FilePanel.ats = ListModule.Filter(FSharpFunc<activeTabbleAndData, bool>.FromConverter(at =>
                 !ListModule.Exists(FSharpFunc<phTabble, bool>.FromConverter(ak => LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(ak, at.atdAt.CurrentTab)), Tabbles)), FilePanel.ats);
             FSharpAsync<Unit> reset = resetFilter ? AsyncPrimitives.MakeAsync(new BindBoolAsyncStep(Misc.reset_filter_fp(FilePanel), ZeroBoolStep.Instance)) : ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-            return AsyncPrimitives.MakeAsync(new UnitBind(reset, new ReturnComputationStep(RebuildPanel(FilePanel))));
+            return AsyncPrimitives.MakeAsync(new AsyncBindStep(reset, new ReturnComputationStep(RebuildPanel(FilePanel))));
         }
     }
 
@@ -474,7 +450,7 @@ public static partial class mainSplit2b
             FilePanel.ats = ListModule.Map(new AkaToActiveTabbleMapper(FilePanel), akas);
             FSharpAsync<Unit> history = akas.IsEmpty ? ExtraTopLevelOperators.DefaultAsyncBuilder.Zero()
                 : ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new UpdateVisitedHistoryStep(uid, FormulaOfAkas(akas)));
-            return AsyncPrimitives.MakeAsync(new UnitBind(history, new ReturnComputationStep(RebuildPanel(FilePanel))));
+            return AsyncPrimitives.MakeAsync(new AsyncBindStep(history, new ReturnComputationStep(RebuildPanel(FilePanel))));
         }
     }
 
@@ -499,7 +475,7 @@ public static partial class mainSplit2b
             return refresh;
         }
         FSharpAsync<Unit> again = rebuild.Value.Invoke(Misc.file_panel_rebuild_option.Fpr_recalc_files_yes).Invoke(true).Invoke(fp).Invoke(null);
-        return AsyncPrimitives.MakeAsync(new UnitBind(refresh, new ReturnComputationStep(again)));
+        return AsyncPrimitives.MakeAsync(new AsyncBindStep(refresh, new ReturnComputationStep(again)));
     }
 
     // ---- the colours combo ----

@@ -689,14 +689,5 @@ public static partial class mainSplit3
     /// <summary>
     /// Nothing follows the closing work.
     /// </summary>
-    [Serializable]
-    internal sealed class ClosingContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly ClosingContinuation Instance = new ClosingContinuation();
-
-        public override FSharpAsync<Unit> Invoke(Unit unitVar)
-        {
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-        }
-    }
+    internal static class ClosingContinuation { internal static readonly UnitAsyncFactory Instance = UnitAsyncFactory.Instance; }
 }
