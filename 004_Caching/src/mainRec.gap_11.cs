@@ -17,44 +17,37 @@ public static partial class mainRec
     }
 
     /// <summary>
-    /// The sort entries of the file panel, like SortBySizeHandler: the order is set for every
-    /// panel, fp goes back to its first page and is drawn again.
+    /// The sort entries of the file panel, like SortBySizeHandler: the order (by name, or by
+    /// similarity) is set for every panel, fp goes back to its first page and is drawn again.
     /// </summary>
-    internal sealed class SortAlphabeticalHandler
+    internal class SortAlphabeticalHandler
     {
         public wnd_file_panel fp;
+        public MiscAfterDb2.file_sort_mode mode;
 
-        public SortAlphabeticalHandler(wnd_file_panel fp)
+        public SortAlphabeticalHandler(wnd_file_panel fp) : this(fp, MiscAfterDb2.file_sort_mode.Fsm_name)
+        {
+        }
+
+        internal SortAlphabeticalHandler(wnd_file_panel fp, MiscAfterDb2.file_sort_mode mode)
         {
             this.fp = fp;
+            this.mode = mode;
         }
 
         internal void Invoke(object s, System.Windows.RoutedEventArgs ea)
         {
-            sortAndRebuild(MiscAfterDb2.file_sort_mode.Fsm_name, fp);
+            MiscAfterDb2.g_file_sort_mode = mode;
+            fp.curPage = 0;
+            FSharpAsync<Unit> a = FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpAsync<Unit>>>>>>>, Misc.file_panel_rebuild_option>.InvokeFast<bool, wnd_file_panel, FSharpOption<Misc.ctToHighlight>, FSharpAsync<Unit>>(PanelRebuildFunc.Instance, mainSplit2b.gRebuildFilePanel, Misc.file_panel_rebuild_option.Fpr_recalc_files_yes, false, fp, null);
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(a), null);
         }
     }
 
-    internal sealed class SortBySimilarityHandler
+    internal sealed class SortBySimilarityHandler : SortAlphabeticalHandler
     {
-        public wnd_file_panel fp;
-
-        public SortBySimilarityHandler(wnd_file_panel fp)
+        public SortBySimilarityHandler(wnd_file_panel fp) : base(fp, MiscAfterDb2.file_sort_mode.Fsm_similarity)
         {
-            this.fp = fp;
         }
-
-        internal void Invoke(object s, System.Windows.RoutedEventArgs ea)
-        {
-            sortAndRebuild(MiscAfterDb2.file_sort_mode.Fsm_similarity, fp);
-        }
-    }
-
-    private static void sortAndRebuild(MiscAfterDb2.file_sort_mode mode, wnd_file_panel fp)
-    {
-        MiscAfterDb2.g_file_sort_mode = mode;
-        fp.curPage = 0;
-        FSharpAsync<Unit> a = FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<Misc.file_panel_rebuild_option, FSharpFunc<bool, FSharpFunc<wnd_file_panel, FSharpFunc<FSharpOption<Misc.ctToHighlight>, FSharpAsync<Unit>>>>>>>, Misc.file_panel_rebuild_option>.InvokeFast<bool, wnd_file_panel, FSharpOption<Misc.ctToHighlight>, FSharpAsync<Unit>>(PanelRebuildFunc.Instance, mainSplit2b.gRebuildFilePanel, Misc.file_panel_rebuild_option.Fpr_recalc_files_yes, false, fp, null);
-        FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(a), null);
     }
 }

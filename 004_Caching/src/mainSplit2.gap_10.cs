@@ -869,27 +869,12 @@ public static partial class mainSplit2
     /// <summary>
     /// The items of the folders, sorted when asked.
     /// </summary>
-    internal sealed class SortingDecisionWorkflow<a> : FSharpFunc<Unit, FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>>>
+    internal sealed class SortingDecisionWorkflow<a> : AsyncThen<FSharpList<Tabbles_decl.ctInDbFormat>>
     {
-        public FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp;
-        public wnd_file_panel fp;
-        public a dp;
-        public Tabbles_decl.userData uid;
-        public bool faiIlSortingDeiFile;
-        public FSharpList<Tabbles_decl.ctInDbFormat> ctsFromFolder;
-
         internal SortingDecisionWorkflow(FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp, wnd_file_panel fp, a dp, Tabbles_decl.userData uid, bool faiIlSortingDeiFile, FSharpList<Tabbles_decl.ctInDbFormat> ctsFromFolder)
+            : base(faiIlSortingDeiFile ? sortCtsBg(funThatThrowsIfYouLostAccessToThisFp, fp, dp, ctsFromFolder, uid) : ExtraTopLevelOperators.DefaultAsyncBuilder.Return(ctsFromFolder))
         {
-            this.funThatThrowsIfYouLostAccessToThisFp = funThatThrowsIfYouLostAccessToThisFp;
-            this.fp = fp;
-            this.dp = dp;
-            this.uid = uid;
-            this.faiIlSortingDeiFile = faiIlSortingDeiFile;
-            this.ctsFromFolder = ctsFromFolder;
         }
-
-        public override FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> Invoke(Unit unitVar) =>
-            faiIlSortingDeiFile ? sortCtsBg(funThatThrowsIfYouLostAccessToThisFp, fp, dp, ctsFromFolder, uid) : ExtraTopLevelOperators.DefaultAsyncBuilder.Return(ctsFromFolder);
     }
 
     /// <summary>
@@ -1148,6 +1133,22 @@ public static partial class mainSplit2
     }
 
     /// <summary>
+    /// Puts the colours of the palette in a list or combo, one item each, in place of what it held.
+    /// </summary>
+    internal static void FillColorItems(ItemCollection items, IEnumerable<Db.getColorsInPaletteOfUserSortedResult> colors)
+    {
+        items.Clear();
+        foreach (Db.getColorsInPaletteOfUserSortedResult c in colors)
+        {
+            cat_combo_item_color item = new cat_combo_item_color();
+            item.cat = c.id;
+            item.rect.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(c.r, c.g, c.b));
+            item.lbl.Text = c.name;
+            items.Add(item);
+        }
+    }
+
+    /// <summary>
     /// Fills the list of the colours window.
     /// </summary>
     internal sealed class izv : FSharpFunc<FSharpList<Db.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>>
@@ -1163,15 +1164,7 @@ public static partial class mainSplit2
         {
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u =>
             {
-                ManageColorsWindow.lb.Items.Clear();
-                foreach (Db.getColorsInPaletteOfUserSortedResult c in colors)
-                {
-                    cat_combo_item_color item = new cat_combo_item_color();
-                    item.cat = c.id;
-                    item.rect.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(c.r, c.g, c.b));
-                    item.lbl.Text = c.name;
-                    ManageColorsWindow.lb.Items.Add(item);
-                }
+                FillColorItems(ManageColorsWindow.lb.Items, colors);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }));
         }

@@ -496,25 +496,17 @@ public static partial class mainSplit2b
     {
         public override FSharpAsync<Unit> Invoke(Unit u)
         {
-            cmbColori.Items.Clear();
-            foreach (Db.getColorsInPaletteOfUserSortedResult c in categsWithData)
-            {
-                cat_combo_item_color item = new cat_combo_item_color();
-                item.cat = c.id;
-                item.rect.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(c.r, c.g, c.b));
-                item.lbl.Text = c.name;
-                cmbColori.Items.Add(item);
-            }
+            mainSplit2.FillColorItems(cmbColori.Items, categsWithData);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }
 
     // ---- events of the file items ----
 
-    internal sealed class DragEnterAdder : mainSplit2.EventHook<DragEventHandler> { internal DragEnterAdder(FrameworkElement x) : base(h => x.DragEnter += h) { } }
-    internal sealed class DragEnterRemover : mainSplit2.EventHook<DragEventHandler> { internal DragEnterRemover(FrameworkElement x) : base(h => x.DragEnter -= h) { } }
-    internal sealed class FileItemDragEnterAdder : mainSplit2.EventHook<DragEventHandler> { internal FileItemDragEnterAdder(FrameworkElement x) : base(h => x.DragEnter += h) { } }
-    internal sealed class FileItemDragEnterRemover : mainSplit2.EventHook<DragEventHandler> { internal FileItemDragEnterRemover(FrameworkElement x) : base(h => x.DragEnter -= h) { } }
+    internal class DragEnterAdder : mainSplit2.EventHook<DragEventHandler> { internal DragEnterAdder(FrameworkElement x) : base(h => x.DragEnter += h) { } }
+    internal class DragEnterRemover : mainSplit2.EventHook<DragEventHandler> { internal DragEnterRemover(FrameworkElement x) : base(h => x.DragEnter -= h) { } }
+    internal sealed class FileItemDragEnterAdder : DragEnterAdder { internal FileItemDragEnterAdder(FrameworkElement x) : base(x) { } }
+    internal sealed class FileItemDragEnterRemover : DragEnterRemover { internal FileItemDragEnterRemover(FrameworkElement x) : base(x) { } }
 
     /// <summary>
     /// The files are dropped, not only dragged away: the drop handler is hooked to Drop.

@@ -234,33 +234,11 @@ public static partial class mainSplit3
     /// Only folders are open: their items are drawn at once, before the files and tags come
     /// from the database.
     /// </summary>
-    [Serializable]
-    internal sealed class OpenFoldersContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed class OpenFoldersContinuation : AsyncThen<Unit>
     {
-        public wnd_file_panel fp;
-        public FSharpOption<Misc.ctToHighlight> ctToHighlight;
-        public long myUniqueId;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp;
-        public Tabbles_decl.userData uid;
-        public bool thereIsAFolderInAtb;
-        public string file_filter_untrimmed;
-        public FSharpList<Tabbles_decl.ctInDbFormat> folderCts;
-
         internal OpenFoldersContinuation(wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight, long myUniqueId, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, Tabbles_decl.userData uid, bool thereIsAFolderInAtb, string file_filter_untrimmed, FSharpList<Tabbles_decl.ctInDbFormat> folderCts)
+            : base(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new LoadCtsAndShowTagsStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, new dbFunctionsWithTransactions.ctsFromFolders.CiSonoSoloCartelleAperte(folderCts), null, folderCts)))
         {
-            this.fp = fp;
-            this.ctToHighlight = ctToHighlight;
-            this.myUniqueId = myUniqueId;
-            this.terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp = terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp;
-            this.uid = uid;
-            this.thereIsAFolderInAtb = thereIsAFolderInAtb;
-            this.file_filter_untrimmed = file_filter_untrimmed;
-            this.folderCts = folderCts;
-        }
-
-        public override FSharpAsync<Unit> Invoke(Unit unitVar)
-        {
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new LoadCtsAndShowTagsStep(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, new dbFunctionsWithTransactions.ctsFromFolders.CiSonoSoloCartelleAperte(folderCts), null, folderCts));
         }
     }
 
