@@ -585,14 +585,12 @@ public static partial class mainRec
     {
         public phTabble TargetTabble;
         public userData uid;
-        public IFilePanelExplorer FilePanel;
         public ucTabbleTree TabbleTree;
 
         public TreeItemDropHandler(phTabble ak, userData uid, IFilePanelExplorer fp, ucTabbleTree kit)
         {
             this.TargetTabble = ak;
             this.uid = uid;
-            this.FilePanel = fp;
             this.TabbleTree = kit;
         }
 
@@ -631,7 +629,6 @@ public static partial class mainRec
         public userData uid;
         public IFilePanelExplorer FilePanel;
         public TreeViewItem TreeItem;
-        public ucTabbleTree TabbleTree;
 
         public TreeItemContextMenuHandler(initTabbleElementData initData, phTabble ak, FSharpOption<TreeViewItem> parent, userData uid, IFilePanelExplorer fp, TreeViewItem tvi, ucTabbleTree kit)
         {
@@ -641,7 +638,6 @@ public static partial class mainRec
             this.uid = uid;
             this.FilePanel = fp;
             this.TreeItem = tvi;
-            this.TabbleTree = kit;
         }
 
         internal void Invoke(object s, MouseButtonEventArgs ea)

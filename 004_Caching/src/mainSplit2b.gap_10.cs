@@ -130,8 +130,6 @@ public static partial class mainSplit2b
     internal sealed class CalculatedInsertWorkflow<b> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp;
-        public wnd_file_panel FilePanel;
-        public b DataPayload;
         public FSharpFunc<ctInDbFormat, Tuple<ctInDbFormat, string>> annotateCtWithName;
         public i_file_item FileItem;
         public Panel ActivePanel;
@@ -139,8 +137,6 @@ public static partial class mainSplit2b
         internal CalculatedInsertWorkflow(FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp, wnd_file_panel fp, b dp, FSharpFunc<ctInDbFormat, Tuple<ctInDbFormat, string>> annotateCtWithName, i_file_item ifi, Panel pan)
         {
             this.funThatThrowsIfYouLostAccessToThisFp = funThatThrowsIfYouLostAccessToThisFp;
-            this.FilePanel = fp;
-            this.DataPayload = dp;
             this.annotateCtWithName = annotateCtWithName;
             this.FileItem = ifi;
             this.ActivePanel = pan;
@@ -179,12 +175,10 @@ public static partial class mainSplit2b
     internal sealed class PreviewLookupAsync : FSharpFunc<Unit, FSharpAsync<i_file_item>>
     {
         public ctInDbFormat TabbleCt;
-        public wnd_file_panel FilePanel;
 
         internal PreviewLookupAsync(ctInDbFormat ct, wnd_file_panel fp)
         {
             this.TabbleCt = ct;
-            this.FilePanel = fp;
         }
 
         public override FSharpAsync<i_file_item> Invoke(Unit u)
