@@ -94,7 +94,7 @@ public static partial class mainSplit4
             FSharpList<Tabbles_decl.ctInDbFormat> ctsFileSingoli = ListModule.Filter(CtPredicate.NotDirectoryFilterInstance, cts);
             FSharpList<Tabbles_decl.fileInDbFormat> cartelle = ListModule.Choose(DirectoryFileSelector.Instance, cts);
             FSharpAsync<dbFunctionsWithTransactions.tagResult> tagging = DefaultAsyncBuilder.Delay(new TagCtsAsync(akStrL, ctsFileSingoli));
-            FSharpAsync<Unit> files = DefaultAsyncBuilder.Bind(tagging, new TagCtsResultHandler(uid, akStrL, ctsFileSingoli));
+            FSharpAsync<Unit> files = DefaultAsyncBuilder.Bind(tagging, FSharpFunc<dbFunctionsWithTransactions.tagResult, FSharpAsync<Unit>>.FromConverter(res => TagCtsResult(uid, akStrL, ctsFileSingoli, res)));
             return DefaultAsyncBuilder.Combine(files, DefaultAsyncBuilder.Delay(new FolderScanState(uid, akStrL, cartelle)));
         }
     }
@@ -103,49 +103,34 @@ public static partial class mainSplit4
     /// What tagging the files gave: on success the suggested tags and the panels learn of it and
     /// the popup follows; otherwise a popup says why nothing was tagged.
     /// </summary>
-    [Serializable]
-    internal sealed class TagCtsResultHandler : FSharpFunc<dbFunctionsWithTransactions.tagResult, FSharpAsync<Unit>>
+    internal static FSharpAsync<Unit> TagCtsResult(Tabbles_decl.userData uid, FSharpList<Tabbles_decl.phTag> akStrL, FSharpList<Tabbles_decl.ctInDbFormat> ctsFileSingoli, dbFunctionsWithTransactions.tagResult res)
     {
-        public Tabbles_decl.userData uid;
-        public FSharpList<Tabbles_decl.phTag> akStrL;
-        public FSharpList<Tabbles_decl.ctInDbFormat> ctsFileSingoli;
-
-        internal TagCtsResultHandler(Tabbles_decl.userData uid, FSharpList<Tabbles_decl.phTag> akStrL, FSharpList<Tabbles_decl.ctInDbFormat> ctsFileSingoli)
+        switch (res.Tag)
         {
-            this.uid = uid;
-            this.akStrL = akStrL;
-            this.ctsFileSingoli = ctsFileSingoli;
+            case dbFunctionsWithTransactions.tagResult.Tags.Tagged:
+                var tagged = (dbFunctionsWithTransactions.tagResult.Tagged)res;
+                FSharpAsync<Unit> after = MiscAfterDb.afterCtsTagged(Misc.recalculateSuggestedAndUpdateAks.RecalculateSuggestedAndUpdateAks_Slow, tagged.tagsThatExistedInDb);
+                FSharpFunc<Unit, FSharpAsync<Unit>> popups = new TagCtsMaybeRecursiveContinuation(uid, akStrL, ctsFileSingoli, tagged.ctsWhichIncreasedTheirTags);
+                return AsyncPrimitives.MakeAsync(new BindUnitActivation(after, popups));
+            case dbFunctionsWithTransactions.tagResult.Tags.NotTagged_TagWithoutPermission:
+                string tagName = ((dbFunctionsWithTransactions.tagResult.NotTagged_TagWithoutPermission)res).Item;
+                ShowError(Tabbles_decl.sd(Resource1.taggingNotDoneInsufficientPermissions2).Replace("{T}", tagName));
+                break;
+            case dbFunctionsWithTransactions.tagResult.Tags.NotTagged_DriveForbidden:
+                ShowError(Tabbles_decl.sd(Resource1.taggingNotDoneDriveForbidden));
+                break;
+            case dbFunctionsWithTransactions.tagResult.Tags.NotTagged_filePathTooLongForDb:
+                string path = ((dbFunctionsWithTransactions.tagResult.NotTagged_filePathTooLongForDb)res).item;
+                ShowError(Tabbles_decl.sd(Resource1.taggingNotDoneFilePathTooLong) + " " + path);
+                break;
+            case dbFunctionsWithTransactions.tagResult.Tags.NotTagged_urlTooLong:
+                ShowError(Tabbles_decl.sd(Resource1.UrlTooLong));
+                break;
+            default:
+                ShowError(Tabbles_decl.sd(Resource1.taggingNotDoneYouDontHavePermissionToTagFiles));
+                break;
         }
-
-        public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.tagResult res)
-        {
-            switch (res.Tag)
-            {
-                case dbFunctionsWithTransactions.tagResult.Tags.Tagged:
-                    var tagged = (dbFunctionsWithTransactions.tagResult.Tagged)res;
-                    FSharpAsync<Unit> after = MiscAfterDb.afterCtsTagged(Misc.recalculateSuggestedAndUpdateAks.RecalculateSuggestedAndUpdateAks_Slow, tagged.tagsThatExistedInDb);
-                    FSharpFunc<Unit, FSharpAsync<Unit>> popups = new TagCtsMaybeRecursiveContinuation(uid, akStrL, ctsFileSingoli, tagged.ctsWhichIncreasedTheirTags);
-                    return AsyncPrimitives.MakeAsync(new BindUnitActivation(after, popups));
-                case dbFunctionsWithTransactions.tagResult.Tags.NotTagged_TagWithoutPermission:
-                    string tagName = ((dbFunctionsWithTransactions.tagResult.NotTagged_TagWithoutPermission)res).Item;
-                    ShowError(Tabbles_decl.sd(Resource1.taggingNotDoneInsufficientPermissions2).Replace("{T}", tagName));
-                    break;
-                case dbFunctionsWithTransactions.tagResult.Tags.NotTagged_DriveForbidden:
-                    ShowError(Tabbles_decl.sd(Resource1.taggingNotDoneDriveForbidden));
-                    break;
-                case dbFunctionsWithTransactions.tagResult.Tags.NotTagged_filePathTooLongForDb:
-                    string path = ((dbFunctionsWithTransactions.tagResult.NotTagged_filePathTooLongForDb)res).item;
-                    ShowError(Tabbles_decl.sd(Resource1.taggingNotDoneFilePathTooLong) + " " + path);
-                    break;
-                case dbFunctionsWithTransactions.tagResult.Tags.NotTagged_urlTooLong:
-                    ShowError(Tabbles_decl.sd(Resource1.UrlTooLong));
-                    break;
-                default:
-                    ShowError(Tabbles_decl.sd(Resource1.taggingNotDoneYouDontHavePermissionToTagFiles));
-                    break;
-            }
-            return DefaultAsyncBuilder.Zero();
-        }
+        return DefaultAsyncBuilder.Zero();
     }
 
     internal static void ShowError(string text)
