@@ -1468,100 +1468,56 @@ public static partial class mainRec
     /// </summary>
     internal sealed class gum : FSharpFunc<FrameworkElement, FSharpAsync<Unit>>
     {
-        public FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
-        public suggestedTabblesComputationResult treeData;
-        public userData uid;
-        public bool theTopmostTabbleHasBeenSelected;
-        public DispatcherPriority dp;
-        public string pat;
-        public matching_criterion mc;
-        public FSharpList<ucTabbleTree> kitsInAtb;
-        public FSharpFunc<phTabble, bool> akCompatibileConLObiettivo;
-        public Window dialog_win;
-        public Style tviStyle;
-        public bool ho_digitato_qualcosa;
-        public uc_quick_tabble_selector ts;
-        public arrange_mode_quick_dialog arm;
-        public Panel wp_tabbles;
-        public FSharpFunc<bordo_o_rett, FSharpFunc<double, FSharpFunc<flash_max_intensity, FSharpFunc<bool, Unit>>>> fai_lampeggiare_bordo;
-        public TreeView tv;
-        public QuickOpenDisableDropDownMenu disableDropdownMenu;
-        public FSharpList<Tuple<FSharpList<phTabble>, FSharpOption<TreeViewItem>>> rest;
-        public FSharpList<phTabble> path;
-        public FSharpOption<TreeViewItem> parent;
-        public phTabble ak;
-        public initTabbleElementData i;
+        private readonly Func<FrameworkElement, FSharpAsync<Unit>> run;
 
         internal gum(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, suggestedTabblesComputationResult treeData, userData uid, bool theTopmostTabbleHasBeenSelected, DispatcherPriority dp, string pat, matching_criterion mc, FSharpList<ucTabbleTree> kitsInAtb, FSharpFunc<phTabble, bool> akCompatibileConLObiettivo, Window dialog_win, Style tviStyle, bool ho_digitato_qualcosa, uc_quick_tabble_selector ts, arrange_mode_quick_dialog arm, Panel wp_tabbles, FSharpFunc<bordo_o_rett, FSharpFunc<double, FSharpFunc<flash_max_intensity, FSharpFunc<bool, Unit>>>> fai_lampeggiare_bordo, TreeView tv, QuickOpenDisableDropDownMenu disableDropdownMenu, FSharpList<Tuple<FSharpList<phTabble>, FSharpOption<TreeViewItem>>> rest, FSharpList<phTabble> path, FSharpOption<TreeViewItem> parent, phTabble ak, initTabbleElementData i)
         {
-            this.terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
-            this.treeData = treeData;
-            this.uid = uid;
-            this.theTopmostTabbleHasBeenSelected = theTopmostTabbleHasBeenSelected;
-            this.dp = dp;
-            this.pat = pat;
-            this.mc = mc;
-            this.kitsInAtb = kitsInAtb;
-            this.akCompatibileConLObiettivo = akCompatibileConLObiettivo;
-            this.dialog_win = dialog_win;
-            this.tviStyle = tviStyle;
-            this.ho_digitato_qualcosa = ho_digitato_qualcosa;
-            this.ts = ts;
-            this.arm = arm;
-            this.wp_tabbles = wp_tabbles;
-            this.fai_lampeggiare_bordo = fai_lampeggiare_bordo;
-            this.tv = tv;
-            this.disableDropdownMenu = disableDropdownMenu;
-            this.rest = rest;
-            this.path = path;
-            this.parent = parent;
-            this.ak = ak;
-            this.i = i;
+            run = ball =>
+            {
+                string tname = stringOfAkForTabble(whatNameForFolderTabble.WhatNameForFolderTabble_readableName, ak);
+                FSharpFunc<Unit, FSharpAsync<Unit>> place = FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+                {
+                    ucTabbleTree kit = new ucTabbleTree(tname, ak, what_canvas_to_put_tabble_into.Wctpti_dialog, labParentsForMoving.LpNotAvailable, i);
+                    MiscAfterDb.initUcTabbleTree(kit);
+                    attivaODisattivaKitASecondaSeEInAtb(kit, kitsInAtb);
+                    if (ho_digitato_qualcosa)
+                    {
+                        MiscBeforeDb.setBoldTextInTextblockIfPresent(kit.tbl, FSharpOption<string>.Some(pat), mc);
+                    }
+                    kit.border_icon.Child = ball;
+                    kit.border_icon.MouseLeftButtonDown += new TabbleMenuClickHandler(uid, dialog_win, ak, i).Invoke;
+                    kit.PreviewMouseRightButtonDown += new TabbleMenuClickHandler(uid, dialog_win, ak, i).Invoke;
+                    kit.border_item.MouseLeftButtonDown += new TabbleClickHandler2(wp_tabbles, ts, arm, uid, ak, i, tname, kit).Invoke;
+                    TreeViewItem tvi = new TreeViewItem { Header = kit, Style = tviStyle };
+                    tvi.Loaded += new TabbleSearchClickHandler(treeData, akCompatibileConLObiettivo, dialog_win, ak, tvi).Invoke;
+                    bool selectedNow = false;
+                    if (parent == null)
+                    {
+                        tv.Items.Add(tvi);
+                        if (!theTopmostTabbleHasBeenSelected)
+                        {
+                            tvi.IsSelected = true;
+                            selectedNow = true;
+                        }
+                    }
+                    else
+                    {
+                        parent.Value.Items.Add(tvi);
+                    }
+                    HashSet<phTabble> children;
+                    IEnumerable<phTabble> shown = treeData.stcrChildrenOf2.TryGetValue(ak, out children)
+                        ? children.Where(c => akCompatibileConLObiettivo.Invoke(c)).OrderBy(c => c, Comparer<phTabble>.Create(atom_comparison_by_name))
+                        : Enumerable.Empty<phTabble>();
+                    FSharpList<phTabble> pathOfChildren = FSharpList<phTabble>.Cons(ak, path);
+                    FSharpList<Tuple<FSharpList<phTabble>, FSharpOption<TreeViewItem>>> frontier = ListModule.Append(
+                        ListModule.OfSeq(shown.Select(c => Tuple.Create(FSharpList<phTabble>.Cons(c, pathOfChildren), FSharpOption<TreeViewItem>.Some(tvi)))),
+                        rest);
+                    return addOneAkToTreeQuick(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected || selectedNow, frontier, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu);
+                });
+                return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(disp(), place));
+            };
         }
 
-        public override FSharpAsync<Unit> Invoke(FrameworkElement ball)
-        {
-            string tname = stringOfAkForTabble(whatNameForFolderTabble.WhatNameForFolderTabble_readableName, ak);
-            FSharpFunc<Unit, FSharpAsync<Unit>> place = FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
-            {
-                ucTabbleTree kit = new ucTabbleTree(tname, ak, what_canvas_to_put_tabble_into.Wctpti_dialog, labParentsForMoving.LpNotAvailable, i);
-                MiscAfterDb.initUcTabbleTree(kit);
-                attivaODisattivaKitASecondaSeEInAtb(kit, kitsInAtb);
-                if (ho_digitato_qualcosa)
-                {
-                    MiscBeforeDb.setBoldTextInTextblockIfPresent(kit.tbl, FSharpOption<string>.Some(pat), mc);
-                }
-                kit.border_icon.Child = ball;
-                kit.border_icon.MouseLeftButtonDown += new TabbleMenuClickHandler(uid, dialog_win, ak, i).Invoke;
-                kit.PreviewMouseRightButtonDown += new TabbleMenuClickHandler(uid, dialog_win, ak, i).Invoke;
-                kit.border_item.MouseLeftButtonDown += new TabbleClickHandler2(wp_tabbles, ts, arm, uid, ak, i, tname, kit).Invoke;
-                TreeViewItem tvi = new TreeViewItem { Header = kit, Style = tviStyle };
-                tvi.Loaded += new TabbleSearchClickHandler(treeData, akCompatibileConLObiettivo, dialog_win, ak, tvi).Invoke;
-                bool selectedNow = false;
-                if (parent == null)
-                {
-                    tv.Items.Add(tvi);
-                    if (!theTopmostTabbleHasBeenSelected)
-                    {
-                        tvi.IsSelected = true;
-                        selectedNow = true;
-                    }
-                }
-                else
-                {
-                    parent.Value.Items.Add(tvi);
-                }
-                HashSet<phTabble> children;
-                IEnumerable<phTabble> shown = treeData.stcrChildrenOf2.TryGetValue(ak, out children)
-                    ? children.Where(c => akCompatibileConLObiettivo.Invoke(c)).OrderBy(c => c, Comparer<phTabble>.Create(atom_comparison_by_name))
-                    : Enumerable.Empty<phTabble>();
-                FSharpList<phTabble> pathOfChildren = FSharpList<phTabble>.Cons(ak, path);
-                FSharpList<Tuple<FSharpList<phTabble>, FSharpOption<TreeViewItem>>> frontier = ListModule.Append(
-                    ListModule.OfSeq(shown.Select(c => Tuple.Create(FSharpList<phTabble>.Cons(c, pathOfChildren), FSharpOption<TreeViewItem>.Some(tvi)))),
-                    rest);
-                return addOneAkToTreeQuick(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected || selectedNow, frontier, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu);
-            });
-            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(disp(), place));
-        }
+        public override FSharpAsync<Unit> Invoke(FrameworkElement ball) => run(ball);
     }
 }

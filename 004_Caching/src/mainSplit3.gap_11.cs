@@ -247,94 +247,79 @@ public static partial class mainSplit3
     /// search options of the panel; a path too long for the database is shown and ends the
     /// redraw.
     /// </summary>
-    [Serializable]
     internal sealed class AfterReceiveFilesStep : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public wnd_file_panel fp;
-        public FSharpOption<Misc.ctToHighlight> ctToHighlight;
-        public long myUniqueId;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp;
-        public Tabbles_decl.userData uid;
-        public bool thereIsAFolderInAtb;
-        public string file_filter_untrimmed;
-        public dbFunctionsWithTransactions.ctsFromFolders ctsFromFolders;
+        private readonly Func<Unit, FSharpAsync<Unit>> run;
 
         internal AfterReceiveFilesStep(wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight, long myUniqueId, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, Tabbles_decl.userData uid, bool thereIsAFolderInAtb, string file_filter_untrimmed, dbFunctionsWithTransactions.ctsFromFolders ctsFromFolders)
         {
-            this.fp = fp;
-            this.ctToHighlight = ctToHighlight;
-            this.myUniqueId = myUniqueId;
-            this.terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp = terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp;
-            this.uid = uid;
-            this.thereIsAFolderInAtb = thereIsAFolderInAtb;
-            this.file_filter_untrimmed = file_filter_untrimmed;
-            this.ctsFromFolders = ctsFromFolders;
+            run = unitVar =>
+            {
+                var tags = new System.Collections.Generic.List<Tabbles_decl.phTabble>();
+                var tagsNeg = new System.Collections.Generic.List<Tabbles_decl.phTabble>();
+                var negExts = new System.Collections.Generic.List<string>();
+                var patterns = new System.Collections.Generic.List<string>();
+                FSharpOption<string> extName = null;
+                bool folderOpen = false, isUrl = false, isTagged = false, isNotUrl = false, isNotTagged = false, isAFolder = false, isNotAFolder = false;
+                foreach (Tabbles_decl.activeTabbleAndData at in fp.ats)
+                {
+                    Tabbles_decl.phTabble ak = at.atdAt.CurrentTab;
+                    if (ak is Tabbles_decl.phTabble.PhysicalSetCase pts)
+                    {
+                        switch (pts.Item.Tag)
+                        {
+                            case Tabbles_decl.physicalTabbleSet.Tags.PtsTag: tags.Add(ak); break;
+                            case Tabbles_decl.physicalTabbleSet.Tags.PtsFolder: folderOpen = true; break;
+                            case Tabbles_decl.physicalTabbleSet.Tags.PtsIsUrl: isUrl = true; break;
+                            default: isTagged = true; break;
+                        }
+                    }
+                    else
+                    {
+                        Tabbles_decl.physicalTabbleWhere ptw = ((Tabbles_decl.phTabble.PhysicalWhereCase)ak).Item;
+                        switch (ptw)
+                        {
+                            case Tabbles_decl.physicalTabbleWhere.PtwTaggableNameContains c: patterns.Add(c.Item1); break;
+                            case Tabbles_decl.physicalTabbleWhere.PtwExtensionIs e:
+                                if (e.Item is Tabbles_decl.logicalFileType.LftFile f) { extName = FSharpOption<string>.Some(f.Item.lfeExt); } else { isAFolder = true; }
+                                break;
+                            case Tabbles_decl.physicalTabbleWhere.PtwExtensionIsNot e:
+                                if (e.Item is Tabbles_decl.logicalFileType.LftFile f2) { negExts.Add(f2.Item.lfeExt); } else { isNotAFolder = true; }
+                                break;
+                            case Tabbles_decl.physicalTabbleWhere.PtwDoesNotHaveTag d: tagsNeg.Add(Tabbles_decl.phTabble.NewPts(Tabbles_decl.physicalTabbleSet.NewPtsTag(d.Item1))); break;
+                            case Tabbles_decl.physicalTabbleWhere.PtwIsNotAnUrl _: isNotUrl = true; break;
+                            default: isNotTagged = true; break;
+                        }
+                    }
+                }
+                if (file_filter_untrimmed.Trim() != "")
+                {
+                    patterns.Add(file_filter_untrimmed.Trim());
+                }
+                FSharpList<Tabbles_decl.ctInDbFormat> ctsFromFolder =
+                    ctsFromFolders is dbFunctionsWithTransactions.ctsFromFolders.CiSonoSoloCartelleAperte onlyFolders ? onlyFolders.item
+                    : ctsFromFolders is dbFunctionsWithTransactions.ctsFromFolders.CiSonoCartelleAperteMaAncheQUalcosAltro foldersAndMore ? foldersAndMore.item
+                    : FSharpList<Tabbles_decl.ctInDbFormat>.Empty;
+                FSharpAsync<dbFunctionsWithTransactions.computeSuggestedTabblesResult> search = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new dbFunctionsWithTransactions.CriticalSectionSuggestTabbles(
+                    terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp.lblStatusBar, "rebuildFilePanel", configFile.gSearchInFileContent, false, isNotUrl, false, extName, ListModule.OfSeq(negExts),
+                    ListModule.OfSeq(tags), ListModule.OfSeq(tagsNeg), ctsFromFolder, folderOpen, isUrl, isTagged, isAFolder, isNotAFolder, isNotTagged,
+                    ListModule.OfSeq(patterns), FSharpList<string>.Empty));
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(search, FSharpFunc<dbFunctionsWithTransactions.computeSuggestedTabblesResult, FSharpAsync<Unit>>.FromConverter(res =>
+                {
+                    if (res is dbFunctionsWithTransactions.computeSuggestedTabblesResult.CsreSomeInputPathTooLong tooLong)
+                    {
+                        fp.dpStatusBar.Visibility = Visibility.Collapsed;
+                        popup.showPopup3(Tabbles_decl.sd(Resource1.error), tooLong.item, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, EmptyAction.EmptyActionInstance);
+                        return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+                    }
+                    FSharpOption<dbFunctionsWithTransactions.resultComputeSuggestedStep2> step2 = FSharpOption<dbFunctionsWithTransactions.resultComputeSuggestedStep2>.Some(
+                        dbFunctionsWithTransactions.resultComputeSuggestedStep2.NewRcs2Ok(((dbFunctionsWithTransactions.computeSuggestedTabblesResult.CsreOk)res).item));
+                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new WorkspaceLoadState(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, step2));
+                }));
+            };
         }
 
-        public override FSharpAsync<Unit> Invoke(Unit unitVar)
-        {
-            var tags = new System.Collections.Generic.List<Tabbles_decl.phTabble>();
-            var tagsNeg = new System.Collections.Generic.List<Tabbles_decl.phTabble>();
-            var negExts = new System.Collections.Generic.List<string>();
-            var patterns = new System.Collections.Generic.List<string>();
-            FSharpOption<string> extName = null;
-            bool folderOpen = false, isUrl = false, isTagged = false, isNotUrl = false, isNotTagged = false, isAFolder = false, isNotAFolder = false;
-            foreach (Tabbles_decl.activeTabbleAndData at in fp.ats)
-            {
-                Tabbles_decl.phTabble ak = at.atdAt.CurrentTab;
-                if (ak is Tabbles_decl.phTabble.PhysicalSetCase pts)
-                {
-                    switch (pts.Item.Tag)
-                    {
-                        case Tabbles_decl.physicalTabbleSet.Tags.PtsTag: tags.Add(ak); break;
-                        case Tabbles_decl.physicalTabbleSet.Tags.PtsFolder: folderOpen = true; break;
-                        case Tabbles_decl.physicalTabbleSet.Tags.PtsIsUrl: isUrl = true; break;
-                        default: isTagged = true; break;
-                    }
-                }
-                else
-                {
-                    Tabbles_decl.physicalTabbleWhere ptw = ((Tabbles_decl.phTabble.PhysicalWhereCase)ak).Item;
-                    switch (ptw)
-                    {
-                        case Tabbles_decl.physicalTabbleWhere.PtwTaggableNameContains c: patterns.Add(c.Item1); break;
-                        case Tabbles_decl.physicalTabbleWhere.PtwExtensionIs e:
-                            if (e.Item is Tabbles_decl.logicalFileType.LftFile f) { extName = FSharpOption<string>.Some(f.Item.lfeExt); } else { isAFolder = true; }
-                            break;
-                        case Tabbles_decl.physicalTabbleWhere.PtwExtensionIsNot e:
-                            if (e.Item is Tabbles_decl.logicalFileType.LftFile f2) { negExts.Add(f2.Item.lfeExt); } else { isNotAFolder = true; }
-                            break;
-                        case Tabbles_decl.physicalTabbleWhere.PtwDoesNotHaveTag d: tagsNeg.Add(Tabbles_decl.phTabble.NewPts(Tabbles_decl.physicalTabbleSet.NewPtsTag(d.Item1))); break;
-                        case Tabbles_decl.physicalTabbleWhere.PtwIsNotAnUrl _: isNotUrl = true; break;
-                        default: isNotTagged = true; break;
-                    }
-                }
-            }
-            if (file_filter_untrimmed.Trim() != "")
-            {
-                patterns.Add(file_filter_untrimmed.Trim());
-            }
-            FSharpList<Tabbles_decl.ctInDbFormat> ctsFromFolder =
-                ctsFromFolders is dbFunctionsWithTransactions.ctsFromFolders.CiSonoSoloCartelleAperte onlyFolders ? onlyFolders.item
-                : ctsFromFolders is dbFunctionsWithTransactions.ctsFromFolders.CiSonoCartelleAperteMaAncheQUalcosAltro foldersAndMore ? foldersAndMore.item
-                : FSharpList<Tabbles_decl.ctInDbFormat>.Empty;
-            FSharpAsync<dbFunctionsWithTransactions.computeSuggestedTabblesResult> search = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new dbFunctionsWithTransactions.CriticalSectionSuggestTabbles(
-                terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, fp.lblStatusBar, "rebuildFilePanel", configFile.gSearchInFileContent, false, isNotUrl, false, extName, ListModule.OfSeq(negExts),
-                ListModule.OfSeq(tags), ListModule.OfSeq(tagsNeg), ctsFromFolder, folderOpen, isUrl, isTagged, isAFolder, isNotAFolder, isNotTagged,
-                ListModule.OfSeq(patterns), FSharpList<string>.Empty));
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(search, FSharpFunc<dbFunctionsWithTransactions.computeSuggestedTabblesResult, FSharpAsync<Unit>>.FromConverter(res =>
-            {
-                if (res is dbFunctionsWithTransactions.computeSuggestedTabblesResult.CsreSomeInputPathTooLong tooLong)
-                {
-                    fp.dpStatusBar.Visibility = Visibility.Collapsed;
-                    popup.showPopup3(Tabbles_decl.sd(Resource1.error), tooLong.item, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, EmptyAction.EmptyActionInstance);
-                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-                }
-                FSharpOption<dbFunctionsWithTransactions.resultComputeSuggestedStep2> step2 = FSharpOption<dbFunctionsWithTransactions.resultComputeSuggestedStep2>.Some(
-                    dbFunctionsWithTransactions.resultComputeSuggestedStep2.NewRcs2Ok(((dbFunctionsWithTransactions.computeSuggestedTabblesResult.CsreOk)res).item));
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new WorkspaceLoadState(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, step2));
-            }));
-        }
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) => run(unitVar);
     }
 
     /// <summary>
