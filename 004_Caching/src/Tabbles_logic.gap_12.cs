@@ -38,6 +38,10 @@ public static partial class Tabbles_logic
     /// </summary>
     public sealed class tabblesStartupResult
     {
+        private tabblesStartupResult()
+        {
+        }
+
         public static tabblesStartupResult Success { get; } = new tabblesStartupResult();
         public bool IsSuccess => this == Success;
     }

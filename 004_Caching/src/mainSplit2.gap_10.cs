@@ -27,6 +27,10 @@ public static partial class mainSplit2
     /// </summary>
     public sealed class setTabblesAsDefaultDatabase
     {
+        private setTabblesAsDefaultDatabase()
+        {
+        }
+
         public static setTabblesAsDefaultDatabase SetTabblesAsDefaultDatabase { get; } = new setTabblesAsDefaultDatabase();
         public static setTabblesAsDefaultDatabase DoNotSetAnyDefaultDatabase_ItWontFindStoredProcedures { get; } = new setTabblesAsDefaultDatabase();
         public bool IsSetTabblesAsDefaultDatabase => this == SetTabblesAsDefaultDatabase;
