@@ -17,15 +17,17 @@ using static Tabbles_decl;
 public static partial class Tabbles_logic
 {
     /// <summary>
-    /// What handling the command line decided: go on (MclOk), or the launch only handed its
-    /// arguments on and the program ends (MclQuit).
+    /// What handling the command line decided: go on (MclOk, tag 0), or the launch only handed its
+    /// arguments on and the program ends (MclQuit, tag 1).
     /// </summary>
-    public sealed class manageCommandLineResult : FsStructural<manageCommandLineResult>
+    public sealed class manageCommandLineResult
     {
-        private manageCommandLineResult(int tag) : base(tag)
+        private manageCommandLineResult(int tag)
         {
+            Tag = tag;
         }
 
+        public int Tag { get; }
         public static manageCommandLineResult MclOk { get; } = new manageCommandLineResult(0);
         public static manageCommandLineResult MclQuit { get; } = new manageCommandLineResult(1);
         public bool IsMclOk => Tag == 0;
@@ -34,40 +36,31 @@ public static partial class Tabbles_logic
     /// <summary>
     /// Whether the start-up checks passed, so the program goes on to the login.
     /// </summary>
-    public sealed class tabblesStartupResult : FsStructural<tabblesStartupResult>
+    public sealed class tabblesStartupResult
     {
-        private tabblesStartupResult(int tag) : base(tag)
+        private tabblesStartupResult()
         {
         }
 
-        public static tabblesStartupResult Success { get; } = new tabblesStartupResult(0);
-        public static tabblesStartupResult Failure { get; } = new tabblesStartupResult(1);
-        public bool IsSuccess => Tag == 0;
+        public static tabblesStartupResult Success { get; } = new tabblesStartupResult();
+        public bool IsSuccess => this == Success;
     }
 
     /// <summary>
     /// What the program's own clipboard holds; it starts empty.
     /// </summary>
-    public sealed class clipboard : FsStructural<clipboard>
+    public sealed class clipboard
     {
-        private clipboard(int tag) : base(tag)
-        {
-        }
-
-        public static clipboard Cl_empty { get; } = new clipboard(0);
+        public static clipboard Cl_empty { get; } = new clipboard();
     }
 
     /// <summary>
     /// The animation state of the cross on the ground floor: at rest it is not animated and the
     /// mouse is not over it.
     /// </summary>
-    public sealed class stato_animazione_croce_1_piano : FsStructural<stato_animazione_croce_1_piano>
+    public sealed class stato_animazione_croce_1_piano
     {
-        private stato_animazione_croce_1_piano(int tag) : base(tag)
-        {
-        }
-
-        public static stato_animazione_croce_1_piano Sac_non_animato_non_mouse_over { get; } = new stato_animazione_croce_1_piano(0);
+        public static stato_animazione_croce_1_piano Sac_non_animato_non_mouse_over { get; } = new stato_animazione_croce_1_piano();
     }
 
     // ---- The internet icons (Tabbles_logic.4) ----
@@ -100,20 +93,7 @@ public static partial class Tabbles_logic
         return blankIcon(16);
     }
 
-    internal sealed class IconResult : FSharpFunc<AsyncActivation<BitmapSource>, AsyncReturn>
-    {
-        public BitmapSource value;
-
-        internal IconResult(BitmapSource value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<BitmapSource> ctxt)
-        {
-            return AsyncActivation<BitmapSource>.Success(ctxt, value);
-        }
-    }
+    internal sealed class IconResult : AsyncValue<BitmapSource> { internal IconResult(BitmapSource v) : base(v) { } }
 
     /// <summary>
     /// The browser's own icon, or the no-browser icon when it cannot be read.
@@ -128,22 +108,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    internal sealed class OptionIconBindContinuation : FSharpFunc<AsyncActivation<BitmapSource>, AsyncReturn>
-    {
-        public FSharpAsync<FSharpOption<BitmapSource>> computation;
-        public FSharpFunc<FSharpOption<BitmapSource>, FSharpAsync<BitmapSource>> binder;
-
-        internal OptionIconBindContinuation(FSharpAsync<FSharpOption<BitmapSource>> computation, FSharpFunc<FSharpOption<BitmapSource>, FSharpAsync<BitmapSource>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<BitmapSource> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation, binder);
-        }
-    }
+    internal sealed class OptionIconBindContinuation : AsyncBinding<BitmapSource, FSharpOption<BitmapSource>> { internal OptionIconBindContinuation(FSharpAsync<FSharpOption<BitmapSource>> c, FSharpFunc<FSharpOption<BitmapSource>, FSharpAsync<BitmapSource>> b) : base(c, b) { } }
 
     /// <summary>
     /// The large internet icons, for the views that show big icons.
@@ -168,20 +133,7 @@ public static partial class Tabbles_logic
 
     // ---- Login (tabbles_logic.3) ----
 
-    internal sealed class ReturnUserDataOption : FSharpFunc<AsyncActivation<FSharpOption<userData>>, AsyncReturn>
-    {
-        public FSharpOption<userData> value;
-
-        internal ReturnUserDataOption(FSharpOption<userData> value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<FSharpOption<userData>> ctxt)
-        {
-            return AsyncActivation<FSharpOption<userData>>.Success(ctxt, value);
-        }
-    }
+    internal sealed class ReturnUserDataOption : AsyncValue<FSharpOption<userData>> { internal ReturnUserDataOption(FSharpOption<userData> v) : base(v) { } }
 
     /// <summary>
     /// No login came back: there is no user.
@@ -196,22 +148,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    internal sealed class BindDispatchThenNoUserData : FSharpFunc<AsyncActivation<FSharpOption<userData>>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>> binder;
-
-        internal BindDispatchThenNoUserData(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<FSharpOption<userData>> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation, binder);
-        }
-    }
+    internal sealed class BindDispatchThenNoUserData : AsyncBinding<FSharpOption<userData>, Unit> { internal BindDispatchThenNoUserData(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<FSharpOption<userData>>> b) : base(c, b) { } }
 
     /// <summary>
     /// A login that already succeeded (with the credentials saved from the last session) is used
@@ -757,11 +694,8 @@ public static partial class Tabbles_logic
     /// A message from one of Explorer's overlay icon handlers; the refresh only checks that there
     /// was one.
     /// </summary>
-    public sealed class messageFromOverlayHandler : FsStructural<messageFromOverlayHandler>
+    public sealed class messageFromOverlayHandler
     {
-        public messageFromOverlayHandler() : base(0)
-        {
-        }
     }
 
     internal sealed partial class FileElementWriter

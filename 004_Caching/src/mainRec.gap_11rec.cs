@@ -26,23 +26,6 @@ using DialogContinuation = Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Cor
 /// </summary>
 public static partial class mainRec
 {
-    /// <summary>
-    /// Runs the first computation, then the binder with its result.
-    /// </summary>
-    internal sealed class BindAsyncStep<T, U> : FSharpFunc<AsyncActivation<U>, AsyncReturn>
-    {
-        public FSharpAsync<T> computation;
-        public FSharpFunc<T, FSharpAsync<U>> binder;
-
-        internal BindAsyncStep(FSharpAsync<T> computation, FSharpFunc<T, FSharpAsync<U>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<U> ctxt) => AsyncPrimitives.Bind<U, T>(ctxt, computation, binder);
-    }
-
     internal sealed partial class BindUnitState
     {
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, Unit>(ctxt, computation, binder);
@@ -602,14 +585,12 @@ public static partial class mainRec
     {
         public phTabble TargetTabble;
         public userData uid;
-        public IFilePanelExplorer FilePanel;
         public ucTabbleTree TabbleTree;
 
         public TreeItemDropHandler(phTabble ak, userData uid, IFilePanelExplorer fp, ucTabbleTree kit)
         {
             this.TargetTabble = ak;
             this.uid = uid;
-            this.FilePanel = fp;
             this.TabbleTree = kit;
         }
 
@@ -648,7 +629,6 @@ public static partial class mainRec
         public userData uid;
         public IFilePanelExplorer FilePanel;
         public TreeViewItem TreeItem;
-        public ucTabbleTree TabbleTree;
 
         public TreeItemContextMenuHandler(initTabbleElementData initData, phTabble ak, FSharpOption<TreeViewItem> parent, userData uid, IFilePanelExplorer fp, TreeViewItem tvi, ucTabbleTree kit)
         {
@@ -658,7 +638,6 @@ public static partial class mainRec
             this.uid = uid;
             this.FilePanel = fp;
             this.TreeItem = tvi;
-            this.TabbleTree = kit;
         }
 
         internal void Invoke(object s, MouseButtonEventArgs ea)
@@ -928,7 +907,7 @@ public static partial class mainRec
                 selection = FSharpList<ctInDbFormat>.Cons(ct, FSharpList<ctInDbFormat>.Empty);
             }
             FSharpAsync<Unit> marks = Misc.setta_stato_selected_di_tutti_i_ct_item(selection, fp);
-            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(marks, new MiscAfterDb2.SelectCtsAsync(fp, selection)));
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep(marks, new MiscAfterDb2.SelectCtsAsync(fp, selection)));
         }
     }
 
@@ -951,8 +930,8 @@ public static partial class mainRec
         {
             FSharpAsync<Unit> deselect = DefaultAsyncBuilder.Delay(new MiscAfterDb2.SelectCtsAsync(fp, FSharpList<ctInDbFormat>.Empty));
             FSharpAsync<Unit> marks = Misc.setta_stato_selected_di_tutti_i_ct_item(FSharpList<ctInDbFormat>.Empty, fp);
-            FSharpAsync<Unit> cleared = AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(marks, new ConstantAsync4(deselect)));
-            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(cleared, new mainSplit3.BuildContextMenu(uid, FSharpList<ctInDbFormat>.Empty, fp)));
+            FSharpAsync<Unit> cleared = AsyncPrimitives.MakeAsync(new BindAsyncStep(marks, new ConstantAsync4(deselect)));
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep(cleared, new mainSplit3.BuildContextMenu(uid, FSharpList<ctInDbFormat>.Empty, fp)));
         }
     }
 
@@ -1032,19 +1011,7 @@ public static partial class mainRec
     /// Once the rule on the file-name pattern is stored, the binder (which clears the rules cache)
     /// gets the rules.
     /// </summary>
-    internal sealed class BindRulesAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<FSharpList<logicalRule>> computation;
-        public FSharpFunc<FSharpList<logicalRule>, FSharpAsync<Unit>> binder;
-
-        internal BindRulesAsync(FSharpAsync<FSharpList<logicalRule>> computation, FSharpFunc<FSharpList<logicalRule>, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, FSharpList<logicalRule>>(ctxt, computation, binder);
-    }
+    internal sealed class BindRulesAsync : AsyncBinding<Unit, FSharpList<logicalRule>> { internal BindRulesAsync(FSharpAsync<FSharpList<logicalRule>> c, FSharpFunc<FSharpList<logicalRule>, FSharpAsync<Unit>> b) : base(c, b) { } }
 
     internal sealed partial class AsyncBindStep13
     {
@@ -1123,19 +1090,7 @@ public static partial class mainRec
         }
     }
 
-    internal sealed class BindPaletteColorsAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>> computation;
-        public FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder;
-
-        internal BindPaletteColorsAsync(FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>> computation, FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind<Unit, FSharpList<getColorsInPaletteOfUserSortedResult>>(ctxt, computation, binder);
-    }
+    internal sealed class BindPaletteColorsAsync : AsyncBinding<Unit, FSharpList<getColorsInPaletteOfUserSortedResult>> { internal BindPaletteColorsAsync(FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>> c, FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> b) : base(c, b) { } }
 
     internal sealed partial class PendingTabbleAction
     {
@@ -1172,7 +1127,7 @@ public static partial class mainRec
                 FSharpFunc<phTabble, labParentsForMoving>.InvokeFast(factory, ak, labParentsForMoving.LpNotAvailable, what_canvas_to_put_tabble_into.Wctpti_dialog, false), null, uid, dat);
             FSharpAsync<Unit> added = AsyncPrimitives.MakeAsync(new BindTabbleStep(element, new TabbleAddStep(ak, ts, dialog_win, arm, uid, dat, uct)));
             FSharpAsync<Unit> animated = DefaultAsyncBuilder.Delay(new SelectCategoryAndAddStep(chosenKit, ak, akStr, ts, arm, uid, uct));
-            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(added, new ConstantAsync4(animated)));
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep(added, new ConstantAsync4(animated)));
         }
     }
 
@@ -1285,7 +1240,7 @@ public static partial class mainRec
                 return DefaultAsyncBuilder.Zero();
             }
             FSharpFunc<Unit, Unit> cont = contIfSuccess;
-            return AsyncPrimitives.MakeAsync(new BindAsyncStep<Unit, Unit>(DefaultAsyncBuilder.Delay(new AccumulateTabblesStep(Tables, uid)), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep(DefaultAsyncBuilder.Delay(new AccumulateTabblesStep(Tables, uid)), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
             {
                 cont.Invoke(null);
                 return DefaultAsyncBuilder.Zero();
@@ -1436,7 +1391,7 @@ public static partial class mainRec
                 FSharpOption<i_file_item> fileItem = new FileItemLookup(FilePanel, ctToLoad).Invoke(null);
                 return DefaultAsyncBuilder.Delay<Unit>(new CtFileItemUpdateStep<TDp>(FilePanel, thereIsAFolderInAtb, file_filter_untrimmed, DataProvider, uid, SuggestedCts, CtItem, ctToLoad, fileItem));
             });
-            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep<Unit, Unit>(disp(), lookupAndUpdate));
+            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(disp(), lookupAndUpdate));
         }
     }
 
@@ -1481,7 +1436,7 @@ public static partial class mainRec
                 sortedCtsPerCuiCreareUIelements);
             FSharpFunc<Unit, FSharpAsync<Unit>> refreshAll = FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
                 AsyncPrimitives.MakeAsync<Unit>(new ListBindActivation(execTasks<Unit>(tasks), EmptyAsyncContinuation.Instance)));
-            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep<Unit, Unit>(funThatThrowsIfYouLostAccessToThisFp.Invoke(null), refreshAll));
+            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(funThatThrowsIfYouLostAccessToThisFp.Invoke(null), refreshAll));
         }
     }
 
@@ -1513,100 +1468,56 @@ public static partial class mainRec
     /// </summary>
     internal sealed class gum : FSharpFunc<FrameworkElement, FSharpAsync<Unit>>
     {
-        public FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
-        public suggestedTabblesComputationResult treeData;
-        public userData uid;
-        public bool theTopmostTabbleHasBeenSelected;
-        public DispatcherPriority dp;
-        public string pat;
-        public matching_criterion mc;
-        public FSharpList<ucTabbleTree> kitsInAtb;
-        public FSharpFunc<phTabble, bool> akCompatibileConLObiettivo;
-        public Window dialog_win;
-        public Style tviStyle;
-        public bool ho_digitato_qualcosa;
-        public uc_quick_tabble_selector ts;
-        public arrange_mode_quick_dialog arm;
-        public Panel wp_tabbles;
-        public FSharpFunc<bordo_o_rett, FSharpFunc<double, FSharpFunc<flash_max_intensity, FSharpFunc<bool, Unit>>>> fai_lampeggiare_bordo;
-        public TreeView tv;
-        public QuickOpenDisableDropDownMenu disableDropdownMenu;
-        public FSharpList<Tuple<FSharpList<phTabble>, FSharpOption<TreeViewItem>>> rest;
-        public FSharpList<phTabble> path;
-        public FSharpOption<TreeViewItem> parent;
-        public phTabble ak;
-        public initTabbleElementData i;
+        private readonly Func<FrameworkElement, FSharpAsync<Unit>> run;
 
         internal gum(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, suggestedTabblesComputationResult treeData, userData uid, bool theTopmostTabbleHasBeenSelected, DispatcherPriority dp, string pat, matching_criterion mc, FSharpList<ucTabbleTree> kitsInAtb, FSharpFunc<phTabble, bool> akCompatibileConLObiettivo, Window dialog_win, Style tviStyle, bool ho_digitato_qualcosa, uc_quick_tabble_selector ts, arrange_mode_quick_dialog arm, Panel wp_tabbles, FSharpFunc<bordo_o_rett, FSharpFunc<double, FSharpFunc<flash_max_intensity, FSharpFunc<bool, Unit>>>> fai_lampeggiare_bordo, TreeView tv, QuickOpenDisableDropDownMenu disableDropdownMenu, FSharpList<Tuple<FSharpList<phTabble>, FSharpOption<TreeViewItem>>> rest, FSharpList<phTabble> path, FSharpOption<TreeViewItem> parent, phTabble ak, initTabbleElementData i)
         {
-            this.terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick;
-            this.treeData = treeData;
-            this.uid = uid;
-            this.theTopmostTabbleHasBeenSelected = theTopmostTabbleHasBeenSelected;
-            this.dp = dp;
-            this.pat = pat;
-            this.mc = mc;
-            this.kitsInAtb = kitsInAtb;
-            this.akCompatibileConLObiettivo = akCompatibileConLObiettivo;
-            this.dialog_win = dialog_win;
-            this.tviStyle = tviStyle;
-            this.ho_digitato_qualcosa = ho_digitato_qualcosa;
-            this.ts = ts;
-            this.arm = arm;
-            this.wp_tabbles = wp_tabbles;
-            this.fai_lampeggiare_bordo = fai_lampeggiare_bordo;
-            this.tv = tv;
-            this.disableDropdownMenu = disableDropdownMenu;
-            this.rest = rest;
-            this.path = path;
-            this.parent = parent;
-            this.ak = ak;
-            this.i = i;
+            run = ball =>
+            {
+                string tname = stringOfAkForTabble(whatNameForFolderTabble.WhatNameForFolderTabble_readableName, ak);
+                FSharpFunc<Unit, FSharpAsync<Unit>> place = FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+                {
+                    ucTabbleTree kit = new ucTabbleTree(tname, ak, what_canvas_to_put_tabble_into.Wctpti_dialog, labParentsForMoving.LpNotAvailable, i);
+                    MiscAfterDb.initUcTabbleTree(kit);
+                    attivaODisattivaKitASecondaSeEInAtb(kit, kitsInAtb);
+                    if (ho_digitato_qualcosa)
+                    {
+                        MiscBeforeDb.setBoldTextInTextblockIfPresent(kit.tbl, FSharpOption<string>.Some(pat), mc);
+                    }
+                    kit.border_icon.Child = ball;
+                    kit.border_icon.MouseLeftButtonDown += new TabbleMenuClickHandler(uid, dialog_win, ak, i).Invoke;
+                    kit.PreviewMouseRightButtonDown += new TabbleMenuClickHandler(uid, dialog_win, ak, i).Invoke;
+                    kit.border_item.MouseLeftButtonDown += new TabbleClickHandler2(wp_tabbles, ts, arm, uid, ak, i, tname, kit).Invoke;
+                    TreeViewItem tvi = new TreeViewItem { Header = kit, Style = tviStyle };
+                    tvi.Loaded += new TabbleSearchClickHandler(treeData, akCompatibileConLObiettivo, dialog_win, ak, tvi).Invoke;
+                    bool selectedNow = false;
+                    if (parent == null)
+                    {
+                        tv.Items.Add(tvi);
+                        if (!theTopmostTabbleHasBeenSelected)
+                        {
+                            tvi.IsSelected = true;
+                            selectedNow = true;
+                        }
+                    }
+                    else
+                    {
+                        parent.Value.Items.Add(tvi);
+                    }
+                    HashSet<phTabble> children;
+                    IEnumerable<phTabble> shown = treeData.stcrChildrenOf2.TryGetValue(ak, out children)
+                        ? children.Where(c => akCompatibileConLObiettivo.Invoke(c)).OrderBy(c => c, Comparer<phTabble>.Create(atom_comparison_by_name))
+                        : Enumerable.Empty<phTabble>();
+                    FSharpList<phTabble> pathOfChildren = FSharpList<phTabble>.Cons(ak, path);
+                    FSharpList<Tuple<FSharpList<phTabble>, FSharpOption<TreeViewItem>>> frontier = ListModule.Append(
+                        ListModule.OfSeq(shown.Select(c => Tuple.Create(FSharpList<phTabble>.Cons(c, pathOfChildren), FSharpOption<TreeViewItem>.Some(tvi)))),
+                        rest);
+                    return addOneAkToTreeQuick(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected || selectedNow, frontier, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu);
+                });
+                return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(disp(), place));
+            };
         }
 
-        public override FSharpAsync<Unit> Invoke(FrameworkElement ball)
-        {
-            string tname = stringOfAkForTabble(whatNameForFolderTabble.WhatNameForFolderTabble_readableName, ak);
-            FSharpFunc<Unit, FSharpAsync<Unit>> place = FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
-            {
-                ucTabbleTree kit = new ucTabbleTree(tname, ak, what_canvas_to_put_tabble_into.Wctpti_dialog, labParentsForMoving.LpNotAvailable, i);
-                MiscAfterDb.initUcTabbleTree(kit);
-                attivaODisattivaKitASecondaSeEInAtb(kit, kitsInAtb);
-                if (ho_digitato_qualcosa)
-                {
-                    MiscBeforeDb.setBoldTextInTextblockIfPresent(kit.tbl, FSharpOption<string>.Some(pat), mc);
-                }
-                kit.border_icon.Child = ball;
-                kit.border_icon.MouseLeftButtonDown += new TabbleMenuClickHandler(uid, dialog_win, ak, i).Invoke;
-                kit.PreviewMouseRightButtonDown += new TabbleMenuClickHandler(uid, dialog_win, ak, i).Invoke;
-                kit.border_item.MouseLeftButtonDown += new TabbleClickHandler2(wp_tabbles, ts, arm, uid, ak, i, tname, kit).Invoke;
-                TreeViewItem tvi = new TreeViewItem { Header = kit, Style = tviStyle };
-                tvi.Loaded += new TabbleSearchClickHandler(treeData, akCompatibileConLObiettivo, dialog_win, ak, tvi).Invoke;
-                bool selectedNow = false;
-                if (parent == null)
-                {
-                    tv.Items.Add(tvi);
-                    if (!theTopmostTabbleHasBeenSelected)
-                    {
-                        tvi.IsSelected = true;
-                        selectedNow = true;
-                    }
-                }
-                else
-                {
-                    parent.Value.Items.Add(tvi);
-                }
-                HashSet<phTabble> children;
-                IEnumerable<phTabble> shown = treeData.stcrChildrenOf2.TryGetValue(ak, out children)
-                    ? children.Where(c => akCompatibileConLObiettivo.Invoke(c)).OrderBy(c => c, Comparer<phTabble>.Create(atom_comparison_by_name))
-                    : Enumerable.Empty<phTabble>();
-                FSharpList<phTabble> pathOfChildren = FSharpList<phTabble>.Cons(ak, path);
-                FSharpList<Tuple<FSharpList<phTabble>, FSharpOption<TreeViewItem>>> frontier = ListModule.Append(
-                    ListModule.OfSeq(shown.Select(c => Tuple.Create(FSharpList<phTabble>.Cons(c, pathOfChildren), FSharpOption<TreeViewItem>.Some(tvi)))),
-                    rest);
-                return addOneAkToTreeQuick(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected || selectedNow, frontier, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu);
-            });
-            return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep<Unit, Unit>(disp(), place));
-        }
+        public override FSharpAsync<Unit> Invoke(FrameworkElement ball) => run(ball);
     }
 }

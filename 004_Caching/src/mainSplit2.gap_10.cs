@@ -25,34 +25,32 @@ public static partial class mainSplit2
     /// Whether the connection string names the catalog: left out only when the database is about
     /// to be created.
     /// </summary>
-    public sealed class setTabblesAsDefaultDatabase : FsStructural<setTabblesAsDefaultDatabase>
+    public sealed class setTabblesAsDefaultDatabase
     {
-        private setTabblesAsDefaultDatabase(int tag) : base(tag)
+        private setTabblesAsDefaultDatabase()
         {
         }
 
-        public static setTabblesAsDefaultDatabase SetTabblesAsDefaultDatabase { get; } = new setTabblesAsDefaultDatabase(0);
-        public static setTabblesAsDefaultDatabase DoNotSetAnyDefaultDatabase_ItWontFindStoredProcedures { get; } = new setTabblesAsDefaultDatabase(1);
-        public bool IsSetTabblesAsDefaultDatabase => Tag == 0;
+        public static setTabblesAsDefaultDatabase SetTabblesAsDefaultDatabase { get; } = new setTabblesAsDefaultDatabase();
+        public static setTabblesAsDefaultDatabase DoNotSetAnyDefaultDatabase_ItWontFindStoredProcedures { get; } = new setTabblesAsDefaultDatabase();
+        public bool IsSetTabblesAsDefaultDatabase => this == SetTabblesAsDefaultDatabase;
     }
 
     /// <summary>
     /// A connection string (tag 0), or the first field found missing or invalid (tags 1 to 4).
     /// </summary>
-    public class createConnectionStringResult : FsStructural<createConnectionStringResult>
+    public class createConnectionStringResult
     {
         public static class Tags
         {
-            public const int Ok = 0;
             public const int InvalidServerNotSpecified = 1;
             public const int InvalidSqlSaLoginNameNotSpecified = 2;
             public const int InvalidSqlSaPwdNotSpecified = 3;
             public const int InvalidDbNameNotValid = 4;
         }
 
-        internal createConnectionStringResult(int tag) : base(tag)
-        {
-        }
+        internal createConnectionStringResult(int tag) { Tag = tag; }
+        public int Tag { get; }
 
         public static createConnectionStringResult NewCsrOk(string item) => new Ok(item);
         public static createConnectionStringResult CsrErrorNoServerSpecified { get; } = new createConnectionStringResult(Tags.InvalidServerNotSpecified);
@@ -64,12 +62,10 @@ public static partial class mainSplit2
         {
             internal readonly string item;
 
-            internal Ok(string item) : base(Tags.Ok)
+            internal Ok(string item) : base(0)
             {
                 this.item = item;
             }
-
-            public string Item => item;
         }
     }
 
@@ -77,63 +73,35 @@ public static partial class mainSplit2
     /// What the web service answered when asked for the cloud's SQL server, or why it could not
     /// be asked.
     /// </summary>
-    public class getConnectionStringResult : FsStructural<getConnectionStringResult>
+    public class getConnectionStringResult
     {
-        internal getConnectionStringResult(int tag) : base(tag)
-        {
-        }
-
-        public static getConnectionStringResult NewGcsOk(CrashReport.TabblesServ.Tabbles4CloudSqlServerData item) => new GcsOk(item);
-        public static getConnectionStringResult NewGcsErrorOther(Exception item) => new GcsErrorOther(item);
-        public static getConnectionStringResult NewGcsProxyBlocked(string item) => new GcsProxyBlocked(item);
-        public static getConnectionStringResult NewGcsEndpointNotFoundMaybeFirewallToWebService(string item) => new GcsEndpointNotFoundMaybeFirewallToWebService(item);
-        public static getConnectionStringResult GcsTimeOutWebService { get; } = new getConnectionStringResult(4);
+        public static getConnectionStringResult NewGcsOk(CrashReport.TabblesServ.Tabbles4CloudSqlServerData item) => new GcsOk { item = item };
+        public static getConnectionStringResult NewGcsErrorOther(Exception item) => new GcsErrorOther { item = item };
+        public static getConnectionStringResult NewGcsProxyBlocked(string item) => new GcsProxyBlocked { item = item };
+        public static getConnectionStringResult NewGcsEndpointNotFoundMaybeFirewallToWebService(string item) => new GcsEndpointNotFoundMaybeFirewallToWebService { item = item };
+        public static getConnectionStringResult GcsTimeOutWebService { get; } = new getConnectionStringResult();
 
         public sealed class GcsOk : getConnectionStringResult
         {
-            internal readonly CrashReport.TabblesServ.Tabbles4CloudSqlServerData item;
-
-            internal GcsOk(CrashReport.TabblesServ.Tabbles4CloudSqlServerData item) : base(0)
-            {
-                this.item = item;
-            }
-
+            internal CrashReport.TabblesServ.Tabbles4CloudSqlServerData item;
             public CrashReport.TabblesServ.Tabbles4CloudSqlServerData Item => item;
         }
 
         public sealed class GcsErrorOther : getConnectionStringResult
         {
-            internal readonly Exception item;
-
-            internal GcsErrorOther(Exception item) : base(1)
-            {
-                this.item = item;
-            }
-
+            internal Exception item;
             public Exception Item => item;
         }
 
         public sealed class GcsProxyBlocked : getConnectionStringResult
         {
-            internal readonly string item;
-
-            internal GcsProxyBlocked(string item) : base(2)
-            {
-                this.item = item;
-            }
-
+            internal string item;
             public string Item => item;
         }
 
         public sealed class GcsEndpointNotFoundMaybeFirewallToWebService : getConnectionStringResult
         {
-            internal readonly string item;
-
-            internal GcsEndpointNotFoundMaybeFirewallToWebService(string item) : base(3)
-            {
-                this.item = item;
-            }
-
+            internal string item;
             public string Item => item;
         }
     }
@@ -141,33 +109,28 @@ public static partial class mainSplit2
     /// <summary>
     /// How a login attempt ended: the user check ran (its authResult), or SQL Server failed.
     /// </summary>
-    public class resultTryLoginCommon : FsStructural<resultTryLoginCommon>
+    public class resultTryLoginCommon
     {
         public static class Tags
         {
-            public const int RtlAuthFinished = 0;
             public const int RtlSqlException = 1;
             public const int RtlNetError = 2;
             public const int RtlUsernameNotFound = 3;
             public const int RtlWrongPassword = 4;
         }
 
-        internal resultTryLoginCommon(int tag) : base(tag)
-        {
-        }
+        internal resultTryLoginCommon(int tag) { Tag = tag; }
+        public int Tag { get; }
 
         public static resultTryLoginCommon NewRtlAuthFinished(dbFunctionsWithTransactions.authResult item) => new RtlAuthFinished(item);
         public static resultTryLoginCommon NewRtlSqlException(SqlException item) => new RtlSqlException(item);
-        public static resultTryLoginCommon RtlNetError { get; } = new resultTryLoginCommon(Tags.RtlNetError);
-        public static resultTryLoginCommon RtlUsernameNotFound { get; } = new resultTryLoginCommon(Tags.RtlUsernameNotFound);
-        public static resultTryLoginCommon RtlWrongPassword { get; } = new resultTryLoginCommon(Tags.RtlWrongPassword);
         public bool IsRtlNetError => Tag == Tags.RtlNetError;
 
         public sealed class RtlAuthFinished : resultTryLoginCommon
         {
             internal readonly dbFunctionsWithTransactions.authResult item;
 
-            internal RtlAuthFinished(dbFunctionsWithTransactions.authResult item) : base(Tags.RtlAuthFinished)
+            internal RtlAuthFinished(dbFunctionsWithTransactions.authResult item) : base(0)
             {
                 this.item = item;
             }
@@ -183,39 +146,24 @@ public static partial class mainSplit2
             {
                 this.item = item;
             }
-
-            public SqlException Item => item;
         }
     }
 
     /// <summary>
     /// The local user was created, or SQL Server refused.
     /// </summary>
-    public class createUserLocalRet : FsStructural<createUserLocalRet>
+    public class createUserLocalRet
     {
-        internal createUserLocalRet(int tag) : base(tag)
-        {
-        }
-
         public static createUserLocalRet CluOk { get; } = new CreateUserOkCase();
-        public static createUserLocalRet NewCluSqlException(SqlException item) => new CluSqlException(item);
+        public static createUserLocalRet NewCluSqlException(SqlException item) => new CluSqlException { item = item };
 
         public sealed class CreateUserOkCase : createUserLocalRet
         {
-            internal CreateUserOkCase() : base(0)
-            {
-            }
         }
 
         public sealed class CluSqlException : createUserLocalRet
         {
-            internal readonly SqlException item;
-
-            internal CluSqlException(SqlException item) : base(1)
-            {
-                this.item = item;
-            }
-
+            internal SqlException item;
             public SqlException Item => item;
         }
     }
@@ -223,25 +171,14 @@ public static partial class mainSplit2
     /// <summary>
     /// The database was upgraded, or the upgrade failed after it began and was rolled back.
     /// </summary>
-    public class upgradeDbResult : FsStructural<upgradeDbResult>
+    public class upgradeDbResult
     {
-        internal upgradeDbResult(int tag) : base(tag)
-        {
-        }
-
-        public static upgradeDbResult UdrOkUpgradedOk { get; } = new upgradeDbResult(0);
-        public static upgradeDbResult NewUdrTriedToUpgradeButFailedPart2(Exception item) => new UdrTriedToUpgradeButFailedPart2(item);
+        public static upgradeDbResult UdrOkUpgradedOk { get; } = new upgradeDbResult();
+        public static upgradeDbResult NewUdrTriedToUpgradeButFailedPart2(Exception item) => new UdrTriedToUpgradeButFailedPart2 { item = item };
 
         public sealed class UdrTriedToUpgradeButFailedPart2 : upgradeDbResult
         {
-            internal readonly Exception item;
-
-            internal UdrTriedToUpgradeButFailedPart2(Exception item) : base(1)
-            {
-                this.item = item;
-            }
-
-            public Exception Item => item;
+            internal Exception item;
         }
     }
 
@@ -249,25 +186,14 @@ public static partial class mainSplit2
     /// Why the version of the database could not be read: the database predates the version
     /// procedure, or SQL Server failed.
     /// </summary>
-    public class erroreGetDbVersion : FsStructural<erroreGetDbVersion>
+    public class erroreGetDbVersion
     {
-        internal erroreGetDbVersion(int tag) : base(tag)
-        {
-        }
-
-        public static erroreGetDbVersion EgdThereIsNoVersionOldDb { get; } = new erroreGetDbVersion(0);
-        public static erroreGetDbVersion NewEgdSqlError(SqlException item) => new EgdSqlError(item);
+        public static erroreGetDbVersion EgdThereIsNoVersionOldDb { get; } = new erroreGetDbVersion();
+        public static erroreGetDbVersion NewEgdSqlError(SqlException item) => new EgdSqlError { item = item };
 
         public sealed class EgdSqlError : erroreGetDbVersion
         {
-            internal readonly SqlException item;
-
-            internal EgdSqlError(SqlException item) : base(1)
-            {
-                this.item = item;
-            }
-
-            public SqlException Item => item;
+            internal SqlException item;
         }
     }
 
@@ -478,53 +404,13 @@ public static partial class mainSplit2
     /// <summary>
     /// The results of the stored procedure that creates the local user.
     /// </summary>
-    internal sealed class kfz : FSharpFunc<AsyncActivation<createUserLocalRet>, AsyncReturn>
-    {
-        public createUserLocalRet value;
+    internal sealed class kfz : AsyncValue<createUserLocalRet> { internal kfz(createUserLocalRet v) : base(v) { } }
 
-        internal kfz(createUserLocalRet value)
-        {
-            this.value = value;
-        }
+    internal sealed class kga : AsyncValue<createUserLocalRet> { internal kga(createUserLocalRet v) : base(v) { } }
 
-        public override AsyncReturn Invoke(AsyncActivation<createUserLocalRet> ctxt) => AsyncActivation<createUserLocalRet>.Success(ctxt, value);
-    }
+    internal sealed class kgb : AsyncValue<createUserLocalRet> { internal kgb(createUserLocalRet v) : base(v) { } }
 
-    internal sealed class kga : FSharpFunc<AsyncActivation<createUserLocalRet>, AsyncReturn>
-    {
-        public createUserLocalRet value;
-
-        internal kga(createUserLocalRet value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<createUserLocalRet> ctxt) => AsyncActivation<createUserLocalRet>.Success(ctxt, value);
-    }
-
-    internal sealed class kgb : FSharpFunc<AsyncActivation<createUserLocalRet>, AsyncReturn>
-    {
-        public createUserLocalRet value;
-
-        internal kgb(createUserLocalRet value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<createUserLocalRet> ctxt) => AsyncActivation<createUserLocalRet>.Success(ctxt, value);
-    }
-
-    internal sealed class kgc : FSharpFunc<AsyncActivation<createUserLocalRet>, AsyncReturn>
-    {
-        public createUserLocalRet value;
-
-        internal kgc(createUserLocalRet value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<createUserLocalRet> ctxt) => AsyncActivation<createUserLocalRet>.Success(ctxt, value);
-    }
+    internal sealed class kgc : AsyncValue<createUserLocalRet> { internal kgc(createUserLocalRet v) : base(v) { } }
 
     // ---- creating and upgrading the database ----
 
@@ -987,27 +873,12 @@ public static partial class mainSplit2
     /// <summary>
     /// The items of the folders, sorted when asked.
     /// </summary>
-    internal sealed class SortingDecisionWorkflow<a> : FSharpFunc<Unit, FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>>>
+    internal sealed class SortingDecisionWorkflow<a> : AsyncThen<FSharpList<Tabbles_decl.ctInDbFormat>>
     {
-        public FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp;
-        public wnd_file_panel fp;
-        public a dp;
-        public Tabbles_decl.userData uid;
-        public bool faiIlSortingDeiFile;
-        public FSharpList<Tabbles_decl.ctInDbFormat> ctsFromFolder;
-
         internal SortingDecisionWorkflow(FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp, wnd_file_panel fp, a dp, Tabbles_decl.userData uid, bool faiIlSortingDeiFile, FSharpList<Tabbles_decl.ctInDbFormat> ctsFromFolder)
+            : base(faiIlSortingDeiFile ? sortCtsBg(funThatThrowsIfYouLostAccessToThisFp, fp, dp, ctsFromFolder, uid) : ExtraTopLevelOperators.DefaultAsyncBuilder.Return(ctsFromFolder))
         {
-            this.funThatThrowsIfYouLostAccessToThisFp = funThatThrowsIfYouLostAccessToThisFp;
-            this.fp = fp;
-            this.dp = dp;
-            this.uid = uid;
-            this.faiIlSortingDeiFile = faiIlSortingDeiFile;
-            this.ctsFromFolder = ctsFromFolder;
         }
-
-        public override FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> Invoke(Unit unitVar) =>
-            faiIlSortingDeiFile ? sortCtsBg(funThatThrowsIfYouLostAccessToThisFp, fp, dp, ctsFromFolder, uid) : ExtraTopLevelOperators.DefaultAsyncBuilder.Return(ctsFromFolder);
     }
 
     /// <summary>
@@ -1111,37 +982,28 @@ public static partial class mainSplit2
         }
     }
 
-    internal sealed class MenuItemClickAttacher : FSharpFunc<RoutedEventHandler, Unit>
+    /// <summary>
+    /// Adds or removes a handler of one event of one element: the add and remove steps that
+    /// RuntimeHelpers.CreateEvent takes.
+    /// </summary>
+    internal class EventHook<H> : FSharpFunc<H, Unit>
     {
-        public MenuItem x;
+        public Action<H> hook;
 
-        internal MenuItemClickAttacher(MenuItem x)
+        internal EventHook(Action<H> hook)
         {
-            this.x = x;
+            this.hook = hook;
         }
 
-        public override Unit Invoke(RoutedEventHandler h)
+        public override Unit Invoke(H h)
         {
-            x.Click += h;
+            hook(h);
             return null;
         }
     }
 
-    internal sealed class MenuItemClickDetacher : FSharpFunc<RoutedEventHandler, Unit>
-    {
-        public MenuItem x;
-
-        internal MenuItemClickDetacher(MenuItem x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(RoutedEventHandler h)
-        {
-            x.Click -= h;
-            return null;
-        }
-    }
+    internal sealed class MenuItemClickAttacher : EventHook<RoutedEventHandler> { internal MenuItemClickAttacher(MenuItem x) : base(h => x.Click += h) { } }
+    internal sealed class MenuItemClickDetacher : EventHook<RoutedEventHandler> { internal MenuItemClickDetacher(MenuItem x) : base(h => x.Click -= h) { } }
 
     // ---- colours, groups and sharing of the tabbles ----
 
@@ -1275,6 +1137,22 @@ public static partial class mainSplit2
     }
 
     /// <summary>
+    /// Puts the colours of the palette in a list or combo, one item each, in place of what it held.
+    /// </summary>
+    internal static void FillColorItems(ItemCollection items, IEnumerable<Db.getColorsInPaletteOfUserSortedResult> colors)
+    {
+        items.Clear();
+        foreach (Db.getColorsInPaletteOfUserSortedResult c in colors)
+        {
+            cat_combo_item_color item = new cat_combo_item_color();
+            item.cat = c.id;
+            item.rect.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(c.r, c.g, c.b));
+            item.lbl.Text = c.name;
+            items.Add(item);
+        }
+    }
+
+    /// <summary>
     /// Fills the list of the colours window.
     /// </summary>
     internal sealed class izv : FSharpFunc<FSharpList<Db.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>>
@@ -1290,15 +1168,7 @@ public static partial class mainSplit2
         {
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u =>
             {
-                ManageColorsWindow.lb.Items.Clear();
-                foreach (Db.getColorsInPaletteOfUserSortedResult c in colors)
-                {
-                    cat_combo_item_color item = new cat_combo_item_color();
-                    item.cat = c.id;
-                    item.rect.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(c.r, c.g, c.b));
-                    item.lbl.Text = c.name;
-                    ManageColorsWindow.lb.Items.Add(item);
-                }
+                FillColorItems(ManageColorsWindow.lb.Items, colors);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }));
         }
@@ -1331,73 +1201,16 @@ public static partial class mainSplit2
         public override bool Invoke(Tabbles_decl.phTabble ak) => ak is Tabbles_decl.phTabble.PhysicalWhereCase;
     }
 
-    internal sealed class DelayUnitBody : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly DelayUnitBody Instance = new DelayUnitBody();
+    internal static class DelayUnitBody { internal static readonly UnitAsyncFactory Instance = UnitAsyncFactory.Instance; }
+    internal static class UnitAsyncFactory3 { internal static readonly UnitAsyncFactory Instance = UnitAsyncFactory.Instance; }
 
-        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
+    internal sealed class CategoryResultYield : AsyncValue<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> { internal CategoryResultYield(Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> v) : base(v) { } }
 
-    internal sealed class UnitAsyncFactory3 : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly UnitAsyncFactory3 Instance = new UnitAsyncFactory3();
+    internal sealed class CategoryResultReturn : AsyncValue<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> { internal CategoryResultReturn(Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> v) : base(v) { } }
 
-        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
+    internal sealed class CategoryToColorBind : AsyncBinding<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>, Tuple<byte?, byte?, byte?, string, int?>> { internal CategoryToColorBind(FSharpAsync<Tuple<byte?, byte?, byte?, string, int?>> c, FSharpFunc<Tuple<byte?, byte?, byte?, string, int?>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> b) : base(c, b) { } }
 
-    internal sealed class CategoryResultYield : FSharpFunc<AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>, AsyncReturn>
-    {
-        public Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> value;
-
-        internal CategoryResultYield(Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> ctxt) =>
-            AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>.Success(ctxt, value);
-    }
-
-    internal sealed class CategoryResultReturn : FSharpFunc<AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>, AsyncReturn>
-    {
-        public Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> value;
-
-        internal CategoryResultReturn(Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int> value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> ctxt) =>
-            AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>.Success(ctxt, value);
-    }
-
-    internal sealed class CategoryToColorBind : FSharpFunc<AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>, AsyncReturn>
-    {
-        public FSharpAsync<Tuple<byte?, byte?, byte?, string, int?>> computation;
-        public FSharpFunc<Tuple<byte?, byte?, byte?, string, int?>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> binder;
-
-        internal CategoryToColorBind(FSharpAsync<Tuple<byte?, byte?, byte?, string, int?>> computation, FSharpFunc<Tuple<byte?, byte?, byte?, string, int?>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class CategoryBindContinuation : FSharpFunc<AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>, AsyncReturn>
-    {
-        public FSharpAsync<Tuple<byte?, byte?, byte?, string, int?, int>> computation;
-        public FSharpFunc<Tuple<byte?, byte?, byte?, string, int?, int>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> binder;
-
-        internal CategoryBindContinuation(FSharpAsync<Tuple<byte?, byte?, byte?, string, int?, int>> computation, FSharpFunc<Tuple<byte?, byte?, byte?, string, int?, int>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
+    internal sealed class CategoryBindContinuation : AsyncBinding<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>, Tuple<byte?, byte?, byte?, string, int?, int>> { internal CategoryBindContinuation(FSharpAsync<Tuple<byte?, byte?, byte?, string, int?, int>> c, FSharpFunc<Tuple<byte?, byte?, byte?, string, int?, int>, FSharpAsync<Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>>> b) : base(c, b) { } }
 
     /// <summary>
     /// The OK button of the tabble's properties closes the window as accepted.

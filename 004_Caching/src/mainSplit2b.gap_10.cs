@@ -20,156 +20,28 @@ public static partial class mainSplit2b
     // ---- generic steps of the workflows ----
 
     /// <summary>
-    /// Runs the computation, then the binder, on the same activation.
+    /// Run the computation, then the binder, on the same activation.
     /// </summary>
-    internal sealed class UnitBind : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal UnitBind(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class CalculatedInsertBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal CalculatedInsertBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class AsyncSequenceStep2 : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal AsyncSequenceStep2(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class AsyncBindStep4 : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal AsyncBindStep4(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class NewTabbleBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal NewTabbleBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class FromPointBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal FromPointBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
-
-    internal sealed class NoPointBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal NoPointBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
+    internal sealed class CalculatedInsertBindStep : AsyncBinding<Unit, Unit> { internal CalculatedInsertBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
+    internal sealed class AsyncSequenceStep2 : AsyncBinding<Unit, Unit> { internal AsyncSequenceStep2(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
+    internal sealed class AsyncBindStep4 : AsyncBinding<Unit, Unit> { internal AsyncBindStep4(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
+    internal sealed class NewTabbleBindStep : AsyncBinding<Unit, Unit> { internal NewTabbleBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
+    internal sealed class FromPointBindStep : AsyncBinding<Unit, Unit> { internal FromPointBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
+    internal sealed class NoPointBindStep : AsyncBinding<Unit, Unit> { internal NoPointBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<Unit>> b) : base(c, b) { } }
 
     /// <summary>
     /// The step after an animation of the address bar: nothing more.
     /// </summary>
-    internal sealed class NewTabbleUnitWrapper : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly NewTabbleUnitWrapper Instance = new NewTabbleUnitWrapper();
-
-        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
-
-    internal sealed class FromPointUnitWrapper : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly FromPointUnitWrapper Instance = new FromPointUnitWrapper();
-
-        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
-
-    internal sealed class NoPointUnitWrapper : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        internal static readonly NoPointUnitWrapper Instance = new NoPointUnitWrapper();
-
-        public override FSharpAsync<Unit> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-    }
+    internal static class NewTabbleUnitWrapper { internal static readonly CompleteAsyncFactory Instance = CompleteAsyncFactory.Instance; }
+    internal static class FromPointUnitWrapper { internal static readonly CompleteAsyncFactory Instance = CompleteAsyncFactory.Instance; }
+    internal static class NoPointUnitWrapper { internal static readonly CompleteAsyncFactory Instance = CompleteAsyncFactory.Instance; }
 
     /// <summary>
     /// Ignores its unit argument and gives back the stored computation.
     /// </summary>
-    internal sealed class ReturnComputationStep : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        public FSharpAsync<Unit> computation2;
+    internal sealed class ReturnComputationStep : AsyncThen<Unit> { internal ReturnComputationStep(FSharpAsync<Unit> c) : base(c) { } }
 
-        internal ReturnComputationStep(FSharpAsync<Unit> computation2)
-        {
-            this.computation2 = computation2;
-        }
-
-        public override FSharpAsync<Unit> Invoke(Unit u) => computation2;
-    }
-
-    internal sealed class FileItemComputationThunk : FSharpFunc<Unit, FSharpAsync<i_file_item>>
-    {
-        public FSharpAsync<i_file_item> computation2;
-
-        internal FileItemComputationThunk(FSharpAsync<i_file_item> computation2)
-        {
-            this.computation2 = computation2;
-        }
-
-        public override FSharpAsync<i_file_item> Invoke(Unit u) => computation2;
-    }
+    internal sealed class FileItemComputationThunk : AsyncThen<i_file_item> { internal FileItemComputationThunk(FSharpAsync<i_file_item> c) : base(c) { } }
 
     /// <summary>
     /// Completes with the file item.
@@ -186,19 +58,7 @@ public static partial class mainSplit2b
         public override FSharpAsync<i_file_item> Invoke(Unit u) => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(FileItem);
     }
 
-    internal sealed class FileItemBindStep : FSharpFunc<AsyncActivation<i_file_item>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<i_file_item>> binder;
-
-        internal FileItemBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<i_file_item>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<i_file_item> ctxt) => AsyncPrimitives.Bind(ctxt, computation, binder);
-    }
+    internal sealed class FileItemBindStep : AsyncBinding<i_file_item, Unit> { internal FileItemBindStep(FSharpAsync<Unit> c, FSharpFunc<Unit, FSharpAsync<i_file_item>> b) : base(c, b) { } }
 
     // ---- putting a file item in a panel ----
 
@@ -270,8 +130,6 @@ public static partial class mainSplit2b
     internal sealed class CalculatedInsertWorkflow<b> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp;
-        public wnd_file_panel FilePanel;
-        public b DataPayload;
         public FSharpFunc<ctInDbFormat, Tuple<ctInDbFormat, string>> annotateCtWithName;
         public i_file_item FileItem;
         public Panel ActivePanel;
@@ -279,8 +137,6 @@ public static partial class mainSplit2b
         internal CalculatedInsertWorkflow(FSharpOption<FSharpFunc<Unit, FSharpAsync<Unit>>> funThatThrowsIfYouLostAccessToThisFp, wnd_file_panel fp, b dp, FSharpFunc<ctInDbFormat, Tuple<ctInDbFormat, string>> annotateCtWithName, i_file_item ifi, Panel pan)
         {
             this.funThatThrowsIfYouLostAccessToThisFp = funThatThrowsIfYouLostAccessToThisFp;
-            this.FilePanel = fp;
-            this.DataPayload = dp;
             this.annotateCtWithName = annotateCtWithName;
             this.FileItem = ifi;
             this.ActivePanel = pan;
@@ -319,12 +175,10 @@ public static partial class mainSplit2b
     internal sealed class PreviewLookupAsync : FSharpFunc<Unit, FSharpAsync<i_file_item>>
     {
         public ctInDbFormat TabbleCt;
-        public wnd_file_panel FilePanel;
 
         internal PreviewLookupAsync(ctInDbFormat ct, wnd_file_panel fp)
         {
             this.TabbleCt = ct;
-            this.FilePanel = fp;
         }
 
         public override FSharpAsync<i_file_item> Invoke(Unit u)
@@ -575,7 +429,7 @@ public static partial class mainSplit2b
             FilePanel.ats = ListModule.Filter(FSharpFunc<activeTabbleAndData, bool>.FromConverter(at =>
                 !ListModule.Exists(FSharpFunc<phTabble, bool>.FromConverter(ak => LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(ak, at.atdAt.CurrentTab)), Tabbles)), FilePanel.ats);
             FSharpAsync<Unit> reset = resetFilter ? AsyncPrimitives.MakeAsync(new BindBoolAsyncStep(Misc.reset_filter_fp(FilePanel), ZeroBoolStep.Instance)) : ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-            return AsyncPrimitives.MakeAsync(new UnitBind(reset, new ReturnComputationStep(RebuildPanel(FilePanel))));
+            return AsyncPrimitives.MakeAsync(new AsyncBindStep(reset, new ReturnComputationStep(RebuildPanel(FilePanel))));
         }
     }
 
@@ -590,7 +444,7 @@ public static partial class mainSplit2b
             FilePanel.ats = ListModule.Map(new AkaToActiveTabbleMapper(FilePanel), akas);
             FSharpAsync<Unit> history = akas.IsEmpty ? ExtraTopLevelOperators.DefaultAsyncBuilder.Zero()
                 : ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new UpdateVisitedHistoryStep(uid, FormulaOfAkas(akas)));
-            return AsyncPrimitives.MakeAsync(new UnitBind(history, new ReturnComputationStep(RebuildPanel(FilePanel))));
+            return AsyncPrimitives.MakeAsync(new AsyncBindStep(history, new ReturnComputationStep(RebuildPanel(FilePanel))));
         }
     }
 
@@ -615,7 +469,7 @@ public static partial class mainSplit2b
             return refresh;
         }
         FSharpAsync<Unit> again = rebuild.Value.Invoke(Misc.file_panel_rebuild_option.Fpr_recalc_files_yes).Invoke(true).Invoke(fp).Invoke(null);
-        return AsyncPrimitives.MakeAsync(new UnitBind(refresh, new ReturnComputationStep(again)));
+        return AsyncPrimitives.MakeAsync(new AsyncBindStep(refresh, new ReturnComputationStep(again)));
     }
 
     // ---- the colours combo ----
@@ -636,146 +490,27 @@ public static partial class mainSplit2b
     {
         public override FSharpAsync<Unit> Invoke(Unit u)
         {
-            cmbColori.Items.Clear();
-            foreach (Db.getColorsInPaletteOfUserSortedResult c in categsWithData)
-            {
-                cat_combo_item_color item = new cat_combo_item_color();
-                item.cat = c.id;
-                item.rect.Fill = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromRgb(c.r, c.g, c.b));
-                item.lbl.Text = c.name;
-                cmbColori.Items.Add(item);
-            }
+            mainSplit2.FillColorItems(cmbColori.Items, categsWithData);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }
 
     // ---- events of the file items ----
 
-    internal sealed class DragEnterAdder : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
-
-        internal DragEnterAdder(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.DragEnter += h;
-            return null;
-        }
-    }
-
-    internal sealed class DragEnterRemover : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
-
-        internal DragEnterRemover(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.DragEnter -= h;
-            return null;
-        }
-    }
-
-    internal sealed class FileItemDragEnterAdder : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
-
-        internal FileItemDragEnterAdder(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.DragEnter += h;
-            return null;
-        }
-    }
-
-    internal sealed class FileItemDragEnterRemover : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
-
-        internal FileItemDragEnterRemover(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.DragEnter -= h;
-            return null;
-        }
-    }
+    internal class DragEnterAdder : mainSplit2.EventHook<DragEventHandler> { internal DragEnterAdder(FrameworkElement x) : base(h => x.DragEnter += h) { } }
+    internal class DragEnterRemover : mainSplit2.EventHook<DragEventHandler> { internal DragEnterRemover(FrameworkElement x) : base(h => x.DragEnter -= h) { } }
+    internal sealed class FileItemDragEnterAdder : DragEnterAdder { internal FileItemDragEnterAdder(FrameworkElement x) : base(x) { } }
+    internal sealed class FileItemDragEnterRemover : DragEnterRemover { internal FileItemDragEnterRemover(FrameworkElement x) : base(x) { } }
 
     /// <summary>
     /// The files are dropped, not only dragged away: the drop handler is hooked to Drop.
     /// </summary>
-    internal sealed class DragLeaveAdder : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
+    internal sealed class DragLeaveAdder : mainSplit2.EventHook<DragEventHandler> { internal DragLeaveAdder(FrameworkElement x) : base(h => x.Drop += h) { } }
+    internal sealed class DragLeaveRemover : mainSplit2.EventHook<DragEventHandler> { internal DragLeaveRemover(FrameworkElement x) : base(h => x.Drop -= h) { } }
 
-        internal DragLeaveAdder(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.Drop += h;
-            return null;
-        }
-    }
-
-    internal sealed class DragLeaveRemover : FSharpFunc<DragEventHandler, Unit>
-    {
-        public FrameworkElement x;
-
-        internal DragLeaveRemover(FrameworkElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(DragEventHandler h)
-        {
-            x.Drop -= h;
-            return null;
-        }
-    }
-
-    /// <summary>
-    /// Turns an F# handler into the drag event's delegate.
-    /// </summary>
-    internal sealed class DragEnterEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
-    {
-        internal static readonly DragEnterEventFactory Instance = new DragEnterEventFactory();
-
-        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, DragEventArgs>.InvokeFast(f, s, e);
-    }
-
-    internal sealed class DragLeaveEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
-    {
-        internal static readonly DragLeaveEventFactory Instance = new DragLeaveEventFactory();
-
-        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, DragEventArgs>.InvokeFast(f, s, e);
-    }
-
-    internal sealed class FileItemDragEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
-    {
-        internal static readonly FileItemDragEventFactory Instance = new FileItemDragEventFactory();
-
-        public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, DragEventArgs>.InvokeFast(f, s, e);
-    }
+    internal static class DragEnterEventFactory { internal static readonly DragEventHandlerConverter Instance = new DragEventHandlerConverter(); }
+    internal static class DragLeaveEventFactory { internal static readonly DragEventHandlerConverter Instance = DragEnterEventFactory.Instance; }
+    internal static class FileItemDragEventFactory { internal static readonly DragEventHandlerConverter Instance = DragEnterEventFactory.Instance; }
 
     /// <summary>
     /// Files dragged over a folder item may be dropped there: moved, or copied from another
@@ -797,190 +532,57 @@ public static partial class mainSplit2b
         ea.Handled = true;
     }
 
-    internal sealed class DragEnterForwarder
+    internal class DragEnterForwarder
     {
-        public wnd_file_panel FilePanel;
         public i_file_item FileItem;
 
         internal DragEnterForwarder(wnd_file_panel fp, i_file_item ifi)
         {
-            this.FilePanel = fp;
             this.FileItem = ifi;
         }
 
         internal void Invoke(object s, DragEventArgs ea) => ShowDropEffect(FileItem, ea);
     }
 
-    internal sealed class FileItemDragForwarder
-    {
-        public wnd_file_panel FilePanel;
-        public i_file_item FileItem;
+    internal sealed class FileItemDragForwarder : DragEnterForwarder { internal FileItemDragForwarder(wnd_file_panel fp, i_file_item ifi) : base(fp, ifi) { } }
 
-        internal FileItemDragForwarder(wnd_file_panel fp, i_file_item ifi)
-        {
-            this.FilePanel = fp;
-            this.FileItem = ifi;
-        }
+    internal sealed class TabbleBallEnterAdder : mainSplit2.EventHook<MouseEventHandler> { internal TabbleBallEnterAdder(UIElement x) : base(h => x.MouseEnter += h) { } }
+    internal sealed class TabbleBallEnterRemover : mainSplit2.EventHook<MouseEventHandler> { internal TabbleBallEnterRemover(UIElement x) : base(h => x.MouseEnter -= h) { } }
+    internal sealed class TabbleBallLeaveAdder : mainSplit2.EventHook<MouseEventHandler> { internal TabbleBallLeaveAdder(UIElement x) : base(h => x.MouseLeave += h) { } }
+    internal sealed class TabbleBallLeaveRemover : mainSplit2.EventHook<MouseEventHandler> { internal TabbleBallLeaveRemover(UIElement x) : base(h => x.MouseLeave -= h) { } }
 
-        internal void Invoke(object s, DragEventArgs ea) => ShowDropEffect(FileItem, ea);
-    }
-
-    internal sealed class TabbleBallEnterAdder : FSharpFunc<MouseEventHandler, Unit>
-    {
-        public UIElement x;
-
-        internal TabbleBallEnterAdder(UIElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(MouseEventHandler h)
-        {
-            x.MouseEnter += h;
-            return null;
-        }
-    }
-
-    internal sealed class TabbleBallEnterRemover : FSharpFunc<MouseEventHandler, Unit>
-    {
-        public UIElement x;
-
-        internal TabbleBallEnterRemover(UIElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(MouseEventHandler h)
-        {
-            x.MouseEnter -= h;
-            return null;
-        }
-    }
-
-    internal sealed class TabbleBallLeaveAdder : FSharpFunc<MouseEventHandler, Unit>
-    {
-        public UIElement x;
-
-        internal TabbleBallLeaveAdder(UIElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(MouseEventHandler h)
-        {
-            x.MouseLeave += h;
-            return null;
-        }
-    }
-
-    internal sealed class TabbleBallLeaveRemover : FSharpFunc<MouseEventHandler, Unit>
-    {
-        public UIElement x;
-
-        internal TabbleBallLeaveRemover(UIElement x)
-        {
-            this.x = x;
-        }
-
-        public override Unit Invoke(MouseEventHandler h)
-        {
-            x.MouseLeave -= h;
-            return null;
-        }
-    }
-
-    internal sealed class TabbleBallEnterEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
-    {
-        internal static readonly TabbleBallEnterEventFactory Instance = new TabbleBallEnterEventFactory();
-
-        public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, MouseEventArgs>.InvokeFast(f, s, e);
-    }
-
-    internal sealed class TabbleBallLeaveEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
-    {
-        internal static readonly TabbleBallLeaveEventFactory Instance = new TabbleBallLeaveEventFactory();
-
-        public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, MouseEventArgs>.InvokeFast(f, s, e);
-    }
+    internal static class TabbleBallEnterEventFactory { internal static readonly MouseEventHandlerConverter Instance = new MouseEventHandlerConverter(); }
+    internal static class TabbleBallLeaveEventFactory { internal static readonly MouseEventHandlerConverter Instance = TabbleBallEnterEventFactory.Instance; }
 
     /// <summary>
-    /// The ball of the item's tags grows while the mouse is on it.
+    /// The ball of the item's tags grows while the mouse is on it (scale 1.3), and shrinks back
+    /// when it leaves (scale 1).
     /// </summary>
-    internal sealed class TabbleBallEnterForwarder
+    internal class TabbleBallEnterForwarder
     {
         public ucTabbleBall Ball;
+        public double Scale;
 
-        internal TabbleBallEnterForwarder(ucTabbleBall ball)
+        internal TabbleBallEnterForwarder(ucTabbleBall ball, double scale = 1.3)
         {
             this.Ball = ball;
+            this.Scale = scale;
         }
 
         internal void Invoke(object s, MouseEventArgs ea)
         {
-            Ball.scaleTransf.ScaleX = 1.3;
-            Ball.scaleTransf.ScaleY = 1.3;
+            Ball.scaleTransf.ScaleX = Scale;
+            Ball.scaleTransf.ScaleY = Scale;
         }
     }
 
-    internal sealed class TabbleBallLeaveForwarder
-    {
-        public ucTabbleBall Ball;
-
-        internal TabbleBallLeaveForwarder(ucTabbleBall ball)
-        {
-            this.Ball = ball;
-        }
-
-        internal void Invoke(object s, MouseEventArgs ea)
-        {
-            Ball.scaleTransf.ScaleX = 1.0;
-            Ball.scaleTransf.ScaleY = 1.0;
-        }
-    }
+    internal sealed class TabbleBallLeaveForwarder : TabbleBallEnterForwarder { internal TabbleBallLeaveForwarder(ucTabbleBall ball) : base(ball, 1.0) { } }
 
     // ---- the comments window ----
 
-    internal sealed class CommentsKeyDownHandler : FSharpFunc<KeyEventHandler, Unit>
-    {
-        public Window wnd;
-
-        internal CommentsKeyDownHandler(Window wnd)
-        {
-            this.wnd = wnd;
-        }
-
-        public override Unit Invoke(KeyEventHandler h)
-        {
-            wnd.KeyDown += h;
-            return null;
-        }
-    }
-
-    internal sealed class CommentsKeyUpHandler : FSharpFunc<KeyEventHandler, Unit>
-    {
-        public Window wnd;
-
-        internal CommentsKeyUpHandler(Window wnd)
-        {
-            this.wnd = wnd;
-        }
-
-        public override Unit Invoke(KeyEventHandler h)
-        {
-            wnd.KeyDown -= h;
-            return null;
-        }
-    }
-
-    internal sealed class CommentsKeyEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>>, KeyEventHandler>
-    {
-        internal static readonly CommentsKeyEventFactory Instance = new CommentsKeyEventFactory();
-
-        public override KeyEventHandler Invoke(FSharpFunc<object, FSharpFunc<KeyEventArgs, Unit>> f) =>
-            (s, e) => FSharpFunc<object, KeyEventArgs>.InvokeFast(f, s, e);
-    }
+    internal sealed class CommentsKeyDownHandler : mainSplit2.EventHook<KeyEventHandler> { internal CommentsKeyDownHandler(Window wnd) : base(h => wnd.KeyDown += h) { } }
+    internal sealed class CommentsKeyUpHandler : mainSplit2.EventHook<KeyEventHandler> { internal CommentsKeyUpHandler(Window wnd) : base(h => wnd.KeyDown -= h) { } }
+    internal static class CommentsKeyEventFactory { internal static readonly groupsDialog.KeyEventHandlerFactory Instance = new groupsDialog.KeyEventHandlerFactory(); }
 
     /// <summary>
     /// Escape closes the comments window.
