@@ -88,13 +88,54 @@ public class SchemaScriptTests
         }
     }
 
-    [Fact]
-    public void The_schema_script_parses_and_holds_every_procedure_the_code_calls_with_its_parameters()
+    private static TSqlFragment Parse()
     {
         string script = TaggerLibCSharp.ResourcesNotToLocalize.createDbPart2;
         Assert.False(string.IsNullOrWhiteSpace(script));
         TSqlFragment tree = new TSql160Parser(true).Parse(new StringReader(script), out IList<ParseError> errors);
         Assert.True(errors.Count == 0, string.Join("\n", errors.Select(e => e.Line + ": " + e.Message)));
+        return tree;
+    }
+
+    // The column names of the first SELECT of a procedure that returns rows (null when it holds a *).
+    private sealed class FirstResultSet : TSqlFragmentVisitor
+    {
+        public List<string> Columns;
+        public bool Found;
+        public override void Visit(SelectStatement node)
+        {
+            QueryExpression q = node.QueryExpression;
+            while (q is BinaryQueryExpression b) q = b.FirstQueryExpression;
+            if (Found || node.Into != null || !(q is QuerySpecification s) || s.SelectElements.OfType<SelectSetVariable>().Any()) return;
+            Found = true;
+            if (!s.SelectElements.OfType<SelectStarExpression>().Any())
+                Columns = s.SelectElements.OfType<SelectScalarExpression>()
+                    .Select(e => e.ColumnName?.Value ?? (e.Expression as ColumnReferenceExpression)?.MultiPartIdentifier.Identifiers.Last().Value).ToList();
+        }
+    }
+
+    [Fact]
+    public void Each_result_class_of_Db_finds_its_columns_in_the_first_result_set_of_its_procedure()
+    {
+        var first = new Dictionary<string, FirstResultSet>(StringComparer.OrdinalIgnoreCase);
+        foreach (var p in ((TSqlScript)Parse()).Batches.SelectMany(b => b.Statements).OfType<ProcedureStatementBody>())
+            p.Accept(first[p.ProcedureReference.Name.BaseIdentifier.Value] = new FirstResultSet());
+        var faults = new List<string>();
+        foreach (MethodInfo m in typeof(Db.tabblesEntities).GetMethods().Where(m => m.ReturnType.IsGenericType && m.GetCustomAttribute<FunctionAttribute>() != null))
+        {
+            string proc = m.GetCustomAttribute<FunctionAttribute>().Name.Split('.').Last();
+            var columns = m.ReturnType.GetGenericArguments()[0].GetMembers(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .Where(c => c.IsDefined(typeof(ColumnAttribute))).Select(c => c.GetCustomAttribute<ColumnAttribute>().Name ?? c.Name);
+            if (!first.TryGetValue(proc, out FirstResultSet rs) || (!rs.Found && columns.Any())) faults.Add(proc + ": no result set");
+            else if (rs.Columns != null) faults.AddRange(columns.Where(c => !rs.Columns.Contains(c, StringComparer.OrdinalIgnoreCase)).Select(c => proc + ": no column " + c));
+        }
+        Assert.True(faults.Count == 0, string.Join("\n", faults));
+    }
+
+    [Fact]
+    public void The_schema_script_parses_and_holds_every_procedure_the_code_calls_with_its_parameters()
+    {
+        TSqlFragment tree = Parse();
         var inScript = new Procedures();
         tree.Accept(inScript);
 

@@ -1366,10 +1366,10 @@ GO
 -- Makes a tag (@tagName), a folder shortcut (@fshName, @fshPath, @fshMachineName) or an
 -- extension tabble (@extExt) of the user @unameTarget (the caller when NULL), with the colour
 -- @idColor (his generic colour when NULL), under his workspace when @parent is 1. @r, @g, @b:
--- that colour. @error: 1 @unameTarget is no user of the caller's organisation; 2 the caller
--- makes it for another and is not a supervisor; 3 the caller may not make tags; 4 the tag
--- exists; 5 the folder has a shortcut (@errFshName: its name); 6 the extension has a tabble.
--- The one row is the new tabble.
+-- that colour. @error (NULL when the tabble is made: the import reads any value as a failure):
+-- 1 @unameTarget is no user of the caller's organisation; 2 the caller makes it for another and
+-- is not a supervisor; 3 the caller may not make tags; 4 the tag exists; 5 the folder has a
+-- shortcut (@errFshName: its name); 6 the extension has a tabble. The one row is the new tabble.
 CREATE PROCEDURE dbo.createTabble @unameYou nvarchar(max), @pwdYou nvarchar(max), @unameTarget nvarchar(max), @tagName nvarchar(max),
     @fshName nvarchar(max), @fshPath nvarchar(max), @fshMachineName nvarchar(max), @extExt nvarchar(max), @confidLevel int,
     @idColor int, @parent int, @r tinyint OUTPUT, @g tinyint OUTPUT, @b tinyint OUTPUT, @error int OUTPUT,
@@ -1378,7 +1378,7 @@ AS
 BEGIN
     SET NOCOUNT ON;
     DECLARE @idYou int = dbo.userIdOfNameAndPwd(@unameYou, @pwdYou), @idTarget int, @idCol int, @idTabble int, @idTag int;
-    SELECT @noAuth = CASE WHEN @idYou IS NULL THEN 1 ELSE 0 END, @error = 0, @errFshName = NULL, @r = NULL, @g = NULL, @b = NULL;
+    SELECT @noAuth = CASE WHEN @idYou IS NULL THEN 1 ELSE 0 END, @error = NULL, @errFshName = NULL, @r = NULL, @g = NULL, @b = NULL;
     IF @idYou IS NULL RETURN;
     SELECT @idTarget = t.id FROM dbo.[user] t JOIN dbo.[user] y ON y.id = @idYou
     WHERE t.name = ISNULL(@unameTarget, y.name) AND t.id_organization = y.id_organization;
