@@ -41,81 +41,47 @@ public static partial class Misc
         }
     }
 
-    public sealed partial class smallLarge
+    public sealed partial class smallLarge : FsStructural<smallLarge>
     {
-        internal smallLarge(int _tag)
+        internal smallLarge(int _tag) : base(_tag)
         {
             this._tag = _tag;
         }
 
-        public static smallLarge Small => _unique_Small;
-        public static smallLarge Large => _unique_Large;
         public bool IsSmall => _tag == 0;
-        public bool IsLarge => _tag == 1;
-        public int Tag => _tag;
-
-        public override string ToString() => IsSmall ? "Small" : "Large";
-        public int CompareTo(smallLarge obj) => StructuralUnion.CompareTo(this, obj, LanguagePrimitives.GenericComparer);
-        public int CompareTo(object obj) => CompareTo((smallLarge)obj);
-        public int CompareTo(object obj, IComparer comp) => StructuralUnion.CompareTo(this, (smallLarge)obj, comp);
-        public int GetHashCode(IEqualityComparer comp) => _tag;
-        public override int GetHashCode() => _tag;
-        public bool Equals(object obj, IEqualityComparer comp) => Equals(obj as smallLarge);
-        public bool Equals(smallLarge obj) => obj != null && obj._tag == _tag;
-        public override bool Equals(object obj) => Equals(obj as smallLarge);
     }
 
     /// <summary>
     /// What the user is typing into the quick dialog for. Only CcsddtTabblesToRemoveFromFiles (tag
     /// 3) carries data.
     /// </summary>
-    public partial class che_cosa_sto_digitando_da_tastiera
+    public partial class che_cosa_sto_digitando_da_tastiera : FsStructural<che_cosa_sto_digitando_da_tastiera>
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly int _tag;
-
-        internal che_cosa_sto_digitando_da_tastiera(int _tag)
+        internal che_cosa_sto_digitando_da_tastiera(int _tag) : base(_tag)
         {
-            this._tag = _tag;
         }
 
-        public int Tag => _tag;
         public static che_cosa_sto_digitando_da_tastiera Ccsddt_tabbles_to_add_to_files { get; } = new che_cosa_sto_digitando_da_tastiera(0);
         public static che_cosa_sto_digitando_da_tastiera Ccsddt_combo_tabble { get; } = new che_cosa_sto_digitando_da_tastiera(1);
         public static che_cosa_sto_digitando_da_tastiera CcsddtTabblesToCreateForSubUsers { get; } = new che_cosa_sto_digitando_da_tastiera(2);
         public static che_cosa_sto_digitando_da_tastiera CcsddtTabblesToBeAppliedByRule { get; } = new che_cosa_sto_digitando_da_tastiera(4);
-
-        public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
-        public override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        public int CompareTo(che_cosa_sto_digitando_da_tastiera obj) => StructuralUnion.CompareTo(this, obj, LanguagePrimitives.GenericComparer);
-        public int CompareTo(object obj) => CompareTo((che_cosa_sto_digitando_da_tastiera)obj);
-        public int CompareTo(object obj, IComparer comp) => StructuralUnion.CompareTo(this, (che_cosa_sto_digitando_da_tastiera)obj, comp);
     }
 
     public partial class import_result
     {
-        public int Tag => _tag;
-        public int GetHashCode(IEqualityComparer comp) => _tag;
-        public override int GetHashCode() => _tag;
-        public bool Equals(object obj, IEqualityComparer comp) => Equals(obj as import_result);
         public bool Equals(import_result obj) => obj != null && obj._tag == _tag;
-        public override bool Equals(object obj) => Equals(obj as import_result);
+        public bool Equals(object obj, IEqualityComparer comp) => Equals(obj as import_result);
+        public int GetHashCode(IEqualityComparer comp) => _tag;
     }
 
     /// <summary>
     /// A command of the file context menu; each case class fixes its tag through the constructor.
     /// </summary>
-    public abstract partial class command2
+    public abstract partial class command2 : FsStructural<command2>
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly int _tag;
-
-        internal command2(int _tag)
+        internal command2(int _tag) : base(_tag)
         {
-            this._tag = _tag;
         }
-
-        public int Tag => _tag;
 
         public static partial class Tags
         {
@@ -128,7 +94,6 @@ public static partial class Misc
             public const int C2_locate_in_explorer = 7;
             public const int C2_locate_in_tabbles = 8;
             public const int C2_copy_path_to_clipboard = 9;
-            public const int C2_set_wallpaper = 10;
             /// <summary>
             /// The set-wallpaper case, which the menu no longer implements.
             /// </summary>
@@ -145,17 +110,11 @@ public static partial class Misc
         public static command2 NewC2_locate_in_explorer(fileInDbFormat item) => new C2_locate_in_explorer(item);
         public static command2 NewC2_locate_in_tabbles(fileInDbFormat item) => new C2_locate_in_tabbles(item);
         public static command2 NewC2_show_properties_dialog(fileInDbFormat item) => new C2_show_properties_dialog(item);
-
-        public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
-        public override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        public bool Equals(object obj, IEqualityComparer comp) => StructuralUnion.Equals(this, obj as command2, comp);
-        public bool Equals(command2 obj) => StructuralUnion.Equals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
-        public override bool Equals(object obj) => Equals(obj as command2);
     }
 
-    public sealed partial class AkaEntry
+    public sealed partial class AkaEntry : FsStructural<AkaEntry>
     {
-        public AkaEntry(phTabble tabble, what_canvas_to_put_tabble_into canvasTarget, ListItemOrigin akaPos, initTabbleElementData initData, bool akaIsCombinable)
+        public AkaEntry(phTabble tabble, what_canvas_to_put_tabble_into canvasTarget, ListItemOrigin akaPos, initTabbleElementData initData, bool akaIsCombinable) : base(0)
         {
             this.tabble = tabble;
             this.canvasTarget = canvasTarget;
@@ -163,12 +122,6 @@ public static partial class Misc
             this.initData = initData;
             this.isCombinable = akaIsCombinable;
         }
-
-        public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
-        public override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
-        public bool Equals(object obj, IEqualityComparer comp) => StructuralUnion.Equals(this, obj as AkaEntry, comp);
-        public bool Equals(AkaEntry obj) => StructuralUnion.Equals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
-        public override bool Equals(object obj) => Equals(obj as AkaEntry);
     }
 
     /// <summary>

@@ -310,14 +310,9 @@ public static partial class Misc
     /// How the typed text must match a name: McMultiAllContains splits the pattern on spaces and
     /// asks every word to be contained in the name.
     /// </summary>
-    public sealed class matching_criterion : FsStructural<matching_criterion>
+    public sealed class matching_criterion
     {
-        private matching_criterion(int tag) : base(tag)
-        {
-        }
-
-        public static matching_criterion McMultiAllContains { get; } = new matching_criterion(0);
-        public bool IsMcMultiAllContains => Tag == 0;
+        public static matching_criterion McMultiAllContains { get; } = new matching_criterion();
     }
 
     public static bool stringMatchesPattern(string s, string pat, matching_criterion mc)
@@ -385,7 +380,7 @@ public static partial class Misc
     }
 
     /// <summary>
-    /// How strongly a border flashes: Fmi_low (tag 1) to light grey, Fmi_high to orange.
+    /// How strongly a border flashes: Fmi_low (tag 1) to light grey, the other case to orange.
     /// </summary>
     public sealed class flash_max_intensity : FsStructural<flash_max_intensity>
     {
@@ -393,27 +388,21 @@ public static partial class Misc
         {
         }
 
-        public static flash_max_intensity Fmi_high { get; } = new flash_max_intensity(0);
         public static flash_max_intensity Fmi_low { get; } = new flash_max_intensity(1);
     }
 
     /// <summary>
     /// The element that flashes: a rectangle (its Fill) or a border (its Background).
     /// </summary>
-    public abstract class bordo_o_rett : FsStructural<bordo_o_rett>
+    public abstract class bordo_o_rett
     {
-        private bordo_o_rett(int tag) : base(tag)
-        {
-        }
-
-        public static bordo_o_rett NewBor_rect(System.Windows.Shapes.Rectangle item) => new Bor_rect(item);
         public static bordo_o_rett NewBor_border(System.Windows.Controls.Border item) => new Bor_border(item);
 
         public sealed class Bor_rect : bordo_o_rett
         {
             internal readonly System.Windows.Shapes.Rectangle item;
 
-            internal Bor_rect(System.Windows.Shapes.Rectangle item) : base(0)
+            internal Bor_rect(System.Windows.Shapes.Rectangle item)
             {
                 this.item = item;
             }
@@ -423,7 +412,7 @@ public static partial class Misc
         {
             internal readonly System.Windows.Controls.Border item;
 
-            internal Bor_border(System.Windows.Controls.Border item) : base(1)
+            internal Bor_border(System.Windows.Controls.Border item)
             {
                 this.item = item;
             }
@@ -705,22 +694,18 @@ public static partial class Misc
     /// <summary>
     /// The SQL Server credentials and connection string that the settings file holds.
     /// </summary>
-    public sealed class connectionInfoFromConfig : FsStructural<connectionInfoFromConfig>
+    public sealed class connectionInfoFromConfig
     {
-        internal readonly FSharpOption<string> cifUsername;
-        internal readonly FSharpOption<string> cifPassword;
-        internal readonly FSharpOption<string> cifConnectionStringToSqlDirect;
-
-        public connectionInfoFromConfig(FSharpOption<string> cifUsername, FSharpOption<string> cifPassword, FSharpOption<string> cifConnectionStringToSqlDirect) : base(0)
+        public connectionInfoFromConfig(FSharpOption<string> cifUsername, FSharpOption<string> cifPassword, FSharpOption<string> cifConnectionStringToSqlDirect)
         {
             this.cifUsername = cifUsername;
             this.cifPassword = cifPassword;
             this.cifConnectionStringToSqlDirect = cifConnectionStringToSqlDirect;
         }
 
-        public FSharpOption<string> Username => cifUsername;
-        public FSharpOption<string> Password => cifPassword;
-        public FSharpOption<string> ConnectionStringToSqlDirect => cifConnectionStringToSqlDirect;
+        public FSharpOption<string> cifUsername { get; }
+        public FSharpOption<string> cifPassword { get; }
+        public FSharpOption<string> cifConnectionStringToSqlDirect { get; }
     }
 }
 
@@ -789,21 +774,15 @@ public static partial class Misc
     /// <summary>
     /// What the program keeps about a file extension, in Globals.g_data_of_extension.
     /// </summary>
-    public sealed class extension_data : FsStructural<extension_data>
+    public sealed class extension_data
     {
-        public extension_data() : base(0)
-        {
-        }
     }
 
     /// <summary>
     /// What the program keeps about a program that opens files, in Globals.g_data_of_program.
     /// </summary>
-    public sealed class program_data : FsStructural<program_data>
+    public sealed class program_data
     {
-        public program_data() : base(0)
-        {
-        }
     }
 }
 
@@ -818,8 +797,6 @@ public static partial class Misc
         {
         }
 
-        public static regularJumbo Regular { get; } = new regularJumbo(0);
-        public static regularJumbo Jumbo { get; } = new regularJumbo(1);
         public bool IsJumbo => Tag == 1;
     }
 

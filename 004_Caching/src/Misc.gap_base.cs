@@ -26,35 +26,30 @@ public static partial class Misc
     /// <summary>
     /// A program that a file can be opened with, as the registry names it: aegf is its command.
     /// </summary>
-    public sealed class command : FsStructural<command>
+    public sealed class command
     {
-        internal readonly string _aegf;
-
-        public command(string aegf) : base(0)
+        public command(string aegf)
         {
-            _aegf = aegf;
+            this.aegf = aegf;
         }
 
-        public string aegf => _aegf;
+        public string aegf { get; }
     }
 
     /// <summary>
     /// What a menu item of the file context menu does: the file panel it was opened in (aegg) and
     /// the command (aegh).
     /// </summary>
-    public sealed class command3 : FsStructural<command3>
+    public sealed class command3
     {
-        internal readonly wnd_file_panel _aegg;
-        internal readonly command2 _aegh;
-
-        public command3(wnd_file_panel aegg, command2 aegh) : base(0)
+        public command3(wnd_file_panel aegg, command2 aegh)
         {
-            _aegg = aegg;
-            _aegh = aegh;
+            this.aegg = aegg;
+            this.aegh = aegh;
         }
 
-        public wnd_file_panel aegg => _aegg;
-        public command2 aegh => _aegh;
+        public wnd_file_panel aegg { get; }
+        public command2 aegh { get; }
     }
 
     public abstract partial class command2
@@ -77,8 +72,6 @@ public static partial class Misc
             {
                 this.item = item;
             }
-
-            public Tuple<command, FSharpList<fileInDbFormat>> Item => item;
         }
     }
 
