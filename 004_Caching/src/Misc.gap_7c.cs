@@ -110,8 +110,6 @@ public static partial class Misc
     [Serializable]
     public class UserAbortedGetFilesRecursive : Exception
     {
-        public override bool Equals(object obj) => obj is UserAbortedGetFilesRecursive;
-        public override int GetHashCode() => 0;
     }
 
     /// <summary>
@@ -125,8 +123,6 @@ public static partial class Misc
 
         public static iterCtsResult IcrOk { get; } = new iterCtsResult(0);
         public static iterCtsResult IcrUserAborted { get; } = new iterCtsResult(1);
-        public bool IsIcrOk => Tag == 0;
-        public bool IsIcrUserAborted => Tag == 1;
     }
 
     /// <summary>

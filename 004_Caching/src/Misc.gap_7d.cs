@@ -121,48 +121,29 @@ public static partial class Misc
 
     /// <summary>
     /// The item a file panel brings into view when it is rebuilt (aecd), and whether it also
-    /// becomes the selection, with its preview shown (aece). Structural equality and ordering as
-    /// F# gives a record.
+    /// becomes the selection, with its preview shown (aece).
     /// </summary>
     [Serializable]
-    public sealed class ctToHighlight : FsStructural<ctToHighlight>
+    public sealed class ctToHighlight
     {
-        internal readonly Tabbles_decl.ctInDbFormat aecd_;
-        internal readonly bool aece_;
-
-        public ctToHighlight(Tabbles_decl.ctInDbFormat aecd, bool aece) : base(0)
+        public ctToHighlight(Tabbles_decl.ctInDbFormat aecd, bool aece)
         {
-            aecd_ = aecd;
-            aece_ = aece;
+            this.aecd = aecd;
+            this.aece = aece;
         }
 
-        public Tabbles_decl.ctInDbFormat aecd => aecd_;
-        public bool aece => aece_;
+        public Tabbles_decl.ctInDbFormat aecd { get; }
+        public bool aece { get; }
     }
 
     /// <summary>
     /// The outcome of reading the tags (custom document properties) of an Office file: RgtpOk
     /// with the properties as (name, value) pairs in the file's order, or the reason it could
-    /// not be read. Structural equality and ordering as F# gives a union: by case, then fields.
+    /// not be read (tags 1 to 10).
     /// </summary>
     [Serializable]
     public abstract class resultGetTagsFromDocument : FsStructural<resultGetTagsFromDocument>
     {
-        public static class Tags
-        {
-            public const int RgtpOk = 0;
-            public const int RgtpCorruptedProbablyWordTempFile = 1;
-            public const int RgtpFileNotFound = 2;
-            public const int RgtpFailOpenInAnotherApp = 3;
-            public const int RgtpUnauthorizedAccessException = 4;
-            public const int RgtpFailAccessDenied = 5;
-            public const int RgtpFailDsofileDllNotRegistered = 6;
-            public const int RtgpPackageCorruptedMainPartMissingProbablyEmptyFile = 7;
-            public const int RtgpIoExceptionFallbackMaybeNetworkNameNotAvailableStandby = 8;
-            public const int RtgpOtherUnknownError = 9;
-            public const int RgtpInvalidFile_IgnoreWithoutPopup = 10;
-        }
-
         private resultGetTagsFromDocument(int tag) : base(tag)
         {
         }
@@ -174,19 +155,12 @@ public static partial class Misc
             }
         }
 
-        private static readonly resultGetTagsFromDocument _unique_RgtpCorruptedProbablyWordTempFile = new _Nullary(Tags.RgtpCorruptedProbablyWordTempFile);
-        private static readonly resultGetTagsFromDocument _unique_RgtpFileNotFound = new _Nullary(Tags.RgtpFileNotFound);
-        private static readonly resultGetTagsFromDocument _unique_RgtpFailOpenInAnotherApp = new _Nullary(Tags.RgtpFailOpenInAnotherApp);
-        private static readonly resultGetTagsFromDocument _unique_RgtpUnauthorizedAccessException = new _Nullary(Tags.RgtpUnauthorizedAccessException);
-        private static readonly resultGetTagsFromDocument _unique_RgtpFailAccessDenied = new _Nullary(Tags.RgtpFailAccessDenied);
-        private static readonly resultGetTagsFromDocument _unique_RgtpFailDsofileDllNotRegistered = new _Nullary(Tags.RgtpFailDsofileDllNotRegistered);
-
-        public static resultGetTagsFromDocument RgtpCorruptedProbablyWordTempFile => _unique_RgtpCorruptedProbablyWordTempFile;
-        public static resultGetTagsFromDocument RgtpFileNotFound => _unique_RgtpFileNotFound;
-        public static resultGetTagsFromDocument RgtpFailOpenInAnotherApp => _unique_RgtpFailOpenInAnotherApp;
-        public static resultGetTagsFromDocument RgtpUnauthorizedAccessException => _unique_RgtpUnauthorizedAccessException;
-        public static resultGetTagsFromDocument RgtpFailAccessDenied => _unique_RgtpFailAccessDenied;
-        public static resultGetTagsFromDocument RgtpFailDsofileDllNotRegistered => _unique_RgtpFailDsofileDllNotRegistered;
+        public static resultGetTagsFromDocument RgtpCorruptedProbablyWordTempFile { get; } = new _Nullary(1);
+        public static resultGetTagsFromDocument RgtpFileNotFound { get; } = new _Nullary(2);
+        public static resultGetTagsFromDocument RgtpFailOpenInAnotherApp { get; } = new _Nullary(3);
+        public static resultGetTagsFromDocument RgtpUnauthorizedAccessException { get; } = new _Nullary(4);
+        public static resultGetTagsFromDocument RgtpFailAccessDenied { get; } = new _Nullary(5);
+        public static resultGetTagsFromDocument RgtpFailDsofileDllNotRegistered { get; } = new _Nullary(6);
 
         public static resultGetTagsFromDocument NewRgtpOk(FSharpList<Tuple<string, string>> item) => new RgtpOk(item);
         public static resultGetTagsFromDocument NewRtgpPackageCorruptedMainPartMissingProbablyEmptyFile(string item) => new RtgpPackageCorruptedMainPartMissingProbablyEmptyFile(item);
@@ -194,17 +168,10 @@ public static partial class Misc
         public static resultGetTagsFromDocument NewRtgpOtherUnknownError(Exception item) => new RtgpOtherUnknownError(item);
         public static resultGetTagsFromDocument NewRgtpInvalidFile_IgnoreWithoutPopup(Exception item) => new RgtpInvalidFile_IgnoreWithoutPopup(item);
 
-        public bool IsRgtpOk => Tag == Tags.RgtpOk;
-        public bool IsRgtpCorruptedProbablyWordTempFile => Tag == Tags.RgtpCorruptedProbablyWordTempFile;
-        public bool IsRgtpFileNotFound => Tag == Tags.RgtpFileNotFound;
-        public bool IsRgtpFailOpenInAnotherApp => Tag == Tags.RgtpFailOpenInAnotherApp;
-        public bool IsRgtpUnauthorizedAccessException => Tag == Tags.RgtpUnauthorizedAccessException;
-        public bool IsRgtpFailAccessDenied => Tag == Tags.RgtpFailAccessDenied;
-        public bool IsRgtpFailDsofileDllNotRegistered => Tag == Tags.RgtpFailDsofileDllNotRegistered;
-        public bool IsRtgpPackageCorruptedMainPartMissingProbablyEmptyFile => Tag == Tags.RtgpPackageCorruptedMainPartMissingProbablyEmptyFile;
-        public bool IsRtgpIoExceptionFallbackMaybeNetworkNameNotAvailableStandby => Tag == Tags.RtgpIoExceptionFallbackMaybeNetworkNameNotAvailableStandby;
-        public bool IsRtgpOtherUnknownError => Tag == Tags.RtgpOtherUnknownError;
-        public bool IsRgtpInvalidFile_IgnoreWithoutPopup => Tag == Tags.RgtpInvalidFile_IgnoreWithoutPopup;
+        public bool IsRgtpFileNotFound => Tag == 2;
+        public bool IsRgtpFailOpenInAnotherApp => Tag == 3;
+        public bool IsRgtpUnauthorizedAccessException => Tag == 4;
+        public bool IsRtgpOtherUnknownError => Tag == 9;
 
         /// <summary>
         /// The custom properties read, as (name, value) pairs.
@@ -213,40 +180,35 @@ public static partial class Misc
         public sealed class RgtpOk : resultGetTagsFromDocument
         {
             internal readonly FSharpList<Tuple<string, string>> item;
-            internal RgtpOk(FSharpList<Tuple<string, string>> item) : base(Tags.RgtpOk) { this.item = item; }
-            public FSharpList<Tuple<string, string>> Item => item;
+            internal RgtpOk(FSharpList<Tuple<string, string>> item) : base(0) { this.item = item; }
         }
 
         [Serializable]
         public sealed class RtgpPackageCorruptedMainPartMissingProbablyEmptyFile : resultGetTagsFromDocument
         {
             internal readonly string item;
-            internal RtgpPackageCorruptedMainPartMissingProbablyEmptyFile(string item) : base(Tags.RtgpPackageCorruptedMainPartMissingProbablyEmptyFile) { this.item = item; }
-            public string Item => item;
+            internal RtgpPackageCorruptedMainPartMissingProbablyEmptyFile(string item) : base(7) { this.item = item; }
         }
 
         [Serializable]
         public sealed class RtgpIoExceptionFallbackMaybeNetworkNameNotAvailableStandby : resultGetTagsFromDocument
         {
             internal readonly string item;
-            internal RtgpIoExceptionFallbackMaybeNetworkNameNotAvailableStandby(string item) : base(Tags.RtgpIoExceptionFallbackMaybeNetworkNameNotAvailableStandby) { this.item = item; }
-            public string Item => item;
+            internal RtgpIoExceptionFallbackMaybeNetworkNameNotAvailableStandby(string item) : base(8) { this.item = item; }
         }
 
         [Serializable]
         public sealed class RtgpOtherUnknownError : resultGetTagsFromDocument
         {
             internal readonly Exception item;
-            internal RtgpOtherUnknownError(Exception item) : base(Tags.RtgpOtherUnknownError) { this.item = item; }
-            public Exception Item => item;
+            internal RtgpOtherUnknownError(Exception item) : base(9) { this.item = item; }
         }
 
         [Serializable]
         public sealed class RgtpInvalidFile_IgnoreWithoutPopup : resultGetTagsFromDocument
         {
             internal readonly Exception item;
-            internal RgtpInvalidFile_IgnoreWithoutPopup(Exception item) : base(Tags.RgtpInvalidFile_IgnoreWithoutPopup) { this.item = item; }
-            public Exception Item => item;
+            internal RgtpInvalidFile_IgnoreWithoutPopup(Exception item) : base(10) { this.item = item; }
         }
     }
 }

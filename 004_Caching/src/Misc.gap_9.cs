@@ -18,12 +18,12 @@ public static partial class Misc
     /// <summary>
     /// A segment between two points.
     /// </summary>
-    public sealed class Edge : FsStructural<Edge>
+    public sealed class Edge
     {
         public Point P1 { get; }
         public Point P2 { get; }
 
-        public Edge(Point p1, Point p2) : base(0)
+        public Edge(Point p1, Point p2)
         {
             P1 = p1;
             P2 = p2;
@@ -33,14 +33,14 @@ public static partial class Misc
     /// <summary>
     /// A rectangle given by its left, top, bottom and right coordinates.
     /// </summary>
-    public sealed class Rect2 : FsStructural<Rect2>
+    public sealed class Rect2
     {
         public double Left { get; }
         public double Top { get; }
         public double Bottom { get; }
         public double Right { get; }
 
-        public Rect2(double left, double top, double bottom, double right) : base(0)
+        public Rect2(double left, double top, double bottom, double right)
         {
             Left = left;
             Top = top;
@@ -97,12 +97,12 @@ public static partial class Misc
     /// <summary>
     /// A user read from Active Directory: the account name, and the e-mail address if any.
     /// </summary>
-    public sealed class activeDirUser : FsStructural<activeDirUser>
+    public sealed class activeDirUser
     {
         public string aehp { get; }
         public FSharpOption<string> aehq { get; }
 
-        public activeDirUser(string aehp, FSharpOption<string> aehq) : base(0)
+        public activeDirUser(string aehp, FSharpOption<string> aehq)
         {
             this.aehp = aehp;
             this.aehq = aehq;
@@ -164,27 +164,20 @@ public static partial class Misc
     /// <summary>
     /// The tabbles the properties dialog changes: all of them, or the ones given.
     /// </summary>
-    public abstract class tabblesToAlter : FsStructural<tabblesToAlter>
+    public abstract class tabblesToAlter
     {
-        internal tabblesToAlter(int tag) : base(tag)
-        {
-        }
-
         public static tabblesToAlter TalAllTabbles { get; } = new _TalAllTabbles();
         public static tabblesToAlter NewTalTheseTabbles(theseTabbles item) => new TalTheseTabbles(item);
 
         internal sealed class _TalAllTabbles : tabblesToAlter
         {
-            internal _TalAllTabbles() : base(0)
-            {
-            }
         }
 
         public sealed class TalTheseTabbles : tabblesToAlter
         {
             internal readonly theseTabbles item;
 
-            internal TalTheseTabbles(theseTabbles item) : base(1)
+            internal TalTheseTabbles(theseTabbles item)
             {
                 this.item = item;
             }
@@ -198,13 +191,13 @@ public static partial class Misc
     /// are not negated (aehs), and whether the dialog opens on its sharing tab (aeht, set when a
     /// single ordinary tag is edited).
     /// </summary>
-    public sealed class theseTabbles : FsStructural<theseTabbles>
+    public sealed class theseTabbles
     {
         public FSharpList<AkaEntry> Tabbles { get; }
         public FSharpList<AkaEntry> aehs { get; }
         public bool aeht { get; }
 
-        public theseTabbles(FSharpList<AkaEntry> Tabbles, FSharpList<AkaEntry> aehs, bool aeht) : base(0)
+        public theseTabbles(FSharpList<AkaEntry> Tabbles, FSharpList<AkaEntry> aehs, bool aeht)
         {
             this.Tabbles = Tabbles;
             this.aehs = aehs;
@@ -215,33 +208,23 @@ public static partial class Misc
     /// <summary>
     /// What kind of tabbles a context menu is opened on.
     /// </summary>
-    public abstract class tabble_menu_kind : FsStructural<tabble_menu_kind>
+    public abstract class tabble_menu_kind
     {
-        internal tabble_menu_kind(int tag) : base(tag)
-        {
-        }
-
         public static tabble_menu_kind Tkm_selected_tabbles { get; } = new _Tkm_selected_tabbles();
         public static tabble_menu_kind NewTkm_quick_dialog(QuickDialogContext item) => new Tkm_quick_dialog(item);
-        public static tabble_menu_kind Tkm_selected_sytador { get; } = new _Tkm_selected_sytador();
         public static tabble_menu_kind NewTkm_clickedTabbleInTree(Tuple<FSharpOption<phTag>, System.Windows.Controls.TreeViewItem> item) => new Tkm_clickedTabbleInTree(item);
-        public bool IsTkm_selected_tabbles => _tag == 0;
-        public bool IsTkm_quick_dialog => _tag == 1;
-        public bool IsTkm_selected_sytador => _tag == 2;
-        public bool IsTkm_clickedTabbleInTree => _tag == 3;
+        public bool IsTkm_selected_tabbles => this is _Tkm_selected_tabbles;
+        public bool IsTkm_quick_dialog => this is Tkm_quick_dialog;
 
         internal sealed class _Tkm_selected_tabbles : tabble_menu_kind
         {
-            internal _Tkm_selected_tabbles() : base(0)
-            {
-            }
         }
 
         public sealed class Tkm_quick_dialog : tabble_menu_kind
         {
             internal readonly QuickDialogContext item;
 
-            internal Tkm_quick_dialog(QuickDialogContext item) : base(1)
+            internal Tkm_quick_dialog(QuickDialogContext item)
             {
                 this.item = item;
             }
@@ -249,9 +232,6 @@ public static partial class Misc
 
         internal sealed class _Tkm_selected_sytador : tabble_menu_kind
         {
-            internal _Tkm_selected_sytador() : base(2)
-            {
-            }
         }
 
         /// <summary>
@@ -261,7 +241,7 @@ public static partial class Misc
         {
             internal readonly Tuple<FSharpOption<phTag>, System.Windows.Controls.TreeViewItem> item;
 
-            internal Tkm_clickedTabbleInTree(Tuple<FSharpOption<phTag>, System.Windows.Controls.TreeViewItem> item) : base(3)
+            internal Tkm_clickedTabbleInTree(Tuple<FSharpOption<phTag>, System.Windows.Controls.TreeViewItem> item)
             {
                 this.item = item;
             }
@@ -272,13 +252,13 @@ public static partial class Misc
     /// A quick dialog a context menu is opened from: the file panel it works for, if any, the
     /// dialog, and its tabbles.
     /// </summary>
-    public sealed class QuickDialogContext : FsStructural<QuickDialogContext>
+    public sealed class QuickDialogContext
     {
         public FSharpOption<wnd_file_panel> FilePanel { get; }
         public Window Dialog { get; }
         public FSharpList<logicalTabbleWithInitData> Tabbles { get; }
 
-        public QuickDialogContext(FSharpOption<wnd_file_panel> filePanel, Window dialog, FSharpList<logicalTabbleWithInitData> tabbles) : base(0)
+        public QuickDialogContext(FSharpOption<wnd_file_panel> filePanel, Window dialog, FSharpList<logicalTabbleWithInitData> tabbles)
         {
             FilePanel = filePanel;
             Dialog = dialog;
@@ -310,25 +290,21 @@ public static partial class Misc
     /// <summary>
     /// The kinds of document whose tags are read from the file.
     /// </summary>
-    public sealed class docType : FsStructural<docType>
+    public sealed class docType
     {
-        private docType(int tag) : base(tag)
-        {
-        }
-
-        public static docType DtDocx { get; } = new docType(0);
-        public static docType DtDocOle { get; } = new docType(1);
+        public static docType DtDocx { get; } = new docType();
+        public static docType DtDocOle { get; } = new docType();
     }
 
     /// <summary>
     /// A document whose tags are to be read from the file.
     /// </summary>
-    public sealed class taskScanMetadataInDocument : FsStructural<taskScanMetadataInDocument>
+    public sealed class taskScanMetadataInDocument
     {
         public docType DocType { get; }
         public string FullPath { get; }
 
-        public taskScanMetadataInDocument(docType docType, string fullPath) : base(0)
+        public taskScanMetadataInDocument(docType docType, string fullPath)
         {
             DocType = docType;
             FullPath = fullPath;
@@ -338,11 +314,11 @@ public static partial class Misc
     /// <summary>
     /// A web link whose name changed, to be shown again in the file panels.
     /// </summary>
-    public sealed class urlRenameData : FsStructural<urlRenameData>
+    public sealed class urlRenameData
     {
         public logicalUrl urdUrl { get; }
 
-        public urlRenameData(logicalUrl urdUrl) : base(0)
+        public urlRenameData(logicalUrl urdUrl)
         {
             this.urdUrl = urdUrl;
         }
@@ -351,11 +327,11 @@ public static partial class Misc
     /// <summary>
     /// A generic item (a mail, a contact) whose name changed, to be shown again in the panels.
     /// </summary>
-    public sealed class genRenameData : FsStructural<genRenameData>
+    public sealed class genRenameData
     {
         public logicalGeneric grdGen { get; }
 
-        public genRenameData(logicalGeneric grdGen) : base(0)
+        public genRenameData(logicalGeneric grdGen)
         {
             this.grdGen = grdGen;
         }
