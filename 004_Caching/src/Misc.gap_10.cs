@@ -22,40 +22,27 @@ public static partial class Misc
     /// Where a file item goes in the panel: at the end, at a given index, or at the place its
     /// sort order gives (computed in the background).
     /// </summary>
-    public abstract class whereToInsertFile : FsStructural<whereToInsertFile>
+    public abstract class whereToInsertFile
     {
-        private whereToInsertFile(int tag) : base(tag)
-        {
-        }
-
         public static whereToInsertFile WtaAppend { get; } = new _WtaAppend();
-        public static whereToInsertFile NewWtaPos(int item) => new WtaPos(item);
         public static whereToInsertFile WtaCalc { get; } = new _WtaCalc();
 
         internal sealed class _WtaAppend : whereToInsertFile
         {
-            internal _WtaAppend() : base(0)
-            {
-            }
         }
 
         public sealed class WtaPos : whereToInsertFile
         {
             internal readonly int item;
 
-            internal WtaPos(int item) : base(1)
+            internal WtaPos(int item)
             {
                 this.item = item;
             }
-
-            public int Item => item;
         }
 
         internal sealed class _WtaCalc : whereToInsertFile
         {
-            internal _WtaCalc() : base(2)
-            {
-            }
         }
     }
 
@@ -71,26 +58,21 @@ public static partial class Misc
 
         public static aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni SLOW_AccedeAlDb_AggiornaPrimaAlberoDeiTabblesERelazioni { get; } = new aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni(0);
         public static aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni NonAggiornareLAlberoDeiTabbleELoroRelazioni { get; } = new aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni(1);
-        public bool IsSLOW_AccedeAlDb_AggiornaPrimaAlberoDeiTabblesERelazioni => Tag == 0;
-        public bool IsNonAggiornareLAlberoDeiTabbleELoroRelazioni => Tag == 1;
     }
 
     /// <summary>
     /// A location (a formula) the user visited, and when.
     /// </summary>
-    public sealed class historyData : FsStructural<historyData>
+    public sealed class historyData
     {
-        internal readonly formulaWithData _aegk;
-        internal readonly DateTime _aegl;
-
-        public historyData(formulaWithData aegk, DateTime aegl) : base(0)
+        public historyData(formulaWithData aegk, DateTime aegl)
         {
-            _aegk = aegk;
-            _aegl = aegl;
+            this.aegk = aegk;
+            this.aegl = aegl;
         }
 
-        public formulaWithData aegk => _aegk;
-        public DateTime aegl => _aegl;
+        public formulaWithData aegk { get; }
+        public DateTime aegl { get; }
     }
 
     /// <summary>

@@ -18,30 +18,22 @@ public static partial class Misc
     /// A path change that the database could not take: RcpFile, a file whose new path is too
     /// long.
     /// </summary>
-    public sealed class resultChangePathFileOrFolder : FsStructural<resultChangePathFileOrFolder>
+    public sealed class resultChangePathFileOrFolder
     {
-        private resultChangePathFileOrFolder(int tag) : base(tag)
-        {
-        }
-
-        public static resultChangePathFileOrFolder RcpFile { get; } = new resultChangePathFileOrFolder(0);
+        public static resultChangePathFileOrFolder RcpFile { get; } = new resultChangePathFileOrFolder();
     }
 
     /// <summary>
     /// The outcome of creating the pipe server: made at the first, second or third try (with the
     /// error of the try before), an error after it was made, or no server at all.
     /// </summary>
-    public abstract class createPipeServerResult : FsStructural<createPipeServerResult>
+    public abstract class createPipeServerResult
     {
-        private createPipeServerResult(int tag) : base(tag)
-        {
-        }
-
         public sealed class CpsrOkFirstTry : createPipeServerResult
         {
             public NamedPipeServerStream Item { get; }
 
-            public CpsrOkFirstTry(NamedPipeServerStream item) : base(0)
+            public CpsrOkFirstTry(NamedPipeServerStream item)
             {
                 Item = item;
             }
@@ -52,7 +44,7 @@ public static partial class Misc
             public NamedPipeServerStream Item1 { get; }
             public string Item2 { get; }
 
-            public CpsrOkSecondTry(NamedPipeServerStream item1, string item2) : base(1)
+            public CpsrOkSecondTry(NamedPipeServerStream item1, string item2)
             {
                 Item1 = item1;
                 Item2 = item2;
@@ -64,7 +56,7 @@ public static partial class Misc
             public NamedPipeServerStream Item1 { get; }
             public string Item2 { get; }
 
-            public CpsrOkThirdTry(NamedPipeServerStream item1, string item2) : base(2)
+            public CpsrOkThirdTry(NamedPipeServerStream item1, string item2)
             {
                 Item1 = item1;
                 Item2 = item2;
@@ -75,7 +67,7 @@ public static partial class Misc
         {
             public Exception Item { get; }
 
-            public CpsrInternalErrorAfterCreatingPipeServer(Exception item) : base(3)
+            public CpsrInternalErrorAfterCreatingPipeServer(Exception item)
             {
                 Item = item;
             }
@@ -85,7 +77,7 @@ public static partial class Misc
         {
             public string Item { get; }
 
-            public CpsrFailed(string item) : base(4)
+            public CpsrFailed(string item)
             {
                 Item = item;
             }
