@@ -27,32 +27,23 @@ public static partial class MiscBeforeDb
     /// <summary>
     /// The result of looking for the stored thumbnail of a file.
     /// </summary>
-    public abstract class thumb_trovato : FsStructural<thumb_trovato>
+    public abstract class thumb_trovato
     {
-        private thumb_trovato(int tag) : base(tag)
-        {
-        }
-
         public static thumb_trovato Tt_no { get; } = new _Tt_no();
         public static thumb_trovato NewTt_yes(BitmapImage item) => new Tt_yes(item);
 
         internal sealed class _Tt_no : thumb_trovato
         {
-            internal _Tt_no() : base(1)
-            {
-            }
         }
 
         public sealed class Tt_yes : thumb_trovato
         {
             internal readonly BitmapImage item;
 
-            internal Tt_yes(BitmapImage item) : base(0)
+            internal Tt_yes(BitmapImage item)
             {
                 this.item = item;
             }
-
-            public BitmapImage Item => item;
         }
     }
 
@@ -72,10 +63,10 @@ public static partial class MiscBeforeDb
 
     /// <summary>
     /// A change seen in the file system: a file created (path, when) or renamed (old path, new
-    /// path, when). Ordering and hashing are CompareFileSystemEventsByKind and HashFileSystemEvent.
+    /// path, when).
     /// </summary>
     [Serializable]
-    public abstract class fileSystemWatcherEvent : IEquatable<fileSystemWatcherEvent>, IStructuralEquatable, IComparable<fileSystemWatcherEvent>, IComparable, IStructuralComparable
+    public abstract class fileSystemWatcherEvent
     {
         internal fileSystemWatcherEvent()
         {
@@ -83,16 +74,6 @@ public static partial class MiscBeforeDb
 
         public static fileSystemWatcherEvent NewFsweCreated(string item1, DateTime item2) => new FsweCreated(item1, item2);
         public static fileSystemWatcherEvent NewFsweRenamed(string item1, string item2, DateTime item3) => new FsweRenamed(item1, item2, item3);
-        public int Tag => this is FsweRenamed ? 1 : 0;
-
-        public int CompareTo(fileSystemWatcherEvent obj) => obj == null ? 1 : CompareFileSystemEventsByKind(this, obj, null);
-        public int CompareTo(object obj) => CompareTo((fileSystemWatcherEvent)obj);
-        public int CompareTo(object obj, IComparer comp) => CompareTo((fileSystemWatcherEvent)obj);
-        public int GetHashCode(IEqualityComparer comp) => HashFileSystemEvent(comp, this, null);
-        public override int GetHashCode() => HashFileSystemEvent(LanguagePrimitives.GenericEqualityComparer, this, null);
-        public bool Equals(fileSystemWatcherEvent obj) => obj != null && CompareFileSystemEventsByKind(this, obj, null) == 0;
-        public bool Equals(object obj, IEqualityComparer comp) => Equals(obj as fileSystemWatcherEvent);
-        public override bool Equals(object obj) => Equals(obj as fileSystemWatcherEvent);
 
         public sealed class FsweCreated : fileSystemWatcherEvent
         {
@@ -124,12 +105,12 @@ public static partial class MiscBeforeDb
     /// <summary>
     /// A file renamed a moment ago: its new path (adtj) and when (adtk).
     /// </summary>
-    public sealed class renameRecent : FsStructural<renameRecent>
+    public sealed class renameRecent
     {
         internal readonly string adtj;
         internal readonly DateTime adtk;
 
-        public renameRecent(string adtj, DateTime adtk) : base(0)
+        public renameRecent(string adtj, DateTime adtk)
         {
             this.adtj = adtj;
             this.adtk = adtk;
@@ -147,8 +128,6 @@ public static partial class MiscBeforeDb
         {
             this.text = text;
         }
-
-        public string Text => text;
     }
 
     public sealed class explorerOpRename : FsStructural<explorerOpRename>
@@ -159,8 +138,6 @@ public static partial class MiscBeforeDb
         {
             this.text = text;
         }
-
-        public string Text => text;
     }
 
     public sealed class explorerOpDelete : FsStructural<explorerOpDelete>
@@ -171,23 +148,18 @@ public static partial class MiscBeforeDb
         {
             this.text = text;
         }
-
-        public string Text => text;
     }
 
-    public sealed partial class explorerOpNew
+    public sealed partial class explorerOpNew : FsStructural<explorerOpNew>
     {
         internal readonly string text;
 
-        public explorerOpNew(string text)
+        public explorerOpNew(string text) : base(0)
         {
             this.text = text;
         }
 
         public string Text => text;
-        public int CompareTo(explorerOpNew obj) => obj == null ? 1 : string.CompareOrdinal(Text, obj.Text);
-        public int CompareTo(object obj) => CompareTo((explorerOpNew)obj);
-        public int CompareTo(object obj, IComparer comp) => CompareTo((explorerOpNew)obj);
     }
 
     public abstract partial class explorerOp
