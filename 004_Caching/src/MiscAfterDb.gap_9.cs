@@ -35,7 +35,7 @@ public static partial class MiscAfterDb
     /// <summary>
     /// What the category dialog gives back: the colour and the name, if one was typed.
     /// </summary>
-    public sealed class cad_dialog : IEquatable<cad_dialog>, System.Collections.IStructuralEquatable
+    public sealed class cad_dialog
     {
         public Color abyl { get; }
         public FSharpOption<string> abym { get; }
@@ -45,12 +45,6 @@ public static partial class MiscAfterDb
             this.abyl = abyl;
             this.abym = abym;
         }
-
-        public bool Equals(cad_dialog obj) => obj != null && abyl.Equals(obj.abyl) && Equals(abym, obj.abym);
-        public override bool Equals(object obj) => Equals(obj as cad_dialog);
-        public bool Equals(object obj, System.Collections.IEqualityComparer comp) => Equals(obj as cad_dialog);
-        public override int GetHashCode() => abyl.GetHashCode() ^ (abym == null ? 0 : abym.Value.GetHashCode());
-        public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
     }
 
     private static wndAppliedRules wndAppliedRules;

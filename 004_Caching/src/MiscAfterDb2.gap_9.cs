@@ -130,32 +130,20 @@ public static partial class MiscAfterDb2
 
         public static right_mouse_button_state_fp Rmbfp_released => _unique_Rmbfp_released;
         public static right_mouse_button_state_fp NewRmbfp_pressed_maybe_dragging_fake(rmb_maybe_dragging_fp item) => new Rmbfp_pressed_maybe_dragging_fake(item);
-        public int Tag => this is Rmbfp_pressed_maybe_dragging_fake ? 1 : 0;
-        public bool IsRmbfp_released => Tag == 0;
-        public bool IsRmbfp_pressed_maybe_dragging_fake => Tag == 1;
-        public bool Equals(object obj, IEqualityComparer comp) => StructuralUnion.Equals(this, obj as right_mouse_button_state_fp, comp);
+        public bool IsRmbfp_released => !(this is Rmbfp_pressed_maybe_dragging_fake);
+        public bool Equals(object obj, IEqualityComparer comp) => Equals(obj);
         public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
-        public sealed override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
     }
 
-    public partial class what_to_do_if_i_dont_draw_file_selection
+    public partial class what_to_do_if_i_dont_draw_file_selection : FsStructural<what_to_do_if_i_dont_draw_file_selection>
     {
-        internal what_to_do_if_i_dont_draw_file_selection(int tag)
+        internal what_to_do_if_i_dont_draw_file_selection(int tag) : base(tag)
         {
             _tag = tag;
         }
 
-        public int Tag => _tag;
-        public static what_to_do_if_i_dont_draw_file_selection Wtdfs_nothing => _unique_Wtdfs_nothing;
-        public static what_to_do_if_i_dont_draw_file_selection Wtdfs_show_menu_file_panel => _unique_Wtdfs_show_menu_file_panel;
-        public static what_to_do_if_i_dont_draw_file_selection Wtdfs_deselect_all_files => _unique_Wtdfs_deselect_all_files;
         public static what_to_do_if_i_dont_draw_file_selection NewWtdfs_select_or_deselect_file(i_file_item item) => new Wtdfs_select_or_deselect_file(item);
         public static what_to_do_if_i_dont_draw_file_selection NewWtdfs_select_or_deselect_tabble(ISelectableTabble item) => new Wtdfs_select_or_deselect_tabble(item);
-        public bool Equals(what_to_do_if_i_dont_draw_file_selection obj) => StructuralUnion.Equals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
-        public override bool Equals(object obj) => Equals(obj as what_to_do_if_i_dont_draw_file_selection);
-        public bool Equals(object obj, IEqualityComparer comp) => StructuralUnion.Equals(this, obj as what_to_do_if_i_dont_draw_file_selection, comp);
-        public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
-        public override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
 
         public sealed class Wtdfs_select_or_deselect_file : what_to_do_if_i_dont_draw_file_selection
         {
@@ -182,7 +170,7 @@ public static partial class MiscAfterDb2
     /// Whether tagging a folder added its tabbles at once, and if not, why not.
     /// </summary>
     [Serializable]
-    public abstract class increasedTabblesImmediately : IEquatable<increasedTabblesImmediately>, IStructuralEquatable, IComparable<increasedTabblesImmediately>, IComparable, IStructuralComparable
+    public abstract class increasedTabblesImmediately
     {
         internal readonly int _tag;
 
@@ -199,15 +187,6 @@ public static partial class MiscAfterDb2
         public static increasedTabblesImmediately NewItiNoBecauseNoPermission(Tuple<fileInDbFormat, string> item) => new ItiNoBecauseNoPermission(item);
         public static increasedTabblesImmediately NewItiNoBecausePathTooLongForDb(string item) => new ItiNoBecausePathTooLongForDb(item);
         public static increasedTabblesImmediately ItiNoBecauseTaggingFromForbiddenDrive { get; } = new _Nullary(6);
-
-        public bool Equals(increasedTabblesImmediately obj) => StructuralUnion.Equals(this, obj, LanguagePrimitives.GenericEqualityERComparer);
-        public override bool Equals(object obj) => Equals(obj as increasedTabblesImmediately);
-        public bool Equals(object obj, IEqualityComparer comp) => StructuralUnion.Equals(this, obj as increasedTabblesImmediately, comp);
-        public override int GetHashCode() => StructuralUnion.GetHashCode(this, LanguagePrimitives.GenericEqualityComparer);
-        public int GetHashCode(IEqualityComparer comp) => StructuralUnion.GetHashCode(this, comp);
-        public int CompareTo(increasedTabblesImmediately obj) => obj == null ? 1 : CompareIncreasedTabbles(this, obj, null);
-        public int CompareTo(object obj) => CompareTo((increasedTabblesImmediately)obj);
-        public int CompareTo(object obj, IComparer comp) => CompareIncreasedTabblesWithComparer(comp, this, obj, (increasedTabblesImmediately)obj, null);
 
         internal sealed class _Nullary : increasedTabblesImmediately
         {
