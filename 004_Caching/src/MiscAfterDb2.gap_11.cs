@@ -17,12 +17,12 @@ public static partial class MiscAfterDb2
         /// Filters of the recursive tagging of a folder: only files whose name contains abnd, and
         /// only files with extension abne (null: no filter).
         /// </summary>
-        public sealed class tagFolderRecOptions : FsStructural<tagFolderRecOptions>
+        public sealed class tagFolderRecOptions
         {
             public readonly string abnd;
             public readonly string abne;
 
-            public tagFolderRecOptions(string abnd, string abne) : base(0)
+            public tagFolderRecOptions(string abnd, string abne)
             {
                 this.abnd = abnd;
                 this.abne = abne;
@@ -33,34 +33,24 @@ public static partial class MiscAfterDb2
         /// Whether the folder's tags go to what it holds now: not at all, only to the folder, or
         /// to all it contains, in a background task.
         /// </summary>
-        public abstract class applyRuleNow : FsStructural<applyRuleNow>
+        public abstract class applyRuleNow
         {
-            internal applyRuleNow(int tag) : base(tag)
-            {
-            }
-
             public static applyRuleNow ArnYesSimple { get; } = new _ArnYesSimple();
             public static applyRuleNow NewArnYesRecursive(tagFolderRecOptions item) => new ArnYesRecursive(item);
 
             public sealed class NoRule : applyRuleNow
             {
-                internal NoRule() : base(0)
-                {
-                }
             }
 
             internal sealed class _ArnYesSimple : applyRuleNow
             {
-                internal _ArnYesSimple() : base(1)
-                {
-                }
             }
 
             public sealed class ArnYesRecursive : applyRuleNow
             {
                 public readonly tagFolderRecOptions item;
 
-                internal ArnYesRecursive(tagFolderRecOptions item) : base(2)
+                internal ArnYesRecursive(tagFolderRecOptions item)
                 {
                     this.item = item;
                 }
@@ -71,39 +61,32 @@ public static partial class MiscAfterDb2
         /// Whether a tagging rule is created on the folder, so that files added to it later get
         /// its tags; CrnYes carries the flag handed to addRuleOnPath2.
         /// </summary>
-        public abstract class createRuleNow : FsStructural<createRuleNow>
+        public abstract class createRuleNow
         {
-            internal createRuleNow(int tag) : base(tag)
-            {
-            }
-
             public static createRuleNow CrnNo { get; } = new _CrnNo();
             public static createRuleNow NewCrnYes(bool item) => new CrnYes(item);
 
             internal sealed class _CrnNo : createRuleNow
             {
-                internal _CrnNo() : base(0)
-                {
-                }
             }
 
             public sealed class CrnYes : createRuleNow
             {
                 public readonly bool item;
 
-                internal CrnYes(bool item) : base(1)
+                internal CrnYes(bool item)
                 {
                     this.item = item;
                 }
             }
         }
 
-        public sealed class t : FsStructural<t>
+        public sealed class t
         {
             public readonly applyRuleNow abnf;
             public readonly createRuleNow abng;
 
-            public t(applyRuleNow abnf, createRuleNow abng) : base(0)
+            public t(applyRuleNow abnf, createRuleNow abng)
             {
                 this.abnf = abnf;
                 this.abng = abng;
@@ -114,28 +97,21 @@ public static partial class MiscAfterDb2
     /// <summary>
     /// What the right mouse button was pressed on in a file panel.
     /// </summary>
-    public abstract class su_cosa_ho_premuto_fp : FsStructural<su_cosa_ho_premuto_fp>
+    public abstract class su_cosa_ho_premuto_fp
     {
-        internal su_cosa_ho_premuto_fp(int tag) : base(tag)
-        {
-        }
-
         public static su_cosa_ho_premuto_fp ScpNothing { get; } = new _ScpNothing();
         public static su_cosa_ho_premuto_fp NewScpFile(TaggerLibCSharp.i_file_item item) => new ScpFile(item);
         public static su_cosa_ho_premuto_fp NewScpTabble(TaggerLibCSharp.ISelectableTabble item) => new ScpTabble(item);
 
         internal sealed class _ScpNothing : su_cosa_ho_premuto_fp
         {
-            internal _ScpNothing() : base(0)
-            {
-            }
         }
 
         public sealed class ScpFile : su_cosa_ho_premuto_fp
         {
             public readonly TaggerLibCSharp.i_file_item item;
 
-            internal ScpFile(TaggerLibCSharp.i_file_item item) : base(1)
+            internal ScpFile(TaggerLibCSharp.i_file_item item)
             {
                 this.item = item;
             }
@@ -145,7 +121,7 @@ public static partial class MiscAfterDb2
         {
             public readonly TaggerLibCSharp.ISelectableTabble item;
 
-            internal ScpTabble(TaggerLibCSharp.ISelectableTabble item) : base(2)
+            internal ScpTabble(TaggerLibCSharp.ISelectableTabble item)
             {
                 this.item = item;
             }
@@ -169,13 +145,13 @@ public static partial class MiscAfterDb2
     /// The answer for one folder: the folder, the choice made for it, and the choice to reuse for
     /// the folders after it (None: ask again).
     /// </summary>
-    public sealed class folderCatResult : FsStructural<folderCatResult>
+    public sealed class folderCatResult
     {
         public readonly fileInDbFormat folder;
         public readonly dct.t choice;
         public readonly FSharpOption<dct.t> abhu;
 
-        public folderCatResult(fileInDbFormat folder, dct.t choice, FSharpOption<dct.t> abhu) : base(0)
+        public folderCatResult(fileInDbFormat folder, dct.t choice, FSharpOption<dct.t> abhu)
         {
             this.folder = folder;
             this.choice = choice;
