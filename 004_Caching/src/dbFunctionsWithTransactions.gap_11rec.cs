@@ -14,22 +14,19 @@ public static partial class dbFunctionsWithTransactions
     /// <summary>
     /// A file whose path changes when a folder is moved: its old path and its new one.
     /// </summary>
-    public sealed class pathChanged : FsStructural<pathChanged>
+    public sealed class pathChanged
     {
-        internal readonly string _adgl;
-        internal readonly string _adgm;
-
-        public pathChanged(string adgl, string adgm) : base(0)
+        public pathChanged(string adgl, string adgm)
         {
-            _adgl = adgl;
-            _adgm = adgm;
+            this.adgl = adgl;
+            this.adgm = adgm;
         }
 
         /// <summary>The old path.</summary>
-        public string adgl => _adgl;
+        public string adgl { get; }
 
         /// <summary>The new path.</summary>
-        public string adgm => _adgm;
+        public string adgm { get; }
     }
 
     /// <summary>
