@@ -47,12 +47,8 @@ public static class popup
 /// </summary>
 public static partial class popupBeforeDb
 {
-    public sealed class PopupDuration : FsStructural<PopupDuration>
+    public sealed class PopupDuration
     {
-        private PopupDuration(int tag) : base(tag)
-        {
-        }
-
-        public static PopupDuration DurLong { get; } = new PopupDuration(0);
+        public static PopupDuration DurLong { get; } = new PopupDuration();
     }
 }

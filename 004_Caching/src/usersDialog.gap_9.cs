@@ -21,11 +21,10 @@ using static Tabbles_decl;
 public static partial class usersDialog
 {
     /// <summary>
-    /// How activating one user with one key ended. The equality, hash and order are the ones of
-    /// ActivateResultsEqual, ComputeActivateResultHash and CompareActivateResultsByTag.
+    /// How activating one user with one key ended.
     /// </summary>
     [Serializable]
-    public abstract class resultActivateUsers : IEquatable<resultActivateUsers>, IStructuralEquatable, IComparable<resultActivateUsers>, IComparable, IStructuralComparable
+    public abstract class resultActivateUsers
     {
         internal readonly int _tag;
 
@@ -40,15 +39,6 @@ public static partial class usersDialog
         public static resultActivateUsers NewRauFailAuthFailureUserSubord(string username) => new RauFailAuthFailureUserSubord(username);
         public static resultActivateUsers NewRauFailLicenseUsedByAnotherUser(string serial) => new RauFailLicenseUsedByAnotherUser(serial);
         public static resultActivateUsers NewRauFailLicenseInvalid(string serial) => new RauFailLicenseInvalid(serial);
-
-        public bool Equals(resultActivateUsers obj) => ActivateResultsEqual(this, obj, null);
-        public override bool Equals(object obj) => ActivateResultsEqual(this, obj, null);
-        public bool Equals(object obj, IEqualityComparer comp) => ActivateResultsEqual(this, obj, null);
-        public override int GetHashCode() => ComputeActivateResultHash(this, null);
-        public int GetHashCode(IEqualityComparer comp) => ComputeActivateResultHash(this, null);
-        public int CompareTo(resultActivateUsers obj) => obj == null ? 1 : CompareActivateResultsByTag(this, obj, null);
-        public int CompareTo(object obj) => CompareTo((resultActivateUsers)obj);
-        public int CompareTo(object obj, IComparer comp) => CompareTo((resultActivateUsers)obj);
 
         public sealed class RauFailUserNotInYourOrg : resultActivateUsers
         {
@@ -120,12 +110,12 @@ public static partial class usersDialog
     /// <summary>
     /// A user of the list of the users dialog.
     /// </summary>
-    public sealed class userDataSource : FsStructural<userDataSource>
+    public sealed class userDataSource
     {
         public int id { get; }
         public string username { get; }
 
-        public userDataSource(int id, string username) : base(0)
+        public userDataSource(int id, string username)
         {
             this.id = id;
             this.username = username;
