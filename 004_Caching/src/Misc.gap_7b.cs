@@ -449,12 +449,13 @@ public static partial class Misc
     }
 
     // The Completed event of a timeline, as F# subscribes to it: an add and a remove closure and
-    // the factory that turns an F# handler into an EventHandler.
-    internal class TimelineCompletedAdd : FSharpFunc<EventHandler, Unit>
+    // the factory that turns an F# handler into an EventHandler, under the names that each
+    // animation of Misc gives them.
+    internal class BorderBlinkAdd : FSharpFunc<EventHandler, Unit>
     {
         public Timeline timeline;
 
-        internal TimelineCompletedAdd(Timeline timeline)
+        internal BorderBlinkAdd(Timeline timeline)
         {
             this.timeline = timeline;
         }
@@ -466,11 +467,11 @@ public static partial class Misc
         }
     }
 
-    internal class TimelineCompletedRemove : FSharpFunc<EventHandler, Unit>
+    internal class BorderBlinkRemove : FSharpFunc<EventHandler, Unit>
     {
         public Timeline timeline;
 
-        internal TimelineCompletedRemove(Timeline timeline)
+        internal BorderBlinkRemove(Timeline timeline)
         {
             this.timeline = timeline;
         }
@@ -482,9 +483,9 @@ public static partial class Misc
         }
     }
 
-    internal sealed class EventHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
+    internal class BorderBlinkEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
     {
-        internal static readonly EventHandlerFactory Instance = new EventHandlerFactory();
+        internal static readonly BorderBlinkEventFactory Instance = new BorderBlinkEventFactory();
 
         public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f)
         {
@@ -492,87 +493,21 @@ public static partial class Misc
         }
     }
 
-    internal sealed class BorderBlinkAdd : TimelineCompletedAdd
-    {
-        internal BorderBlinkAdd(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class BorderBlinkRemove : TimelineCompletedRemove
-    {
-        internal BorderBlinkRemove(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class TabbleBlinkAdd : TimelineCompletedAdd
-    {
-        internal TabbleBlinkAdd(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class TabbleBlinkRemove : TimelineCompletedRemove
-    {
-        internal TabbleBlinkRemove(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class WheelScrollVerticalAdd : TimelineCompletedAdd
-    {
-        internal WheelScrollVerticalAdd(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class WheelScrollVerticalRemove : TimelineCompletedRemove
-    {
-        internal WheelScrollVerticalRemove(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class WheelScrollHorizontalAdd : TimelineCompletedAdd
-    {
-        internal WheelScrollHorizontalAdd(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class WheelScrollHorizontalRemove : TimelineCompletedRemove
-    {
-        internal WheelScrollHorizontalRemove(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal static class BorderBlinkEventFactory
-    {
-        internal static readonly EventHandlerFactory Instance = EventHandlerFactory.Instance;
-    }
-
-    internal static class TabbleBlinkEventFactory
-    {
-        internal static readonly EventHandlerFactory Instance = EventHandlerFactory.Instance;
-    }
-
-    internal static class WheelScrollVerticalFactory
-    {
-        internal static readonly EventHandlerFactory Instance = EventHandlerFactory.Instance;
-    }
-
-    internal static class WheelScrollHorizontalFactory
-    {
-        internal static readonly EventHandlerFactory Instance = EventHandlerFactory.Instance;
-    }
+    internal sealed class TabbleBlinkAdd : BorderBlinkAdd { internal TabbleBlinkAdd(Timeline t) : base(t) { } }
+    internal sealed class TabbleBlinkRemove : BorderBlinkRemove { internal TabbleBlinkRemove(Timeline t) : base(t) { } }
+    internal sealed class WheelScrollVerticalAdd : BorderBlinkAdd { internal WheelScrollVerticalAdd(Timeline t) : base(t) { } }
+    internal sealed class WheelScrollVerticalRemove : BorderBlinkRemove { internal WheelScrollVerticalRemove(Timeline t) : base(t) { } }
+    internal sealed class WheelScrollHorizontalAdd : BorderBlinkAdd { internal WheelScrollHorizontalAdd(Timeline t) : base(t) { } }
+    internal sealed class WheelScrollHorizontalRemove : BorderBlinkRemove { internal WheelScrollHorizontalRemove(Timeline t) : base(t) { } }
+    internal sealed class TabbleBlinkEventFactory : BorderBlinkEventFactory { }
+    internal sealed class WheelScrollVerticalFactory : BorderBlinkEventFactory { }
+    internal sealed class WheelScrollHorizontalFactory : BorderBlinkEventFactory { }
 
     /// <summary>
     /// When a flash ends its animation is removed, so the brush shows its own colour again (the
     /// highlight colour, when the flash left the element selected).
     /// </summary>
-    internal sealed class BorderBlinkHandler
+    internal class BorderBlinkHandler
     {
         public SolidColorBrush brush;
 
@@ -587,63 +522,44 @@ public static partial class Misc
         }
     }
 
-    internal sealed class TabbleBlinkHandler
-    {
-        public SolidColorBrush brush;
-
-        internal TabbleBlinkHandler(SolidColorBrush brush)
-        {
-            this.brush = brush;
-        }
-
-        public void Invoke(object sender, EventArgs e)
-        {
-            brush.BeginAnimation(SolidColorBrush.ColorProperty, null);
-        }
-    }
+    internal sealed class TabbleBlinkHandler : BorderBlinkHandler { internal TabbleBlinkHandler(SolidColorBrush brush) : base(brush) { } }
 
     /// <summary>
     /// When the smooth scroll ends, the animation is removed from the mediator and the scroll
     /// viewer is left at the target offset.
     /// </summary>
-    internal sealed class WheelScrollVerticalHandler
+    internal class WheelScrollVerticalHandler
     {
         public System.Windows.Controls.ScrollViewer sv;
         public ScrollViewerOffsetMediator mediator;
-        public double newy;
+        public double offset;
+        private readonly bool horizontal;
 
-        internal WheelScrollVerticalHandler(System.Windows.Controls.ScrollViewer sv, ScrollViewerOffsetMediator mediator, double newy)
+        internal WheelScrollVerticalHandler(System.Windows.Controls.ScrollViewer sv, ScrollViewerOffsetMediator mediator, double offset, bool horizontal = false)
         {
             this.sv = sv;
             this.mediator = mediator;
-            this.newy = newy;
+            this.offset = offset;
+            this.horizontal = horizontal;
         }
 
         public void Invoke(object sender, EventArgs e)
         {
-            mediator.BeginAnimation(ScrollViewerOffsetMediator.VerticalOffsetProperty, null);
-            sv.ScrollToVerticalOffset(newy);
+            mediator.BeginAnimation(horizontal ? ScrollViewerOffsetMediator.HorizontalOffsetProperty : ScrollViewerOffsetMediator.VerticalOffsetProperty, null);
+            if (horizontal)
+            {
+                sv.ScrollToHorizontalOffset(offset);
+            }
+            else
+            {
+                sv.ScrollToVerticalOffset(offset);
+            }
         }
     }
 
-    internal sealed class WheelScrollHorizontalHandler
+    internal sealed class WheelScrollHorizontalHandler : WheelScrollVerticalHandler
     {
-        public System.Windows.Controls.ScrollViewer sv;
-        public ScrollViewerOffsetMediator mediator;
-        public double newx;
-
-        internal WheelScrollHorizontalHandler(System.Windows.Controls.ScrollViewer sv, ScrollViewerOffsetMediator mediator, double newx)
-        {
-            this.sv = sv;
-            this.mediator = mediator;
-            this.newx = newx;
-        }
-
-        public void Invoke(object sender, EventArgs e)
-        {
-            mediator.BeginAnimation(ScrollViewerOffsetMediator.HorizontalOffsetProperty, null);
-            sv.ScrollToHorizontalOffset(newx);
-        }
+        internal WheelScrollHorizontalHandler(System.Windows.Controls.ScrollViewer sv, ScrollViewerOffsetMediator mediator, double newx) : base(sv, mediator, newx, true) { }
     }
 }
 
