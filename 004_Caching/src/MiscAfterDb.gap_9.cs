@@ -605,67 +605,50 @@ public static partial class MiscAfterDb
     /// After one parent link: a refused link is logged, and the bar moves through 0.2 to 1, one
     /// equal step per link.
     /// </summary>
-    internal static FSharpAsync<Unit> afterAddParent(System.Windows.Controls.ProgressBar pb, FSharpRef<int> iTag, double countTagsF, phTabble child, phTag tagPar, dbFunctionsWithTransactions.addParentResult res)
+    internal class AddParentResultHandler : FSharpFunc<dbFunctionsWithTransactions.addParentResult, FSharpAsync<Unit>>
     {
-        FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
-        if (res.Tag != dbFunctionsWithTransactions.addParentResult.Tags.AddParentOk)
-        {
-            myLog.logPrint("add parent ignored: " + res + " " + tagPar.pgName, null, false);
-        }
-        iTag.contents = iTag.contents + 1;
-        return builder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
-        {
-            if (countTagsF > 0.0)
-            {
-                pb.Value = 0.2 + (1.0 - 0.2) / countTagsF * iTag.contents;
-            }
-            return builder.Zero();
-        }));
-    }
-
-    internal sealed class AddParentResultHandler : FSharpFunc<dbFunctionsWithTransactions.addParentResult, FSharpAsync<Unit>>
-    {
-        public taskCreateTagsWithFolderNamesAndThenTagFolders task;
+        public System.Windows.Controls.ProgressBar pb;
         public FSharpRef<int> iTag;
         public double countTagsF;
-        public phTabble tabbleAppenaCreato;
         public phTag tagPar;
 
         internal AddParentResultHandler(taskCreateTagsWithFolderNamesAndThenTagFolders task, FSharpRef<int> iTag, double countTagsF, phTabble tabbleAppenaCreato, phTag tagPar)
+            : this(task.tctPb, iTag, countTagsF, tagPar)
         {
-            this.task = task;
+        }
+
+        protected AddParentResultHandler(System.Windows.Controls.ProgressBar pb, FSharpRef<int> iTag, double countTagsF, phTag tagPar)
+        {
+            this.pb = pb;
             this.iTag = iTag;
             this.countTagsF = countTagsF;
-            this.tabbleAppenaCreato = tabbleAppenaCreato;
             this.tagPar = tagPar;
         }
 
         public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.addParentResult res)
         {
-            return afterAddParent(task.tctPb, iTag, countTagsF, tabbleAppenaCreato, tagPar, res);
+            FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            if (res.Tag != dbFunctionsWithTransactions.addParentResult.Tags.AddParentOk)
+            {
+                myLog.logPrint("add parent ignored: " + res + " " + tagPar.pgName, null, false);
+            }
+            iTag.contents = iTag.contents + 1;
+            return builder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            {
+                if (countTagsF > 0.0)
+                {
+                    pb.Value = 0.2 + (1.0 - 0.2) / countTagsF * iTag.contents;
+                }
+                return builder.Zero();
+            }));
         }
     }
 
-    internal sealed class AddParentResultStep : FSharpFunc<dbFunctionsWithTransactions.addParentResult, FSharpAsync<Unit>>
+    internal sealed class AddParentResultStep : AddParentResultHandler
     {
-        public taskCreateTagsInBatch task;
-        public FSharpRef<int> iTag;
-        public double countTagsF;
-        public phTabble tabbleAppenaCreato;
-        public phTag tagPar;
-
         internal AddParentResultStep(taskCreateTagsInBatch task, FSharpRef<int> iTag, double countTagsF, phTabble tabbleAppenaCreato, phTag tagPar)
+            : base(task.tcbPb, iTag, countTagsF, tagPar)
         {
-            this.task = task;
-            this.iTag = iTag;
-            this.countTagsF = countTagsF;
-            this.tabbleAppenaCreato = tabbleAppenaCreato;
-            this.tagPar = tagPar;
-        }
-
-        public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.addParentResult res)
-        {
-            return afterAddParent(task.tcbPb, iTag, countTagsF, tabbleAppenaCreato, tagPar, res);
         }
     }
 

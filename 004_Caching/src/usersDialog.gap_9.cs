@@ -695,25 +695,13 @@ public static partial class usersDialog
     /// </summary>
     internal sealed class DeleteUserClickHandler<c, d, e, f, g, h, i>
     {
-        public c computeOrderedTabblesForQuickFlat;
-        public d size_quick_open;
-        public e initComboArrangeQuick;
-        public f onTextChangedInQuickDialog_RebuildList;
-        public g onTextBoxKeyDownQuick;
-        public h openTabbleContextMenu2;
-        public i ui_create_tabble_on_the_fly;
-        public wndUsers w2;
+        private readonly wndUsers w2;
+        private readonly Func<FSharpAsync<Unit>> refillList;
 
         internal DeleteUserClickHandler(c computeOrderedTabblesForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2)
         {
-            this.computeOrderedTabblesForQuickFlat = computeOrderedTabblesForQuickFlat;
-            this.size_quick_open = size_quick_open;
-            this.initComboArrangeQuick = initComboArrangeQuick;
-            this.onTextChangedInQuickDialog_RebuildList = onTextChangedInQuickDialog_RebuildList;
-            this.onTextBoxKeyDownQuick = onTextBoxKeyDownQuick;
-            this.openTabbleContextMenu2 = openTabbleContextMenu2;
-            this.ui_create_tabble_on_the_fly = ui_create_tabble_on_the_fly;
             this.w2 = w2;
+            refillList = () => fillUserListWithFilter(computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, w2);
         }
 
         internal void Invoke(object s, RoutedEventArgs ea)
@@ -748,7 +736,7 @@ public static partial class usersDialog
                     {
                         MessageBoxUtils.showWithOwner(w2, sd(Resource1.someUsersYouTriedToModifyAreNotInYourOrg), sd(Resource1.error));
                     }
-                    return fillUserListWithFilter(computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, w2);
+                    return refillList();
                 }))));
             FSharpAsync.StartImmediate(catchAsyncExcAndShowCrashExceptCanceled(a), null);
         }
