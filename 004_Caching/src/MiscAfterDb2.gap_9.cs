@@ -714,13 +714,21 @@ public static partial class MiscAfterDb2
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             logicalGeneric renamed = new logicalGeneric(g.lgCommandLine, g.lgIdUserOwner, name_new);
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(critSec(FSharpFunc<Unit, Unit>.FromConverter(_ =>
-            {
-                Misc.gGensToUpdateInFpanelsBecauseRenamed = FSharpList<Misc.genRenameData>.Cons(new Misc.genRenameData(renamed), Misc.gGensToUpdateInFpanelsBecauseRenamed);
-                Misc.wakeUpThreadWhoUpdatesFilePanel();
-                return null;
-            })), ZeroAsyncFactory.Shared);
+            return queueForFilePanels(() => Misc.gGensToUpdateInFpanelsBecauseRenamed = FSharpList<Misc.genRenameData>.Cons(new Misc.genRenameData(renamed), Misc.gGensToUpdateInFpanelsBecauseRenamed));
         }
+    }
+
+    /// <summary>
+    /// Queues, under the lock, what the file panels are to show again, and wakes their updater.
+    /// </summary>
+    private static FSharpAsync<Unit> queueForFilePanels(Action queue)
+    {
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(critSec(FSharpFunc<Unit, Unit>.FromConverter(_ =>
+        {
+            queue();
+            Misc.wakeUpThreadWhoUpdatesFilePanel();
+            return null;
+        })), ZeroAsyncFactory.Shared);
     }
 
     /// <summary>
@@ -740,12 +748,7 @@ public static partial class MiscAfterDb2
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             logicalUrl renamed = new logicalUrl(url.luUrl, url.luIdUserOwner, name_new);
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(critSec(FSharpFunc<Unit, Unit>.FromConverter(_ =>
-            {
-                Misc.gUrlsToUpdateInFpanelsBecauseRenamed = FSharpList<Misc.urlRenameData>.Cons(new Misc.urlRenameData(renamed), Misc.gUrlsToUpdateInFpanelsBecauseRenamed);
-                Misc.wakeUpThreadWhoUpdatesFilePanel();
-                return null;
-            })), ZeroAsyncFactory.Shared);
+            return queueForFilePanels(() => Misc.gUrlsToUpdateInFpanelsBecauseRenamed = FSharpList<Misc.urlRenameData>.Cons(new Misc.urlRenameData(renamed), Misc.gUrlsToUpdateInFpanelsBecauseRenamed));
         }
     }
 

@@ -374,51 +374,22 @@ public static partial class MiscBeforeDb
             FSharpFunc<Exception, FSharpAsync<ImageSource>>.FromConverter(IconFallbackOnError));
     }
 
-    internal sealed class SmallIconAsync : FSharpFunc<Unit, FSharpAsync<ImageSource>>
+    /// <summary>
+    /// The icon of a path at the size asked for: small or large for an iconSize, small or medium
+    /// for a smallLarge, jumbo or large for a regularJumbo.
+    /// </summary>
+    internal class AutoIconAsync : FSharpFunc<Unit, FSharpAsync<ImageSource>>
     {
-        public string pathFull;
-        public bool accedoAlDisco;
-        public Misc.smallLarge subSize;
-
-        internal SmallIconAsync(string pathFull, bool accedoAlDisco, Misc.smallLarge subSize)
-        {
-            this.pathFull = pathFull;
-            this.accedoAlDisco = accedoAlDisco;
-            this.subSize = subSize;
-        }
-
-        public override FSharpAsync<ImageSource> Invoke(Unit unitVar)
-        {
-            return iconOfPathSized(subSize.IsSmall ? c_icon_of_path.IconOrThumbSize.Small : c_icon_of_path.IconOrThumbSize.Medium, pathFull, accedoAlDisco);
-        }
-    }
-
-    internal sealed class JumboIconAsync : FSharpFunc<Unit, FSharpAsync<ImageSource>>
-    {
-        public string pathFull;
-        public bool accedoAlDisco;
-        public Misc.regularJumbo subSize;
-
-        internal JumboIconAsync(string pathFull, bool accedoAlDisco, Misc.regularJumbo subSize)
-        {
-            this.pathFull = pathFull;
-            this.accedoAlDisco = accedoAlDisco;
-            this.subSize = subSize;
-        }
-
-        public override FSharpAsync<ImageSource> Invoke(Unit unitVar)
-        {
-            return iconOfPathSized(subSize.IsJumbo ? c_icon_of_path.IconOrThumbSize.Jumbo : c_icon_of_path.IconOrThumbSize.Large, pathFull, accedoAlDisco);
-        }
-    }
-
-    internal sealed class AutoIconAsync : FSharpFunc<Unit, FSharpAsync<ImageSource>>
-    {
-        public iconSize size;
+        public c_icon_of_path.IconOrThumbSize size;
         public string pathFull;
         public bool accedoAlDisco;
 
         internal AutoIconAsync(iconSize size, string pathFull, bool accedoAlDisco)
+            : this(size.Equals(iconSize.IsSmall) ? c_icon_of_path.IconOrThumbSize.Small : c_icon_of_path.IconOrThumbSize.Large, pathFull, accedoAlDisco)
+        {
+        }
+
+        protected AutoIconAsync(c_icon_of_path.IconOrThumbSize size, string pathFull, bool accedoAlDisco)
         {
             this.size = size;
             this.pathFull = pathFull;
@@ -427,7 +398,23 @@ public static partial class MiscBeforeDb
 
         public override FSharpAsync<ImageSource> Invoke(Unit unitVar)
         {
-            return iconOfPathSized(size.Equals(iconSize.IsSmall) ? c_icon_of_path.IconOrThumbSize.Small : c_icon_of_path.IconOrThumbSize.Large, pathFull, accedoAlDisco);
+            return iconOfPathSized(size, pathFull, accedoAlDisco);
+        }
+    }
+
+    internal sealed class SmallIconAsync : AutoIconAsync
+    {
+        internal SmallIconAsync(string pathFull, bool accedoAlDisco, Misc.smallLarge subSize)
+            : base(subSize.IsSmall ? c_icon_of_path.IconOrThumbSize.Small : c_icon_of_path.IconOrThumbSize.Medium, pathFull, accedoAlDisco)
+        {
+        }
+    }
+
+    internal sealed class JumboIconAsync : AutoIconAsync
+    {
+        internal JumboIconAsync(string pathFull, bool accedoAlDisco, Misc.regularJumbo subSize)
+            : base(subSize.IsJumbo ? c_icon_of_path.IconOrThumbSize.Jumbo : c_icon_of_path.IconOrThumbSize.Large, pathFull, accedoAlDisco)
+        {
         }
     }
 
