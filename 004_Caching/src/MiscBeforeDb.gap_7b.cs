@@ -266,7 +266,7 @@ public static partial class MiscBeforeDb
     /// <summary>
     /// How the date and the size are drawn after a file's name: smaller and grey.
     /// </summary>
-    internal sealed class DateFormatter : FSharpFunc<Run, Unit>
+    internal class DateFormatter : FSharpFunc<Run, Unit>
     {
         internal static readonly DateFormatter Instance = new DateFormatter();
 
@@ -278,35 +278,18 @@ public static partial class MiscBeforeDb
         }
     }
 
-    internal sealed class SizeFormatter : FSharpFunc<Run, Unit>
-    {
-        internal static readonly SizeFormatter Instance = new SizeFormatter();
+    internal sealed class SizeFormatter : DateFormatter { }
 
-        public override Unit Invoke(Run run)
-        {
-            run.Foreground = Brushes.Gray;
-            run.FontSize = 11.0;
-            return null;
-        }
-    }
+    internal static TextBlock AppendDateIfPresent(FSharpOption<string> date, FSharpFunc<Run, Unit> sizeFormat, FSharpFunc<Run, Unit> dateFormat, TextBlock tbl) => appendRunIfPresent(date, dateFormat, tbl);
 
-    internal static TextBlock AppendDateIfPresent(FSharpOption<string> date, FSharpFunc<Run, Unit> sizeFormat, FSharpFunc<Run, Unit> dateFormat, TextBlock tbl)
-    {
-        if (date != null)
-        {
-            Run run = new Run("   " + date.Value);
-            dateFormat.Invoke(run);
-            tbl.Inlines.Add(run);
-        }
-        return tbl;
-    }
+    internal static TextBlock AppendSizeIfPresent(FSharpOption<string> size, FSharpFunc<Run, Unit> sizeFormat, FSharpFunc<Run, Unit> dateFormat, TextBlock tbl) => appendRunIfPresent(size, sizeFormat, tbl);
 
-    internal static TextBlock AppendSizeIfPresent(FSharpOption<string> size, FSharpFunc<Run, Unit> sizeFormat, FSharpFunc<Run, Unit> dateFormat, TextBlock tbl)
+    private static TextBlock appendRunIfPresent(FSharpOption<string> text, FSharpFunc<Run, Unit> format, TextBlock tbl)
     {
-        if (size != null)
+        if (text != null)
         {
-            Run run = new Run("   " + size.Value);
-            sizeFormat.Invoke(run);
+            Run run = new Run("   " + text.Value);
+            format.Invoke(run);
             tbl.Inlines.Add(run);
         }
         return tbl;
