@@ -563,41 +563,36 @@ public static partial class MiscAfterDb
         }));
     }
 
-    internal sealed class DeleteExistingTagQuery : FSharpFunc<tabblesEntities, FSharpAsync<bool>>
+    /// <summary>
+    /// createTagForTask with the colour of a batch task or of a folder-names task.
+    /// </summary>
+    internal class CreateTagForEntities : FSharpFunc<tabblesEntities, FSharpAsync<bool>>
     {
         public userData uid;
-        public taskCreateTagsInBatch task;
+        public int idColor;
         public string newTagName;
 
-        internal DeleteExistingTagQuery(userData uid, taskCreateTagsInBatch task, string newTagName)
+        internal CreateTagForEntities(userData uid, taskCreateTagsWithFolderNamesAndThenTagFolders task, string newTagName) : this(uid, task.tctIdColor, newTagName)
+        {
+        }
+
+        protected CreateTagForEntities(userData uid, int idColor, string newTagName)
         {
             this.uid = uid;
-            this.task = task;
+            this.idColor = idColor;
             this.newTagName = newTagName;
         }
 
         public override FSharpAsync<bool> Invoke(tabblesEntities dd)
         {
-            return createTagForTask(dd, uid, newTagName, task.tcbIdColor);
+            return createTagForTask(dd, uid, newTagName, idColor);
         }
     }
 
-    internal sealed class CreateTagForEntities : FSharpFunc<tabblesEntities, FSharpAsync<bool>>
+    internal sealed class DeleteExistingTagQuery : CreateTagForEntities
     {
-        public userData uid;
-        public taskCreateTagsWithFolderNamesAndThenTagFolders task;
-        public string newTagName;
-
-        internal CreateTagForEntities(userData uid, taskCreateTagsWithFolderNamesAndThenTagFolders task, string newTagName)
+        internal DeleteExistingTagQuery(userData uid, taskCreateTagsInBatch task, string newTagName) : base(uid, task.tcbIdColor, newTagName)
         {
-            this.uid = uid;
-            this.task = task;
-            this.newTagName = newTagName;
-        }
-
-        public override FSharpAsync<bool> Invoke(tabblesEntities dd)
-        {
-            return createTagForTask(dd, uid, newTagName, task.tctIdColor);
         }
     }
 
