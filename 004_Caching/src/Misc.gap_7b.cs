@@ -180,22 +180,7 @@ public static partial class Misc
         }
     }
 
-    internal sealed class MoveFilesActivation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> computation;
-        public FSharpFunc<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>, FSharpAsync<Unit>> binder;
-
-        internal MoveFilesActivation(FSharpAsync<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> computation, FSharpFunc<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation, binder);
-        }
-    }
+    internal sealed class MoveFilesActivation : AsyncBinding<Unit, FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> { internal MoveFilesActivation(FSharpAsync<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> computation, FSharpFunc<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>, FSharpAsync<Unit>> binder) : base(computation, binder) { } }
 
     /// <summary>
     /// The crash report: back on the dispatcher, the report is written to the core log and the
@@ -244,22 +229,7 @@ public static partial class Misc
         }
     }
 
-    internal sealed class SendCrashReportBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal SendCrashReportBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation, binder);
-        }
-    }
+    internal sealed class SendCrashReportBindStep : AsyncBinding<Unit, Unit> { internal SendCrashReportBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) : base(computation, binder) { } }
 
     internal sealed class CrashWindowClosure : FSharpFunc<Unit, FSharpAsync<Unit>>
     {

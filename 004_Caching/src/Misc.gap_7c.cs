@@ -37,20 +37,7 @@ public static partial class Misc
         }
     }
 
-    internal sealed class EmptyDirectoryListAsync : FSharpFunc<AsyncActivation<FSharpList<DirectoryInfo>>, AsyncReturn>
-    {
-        public FSharpList<DirectoryInfo> value;
-
-        internal EmptyDirectoryListAsync(FSharpList<DirectoryInfo> value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<FSharpList<DirectoryInfo>> ctxt)
-        {
-            return AsyncActivation<FSharpList<DirectoryInfo>>.Success(ctxt, value);
-        }
-    }
+    internal sealed class EmptyDirectoryListAsync : AsyncValue<FSharpList<DirectoryInfo>> { internal EmptyDirectoryListAsync(FSharpList<DirectoryInfo> value) : base(value) { } }
 
     /// <summary>
     /// Walks the folders of the frontier one level at a time: each folder is handed to

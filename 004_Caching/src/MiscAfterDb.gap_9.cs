@@ -290,22 +290,7 @@ public static partial class MiscAfterDb
             }
         }
 
-        internal sealed class BindTagsResultAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-        {
-            public FSharpAsync<sqlServerInterop.storedProcResult> computation;
-            public FSharpFunc<sqlServerInterop.storedProcResult, FSharpAsync<Unit>> binder;
-
-            internal BindTagsResultAsync(FSharpAsync<sqlServerInterop.storedProcResult> computation, FSharpFunc<sqlServerInterop.storedProcResult, FSharpAsync<Unit>> binder)
-            {
-                this.computation = computation;
-                this.binder = binder;
-            }
-
-            public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
-            {
-                return AsyncPrimitives.Bind(ctxt, computation, binder);
-            }
-        }
+        internal sealed class BindTagsResultAsync : AsyncBinding<Unit, sqlServerInterop.storedProcResult> { internal BindTagsResultAsync(FSharpAsync<sqlServerInterop.storedProcResult> computation, FSharpFunc<sqlServerInterop.storedProcResult, FSharpAsync<Unit>> binder) : base(computation, binder) { } }
     }
 
     // ---- the folders excluded from automatic tagging ----
@@ -910,20 +895,7 @@ public static partial class MiscAfterDb
         }
     }
 
-    internal sealed class NullableIntPairSuccess : FSharpFunc<AsyncActivation<Tuple<int?, int?>>, AsyncReturn>
-    {
-        public Tuple<int?, int?> value;
-
-        internal NullableIntPairSuccess(Tuple<int?, int?> value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Tuple<int?, int?>> ctxt)
-        {
-            return AsyncActivation<Tuple<int?, int?>>.Success(ctxt, value);
-        }
-    }
+    internal sealed class NullableIntPairSuccess : AsyncValue<Tuple<int?, int?>> { internal NullableIntPairSuccess(Tuple<int?, int?> value) : base(value) { } }
 
     /// <summary>
     /// Resyncs every file of the organisation (the list the database gives; empty for a user who

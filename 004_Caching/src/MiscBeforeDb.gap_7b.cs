@@ -119,20 +119,7 @@ public static partial class MiscBeforeDb
         }
     }
 
-    internal sealed class UserAbortedResult : FSharpFunc<AsyncActivation<Misc.iterCtsResult>, AsyncReturn>
-    {
-        public Misc.iterCtsResult value;
-
-        internal UserAbortedResult(Misc.iterCtsResult value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Misc.iterCtsResult> ctxt)
-        {
-            return AsyncActivation<Misc.iterCtsResult>.Success(ctxt, value);
-        }
-    }
+    internal sealed class UserAbortedResult : AsyncValue<Misc.iterCtsResult> { internal UserAbortedResult(Misc.iterCtsResult value) : base(value) { } }
 
     /// <summary>
     /// The size and the date of a taggable as texts: a folder has its date, a file both, other
@@ -175,22 +162,7 @@ public static partial class MiscBeforeDb
         internal static readonly EmptyPairAsync Instance = EmptyPairAsync.Instance;
     }
 
-    internal sealed class NotSupportedFileInfoFallback : FSharpFunc<AsyncActivation<StampPair>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<StampPair>> binder;
-
-        internal NotSupportedFileInfoFallback(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<StampPair>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<StampPair> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation, binder);
-        }
-    }
+    internal sealed class NotSupportedFileInfoFallback : AsyncBinding<StampPair, Unit> { internal NotSupportedFileInfoFallback(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<StampPair>> binder) : base(computation, binder) { } }
 
     /// <summary>
     /// Keeps the search terms that are not empty.

@@ -160,37 +160,9 @@ public static partial class configFile
         }
     }
 
-    internal sealed class ContinueWithUsername : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        public FSharpAsync<Unit> computation2;
+    internal sealed class ContinueWithUsername : AsyncThen<Unit> { internal ContinueWithUsername(FSharpAsync<Unit> computation) : base(computation) { } }
 
-        internal ContinueWithUsername(FSharpAsync<Unit> computation2)
-        {
-            this.computation2 = computation2;
-        }
-
-        public override FSharpAsync<Unit> Invoke(Unit unitVar0)
-        {
-            return computation2;
-        }
-    }
-
-    internal sealed class BindUsernameStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation1;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
-
-        internal BindUsernameStep(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
-        {
-            this.computation1 = computation1;
-            this.part2 = part2;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation1, part2);
-        }
-    }
+    internal sealed class BindUsernameStep : AsyncBinding<Unit, Unit> { internal BindUsernameStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) : base(computation, binder) { } }
 
     /// <summary>
     /// Hands the save on to the steps that do not depend on the user: mode, popups, first boot,
@@ -217,20 +189,7 @@ public static partial class configFile
         }
     }
 
-    internal sealed class ReturnDelayedRemoveTag0 : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        public FSharpAsync<Unit> computation2;
-
-        internal ReturnDelayedRemoveTag0(FSharpAsync<Unit> computation2)
-        {
-            this.computation2 = computation2;
-        }
-
-        public override FSharpAsync<Unit> Invoke(Unit unitVar0)
-        {
-            return computation2;
-        }
-    }
+    internal sealed class ReturnDelayedRemoveTag0 : AsyncThen<Unit> { internal ReturnDelayedRemoveTag0(FSharpAsync<Unit> computation) : base(computation) { } }
 
     /// <summary>
     /// Writes the owners of the confidentiality tags 0 to 2 (each one removed first, so none is
