@@ -1109,7 +1109,7 @@ public static partial class MiscAfterDb2
         }
     }
 
-    internal sealed class OkClickAttacher : FSharpFunc<RoutedEventHandler, Unit>
+    internal class OkClickAttacher : FSharpFunc<RoutedEventHandler, Unit>
     {
         public Button button;
 
@@ -1125,7 +1125,7 @@ public static partial class MiscAfterDb2
         }
     }
 
-    internal sealed class OkClickDetacher : FSharpFunc<RoutedEventHandler, Unit>
+    internal class OkClickDetacher : FSharpFunc<RoutedEventHandler, Unit>
     {
         public Button button;
 

@@ -616,74 +616,18 @@ public static partial class usersDialog
         }
     }
 
-    internal sealed class ApplyClickAdder : FSharpFunc<RoutedEventHandler, Unit>
-    {
-        public Button eventTarget;
+    internal sealed class ApplyClickAdder : MiscAfterDb2.OkClickAttacher { internal ApplyClickAdder(Button eventTarget) : base(eventTarget) { } }
 
-        internal ApplyClickAdder(Button eventTarget)
-        {
-            this.eventTarget = eventTarget;
-        }
-
-        public override Unit Invoke(RoutedEventHandler eventDelegate)
-        {
-            eventTarget.Click += eventDelegate;
-            return null;
-        }
-    }
-
-    internal sealed class ApplyClickRemover : FSharpFunc<RoutedEventHandler, Unit>
-    {
-        public Button eventTarget;
-
-        internal ApplyClickRemover(Button eventTarget)
-        {
-            this.eventTarget = eventTarget;
-        }
-
-        public override Unit Invoke(RoutedEventHandler eventDelegate)
-        {
-            eventTarget.Click -= eventDelegate;
-            return null;
-        }
-    }
+    internal sealed class ApplyClickRemover : MiscAfterDb2.OkClickDetacher { internal ApplyClickRemover(Button eventTarget) : base(eventTarget) { } }
 
     internal static class ApplyClickFactory
     {
         internal static readonly RoutedHandlerFactory Instance = new RoutedHandlerFactory();
     }
 
-    internal sealed class DeleteUserClickAdder : FSharpFunc<RoutedEventHandler, Unit>
-    {
-        public Button eventTarget;
+    internal sealed class DeleteUserClickAdder : MiscAfterDb2.OkClickAttacher { internal DeleteUserClickAdder(Button eventTarget) : base(eventTarget) { } }
 
-        internal DeleteUserClickAdder(Button eventTarget)
-        {
-            this.eventTarget = eventTarget;
-        }
-
-        public override Unit Invoke(RoutedEventHandler eventDelegate)
-        {
-            eventTarget.Click += eventDelegate;
-            return null;
-        }
-    }
-
-    internal sealed class DeleteUserClickRemover : FSharpFunc<RoutedEventHandler, Unit>
-    {
-        public Button eventTarget;
-
-        internal DeleteUserClickRemover(Button eventTarget)
-        {
-            this.eventTarget = eventTarget;
-        }
-
-        public override Unit Invoke(RoutedEventHandler eventDelegate)
-        {
-            eventTarget.Click -= eventDelegate;
-            return null;
-        }
-    }
+    internal sealed class DeleteUserClickRemover : MiscAfterDb2.OkClickDetacher { internal DeleteUserClickRemover(Button eventTarget) : base(eventTarget) { } }
 
     internal static class DeleteUserClickFactory
     {
