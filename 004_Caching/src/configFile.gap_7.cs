@@ -135,19 +135,29 @@ public static partial class configFile
     }
 
     /// <summary>
-    /// Writes the name of the logged-in user, then goes on with the rest of the save.
+    /// A step of the save of the settings: the user, the document and its root.
     /// </summary>
-    internal sealed class SetUsernameAttribute : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal abstract class ConfigSaveStep : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpOption<userData> UserData;
         public XDocument doc;
         public XElement root;
 
-        internal SetUsernameAttribute(FSharpOption<userData> ud, XDocument doc, XElement root)
+        protected ConfigSaveStep(FSharpOption<userData> ud, XDocument doc, XElement root)
         {
             this.UserData = ud;
             this.doc = doc;
             this.root = root;
+        }
+    }
+
+    /// <summary>
+    /// Writes the name of the logged-in user, then goes on with the rest of the save.
+    /// </summary>
+    internal sealed class SetUsernameAttribute : ConfigSaveStep
+    {
+        internal SetUsernameAttribute(FSharpOption<userData> ud, XDocument doc, XElement root) : base(ud, doc, root)
+        {
         }
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
@@ -195,17 +205,10 @@ public static partial class configFile
     /// Writes the owners of the confidentiality tags 0 to 2 (each one removed first, so none is
     /// added twice), then goes on with the owner of tag 3.
     /// </summary>
-    internal sealed class WriteTag0Computation : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed class WriteTag0Computation : ConfigSaveStep
     {
-        public FSharpOption<userData> UserData;
-        public XDocument doc;
-        public XElement root;
-
-        internal WriteTag0Computation(FSharpOption<userData> ud, XDocument doc, XElement root)
+        internal WriteTag0Computation(FSharpOption<userData> ud, XDocument doc, XElement root) : base(ud, doc, root)
         {
-            this.UserData = ud;
-            this.doc = doc;
-            this.root = root;
         }
 
         private void writeOwner(string name, FSharpOption<int> owner)
