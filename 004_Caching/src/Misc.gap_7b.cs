@@ -180,22 +180,7 @@ public static partial class Misc
         }
     }
 
-    internal sealed class MoveFilesActivation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> computation;
-        public FSharpFunc<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>, FSharpAsync<Unit>> binder;
-
-        internal MoveFilesActivation(FSharpAsync<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> computation, FSharpFunc<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation, binder);
-        }
-    }
+    internal sealed class MoveFilesActivation : AsyncBinding<Unit, FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> { internal MoveFilesActivation(FSharpAsync<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> computation, FSharpFunc<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>, FSharpAsync<Unit>> binder) : base(computation, binder) { } }
 
     /// <summary>
     /// The crash report: back on the dispatcher, the report is written to the core log and the
@@ -244,22 +229,7 @@ public static partial class Misc
         }
     }
 
-    internal sealed class SendCrashReportBindStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> binder;
-
-        internal SendCrashReportBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation, binder);
-        }
-    }
+    internal sealed class SendCrashReportBindStep : AsyncBinding<Unit, Unit> { internal SendCrashReportBindStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) : base(computation, binder) { } }
 
     internal sealed class CrashWindowClosure : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
@@ -310,14 +280,9 @@ public static partial class Misc
     /// How the typed text must match a name: McMultiAllContains splits the pattern on spaces and
     /// asks every word to be contained in the name.
     /// </summary>
-    public sealed class matching_criterion : FsStructural<matching_criterion>
+    public sealed class matching_criterion
     {
-        private matching_criterion(int tag) : base(tag)
-        {
-        }
-
-        public static matching_criterion McMultiAllContains { get; } = new matching_criterion(0);
-        public bool IsMcMultiAllContains => Tag == 0;
+        public static matching_criterion McMultiAllContains { get; } = new matching_criterion();
     }
 
     public static bool stringMatchesPattern(string s, string pat, matching_criterion mc)
@@ -385,7 +350,7 @@ public static partial class Misc
     }
 
     /// <summary>
-    /// How strongly a border flashes: Fmi_low (tag 1) to light grey, Fmi_high to orange.
+    /// How strongly a border flashes: Fmi_low (tag 1) to light grey, the other case to orange.
     /// </summary>
     public sealed class flash_max_intensity : FsStructural<flash_max_intensity>
     {
@@ -393,27 +358,21 @@ public static partial class Misc
         {
         }
 
-        public static flash_max_intensity Fmi_high { get; } = new flash_max_intensity(0);
         public static flash_max_intensity Fmi_low { get; } = new flash_max_intensity(1);
     }
 
     /// <summary>
     /// The element that flashes: a rectangle (its Fill) or a border (its Background).
     /// </summary>
-    public abstract class bordo_o_rett : FsStructural<bordo_o_rett>
+    public abstract class bordo_o_rett
     {
-        private bordo_o_rett(int tag) : base(tag)
-        {
-        }
-
-        public static bordo_o_rett NewBor_rect(System.Windows.Shapes.Rectangle item) => new Bor_rect(item);
         public static bordo_o_rett NewBor_border(System.Windows.Controls.Border item) => new Bor_border(item);
 
         public sealed class Bor_rect : bordo_o_rett
         {
             internal readonly System.Windows.Shapes.Rectangle item;
 
-            internal Bor_rect(System.Windows.Shapes.Rectangle item) : base(0)
+            internal Bor_rect(System.Windows.Shapes.Rectangle item)
             {
                 this.item = item;
             }
@@ -423,7 +382,7 @@ public static partial class Misc
         {
             internal readonly System.Windows.Controls.Border item;
 
-            internal Bor_border(System.Windows.Controls.Border item) : base(1)
+            internal Bor_border(System.Windows.Controls.Border item)
             {
                 this.item = item;
             }
@@ -460,12 +419,13 @@ public static partial class Misc
     }
 
     // The Completed event of a timeline, as F# subscribes to it: an add and a remove closure and
-    // the factory that turns an F# handler into an EventHandler.
-    internal class TimelineCompletedAdd : FSharpFunc<EventHandler, Unit>
+    // the factory that turns an F# handler into an EventHandler, under the names that each
+    // animation of Misc gives them.
+    internal class BorderBlinkAdd : FSharpFunc<EventHandler, Unit>
     {
         public Timeline timeline;
 
-        internal TimelineCompletedAdd(Timeline timeline)
+        internal BorderBlinkAdd(Timeline timeline)
         {
             this.timeline = timeline;
         }
@@ -477,11 +437,11 @@ public static partial class Misc
         }
     }
 
-    internal class TimelineCompletedRemove : FSharpFunc<EventHandler, Unit>
+    internal class BorderBlinkRemove : FSharpFunc<EventHandler, Unit>
     {
         public Timeline timeline;
 
-        internal TimelineCompletedRemove(Timeline timeline)
+        internal BorderBlinkRemove(Timeline timeline)
         {
             this.timeline = timeline;
         }
@@ -493,9 +453,9 @@ public static partial class Misc
         }
     }
 
-    internal sealed class EventHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
+    internal class BorderBlinkEventFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
     {
-        internal static readonly EventHandlerFactory Instance = new EventHandlerFactory();
+        internal static readonly BorderBlinkEventFactory Instance = new BorderBlinkEventFactory();
 
         public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> f)
         {
@@ -503,87 +463,21 @@ public static partial class Misc
         }
     }
 
-    internal sealed class BorderBlinkAdd : TimelineCompletedAdd
-    {
-        internal BorderBlinkAdd(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class BorderBlinkRemove : TimelineCompletedRemove
-    {
-        internal BorderBlinkRemove(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class TabbleBlinkAdd : TimelineCompletedAdd
-    {
-        internal TabbleBlinkAdd(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class TabbleBlinkRemove : TimelineCompletedRemove
-    {
-        internal TabbleBlinkRemove(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class WheelScrollVerticalAdd : TimelineCompletedAdd
-    {
-        internal WheelScrollVerticalAdd(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class WheelScrollVerticalRemove : TimelineCompletedRemove
-    {
-        internal WheelScrollVerticalRemove(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class WheelScrollHorizontalAdd : TimelineCompletedAdd
-    {
-        internal WheelScrollHorizontalAdd(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal sealed class WheelScrollHorizontalRemove : TimelineCompletedRemove
-    {
-        internal WheelScrollHorizontalRemove(Timeline t) : base(t)
-        {
-        }
-    }
-
-    internal static class BorderBlinkEventFactory
-    {
-        internal static readonly EventHandlerFactory Instance = EventHandlerFactory.Instance;
-    }
-
-    internal static class TabbleBlinkEventFactory
-    {
-        internal static readonly EventHandlerFactory Instance = EventHandlerFactory.Instance;
-    }
-
-    internal static class WheelScrollVerticalFactory
-    {
-        internal static readonly EventHandlerFactory Instance = EventHandlerFactory.Instance;
-    }
-
-    internal static class WheelScrollHorizontalFactory
-    {
-        internal static readonly EventHandlerFactory Instance = EventHandlerFactory.Instance;
-    }
+    internal sealed class TabbleBlinkAdd : BorderBlinkAdd { internal TabbleBlinkAdd(Timeline t) : base(t) { } }
+    internal sealed class TabbleBlinkRemove : BorderBlinkRemove { internal TabbleBlinkRemove(Timeline t) : base(t) { } }
+    internal sealed class WheelScrollVerticalAdd : BorderBlinkAdd { internal WheelScrollVerticalAdd(Timeline t) : base(t) { } }
+    internal sealed class WheelScrollVerticalRemove : BorderBlinkRemove { internal WheelScrollVerticalRemove(Timeline t) : base(t) { } }
+    internal sealed class WheelScrollHorizontalAdd : BorderBlinkAdd { internal WheelScrollHorizontalAdd(Timeline t) : base(t) { } }
+    internal sealed class WheelScrollHorizontalRemove : BorderBlinkRemove { internal WheelScrollHorizontalRemove(Timeline t) : base(t) { } }
+    internal sealed class TabbleBlinkEventFactory : BorderBlinkEventFactory { }
+    internal sealed class WheelScrollVerticalFactory : BorderBlinkEventFactory { }
+    internal sealed class WheelScrollHorizontalFactory : BorderBlinkEventFactory { }
 
     /// <summary>
     /// When a flash ends its animation is removed, so the brush shows its own colour again (the
     /// highlight colour, when the flash left the element selected).
     /// </summary>
-    internal sealed class BorderBlinkHandler
+    internal class BorderBlinkHandler
     {
         public SolidColorBrush brush;
 
@@ -598,63 +492,44 @@ public static partial class Misc
         }
     }
 
-    internal sealed class TabbleBlinkHandler
-    {
-        public SolidColorBrush brush;
-
-        internal TabbleBlinkHandler(SolidColorBrush brush)
-        {
-            this.brush = brush;
-        }
-
-        public void Invoke(object sender, EventArgs e)
-        {
-            brush.BeginAnimation(SolidColorBrush.ColorProperty, null);
-        }
-    }
+    internal sealed class TabbleBlinkHandler : BorderBlinkHandler { internal TabbleBlinkHandler(SolidColorBrush brush) : base(brush) { } }
 
     /// <summary>
     /// When the smooth scroll ends, the animation is removed from the mediator and the scroll
     /// viewer is left at the target offset.
     /// </summary>
-    internal sealed class WheelScrollVerticalHandler
+    internal class WheelScrollVerticalHandler
     {
         public System.Windows.Controls.ScrollViewer sv;
         public ScrollViewerOffsetMediator mediator;
-        public double newy;
+        public double offset;
+        private readonly bool horizontal;
 
-        internal WheelScrollVerticalHandler(System.Windows.Controls.ScrollViewer sv, ScrollViewerOffsetMediator mediator, double newy)
+        internal WheelScrollVerticalHandler(System.Windows.Controls.ScrollViewer sv, ScrollViewerOffsetMediator mediator, double offset, bool horizontal = false)
         {
             this.sv = sv;
             this.mediator = mediator;
-            this.newy = newy;
+            this.offset = offset;
+            this.horizontal = horizontal;
         }
 
         public void Invoke(object sender, EventArgs e)
         {
-            mediator.BeginAnimation(ScrollViewerOffsetMediator.VerticalOffsetProperty, null);
-            sv.ScrollToVerticalOffset(newy);
+            mediator.BeginAnimation(horizontal ? ScrollViewerOffsetMediator.HorizontalOffsetProperty : ScrollViewerOffsetMediator.VerticalOffsetProperty, null);
+            if (horizontal)
+            {
+                sv.ScrollToHorizontalOffset(offset);
+            }
+            else
+            {
+                sv.ScrollToVerticalOffset(offset);
+            }
         }
     }
 
-    internal sealed class WheelScrollHorizontalHandler
+    internal sealed class WheelScrollHorizontalHandler : WheelScrollVerticalHandler
     {
-        public System.Windows.Controls.ScrollViewer sv;
-        public ScrollViewerOffsetMediator mediator;
-        public double newx;
-
-        internal WheelScrollHorizontalHandler(System.Windows.Controls.ScrollViewer sv, ScrollViewerOffsetMediator mediator, double newx)
-        {
-            this.sv = sv;
-            this.mediator = mediator;
-            this.newx = newx;
-        }
-
-        public void Invoke(object sender, EventArgs e)
-        {
-            mediator.BeginAnimation(ScrollViewerOffsetMediator.HorizontalOffsetProperty, null);
-            sv.ScrollToHorizontalOffset(newx);
-        }
+        internal WheelScrollHorizontalHandler(System.Windows.Controls.ScrollViewer sv, ScrollViewerOffsetMediator mediator, double newx) : base(sv, mediator, newx, true) { }
     }
 }
 
@@ -705,22 +580,18 @@ public static partial class Misc
     /// <summary>
     /// The SQL Server credentials and connection string that the settings file holds.
     /// </summary>
-    public sealed class connectionInfoFromConfig : FsStructural<connectionInfoFromConfig>
+    public sealed class connectionInfoFromConfig
     {
-        internal readonly FSharpOption<string> cifUsername;
-        internal readonly FSharpOption<string> cifPassword;
-        internal readonly FSharpOption<string> cifConnectionStringToSqlDirect;
-
-        public connectionInfoFromConfig(FSharpOption<string> cifUsername, FSharpOption<string> cifPassword, FSharpOption<string> cifConnectionStringToSqlDirect) : base(0)
+        public connectionInfoFromConfig(FSharpOption<string> cifUsername, FSharpOption<string> cifPassword, FSharpOption<string> cifConnectionStringToSqlDirect)
         {
             this.cifUsername = cifUsername;
             this.cifPassword = cifPassword;
             this.cifConnectionStringToSqlDirect = cifConnectionStringToSqlDirect;
         }
 
-        public FSharpOption<string> Username => cifUsername;
-        public FSharpOption<string> Password => cifPassword;
-        public FSharpOption<string> ConnectionStringToSqlDirect => cifConnectionStringToSqlDirect;
+        public FSharpOption<string> cifUsername { get; }
+        public FSharpOption<string> cifPassword { get; }
+        public FSharpOption<string> cifConnectionStringToSqlDirect { get; }
     }
 }
 
@@ -789,21 +660,15 @@ public static partial class Misc
     /// <summary>
     /// What the program keeps about a file extension, in Globals.g_data_of_extension.
     /// </summary>
-    public sealed class extension_data : FsStructural<extension_data>
+    public sealed class extension_data
     {
-        public extension_data() : base(0)
-        {
-        }
     }
 
     /// <summary>
     /// What the program keeps about a program that opens files, in Globals.g_data_of_program.
     /// </summary>
-    public sealed class program_data : FsStructural<program_data>
+    public sealed class program_data
     {
-        public program_data() : base(0)
-        {
-        }
     }
 }
 
@@ -818,8 +683,6 @@ public static partial class Misc
         {
         }
 
-        public static regularJumbo Regular { get; } = new regularJumbo(0);
-        public static regularJumbo Jumbo { get; } = new regularJumbo(1);
         public bool IsJumbo => Tag == 1;
     }
 

@@ -37,20 +37,7 @@ public static partial class Misc
         }
     }
 
-    internal sealed class EmptyDirectoryListAsync : FSharpFunc<AsyncActivation<FSharpList<DirectoryInfo>>, AsyncReturn>
-    {
-        public FSharpList<DirectoryInfo> value;
-
-        internal EmptyDirectoryListAsync(FSharpList<DirectoryInfo> value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<FSharpList<DirectoryInfo>> ctxt)
-        {
-            return AsyncActivation<FSharpList<DirectoryInfo>>.Success(ctxt, value);
-        }
-    }
+    internal sealed class EmptyDirectoryListAsync : AsyncValue<FSharpList<DirectoryInfo>> { internal EmptyDirectoryListAsync(FSharpList<DirectoryInfo> value) : base(value) { } }
 
     /// <summary>
     /// Walks the folders of the frontier one level at a time: each folder is handed to
@@ -110,8 +97,6 @@ public static partial class Misc
     [Serializable]
     public class UserAbortedGetFilesRecursive : Exception
     {
-        public override bool Equals(object obj) => obj is UserAbortedGetFilesRecursive;
-        public override int GetHashCode() => 0;
     }
 
     /// <summary>
@@ -125,8 +110,6 @@ public static partial class Misc
 
         public static iterCtsResult IcrOk { get; } = new iterCtsResult(0);
         public static iterCtsResult IcrUserAborted { get; } = new iterCtsResult(1);
-        public bool IsIcrOk => Tag == 0;
-        public bool IsIcrUserAborted => Tag == 1;
     }
 
     /// <summary>

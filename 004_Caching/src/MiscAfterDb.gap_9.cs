@@ -35,7 +35,7 @@ public static partial class MiscAfterDb
     /// <summary>
     /// What the category dialog gives back: the colour and the name, if one was typed.
     /// </summary>
-    public sealed class cad_dialog : IEquatable<cad_dialog>, System.Collections.IStructuralEquatable
+    public sealed class cad_dialog
     {
         public Color abyl { get; }
         public FSharpOption<string> abym { get; }
@@ -45,12 +45,6 @@ public static partial class MiscAfterDb
             this.abyl = abyl;
             this.abym = abym;
         }
-
-        public bool Equals(cad_dialog obj) => obj != null && abyl.Equals(obj.abyl) && Equals(abym, obj.abym);
-        public override bool Equals(object obj) => Equals(obj as cad_dialog);
-        public bool Equals(object obj, System.Collections.IEqualityComparer comp) => Equals(obj as cad_dialog);
-        public override int GetHashCode() => abyl.GetHashCode() ^ (abym == null ? 0 : abym.Value.GetHashCode());
-        public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
     }
 
     private static wndAppliedRules wndAppliedRules;
@@ -296,22 +290,7 @@ public static partial class MiscAfterDb
             }
         }
 
-        internal sealed class BindTagsResultAsync : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-        {
-            public FSharpAsync<sqlServerInterop.storedProcResult> computation;
-            public FSharpFunc<sqlServerInterop.storedProcResult, FSharpAsync<Unit>> binder;
-
-            internal BindTagsResultAsync(FSharpAsync<sqlServerInterop.storedProcResult> computation, FSharpFunc<sqlServerInterop.storedProcResult, FSharpAsync<Unit>> binder)
-            {
-                this.computation = computation;
-                this.binder = binder;
-            }
-
-            public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
-            {
-                return AsyncPrimitives.Bind(ctxt, computation, binder);
-            }
-        }
+        internal sealed class BindTagsResultAsync : AsyncBinding<Unit, sqlServerInterop.storedProcResult> { internal BindTagsResultAsync(FSharpAsync<sqlServerInterop.storedProcResult> computation, FSharpFunc<sqlServerInterop.storedProcResult, FSharpAsync<Unit>> binder) : base(computation, binder) { } }
     }
 
     // ---- the folders excluded from automatic tagging ----
@@ -569,41 +548,36 @@ public static partial class MiscAfterDb
         }));
     }
 
-    internal sealed class DeleteExistingTagQuery : FSharpFunc<tabblesEntities, FSharpAsync<bool>>
+    /// <summary>
+    /// createTagForTask with the colour of a batch task or of a folder-names task.
+    /// </summary>
+    internal class CreateTagForEntities : FSharpFunc<tabblesEntities, FSharpAsync<bool>>
     {
         public userData uid;
-        public taskCreateTagsInBatch task;
+        public int idColor;
         public string newTagName;
 
-        internal DeleteExistingTagQuery(userData uid, taskCreateTagsInBatch task, string newTagName)
+        internal CreateTagForEntities(userData uid, taskCreateTagsWithFolderNamesAndThenTagFolders task, string newTagName) : this(uid, task.tctIdColor, newTagName)
+        {
+        }
+
+        protected CreateTagForEntities(userData uid, int idColor, string newTagName)
         {
             this.uid = uid;
-            this.task = task;
+            this.idColor = idColor;
             this.newTagName = newTagName;
         }
 
         public override FSharpAsync<bool> Invoke(tabblesEntities dd)
         {
-            return createTagForTask(dd, uid, newTagName, task.tcbIdColor);
+            return createTagForTask(dd, uid, newTagName, idColor);
         }
     }
 
-    internal sealed class CreateTagForEntities : FSharpFunc<tabblesEntities, FSharpAsync<bool>>
+    internal sealed class DeleteExistingTagQuery : CreateTagForEntities
     {
-        public userData uid;
-        public taskCreateTagsWithFolderNamesAndThenTagFolders task;
-        public string newTagName;
-
-        internal CreateTagForEntities(userData uid, taskCreateTagsWithFolderNamesAndThenTagFolders task, string newTagName)
+        internal DeleteExistingTagQuery(userData uid, taskCreateTagsInBatch task, string newTagName) : base(uid, task.tcbIdColor, newTagName)
         {
-            this.uid = uid;
-            this.task = task;
-            this.newTagName = newTagName;
-        }
-
-        public override FSharpAsync<bool> Invoke(tabblesEntities dd)
-        {
-            return createTagForTask(dd, uid, newTagName, task.tctIdColor);
         }
     }
 
@@ -611,67 +585,50 @@ public static partial class MiscAfterDb
     /// After one parent link: a refused link is logged, and the bar moves through 0.2 to 1, one
     /// equal step per link.
     /// </summary>
-    internal static FSharpAsync<Unit> afterAddParent(System.Windows.Controls.ProgressBar pb, FSharpRef<int> iTag, double countTagsF, phTabble child, phTag tagPar, dbFunctionsWithTransactions.addParentResult res)
+    internal class AddParentResultHandler : FSharpFunc<dbFunctionsWithTransactions.addParentResult, FSharpAsync<Unit>>
     {
-        FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
-        if (res.Tag != dbFunctionsWithTransactions.addParentResult.Tags.AddParentOk)
-        {
-            myLog.logPrint("add parent ignored: " + res + " " + tagPar.pgName, null, false);
-        }
-        iTag.contents = iTag.contents + 1;
-        return builder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
-        {
-            if (countTagsF > 0.0)
-            {
-                pb.Value = 0.2 + (1.0 - 0.2) / countTagsF * iTag.contents;
-            }
-            return builder.Zero();
-        }));
-    }
-
-    internal sealed class AddParentResultHandler : FSharpFunc<dbFunctionsWithTransactions.addParentResult, FSharpAsync<Unit>>
-    {
-        public taskCreateTagsWithFolderNamesAndThenTagFolders task;
+        public System.Windows.Controls.ProgressBar pb;
         public FSharpRef<int> iTag;
         public double countTagsF;
-        public phTabble tabbleAppenaCreato;
         public phTag tagPar;
 
         internal AddParentResultHandler(taskCreateTagsWithFolderNamesAndThenTagFolders task, FSharpRef<int> iTag, double countTagsF, phTabble tabbleAppenaCreato, phTag tagPar)
+            : this(task.tctPb, iTag, countTagsF, tagPar)
         {
-            this.task = task;
+        }
+
+        protected AddParentResultHandler(System.Windows.Controls.ProgressBar pb, FSharpRef<int> iTag, double countTagsF, phTag tagPar)
+        {
+            this.pb = pb;
             this.iTag = iTag;
             this.countTagsF = countTagsF;
-            this.tabbleAppenaCreato = tabbleAppenaCreato;
             this.tagPar = tagPar;
         }
 
         public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.addParentResult res)
         {
-            return afterAddParent(task.tctPb, iTag, countTagsF, tabbleAppenaCreato, tagPar, res);
+            FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            if (res.Tag != dbFunctionsWithTransactions.addParentResult.Tags.AddParentOk)
+            {
+                myLog.logPrint("add parent ignored: " + res + " " + tagPar.pgName, null, false);
+            }
+            iTag.contents = iTag.contents + 1;
+            return builder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            {
+                if (countTagsF > 0.0)
+                {
+                    pb.Value = 0.2 + (1.0 - 0.2) / countTagsF * iTag.contents;
+                }
+                return builder.Zero();
+            }));
         }
     }
 
-    internal sealed class AddParentResultStep : FSharpFunc<dbFunctionsWithTransactions.addParentResult, FSharpAsync<Unit>>
+    internal sealed class AddParentResultStep : AddParentResultHandler
     {
-        public taskCreateTagsInBatch task;
-        public FSharpRef<int> iTag;
-        public double countTagsF;
-        public phTabble tabbleAppenaCreato;
-        public phTag tagPar;
-
         internal AddParentResultStep(taskCreateTagsInBatch task, FSharpRef<int> iTag, double countTagsF, phTabble tabbleAppenaCreato, phTag tagPar)
+            : base(task.tcbPb, iTag, countTagsF, tagPar)
         {
-            this.task = task;
-            this.iTag = iTag;
-            this.countTagsF = countTagsF;
-            this.tabbleAppenaCreato = tabbleAppenaCreato;
-            this.tagPar = tagPar;
-        }
-
-        public override FSharpAsync<Unit> Invoke(dbFunctionsWithTransactions.addParentResult res)
-        {
-            return afterAddParent(task.tcbPb, iTag, countTagsF, tabbleAppenaCreato, tagPar, res);
         }
     }
 
@@ -938,20 +895,7 @@ public static partial class MiscAfterDb
         }
     }
 
-    internal sealed class NullableIntPairSuccess : FSharpFunc<AsyncActivation<Tuple<int?, int?>>, AsyncReturn>
-    {
-        public Tuple<int?, int?> value;
-
-        internal NullableIntPairSuccess(Tuple<int?, int?> value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Tuple<int?, int?>> ctxt)
-        {
-            return AsyncActivation<Tuple<int?, int?>>.Success(ctxt, value);
-        }
-    }
+    internal sealed class NullableIntPairSuccess : AsyncValue<Tuple<int?, int?>> { internal NullableIntPairSuccess(Tuple<int?, int?> value) : base(value) { } }
 
     /// <summary>
     /// Resyncs every file of the organisation (the list the database gives; empty for a user who

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -27,32 +26,23 @@ public static partial class MiscBeforeDb
     /// <summary>
     /// The result of looking for the stored thumbnail of a file.
     /// </summary>
-    public abstract class thumb_trovato : FsStructural<thumb_trovato>
+    public abstract class thumb_trovato
     {
-        private thumb_trovato(int tag) : base(tag)
-        {
-        }
-
         public static thumb_trovato Tt_no { get; } = new _Tt_no();
         public static thumb_trovato NewTt_yes(BitmapImage item) => new Tt_yes(item);
 
         internal sealed class _Tt_no : thumb_trovato
         {
-            internal _Tt_no() : base(1)
-            {
-            }
         }
 
         public sealed class Tt_yes : thumb_trovato
         {
             internal readonly BitmapImage item;
 
-            internal Tt_yes(BitmapImage item) : base(0)
+            internal Tt_yes(BitmapImage item)
             {
                 this.item = item;
             }
-
-            public BitmapImage Item => item;
         }
     }
 
@@ -72,10 +62,10 @@ public static partial class MiscBeforeDb
 
     /// <summary>
     /// A change seen in the file system: a file created (path, when) or renamed (old path, new
-    /// path, when). Ordering and hashing are CompareFileSystemEventsByKind and HashFileSystemEvent.
+    /// path, when).
     /// </summary>
     [Serializable]
-    public abstract class fileSystemWatcherEvent : IEquatable<fileSystemWatcherEvent>, IStructuralEquatable, IComparable<fileSystemWatcherEvent>, IComparable, IStructuralComparable
+    public abstract class fileSystemWatcherEvent
     {
         internal fileSystemWatcherEvent()
         {
@@ -83,16 +73,6 @@ public static partial class MiscBeforeDb
 
         public static fileSystemWatcherEvent NewFsweCreated(string item1, DateTime item2) => new FsweCreated(item1, item2);
         public static fileSystemWatcherEvent NewFsweRenamed(string item1, string item2, DateTime item3) => new FsweRenamed(item1, item2, item3);
-        public int Tag => this is FsweRenamed ? 1 : 0;
-
-        public int CompareTo(fileSystemWatcherEvent obj) => obj == null ? 1 : CompareFileSystemEventsByKind(this, obj, null);
-        public int CompareTo(object obj) => CompareTo((fileSystemWatcherEvent)obj);
-        public int CompareTo(object obj, IComparer comp) => CompareTo((fileSystemWatcherEvent)obj);
-        public int GetHashCode(IEqualityComparer comp) => HashFileSystemEvent(comp, this, null);
-        public override int GetHashCode() => HashFileSystemEvent(LanguagePrimitives.GenericEqualityComparer, this, null);
-        public bool Equals(fileSystemWatcherEvent obj) => obj != null && CompareFileSystemEventsByKind(this, obj, null) == 0;
-        public bool Equals(object obj, IEqualityComparer comp) => Equals(obj as fileSystemWatcherEvent);
-        public override bool Equals(object obj) => Equals(obj as fileSystemWatcherEvent);
 
         public sealed class FsweCreated : fileSystemWatcherEvent
         {
@@ -124,12 +104,12 @@ public static partial class MiscBeforeDb
     /// <summary>
     /// A file renamed a moment ago: its new path (adtj) and when (adtk).
     /// </summary>
-    public sealed class renameRecent : FsStructural<renameRecent>
+    public sealed class renameRecent
     {
         internal readonly string adtj;
         internal readonly DateTime adtk;
 
-        public renameRecent(string adtj, DateTime adtk) : base(0)
+        public renameRecent(string adtj, DateTime adtk)
         {
             this.adtj = adtj;
             this.adtk = adtk;
@@ -147,8 +127,6 @@ public static partial class MiscBeforeDb
         {
             this.text = text;
         }
-
-        public string Text => text;
     }
 
     public sealed class explorerOpRename : FsStructural<explorerOpRename>
@@ -159,8 +137,6 @@ public static partial class MiscBeforeDb
         {
             this.text = text;
         }
-
-        public string Text => text;
     }
 
     public sealed class explorerOpDelete : FsStructural<explorerOpDelete>
@@ -171,23 +147,18 @@ public static partial class MiscBeforeDb
         {
             this.text = text;
         }
-
-        public string Text => text;
     }
 
-    public sealed partial class explorerOpNew
+    public sealed partial class explorerOpNew : FsStructural<explorerOpNew>
     {
         internal readonly string text;
 
-        public explorerOpNew(string text)
+        public explorerOpNew(string text) : base(0)
         {
             this.text = text;
         }
 
         public string Text => text;
-        public int CompareTo(explorerOpNew obj) => obj == null ? 1 : string.CompareOrdinal(Text, obj.Text);
-        public int CompareTo(object obj) => CompareTo((explorerOpNew)obj);
-        public int CompareTo(object obj, IComparer comp) => CompareTo((explorerOpNew)obj);
     }
 
     public abstract partial class explorerOp
@@ -402,51 +373,22 @@ public static partial class MiscBeforeDb
             FSharpFunc<Exception, FSharpAsync<ImageSource>>.FromConverter(IconFallbackOnError));
     }
 
-    internal sealed class SmallIconAsync : FSharpFunc<Unit, FSharpAsync<ImageSource>>
+    /// <summary>
+    /// The icon of a path at the size asked for: small or large for an iconSize, small or medium
+    /// for a smallLarge, jumbo or large for a regularJumbo.
+    /// </summary>
+    internal class AutoIconAsync : FSharpFunc<Unit, FSharpAsync<ImageSource>>
     {
-        public string pathFull;
-        public bool accedoAlDisco;
-        public Misc.smallLarge subSize;
-
-        internal SmallIconAsync(string pathFull, bool accedoAlDisco, Misc.smallLarge subSize)
-        {
-            this.pathFull = pathFull;
-            this.accedoAlDisco = accedoAlDisco;
-            this.subSize = subSize;
-        }
-
-        public override FSharpAsync<ImageSource> Invoke(Unit unitVar)
-        {
-            return iconOfPathSized(subSize.IsSmall ? c_icon_of_path.IconOrThumbSize.Small : c_icon_of_path.IconOrThumbSize.Medium, pathFull, accedoAlDisco);
-        }
-    }
-
-    internal sealed class JumboIconAsync : FSharpFunc<Unit, FSharpAsync<ImageSource>>
-    {
-        public string pathFull;
-        public bool accedoAlDisco;
-        public Misc.regularJumbo subSize;
-
-        internal JumboIconAsync(string pathFull, bool accedoAlDisco, Misc.regularJumbo subSize)
-        {
-            this.pathFull = pathFull;
-            this.accedoAlDisco = accedoAlDisco;
-            this.subSize = subSize;
-        }
-
-        public override FSharpAsync<ImageSource> Invoke(Unit unitVar)
-        {
-            return iconOfPathSized(subSize.IsJumbo ? c_icon_of_path.IconOrThumbSize.Jumbo : c_icon_of_path.IconOrThumbSize.Large, pathFull, accedoAlDisco);
-        }
-    }
-
-    internal sealed class AutoIconAsync : FSharpFunc<Unit, FSharpAsync<ImageSource>>
-    {
-        public iconSize size;
+        public c_icon_of_path.IconOrThumbSize size;
         public string pathFull;
         public bool accedoAlDisco;
 
         internal AutoIconAsync(iconSize size, string pathFull, bool accedoAlDisco)
+            : this(size.Equals(iconSize.IsSmall) ? c_icon_of_path.IconOrThumbSize.Small : c_icon_of_path.IconOrThumbSize.Large, pathFull, accedoAlDisco)
+        {
+        }
+
+        protected AutoIconAsync(c_icon_of_path.IconOrThumbSize size, string pathFull, bool accedoAlDisco)
         {
             this.size = size;
             this.pathFull = pathFull;
@@ -455,7 +397,23 @@ public static partial class MiscBeforeDb
 
         public override FSharpAsync<ImageSource> Invoke(Unit unitVar)
         {
-            return iconOfPathSized(size.Equals(iconSize.IsSmall) ? c_icon_of_path.IconOrThumbSize.Small : c_icon_of_path.IconOrThumbSize.Large, pathFull, accedoAlDisco);
+            return iconOfPathSized(size, pathFull, accedoAlDisco);
+        }
+    }
+
+    internal sealed class SmallIconAsync : AutoIconAsync
+    {
+        internal SmallIconAsync(string pathFull, bool accedoAlDisco, Misc.smallLarge subSize)
+            : base(subSize.IsSmall ? c_icon_of_path.IconOrThumbSize.Small : c_icon_of_path.IconOrThumbSize.Medium, pathFull, accedoAlDisco)
+        {
+        }
+    }
+
+    internal sealed class JumboIconAsync : AutoIconAsync
+    {
+        internal JumboIconAsync(string pathFull, bool accedoAlDisco, Misc.regularJumbo subSize)
+            : base(subSize.IsJumbo ? c_icon_of_path.IconOrThumbSize.Jumbo : c_icon_of_path.IconOrThumbSize.Large, pathFull, accedoAlDisco)
+        {
         }
     }
 

@@ -119,20 +119,7 @@ public static partial class MiscBeforeDb
         }
     }
 
-    internal sealed class UserAbortedResult : FSharpFunc<AsyncActivation<Misc.iterCtsResult>, AsyncReturn>
-    {
-        public Misc.iterCtsResult value;
-
-        internal UserAbortedResult(Misc.iterCtsResult value)
-        {
-            this.value = value;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Misc.iterCtsResult> ctxt)
-        {
-            return AsyncActivation<Misc.iterCtsResult>.Success(ctxt, value);
-        }
-    }
+    internal sealed class UserAbortedResult : AsyncValue<Misc.iterCtsResult> { internal UserAbortedResult(Misc.iterCtsResult value) : base(value) { } }
 
     /// <summary>
     /// The size and the date of a taggable as texts: a folder has its date, a file both, other
@@ -175,22 +162,7 @@ public static partial class MiscBeforeDb
         internal static readonly EmptyPairAsync Instance = EmptyPairAsync.Instance;
     }
 
-    internal sealed class NotSupportedFileInfoFallback : FSharpFunc<AsyncActivation<StampPair>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation;
-        public FSharpFunc<Unit, FSharpAsync<StampPair>> binder;
-
-        internal NotSupportedFileInfoFallback(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<StampPair>> binder)
-        {
-            this.computation = computation;
-            this.binder = binder;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<StampPair> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation, binder);
-        }
-    }
+    internal sealed class NotSupportedFileInfoFallback : AsyncBinding<StampPair, Unit> { internal NotSupportedFileInfoFallback(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<StampPair>> binder) : base(computation, binder) { } }
 
     /// <summary>
     /// Keeps the search terms that are not empty.
@@ -266,7 +238,7 @@ public static partial class MiscBeforeDb
     /// <summary>
     /// How the date and the size are drawn after a file's name: smaller and grey.
     /// </summary>
-    internal sealed class DateFormatter : FSharpFunc<Run, Unit>
+    internal class DateFormatter : FSharpFunc<Run, Unit>
     {
         internal static readonly DateFormatter Instance = new DateFormatter();
 
@@ -278,35 +250,18 @@ public static partial class MiscBeforeDb
         }
     }
 
-    internal sealed class SizeFormatter : FSharpFunc<Run, Unit>
-    {
-        internal static readonly SizeFormatter Instance = new SizeFormatter();
+    internal sealed class SizeFormatter : DateFormatter { }
 
-        public override Unit Invoke(Run run)
-        {
-            run.Foreground = Brushes.Gray;
-            run.FontSize = 11.0;
-            return null;
-        }
-    }
+    internal static TextBlock AppendDateIfPresent(FSharpOption<string> date, FSharpFunc<Run, Unit> sizeFormat, FSharpFunc<Run, Unit> dateFormat, TextBlock tbl) => appendRunIfPresent(date, dateFormat, tbl);
 
-    internal static TextBlock AppendDateIfPresent(FSharpOption<string> date, FSharpFunc<Run, Unit> sizeFormat, FSharpFunc<Run, Unit> dateFormat, TextBlock tbl)
-    {
-        if (date != null)
-        {
-            Run run = new Run("   " + date.Value);
-            dateFormat.Invoke(run);
-            tbl.Inlines.Add(run);
-        }
-        return tbl;
-    }
+    internal static TextBlock AppendSizeIfPresent(FSharpOption<string> size, FSharpFunc<Run, Unit> sizeFormat, FSharpFunc<Run, Unit> dateFormat, TextBlock tbl) => appendRunIfPresent(size, sizeFormat, tbl);
 
-    internal static TextBlock AppendSizeIfPresent(FSharpOption<string> size, FSharpFunc<Run, Unit> sizeFormat, FSharpFunc<Run, Unit> dateFormat, TextBlock tbl)
+    private static TextBlock appendRunIfPresent(FSharpOption<string> text, FSharpFunc<Run, Unit> format, TextBlock tbl)
     {
-        if (size != null)
+        if (text != null)
         {
-            Run run = new Run("   " + size.Value);
-            sizeFormat.Invoke(run);
+            Run run = new Run("   " + text.Value);
+            format.Invoke(run);
             tbl.Inlines.Add(run);
         }
         return tbl;

@@ -135,19 +135,29 @@ public static partial class configFile
     }
 
     /// <summary>
-    /// Writes the name of the logged-in user, then goes on with the rest of the save.
+    /// A step of the save of the settings: the user, the document and its root.
     /// </summary>
-    internal sealed class SetUsernameAttribute : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal abstract class ConfigSaveStep : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpOption<userData> UserData;
         public XDocument doc;
         public XElement root;
 
-        internal SetUsernameAttribute(FSharpOption<userData> ud, XDocument doc, XElement root)
+        protected ConfigSaveStep(FSharpOption<userData> ud, XDocument doc, XElement root)
         {
             this.UserData = ud;
             this.doc = doc;
             this.root = root;
+        }
+    }
+
+    /// <summary>
+    /// Writes the name of the logged-in user, then goes on with the rest of the save.
+    /// </summary>
+    internal sealed class SetUsernameAttribute : ConfigSaveStep
+    {
+        internal SetUsernameAttribute(FSharpOption<userData> ud, XDocument doc, XElement root) : base(ud, doc, root)
+        {
         }
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
@@ -160,37 +170,9 @@ public static partial class configFile
         }
     }
 
-    internal sealed class ContinueWithUsername : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        public FSharpAsync<Unit> computation2;
+    internal sealed class ContinueWithUsername : AsyncThen<Unit> { internal ContinueWithUsername(FSharpAsync<Unit> computation) : base(computation) { } }
 
-        internal ContinueWithUsername(FSharpAsync<Unit> computation2)
-        {
-            this.computation2 = computation2;
-        }
-
-        public override FSharpAsync<Unit> Invoke(Unit unitVar0)
-        {
-            return computation2;
-        }
-    }
-
-    internal sealed class BindUsernameStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
-    {
-        public FSharpAsync<Unit> computation1;
-        public FSharpFunc<Unit, FSharpAsync<Unit>> part2;
-
-        internal BindUsernameStep(FSharpAsync<Unit> computation1, FSharpFunc<Unit, FSharpAsync<Unit>> part2)
-        {
-            this.computation1 = computation1;
-            this.part2 = part2;
-        }
-
-        public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
-        {
-            return AsyncPrimitives.Bind(ctxt, computation1, part2);
-        }
-    }
+    internal sealed class BindUsernameStep : AsyncBinding<Unit, Unit> { internal BindUsernameStep(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) : base(computation, binder) { } }
 
     /// <summary>
     /// Hands the save on to the steps that do not depend on the user: mode, popups, first boot,
@@ -217,36 +199,16 @@ public static partial class configFile
         }
     }
 
-    internal sealed class ReturnDelayedRemoveTag0 : FSharpFunc<Unit, FSharpAsync<Unit>>
-    {
-        public FSharpAsync<Unit> computation2;
-
-        internal ReturnDelayedRemoveTag0(FSharpAsync<Unit> computation2)
-        {
-            this.computation2 = computation2;
-        }
-
-        public override FSharpAsync<Unit> Invoke(Unit unitVar0)
-        {
-            return computation2;
-        }
-    }
+    internal sealed class ReturnDelayedRemoveTag0 : AsyncThen<Unit> { internal ReturnDelayedRemoveTag0(FSharpAsync<Unit> computation) : base(computation) { } }
 
     /// <summary>
     /// Writes the owners of the confidentiality tags 0 to 2 (each one removed first, so none is
     /// added twice), then goes on with the owner of tag 3.
     /// </summary>
-    internal sealed class WriteTag0Computation : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed class WriteTag0Computation : ConfigSaveStep
     {
-        public FSharpOption<userData> UserData;
-        public XDocument doc;
-        public XElement root;
-
-        internal WriteTag0Computation(FSharpOption<userData> ud, XDocument doc, XElement root)
+        internal WriteTag0Computation(FSharpOption<userData> ud, XDocument doc, XElement root) : base(ud, doc, root)
         {
-            this.UserData = ud;
-            this.doc = doc;
-            this.root = root;
         }
 
         private void writeOwner(string name, FSharpOption<int> owner)

@@ -21,11 +21,10 @@ using static Tabbles_decl;
 public static partial class usersDialog
 {
     /// <summary>
-    /// How activating one user with one key ended. The equality, hash and order are the ones of
-    /// ActivateResultsEqual, ComputeActivateResultHash and CompareActivateResultsByTag.
+    /// How activating one user with one key ended.
     /// </summary>
     [Serializable]
-    public abstract class resultActivateUsers : IEquatable<resultActivateUsers>, IStructuralEquatable, IComparable<resultActivateUsers>, IComparable, IStructuralComparable
+    public abstract class resultActivateUsers
     {
         internal readonly int _tag;
 
@@ -40,15 +39,6 @@ public static partial class usersDialog
         public static resultActivateUsers NewRauFailAuthFailureUserSubord(string username) => new RauFailAuthFailureUserSubord(username);
         public static resultActivateUsers NewRauFailLicenseUsedByAnotherUser(string serial) => new RauFailLicenseUsedByAnotherUser(serial);
         public static resultActivateUsers NewRauFailLicenseInvalid(string serial) => new RauFailLicenseInvalid(serial);
-
-        public bool Equals(resultActivateUsers obj) => ActivateResultsEqual(this, obj, null);
-        public override bool Equals(object obj) => ActivateResultsEqual(this, obj, null);
-        public bool Equals(object obj, IEqualityComparer comp) => ActivateResultsEqual(this, obj, null);
-        public override int GetHashCode() => ComputeActivateResultHash(this, null);
-        public int GetHashCode(IEqualityComparer comp) => ComputeActivateResultHash(this, null);
-        public int CompareTo(resultActivateUsers obj) => obj == null ? 1 : CompareActivateResultsByTag(this, obj, null);
-        public int CompareTo(object obj) => CompareTo((resultActivateUsers)obj);
-        public int CompareTo(object obj, IComparer comp) => CompareTo((resultActivateUsers)obj);
 
         public sealed class RauFailUserNotInYourOrg : resultActivateUsers
         {
@@ -120,12 +110,12 @@ public static partial class usersDialog
     /// <summary>
     /// A user of the list of the users dialog.
     /// </summary>
-    public sealed class userDataSource : FsStructural<userDataSource>
+    public sealed class userDataSource
     {
         public int id { get; }
         public string username { get; }
 
-        public userDataSource(int id, string username) : base(0)
+        public userDataSource(int id, string username)
         {
             this.id = id;
             this.username = username;
@@ -626,74 +616,18 @@ public static partial class usersDialog
         }
     }
 
-    internal sealed class ApplyClickAdder : FSharpFunc<RoutedEventHandler, Unit>
-    {
-        public Button eventTarget;
+    internal sealed class ApplyClickAdder : MiscAfterDb2.OkClickAttacher { internal ApplyClickAdder(Button eventTarget) : base(eventTarget) { } }
 
-        internal ApplyClickAdder(Button eventTarget)
-        {
-            this.eventTarget = eventTarget;
-        }
-
-        public override Unit Invoke(RoutedEventHandler eventDelegate)
-        {
-            eventTarget.Click += eventDelegate;
-            return null;
-        }
-    }
-
-    internal sealed class ApplyClickRemover : FSharpFunc<RoutedEventHandler, Unit>
-    {
-        public Button eventTarget;
-
-        internal ApplyClickRemover(Button eventTarget)
-        {
-            this.eventTarget = eventTarget;
-        }
-
-        public override Unit Invoke(RoutedEventHandler eventDelegate)
-        {
-            eventTarget.Click -= eventDelegate;
-            return null;
-        }
-    }
+    internal sealed class ApplyClickRemover : MiscAfterDb2.OkClickDetacher { internal ApplyClickRemover(Button eventTarget) : base(eventTarget) { } }
 
     internal static class ApplyClickFactory
     {
         internal static readonly RoutedHandlerFactory Instance = new RoutedHandlerFactory();
     }
 
-    internal sealed class DeleteUserClickAdder : FSharpFunc<RoutedEventHandler, Unit>
-    {
-        public Button eventTarget;
+    internal sealed class DeleteUserClickAdder : MiscAfterDb2.OkClickAttacher { internal DeleteUserClickAdder(Button eventTarget) : base(eventTarget) { } }
 
-        internal DeleteUserClickAdder(Button eventTarget)
-        {
-            this.eventTarget = eventTarget;
-        }
-
-        public override Unit Invoke(RoutedEventHandler eventDelegate)
-        {
-            eventTarget.Click += eventDelegate;
-            return null;
-        }
-    }
-
-    internal sealed class DeleteUserClickRemover : FSharpFunc<RoutedEventHandler, Unit>
-    {
-        public Button eventTarget;
-
-        internal DeleteUserClickRemover(Button eventTarget)
-        {
-            this.eventTarget = eventTarget;
-        }
-
-        public override Unit Invoke(RoutedEventHandler eventDelegate)
-        {
-            eventTarget.Click -= eventDelegate;
-            return null;
-        }
-    }
+    internal sealed class DeleteUserClickRemover : MiscAfterDb2.OkClickDetacher { internal DeleteUserClickRemover(Button eventTarget) : base(eventTarget) { } }
 
     internal static class DeleteUserClickFactory
     {
@@ -705,25 +639,13 @@ public static partial class usersDialog
     /// </summary>
     internal sealed class DeleteUserClickHandler<c, d, e, f, g, h, i>
     {
-        public c computeOrderedTabblesForQuickFlat;
-        public d size_quick_open;
-        public e initComboArrangeQuick;
-        public f onTextChangedInQuickDialog_RebuildList;
-        public g onTextBoxKeyDownQuick;
-        public h openTabbleContextMenu2;
-        public i ui_create_tabble_on_the_fly;
-        public wndUsers w2;
+        private readonly wndUsers w2;
+        private readonly Func<FSharpAsync<Unit>> refillList;
 
         internal DeleteUserClickHandler(c computeOrderedTabblesForQuickFlat, d size_quick_open, e initComboArrangeQuick, f onTextChangedInQuickDialog_RebuildList, g onTextBoxKeyDownQuick, h openTabbleContextMenu2, i ui_create_tabble_on_the_fly, wndUsers w2)
         {
-            this.computeOrderedTabblesForQuickFlat = computeOrderedTabblesForQuickFlat;
-            this.size_quick_open = size_quick_open;
-            this.initComboArrangeQuick = initComboArrangeQuick;
-            this.onTextChangedInQuickDialog_RebuildList = onTextChangedInQuickDialog_RebuildList;
-            this.onTextBoxKeyDownQuick = onTextBoxKeyDownQuick;
-            this.openTabbleContextMenu2 = openTabbleContextMenu2;
-            this.ui_create_tabble_on_the_fly = ui_create_tabble_on_the_fly;
             this.w2 = w2;
+            refillList = () => fillUserListWithFilter(computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, w2);
         }
 
         internal void Invoke(object s, RoutedEventArgs ea)
@@ -758,7 +680,7 @@ public static partial class usersDialog
                     {
                         MessageBoxUtils.showWithOwner(w2, sd(Resource1.someUsersYouTriedToModifyAreNotInYourOrg), sd(Resource1.error));
                     }
-                    return fillUserListWithFilter(computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, w2);
+                    return refillList();
                 }))));
             FSharpAsync.StartImmediate(catchAsyncExcAndShowCrashExceptCanceled(a), null);
         }
