@@ -1104,15 +1104,17 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// The desktop and the file panels show the tabbles whose colour changed.
+    /// Gives each tabble the colour chosen in the window (ColorChangeStep, one after the other),
+    /// then the desktop and the file panels show those whose colour changed (ColorChangeNotifier).
     /// </summary>
     internal sealed partial class TabbleUpdateState<TUid, TValue>
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            FSharpList<Tuple<Tabbles_decl.phTabble, FSharpOption<TValue>, Misc.bringIntoView>> changed = ListModule.Map(FSharpFunc<Misc.AkaEntry, Tuple<Tabbles_decl.phTabble, FSharpOption<TValue>, Misc.bringIntoView>>.FromConverter(a =>
-                new Tuple<Tabbles_decl.phTabble, FSharpOption<TValue>, Misc.bringIntoView>(a.Tabble, null, Misc.bringIntoView.DoNotBringIntoView)), ists_non_neg);
-            return onAksModifiedInDbUpdateDesktopAndFps.Invoke(Misc.aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni.NonAggiornareLAlberoDeiTabbleELoroRelazioni).Invoke(changed).Invoke(uid);
+            Tabbles_decl.categOptWithData cat = (wnd.cmb_cat.SelectedItem as cat_combo_item_color_option)?.cat ?? Tabbles_decl.categOptWithData.Cow_none;
+            FSharpAsync<FSharpList<Tabbles_decl.phTabble>> changed = Misc.selsomAsync(Misc.execTasks(ListModule.Map(FSharpFunc<Misc.AkaEntry, FSharpAsync<FSharpOption<Tabbles_decl.phTabble>>>.FromConverter(a =>
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ColorChangeStep(cat, a))), ists_non_neg)));
+            return AsyncPrimitives.MakeAsync(new TabbleListBindStep(changed, new ColorChangeNotifier<TUid, TValue>(onAksModifiedInDbUpdateDesktopAndFps, ists_non_neg, uid)));
         }
     }
 
@@ -1120,6 +1122,12 @@ public static partial class mainSplit2
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
+            // No tabble took the colour (none chosen, or not a tag nor an extension): nothing to redraw,
+            // and the redraw refuses an empty list.
+            if (aksCheHannoCambiatoColore.IsEmpty)
+            {
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
             FSharpList<Tuple<Tabbles_decl.phTabble, FSharpOption<TInfo>, Misc.bringIntoView>> changed = ListModule.Map(FSharpFunc<Tabbles_decl.phTabble, Tuple<Tabbles_decl.phTabble, FSharpOption<TInfo>, Misc.bringIntoView>>.FromConverter(ak =>
                 new Tuple<Tabbles_decl.phTabble, FSharpOption<TInfo>, Misc.bringIntoView>(ak, null, Misc.bringIntoView.DoNotBringIntoView)), aksCheHannoCambiatoColore);
             return onAksModifiedInDbUpdateDesktopAndFps.Invoke(Misc.aggiornaLAlberoGlobaleDeiTabbleEDelleRelazioni.NonAggiornareLAlberoDeiTabbleELoroRelazioni).Invoke(changed).Invoke(uid);
