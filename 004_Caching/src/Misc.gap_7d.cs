@@ -43,12 +43,12 @@ public static partial class Misc
     public static ConcurrentQueue<operationUpdateTagsOfCts> gCtsToUpdateInFpanelsBecauseTheyChangedTabbles { get; } = new ConcurrentQueue<operationUpdateTagsOfCts>();
 
     /// <summary>
-    /// Wakes the background thread that carries out the queued file panel updates (the thread of
-    /// the categorization tasks, which otherwise looks at its queues every few seconds).
+    /// Wakes the background thread that carries out the queued file panel updates (it otherwise
+    /// looks at its queues every few seconds).
     /// </summary>
     public static void wakeUpThreadWhoUpdatesFilePanel()
     {
-        gAwakeThreadCategorizationTasks.Set();
+        gAwakeThreadWhoUpdatesFilePanel.Set();
     }
 
     /// <summary>

@@ -1273,12 +1273,15 @@ public static partial class mainRec
     internal sealed partial class DeleteTabblesContinuation
     {
         /// <summary>
-        /// The end of a deletion: the plug-ins hear of the deleted tabbles, and the user is told of
-        /// those that could not be deleted.
+        /// The end of a deletion: the deleted tabbles are queued for the file panels, whose updater
+        /// is woken; the plug-ins hear of them, and the user is told of those that could not be
+        /// deleted.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             myLog.logPrint("tabbles deleted: " + eliminati.Length + ", rules deleted with them: " + rulesDeleted, null, false);
+            Misc.gAksToRemoveFromFilePanelsBecauseTheyWereDeleted = ListModule.Append(eliminati, Misc.gAksToRemoveFromFilePanelsBecauseTheyWereDeleted);
+            Misc.wakeUpThreadWhoUpdatesFilePanel();
             FSharpList<phTabble> refused = ListModule.Append(nonEliminatiPerPermessiInsuffInGeneral, nonEliminatiPerPermessiInsuff);
             if (!refused.IsEmpty)
             {
