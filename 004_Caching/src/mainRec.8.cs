@@ -72,8 +72,8 @@ public static partial class mainRec
 
 	/// <summary>
 	/// Body of the rename dialog: shows it, and on OK with a new, non-empty name renames the tag
-	/// through renameTagAndShowPopup, or the folder tag through renameFolderShortcut. Other kinds of
-	/// tabble have no name of their own to change.
+	/// through renameTagAndShowPopup, or the folder tag through renameFolderShortcut, after which the
+	/// file panels show the new name. Other kinds of tabble have no name of their own to change.
 	/// </summary>
 	[Serializable]
 	internal sealed class enh : FSharpFunc<Unit, FSharpAsync<Unit>>
@@ -102,7 +102,15 @@ public static partial class mainRec
 			}
 			if (nullableIsTrue(ok) && newName != "" && Target.Tabble is phTabble.PhysicalSetCase ptsF && ptsF.Item is physicalTabbleSet.PtsFolder folder && !string.Equals(newName, folder.Item.lfName))
 			{
-				return MiscAfterDb.renameFolderShortcut(folder.Item, newName);
+				// Once renamed in the database, the folder tag is queued (old, new) for the updater of
+				// the file panels, which redraws them with the new name.
+				logicalFolderShortcut lf = folder.Item;
+				return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(MiscAfterDb.renameFolderShortcut(lf, newName), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+				{
+					gAksToUpdateInFilePanelsBecauseTheyWereRenamed = FSharpList<Tuple<phTabble, phTabble>>.Cons(Tuple.Create(Target.Tabble, phTabble.NewPts(physicalTabbleSet.NewPtsFolder(new logicalFolderShortcut(lf.lfMachineName, lf.lfPath, lf.lfIdUserOwner, newName)))), gAksToUpdateInFilePanelsBecauseTheyWereRenamed);
+					wakeUpThreadWhoUpdatesFilePanel();
+					return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+				}));
 			}
 			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
