@@ -251,8 +251,9 @@ public static partial class comments
 
     /// <summary>
     /// Deletes one comment of an item (the comment is known by its text and creation date), on a
-    /// background thread. A comment that is no longer there is logged; the list rebuilt after
-    /// the delete shows what the database holds.
+    /// background thread, and ends back on the UI thread, where the panel is enabled again. A
+    /// comment that is no longer there is logged; the list rebuilt after the delete shows what the
+    /// database holds.
     /// </summary>
     [Serializable]
     internal sealed class DeleteCommentEntry : FSharpFunc<tabblesEntities, FSharpAsync<Unit>>
@@ -283,7 +284,7 @@ public static partial class comments
                 {
                     myLog.logPrint("deleteComment: the database gave error " + error.Value, null, false);
                 }
-                return builder.Zero();
+                return disp();
             }));
         }
     }
