@@ -326,10 +326,16 @@ public static partial class mainSplit3
     /// Keys of the file panel beside Ctrl+N and Delete: Backspace goes up to the parent folder,
     /// Alt+T opens the dialog that opens tags, Alt+Y moves to the search box, Ctrl+C and Ctrl+X
     /// copy and cut the selected tags, the arrow keys move the selection among the items and
-    /// Enter opens the selected item. Keys typed into a text box are left to it.
+    /// Enter opens the selected item. Enter in the search box searches: the panel is rebuilt, which
+    /// reads the box. Other keys typed into a text box are left to it.
     /// </summary>
     internal static FSharpAsync<Unit> xxc(wnd_file_panel fp, Tabbles_decl.userData uid, System.Windows.Input.KeyEventArgs kea, System.Windows.Input.KeyGesture keyGesture, System.Windows.Input.KeyGesture keyGesture3, System.Windows.Input.KeyGesture keyGesture4, Unit unitVar)
     {
+        if (kea.OriginalSource == fp.txt_search && kea.Key == System.Windows.Input.Key.Return)
+        {
+            kea.Handled = true;
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new FilePanelRebuildStep(fp));
+        }
         if (kea.OriginalSource is System.Windows.Controls.TextBox)
         {
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
