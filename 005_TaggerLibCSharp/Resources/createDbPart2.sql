@@ -1026,7 +1026,7 @@ BEGIN
 END
 GO
 
--- The users of the caller's organisation whose name holds @pattern (all when NULL), each with
+-- The users of the caller's organisation whose name matches the LIKE @pattern (all when NULL), each with
 -- whether he is admin and member of the group (0 or 1).
 CREATE PROCEDURE dbo.getUsersOfGroup @idGroup int, @pattern nvarchar(max), @uname nvarchar(max), @pwd nvarchar(max), @noAuth int OUTPUT
 AS
@@ -1038,7 +1038,7 @@ BEGIN
     SELECT u.name AS userName, u.id AS idUser, CAST(ISNULL(b.admin, 0) AS int) AS admin, CAST(ISNULL(b.is_member, 0) AS int) AS member
     FROM dbo.[user] u LEFT JOIN dbo.user_belongs_to_group b ON b.id_user = u.id AND b.id_group = @idGroup
     WHERE u.id_organization = (SELECT id_organization FROM dbo.[user] WHERE id = @idUser)
-      AND (@pattern IS NULL OR CHARINDEX(@pattern, u.name) > 0)
+      AND (@pattern IS NULL OR u.name LIKE @pattern)
     ORDER BY u.name;
 END
 GO
@@ -3121,7 +3121,7 @@ BEGIN
     IF @idUser IS NULL RETURN;
     SELECT TOP 1 @groupName = g.name, @idGroup = g.id
     FROM dbo.synced_folder s JOIN dbo.sync_folder_group g ON g.id = s.id_group JOIN dbo.[user] u ON u.id_organization = g.idOrg
-    WHERE u.id = @idUser AND s.machineName = @machineName AND (s.path = @path OR LEFT(@path, LEN(s.path) + 1) = s.path + N'\')
+    WHERE u.id = @idUser AND s.machineName = @machineName AND (s.path = @path OR dbo.isUnder(@path, s.path) = 1)
     ORDER BY LEN(s.path) DESC;
 END
 GO
@@ -3158,7 +3158,7 @@ BEGIN
     INSERT INTO @files (id_taggable, id_folder, relPath, isDir)
     SELECT f.id_taggable, s.id, SUBSTRING(f.path, LEN(s.path) + 1, 255), f.isDir
     FROM dbo.synced_folder s JOIN dbo.sync_folder_group g ON g.id = s.id_group
-    JOIN dbo.[file] f ON f.id_organization = g.idOrg AND f.machineName = s.machineName AND LEFT(f.path, LEN(s.path) + 1) = s.path + N'\'
+    JOIN dbo.[file] f ON f.id_organization = g.idOrg AND f.machineName = s.machineName AND dbo.isUnder(f.path, s.path) = 1
     WHERE s.id_group = @idGroup;
     INSERT INTO dbo.taggable_has_tag (id_taggable, id_tag, id_user_tagger)
     OUTPUT inserted.id_taggable INTO @tagged
