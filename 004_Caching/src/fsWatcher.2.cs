@@ -373,8 +373,10 @@ public static partial class fsWatcher
         Misc.gPdfFilesToScanForTagsFullPaths.Add(new Misc.taskScanMetadataInDocument(Misc.docType.DtDocx, this.fullPath));
       else if (SeqModule.Exists<string>(new fsWatcher.LegacyOfficeExtensionMatcher(this.fullPath), new[] { ".doc", ".xls", ".ppt" }))
         Misc.gPdfFilesToScanForTagsFullPaths.Add(new Misc.taskScanMetadataInDocument(Misc.docType.DtDocOle, this.fullPath));
-      // Stored as (old, new) and prepended, so the newest rename is at the head.
+      // Stored as (old, new) and prepended, so the newest rename is at the head; the same pair goes
+      // to the database's queue, which the categorization loop takes.
       Misc.gFilesToUpdateInFpanelsBecauseRenamed = FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>.Cons(new Tuple<fileInDbFormat, fileInDbFormat>(this.fsOld, this.fsNew), Misc.gFilesToUpdateInFpanelsBecauseRenamed);
+      Misc.gFilesThatWereRenamedInFileSystemButNotYetInDb = FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>.Cons(new Tuple<fileInDbFormat, fileInDbFormat>(this.fsOld, this.fsNew), Misc.gFilesThatWereRenamedInFileSystemButNotYetInDb);
       // Both lists are filled before the panel thread is woken, so it finds this rename on its
       // next pass.
       Misc.gFilesToCallShChangeNotifyFlushEvery3Secs.Enqueue(this.fullPath);
