@@ -594,6 +594,44 @@ public static partial class Tabbles_logic
         }
     }
 
+    /// <summary>
+    /// Every two seconds the documents that the file-system watcher queued are read, each with the
+    /// reader of its kind, and the file is tagged as a drop on tags does with the tags of the
+    /// database that the document's custom properties name (a property names a tag by its own
+    /// name; the code gives no other form); a document that cannot be read gives no tag.
+    /// </summary>
+    internal sealed class DocumentTagsScanLoop : FSharpFunc<Unit, FSharpAsync<Unit>>
+    {
+        public userData uid;
+
+        internal DocumentTagsScanLoop(userData uid)
+        {
+            this.uid = uid;
+        }
+
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            FSharpAsyncBuilder b = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            FSharpAsync<Unit> pass = b.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+                AsyncPrimitives.MakeAsync(new UnitBindActivation(b.Delay(SleepTwoSecondsStep.SleepTwoSecondsStepInstance), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(__ =>
+                {
+                    FSharpList<Misc.taskScanMetadataInDocument> docs = FSharpList<Misc.taskScanMetadataInDocument>.Empty;
+                    while (Misc.gPdfFilesToScanForTagsFullPaths.TryTake(out Misc.taskScanMetadataInDocument doc))
+                        docs = FSharpList<Misc.taskScanMetadataInDocument>.Cons(doc, docs);
+                    return b.For(docs, FSharpFunc<Misc.taskScanMetadataInDocument, FSharpAsync<Unit>>.FromConverter(d =>
+                        b.Bind(d.DocType == Misc.docType.DtDocx ? docxTag.getTagsFromOpenXml2(d.FullPath) : metadataDocOle.getTagsFromOleDoc(d.FullPath), FSharpFunc<Misc.resultGetTagsFromDocument, FSharpAsync<Unit>>.FromConverter(r =>
+                        {
+                            FSharpOption<suggestedTabblesComputationResult> all = Misc.gAllTabblesWithTheirParentChildRels;
+                            FSharpList<phTag> tags = !(r is Misc.resultGetTagsFromDocument.RgtpOk ok) || all == null ? FSharpList<phTag>.Empty : ListModule.Choose(FSharpFunc<phTabble, FSharpOption<phTag>>.FromConverter(ak =>
+                                ak is phTabble.PhysicalSetCase s && s.Item is physicalTabbleSet.PtsTag t && ListModule.Exists(FSharpFunc<Tuple<string, string>, bool>.FromConverter(p => p.Item1 == t.Item.pgName), ok.item) ? FSharpOption<phTag>.Some(t.Item) : null), SeqModule.ToList(all.Value.stcrAllSuggestedNodes2));
+                            return tags.IsEmpty ? b.Zero() : b.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(___ =>
+                                mainSplit4.tagCtsMaybeRecursiveAndCreateRulesAndPopup(uid, FSharpList<ctInDbFormat>.Cons(ctInDbFormat.NewCtFile(new fileInDbFormat(d.FullPath, Environment.MachineName, uid.udOrganization, false)), FSharpList<ctInDbFormat>.Empty), tags)));
+                        }))));
+                })))));
+            return b.While(AlwaysTrueCondition.AlwaysTrueConditionInstance, pass);
+        }
+    }
+
     // ---- The quick-tag window (Tabbles_logic.32) ----
 
     /// <summary>
@@ -833,8 +871,9 @@ public static partial class Tabbles_logic
         /// <summary>
         /// Starts the jobs that run for as long as the program does: the one that takes the
         /// changes seen in the file system into the database, the updater of the file panels,
-        /// the smooth scroll, the processing of the file-system watchers' events and the daily
-        /// update check; then goes on with the end of the start-up.
+        /// the smooth scroll, the processing of the file-system watchers' events, the reading of
+        /// the tags of the documents they queue and the daily update check; then goes on with the
+        /// end of the start-up.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
@@ -843,6 +882,7 @@ public static partial class Tabbles_logic
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.Delay(new UserDataAsyncStep(uid))), null);
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.Delay(DelayedLoop.DelayedLoopInstance)), null);
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(fsWatcher.taskCheProcessaGliEventiFileSystemWatcher), null);
+            FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.Delay(new DocumentTagsScanLoop(uid))), null);
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(b.While(AlwaysTrue.Instance, b.Delay(DailyUpdateCheckPass.Instance))), null);
             FSharpAsync<Unit> rest = b.Delay(new UserRandomContext(uid, new Random()));
             return AsyncPrimitives.MakeAsync(new SequenceParts(b.Zero(), new ReturnSecondComputation2(rest)));
