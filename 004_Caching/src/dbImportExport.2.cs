@@ -156,17 +156,16 @@ public static partial class dbImportExport {
     }
 
     public static FSharpAsync<xml_import_result> dbParseXmlMaybeZippedMaybeEncrypted(Dictionary<string, string> pathOfDiskId, string file_name, bool ignoreFolderTabbles) {
-        FSharpAsync<xml_import_result> result;
-        // The try only covers building the async; it runs nothing yet, so an XmlException or
-        // FormatException thrown later, when the async is run, does not reach this catch and gets
-        // no unencrypted retry.
-        try {
-            result = dbParseXmlMaybeZipped(pathOfDiskId, file_name, assumeEnc.AssumeEncryptedIfNotSpecified, ignoreFolderTabbles);
-        } catch (Exception ex) when (ex is XmlException || ex is FormatException) {
-            myLog.logPrint("dbParseXmlMaybeZippedMaybeEncrypted: Format exception:  " + file_name, null, false);
-            result = dbParseXmlMaybeZipped(pathOfDiskId, file_name, assumeEnc.AssumeUnencryptedIfNotSpecified, ignoreFolderTabbles);
-        }
-        return result;
+        // An XmlException or FormatException met while the export is read as scrambled gets the unscrambled retry.
+        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.TryWith<xml_import_result>(
+            dbParseXmlMaybeZipped(pathOfDiskId, file_name, assumeEnc.AssumeEncryptedIfNotSpecified, ignoreFolderTabbles),
+            FSharpFunc<Exception, FSharpAsync<xml_import_result>>.FromConverter(ex => {
+                if (!(ex is XmlException || ex is FormatException)) {
+                    ExceptionDispatchInfo.Capture(ex).Throw();
+                }
+                myLog.logPrint("dbParseXmlMaybeZippedMaybeEncrypted: Format exception:  " + file_name, null, false);
+                return dbParseXmlMaybeZipped(pathOfDiskId, file_name, assumeEnc.AssumeUnencryptedIfNotSpecified, ignoreFolderTabbles);
+            }));
     }
 
     public static FSharpAsync<FSharpList<fileDaXmlTabbles3>> extractDiskIdsFromXml(XElement root, assumeEnc assu) {
