@@ -364,7 +364,7 @@ public static partial class configFile
 			computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
 		FSharpAsync<Unit> computation2 = computation;
-		// The write step is delayed, so it reads gSytadorMode only when this bind resumes, not
+		// The write step is delayed, so it reads gTabblesMode only when this bind resumes, not
 		// when the chain is built; removal here always finishes first.
 		FSharpAsync<Unit> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new WriteSytadorMode(doc, root));
 		FSharpFunc<Unit, FSharpAsync<Unit>> part = new SytadorModeContinuation(computation3);

@@ -91,6 +91,8 @@ public static partial class configFile
             Misc.gDontWantToSeePopupNewVersionForOneMonth = dontWant == null ? null : FSharpOption<bool>.Some(bool.Parse(dontWant.Value));
             XAttribute lastShown = root.Attribute(XName.Get("last_shown_popup_new_version"));
             Misc.gLastShownPopupNewVersion = lastShown == null ? null : FSharpOption<DateTime>.Some(DateTime.Parse(lastShown.Value, date_culture_invariant));
+            XAttribute mode = root.Attribute(XName.Get("sytador_mode"));
+            gTabblesMode = mode == null ? null : FSharpOption<tabblesMode>.Some(mode.Value == "cloud" ? tabblesMode.TmCloud : mode.Value == "lan" ? tabblesMode.TmLan : tabblesMode.TmLocal);
             return AsyncPrimitives.MakeAsync(new ConnectionInfoContinuation(new Misc.connectionInfoFromConfig(muname, mpass, conn)));
         }
     }
