@@ -39,7 +39,7 @@ public static class Program
 
         protected override void OnStartupNextInstance(StartupNextInstanceEventArgs e)
         {
-            FSharpAsync.StartImmediate(Tabbles_logic.onStartupNextInstance(e), null);
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(Tabbles_logic.onStartupNextInstance(e)), null);
         }
     }
 
@@ -59,7 +59,8 @@ public static class Program
                 }
                 dbFunctionsWithTransactions.gSplashScreen = new TaggerLibCSharp.wndSplash();
                 dbFunctionsWithTransactions.gSplashScreen.Show();
-                return b.Bind(Tabbles_logic.showLoginDialogAndCheckDbVersion2(Tabbles_logic.tabblesStartupResult.Success, null),
+                return b.Bind(SavedLogin(config), Then<FSharpOption<dbFunctionsWithTransactions.authResult>>(auth =>
+                    b.Bind(Tabbles_logic.showLoginDialogAndCheckDbVersion2(Tabbles_logic.tabblesStartupResult.Success, auth),
                     Then<FSharpOption<Tabbles_decl.userData>>(uid =>
                     {
                         if (uid == null)
@@ -68,8 +69,22 @@ public static class Program
                             return b.Zero();
                         }
                         return Tabbles_logic.continueAfterValidLogin(uid.Value);
-                    }));
+                    }))));
             }))));
+    }
+
+    // The user and password of the settings file, with its connection, are checked as the login
+    // window checks them; a valid pair logs in without the window, any other answer opens it.
+    private static FSharpAsync<FSharpOption<dbFunctionsWithTransactions.authResult>> SavedLogin(Misc.connectionInfoFromConfig config)
+    {
+        FSharpAsyncBuilder b = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        if (config.cifUsername == null || config.cifPassword == null || config.cifConnectionStringToSqlDirect == null)
+        {
+            return b.Return<FSharpOption<dbFunctionsWithTransactions.authResult>>(null);
+        }
+        return b.Bind(dbFunctionsWithTransactions.dbGetUserIdOfNameAndPwd_timeoutBreve(config.cifUsername.Value, config.cifPassword.Value, Tabbles_decl.tabblesMode.TmLan),
+            FSharpFunc<dbFunctionsWithTransactions.authResult, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.authResult>>>.FromConverter(auth =>
+                b.Return(FSharpOption<dbFunctionsWithTransactions.authResult>.Some(auth))));
     }
 
     private static FSharpFunc<T, FSharpAsync<Unit>> Then<T>(Func<T, FSharpAsync<Unit>> f)
