@@ -221,6 +221,7 @@ public static partial class Misc
         {
             myLog.logPrint("crash: " + testoDaInviareVisibile, null, false);
             wnd_crash w = new wnd_crash();
+            w.txtCrash.Text = testoDaInviareVisibile;
             if (mainWindow != null && mainWindow.Value.IsLoaded)
             {
                 w.Owner = mainWindow.Value;
