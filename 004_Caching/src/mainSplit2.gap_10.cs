@@ -468,8 +468,9 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// One run of the creation: connections to the server (without the database) with the long
-    /// and the short timeout; createDb (none when only filling), then the pieces of the schema.
+    /// One run of the creation: connections to the server (without the database, and on Azure to
+    /// the database) with the long and the short timeout; createDb (none when only filling), then
+    /// the pieces of the schema.
     /// </summary>
     internal sealed class CreateDbStepAsync<T> : OptimizedClosures.FSharpFunc<T, ProgressBar, FSharpAsync<createDbResult>>
     {
@@ -496,13 +497,20 @@ public static partial class mainSplit2
             shortTimeout.ConnectTimeout = 9;
             SqlConnection conLungo = new SqlConnection(conStringNoDbTimeoutLungo);
             SqlConnection conBreve = new SqlConnection(shortTimeout.ConnectionString);
+            // On Azure the pieces run on the database that the Azure tab's values name, with the
+            // long and the short timeout as above.
+            mainSplit2.createDbWhere.CdbwAzure azure = createDbWhere as mainSplit2.createDbWhere.CdbwAzure;
+            FSharpOption<SqlConnection> conDbLungo = azure == null ? null : FSharpOption<SqlConnection>.Some(new SqlConnection(azure.conStringConDb));
+            FSharpOption<SqlConnection> conDbBreve = azure == null ? null : FSharpOption<SqlConnection>.Some(new SqlConnection(new SqlConnectionStringBuilder(azure.conStringConDb) { ConnectTimeout = 9 }.ConnectionString));
             FSharpAsync<createDbResult> part1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CreateOrFillDbAsync(createDbWhere, justFillDbNotCreate, dbnameChosen, conBreve));
             FSharpAsync<createDbResult> create = AsyncPrimitives.MakeAsync(new BindCreateDbResult2(part1, new ErrorHandlerFunc(createDbWhere, justFillDbNotCreate, dbnameChosen,
-                createLoginWithRestrictedPermissions, pieces, pb, conLungo, conBreve, null, null)));
+                createLoginWithRestrictedPermissions, pieces, pb, conLungo, conBreve, conDbLungo, conDbBreve)));
             return ExtraTopLevelOperators.DefaultAsyncBuilder.TryFinally(create, FSharpFunc<Unit, Unit>.FromConverter(u =>
             {
                 conLungo.Dispose();
                 conBreve.Dispose();
+                conDbLungo?.Value.Dispose();
+                conDbBreve?.Value.Dispose();
                 return null;
             }));
         }
