@@ -199,11 +199,12 @@ public static partial class Tabbles_logic
             // Splash text is set directly, which requires this step to run on the UI thread
             // reached by the earlier dispatch.
             dbFunctionsWithTransactions.gSplashScreen.txt.Text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.startingThreads);
-            // Both startup tasks run detached and concurrently with the rest of this chain, so
+            // The startup tasks run detached and concurrently with the rest of this chain, so
             // nothing after this point may assume they have finished; failures other than
             // cancellation are reported as crashes.
             FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(WhileLoopStep.WhileLoopStepInstance);
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(computation), null);
+            FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(serveRequestsFromExplorer()), null);
             FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(ShellRefreshLoop.Instance);
             FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(computation2), null);
             dbFunctionsWithTransactions.gSplashScreen.txt.Text = Tabbles_decl.sd(TaggerLibCSharp.Resource1.loadingSettings);

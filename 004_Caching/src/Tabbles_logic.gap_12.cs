@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using System.Xml.Linq;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
@@ -546,17 +547,87 @@ public static partial class Tabbles_logic
     /// </summary>
     internal static void receiveOneMessageFromOutlook(System.IO.Pipes.NamedPipeServerStream server)
     {
+        XDocument xdoc = receiveOneMessage(server);
+        FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new OutlookRealTimeHandler(xdoc))), null);
+    }
+
+    internal static XDocument receiveOneMessage(System.IO.Pipes.NamedPipeServerStream server)
+    {
         using (server)
         {
             server.WaitForConnection();
-            string text;
             using (StreamReader reader = new StreamReader(server))
             {
-                text = reader.ReadToEnd();
+                return XDocument.Parse(reader.ReadToEnd());
             }
-            System.Xml.Linq.XDocument xdoc = System.Xml.Linq.XDocument.Parse(text);
-            FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new OutlookRealTimeHandler(xdoc))), null);
         }
+    }
+
+    // ---- Requests from Explorer's shell extension, through a pipe of their own ----
+
+    /// <summary>
+    /// Serves the pipe of Explorer's requests as the Outlook one is served: a new server for each
+    /// request, made again three seconds after it could not be made; an error is logged and the
+    /// loop goes on. The shell extension opens the pipe by this name.
+    /// </summary>
+    internal static FSharpAsync<Unit> serveRequestsFromExplorer()
+    {
+        FSharpAsyncBuilder async = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        FSharpAsync<Unit> onePass = async.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u => async.Bind(Misc.createPipeServerSafeForMainExe("TAGGER_PIPE_FROM_EXPLORER"),
+            FSharpFunc<Misc.createPipeServerResult, FSharpAsync<Unit>>.FromConverter(res =>
+            {
+                System.IO.Pipes.NamedPipeServerStream server = (res as Misc.createPipeServerResult.CpsrOkFirstTry)?.Item
+                    ?? (res as Misc.createPipeServerResult.CpsrOkSecondTry)?.Item1 ?? (res as Misc.createPipeServerResult.CpsrOkThirdTry)?.Item1;
+                if (server == null)
+                {
+                    myLog.logPrint(">> failed creating pipe server for receiving from explorer", null, false);
+                    return AsyncPrimitives.MakeAsync(new BindUnitStep(bg(), SleepThenContinueStep.SleepThenContinueInstance));
+                }
+                FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(handleMessageFromExplorerRealTime(receiveOneMessage(server))), null);
+                return async.Zero();
+            }))));
+        return async.While(AlwaysTrueFunc.AlwaysTrueInstance, async.TryWith(onePass, FSharpFunc<Exception, FSharpAsync<Unit>>.FromConverter(e => logAndGoOn("pipe server from Explorer", e))));
+    }
+
+    /// <summary>
+    /// A request that Explorer's shell extension sent through its pipe, handled for the logged-in
+    /// user. The extension is not in this source, so the request's form is chosen here: the root
+    /// element names what is asked, a file stands as &lt;file path=""/&gt;.
+    ///   &lt;operation type="new|rename|move|delete"&gt;...: a file operation, as
+    ///     handleFileOperationFromExplorerRealTime reads it (any other root element is logged there).
+    ///   &lt;quick_tag handle_explorer="0"&gt;&lt;file/&gt;...&lt;/quick_tag&gt;, &lt;quick_untag ...&gt;: the
+    ///     quick-tag (or untag) dialog for the files; handle_explorer is Explorer's window.
+    ///   &lt;locate_file path=""/&gt;: the file shown among its tags.
+    ///   &lt;open_tag name="" owner=""/&gt;: the tag opens; owner is the id of its owner, the user by default.
+    ///   &lt;special_tag level="0"&gt;&lt;file/&gt;...&lt;/special_tag&gt;: the files get the user's tag of
+    ///     that confidentiality level.
+    /// </summary>
+    public static FSharpAsync<Unit> handleMessageFromExplorerRealTime(XDocument xdoc)
+    {
+        FSharpAsyncBuilder async = ExtraTopLevelOperators.DefaultAsyncBuilder;
+        return async.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+        {
+            userData uid = Misc.getUid();
+            XElement x = xdoc.Root;
+            switch (x.Name.LocalName)
+            {
+                case "quick_tag":
+                case "quick_untag":
+                    return AsyncPrimitives.MakeAsync(new BindOptionTagsAsync(async.Delay(new ElementTagsFetcher(uid, x, x.Name.LocalName == "quick_tag")), new QuickTagOrUntagAction(uid)));
+                case "locate_file":
+                    string path = (string)x.Attribute("path");
+                    return AsyncPrimitives.MakeAsync(new BindBoolAsync(DriveLogger.directoryExists(path), new LocateFileAction(uid, path)));
+                case "open_tag":
+                    phTabble tag = dbFunctionsWithTransactions.tabbleOfTag(new phTag((string)x.Attribute("name"), (int?)x.Attribute("owner") ?? uid.udUid));
+                    return AsyncPrimitives.MakeAsync(new BindBoolTagsAsync(critSec(ShowTagsOfSubordinateUsersGetter.ShowTagsInstance), new InitTabbleFromExplorerAction(uid, tag)));
+                case "special_tag":
+                    int level = (int)x.Attribute("level");
+                    FSharpList<string> paths = ListModule.OfSeq(System.Linq.Enumerable.Select(x.Elements("file"), e => (string)e.Attribute("path")));
+                    return AsyncPrimitives.MakeAsync(new SpecialTagBinder(dbFunctionsWithTransactions.dbGetTagOfConfidLevel(level), new SpecialTagHandler(uid, x, level, paths)));
+                default:
+                    return MiscBeforeDb.handleFileOperationFromExplorerRealTime(xdoc);
+            }
+        }));
     }
 
     internal sealed partial class UnitBindActivation
