@@ -74,7 +74,8 @@ public static class Program
     }
 
     // The user and password of the settings file, with its connection, are checked as the login
-    // window checks them; a valid pair logs in without the window, any other answer opens it.
+    // window checks them, in the mode of the last session (LAN when none is saved); a valid pair logs in
+    // without the window, any other answer opens it.
     private static FSharpAsync<FSharpOption<dbFunctionsWithTransactions.authResult>> SavedLogin(Misc.connectionInfoFromConfig config)
     {
         FSharpAsyncBuilder b = ExtraTopLevelOperators.DefaultAsyncBuilder;
@@ -82,7 +83,7 @@ public static class Program
         {
             return b.Return<FSharpOption<dbFunctionsWithTransactions.authResult>>(null);
         }
-        return b.Bind(dbFunctionsWithTransactions.dbGetUserIdOfNameAndPwd_timeoutBreve(config.cifUsername.Value, config.cifPassword.Value, Tabbles_decl.tabblesMode.TmLan),
+        return b.Bind(dbFunctionsWithTransactions.dbGetUserIdOfNameAndPwd_timeoutBreve(config.cifUsername.Value, config.cifPassword.Value, Tabbles_decl.gTabblesMode == null ? Tabbles_decl.tabblesMode.TmLan : Tabbles_decl.gTabblesMode.Value),
             FSharpFunc<dbFunctionsWithTransactions.authResult, FSharpAsync<FSharpOption<dbFunctionsWithTransactions.authResult>>>.FromConverter(auth =>
                 b.Return(FSharpOption<dbFunctionsWithTransactions.authResult>.Some(auth))));
     }
