@@ -181,7 +181,8 @@ public static partial class mainRec
 
     /// <summary>
     /// After ShowImageViewerStep made the viewer window: back on the UI thread, which owns the
-    /// window, the item's picture is put in it and the window is shown.
+    /// window, its Next button is connected, the item's picture is put in it and the window is
+    /// shown.
     /// </summary>
     [Serializable]
     internal sealed class ShowImageViewerContinuation<f> : FSharpFunc<Unit, FSharpAsync<Unit>>
@@ -204,11 +205,15 @@ public static partial class mainRec
         {
             FSharpAsyncBuilder async = ExtraTopLevelOperators.DefaultAsyncBuilder;
             return async.Bind(Tabbles_decl.disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u =>
-                async.Bind(MiscAfterDb2.RefreshViewerForItem(wnd, FilePanel, aggiorna_pic_nel_viewer, FileItem), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u2 =>
+            {
+                Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new MiscAfterDb2.ButtonClickAdder(wnd.btnNext), new MiscAfterDb2.ButtonClickRemover(wnd.btnNext), MiscAfterDb2.RoutedEventHandlerFactory.Instance)
+                    .AddHandler(new RoutedEventHandler(new MiscAfterDb2.ViewerRefreshHandler<f>(wnd, FilePanel, aggiorna_pic_nel_viewer).Invoke));
+                return async.Bind(MiscAfterDb2.RefreshViewerForItem(wnd, FilePanel, aggiorna_pic_nel_viewer, FileItem), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u2 =>
                 {
                     wnd.Show();
                     return async.Zero();
-                }))));
+                }));
+            }));
         }
     }
 
