@@ -450,10 +450,13 @@ public static partial class MiscAfterDb
 
     /// <summary>
     /// Opens the window where the user types a serial; a serial accepted calls onRegSuccessfulCloseNag.
+    /// Its other button frees the user's activation key and closes the window.
     /// </summary>
     public static void ui_show_register_wnd_no_registry(FSharpFunc<Unit, Unit> onRegSuccessfulCloseNag)
     {
         wnd_register window = new wnd_register();
+        Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AddClickHandler(window.btnRemoveActivation), new RemoveClickHandler(window.btnRemoveActivation), RoutedEventHandlerFactory.Instance)
+            .AddHandler(new RoutedEventHandler(new RegisterClickHandler(window).Invoke));
         window.btn_register.Click += new RegisterClickHandler2(onRegSuccessfulCloseNag, window).Invoke;
         window.ShowDialog();
     }
