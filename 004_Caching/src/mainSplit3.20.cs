@@ -67,7 +67,8 @@ public static partial class mainSplit3
 
         /// <summary>
         /// All UI changes here happen when the binder invokes this closure. The async it returns
-        /// does no further work and only yields the header.
+        /// writes the heading of the panel (what it shows and how its files are sorted) into the
+        /// label, then yields the header.
         /// </summary>
         public override FSharpAsync<PanelHeader> Invoke(Unit _arg7)
         {
@@ -89,7 +90,9 @@ public static partial class mainSplit3
             // Consumers read this tuple by position: style, untrimmed filter, flag, formula key.
             // Reordering the items would silently swap what they get.
             var header = new PanelHeader(treeItemStyle, file_filter_untrimmed, thereIsAFolderInAtb, fk);
-            return AsyncPrimitives.MakeAsync<PanelHeader>(new StyleResultAsync(header));
+            FSharpAsync<FSharpList<Inline>> inlines = MiscAfterDb2.inlinesOfFkForFilePanel<TaggerLibCSharp.wnd_file_panel, RebuildFilePanelFunc>(fp, FileSortMenuFiller.Instance, RebuildFilePanelFunc.Instance, fk, uid);
+            FSharpAsync<Unit> heading = DefaultAsyncBuilder.Bind(inlines, FSharpFunc<FSharpList<Inline>, FSharpAsync<Unit>>.FromConverter(l => DefaultAsyncBuilder.For(l, new AddInlineToLabel(fp))));
+            return AsyncPrimitives.MakeAsync<PanelHeader>(new BindHeaderAsync(heading, FSharpFunc<Unit, FSharpAsync<PanelHeader>>.FromConverter(_ => AsyncPrimitives.MakeAsync<PanelHeader>(new StyleResultAsync(header)))));
         }
     }
 
