@@ -321,6 +321,7 @@ public static partial class Misc
     /// How the file panel lays its items out: the three grid views use the wrap panel, the single
     /// column (normal) view the stack panel.
     /// </summary>
+    [Serializable]
     public sealed partial class file_view_mode : FsStructural<file_view_mode>
     {
         private file_view_mode(int tag) : base(tag)

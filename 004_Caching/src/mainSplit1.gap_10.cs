@@ -269,9 +269,10 @@ public static partial class mainSplit1
     }
 
     /// <summary>
-    /// Saves what the program keeps of the session (the configuration file) unless saving was
-    /// turned off after an error; true when it saved. A failed save of the configuration is only
-    /// logged; the other errors go to HandleExportException.
+    /// Saves what the program keeps of the session (the settings read back at start-up and the
+    /// configuration file) unless saving was turned off after an error; true when it saved. A
+    /// failed save of the configuration is only logged; the other errors go to
+    /// HandleExportException.
     /// </summary>
     internal sealed class SaveDbComputation : FSharpFunc<Unit, FSharpAsync<bool>>
     {
@@ -288,6 +289,15 @@ public static partial class mainSplit1
             {
                 return DefaultAsyncBuilder.Return(false);
             }
+            // The settings that the start-up reads back (Tabbles_logic.32), each under its name.
+            configFile.saveVar(MiscAfterDb2.g_file_sort_mode, "g_file_sort_mode");
+            configFile.saveVar(Misc.gFileViewMode, "gViewModeFiles7");
+            configFile.saveVar(g_text_with_tabbles_visible, "g_text_with_tabbles_visible");
+            configFile.saveVar(g_show_text_in_nucleus, "g_show_text_in_nucleus");
+            configFile.saveVar(g_never_clicked_on_folder_tabble, "g_never_clicked_on_folder_tabble");
+            configFile.saveVar(g_never_clicked_on_tabble, "g_never_clicked_on_tabble");
+            configFile.saveVar(g_never_clicked_on_navigator_arrow, "g_never_clicked_on_navigator_arrow");
+            configFile.saveVarOption(MiscAfterDb2.g_last_check_for_new_version, "g_last_check_for_new_version");
             FSharpAsync<Unit> save = DefaultAsyncBuilder.TryWith(configFile.saveBlocking(ud), FSharpFunc<Exception, FSharpAsync<Unit>>.FromConverter(LogConfigSaveError));
             FSharpAsync<bool> saved = DefaultAsyncBuilder.Bind(save, FSharpFunc<Unit, FSharpAsync<bool>>.FromConverter(u => DefaultAsyncBuilder.Return(true)));
             return DefaultAsyncBuilder.TryWith(saved, FSharpFunc<Exception, FSharpAsync<bool>>.FromConverter(HandleExportException));
