@@ -479,23 +479,10 @@ public static partial class mainRec
 
     /// <summary>
     /// Where an item of the tabble goes among the items: before the first one whose tabble comes
-    /// after it in the order of the tabbles (the order the tree's children are sorted in).
+    /// after it by name (FindSortedInsertIndex), the order the tree's children are sorted in.
     /// </summary>
-    internal static int positionAmongSiblings(ItemCollection items, phTabble ak)
-    {
-        int i = 0;
-        foreach (object it in items)
-        {
-            TreeViewItem tvi = it as TreeViewItem;
-            FSharpOption<phTabble> other = tvi == null ? null : tabbleOfTreeItem(tvi);
-            if (other != null && other.Value.CompareTo(ak) > 0)
-            {
-                return i;
-            }
-            i++;
-        }
-        return items.Count;
-    }
+    internal static int positionAmongSiblings(ItemCollection items, phTabble ak) =>
+        FindSortedInsertIndex(0, ak, ListModule.OfSeq(items.OfType<TreeViewItem>().Select(tabbleOfTreeItem).Where(t => t != null).Select(t => t.Value)));
 
     internal sealed partial class InsertContinuation
     {
@@ -1224,7 +1211,8 @@ public static partial class mainRec
     {
         /// <summary>
         /// A tabble the user may not delete stops the whole deletion; otherwise the user confirms,
-        /// the tabbles are deleted (AccumulateTabblesStep) and the caller's continuation runs.
+        /// the tabbles are deleted (deleteTabblesWithoutConfirmationAndUpdatePanels) and the
+        /// caller's continuation runs.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(FSharpList<Tuple<phTabble, bool>> pairs)
         {
@@ -1240,7 +1228,7 @@ public static partial class mainRec
                 return DefaultAsyncBuilder.Zero();
             }
             FSharpFunc<Unit, Unit> cont = contIfSuccess;
-            return AsyncPrimitives.MakeAsync(new BindAsyncStep(DefaultAsyncBuilder.Delay(new AccumulateTabblesStep(Tables, uid)), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            return AsyncPrimitives.MakeAsync(new BindAsyncStep(deleteTabblesWithoutConfirmationAndUpdatePanels(Tables, uid), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
             {
                 cont.Invoke(null);
                 return DefaultAsyncBuilder.Zero();

@@ -470,6 +470,7 @@ public static partial class mainSplit2
     /// <summary>
     /// One run of the creation: connections to the server (without the database) with the long
     /// and the short timeout; createDb (none when only filling), then the pieces of the schema.
+    /// A connection string that does not parse ends it (ConnectionStringArgumentErrorAsync).
     /// </summary>
     internal sealed class CreateDbStepAsync<T> : OptimizedClosures.FSharpFunc<T, ProgressBar, FSharpAsync<createDbResult>>
     {
@@ -492,7 +493,15 @@ public static partial class mainSplit2
 
         public override FSharpAsync<createDbResult> Invoke(T ct, ProgressBar pb)
         {
-            SqlConnectionStringBuilder shortTimeout = new SqlConnectionStringBuilder(conStringNoDbTimeoutLungo);
+            SqlConnectionStringBuilder shortTimeout;
+            try
+            {
+                shortTimeout = new SqlConnectionStringBuilder(conStringNoDbTimeoutLungo);
+            }
+            catch (ArgumentException e)
+            {
+                return ConnectionStringArgumentErrorAsync(e);
+            }
             shortTimeout.ConnectTimeout = 9;
             SqlConnection conLungo = new SqlConnection(conStringNoDbTimeoutLungo);
             SqlConnection conBreve = new SqlConnection(shortTimeout.ConnectionString);

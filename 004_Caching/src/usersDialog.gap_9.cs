@@ -570,9 +570,7 @@ public static partial class usersDialog
                 MessageBoxUtils.showWithOwner(w2, sd(Resource1.youHaventSelectedAnyUser), sd(Resource1.error));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
-            string key = w2.txtActivationKey.Text.Trim();
-            FSharpOption<string> maybeNewSerial = usernames.Length == 1 && key != "" ? FSharpOption<string>.Some(key) : null;
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ApplyUserChangesWorkflowState<TComputeOrdered, TSizeQuickOpen, TInitCombo, TRebuildList, TKeyDownQuick, TContextMenu, TCreateOnTheFly>(computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, w2, usernames, maybeNewSerial));
+            return ApplyUserChangesWorkflow(computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, w2, usernames, GetNewSerialFromTextBox(usernames, w2.txtActivationKey), null);
         }
     }
 
@@ -585,9 +583,9 @@ public static partial class usersDialog
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             dbFunctionsWithTransactions.flagsSetUserData flags = new dbFunctionsWithTransactions.flagsSetUserData(
-                optionOfNullable(w2.chkCanCreateTabbles.IsChecked), optionOfNullable(w2.chkCanDeleteTabbles.IsChecked), optionOfNullable(w2.chkCanRenameTabbles.IsChecked),
-                optionOfNullable(w2.chkCanShareTabbles.IsChecked), optionOfNullable(w2.chkCanTagFiles.IsChecked), optionOfNullable(w2.chkCanUntagFiles.IsChecked),
-                optionOfNullable(w2.chkIsSupervisor.IsChecked), optionOfNullable(w2.chkCanMoveSharedTags.IsChecked));
+                GetCheckBoxValue(w2.chkCanCreateTabbles), GetCheckBoxValue(w2.chkCanDeleteTabbles), GetCheckBoxValue(w2.chkCanRenameTabbles),
+                GetCheckBoxValue(w2.chkCanShareTabbles), GetCheckBoxValue(w2.chkCanTagFiles), GetCheckBoxValue(w2.chkCanUntagFiles),
+                GetCheckBoxValue(w2.chkIsSupervisor), GetCheckBoxValue(w2.chkCanMoveSharedTags));
             List<int> asAdmin = new List<int>();
             List<int> asMember = new List<int>();
             List<int> removed = new List<int>();
