@@ -53,6 +53,9 @@ public static partial class MiscAfterDb
             Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new AddMenuItemClickHandler(miS), new RemoveMenuItemClickHandler(miS), CallbackHandlerFactory2.Instance)
                 .AddHandler(new RoutedEventHandler(new OpenDrivePanelHandler(filePanel, Misc.getUid()).Invoke));
             menuItem.Items.Add(miS);
+            MenuItem resync = new MenuItem { Header = "Resync the database cache" };
+            resync.Click += (s, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(mainSplit2b.resyncXmlDb(filePanel)), null);
+            menuItem.Items.Add(resync);
             menuItem.Items.Add(new Separator());
             MenuItem sharing = new MenuItem { Header = Tabbles_decl.sd(Resource1.sharing) };
             sharing.Click += new RoutedEventHandler(SharingTipPopupHandler.Invoke);

@@ -186,6 +186,11 @@ public static partial class mainSplit3{
       var m_untag = new MenuItem{ Header = sd(TaggerLibCSharp.Resource1.untag), Tag = new Misc.command3(fp,new Misc.command2.C2_special_detach_tabbles_from_cts(cts)) };
       m_untag.Click += new RoutedEventHandler(new FileActionClickHandler2(uid).Invoke);
       a = cmToplevel.Items.Add(m_untag);
+      // Applying the tagging rules takes the selection as it is; uiAutoTagCtsAndPopup tells the
+      // user when it is not a single folder.
+      var m_rules = new MenuItem{ Header = "Apply the tagging rules" };
+      m_rules.Click += (s, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(mainRec.uiAutoTagCtsAndPopup(cts, uid)), null);
+      a = cmToplevel.Items.Add(m_rules);
       a = cmToplevel.Items.Add(new Separator());
       var m_locate_file_in_explorer = new MenuItem();
       // Same exactly-one-file test as in the cut/copy step. When it fails, the entry is added

@@ -482,6 +482,16 @@ public static partial class mainSplit3
     {
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
         {
+            // With nothing selected this is the menu of the panel itself (openFilePanelContextMenu):
+            // it starts with the new folder entry, which makes a folder in the folder open in the
+            // panel (none when no folder is open).
+            if (cts.IsEmpty)
+            {
+                MenuItem miNewFolder = new MenuItem { Header = "New folder" };
+                miNewFolder.Click += (s, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(mainSplit1.createNewFolderInCurrentLocationIfPossible(fp, uid)), null);
+                cmToplevel.Items.Add(miNewFolder);
+                cmToplevel.Items.Add(new Separator());
+            }
             // The open entry, in bold, opens one item as its kind asks: a folder is entered in
             // the panel, a file opened, a link shown in the browser.
             MenuItem miCom = new MenuItem();
