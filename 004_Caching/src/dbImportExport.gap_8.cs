@@ -1343,6 +1343,12 @@ public static partial class dbImportExport
             FSharpAsync<Unit> parents = builder.For(label.Item.adlCd.cdParents, new AddParentByName(dat2, uid, uid, ak));
             return bindI(parents, unitVar => builder.Delay(new RemoveFromWorkspaceAsync(uid, uid, label.Item, ak)));
         }
+        if (atom.Key is xTabble.Xfolder xfolder && atom.Value is atom_data.AdFolder folder)
+        {
+            phTabble ak = phTabble.NewPts(physicalTabbleSet.NewPtsFolder(new logicalFolderShortcut(xfolder.Item.xfoMachineName, xfolder.Item.xfoPath, uid.udUid, folder.Item.adfReadableName)));
+            FSharpAsync<Unit> parents = builder.For(folder.Item.CommonData.cdParents, new AddTagFromStringHandler(dat2, uid, uid, ak));
+            return bindI(parents, unitVar => builder.Delay(new RemoveTabbleFromParentAsync(uid, uid, folder.Item, ak)));
+        }
         if (atom.Key is xTabble.Xext xext && atom.Value is atom_data.AdExtension ext)
         {
             phTabble ak = phTabble.NewPtw(physicalTabbleWhere.NewPtwExtensionIs(logicalFileType.NewLftFile(new logicalExt(xext.Item, uid.udUid))));
