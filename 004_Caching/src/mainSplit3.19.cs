@@ -186,6 +186,12 @@ public static partial class mainSplit3{
       var m_untag = new MenuItem{ Header = sd(TaggerLibCSharp.Resource1.untag), Tag = new Misc.command3(fp,new Misc.command2.C2_special_detach_tabbles_from_cts(cts)) };
       m_untag.Click += new RoutedEventHandler(new FileActionClickHandler2(uid).Invoke);
       a = cmToplevel.Items.Add(m_untag);
+      // For folders: a tag named as each folder is created and the folder tagged with it.
+      if(!cts.IsEmpty && ListModule.ForAll(FSharpFunc<Tabbles_decl.ctInDbFormat,bool>.FromConverter(ct => ct is Tabbles_decl.ctInDbFormat.CtFile f && f.Item.fiIsDir), cts)){
+        var m_autoCreate = new MenuItem{ Header = "Create tags from the folders' names" };
+        m_autoCreate.Click += new RoutedEventHandler(new AutoCreateTagsClickHandler(cts,fp,uid).Invoke);
+        a = cmToplevel.Items.Add(m_autoCreate);
+      }
       a = cmToplevel.Items.Add(new Separator());
       var m_locate_file_in_explorer = new MenuItem();
       // Same exactly-one-file test as in the cut/copy step. When it fails, the entry is added
