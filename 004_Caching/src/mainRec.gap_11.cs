@@ -17,6 +17,19 @@ public static partial class mainRec
     }
 
     /// <summary>
+    /// The Tools menu's entry that creates tags from a list: each click opens a new dialog over
+    /// fp (CreateTagsDialogOpener).
+    /// </summary>
+    internal sealed partial class CreateTagsDialogState
+    {
+        internal void Invoke(object s, System.Windows.RoutedEventArgs ea)
+        {
+            FSharpAsync<Unit> open = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CreateTagsDialogOpener(fp, uid));
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(open), null);
+        }
+    }
+
+    /// <summary>
     /// The sort entries of the file panel, like SortBySizeHandler: the order (by name, or by
     /// similarity) is set for every panel, fp goes back to its first page and is drawn again.
     /// </summary>

@@ -373,6 +373,8 @@ public static partial class mainSplit1
             onClick(new mainRec.ClickSubscriber5(mi), new mainRec.ClickUnsubscriber5(mi), mainRec.CallbackRoutedHandlerFactory5.Instance, new mainRec.AddBookmarkClickHandler(fp).Invoke);
             mi = toolsItem(me, "Tagging rules");
             onClick(new mainRec.ClickSubscriber6(mi), new mainRec.ClickUnsubscriber6(mi), mainRec.CallbackRoutedHandlerFactory6.Instance, new mainRec.RulesDialogClickHandler(uid).Invoke);
+            mi = toolsItem(me, "Create tags from a list");
+            onClick(new mainRec.MenuItemClickAdder(mi), new mainRec.MenuItemClickRemover(mi), mainRec.MenuHandlerFactory.Instance, new mainRec.CreateTagsDialogState(fp, uid).Invoke);
             me.Items.Add(new Separator());
             mi = toolsItem(me, "Wizard");
             onClick(new mainRec.MenuClickAttacherB(mi), new mainRec.MenuClickDetacherB(mi), mainRec.CallbackToHandlerConverterC.Instance, new mainRec.WizardOpenHandler(fp).Invoke);
