@@ -149,7 +149,9 @@ public static partial class mainRec
     /// <summary>
     /// Last step of untagCtsMaybeRecursiveAndPopup, once the open panels are refreshed: when the
     /// untag went through, the user is told how many items lost tags (the files, and the items of
-    /// the folders that were untagged). Refusals were already told by PermissionPopupHandler.
+    /// the folders that were untagged); when one item alone lost tags, the popup names it with its
+    /// icon and the tags it still has (TagListPopupHandler). Refusals were already told by
+    /// PermissionPopupHandler.
     /// </summary>
     [Serializable]
     internal sealed class UntagPanelsBody : FSharpFunc<Unit, FSharpAsync<Unit>>
@@ -170,7 +172,13 @@ public static partial class mainRec
         {
             if (resFile is dbFunctionsWithTransactions.untagResultSingleFile.UrOk ok)
             {
-                int howMany = ok.Item.Length + foldersThatDecreasedTabbles.Length;
+                FSharpList<Tabbles_decl.ctInDbFormat> untagged = ListModule.Append(ok.Item, foldersThatDecreasedTabbles);
+                if (untagged.Length == 1)
+                {
+                    FSharpAsync<FSharpList<Tabbles_decl.phTag>> tags = dbFunctionsWithTransactions.getTagsOfCtsMerged("untagCtsMaybeRecursiveAndPopup", untagged);
+                    return AsyncPrimitives.MakeAsync<Unit>(new BindTagListAsync(tags, new TagListPopupHandler(akStrL, untagged.Head)));
+                }
+                int howMany = untagged.Length;
                 popup.showPopupNoLists(Tabbles_decl.sd(Resource1.completed), Tabbles_decl.sd(Resource1.untag) + " " + howMany, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
             }
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
