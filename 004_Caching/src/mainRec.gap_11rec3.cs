@@ -274,9 +274,9 @@ public static partial class mainRec
     // ---- add bookmark dialog (mainRec.58, mainRec.59) ----
 
     /// <summary>
-    /// Once the window is laid out: the bookmark fields, the help link, the tag selector's
-    /// create-new label, menu and OK button get their handlers; Enter confirms as OK does, Esc
-    /// closes the dialog. Then the tag selector is set up (QuickDialogSetup).
+    /// Once the window is laid out: the bookmark fields, the paste button, the help link, the tag
+    /// selector's create-new label, menu and OK button get their handlers; Enter confirms as OK
+    /// does, Esc closes the dialog. Then the tag selector is set up (QuickDialogSetup).
     /// </summary>
     internal sealed partial class PrefillDialogState
     {
@@ -293,6 +293,10 @@ public static partial class mainRec
             Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Input.MouseEventHandler, System.Windows.Input.MouseEventArgs>(
                 new TextBoxGotMouseCaptureAdder(txtName), new TextBoxGotMouseCaptureRemover(txtName), MouseEventHandlerFactory.Instance)
                 .AddHandler(new System.Windows.Input.MouseEventHandler(new BookmarkMouseHandler(wnd).Invoke));
+            System.Windows.Controls.Button paste = wnd.btnPaste;
+            Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(
+                new ButtonClickAdder2(paste), new ButtonClickRemover2(paste), ButtonClickHandlerFactory2.Instance)
+                .AddHandler(new RoutedEventHandler(new PasteUrlHandler(wnd).Invoke));
             System.Windows.Documents.Run video = wnd.runVideoTutorial;
             Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Input.MouseButtonEventHandler, System.Windows.Input.MouseButtonEventArgs>(
                 new RunMouseLeftButtonDownAdder(video), new RunMouseLeftButtonDownRemover(video), RunMouseButtonHandlerFactory.Instance)
