@@ -149,7 +149,9 @@ public static partial class mainRec
     /// <summary>
     /// Last step of untagCtsMaybeRecursiveAndPopup, once the open panels are refreshed: when the
     /// untag went through, the user is told how many items lost tags (the files, and the items of
-    /// the folders that were untagged). Refusals were already told by PermissionPopupHandler.
+    /// the folders that were untagged); when one item alone lost tags, the popup names it with its
+    /// icon and the tags it still has (TagListPopupHandler). Refusals were already told by
+    /// PermissionPopupHandler.
     /// </summary>
     [Serializable]
     internal sealed class UntagPanelsBody : FSharpFunc<Unit, FSharpAsync<Unit>>
@@ -170,7 +172,13 @@ public static partial class mainRec
         {
             if (resFile is dbFunctionsWithTransactions.untagResultSingleFile.UrOk ok)
             {
-                int howMany = ok.Item.Length + foldersThatDecreasedTabbles.Length;
+                FSharpList<Tabbles_decl.ctInDbFormat> untagged = ListModule.Append(ok.Item, foldersThatDecreasedTabbles);
+                if (untagged.Length == 1)
+                {
+                    FSharpAsync<FSharpList<Tabbles_decl.phTag>> tags = dbFunctionsWithTransactions.getTagsOfCtsMerged("untagCtsMaybeRecursiveAndPopup", untagged);
+                    return AsyncPrimitives.MakeAsync<Unit>(new BindTagListAsync(tags, new TagListPopupHandler(akStrL, untagged.Head)));
+                }
+                int howMany = untagged.Length;
                 popup.showPopupNoLists(Tabbles_decl.sd(Resource1.completed), Tabbles_decl.sd(Resource1.untag) + " " + howMany, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
             }
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -271,9 +279,9 @@ public static partial class mainRec
     // ---- add bookmark dialog (mainRec.58, mainRec.59) ----
 
     /// <summary>
-    /// Once the window is laid out: the bookmark fields, the help link, the tag selector's
-    /// create-new label, menu and OK button get their handlers; Enter confirms as OK does, Esc
-    /// closes the dialog. Then the tag selector is set up (QuickDialogSetup).
+    /// Once the window is laid out: the bookmark fields, the paste button, the help link, the tag
+    /// selector's create-new label, menu and OK button get their handlers; Enter confirms as OK
+    /// does, Esc closes the dialog. Then the tag selector is set up (QuickDialogSetup).
     /// </summary>
     internal sealed partial class PrefillDialogState
     {
@@ -290,6 +298,10 @@ public static partial class mainRec
             Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Input.MouseEventHandler, System.Windows.Input.MouseEventArgs>(
                 new TextBoxGotMouseCaptureAdder(txtName), new TextBoxGotMouseCaptureRemover(txtName), MouseEventHandlerFactory.Instance)
                 .AddHandler(new System.Windows.Input.MouseEventHandler(new BookmarkMouseHandler(wnd).Invoke));
+            System.Windows.Controls.Button paste = wnd.btnPaste;
+            Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(
+                new ButtonClickAdder2(paste), new ButtonClickRemover2(paste), ButtonClickHandlerFactory2.Instance)
+                .AddHandler(new RoutedEventHandler(new PasteUrlHandler(wnd).Invoke));
             System.Windows.Documents.Run video = wnd.runVideoTutorial;
             Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Input.MouseButtonEventHandler, System.Windows.Input.MouseButtonEventArgs>(
                 new RunMouseLeftButtonDownAdder(video), new RunMouseLeftButtonDownRemover(video), RunMouseButtonHandlerFactory.Instance)

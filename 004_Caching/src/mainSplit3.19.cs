@@ -191,6 +191,12 @@ public static partial class mainSplit3{
       var m_rules = new MenuItem{ Header = "Apply the tagging rules" };
       m_rules.Click += (s, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(mainRec.uiAutoTagCtsAndPopup(cts, uid)), null);
       a = cmToplevel.Items.Add(m_rules);
+      // For folders: a tag named as each folder is created and the folder tagged with it.
+      if(!cts.IsEmpty && ListModule.ForAll(FSharpFunc<Tabbles_decl.ctInDbFormat,bool>.FromConverter(ct => ct is Tabbles_decl.ctInDbFormat.CtFile f && f.Item.fiIsDir), cts)){
+        var m_autoCreate = new MenuItem{ Header = "Create tags from the folders' names" };
+        m_autoCreate.Click += new RoutedEventHandler(new AutoCreateTagsClickHandler(cts,fp,uid).Invoke);
+        a = cmToplevel.Items.Add(m_autoCreate);
+      }
       a = cmToplevel.Items.Add(new Separator());
       var m_locate_file_in_explorer = new MenuItem();
       // Same exactly-one-file test as in the cut/copy step. When it fails, the entry is added
