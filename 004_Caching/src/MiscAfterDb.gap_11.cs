@@ -20,9 +20,24 @@ public static partial class MiscAfterDb
     }
 
     /// <summary>
+    /// Shows over the file panel the supervisor's window of the files in the database: Move gives the
+    /// files of one computer to another, Remove drops the files under a path.
+    /// </summary>
+    internal static void showMoveFileInDb(wnd_file_panel filePanel)
+    {
+        Tabbles_decl.userData uid = Misc.getUid();
+        wnd_move_file_in_db wnd = new wnd_move_file_in_db { Owner = filePanel };
+        Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new mainRec.AddClickHandlerFunc(wnd.btn_move), new mainRec.RemoveClickHandlerFunc(wnd.btn_move), mainRec.RoutedEventHandlerFactory.Instance)
+            .AddHandler(new RoutedEventHandler(new mainRec.MoveFilesClickHandler(uid, wnd).Invoke));
+        Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new mainRec.ButtonClickAdder(wnd.btn_delete), new mainRec.ButtonClickRemover(wnd.btn_delete), mainRec.RoutedEventHandlerFactory2.Instance)
+            .AddHandler(new RoutedEventHandler(new mainRec.MoveFileClickHandler(uid, wnd).Invoke));
+        wnd.ShowDialog();
+    }
+
+    /// <summary>
     /// Fills and opens the Sharing menu of a file panel: the sync groups, the groups of users,
-    /// the users, the network drives, the sharing of a tag and of every tag, and whether the tags
-    /// of the subordinate users show.
+    /// the users, the network drives, the resync of the cache, the files in the database, the sharing
+    /// of a tag and of every tag, and whether the tags of the subordinate users show.
     /// </summary>
     public static FSharpAsync<Unit> openSharingMenu2<c, d, e, f, g, h, i, j, k, l>(FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>, FSharpFunc<Misc.che_cosa_sto_digitando_da_tastiera, FSharpFunc<Tabbles_decl.suggestedTabblesComputationResult, FSharpFunc<Tabbles_decl.userData, FSharpFunc<System.Windows.Threading.DispatcherPriority, FSharpFunc<TreeView, FSharpFunc<WrapPanel, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<bool, FSharpFunc<string, FSharpFunc<Misc.matching_criterion, FSharpFunc<Window, FSharpFunc<Tabbles_decl.arrange_mode_quick_dialog, FSharpFunc<Style, FSharpFunc<Misc.QuickOpenDisableDropDownMenu, FSharpAsync<Unit>>>>>>>>>>>>>>>> quickFillTreeBg, FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>, FSharpFunc<System.Windows.Threading.DispatcherPriority, FSharpFunc<ListView, FSharpFunc<bool, FSharpFunc<WrapPanel, FSharpFunc<uc_quick_tabble_selector, FSharpFunc<Tabbles_decl.compact_sort, FSharpFunc<FSharpList<Tabbles_decl.logicalTabbleWithInitData>, FSharpFunc<bool, FSharpFunc<string, FSharpFunc<Misc.matching_criterion, FSharpFunc<Window, FSharpFunc<Tabbles_decl.arrange_mode_quick_dialog, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>>>>>>>>> riempi_lista_tabble_recenti_per_dialog_bg, c uiChooseTabblesGeneralPurpose,
         FSharpFunc<FSharpFunc<Unit, FSharpAsync<Unit>>, FSharpFunc<wnd_file_panel, FSharpAsync<Unit>>> onManageGroupsClicked, d onAksModifiedInDbUpdateDesktopAndFps,
@@ -55,6 +70,9 @@ public static partial class MiscAfterDb
             MenuItem resync = new MenuItem { Header = "Resync the database cache" };
             resync.Click += (s, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(mainSplit2b.resyncXmlDb(filePanel)), null);
             menuItem.Items.Add(resync);
+            MenuItem filesInDb = new MenuItem { Header = "Files in the database" };
+            filesInDb.Click += (s, ea) => showMoveFileInDb(filePanel);
+            menuItem.Items.Add(filesInDb);
             menuItem.Items.Add(new Separator());
             MenuItem sharing = new MenuItem { Header = Tabbles_decl.sd(Resource1.sharing) };
             sharing.Click += new RoutedEventHandler(SharingTipPopupHandler.Invoke);
