@@ -298,10 +298,26 @@ public static partial class MiscAfterDb
     public static partial class foldersToExclude
     {
         /// <summary>
-        /// The window listing the folders excluded from automatic tagging; nothing in these modules
-        /// opens it.
+        /// The window of the folders excluded from automatic tagging; showWindow opens it.
         /// </summary>
         internal static Window win;
+
+        /// <summary>
+        /// Shows the window over owner; when a folder was added, the cached list is dropped and the
+        /// file panels are closed and one is opened again.
+        /// </summary>
+        internal static FSharpAsync<Unit> showWindow(Window owner, FSharpFunc<Unit, FSharpAsync<Unit>> closeAllFps, FSharpFunc<userData, FSharpAsync<Unit>> createOrActivateFp, userData uid)
+        {
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
+            {
+                FSharpRef<bool> dirty = new FSharpRef<bool>(false);
+                wndFoldersToExclude w = new wndFoldersToExclude { Owner = owner };
+                w.btn_add.Click += new RoutedEventHandler(new FolderBrowseClickHandler(uid, dirty).Invoke);
+                win = w;
+                return AsyncPrimitives.MakeAsync(new SequenceAsyncUnit(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(ShowWindowDialogAsync.Instance), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(__ =>
+                    dirty.contents ? AsyncPrimitives.MakeAsync(new SequenceAsyncUnit(new UserDataAsyncStep(uid).Invoke(null), new CloseAndActivateState(closeAllFps, createOrActivateFp, uid))) : ExtraTopLevelOperators.DefaultAsyncBuilder.Zero())));
+            }));
+        }
 
         /// <summary>
         /// Forgets the cached list of the user's excluded folders, so the next read asks the database.

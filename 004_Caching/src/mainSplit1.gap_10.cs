@@ -383,6 +383,7 @@ public static partial class mainSplit1
             onClick(new mainRec.ClickSubscriber5(mi), new mainRec.ClickUnsubscriber5(mi), mainRec.CallbackRoutedHandlerFactory5.Instance, new mainRec.AddBookmarkClickHandler(fp).Invoke);
             mi = toolsItem(me, "Tagging rules");
             onClick(new mainRec.ClickSubscriber6(mi), new mainRec.ClickUnsubscriber6(mi), mainRec.CallbackRoutedHandlerFactory6.Instance, new mainRec.RulesDialogClickHandler(uid).Invoke);
+            toolsItem(me, "Folders excluded from automatic tagging").Click += new RoutedEventHandler(new AsyncClickHandler<Tabbles_decl.userData>(FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>.FromConverter(u => MiscAfterDb.foldersToExclude.showWindow(fp, closeAllFps, createOrActivateFp, u)), uid).Invoke);
             mi = toolsItem(me, "Create tags from a list");
             onClick(new mainRec.MenuItemClickAdder(mi), new mainRec.MenuItemClickRemover(mi), mainRec.MenuHandlerFactory.Instance, new mainRec.CreateTagsDialogState(fp, uid).Invoke);
             me.Items.Add(new Separator());
