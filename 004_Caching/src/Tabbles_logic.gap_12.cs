@@ -751,13 +751,15 @@ public static partial class Tabbles_logic
     /// <summary>
     /// Connects the applied-rules window when it is made: closing it and its Close button hide it
     /// (the tray shows it again), Clear empties its list, Undo untags what the selected rules
-    /// tagged, Locate shows their files in Explorer and Locate in a file panel in a new file panel.
+    /// tagged, Tag tags their files with tags the user picks, Locate shows their files in Explorer
+    /// and Locate in a file panel in a new file panel.
     /// </summary>
     internal static wndAppliedRules wireWndAppliedRules(wndAppliedRules w)
     {
         new AppliedRulesCloseSubscriber(w).Invoke(new System.ComponentModel.CancelEventHandler(HideAppliedRulesOnClose.Invoke));
         new ButtonClickAttacher(w.btnClose).Invoke(new System.Windows.RoutedEventHandler(HideAppliedRulesWindow.Invoke));
         new ButtonClickHolder(w.btnClear).Invoke(new System.Windows.RoutedEventHandler(ClearAppliedRulesHandler.Invoke));
+        w.btnTag.Click += new System.Windows.RoutedEventHandler(new QuickOpenClickHandler(Misc.getUid()).Invoke);
         new ButtonClickSubscribeSecond(w.btnUndo).Invoke(new System.Windows.RoutedEventHandler(RunSelectedRulesLoopHandler.Invoke));
         new ButtonClickSubscribeThird(w.btnLocate).Invoke(new System.Windows.RoutedEventHandler(RunSelectedRulesLoopSecondHandler.Invoke));
         new ButtonClickSubscribeFourth(w.btnLocateInPanel).Invoke(new System.Windows.RoutedEventHandler(new ClickStartAsyncHandler(Misc.getUid()).Invoke));
