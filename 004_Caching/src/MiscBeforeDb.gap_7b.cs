@@ -268,8 +268,9 @@ public static partial class MiscBeforeDb
     }
 
     /// <summary>
-    /// Shows the taggable's tags as text tabbles in the file item, when new tags are given, and
-    /// writes its name with the search pattern highlighted.
+    /// Shows the taggable's tags as text tabbles in the file item, when new tags are given, writes
+    /// its name with the search pattern highlighted, its folder, size and date, and refreshes the
+    /// item (FileItemRefreshStep: tag ball, enlarge, icon).
     /// </summary>
     internal sealed class UpdateTextTabblesAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
@@ -325,9 +326,13 @@ public static partial class MiscBeforeDb
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u =>
+            FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
+            return builder.Bind(ctCalcSizeAndDate(DateTime.Now, ct1), FSharpFunc<StampPair, FSharpAsync<Unit>>.FromConverter(sizeDate =>
+                builder.Bind(builder.Delay(new GetParentDirectory(ct1)), FSharpFunc<string, FSharpAsync<Unit>>.FromConverter(folder =>
+                builder.Bind(disp(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u =>
             {
                 tabblesOfCt.TocUseTheseTabbles use = tabblesOfCt as tabblesOfCt.TocUseTheseTabbles;
+                FSharpOption<FSharpList<logicalTabbleWithInitDataAndWhoAssignedIt>> mtags = use == null ? null : FSharpOption<FSharpList<logicalTabbleWithInitDataAndWhoAssignedIt>>.Some(use.item.ctiTags);
                 if (use != null)
                 {
                     FSharpList<ISelectableTabble> tabbles = createTextTabbles.Invoke(use.item.ctiTags).Invoke(fp).Invoke(ct1).Invoke(uid);
@@ -341,10 +346,12 @@ public static partial class MiscBeforeDb
                         }
                     }
                 }
-                string path = ct1 is ctInDbFormat.CtFile ? ((ctInDbFormat.CtFile)ct1).Item.fiPath : "";
-                initTextblockFileItemSide2(thereIsAFolderInAtb, pattern, ifi, FileNameOrPath(path), path, ct1, null, null);
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-            }));
+                string readableName = ct1 is ctInDbFormat.CtFile ? FileNameOrPath(((ctInDbFormat.CtFile)ct1).Item.fiPath) : Misc.getNameOfLogicalTaggable(ct1);
+                FSharpAsync<Unit> refresh = new FileItemRefreshStep(ifi, ct1, readableName, sizeDate.Item1, sizeDate.Item2, mtags, folder).Invoke(null);
+                // The refresh writes the texts without the search pattern; they are written again with it.
+                initTextblockFileItemSide2(thereIsAFolderInAtb, pattern, ifi, readableName, folder, ct1, sizeDate.Item1, sizeDate.Item2);
+                return AsyncPrimitives.MakeAsync<Unit>(new AsyncChainStep(new ApplyFileInfoPopup(ifi, ct1, sizeDate.Item1, sizeDate.Item2).Invoke(null), new ReturnComputation3(refresh)));
+            }))))));
         }
     }
 
