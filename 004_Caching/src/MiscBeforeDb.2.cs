@@ -192,11 +192,18 @@ public static partial class MiscBeforeDb
 
     public static Microsoft.FSharp.Core.FSharpOption<string> thumbnail_path_of_file_path(string filepathDbFormat)
     {
-        // The file name is the hash of the database-format path with non-word characters turned
-        // into underscores, so a negative hash like -123 becomes _123.jpg. string.GetHashCode is
-        // not guaranteed stable across runtimes or processes, so thumbnails cached under one may
-        // not be found under another, and two paths can share a name.
-        return Microsoft.FSharp.Core.FSharpOption<string>.Some(System.IO.Path.Combine(Misc.getThumbnailFolder2(), $"{System.Text.RegularExpressions.Regex.Replace(filepathDbFormat.GetHashCode().ToString(), @"\W", "_")}.jpg"));
+        // The file name is the hex SHA-256 hash of the database-format path. The hash is the same
+        // across runtimes and processes, so cached thumbnails are found again, and different paths
+        // get different names.
+        return Microsoft.FSharp.Core.FSharpOption<string>.Some(System.IO.Path.Combine(Misc.getThumbnailFolder2(), $"{StablePathHash(filepathDbFormat)}.jpg"));
+    }
+
+    private static string StablePathHash(string path)
+    {
+        using (var sha = System.Security.Cryptography.SHA256.Create())
+        {
+            return BitConverter.ToString(sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(path))).Replace("-", "");
+        }
     }
 
     internal static FSharpAsync<thumb_trovato> ThumbnailErrorResult
