@@ -154,10 +154,14 @@ public static partial class SyncHandlers
         public override FSharpAsync<Unit> Invoke(Unit _arg8)
         {
             int? noAuth = null; int? errorCode = null;
-            // The return value and errorCode are not inspected here. Only the noAuth flag is
-            // checked, so an authorization failure raises while other outcomes pass silently.
+            // The noAuth flag is checked first, so an authorization failure raises; a non-zero
+            // errorCode then raises as well, so the flow does not report success.
             int returnValue = dd.AddFolderToSyncGroup(folder, machineName, selectedGroupItem.Data.name, uid.udUserName, uid.udPassword, ref noAuth, ref errorCode);
             Misc.failIfNoAuth(noAuth);
+            if (errorCode.GetValueOrDefault() != 0)
+            {
+                throw new InvalidOperationException("Adding the folder to the sync group failed with error code " + errorCode.Value + ".");
+            }
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }
