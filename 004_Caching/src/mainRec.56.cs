@@ -82,10 +82,9 @@ public static partial class mainRec
             // failing.
             var row = (ListViewItem)lv_recenti.ItemContainerGenerator.ContainerFromIndex(itemIdx);
             row?.Focus();
-            // Passes the first matching tabble together with the position of the chosen match in
-            // the matching list.
+            // Passes the chosen matching tabble together with its position in the matching list.
             return quickFillHistoryAux_ifSomeRelevant(dp, devoVedereSoloTabbleNormaliLocali, wp_tabbles, terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick,
-                ts, dialog_win, arm, uid, pat, mc, aks_che_matchano_col_pat.Head, idxOrigInAks);
+                ts, dialog_win, arm, uid, pat, mc, aks_che_matchano_col_pat.ElementAt(idxOrigInAks), idxOrigInAks);
             }
         else
             {
