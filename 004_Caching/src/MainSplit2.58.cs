@@ -23,13 +23,12 @@ public static partial class mainSplit2
             {
                 Tabbles4CloudSqlServerData gottenCloudSqlServerInformation = ok.Item;
                 myLog.logPrint("success retrieving sql server address for tabbles cloud", null, false);
-                // Built by plain concatenation, so the values go in unescaped. Example: address
-                // "srv1", database "db", login "u", password "p" gives "Data Source=srv1 ; Persist
-                // Security Info=True; initial catalog = db ; User ID=u; Password=p".
-                string cs = "Data Source=" + gottenCloudSqlServerInformation.SqlServerAddress + " ; Persist Security Info=True; " +
-                            "initial catalog = " + gottenCloudSqlServerInformation.SqlServerDatabaseName + " ; " +
-                            "User ID=" + gottenCloudSqlServerInformation.SqlLoginName + "; " +
-                            "Password=" + gottenCloudSqlServerInformation.SqlLoginPassword;
+                // Built through the builder, so a value containing ';' or '=' is quoted and stays a
+                // single keyword value.
+                string cs = new System.Data.SqlClient.SqlConnectionStringBuilder { DataSource = gottenCloudSqlServerInformation.SqlServerAddress, PersistSecurityInfo = true,
+                            InitialCatalog = gottenCloudSqlServerInformation.SqlServerDatabaseName,
+                            UserID = gottenCloudSqlServerInformation.SqlLoginName,
+                            Password = gottenCloudSqlServerInformation.SqlLoginPassword }.ConnectionString;
                 // Sign-in runs in cloud mode, with the credentials captured from the window before
                 // the web-service call started.
                 FSharpAsync<resultTryLoginCommon> resTryLoginCommon =

@@ -67,10 +67,10 @@ public static partial class mainSplit2
 
             if (string.Equals(sqlPwd2, ""))
                 return createConnectionStringResult.CsrErrorNoPwdSpecified;
-            // Values are concatenated without escaping; a password containing ';' or '=' would be
-            // split into separate keywords by the connection string parser.
-            connStr = "Data Source=" + sqlServer + initCat + " ; Persist Security Info=True; User ID=" + sqlUser2
-                + "; Password=" + sqlPwd2 + "; Connection Timeout=" + timeOutInSeconds;
+            // Server, user and password go through the builder, so a value containing ';' or '='
+            // is quoted and stays a single keyword value.
+            var csb = new SqlConnectionStringBuilder { DataSource = sqlServer, PersistSecurityInfo = true, UserID = sqlUser2, Password = sqlPwd2 };
+            connStr = csb.ConnectionString + initCat + "; Connection Timeout=" + timeOutInSeconds;
         }
         else
         {            
