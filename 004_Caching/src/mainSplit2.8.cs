@@ -45,10 +45,12 @@ public static partial class mainSplit2
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            // The selected item must be a cat_combo_item_color. With no selection or another item
-            // type, the cast throws, and that exception ends the workflow through the crash
-            // wrapper. The category id is read once here, so a selection change during the
-            // background load does not affect this run.
+            // With no selection nothing is edited. The category id is read once here, so a
+            // selection change during the background load does not affect this run.
+            if (w2.lb.SelectedItem == null)
+            {
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
             int cat = ((cat_combo_item_color)w2.lb.SelectedItem).cat;
             // The colour details load through progressBar.computeInBg. The same cat read above is
             // passed on to the dialog flow in the next step, so both work on one category.

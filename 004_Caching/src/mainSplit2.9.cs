@@ -295,7 +295,12 @@ public static partial class mainSplit2
             // The category is read at click time, before the background usage query, so the later
             // deletion targets the item selected when Delete was pressed, even if the selection
             // changes while the query runs.
-            var cat = ((cat_combo_item_color)((Selector)ColorWindow.lb).SelectedItem).cat;
+            var selectedItem = ((Selector)ColorWindow.lb).SelectedItem;
+            if (selectedItem == null)
+            {
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
+            var cat = ((cat_combo_item_color)selectedItem).cat;
             var computation = progressBar.computeInBg<Tuple<int, bool, bool>>(null, null, new CategoryUsageDelay(uid, cat));
             // The continuation receives the usage tuple only after the background computation
             // finishes.
