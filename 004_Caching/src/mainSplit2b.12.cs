@@ -192,9 +192,9 @@ public static partial class mainSplit2b
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            // The stored command line runs as given, in a hidden window. Wait is true, so this
-            // call blocks until the launched process exits.
-            Interaction.Shell(Generic.lgCommandLine, AppWinStyle.Hide, true);
+            // The stored command line runs as given, in a normal window that takes focus. Wait is
+            // false, so this call returns without waiting for the launched process to exit.
+            Interaction.Shell(Generic.lgCommandLine, AppWinStyle.NormalFocus, false);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }
