@@ -93,6 +93,7 @@ public static partial class progressBar
                     ea.Cancel = true;
                     return;
                 }
+                ts.Cancel();
                 var udp = contCancel.Value;
                 udp.Invoke(null);
             };
@@ -149,6 +150,7 @@ public static partial class progressBar
             w.WindowStartupLocation = WindowStartupLocation.CenterScreen;
 
             FSharpRef<FSharpOption<b>> gReturnedValue = new FSharpRef<FSharpOption<b>>(null);
+            var ts = new CancellationTokenSource();
 
             FSharpRef<bool> finished = new FSharpRef<bool>(false);
             w.Closing += (s, ea) =>
@@ -162,13 +164,13 @@ public static partial class progressBar
                     ea.Cancel = true;
                     return;
                 }
+                ts.Cancel();
                 var udp = onCancel.Value;
                 var res = udp.Invoke(null);
                 // On user cancel the caller's onCancel result becomes the return value, so
                 // gReturnedValue is set on both paths before ShowDialog returns.
                 gReturnedValue.contents = FSharpOption<b>.Some(res);
             };
-            var ts = new CancellationTokenSource();
             CancellationToken cancToken2 = ts.Token;
             FSharpAsync<Unit> body = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(unitVar1 =>
                 ExtraTopLevelOperators.DefaultAsyncBuilder.TryWith(
