@@ -241,7 +241,7 @@ public static partial class mainSplit4
             }
             // The large icon is requested. The popup stays hidden while the generic icon is what
             // comes back.
-            var ic = MiscBeforeDb.iconOfFileAux(arg.argFi, MiscBeforeDb.iconSize.IsLarge, false, true);
+            var ic = MiscBeforeDb.iconOfFileAux(arg.argFi, MiscBeforeDb.iconSize.Large, false, true);
             FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<Unit>> onIcon = new IconReadyHandler(arg, ShowAddedMode, uid);
             return AsyncPrimitives.MakeAsync<Unit>(new IconBindContinuation(ic, onIcon));
         }

@@ -56,8 +56,8 @@ public static partial class MiscBeforeDb
         {
         }
 
-        public static iconSize IsLarge { get; } = new iconSize(2);
-        public static iconSize IsSmall { get; } = new iconSize(4);
+        public static iconSize Large { get; } = new iconSize(2);
+        public static iconSize Small { get; } = new iconSize(4);
     }
 
     /// <summary>
@@ -384,7 +384,7 @@ public static partial class MiscBeforeDb
         public bool accedoAlDisco;
 
         internal AutoIconAsync(iconSize size, string pathFull, bool accedoAlDisco)
-            : this(size.Equals(iconSize.IsSmall) ? c_icon_of_path.IconOrThumbSize.Small : c_icon_of_path.IconOrThumbSize.Large, pathFull, accedoAlDisco)
+            : this(size.Equals(iconSize.Small) ? c_icon_of_path.IconOrThumbSize.Small : c_icon_of_path.IconOrThumbSize.Large, pathFull, accedoAlDisco)
         {
         }
 

@@ -517,7 +517,7 @@ public static partial class MiscBeforeDb
                 return new ViewModeIconAssigner(FileItem).Invoke(null);
             }
             fileInDbFormat fi = ((ctInDbFormat.CtFile)CtFormat).Item;
-            return AsyncPrimitives.MakeAsync<Unit>(new AsyncIconLoadStep(iconOfFileAux(fi, iconSize.IsLarge, gShowThumbnails, false), new TupleIconAssigner(FileItem)));
+            return AsyncPrimitives.MakeAsync<Unit>(new AsyncIconLoadStep(iconOfFileAux(fi, iconSize.Large, gShowThumbnails, false), new TupleIconAssigner(FileItem)));
         }
     }
 

@@ -94,7 +94,7 @@ public static partial class comments
                 Tabbles_decl.fileInDbFormat file = fileTarget.Item;
                 // The icon is fetched asynchronously in small size; SetIconImageWorkflow applies
                 // the result to the control once it arrives.
-                FSharpAsync<Tuple<ImageSource, bool>> icon = MiscBeforeDb.iconOfFileAux(file, MiscBeforeDb.iconSize.IsSmall, false, false);
+                FSharpAsync<Tuple<ImageSource, bool>> icon = MiscBeforeDb.iconOfFileAux(file, MiscBeforeDb.iconSize.Small, false, false);
                 FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<Unit>> setIcon = new comments.SetIconImageWorkflow(commentsControl);
                 iconStep = AsyncPrimitives.MakeAsync<Unit>(new comments.IconLoadBindStep(icon, setIcon));
             }

@@ -390,7 +390,7 @@ public static partial class mainRec
                         fileInDbFormat item2 = cntOfFirstSelectedTabble.Item;
                         // Small icon size is requested; the returned flag travels with the image
                         // to ApplyFileIconStep.
-                        FSharpAsync<Tuple<ImageSource, bool>> computation = iconOfFileAux(item2, iconSize.IsSmall, false, false);
+                        FSharpAsync<Tuple<ImageSource, bool>> computation = iconOfFileAux(item2, iconSize.Small, false, false);
 
                         FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<Unit>> part2 = new ApplyFileIconStep(gWndQuickTag);
                         item = AsyncPrimitives.MakeAsync(new IconFetchBindStep(computation, part2));

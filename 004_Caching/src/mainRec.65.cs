@@ -182,7 +182,7 @@ public static partial class mainRec
                 fileInDbFormat file = fileCt.Item;
                 // A large icon is requested for the file. The popup reads only the image part of
                 // the result.
-                FSharpAsync<Tuple<ImageSource, bool>> iconAsync = MiscBeforeDb.iconOfFileAux(file, MiscBeforeDb.iconSize.IsLarge, true, false);
+                FSharpAsync<Tuple<ImageSource, bool>> iconAsync = MiscBeforeDb.iconOfFileAux(file, MiscBeforeDb.iconSize.Large, true, false);
                 FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<FSharpOption<ImageSource>>> toOption = ImageTupleToOption.ImageTupleToOptionShared;
                 return AsyncPrimitives.MakeAsync<FSharpOption<ImageSource>>(new mainRec.BindImageTupleAsync(iconAsync, toOption));
             }

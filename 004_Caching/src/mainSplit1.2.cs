@@ -59,7 +59,7 @@ public static partial class mainSplit1
       // Only the directory flag differs from the rule's own file entry. Path, machine name and
       // organization are copied unchanged.
       Tabbles_decl.fileInDbFormat fi = new Tabbles_decl.fileInDbFormat(AppliedRule.argFi.fiPath, AppliedRule.argFi.fiMachineName, AppliedRule.argFi.fiOrganization, diresi);
-      FSharpAsync<Tuple<ImageSource, bool>> computation = MiscBeforeDb.iconOfFileAux(fi, MiscBeforeDb.iconSize.IsLarge, false, true);
+      FSharpAsync<Tuple<ImageSource, bool>> computation = MiscBeforeDb.iconOfFileAux(fi, MiscBeforeDb.iconSize.Large, false, true);
       FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<Unit>> binder = new CreateRuleItemFromImage(AppliedRule);
       return AsyncPrimitives.MakeAsync(new IconLoadBinding(computation, binder));
     }

@@ -156,7 +156,7 @@ public static partial class mainSplit4
                 var file = fileCt.Item;
                 // Requests a large icon; the bool in the returned tuple is discarded by
                 // WrapImageOption, which keeps only the image.
-                var iconComputation = MiscBeforeDb.iconOfFileAux(file, MiscBeforeDb.iconSize.IsLarge, false, false);
+                var iconComputation = MiscBeforeDb.iconOfFileAux(file, MiscBeforeDb.iconSize.Large, false, false);
                 var wrapper = WrapImageOption.WrapImageOptionInstance;
                 return AsyncPrimitives.MakeAsync(new BindImageOption(iconComputation, wrapper));
             }

@@ -193,7 +193,7 @@ public static partial class mainSplit4
             global::Tabbles_decl.fileInDbFormat folderAsFile = new global::Tabbles_decl.fileInDbFormat(this.folderName.fiPath, this.folderName.fiMachineName, this.folderName.fiOrganization, true);
             // Requests the large icon; the two trailing false flags are passed as they stand. The
             // result is a pair of image and bool, and only the image is kept further on.
-            global::Microsoft.FSharp.Control.FSharpAsync<global::System.Tuple<global::System.Windows.Media.ImageSource, bool>> computation = MiscBeforeDb.iconOfFileAux(folderAsFile, MiscBeforeDb.iconSize.IsLarge, false, false);
+            global::Microsoft.FSharp.Control.FSharpAsync<global::System.Tuple<global::System.Windows.Media.ImageSource, bool>> computation = MiscBeforeDb.iconOfFileAux(folderAsFile, MiscBeforeDb.iconSize.Large, false, false);
             global::Microsoft.FSharp.Core.FSharpFunc<global::System.Tuple<global::System.Windows.Media.ImageSource, bool>, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.FSharpOption<global::System.Windows.Media.ImageSource>>> binder = WrapIconAsync.WrapIconInstance;
             return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new BindIconAsync(computation, binder));
         }

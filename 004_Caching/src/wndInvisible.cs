@@ -86,7 +86,7 @@ public static partial class wndInvisible
             // organization are kept, so the icon is looked up for the disk as it is now detected.
             fileInDbFormat currentDiskFile = new fileInDbFormat(file.fiPath, file.fiMachineName, file.fiOrganization, true);
 
-            FSharpAsync<Tuple<ImageSource, bool>> computation = MiscBeforeDb.iconOfFileAux(currentDiskFile, MiscBeforeDb.iconSize.IsLarge, false, false);
+            FSharpAsync<Tuple<ImageSource, bool>> computation = MiscBeforeDb.iconOfFileAux(currentDiskFile, MiscBeforeDb.iconSize.Large, false, false);
             FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<FSharpOption<ImageSource>>> binder = IconToOptionAsync.Instance;
 
             return AsyncPrimitives.MakeAsync(new BindIconAsync(computation, binder));

@@ -59,7 +59,7 @@ public static partial class SyncHandlers {
             // The entry is passed to AddFolderItemWithIcon only after this icon load yields its
             // (ImageSource, bool) pair. Folders are processed one at a time, so a slow icon holds
             // back every later entry.
-            FSharpAsync<Tuple<ImageSource, bool>> iconLoad = MiscBeforeDb.iconOfFileAux(new Tabbles_decl.fileInDbFormat(Folder.path, Folder.machineName, uid.udOrganization, true), MiscBeforeDb.iconSize.IsLarge, false, false);
+            FSharpAsync<Tuple<ImageSource, bool>> iconLoad = MiscBeforeDb.iconOfFileAux(new Tabbles_decl.fileInDbFormat(Folder.path, Folder.machineName, uid.udOrganization, true), MiscBeforeDb.iconSize.Large, false, false);
             FSharpFunc<Tuple<ImageSource, bool>, FSharpAsync<Unit>> addItem = new AddFolderItemWithIcon(Window, option);
             return AsyncPrimitives.MakeAsync<Unit>(new IconLoadBinding(iconLoad, addItem));
         }
