@@ -12,11 +12,11 @@ public static partial class mainRec
   {
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      // Same rule as the width: only a main window height above 20 is copied, so 15 or NaN leaves
+      // Same rule as the width: only a stored height above 20 is copied, so 15 or NaN leaves
       // the dialog's own height.
-      if (Caching.AppGlobals.MainWindow.Height > 20d)
+      if (Caching.AppGlobals.gSizeQuickAddBookmark.Height > 20d)
       {
-        wnd.Height = Caching.AppGlobals.MainWindow.Height;
+        wnd.Height = Caching.AppGlobals.gSizeQuickAddBookmark.Height;
       }
       FSharpAsync<Unit> computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
@@ -99,11 +99,11 @@ public static partial class mainRec
         Misc.che_cosa_sto_digitando_da_tastiera>
           .Some(Misc.che_cosa_sto_digitando_da_tastiera.Ccsddt_tabbles_to_add_to_files);
 
-      // Widths of 20 or less are not copied, and neither is NaN, since NaN > 20 is false. A main
-      // window 800 wide makes the dialog 800 wide.
-      if (Caching.AppGlobals.MainWindow.Width > 20d)
+      // The dialog gets the size it had when it last closed. Widths of 20 or less are not copied,
+      // and neither is NaN, since NaN > 20 is false.
+      if (Caching.AppGlobals.gSizeQuickAddBookmark.Width > 20d)
       {
-        wnd.Width = Caching.AppGlobals.MainWindow.Width;
+        wnd.Width = Caching.AppGlobals.gSizeQuickAddBookmark.Width;
       }
       FSharpAsync<Unit> computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 

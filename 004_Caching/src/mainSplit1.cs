@@ -26,7 +26,7 @@ public static partial class mainSplit1
 {
     public static Size g_size_quick_link { get => AppGlobals.gSizeQuickLink; set => AppGlobals.gSizeQuickLink = value; }
 
-    public static Size g_size_quick_add_bookmark { get => AppGlobals.MainWindow; set => AppGlobals.MainWindow = value; }
+    public static Size g_size_quick_add_bookmark { get => AppGlobals.gSizeQuickAddBookmark; set => AppGlobals.gSizeQuickAddBookmark = value; }
 
     public static bool g_text_with_tabbles_visible { get => AppGlobals.gTextWithTabblesVisible; set => AppGlobals.gTextWithTabblesVisible = value; }
 

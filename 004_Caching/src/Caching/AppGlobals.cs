@@ -12,7 +12,7 @@ namespace Caching
     internal static class AppGlobals
     {
         internal static Size gSizeQuickLink = new Size();
-        internal static Size MainWindow = new Size();
+        internal static Size gSizeQuickAddBookmark = new Size();
         internal static bool gTextWithTabblesVisible = true;
         internal static Brush gLgbDragEnter = null;
     }
