@@ -502,14 +502,11 @@ public static partial class mainSplit2b
     internal sealed class FileItemDragEnterAdder : DragEnterAdder { internal FileItemDragEnterAdder(FrameworkElement x) : base(x) { } }
     internal sealed class FileItemDragEnterRemover : DragEnterRemover { internal FileItemDragEnterRemover(FrameworkElement x) : base(x) { } }
 
-    /// <summary>
-    /// The files are dropped, not only dragged away: the drop handler is hooked to Drop.
-    /// </summary>
-    internal sealed class DragLeaveAdder : mainSplit2.EventHook<DragEventHandler> { internal DragLeaveAdder(FrameworkElement x) : base(h => x.Drop += h) { } }
-    internal sealed class DragLeaveRemover : mainSplit2.EventHook<DragEventHandler> { internal DragLeaveRemover(FrameworkElement x) : base(h => x.Drop -= h) { } }
+    internal sealed class DropAdder : mainSplit2.EventHook<DragEventHandler> { internal DropAdder(FrameworkElement x) : base(h => x.Drop += h) { } }
+    internal sealed class DropRemover : mainSplit2.EventHook<DragEventHandler> { internal DropRemover(FrameworkElement x) : base(h => x.Drop -= h) { } }
 
     internal static class DragEnterEventFactory { internal static readonly DragEventHandlerConverter Instance = new DragEventHandlerConverter(); }
-    internal static class DragLeaveEventFactory { internal static readonly DragEventHandlerConverter Instance = DragEnterEventFactory.Instance; }
+    internal static class DropEventFactory { internal static readonly DragEventHandlerConverter Instance = DragEnterEventFactory.Instance; }
     internal static class FileItemDragEventFactory { internal static readonly DragEventHandlerConverter Instance = DragEnterEventFactory.Instance; }
 
     /// <summary>

@@ -33,7 +33,7 @@ public static partial class mainSplit2b
       // adds them twice.
       RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>(new DragEnterAdder(fwel), new DragEnterRemover(fwel), DragEnterEventFactory.Instance).AddHandler(new DragEventHandler(new DragEnterForwarder(this.FilePanel, this.FileItem).Invoke));
       FrameworkElement fwel2 = this.FileItem.ifi_fwel;
-      RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>(new DragLeaveAdder(fwel2), new DragLeaveRemover(fwel2), DragLeaveEventFactory.Instance).AddHandler(new DragEventHandler(new DropFileHandler(this.FilePanel, this.uid, this.FileItem).Invoke));
+      RuntimeHelpers.CreateEvent<DragEventHandler, DragEventArgs>(new DropAdder(fwel2), new DropRemover(fwel2), DropEventFactory.Instance).AddHandler(new DragEventHandler(new DropFileHandler(this.FilePanel, this.uid, this.FileItem).Invoke));
       FSharpAsync<Unit> zero;
       // Both arms end in an empty unit async. The branch matters only for its side effects on the
       // item's elements, which happen synchronously when this step runs, before the delayed rest
