@@ -352,7 +352,7 @@ public static partial class MiscAfterDb
         }
     }
 
-    internal sealed partial class ApplyRulesState<b> : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class FolderRulesRun<b> : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public FSharpFunc<FSharpOption<b>, FSharpFunc<Tabbles_decl.fileInDbFormat, FSharpFunc<ucTaskListItem, FSharpFunc<Misc.onlyShowAddedTags, FSharpFunc<bool, FSharpFunc<FSharpFunc<Unit, FSharpAsync<bool>>, FSharpFunc<Tabbles_decl.userData, FSharpAsync<Unit>>>>>>>> applyRulesToSingleFileAndShowPopup;
         public Tabbles_decl.userData uid;

@@ -7,9 +7,9 @@ using static Tabbles_decl;
 
 public static partial class MiscAfterDb
 {
-    internal sealed partial class ApplyRulesState<b> : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+    internal sealed partial class FolderRulesRun<b> : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
-        internal ApplyRulesState(Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpOption<b>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.fileInDbFormat, Microsoft.FSharp.Core.FSharpFunc<TaggerLibCSharp.ucTaskListItem, Microsoft.FSharp.Core.FSharpFunc<Misc.onlyShowAddedTags, Microsoft.FSharp.Core.FSharpFunc<bool, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<bool>>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.userData, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>>>>>> applyRulesToSingleFileAndShowPopup, Tabbles_decl.userData uid, Tabbles_decl.userData userDataState, Tabbles_decl.taskRules taskRulesState, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<bool>> mustAbort, string filePath)
+        internal FolderRulesRun(Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpOption<b>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.fileInDbFormat, Microsoft.FSharp.Core.FSharpFunc<TaggerLibCSharp.ucTaskListItem, Microsoft.FSharp.Core.FSharpFunc<Misc.onlyShowAddedTags, Microsoft.FSharp.Core.FSharpFunc<bool, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<bool>>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.userData, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>>>>>> applyRulesToSingleFileAndShowPopup, Tabbles_decl.userData uid, Tabbles_decl.userData userDataState, Tabbles_decl.taskRules taskRulesState, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<bool>> mustAbort, string filePath)
         {
             this.applyRulesToSingleFileAndShowPopup = applyRulesToSingleFileAndShowPopup;
             this.uid = uid;
@@ -32,18 +32,18 @@ public static partial class MiscAfterDb
         }
     }
     /// <summary>
-    /// Untimed per-path starter: runs the rules for a path through ApplyRulesState and never checks
+    /// Untimed per-folder starter: runs the rules for a folder through FolderRulesRun and never checks
     /// elapsed time or shows the progress window.
     /// </summary>
     [System.Serializable]
-    internal sealed class SingleFilePopupStarter<b> : Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+    internal sealed class FolderRulesStarter<b> : Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
         public Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpOption<b>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.fileInDbFormat, Microsoft.FSharp.Core.FSharpFunc<TaggerLibCSharp.ucTaskListItem, Microsoft.FSharp.Core.FSharpFunc<Misc.onlyShowAddedTags, Microsoft.FSharp.Core.FSharpFunc<bool, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<bool>>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.userData, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>>>>>> applyRulesToSingleFileAndShowPopup;
         public Tabbles_decl.userData uid;
         public Tabbles_decl.userData ud;
         public Tabbles_decl.taskRules tr;
         public Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<bool>> mustAbort;
-        internal SingleFilePopupStarter(Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpOption<b>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.fileInDbFormat, Microsoft.FSharp.Core.FSharpFunc<TaggerLibCSharp.ucTaskListItem, Microsoft.FSharp.Core.FSharpFunc<Misc.onlyShowAddedTags, Microsoft.FSharp.Core.FSharpFunc<bool, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<bool>>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.userData, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>>>>>> applyRulesToSingleFileAndShowPopup, Tabbles_decl.userData uid, Tabbles_decl.userData ud, Tabbles_decl.taskRules tr, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<bool>> mustAbort)
+        internal FolderRulesStarter(Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpOption<b>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.fileInDbFormat, Microsoft.FSharp.Core.FSharpFunc<TaggerLibCSharp.ucTaskListItem, Microsoft.FSharp.Core.FSharpFunc<Misc.onlyShowAddedTags, Microsoft.FSharp.Core.FSharpFunc<bool, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<bool>>, Microsoft.FSharp.Core.FSharpFunc<Tabbles_decl.userData, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>>>>>> applyRulesToSingleFileAndShowPopup, Tabbles_decl.userData uid, Tabbles_decl.userData ud, Tabbles_decl.taskRules tr, Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<bool>> mustAbort)
         {
             this.applyRulesToSingleFileAndShowPopup = applyRulesToSingleFileAndShowPopup;
             this.uid = uid;
@@ -55,7 +55,7 @@ public static partial class MiscAfterDb
         {
             // Delay here also defers the work, so building the async for a path does no rule
             // application until it is started.
-            return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new MiscAfterDb.ApplyRulesState<b>(applyRulesToSingleFileAndShowPopup, uid, ud, tr, mustAbort, d));
+            return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new MiscAfterDb.FolderRulesRun<b>(applyRulesToSingleFileAndShowPopup, uid, ud, tr, mustAbort, d));
         }
     }
     [System.Serializable]
@@ -177,7 +177,7 @@ public static partial class MiscAfterDb
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // This path is built with the last fileInDbFormat argument false, while
-            // ApplyRulesState passes true. The elapsed-time check is bound after abya, so it runs
+            // FolderRulesRun passes true. The elapsed-time check is bound after abya, so it runs
             // only once rules for this path have completed.
             FSharpAsync<Unit> computation = MiscAfterDb.abya<b>(applyRulesToSingleFileAndShowPopup, uid, tr, mustAbort, new fileInDbFormat(path, System.Environment.MachineName, ud.udOrganization, false));
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new MiscAfterDb.ElapsedTimeCheck(taskStartTime);

@@ -76,7 +76,7 @@ public static partial class MiscAfterDb
 
     /// <summary>
     /// Applies the rules to the task's path and to everything under it: each folder through
-    /// SingleFilePopupStarter, each file through FileRulesWithTimingStarter (which shows the
+    /// FolderRulesStarter, each file through FileRulesWithTimingStarter (which shows the
     /// progress window once the task has run 1.3 s). A cancel stops the walk; then the task leaves
     /// the window. A path that is neither a file nor a folder has nothing to apply to.
     /// </summary>
@@ -87,7 +87,7 @@ public static partial class MiscAfterDb
         DateTime taskStartTime = DateTime.Now;
         FSharpAsync<Unit> walk = builder.Bind(DriveLogger.directoryExists(tr.trPath), FSharpFunc<bool, FSharpAsync<Unit>>.FromConverter(isDir =>
             builder.Bind(AsyncPrimitives.MakeAsync(new CtResolveBindStep { computation = DriveLogger.fileExists(tr.trPath), binder = new TaskPathCtResolver(tr, isDir) }), FSharpFunc<FSharpOption<ctInDbFormat>, FSharpAsync<Unit>>.FromConverter(ct =>
-                ct == null ? builder.Zero() : builder.Bind(MiscBeforeDb.iterCtsRecursively(FSharpList<ctInDbFormat>.Cons(ct.Value, FSharpList<ctInDbFormat>.Empty), new SingleFilePopupStarter<b>(apply, uid, uid, tr, mustAbort), new FileRulesWithTimingStarter<b>(apply, uid, uid, taskStartTime, tr, mustAbort), mustAbort), FSharpFunc<Misc.iterCtsResult, FSharpAsync<Unit>>.FromConverter(_ => builder.Zero()))))));
+                ct == null ? builder.Zero() : builder.Bind(MiscBeforeDb.iterCtsRecursively(FSharpList<ctInDbFormat>.Cons(ct.Value, FSharpList<ctInDbFormat>.Empty), new FolderRulesStarter<b>(apply, uid, uid, tr, mustAbort), new FileRulesWithTimingStarter<b>(apply, uid, uid, taskStartTime, tr, mustAbort), mustAbort), FSharpFunc<Misc.iterCtsResult, FSharpAsync<Unit>>.FromConverter(_ => builder.Zero()))))));
         return builder.Bind(walk, FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => removeTaskFromWnd.Invoke(ta)));
     }
 }
