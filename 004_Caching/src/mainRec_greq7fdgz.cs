@@ -236,20 +236,20 @@ public static partial class mainRec
     }
 
     /// <summary>
-    /// Per-item async check of whether a file's path root equals destDirFullPath. It is false for
+    /// Per-item async check of whether a file's path root equals destRoot. It is false for
     /// non-files and for paths without a root.
     /// </summary>
     [Serializable]
     internal sealed class RootEqualsDestCheck : FSharpFunc<Unit, FSharpAsync<bool>>
     {
-        public string destDirFullPath;
+        public string destRoot;
         
         public ctInDbFormat ct;
         
         [DebuggerNonUserCode]
-        internal RootEqualsDestCheck(string destDirFullPath, ctInDbFormat ct)
+        internal RootEqualsDestCheck(string destRoot, ctInDbFormat ct)
         {
-            this.destDirFullPath = destDirFullPath;
+            this.destRoot = destRoot;
             this.ct = ct;
         }
 
@@ -275,10 +275,10 @@ public static partial class mainRec
             }
             FSharpOption<string> someRoot = rootMaybe;
             string root = someRoot.Value;
-            // This is an ordinal, case-sensitive match of the root against the whole of
-            // destDirFullPath. With root "C:\", a destDirFullPath of "C:\" gives true, while "c:\"
-            // or "C:\Docs" gives false.
-            bool sameRoot = string.Equals(root, destDirFullPath);
+            // This is an ordinal, case-sensitive match of the root against destRoot, the root of
+            // the destination that PendingDestCheck passes. With root "C:\", a destRoot of "C:\"
+            // gives true, while "c:\" gives false.
+            bool sameRoot = string.Equals(root, destRoot);
             return AsyncPrimitives.MakeAsync<bool>(new BoolAsyncContinuation(sameRoot));
         }
     }
