@@ -42,9 +42,9 @@ public static partial class usersDialog
                 var isSupervisor = !Tabbles_decl.gProdForm.IsPfTabbles;
 
                 int? authResult = null;
-                int? otherResult = null;
-                int? newUserIdResult = null;
-                int? subscriptionIdResult = null;
+                int? idNewUserResult = null;
+                int? errorAddUserResult = null;
+                int? errorNotSupervisorResult = null;
                 dd.addUserSupervised(
                   userNameUcase,
                   MiscBeforeDb.scramblaPasswordAd(userNameUcase),
@@ -53,16 +53,16 @@ public static partial class usersDialog
                   isSupervisor,
                   false,
                   ref authResult,
-                  ref otherResult,
-                  ref newUserIdResult,
-                  ref subscriptionIdResult);
+                  ref idNewUserResult,
+                  ref errorAddUserResult,
+                  ref errorNotSupervisorResult);
                 Misc.failIfNoAuth(authResult);
                 // Value throws if the procedure left these outputs null, so they are read only
                 // after the authorisation check has passed.
-                var newUserId = newUserIdResult.Value;
-                var subscriptionId = subscriptionIdResult.Value;
+                var errorAddUser = errorAddUserResult.Value;
+                var errorNotSupervisor = errorNotSupervisorResult.Value;
 
-                return builder.Return(new Tuple<int, int>(newUserId, subscriptionId));
+                return builder.Return(new Tuple<int, int>(errorAddUser, errorNotSupervisor));
               }));
             }))))));
 
