@@ -1,6 +1,6 @@
 using Microsoft.FSharp.Core;
 
-// Members of Tabbles_decl that TaggerLogic (issue 9) calls and no other file holds.
+// Members of Tabbles_decl that TaggerLogic calls and no other file holds.
 public static partial class Tabbles_decl
 {
     public sealed partial class taskTagFolder
