@@ -461,7 +461,7 @@ public static partial class Tabbles_decl
     /// <summary>
     /// Lexicographic order: userId, then the workspace, favourites and computer tabbles,
     /// generalColor, then the workspace, computer and favourites tags. Next come the colour ids,
-    /// organizationId, userName, password, dto, license and specialOverlayEnabled, and then ju. The
+    /// organizationId, userName, password, dto, license and specialOverlayEnabled, and then CompareUserDataRest. The
     /// first non-zero result wins.
     /// </summary>
     public int CompareTo(Tabbles_decl.userData obj)
@@ -810,8 +810,8 @@ public static partial class Tabbles_decl
                                                                       {
                                                                         // isSuperuser and every later field are not read in
                                                                         // this method. Any remaining tie is returned exactly
-                                                                        // as ju gives it.
-                                                                        return Tabbles_decl.ju(this, obj, null);
+                                                                        // as CompareUserDataRest gives it.
+                                                                        return Tabbles_decl.CompareUserDataRest(this, obj, null);
                                                                       }
                                                                     }
                                                                   }

@@ -583,13 +583,13 @@ public static partial class Tabbles_decl
       IComparer comparer = LanguagePrimitives.GenericComparer;
       // The pattern lists are compared element by element in lexical order, and a shorter list
       // that is a prefix of a longer one sorts first. Only when the lists are equal do the boolean
-      // flags decide the order, and jd does that.
+      // flags decide the order, and CompareRuPatternFlags does that.
       int num1 = this._rpnPatterns.CompareTo((object) obj._rpnPatterns, comparer);
       if (num1 < 0)
         return num1;
       if (num1 > 0)
         return num1;
-      return Tabbles_decl.jd(this, obj, null);
+      return Tabbles_decl.CompareRuPatternFlags(this, obj, null);
     }
 
     public int CompareTo(object obj)
@@ -611,14 +611,14 @@ public static partial class Tabbles_decl
       }
       else if (obj == null)
         return 1;
-      // This version uses the comparer it is given for the list and passes the rest to je. The two
+      // This version uses the comparer it is given for the list and passes the rest to CompareRuPatternFlagsStructural. The two
       // CompareTo overloads are expected to agree for ordinary string lists.
       int num1 = this._rpnPatterns.CompareTo((object) other._rpnPatterns, comp);
       if (num1 < 0)
         return num1;
       if (num1 > 0)
         return num1;
-      return Tabbles_decl.je(this, other, null);
+      return Tabbles_decl.CompareRuPatternFlagsStructural(this, other, null);
     }
   }
 }

@@ -547,9 +547,9 @@ public static partial class Tabbles_decl
     {
       if (this != null)
       {
-        // Field-by-field ordering is delegated to jj; a null colour sorts before any non-null one.
+        // Field-by-field ordering is delegated to CompareColorFields; a null colour sorts before any non-null one.
         if (obj != null)
-          return Tabbles_decl.jj(this, obj, null);
+          return Tabbles_decl.CompareColorFields(this, obj, null);
         return 1;
       }
       if (obj != null)
@@ -567,10 +567,10 @@ public static partial class Tabbles_decl
       color color1 = (color) obj;
       if (this != null)
       {
-        // The comparer-aware path delegates to jk so the caller's comparer reaches the optional
+        // The comparer-aware path delegates to CompareColorFieldsWithComparer so the caller's comparer reaches the optional
         // alpha.
         if ((color) obj != null)
-          return Tabbles_decl.jk(comp, this, color1, null);
+          return Tabbles_decl.CompareColorFieldsWithComparer(comp, this, color1, null);
         return 1;
       }
       if ((color) obj != null)

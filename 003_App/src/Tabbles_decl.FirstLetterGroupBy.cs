@@ -13,10 +13,10 @@ using Microsoft.FSharp.Core;
 public static partial class Tabbles_decl
 {
     [Serializable]
-    internal sealed class co : FSharpFunc<object, UIElement>
+    internal sealed class UIElementDowncast : FSharpFunc<object, UIElement>
     {
         [DebuggerNonUserCode]
-        internal co()
+        internal UIElementDowncast()
         {
         }
 
@@ -311,7 +311,7 @@ public static partial class Tabbles_decl
         [Serializable]
         [SpecialName]
         [DebuggerDisplay("{__DebugDisplay(),nq}")]
-        [DebuggerTypeProxy(typeof(cp))]
+        [DebuggerTypeProxy(typeof(FlNonAlphaDebugView))]
         internal class _Fl_non_alpha : first_letter
         {
             [DebuggerNonUserCode]
@@ -323,7 +323,7 @@ public static partial class Tabbles_decl
         [Serializable]
         [SpecialName]
         [DebuggerDisplay("{__DebugDisplay(),nq}")]
-        [DebuggerTypeProxy(typeof(cq))]
+        [DebuggerTypeProxy(typeof(FlAlphaDebugView))]
         public class Fl_alpha : first_letter
         {
             /// <summary>
@@ -345,26 +345,26 @@ public static partial class Tabbles_decl
         }
 
         [SpecialName]
-        internal class cp
+        internal class FlNonAlphaDebugView
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal _Fl_non_alpha _obj;
 
             [DebuggerNonUserCode]
-            public cp(_Fl_non_alpha obj)
+            public FlNonAlphaDebugView(_Fl_non_alpha obj)
             {
                 _obj = obj;
             }
         }
 
         [SpecialName]
-        internal class cq
+        internal class FlAlphaDebugView
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal Fl_alpha _obj;
 
             [DebuggerNonUserCode]
-            public cq(Fl_alpha obj)
+            public FlAlphaDebugView(Fl_alpha obj)
             {
                 _obj = obj;
             }

@@ -14,12 +14,12 @@ public abstract partial class logicalTabbleSet : IEquatable<logicalTabbleSet>, I
     /// Debugger view that shows the item of an LtsIsTagged value.
     /// </summary>
     [SpecialName]
-    internal class ao {
+    internal class LtsIsTaggedItemView {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal LtsIsTagged _obj;
 
         [DebuggerNonUserCode]
-        public ao(LtsIsTagged obj) {
+        public LtsIsTaggedItemView(LtsIsTagged obj) {
             this._obj = obj;
         }
 

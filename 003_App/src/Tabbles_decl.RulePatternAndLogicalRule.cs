@@ -359,9 +359,9 @@ public static partial class Tabbles_decl
                 logicalRule obj2 = obj as logicalRule;
                 // Cheap checks (null, then ownerId) come first, so a mismatch stops before the
                 // lists and patterns are walked. name, regExpInContent and the six date parts are
-                // not compared in this expression. The result is also false whenever jf returns
+                // not compared in this expression. The result is also false whenever EqualsLogicalRuleRestWithComparer returns
                 // false.
-                result = (obj2 != null && logicalRule.ownerId == obj2.ownerId && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<rulePath>>(comp, logicalRule.path, obj2.path) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, logicalRule.regExp, obj2.regExp) && logicalRule.tags.Equals(obj2.tags, comp) && logicalRule.patterns.Equals(obj2.patterns, comp) && logicalRule.patternsNeg.Equals(obj2.patternsNeg, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, logicalRule.patternEnd, obj2.patternEnd) && logicalRule.showPopup == obj2.showPopup && Tabbles_decl.jf(logicalRule, obj2, comp, null));
+                result = (obj2 != null && logicalRule.ownerId == obj2.ownerId && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<rulePath>>(comp, logicalRule.path, obj2.path) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, logicalRule.regExp, obj2.regExp) && logicalRule.tags.Equals(obj2.tags, comp) && logicalRule.patterns.Equals(obj2.patterns, comp) && logicalRule.patternsNeg.Equals(obj2.patternsNeg, comp) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, logicalRule.patternEnd, obj2.patternEnd) && logicalRule.showPopup == obj2.showPopup && Tabbles_decl.EqualsLogicalRuleRestWithComparer(logicalRule, obj2, comp, null));
             }
             else
             {
@@ -377,8 +377,8 @@ public static partial class Tabbles_decl
             if (logicalRule != null)
             {
                 // ownerId is checked before the list and pattern comparisons. The result is false
-                // whenever jg returns false.
-                result = (obj != null && logicalRule.ownerId == obj.ownerId && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<rulePath>>(logicalRule.path, obj.path) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<string>>(logicalRule.regExp, obj.regExp) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<logicalTagWithColor>>(logicalRule.tags, obj.tags) && logicalRule.patterns.Equals(obj.patterns) && logicalRule.patternsNeg.Equals(obj.patternsNeg) && Tabbles_decl.jg(logicalRule, obj, null));
+                // whenever EqualsLogicalRuleRest returns false.
+                result = (obj != null && logicalRule.ownerId == obj.ownerId && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<rulePath>>(logicalRule.path, obj.path) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<string>>(logicalRule.regExp, obj.regExp) && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<logicalTagWithColor>>(logicalRule.tags, obj.tags) && logicalRule.patterns.Equals(obj.patterns) && logicalRule.patternsNeg.Equals(obj.patternsNeg) && Tabbles_decl.EqualsLogicalRuleRest(logicalRule, obj, null));
             }
             else
             {

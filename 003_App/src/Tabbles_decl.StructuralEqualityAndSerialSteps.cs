@@ -84,7 +84,7 @@ public static partial class Tabbles_decl
 
   #region helpers for the remaining fields
 
-  internal static int jd(ruPattern @this, ruPattern obj, Unit unitVar)
+  internal static int CompareRuPatternFlags(ruPattern @this, ruPattern obj, Unit unitVar)
   {
     int c;
     if ((c = compareBool(@this._rpnWholeWord, obj._rpnWholeWord)) != 0) return c;
@@ -93,12 +93,12 @@ public static partial class Tabbles_decl
     return compareBool(@this._rpnSearchInContent, obj._rpnSearchInContent);
   }
 
-  internal static int je(ruPattern @this, ruPattern obj, Unit unitVar)
+  internal static int CompareRuPatternFlagsStructural(ruPattern @this, ruPattern obj, Unit unitVar)
   {
-    return jd(@this, obj, unitVar);
+    return CompareRuPatternFlags(@this, obj, unitVar);
   }
 
-  internal static bool jf(logicalRule @this, logicalRule obj, IEqualityComparer comp, Unit unitVar)
+  internal static bool EqualsLogicalRuleRestWithComparer(logicalRule @this, logicalRule obj, IEqualityComparer comp, Unit unitVar)
   {
     return GenericEqualityWithComparerIntrinsic(comp, @this.name, obj.name)
       && GenericEqualityWithComparerIntrinsic(comp, @this.regExpInContent, obj.regExpInContent)
@@ -110,7 +110,7 @@ public static partial class Tabbles_decl
       && GenericEqualityWithComparerIntrinsic(comp, @this.endDay, obj.endDay);
   }
 
-  internal static bool jg(logicalRule @this, logicalRule obj, Unit unitVar)
+  internal static bool EqualsLogicalRuleRest(logicalRule @this, logicalRule obj, Unit unitVar)
   {
     return GenericEqualityERIntrinsic(@this.patternEnd, obj.patternEnd)
       && @this.showPopup == obj.showPopup
@@ -124,12 +124,12 @@ public static partial class Tabbles_decl
       && GenericEqualityERIntrinsic(@this.endDay, obj.endDay);
   }
 
-  internal static int jh(xmlRule @this, xmlRule obj, Unit unitVar)
+  internal static int CompareXmlRuleRest(xmlRule @this, xmlRule obj, Unit unitVar)
   {
-    return ji(LanguagePrimitives.GenericComparer, @this, obj, unitVar);
+    return CompareXmlRuleRestWithComparer(LanguagePrimitives.GenericComparer, @this, obj, unitVar);
   }
 
-  internal static int ji(IComparer comp, xmlRule @this, xmlRule obj, Unit unitVar)
+  internal static int CompareXmlRuleRestWithComparer(IComparer comp, xmlRule @this, xmlRule obj, Unit unitVar)
   {
     int c;
     if ((c = GenericComparisonWithComparerIntrinsic(comp, @this.EndLine, obj.EndLine)) != 0) return c;
@@ -139,12 +139,12 @@ public static partial class Tabbles_decl
     return GenericComparisonWithComparerIntrinsic(comp, @this.EndOffset, obj.EndOffset);
   }
 
-  internal static int jj(color @this, color obj, Unit unitVar)
+  internal static int CompareColorFields(color @this, color obj, Unit unitVar)
   {
-    return jk(LanguagePrimitives.GenericComparer, @this, obj, unitVar);
+    return CompareColorFieldsWithComparer(LanguagePrimitives.GenericComparer, @this, obj, unitVar);
   }
 
-  internal static int jk(IComparer comp, color @this, color obj, Unit unitVar)
+  internal static int CompareColorFieldsWithComparer(IComparer comp, color @this, color obj, Unit unitVar)
   {
     int c;
     if ((c = GenericComparisonWithComparerIntrinsic(comp, @this.red, obj.red)) != 0) return c;
@@ -189,7 +189,7 @@ public static partial class Tabbles_decl
   /// <summary>
   /// The fields after specialOverlayEnabled, in declaration order.
   /// </summary>
-  internal static int ju(userData @this, userData obj, Unit unitVar)
+  internal static int CompareUserDataRest(userData @this, userData obj, Unit unitVar)
   {
     IComparer comp = LanguagePrimitives.GenericComparer;
     int c;
@@ -208,7 +208,7 @@ public static partial class Tabbles_decl
     return GenericComparisonWithComparerIntrinsic(comp, @this.confidTag3OwnerId, obj.confidTag3OwnerId);
   }
 
-  internal static bool kd(suggestedTabblesComputationResult @this, suggestedTabblesComputationResult obj, IEqualityComparer comp, Unit unitVar)
+  internal static bool EqualsSuggestedTabblesResult(suggestedTabblesComputationResult @this, suggestedTabblesComputationResult obj, IEqualityComparer comp, Unit unitVar)
   {
     return GenericEqualityWithComparerIntrinsic(comp, @this._stcrChildrenOf, obj._stcrChildrenOf)
       && GenericEqualityWithComparerIntrinsic(comp, @this._stcrParentsOfIncludingWs, obj._stcrParentsOfIncludingWs)
@@ -220,7 +220,7 @@ public static partial class Tabbles_decl
       && GenericEqualityWithComparerIntrinsic(comp, @this._stcrTabblesInWs, obj._stcrTabblesInWs);
   }
 
-  internal static bool kf(suggestedTabblesComputationResultSerializable @this, suggestedTabblesComputationResultSerializable obj, IEqualityComparer comp, Unit unitVar)
+  internal static bool EqualsSuggestedTabblesSerializable(suggestedTabblesComputationResultSerializable @this, suggestedTabblesComputationResultSerializable obj, IEqualityComparer comp, Unit unitVar)
   {
     return GenericEqualityWithComparerIntrinsic(comp, @this.childrenOf, obj.childrenOf)
       && GenericEqualityWithComparerIntrinsic(comp, @this.parentsOfIncludingWs, obj.parentsOfIncludingWs)

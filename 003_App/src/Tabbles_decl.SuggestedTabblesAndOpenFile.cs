@@ -139,7 +139,7 @@ public static partial class Tabbles_decl {
 			this is null
 				? obj is null
 				: obj is suggestedTabblesComputationResultSerializable &&
-				  kf(this, (suggestedTabblesComputationResultSerializable)obj,
+				  EqualsSuggestedTabblesSerializable(this, (suggestedTabblesComputationResultSerializable)obj,
 					  comp, null);
 
 		/// <summary>

@@ -636,7 +636,7 @@ public static partial class Tabbles_decl
 		}
 
 		/// <summary>
-		/// This overload takes the comparer from the caller and hands the work to kd, while the
+		/// This overload takes the comparer from the caller and hands the work to EqualsSuggestedTabblesResult, while the
 		/// typed overload above uses its own field-by-field checks.
 		/// </summary>
 		public bool Equals(object obj, IEqualityComparer comp)
@@ -647,7 +647,7 @@ public static partial class Tabbles_decl
 				if (obj is suggestedTabblesComputationResult)
 				{
 					suggestedTabblesComputationResult suggestedTabblesComputationResult = (suggestedTabblesComputationResult)obj;
-					return Tabbles_decl.kd(this, suggestedTabblesComputationResult, comp, null);
+					return Tabbles_decl.EqualsSuggestedTabblesResult(this, suggestedTabblesComputationResult, comp, null);
 				}
 				return false;
 			}

@@ -771,7 +771,7 @@ public static partial class Tabbles_decl
 
     public override bool Invoke(UIElement u)
     {
-      // Keeps the elements that the downcast in co did not turn into null.
+      // Keeps the elements that the downcast in UIElementDowncast did not turn into null.
       return u != null;
     }
   }

@@ -106,10 +106,10 @@ public static partial class Tabbles_decl {
           if (num10 > 0) {
             return num10;
           }
-          // When every field through StartLine ties, the result is whatever Tabbles_decl.jh
+          // When every field through StartLine ties, the result is whatever Tabbles_decl.CompareXmlRuleRest
           // returns for the pair. EndLine, the columns and the offsets are not compared in this
           // method.
-          return Tabbles_decl.jh(this, obj, null);
+          return Tabbles_decl.CompareXmlRuleRest(this, obj, null);
         }
         return 1;
       }
@@ -217,9 +217,9 @@ public static partial class Tabbles_decl {
           if (num10 > 0) {
             return num10;
           }
-          // Ties through StartLine are settled by whatever Tabbles_decl.ji returns, with comp
+          // Ties through StartLine are settled by whatever Tabbles_decl.CompareXmlRuleRestWithComparer returns, with comp
           // passed along.
-          return Tabbles_decl.ji(comp, this, xmlRule, null);
+          return Tabbles_decl.CompareXmlRuleRestWithComparer(comp, this, xmlRule, null);
         }
         return 1;
       }
