@@ -56,13 +56,13 @@ public static partial class MiscAfterDb {
         return async_for_each(lext, FuncConvert.FromFunc(new Func<FromTabbles3.fextension2, FSharpAsync<Unit>>(ext => bind<Unit, Unit>(ImportPreflightStep.ImportPreflightInstance.Invoke(null), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(_ => {
             int idColorNew = Misc.itemDic<int, int>(colIndexOfOldIndex, ext.idColor);
             return sqlServerInterop.ccr_toDel<Unit>(FuncConvert.FromFunc(new Func<tabblesEntities, FSharpAsync<Unit>>(dd => delay<Unit>(() => bind<Unit, Unit>(Tabbles_decl.bg(), FuncConvert.FromFunc(new Func<Unit, FSharpAsync<Unit>>(unit => {
-                byte? sqlCode1 = null;
-                byte? sqlCode2 = null;
-                byte? dum = null;
+                byte? r = null;
+                byte? g = null;
+                byte? b = null;
                 int? noPermission = null;
                 string errMess = null;
                 int? errorCode = null;
-                ISingleResult<createTabbleResult> res = dd.createTabble(uid.udUserName, uid.udPassword, ext.ownerEmail, null, null, null, null, ext.ext, null, new int?(idColorNew), new int?(0), ref sqlCode1, ref sqlCode2, ref dum, ref errorCode, ref errMess, ref noPermission);
+                ISingleResult<createTabbleResult> res = dd.createTabble(uid.udUserName, uid.udPassword, ext.ownerEmail, null, null, null, null, ext.ext, null, new int?(idColorNew), new int?(0), ref r, ref g, ref b, ref errorCode, ref errMess, ref noPermission);
                 // A missing permission is handled before the error code, so it is not treated as
                 // an ordinary per-extension error.
                 Misc.failIfNoAuth(noPermission);

@@ -237,8 +237,8 @@ public static partial class MiscAfterDb
   }
 
   /// <summary>
-  /// Completes an async with a fixed tuple of user index, profile id and optional duplicate-user
-  /// id.
+  /// Completes an async with a fixed tuple of the add error, the not-a-supervisor error and the
+  /// optional id of the new user.
   /// </summary>
   internal sealed class TupleSuccessActivation : FSharpFunc<AsyncActivation<Tuple<int, int, int?>>, AsyncReturn>
   {
@@ -274,27 +274,27 @@ public static partial class MiscAfterDb
 
     public override FSharpAsync<Tuple<int, int, int?>> Invoke(Unit unit)
     {
-      int? row = null;
-      int? col = null;
-      int? row_dupUsr = null;
-      int? result_NetStatusCode = null;
+      int? errorAddUserResult = null;
+      int? errorNotSupervisorResult = null;
+      int? idNewUserResult = null;
+      int? authResult = null;
       myLog.logPrint("creando utente: " + User.name, null, false);
       bool notTabbles = !Tabbles_decl.gProdForm.IsPfTabbles;
       // The display name is stored with the "set-later" placeholder as second argument; the last
       // four refs are outputs filled by the stored procedure.
-      Database.addUserSupervised(User.name, "set-later", UserData.udUserName, UserData.udPassword, new bool?(notTabbles), new bool?(false), ref result_NetStatusCode, ref row_dupUsr, ref row, ref col);
-      // Must run before reading row and col: if the server reports no authorization, this stops
+      Database.addUserSupervised(User.name, "set-later", UserData.udUserName, UserData.udPassword, new bool?(notTabbles), new bool?(false), ref authResult, ref idNewUserResult, ref errorAddUserResult, ref errorNotSupervisorResult);
+      // Must run before reading the errors: if the server reports no authorization, this stops
       // here instead of failing on a null .Value below.
-      Misc.failIfNoAuth(result_NetStatusCode);
+      Misc.failIfNoAuth(authResult);
 
-      // row and col are assumed set once the auth check passes; if the procedure leaves either
+      // The errors are assumed set once the auth check passes; if the procedure leaves either
       // null, .Value throws InvalidOperationException.
-      int uIndex = row.Value;
-      int tprofIdIfAny = col.Value;
+      int errorAddUser = errorAddUserResult.Value;
+      int errorNotSupervisor = errorNotSupervisorResult.Value;
       // Stays nullable: it is passed on as is, and callers must handle null.
-      int? dupUsr = row_dupUsr;
+      int? idNewUser = idNewUserResult;
 
-      Tuple<int, int, int?> result = new Tuple<int, int, int?>(uIndex, tprofIdIfAny, dupUsr);
+      Tuple<int, int, int?> result = new Tuple<int, int, int?>(errorAddUser, errorNotSupervisor, idNewUser);
       return AsyncPrimitives.MakeAsync<Tuple<int, int, int?>>(new TupleSuccessActivation(result));
     }
   }

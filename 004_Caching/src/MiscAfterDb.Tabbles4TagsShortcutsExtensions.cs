@@ -146,20 +146,20 @@ public static partial class MiscAfterDb
 
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      Nullable<byte> outFlag = null;
-      Nullable<byte> destShare = null;
-      Nullable<byte> setFlag = null;
-      Nullable<int> retexc = null;
-      string fullyqualifiedpath = null;
-      Nullable<int> numerr = null;
+      Nullable<byte> r = null;
+      Nullable<byte> g = null;
+      Nullable<byte> b = null;
+      Nullable<int> error = null;
+      string errFshName = null;
+      Nullable<int> noAuth = null;
       // Shortcut tabbles pass readable name, path and machine name, and no extension or colour;
       // the fixed 0 and the outputs match the parameter order of the stored procedure.
-      dd.createTabble(uid.udUserName, uid.udPassword, fsh.ownerNameEmail, null, fsh.readableName, fsh.path, Environment.MachineName, null, null, null, 0, ref outFlag, ref destShare, ref setFlag, ref retexc, ref fullyqualifiedpath, ref numerr);
+      dd.createTabble(uid.udUserName, uid.udPassword, fsh.ownerNameEmail, null, fsh.readableName, fsh.path, Environment.MachineName, null, null, null, 0, ref r, ref g, ref b, ref error, ref errFshName, ref noAuth);
       // A missing authorisation stops the import here, while other procedure errors below are only
       // logged.
-      Misc.failIfNoAuth(numerr);
+      Misc.failIfNoAuth(noAuth);
       // A returned exception code is logged and the import continues with the next shortcut.
-      if (retexc.HasValue)
+      if (error.HasValue)
         myLog.logPrint("errore in create tabble importazione", null, false);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
@@ -261,18 +261,18 @@ public static partial class MiscAfterDb
 
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      Nullable<byte> outFlag = null;
-      Nullable<byte> destShare = null;
-      Nullable<byte> setFlag = null;
-      Nullable<int> retexc = null;
-      string fullyqualifiedpath = null;
-      Nullable<int> numerr = null;
+      Nullable<byte> r = null;
+      Nullable<byte> g = null;
+      Nullable<byte> b = null;
+      Nullable<int> error = null;
+      string errFshName = null;
+      Nullable<int> noAuth = null;
       // Extension tabbles pass the extension and the mapped colour id in place of the name, path
       // and machine name used for shortcuts.
-      dd.createTabble(uid.udUserName, uid.udPassword, ext.ownerNameEmail, null, null, null, null, ext.ext, null, idColorNew, 0, ref outFlag, ref destShare, ref setFlag, ref retexc, ref fullyqualifiedpath, ref numerr);
+      dd.createTabble(uid.udUserName, uid.udPassword, ext.ownerNameEmail, null, null, null, null, ext.ext, null, idColorNew, 0, ref r, ref g, ref b, ref error, ref errFshName, ref noAuth);
       // Same rule as for shortcuts: an auth failure is raised, other errors are only logged.
-      Misc.failIfNoAuth(numerr);
-      if (retexc.HasValue)
+      Misc.failIfNoAuth(noAuth);
+      if (error.HasValue)
         myLog.logPrint("errore in create tabble importazione", null, false);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }

@@ -87,33 +87,33 @@ public static partial class MiscAfterDb {
       }
 
       public override FSharpAsync<FSharpOption<int>> Invoke(Unit _arg121) {
-          int? nullable = new int?();
+          int? error = new int?();
           Tabbles_decl.userData userData = Misc.getUid();
-          int? returnedIdLogins = null;
-          int? nullable3 = null;
-          // createGroup reports through ref parameters: returnedIdLogins for authorization,
-          // nullable3 for the group id and nullable for a status code. The int it returns is not
+          int? noAuth = null;
+          int? idGroupResult = null;
+          // createGroup reports through ref parameters: noAuth for authorization,
+          // idGroupResult for the group id and error for a status code. The int it returns is not
           // used as the result.
-          int newGroup = dd.createGroup(userData.udUserName, userData.udPassword, ref returnedIdLogins, x.isAllUsersSpecialGroup, x.groupName, ref nullable3, ref nullable);
+          int newGroup = dd.createGroup(userData.udUserName, userData.udPassword, ref noAuth, x.isAllUsersSpecialGroup, x.groupName, ref idGroupResult, ref error);
           // Authorization is checked before any output parameter is read, so an unauthorized call
           // fails here rather than on a null .Value further down.
-          Misc.failIfNoAuth(returnedIdLogins);
+          Misc.failIfNoAuth(noAuth);
           // Once authorization passes, the status must be filled in. If it is null, .Value throws
           // InvalidOperationException.
-          newGroup = nullable.Value;
-          FSharpOption<int> nullable1;
+          newGroup = error.Value;
+          FSharpOption<int> groupIdOption;
           // Status 1 yields None, which later causes the user-adding step to run without a group
-          // id. Any other status means nullable3 carries the id.
+          // id. Any other status means idGroupResult carries the id.
           if (newGroup == 1) {
-            nullable1 = null;
-            return AsyncPrimitives.MakeAsync<FSharpOption<int>>(new MiscAfterDb.ReturnNoneGroupId(nullable1));
+            groupIdOption = null;
+            return AsyncPrimitives.MakeAsync<FSharpOption<int>>(new MiscAfterDb.ReturnNoneGroupId(groupIdOption));
           }
           else {
             // This is read only on the non-1 branch, where the stored procedure is expected to
             // have set the group id. If it is null, .Value throws.
-            int idGroup = nullable3.Value;
-            nullable1 = FSharpOption<int>.Some(idGroup);
-            return AsyncPrimitives.MakeAsync<FSharpOption<int>>(new MiscAfterDb.ReturnGroupId(nullable1));
+            int idGroup = idGroupResult.Value;
+            groupIdOption = FSharpOption<int>.Some(idGroup);
+            return AsyncPrimitives.MakeAsync<FSharpOption<int>>(new MiscAfterDb.ReturnGroupId(groupIdOption));
           }
       }
     }
@@ -391,18 +391,18 @@ public static partial class MiscAfterDb {
       }
 
       public override FSharpAsync<int> Invoke(Unit _arg126) {
-          int? nullable = new int?();
-          int? nullable1 = new int?();
+          int? idColor = new int?();
+          int? noAuth = new int?();
           // The r, g and b values are cast to byte?, which truncates values above 255 when col.r,
           // col.g or col.b are wider integers. The stored procedure either inserts a new colour or
-          // returns the id of an equivalent one through nullable.
-          int newCol = this.dd.createColorOrSelectEquivalentColor((byte?)this.col.r, (byte?)this.col.g, (byte?)this.col.b, this.col.name, ref nullable, this.ud.udUserName, this.ud.udPassword, ref nullable1);
-          // Authorization goes through nullable1 and is checked before nullable is read. Without
+          // returns the id of an equivalent one through idColor.
+          int newCol = this.dd.createColorOrSelectEquivalentColor((byte?)this.col.r, (byte?)this.col.g, (byte?)this.col.b, this.col.name, ref idColor, this.ud.udUserName, this.ud.udPassword, ref noAuth);
+          // Authorization goes through noAuth and is checked before idColor is read. Without
           // this ordering, a failed login would surface as a null .Value instead.
-          Misc.failIfNoAuth(nullable1);
+          Misc.failIfNoAuth(noAuth);
           // The colour id comes from the ref parameter. The int returned by the call (newCol) is
           // not used.
-          int idCol = nullable.Value;
+          int idCol = idColor.Value;
           return AsyncPrimitives.MakeAsync<int>(new MiscAfterDb.ReturnIntResult(idCol));
       }
     }
