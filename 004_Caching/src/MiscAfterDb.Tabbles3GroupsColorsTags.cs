@@ -44,7 +44,7 @@ public static partial class MiscAfterDb
             this.colIndexOfOldIndex = colIndexOfOldIndex;
         }
 
-        public override FSharpAsync<Unit> Invoke(Unit _arg73)
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // importa_tags_ counts the tags itself and moves the bar as it goes.
             FSharpAsync<Unit> computation = importa_tags_(uid, progressBar, colIndexOfOldIndex, ListModule.OfSeq(res.tagsWithTaggables));

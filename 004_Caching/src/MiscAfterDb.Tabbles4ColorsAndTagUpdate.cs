@@ -140,7 +140,7 @@ public static partial class MiscAfterDb
       this.colIndexOfOldIndex = colIndexOfOldIndex;
       this.col = col;
     }
-    public override FSharpAsync<Unit> Invoke(Unit _arg125)
+    public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
       // The save is delayed, so nothing touches the database until this step actually runs. The
       // mapping is recorded only after the save has yielded its new id.
@@ -374,7 +374,7 @@ public static partial class MiscAfterDb
       this.iTag = iTag;
       this.countTagsF = countTagsF;
     }
-    public override FSharpAsync<Unit> Invoke(Unit _arg133)
+    public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
       // The countTagsF check keeps the step from dividing by zero when there are no tags. The bar
       // is then left unchanged.

@@ -157,7 +157,7 @@ public static partial class MiscAfterDb
 				this.res = res;
 			}
 
-			public override FSharpAsync<Unit> Invoke(Unit _arg112)
+			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
 				// A new map is made on each run. CopyUserAsync fills it with old user id to new
 				// user id, and ColorsImportWorkflow receives it only after every user has been
@@ -225,7 +225,7 @@ public static partial class MiscAfterDb
 				this.res = res;
 			}
 
-			public override FSharpAsync<Unit> Invoke(Unit _arg111)
+			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
 				// The abort check runs once more after Background has run, then the users are
 				// copied.
@@ -286,7 +286,7 @@ public static partial class MiscAfterDb
 				this.res = res;
 			}
 
-			public override FSharpAsync<Unit> Invoke(Unit _arg110)
+			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
 				// Background completes before the abort is checked for the second time.
 				FSharpAsync<Unit> computation = Tabbles_decl.bg();
@@ -353,7 +353,7 @@ public static partial class MiscAfterDb
 				this.res = res;
 			}
 
-			public override FSharpAsync<Unit> Invoke(Unit _arg106)
+			public override FSharpAsync<Unit> Invoke(Unit unitVar)
 			{
 				FSharpAsync<Unit> val;
 				// Any result that is not Mc4Ok is cast straight to Mc4Err, so a third result case

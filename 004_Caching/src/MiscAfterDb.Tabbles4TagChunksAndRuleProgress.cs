@@ -148,7 +148,7 @@ public static partial class MiscAfterDb
       this.countCtsF = countCtsF;
     }
 
-    public override FSharpAsync<Unit> Invoke(FSharpList<dbFunctionsWithTransactions.tagResult> _arg147)
+    public override FSharpAsync<Unit> Invoke(FSharpList<dbFunctionsWithTransactions.tagResult> results)
     {
       // The counter is bumped before the bar is computed, so the first completed tag already shows
       // progress and the last one reaches exactly 0.9.
@@ -450,7 +450,7 @@ public static partial class MiscAfterDb
       this.countRulesF = countRulesF;
     }
 
-    public override FSharpAsync<Unit> Invoke(Unit _arg151)
+    public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
       FSharpAsync<Unit> fSharpAsync;
       double num;

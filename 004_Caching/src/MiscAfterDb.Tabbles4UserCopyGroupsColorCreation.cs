@@ -38,10 +38,10 @@ public static partial class MiscAfterDb {
           curr_not_need = MiscAfterDb.stopIfCurrentTaskCanceled(null);
           // The mapping step is given the shared dictionary of new user id keyed by old user id,
           // so every user copied through this instance writes into the same map.
-          FSharpFunc<Unit, FSharpAsync<Unit>> _arg161 = new MiscAfterDb.CreateUserIdMapping(uid, idNewUserOfIdOldUser, u);
+          FSharpFunc<Unit, FSharpAsync<Unit>> createMapping = new MiscAfterDb.CreateUserIdMapping(uid, idNewUserOfIdOldUser, u);
 
           return
-              AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.AsyncBindUnit2(curr_not_need, _arg161));
+              AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.AsyncBindUnit2(curr_not_need, createMapping));
       }
     }
 
@@ -86,7 +86,7 @@ public static partial class MiscAfterDb {
         this.dd = dd;
       }
 
-      public override FSharpAsync<FSharpOption<int>> Invoke(Unit _arg121) {
+      public override FSharpAsync<FSharpOption<int>> Invoke(Unit unitVar) {
           int? error = new int?();
           Tabbles_decl.userData userData = Misc.getUid();
           int? noAuth = null;
@@ -193,7 +193,7 @@ public static partial class MiscAfterDb {
       internal ReturnUnitAsync() {
       }
 
-      public override FSharpAsync<Unit> Invoke(bool _arg123) {
+      public override FSharpAsync<Unit> Invoke(bool ignored) {
         // This ignores the bool it receives and completes with unit, so a BindBoolAsync that uses
         // it discards the earlier result.
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -278,9 +278,9 @@ public static partial class MiscAfterDb {
         part1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         // The user step receives uid and x but not idGroup. As shown, the None/Some result from
         // group creation does not decide whether the step runs.
-        var _arg150 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new MiscAfterDb.UserGroupStep(uid, x));
-        var _then20 = new MiscAfterDb.ReturnComputation8(_arg150);
-        return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.SequenceUnitAsync(part1, _then20));
+        var userStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new MiscAfterDb.UserGroupStep(uid, x));
+        var returnUserStep = new MiscAfterDb.ReturnComputation8(userStep);
+        return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.SequenceUnitAsync(part1, returnUserStep));
       }
 
     }
@@ -315,7 +315,7 @@ public static partial class MiscAfterDb {
         this.x = x;
       }
 
-      public override FSharpAsync<Unit> Invoke(Unit _arg120) {
+      public override FSharpAsync<Unit> Invoke(Unit unitVar) {
         // The group create-or-find comes first. Its option result is then passed to
         // AddUserIfGroupExists.
         FSharpAsync<FSharpOption<int>> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<int>>(new MiscAfterDb.CreateGroupOnConnection(x));
@@ -352,11 +352,11 @@ public static partial class MiscAfterDb {
       public override FSharpAsync<Unit> Invoke(Db.FromTabbles4.groupAndUsers x) {
         // stopIfCurrentTaskCanceled(null) runs before the group step and its result is discarded. Only its completion
         // orders the steps.
-        var _arg146 = MiscAfterDb.stopIfCurrentTaskCanceled(null);
+        var cancelCheck = MiscAfterDb.stopIfCurrentTaskCanceled(null);
 
-        var _then21 = new MiscAfterDb.AddGroupUserAsync(uid, x);
+        var addGroupUser = new MiscAfterDb.AddGroupUserAsync(uid, x);
 
-        return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.BindUnitStepAsync(_arg146, _then21));
+        return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.BindUnitStepAsync(cancelCheck, addGroupUser));
       }
     }
 
@@ -390,7 +390,7 @@ public static partial class MiscAfterDb {
         this.ud = ud;
       }
 
-      public override FSharpAsync<int> Invoke(Unit _arg126) {
+      public override FSharpAsync<int> Invoke(Unit unitVar) {
           int? idColor = new int?();
           int? noAuth = new int?();
           // The r, g and b values are cast to byte?, which truncates values above 255 when col.r,
