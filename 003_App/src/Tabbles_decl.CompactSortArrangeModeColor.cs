@@ -85,7 +85,7 @@ public static partial class Tabbles_decl
       compact_sort compactSort = (compact_sort) obj;
       if (this != null)
       {
-        if ((compact_sort) obj != null)
+        if (compactSort != null)
         {
           int tag1 = this._tag;
           int tag2 = compactSort._tag;
@@ -95,7 +95,7 @@ public static partial class Tabbles_decl
         }
         return 1;
       }
-      if ((compact_sort) obj != null)
+      if (compactSort != null)
         return -1;
       return 0;
     }
@@ -285,7 +285,7 @@ public static partial class Tabbles_decl
       arrange_mode_quick_dialog modeQuickDialog = (arrange_mode_quick_dialog) obj;
       if (this != null)
       {
-        if ((arrange_mode_quick_dialog) obj != null)
+        if (modeQuickDialog != null)
         {
           int num1 = (object) this is arrange_mode_quick_dialog._Amq_tree ? 1 : 0;
           int num2 = (object) modeQuickDialog is arrange_mode_quick_dialog._Amq_tree ? 1 : 0;
@@ -305,7 +305,7 @@ public static partial class Tabbles_decl
         }
         return 1;
       }
-      if ((arrange_mode_quick_dialog) obj != null)
+      if (modeQuickDialog != null)
         return -1;
       return 0;
     }
@@ -569,11 +569,11 @@ public static partial class Tabbles_decl
       {
         // The comparer-aware path delegates to CompareColorFieldsWithComparer so the caller's comparer reaches the optional
         // alpha.
-        if ((color) obj != null)
+        if (color1 != null)
           return Tabbles_decl.CompareColorFieldsWithComparer(comp, this, color1, null);
         return 1;
       }
-      if ((color) obj != null)
+      if (color1 != null)
         return -1;
       return 0;
     }

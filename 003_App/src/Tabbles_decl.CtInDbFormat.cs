@@ -216,7 +216,7 @@ public static partial class Tabbles_decl
             ctInDbFormat other = (ctInDbFormat)obj;
             if (this != null)
             {
-                if ((ctInDbFormat)obj != null)
+                if (other != null)
                 {
                     int tag = this is CtGen ? 2 : (this is CtFile ? 1 : 0);
                     int otherTag = other is CtGen ? 2 : (other is CtFile ? 1 : 0);
@@ -244,7 +244,7 @@ public static partial class Tabbles_decl
             }
             else
             {
-                if ((ctInDbFormat)obj != null)
+                if (other != null)
                 {
                     return -1;
                 }

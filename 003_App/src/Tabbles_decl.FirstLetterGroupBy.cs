@@ -178,7 +178,7 @@ public static partial class Tabbles_decl
             first_letter first_letter = (first_letter)obj;
             if (this != null)
             {
-                if ((first_letter)obj != null)
+                if (first_letter != null)
                 {
                     int num = !(this is Fl_alpha) ? 0 : 1;
                     int num2 = !(first_letter is Fl_alpha) ? 0 : 1;
@@ -202,7 +202,7 @@ public static partial class Tabbles_decl
                 }
                 return 1;
             }
-            if ((first_letter)obj != null)
+            if (first_letter != null)
             {
                 return -1;
             }
@@ -567,7 +567,7 @@ public static partial class Tabbles_decl
             group_by group_by = (group_by)obj;
             if (this != null)
             {
-                if ((group_by)obj != null)
+                if (group_by != null)
                 {
                     int num = _tag;
                     int num2 = group_by._tag;
@@ -579,7 +579,7 @@ public static partial class Tabbles_decl
                 }
                 return 1;
             }
-            if ((group_by)obj != null)
+            if (group_by != null)
             {
                 return -1;
             }
