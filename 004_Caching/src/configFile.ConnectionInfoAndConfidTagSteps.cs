@@ -204,12 +204,12 @@ public static partial class configFile
 
 
     [Serializable]
-    internal sealed partial class PeriodicTask : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class WriteNetworkDrivesFrequency : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
         public XElement root;
         public int freq;
 
-        internal PeriodicTask( XElement root, int freq )
+        internal WriteNetworkDrivesFrequency( XElement root, int freq )
             {
             this.root = root;
             this.freq = freq;
@@ -258,12 +258,12 @@ public static partial class configFile
 
 
     [Serializable]
-    internal sealed partial class PeriodicTaskBody : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class WriteNormalDrivesFrequency : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
         public XElement root;
         public int freq;
 
-        internal PeriodicTaskBody( XElement root, int freq )
+        internal WriteNormalDrivesFrequency( XElement root, int freq )
             {
             this.root = root;
             this.freq = freq;

@@ -101,7 +101,7 @@ public static partial class configFile
     /// Writes the frequency (seconds) of the restart of the file system watchers of network
     /// drives.
     /// </summary>
-    internal sealed partial class PeriodicTask
+    internal sealed partial class WriteNetworkDrivesFrequency
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
@@ -113,7 +113,7 @@ public static partial class configFile
     /// <summary>
     /// Writes the frequency (seconds) of the restart of the file system watchers of local drives.
     /// </summary>
-    internal sealed partial class PeriodicTaskBody
+    internal sealed partial class WriteNormalDrivesFrequency
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {

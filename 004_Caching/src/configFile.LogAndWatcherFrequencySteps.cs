@@ -247,7 +247,7 @@ public static partial class configFile {
                 }
                 FSharpAsync<Unit> removal = DefaultAsyncBuilder.Zero();
 
-                FSharpAsync<Unit> addition = DefaultAsyncBuilder.Delay<Unit>(new PeriodicTaskBody(root, seconds));
+                FSharpAsync<Unit> addition = DefaultAsyncBuilder.Delay<Unit>(new WriteNormalDrivesFrequency(root, seconds));
                 FSharpFunc<Unit, FSharpAsync<Unit>> additionStep = new ReturnSecondComputation(addition);
                 computation1 = AsyncPrimitives.MakeAsync<Unit>(new SequenceBinder(removal, additionStep));
             }
@@ -340,7 +340,7 @@ public static partial class configFile {
                 }
                 FSharpAsync<Unit> removal = DefaultAsyncBuilder.Zero();
 
-                FSharpAsync<Unit> addition = DefaultAsyncBuilder.Delay<Unit>(new PeriodicTask(root, seconds));
+                FSharpAsync<Unit> addition = DefaultAsyncBuilder.Delay<Unit>(new WriteNetworkDrivesFrequency(root, seconds));
                 FSharpFunc<Unit, FSharpAsync<Unit>> additionStep = new ReturnComputation(addition);
                 computation1 = AsyncPrimitives.MakeAsync<Unit>(new SequenceStep(removal, additionStep));
             }
