@@ -17,9 +17,9 @@ public static partial class Misc
             // Delay defers the move computation until the returned async is started.
             FSharpAsync<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> moveList =
                 ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>>(
-                    new MoveFilesComputation(filesSrc, dir_dest, sfo));
+                    new MoveFilesComputation(filesSrc, dir_dest, moveOneFile));
             FSharpFunc<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>, FSharpAsync<Unit>> continuation =
-                MoveFilesContinuation.aehb;
+                MoveFilesContinuation.Instance;
             // The move list is produced first, and the continuation then receives it.
             return AsyncPrimitives.MakeAsync<Unit>(new MoveFilesActivation(moveList, continuation));
         }
@@ -54,17 +54,17 @@ public static partial class Misc
     internal sealed class QueueMovedFilesForDbUpdate : FSharpFunc<Unit, Unit>
     {
         [DebuggerNonUserCode]
-        internal QueueMovedFilesForDbUpdate(FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> stuff)
+        internal QueueMovedFilesForDbUpdate(FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> movedPairs)
         {
-            this.stuff = stuff;
+            this.movedPairs = movedPairs;
         }
 
         public override Unit Invoke(Unit unitVar0)
         {
             // The whole list of (old, new) pairs is queued as one entry for the later database
             // update.
-            gToplevelFilesOrDirsThatWereMovedInFileSystemButNotYetInDb.Enqueue(stuff);
-            FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> a = stuff;
+            gToplevelFilesOrDirsThatWereMovedInFileSystemButNotYetInDb.Enqueue(movedPairs);
+            FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> a = movedPairs;
             // The loop walks every cons cell. A cell's tail is non-null even when the cell holds
             // the last element, so the final pair is handled too. An empty list skips the loop.
             for (FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> a2 = a.TailOrNull;
@@ -85,7 +85,7 @@ public static partial class Misc
             return null;
         }
 
-        public FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> stuff;
+        public FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> movedPairs;
     }
 
     [Serializable]
@@ -226,7 +226,7 @@ public static partial class Misc
         {
             // Returning Some marks every exception as handled. No exception from the delete
             // escapes this computation.
-            return FSharpOption<FSharpAsync<Unit>>.Some(aeac(xmlPath, x));
+            return FSharpOption<FSharpAsync<Unit>>.Some(logXmlDeleteError(xmlPath, x));
         }
 
         public string xmlPath;
@@ -284,7 +284,7 @@ public static partial class Misc
         {
             // Every exception is treated as handled, so the deletion loop keeps going after a
             // failure.
-            return FSharpOption<FSharpAsync<Unit>>.Some(aead(cloneFolder, x));
+            return FSharpOption<FSharpAsync<Unit>>.Some(logCloneFolderDeleteError(cloneFolder, x));
         }
 
         public string cloneFolder;
@@ -329,7 +329,7 @@ public static partial class Misc
                 string cloneFolder = pathOfCloneFolderForXml(fi.fiPath, sharedFolder);
                 FSharpAsync<Unit> computation =
                     ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new DeleteCloneFolder(cloneFolder));
-                // A failed folder delete goes to aead with the folder path and the exception
+                // A failed folder delete goes to logCloneFolderDeleteError with the folder path and the exception
                 // instead of failing the whole loop.
                 return AsyncPrimitives.MakeAsync<Unit>(new DeleteCloneFolderWithErrorHandling(cloneFolder, computation));
             }
@@ -402,7 +402,7 @@ public static partial class Misc
             // no file.
             FSharpAsync<Unit> computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(
                 new DeleteXmlFile(xmlPath));
-            // TryWith's handler always returns Some, so a failed XML delete is passed to aeac with
+            // TryWith's handler always returns Some, so a failed XML delete is passed to logXmlDeleteError with
             // the path and the exception, and the sequence still moves on to the clone folder.
             computation = AsyncPrimitives.MakeAsync<Unit>(new DeleteXmlWithErrorHandling(xmlPath, computation1));
             computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(

@@ -99,50 +99,50 @@ public static partial class Misc
         }
     }
 
-    internal static FSharpAsync<Unit> aeac(string xmlPath, Exception x)
+    internal static FSharpAsync<Unit> logXmlDeleteError(string xmlPath, Exception x)
     {
         myLog.logPrint("cannot delete xml of the shared data folder: " + xmlPath + ": " + x.Message, null, false);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
 
-    internal static FSharpAsync<Unit> aead(string cloneFolder, Exception x)
+    internal static FSharpAsync<Unit> logCloneFolderDeleteError(string cloneFolder, Exception x)
     {
         myLog.logPrint("cannot delete folder of the shared data folder: " + cloneFolder + ": " + x.Message, null, false);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
 
     /// <summary>
-    /// Moves the files in the file system with the single-file operation sfo, then records the
+    /// Moves the files in the file system with the single-file operation moveOneFile, then records the
     /// moves for the database.
     /// </summary>
     internal sealed partial class MoveFilesOperation
     {
         public FSharpList<fileInDbFormat> filesSrc;
         public fileInDbFormat dir_dest;
-        public FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<bool>> sfo;
+        public FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<bool>> moveOneFile;
 
-        internal MoveFilesOperation(FSharpList<fileInDbFormat> filesSrc, fileInDbFormat dir_dest, FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<bool>> sfo)
+        internal MoveFilesOperation(FSharpList<fileInDbFormat> filesSrc, fileInDbFormat dir_dest, FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<bool>> moveOneFile)
         {
             this.filesSrc = filesSrc;
             this.dir_dest = dir_dest;
-            this.sfo = sfo;
+            this.moveOneFile = moveOneFile;
         }
     }
 
     /// <summary>
-    /// Runs sfo on each (source, destination) pair and keeps the pairs it reports as moved.
+    /// Runs moveOneFile on each (source, destination) pair and keeps the pairs it reports as moved.
     /// </summary>
     internal sealed class MoveFilesComputation : FSharpFunc<Unit, FSharpAsync<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>>>
     {
         public FSharpList<fileInDbFormat> filesSrc;
         public fileInDbFormat dir_dest;
-        public FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<bool>> sfo;
+        public FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<bool>> moveOneFile;
 
-        internal MoveFilesComputation(FSharpList<fileInDbFormat> filesSrc, fileInDbFormat dir_dest, FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<bool>> sfo)
+        internal MoveFilesComputation(FSharpList<fileInDbFormat> filesSrc, fileInDbFormat dir_dest, FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<bool>> moveOneFile)
         {
             this.filesSrc = filesSrc;
             this.dir_dest = dir_dest;
-            this.sfo = sfo;
+            this.moveOneFile = moveOneFile;
         }
 
         public override FSharpAsync<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> Invoke(Unit unitVar)
@@ -151,7 +151,7 @@ public static partial class Misc
             FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
             FSharpRef<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>> moved = new FSharpRef<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>>(FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>.Empty);
             FSharpAsync<Unit> each = builder.For(pairs, FSharpFunc<Tuple<fileInDbFormat, fileInDbFormat>, FSharpAsync<Unit>>.FromConverter(pair =>
-                builder.Bind(sfo.Invoke(pair), FSharpFunc<bool, FSharpAsync<Unit>>.FromConverter(ok =>
+                builder.Bind(moveOneFile.Invoke(pair), FSharpFunc<bool, FSharpAsync<Unit>>.FromConverter(ok =>
                 {
                     if (ok)
                     {
@@ -168,7 +168,7 @@ public static partial class Misc
     /// </summary>
     internal sealed class MoveFilesContinuation : FSharpFunc<FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>, FSharpAsync<Unit>>
     {
-        internal static readonly MoveFilesContinuation aehb = new MoveFilesContinuation();
+        internal static readonly MoveFilesContinuation Instance = new MoveFilesContinuation();
 
         public override FSharpAsync<Unit> Invoke(FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> moved)
         {
