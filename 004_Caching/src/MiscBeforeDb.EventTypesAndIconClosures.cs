@@ -289,12 +289,12 @@ public static partial class MiscBeforeDb
     /// <summary>
     /// The handle of the shell's thumbnail of the file, None when the shell has none.
     /// </summary>
-    internal sealed class vmn : FSharpFunc<Unit, FSharpAsync<FSharpOption<IntPtr>>>
+    internal sealed class ShellThumbnailHandle : FSharpFunc<Unit, FSharpAsync<FSharpOption<IntPtr>>>
     {
         public fileInDbFormat SourceFile;
         public int sizePixelThumb;
 
-        internal vmn(fileInDbFormat fi, int sizePixelThumb)
+        internal ShellThumbnailHandle(fileInDbFormat fi, int sizePixelThumb)
         {
             this.SourceFile = fi;
             this.sizePixelThumb = sizePixelThumb;

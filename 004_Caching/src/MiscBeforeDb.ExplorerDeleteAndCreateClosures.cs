@@ -396,7 +396,7 @@ public static partial class MiscBeforeDb
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // Every type other than query and copy is passed on with the user data read above.
-            return adrr(userData, xml_expl, operation, null);
+            return applyExplorerOperation(userData, xml_expl, operation, null);
         }
     }
 

@@ -38,7 +38,7 @@ public static partial class
             // optional result. The no-build flag and the icon size are passed on so the selector
             // can still fall back to an icon.
             FSharpAsync<FSharpOption<IntPtr>> handle = Misc0.tryFinallyDisp<FSharpOption<IntPtr>>(
-                ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<IntPtr>>(new vmn(SourceFile, sizePixelThumb)));
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpOption<IntPtr>>(new ShellThumbnailHandle(SourceFile, sizePixelThumb)));
             FSharpFunc<FSharpOption<IntPtr>, FSharpAsync<Tuple<ImageSource, bool>>> selector =
                 new ThumbnailSourceSelector(SourceFile, neverBuildThumbnailToAvoidLoop, sizePixelIcon);
             return AsyncPrimitives.MakeAsync<Tuple<ImageSource, bool>>(new OptionalHandleBind(handle, selector));

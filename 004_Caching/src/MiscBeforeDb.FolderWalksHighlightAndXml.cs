@@ -356,18 +356,18 @@ public static partial class MiscBeforeDb
     }
 
     /// <summary>
-    /// Applies foo to the XML that the shared data folder keeps for the file and saves it; the
+    /// Applies updateXml to the XML that the shared data folder keeps for the file and saves it; the
     /// XML is made when the file has none yet.
     /// </summary>
     internal sealed class XmlProcessorAsync : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
-        public FSharpFunc<XElement, Unit> foo;
+        public FSharpFunc<XElement, Unit> updateXml;
         public string fiPath;
         public string sharedFolder;
 
-        internal XmlProcessorAsync(FSharpFunc<XElement, Unit> foo, string fiPath, string sharedFolder)
+        internal XmlProcessorAsync(FSharpFunc<XElement, Unit> updateXml, string fiPath, string sharedFolder)
         {
-            this.foo = foo;
+            this.updateXml = updateXml;
             this.fiPath = fiPath;
             this.sharedFolder = sharedFolder;
         }
@@ -378,7 +378,7 @@ public static partial class MiscBeforeDb
             XDocument doc = File.Exists(xmlPath)
                 ? XDocument.Load(xmlPath)
                 : new XDocument(new XElement(XName.Get("file"), new XAttribute(XName.Get("path"), fiPath)));
-            foo.Invoke(doc.Root);
+            updateXml.Invoke(doc.Root);
             Directory.CreateDirectory(Path.GetDirectoryName(xmlPath));
             doc.Save(xmlPath);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -448,7 +448,7 @@ public static partial class MiscBeforeDb
     /// for a move, a &lt;destination path/&gt;: moves and renames are recorded for the database,
     /// deletions remove the files from it, new files are queued as created.
     /// </summary>
-    internal static FSharpAsync<Unit> adrr(userData ud, XElement xml_expl, string operation, FSharpOption<string> unused)
+    internal static FSharpAsync<Unit> applyExplorerOperation(userData ud, XElement xml_expl, string operation, FSharpOption<string> unused)
     {
         FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
         List<XElement> sourcL = xml_expl.Elements(XName.Get("source")).ToList();

@@ -444,12 +444,12 @@ public static partial class MiscBeforeDb
     }
 
     public static FSharpAsync<Unit> doSomethingWithXml(
-        FSharpFunc<System.Xml.Linq.XElement, Unit> foo,
+        FSharpFunc<System.Xml.Linq.XElement, Unit> updateXml,
         string fiPath,
         string sharedFolder)
     {
         return Misc0.tryFinallyDisp<Unit>
-            (ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new XmlProcessorAsync(foo, fiPath, sharedFolder)));
+            (ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new XmlProcessorAsync(updateXml, fiPath, sharedFolder)));
     }
 
     /// <summary>
