@@ -407,9 +407,9 @@ public static partial class comments
         }
     }
 
-    internal sealed partial class CommentPanelState
+    internal sealed partial class RebuildThenFocusCommentBox
     {
-        internal CommentPanelState(ucComments commentControl, ctInDbFormat commentRecord, FrameworkElement parentElementToDisableWhileQueryingDb, Window winOwnerToCenterSubwindowEditComment, FSharpOption<ScrollViewer> svParentIfInFilePanel, bool siamoNelFilePanel)
+        internal RebuildThenFocusCommentBox(ucComments commentControl, ctInDbFormat commentRecord, FrameworkElement parentElementToDisableWhileQueryingDb, Window winOwnerToCenterSubwindowEditComment, FSharpOption<ScrollViewer> svParentIfInFilePanel, bool siamoNelFilePanel)
         {
             this.commentControl = commentControl;
             this.commentRecord = commentRecord;

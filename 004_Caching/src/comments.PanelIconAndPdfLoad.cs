@@ -12,7 +12,7 @@ using TaggerLibCSharp;
 
 public static partial class comments
 {
-    internal sealed partial class CommentPanelState : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class RebuildThenFocusCommentBox : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
@@ -105,7 +105,7 @@ public static partial class comments
             }
             // The comment rebuild is delayed so it is constructed only after the icon step has
             // finished, keeping icon first, then the list rebuild.
-            FSharpAsync<Unit> rest = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new comments.CommentPanelState(commentsControl, commentTarget, parentElementToDisableWhileQueryingDb, winOwnerToCenterSubwindowEditComment, svParentIfInFilePanel, siamoNelFilePanel));
+            FSharpAsync<Unit> rest = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new comments.RebuildThenFocusCommentBox(commentsControl, commentTarget, parentElementToDisableWhileQueryingDb, winOwnerToCenterSubwindowEditComment, svParentIfInFilePanel, siamoNelFilePanel));
             FSharpFunc<Unit, FSharpAsync<Unit>> thunk = new comments.ComputationThunk(rest);
             // Runs iconStep to completion, then invokes the thunk, which hands back the
             // already-delayed rest of the workflow.
@@ -352,14 +352,14 @@ public static partial class comments
     }
 
     [Serializable]
-    internal sealed partial class PageRenderState : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class RenderPdfPage : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public PdfDocument Document;
         public List<BitmapSource> list;
         public int PageIndex;
         public System.Drawing.SizeF pagesize0;
 
-        internal PageRenderState(PdfDocument document, List<BitmapSource> list, int pageIndex, System.Drawing.SizeF pagesize0)
+        internal RenderPdfPage(PdfDocument document, List<BitmapSource> list, int pageIndex, System.Drawing.SizeF pagesize0)
         {
             this.Document = document;
             this.list = list;

@@ -11,7 +11,7 @@ using Microsoft.FSharp.Core;
 
 public static partial class comments
 {
-    internal sealed partial class PageRenderState : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class RenderPdfPage : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         /// <summary>
         /// Renders one page: works out its rounded aspect ratio, moves to the background, then runs
@@ -85,7 +85,7 @@ public static partial class comments
             SizeF size = Document.PageSizes[i];
             // Delay defers the render until the loop reaches this page, so pages render one after
             // another rather than all at once.
-            FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new comments.PageRenderState(Document, list, i, size));
+            FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new comments.RenderPdfPage(Document, list, i, size));
             return AsyncPrimitives.MakeAsync<Unit>(new comments.TryWithBody(computation));
         }
 

@@ -221,7 +221,7 @@ public static partial class comments
         }
     }
 
-    internal sealed partial class CommentPanelState : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class RebuildThenFocusCommentBox : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public ucComments commentControl;
         public Tabbles_decl.ctInDbFormat commentRecord;
