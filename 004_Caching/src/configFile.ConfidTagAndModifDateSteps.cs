@@ -10,7 +10,7 @@ using System.Diagnostics;
 
 public static partial class configFile
 {
-    internal sealed partial class ConfidTagContext : Microsoft.FSharp.Core.FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>>
+    internal sealed partial class WriteConfidTag2Name : Microsoft.FSharp.Core.FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>>
     {
         /// <summary>
         /// Third link for tag 2: optionally writes nameConfidTag2, then hands on to
@@ -118,7 +118,7 @@ public static partial class configFile
         }
 
         /// <summary>
-        /// Removes any existing nameConfidTag2 from root, then continues to ConfidTagContext to
+        /// Removes any existing nameConfidTag2 from root, then continues to WriteConfidTag2Name to
         /// write the new value, so each save replaces the value instead of appending to it.
         /// </summary>
         public override Microsoft.FSharp.Control.FSharpAsync<Unit> Invoke(Unit unitVar)
@@ -137,7 +137,7 @@ public static partial class configFile
                 removeStep = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             var rest = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
-                new ConfidTagContext(root, ud)
+                new WriteConfidTag2Name(root, ud)
             );
             var continuation = new ConfidTag2WriteStep(rest);
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(

@@ -443,12 +443,12 @@ public static partial class configFile
 
 
     [Serializable]
-    internal sealed partial class ConfidTagContext : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class WriteConfidTag2Name : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
         public XElement root;
         public Tabbles_decl.userData ud;
 
-        internal ConfidTagContext( XElement root, Tabbles_decl.userData ud )
+        internal WriteConfidTag2Name( XElement root, Tabbles_decl.userData ud )
             {
             this.root = root;
             this.ud = ud;

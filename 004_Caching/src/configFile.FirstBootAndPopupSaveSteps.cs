@@ -132,10 +132,10 @@ public static partial class configFile {
   }
 
   [Serializable]
-  internal sealed partial class ConfigRootContext : FSharpFunc<Unit, FSharpAsync<Unit>> {
+  internal sealed partial class RemovePopupSuppressionFlag : FSharpFunc<Unit, FSharpAsync<Unit>> {
     public XDocument doc;
     public XElement root;
-    internal ConfigRootContext(XDocument doc, XElement root) {
+    internal RemovePopupSuppressionFlag(XDocument doc, XElement root) {
       this.doc = doc;
       this.root = root;
     }

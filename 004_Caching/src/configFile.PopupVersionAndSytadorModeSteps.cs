@@ -5,7 +5,7 @@ using Microsoft.FSharp.Control;
 
 public static partial class configFile
 {
-	internal sealed partial class ConfigRootContext : FSharpFunc<Unit, FSharpAsync<Unit>>
+	internal sealed partial class RemovePopupSuppressionFlag : FSharpFunc<Unit, FSharpAsync<Unit>>
 	{
 	public override FSharpAsync<Unit> Invoke(Unit unitVar)
 	{
@@ -110,7 +110,7 @@ public static partial class configFile
 		}
 		FSharpAsync<Unit> computation2 = computation;
 		// The popup flag step comes after both date steps and uses the same doc and root.
-		FSharpAsync<Unit> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new ConfigRootContext(doc, root));
+		FSharpAsync<Unit> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RemovePopupSuppressionFlag(doc, root));
 		FSharpFunc<Unit, FSharpAsync<Unit>> part = new PopupFlagRemovalContinuation(computation3);
 		return AsyncPrimitives.MakeAsync<Unit>(new PopupFlagRemovalBind(computation2, part));
 	}

@@ -378,7 +378,7 @@ public static partial class configFile
     }
 
     [Serializable]
-    internal sealed partial class ConfigUpdateState : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class RemoveUseXmlCacheSetting : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         /// <summary>
         /// These fields are shared by reference with every later step, and all of them write into
@@ -388,7 +388,7 @@ public static partial class configFile
         public XDocument doc;
         public XElement root;
 
-        internal ConfigUpdateState(FSharpOption<userData> ud, XDocument doc, XElement root)
+        internal RemoveUseXmlCacheSetting(FSharpOption<userData> ud, XDocument doc, XElement root)
         {
             this.UserData = ud;
             this.doc = doc;

@@ -11,7 +11,7 @@ using static Tabbles_decl;
 
 public static partial class configFile
 {
-    internal sealed partial class ConfigUpdateState : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class RemoveUseXmlCacheSetting : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
@@ -102,7 +102,7 @@ public static partial class configFile
             }
 
             FSharpAsync<Unit> a = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-            FSharpAsync<Unit> h = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ConfigUpdateState(ud, doc, root));
+            FSharpAsync<Unit> h = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new RemoveUseXmlCacheSetting(ud, doc, root));
             FSharpFunc<Unit, FSharpAsync<Unit>> i = new ConstantAsyncFunc(h);
             return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep(a, i));
         }
