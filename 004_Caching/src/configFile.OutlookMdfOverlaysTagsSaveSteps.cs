@@ -207,13 +207,12 @@ public static partial class configFile
                 result = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
-            FSharpAsync<Unit> computation = result;
             // Delay keeps OutlookHandlersSaver from running, and so from saving the file, until
             // this step's own change has been made.
             FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(
                 (FSharpFunc<Unit, FSharpAsync<Unit>>)new OutlookHandlersSaver(doc, root));
             FSharpFunc<Unit, FSharpAsync<Unit>> part = new StoredComputationThunk(computation2);
-            return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindStepThree(computation, part));
+            return AsyncPrimitives.MakeAsync<Unit>(new BindStepThree(result, part));
         }
     }
 
@@ -290,13 +289,12 @@ public static partial class configFile
                 result = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
-            FSharpAsync<Unit> computation = result;
             // The next step is built only when this bind reaches it, so it sees the element after
             // the removal above.
             FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(
                 (FSharpFunc<Unit, FSharpAsync<Unit>>)new MdfFolderSetter(doc, root));
             FSharpFunc<Unit, FSharpAsync<Unit>> part = new StoredComputationThunkTwo(computation2);
-            return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindStepFour(computation, part));
+            return AsyncPrimitives.MakeAsync<Unit>(new BindStepFour(result, part));
         }
     }
 
@@ -374,11 +372,10 @@ public static partial class configFile
                 result = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
-            FSharpAsync<Unit> computation = result;
             FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(
                 (FSharpFunc<Unit, FSharpAsync<Unit>>)new DisableOverlaysSetter(doc, root));
             FSharpFunc<Unit, FSharpAsync<Unit>> part = new StoredComputationThunkThree(computation2);
-            return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindStepFive(computation, part));
+            return AsyncPrimitives.MakeAsync<Unit>(new BindStepFive(result, part));
         }
     }
 

@@ -24,10 +24,9 @@ public static partial class configFile
 		{
 			computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
-		FSharpAsync<Unit> computation2 = computation;
 		FSharpAsync<Unit> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new PopupSuppressionStep(doc, root));
 		FSharpFunc<Unit, FSharpAsync<Unit>> part = new PopupSuppressionContinuation(computation3);
-		return AsyncPrimitives.MakeAsync<Unit>(new PopupSuppressionBind(computation2, part));
+		return AsyncPrimitives.MakeAsync<Unit>(new PopupSuppressionBind(computation, part));
 	}
 	}
 	
@@ -108,11 +107,10 @@ public static partial class configFile
 		{
 			computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
-		FSharpAsync<Unit> computation2 = computation;
 		// The popup flag step comes after both date steps and uses the same doc and root.
 		FSharpAsync<Unit> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RemovePopupSuppressionFlag(doc, root));
 		FSharpFunc<Unit, FSharpAsync<Unit>> part = new PopupFlagRemovalContinuation(computation3);
-		return AsyncPrimitives.MakeAsync<Unit>(new PopupFlagRemovalBind(computation2, part));
+		return AsyncPrimitives.MakeAsync<Unit>(new PopupFlagRemovalBind(computation, part));
 	}
 	}
 	
@@ -185,12 +183,11 @@ public static partial class configFile
 		{
 			computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
-		FSharpAsync<Unit> computation2 = computation;
 		// The date write runs only after this removal, which keeps last_shown_popup_new_version
 		// unique on the root.
 		FSharpAsync<Unit> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new WriteLastShownPopupVersion(doc, root));
 		FSharpFunc<Unit, FSharpAsync<Unit>> part = new LastShownPopupContinuation(computation3);
-		return AsyncPrimitives.MakeAsync<Unit>(new LastShownPopupBind(computation2, part));
+		return AsyncPrimitives.MakeAsync<Unit>(new LastShownPopupBind(computation, part));
 	}
 	}
 	
@@ -284,12 +281,11 @@ public static partial class configFile
 		{
 			computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
-		FSharpAsync<Unit> computation2 = computation;
 		// The next setting starts with its own removal so that the write after it never meets a
 		// duplicate attribute.
 		FSharpAsync<Unit> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RemoveLastShownPopupVersion(doc, root));
 		FSharpFunc<Unit, FSharpAsync<Unit>> part = new RemoveLastShownPopupContinuation(computation3);
-		return AsyncPrimitives.MakeAsync<Unit>(new RemoveLastShownPopupBind(computation2, part));
+		return AsyncPrimitives.MakeAsync<Unit>(new RemoveLastShownPopupBind(computation, part));
 	}
 	}
 	
@@ -363,14 +359,13 @@ public static partial class configFile
 		{
 			computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
-		FSharpAsync<Unit> computation2 = computation;
 		// The write step is delayed, so it reads gTabblesMode only when this bind resumes, not
 		// when the chain is built; removal here always finishes first.
 		FSharpAsync<Unit> computation3 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new WriteSytadorMode(doc, root));
 		FSharpFunc<Unit, FSharpAsync<Unit>> part = new SytadorModeContinuation(computation3);
 		// Bind runs the removal computation, then the continuation, which hands back the delayed
 		// write; the whole chain stays one async value until it is started.
-		return AsyncPrimitives.MakeAsync<Unit>(new SytadorModeBind(computation2, part));
+		return AsyncPrimitives.MakeAsync<Unit>(new SytadorModeBind(computation, part));
 	}
 	}
 	
