@@ -26,11 +26,10 @@ namespace TaggerLogic {
             if (!OptionModule.IsSome(OptionModule.OfObj<XAttribute>(rootVar.FirstOrDefault<XElement>().Attribute("confid_tag_0_owner")))) {
                 XElement root = doc.Root.Elements("Tabbles").FirstOrDefault<XElement>();
                 if (OptionModule.IsSome(ud)) {
-                    FSharpOption<Tabbles_decl.userData> ud1 = ud;
-                    Tabbles_decl.userData ud2 = ((FSharpOption<Tabbles_decl.userData>)ud1).Value;
+                    Tabbles_decl.userData ud2 = ud.Value;
                     if (OptionModule.IsSome(ud2.udIdOwnerConfidTag0)) {
                         FSharpOption<int> udIdOwnerConfidTag0 = ud2.udIdOwnerConfidTag0;
-                        int val = ((FSharpOption<int>)udIdOwnerConfidTag0).Value;
+                        int val = udIdOwnerConfidTag0.Value;
                         XAttribute rootVar1 = new XAttribute(XName.Get("confid_tag_0_owner"), val);
                         root.Add(rootVar1);
                     }
@@ -44,11 +43,10 @@ namespace TaggerLogic {
                     element.Remove();
                 }
                 if (OptionModule.IsSome(ud)) {
-                    FSharpOption<Tabbles_decl.userData> ud1 = ud;
-                    Tabbles_decl.userData ud2 = ((FSharpOption<Tabbles_decl.userData>)ud1).Value;
+                    Tabbles_decl.userData ud2 = ud.Value;
                     if (OptionModule.IsSome(ud2.udIdOwnerConfidTag0)) {
                         FSharpOption<int> udIdOwnerConfidTag0 = ud2.udIdOwnerConfidTag0;
-                        int val = ((FSharpOption<int>)udIdOwnerConfidTag0).Value;
+                        int val = udIdOwnerConfidTag0.Value;
                         XAttribute rootVar1 = new XAttribute(XName.Get("confid_tag_0_owner"), val);
                         root.Add(rootVar1);
                     }
@@ -59,11 +57,10 @@ namespace TaggerLogic {
             if (!OptionModule.IsSome(OptionModule.OfObj<XAttribute>(rootVar.FirstOrDefault<XElement>().Attribute("confid_tag_1_owner")))) {
                 XElement root = doc.Root.Elements("Tabbles").FirstOrDefault<XElement>();
                 if (OptionModule.IsSome(ud)) {
-                    FSharpOption<Tabbles_decl.userData> ud1 = ud;
-                    Tabbles_decl.userData ud2 = ((FSharpOption<Tabbles_decl.userData>)ud1).Value;
+                    Tabbles_decl.userData ud2 = ud.Value;
                     if (OptionModule.IsSome(ud2.udIdOwnerConfidTag1)) {
                         FSharpOption<int> udIdOwnerConfidTag1 = ud2.udIdOwnerConfidTag1;
-                        int val = ((FSharpOption<int>)udIdOwnerConfidTag1).Value;
+                        int val = udIdOwnerConfidTag1.Value;
                         XAttribute rootVar1 = new XAttribute(XName.Get("confid_tag_1_owner"), val);
                         root.Add(rootVar1);
                     }
@@ -75,11 +72,10 @@ namespace TaggerLogic {
                     element.Remove();
                 }               
                 if (OptionModule.IsSome(ud)) {
-                    FSharpOption<Tabbles_decl.userData> ud1 = ud;
-                    Tabbles_decl.userData ud2 = ((FSharpOption<Tabbles_decl.userData>)ud1).Value;
+                    Tabbles_decl.userData ud2 = ud.Value;
                     if (OptionModule.IsSome(ud2.udIdOwnerConfidTag1)) {
                         FSharpOption<int> udIdOwnerConfidTag1 = ud2.udIdOwnerConfidTag1;
-                        int val = ((FSharpOption<int>)udIdOwnerConfidTag1).Value;
+                        int val = udIdOwnerConfidTag1.Value;
                         XAttribute rootVar1 = new XAttribute(XName.Get("confid_tag_1_owner"), val);
                         root.Add(rootVar1);
                     }
@@ -90,11 +86,10 @@ namespace TaggerLogic {
             if (!OptionModule.IsSome(OptionModule.OfObj<XAttribute>(rootVar.FirstOrDefault<XElement>().Attribute("confid_tag_2_owner")))) {
                 XElement root = doc.Root.Elements("Tabbles").FirstOrDefault<XElement>();
                 if (OptionModule.IsSome(ud)) {
-                    FSharpOption<Tabbles_decl.userData> ud1 = ud;
-                    Tabbles_decl.userData ud2 = ((FSharpOption<Tabbles_decl.userData>)ud1).Value;
+                    Tabbles_decl.userData ud2 = ud.Value;
                     if (OptionModule.IsSome(ud2.udIdOwnerConfidTag2)) {
                         FSharpOption<int> udIdOwnerConfidTag2 = ud2.udIdOwnerConfidTag2;
-                        int val = ((FSharpOption<int>)udIdOwnerConfidTag2).Value;
+                        int val = udIdOwnerConfidTag2.Value;
                         XAttribute rootVar1 = new XAttribute(XName.Get("confid_tag_2_owner"), val);
                         root.Add(rootVar1);
                     }
@@ -106,11 +101,10 @@ namespace TaggerLogic {
                     element.Remove();
                 }
                 if (OptionModule.IsSome(ud)) {
-                    FSharpOption<Tabbles_decl.userData> ud1 = ud;
-                    Tabbles_decl.userData ud2 = ((FSharpOption<Tabbles_decl.userData>)ud1).Value;
+                    Tabbles_decl.userData ud2 = ud.Value;
                     if (OptionModule.IsSome(ud2.udIdOwnerConfidTag2)) {
                         FSharpOption<int> udIdOwnerConfidTag2 = ud2.udIdOwnerConfidTag2;
-                        int val = ((FSharpOption<int>)udIdOwnerConfidTag2).Value;
+                        int val = udIdOwnerConfidTag2.Value;
                         XAttribute rootVar1 = new XAttribute(XName.Get("confid_tag_2_owner"), val);
                         root.Add(rootVar1);
                     }
