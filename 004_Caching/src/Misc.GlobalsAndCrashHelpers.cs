@@ -130,10 +130,9 @@ public static partial class Misc
         }
         described = text2;
       }
-      string x = described;
       // The described text is lowercased and trimmed, but pat is passed unchanged. Callers must
       // normalise the pattern the same way or capitals in it will not line up.
-      return stringMatchesPattern(x.ToLowerInvariant().Trim(), pat, mc);
+      return stringMatchesPattern(described.ToLowerInvariant().Trim(), pat, mc);
     }
 
     /// <summary>

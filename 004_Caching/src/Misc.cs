@@ -159,11 +159,9 @@ public static partial class Misc {
 	}
 
 	public static Nullable<a> nullableOfOption<a>(FSharpOption<a> op) where a : struct {
-		FSharpOption<a> option = op;
 		// An F# None is represented as null, so null gives an empty Nullable.
-		if (option != null) {
-			FSharpOption<a> some = option;
-				return new Nullable<a>(some.Value);
+		if (op != null) {
+				return new Nullable<a>(op.Value);
 		}
 
 		return default(Nullable<a>);
