@@ -204,12 +204,12 @@ public static partial class configFile
 
 
     [Serializable]
-    internal sealed partial class PeriodicTask : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class WriteNetworkDrivesFrequency : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
         public XElement root;
         public int freq;
 
-        internal PeriodicTask( XElement root, int freq )
+        internal WriteNetworkDrivesFrequency( XElement root, int freq )
             {
             this.root = root;
             this.freq = freq;
@@ -258,12 +258,12 @@ public static partial class configFile
 
 
     [Serializable]
-    internal sealed partial class PeriodicTaskBody : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class WriteNormalDrivesFrequency : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
         public XElement root;
         public int freq;
 
-        internal PeriodicTaskBody( XElement root, int freq )
+        internal WriteNormalDrivesFrequency( XElement root, int freq )
             {
             this.root = root;
             this.freq = freq;
@@ -443,12 +443,12 @@ public static partial class configFile
 
 
     [Serializable]
-    internal sealed partial class ConfidTagContext : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class WriteConfidTag2Name : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
         public XElement root;
         public Tabbles_decl.userData ud;
 
-        internal ConfidTagContext( XElement root, Tabbles_decl.userData ud )
+        internal WriteConfidTag2Name( XElement root, Tabbles_decl.userData ud )
             {
             this.root = root;
             this.ud = ud;
