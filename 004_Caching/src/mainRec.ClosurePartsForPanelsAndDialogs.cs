@@ -1314,7 +1314,7 @@ public static partial class mainRec
         public string pat;
     }
 
-    // ---- tabble nucleus picture (mainRec.52) ----
+    // ---- tabble nucleus picture ----
 
     /// <summary>
     /// The picture in the nucleus of a tag's tabble. A tag holds only its name and owner, so it
@@ -1340,7 +1340,7 @@ public static partial class mainRec
         return new Tuple<System.Windows.Media.TileBrush, string>(null, null);
     }
 
-    // ---- next page of a file panel and the per-item tag refresh (mainRec.69, mainrec.68) ----
+    // ---- next page of a file panel and the per-item tag refresh ----
 
     internal sealed partial class PageNextClickHandler
     {
@@ -1431,7 +1431,7 @@ public static partial class mainRec
         }
     }
 
-    // ---- quick dialog tree (mainRec.61, mainRec.63) ----
+    // ---- quick dialog tree ----
 
     /// <summary>
     /// Once a tree item is loaded: a tabble none of whose children suits what the user is doing
