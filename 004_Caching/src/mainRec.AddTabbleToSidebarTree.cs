@@ -92,10 +92,10 @@ public static partial class mainRec
 
         public override FSharpAsync<FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>>> Invoke(Unit _arg23)
         {
-            // ysk is called with the target tag, the starting frontier and an empty accumulator;
+            // treeItemsOfTabble is called with the target tag, the starting frontier and an empty accumulator;
             // its result list is returned as an already-completed async value, so no await happens
             // between computing the frontier and handing it on.
-            FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>> frontier = ysk(akCheIlParentDeveAvere, startFrontier, FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>>.Empty);
+            FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>> frontier = treeItemsOfTabble(akCheIlParentDeveAvere, startFrontier, FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>>.Empty);
             return AsyncPrimitives.MakeAsync(new ReturnValueAsync(frontier));
         }
     }

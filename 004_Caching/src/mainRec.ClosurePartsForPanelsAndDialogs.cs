@@ -257,7 +257,7 @@ public static partial class mainRec
     /// tabble is akCheIlParentDeveAvere; the walk goes down from the frontier through the items
     /// already loaded.
     /// </summary>
-    internal static FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>> ysk(phTabble akCheIlParentDeveAvere, FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>> frontier, FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>> acc)
+    internal static FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>> treeItemsOfTabble(phTabble akCheIlParentDeveAvere, FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>> frontier, FSharpList<Tuple<TreeViewItem, FSharpList<phTabble>>> acc)
     {
         while (!frontier.IsEmpty)
         {
@@ -365,13 +365,13 @@ public static partial class mainRec
     /// <summary>
     /// Lists, without changing anything, the files whose machine name would change.
     /// </summary>
-    internal sealed class eyz : FSharpFunc<tabblesEntities, FSharpAsync<Tuple<FSharpList<string>, int?>>>
+    internal sealed class ReplaceMachineNamePreviewQuery : FSharpFunc<tabblesEntities, FSharpAsync<Tuple<FSharpList<string>, int?>>>
     {
         public userData uid;
         public string machine_name_old;
         public string machine_name_new;
 
-        internal eyz(userData uid, string machine_name_old, string machine_name_new)
+        internal ReplaceMachineNamePreviewQuery(userData uid, string machine_name_old, string machine_name_new)
         {
             this.uid = uid;
             this.machine_name_old = machine_name_old;
@@ -391,13 +391,13 @@ public static partial class mainRec
     /// <summary>
     /// Changes the machine name of the files.
     /// </summary>
-    internal sealed class ezi : FSharpFunc<tabblesEntities, FSharpAsync<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>>>
+    internal sealed class ReplaceMachineNameQuery : FSharpFunc<tabblesEntities, FSharpAsync<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>>>
     {
         public userData uid;
         public string machine_name_old;
         public string machine_name_new;
 
-        internal ezi(userData uid, string machine_name_old, string machine_name_new)
+        internal ReplaceMachineNameQuery(userData uid, string machine_name_old, string machine_name_new)
         {
             this.uid = uid;
             this.machine_name_old = machine_name_old;
@@ -417,11 +417,11 @@ public static partial class mainRec
     /// <summary>
     /// Once the names are changed, the user is told and the window closes.
     /// </summary>
-    internal sealed class ezj : FSharpFunc<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>, FSharpAsync<Unit>>
+    internal sealed class ReplaceMachineNameDoneHandler : FSharpFunc<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>, FSharpAsync<Unit>>
     {
         public wndDeleteFilesInDbStep2 wnd2;
 
-        internal ezj(wndDeleteFilesInDbStep2 wnd2)
+        internal ReplaceMachineNameDoneHandler(wndDeleteFilesInDbStep2 wnd2)
         {
             this.wnd2 = wnd2;
         }
@@ -1147,7 +1147,7 @@ public static partial class mainRec
     /// A press on the name of a tabble beside the files: the press is remembered, as it may start
     /// a drag.
     /// </summary>
-    internal static void yto(TabbleControl t, MouseButtonEventArgs ea, wnd_file_panel fp, FSharpOption<Unit> unitVar)
+    internal static void TabbleLabelMouseDown(TabbleControl t, MouseButtonEventArgs ea, wnd_file_panel fp, FSharpOption<Unit> unitVar)
     {
         new mainSplit2b.LeftMouseDragStart(t.tc_ist, ea.GetPosition(fp)).Invoke(null);
     }
@@ -1457,11 +1457,11 @@ public static partial class mainRec
     /// the frontier. A click on the item adds the tabble to the dialog's choice; a click on its
     /// icon, or a right click, opens its menu.
     /// </summary>
-    internal sealed class gum : FSharpFunc<FrameworkElement, FSharpAsync<Unit>>
+    internal sealed class PlaceQuickTreeItem : FSharpFunc<FrameworkElement, FSharpAsync<Unit>>
     {
         private readonly Func<FrameworkElement, FSharpAsync<Unit>> run;
 
-        internal gum(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, suggestedTabblesComputationResult treeData, userData uid, bool theTopmostTabbleHasBeenSelected, DispatcherPriority dp, string pat, matching_criterion mc, FSharpList<ucTabbleTree> kitsInAtb, FSharpFunc<phTabble, bool> akCompatibileConLObiettivo, Window dialog_win, Style tviStyle, bool ho_digitato_qualcosa, uc_quick_tabble_selector ts, arrange_mode_quick_dialog arm, Panel wp_tabbles, FSharpFunc<bordo_o_rett, FSharpFunc<double, FSharpFunc<flash_max_intensity, FSharpFunc<bool, Unit>>>> fai_lampeggiare_bordo, TreeView tv, QuickOpenDisableDropDownMenu disableDropdownMenu, FSharpList<Tuple<FSharpList<phTabble>, FSharpOption<TreeViewItem>>> rest, FSharpList<phTabble> path, FSharpOption<TreeViewItem> parent, phTabble ak, initTabbleElementData i)
+        internal PlaceQuickTreeItem(FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, suggestedTabblesComputationResult treeData, userData uid, bool theTopmostTabbleHasBeenSelected, DispatcherPriority dp, string pat, matching_criterion mc, FSharpList<ucTabbleTree> kitsInAtb, FSharpFunc<phTabble, bool> akCompatibileConLObiettivo, Window dialog_win, Style tviStyle, bool ho_digitato_qualcosa, uc_quick_tabble_selector ts, arrange_mode_quick_dialog arm, Panel wp_tabbles, FSharpFunc<bordo_o_rett, FSharpFunc<double, FSharpFunc<flash_max_intensity, FSharpFunc<bool, Unit>>>> fai_lampeggiare_bordo, TreeView tv, QuickOpenDisableDropDownMenu disableDropdownMenu, FSharpList<Tuple<FSharpList<phTabble>, FSharpOption<TreeViewItem>>> rest, FSharpList<phTabble> path, FSharpOption<TreeViewItem> parent, phTabble ak, initTabbleElementData i)
         {
             run = ball =>
             {

@@ -129,7 +129,7 @@ public static partial class mainRec
             FSharpAsync<global::System.Windows.FrameworkElement> b = mainSplit2.uiCreateTabbleNucleusForLowMemoryOfAk(ak, uid, i);
             // The whole traversal state is carried into the continuation, which places the element
             // in the tree and then resumes the walk with the remaining frontier.
-            FSharpFunc<global::System.Windows.FrameworkElement, FSharpAsync<Unit>> c = new gum(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu, rest, path, parent, ak, i);
+            FSharpFunc<global::System.Windows.FrameworkElement, FSharpAsync<Unit>> c = new PlaceQuickTreeItem(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu, rest, path, parent, ak, i);
             return AsyncPrimitives.MakeAsync(new FrameworkElementBindAsync(b, c));
         }
     }

@@ -62,7 +62,7 @@ public static partial class mainRec
 			FSharpAsync<Unit> computation = fSharpAsync;
 			// Delay keeps the dialog body from running until the returned async is started.
 			// Creating this closure or calling Invoke does not show the dialog.
-			FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new enh(Target, uid, rename_tabble_or_file));
+			FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RenameDialogBody(Target, uid, rename_tabble_or_file));
 			FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ContinueWithComputation2(computation2);
 			// The placement step runs first and the delayed dialog body is bound after it, so
 			// owner or centring is always settled before the body runs.
@@ -76,7 +76,7 @@ public static partial class mainRec
 	/// file panels show the new name. Other kinds of tabble have no name of their own to change.
 	/// </summary>
 	[Serializable]
-	internal sealed class enh : FSharpFunc<Unit, FSharpAsync<Unit>>
+	internal sealed class RenameDialogBody : FSharpFunc<Unit, FSharpAsync<Unit>>
 	{
 		public AkaEntry Target;
 
@@ -85,7 +85,7 @@ public static partial class mainRec
 		public wnd_rename_file Dialog;
 
 		[DebuggerNonUserCode]
-		internal enh(AkaEntry target, userData uid, wnd_rename_file dialog)
+		internal RenameDialogBody(AkaEntry target, userData uid, wnd_rename_file dialog)
 		{
 			this.Target = target;
 			this.uid = uid;

@@ -34,11 +34,11 @@ public static partial class mainRec {
     }
     /// <summary>
     /// This runs the replacement through ccr_toDel and then hands its result and the optional int
-    /// to ezj, which is the handler bound to wnd2.
+    /// to ReplaceMachineNameDoneHandler, which is the handler bound to wnd2.
     /// </summary>
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-      FSharpAsync<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>> replaceComputation = sqlServerInterop.ccr_toDel<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>>(new mainRec.ezi(this.uid, this.machine_name_old, this.machine_name_new));
-      FSharpFunc<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>, FSharpAsync<Unit>> resultHandler = new mainRec.ezj(this.wnd2);
+      FSharpAsync<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>> replaceComputation = sqlServerInterop.ccr_toDel<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>>(new mainRec.ReplaceMachineNameQuery(this.uid, this.machine_name_old, this.machine_name_new));
+      FSharpFunc<Tuple<ISingleResult<replaceMachineNameOfAllFilesInOrgResult>, int?>, FSharpAsync<Unit>> resultHandler = new mainRec.ReplaceMachineNameDoneHandler(this.wnd2);
       return AsyncPrimitives.MakeAsync<Unit>(new mainRec.BindReplaceResultContinuation(replaceComputation, resultHandler));
     }
   }
@@ -238,7 +238,7 @@ public static partial class mainRec {
       // The values are read once here and then carried through every later step of the workflow.
       string machine_name_new = this.wnd.txt_new_machine.Text.Trim();
       string machine_name_old = this.wnd.txt_old_machine.Text.Trim();
-      FSharpAsync<Tuple<FSharpList<string>, int?>> previewComputation = sqlServerInterop.ccr_toDel<Tuple<FSharpList<string>, int?>>(new mainRec.eyz(this.uid, machine_name_old, 
+      FSharpAsync<Tuple<FSharpList<string>, int?>> previewComputation = sqlServerInterop.ccr_toDel<Tuple<FSharpList<string>, int?>>(new mainRec.ReplaceMachineNamePreviewQuery(this.uid, machine_name_old, 
         machine_name_new));
       FSharpFunc<Tuple<FSharpList<string>, int?>, FSharpAsync<Unit>> resultHandler = new mainRec.MoveFilesResultHandler(this.uid, 
                                                                                         this.wnd, machine_name_old, 

@@ -253,12 +253,12 @@ public static partial class mainRec
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case 2:
         // In the sidebar, a press on the label text or on the side item's own element goes through
-        // yto straight away. A press anywhere else on the tag starts the press handler, with the
+        // TabbleLabelMouseDown straight away. A press anywhere else on the tag starts the press handler, with the
         // position taken relative to the panel.
         bool overSideItem = t.tc_fwel is ucTabbleSide ucTabbleSide1 && ((UIElement) ucTabbleSide1.itn.itnFwel).IsMouseOver;
         if (((UIElement) t.tcLblText).IsMouseOver || overSideItem)
         {
-          mainRec.yto(t, ea, panel, (FSharpOption<Unit>) null);
+          mainRec.TabbleLabelMouseDown(t, ea, panel, (FSharpOption<Unit>) null);
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         Point positionWhereFileMenu = ((MouseEventArgs) ea).GetPosition((IInputElement) panel);
