@@ -16,17 +16,17 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class pathChanged
     {
-        public pathChanged(string adgl, string adgm)
+        public pathChanged(string oldPath, string newPath)
         {
-            this.adgl = adgl;
-            this.adgm = adgm;
+            this.oldPath = oldPath;
+            this.newPath = newPath;
         }
 
         /// <summary>The old path.</summary>
-        public string adgl { get; }
+        public string oldPath { get; }
 
         /// <summary>The new path.</summary>
-        public string adgm { get; }
+        public string newPath { get; }
     }
 
     /// <summary>

@@ -349,8 +349,8 @@ public static partial class mainRec {
             }
             FSharpList<dbFunctionsWithTransactions.pathChanged> rest = pairs_rem.TailOrNull;
             dbFunctionsWithTransactions.pathChanged change = pairs_rem.HeadOrDefault;
-            string oldPath = change.adgl;
-            string newPath = change.adgm;
+            string oldPath = change.oldPath;
+            string newPath = change.newPath;
             // Each change becomes two text lines, with "\n" inside the entry and AppendLine adding
             // Environment.NewLine after it. For example, old "C:\a.txt" and new "D:\a.txt" give
             // "C:\a.txt", then "      --> D:\a.txt".
