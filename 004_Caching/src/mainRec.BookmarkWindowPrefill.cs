@@ -275,18 +275,16 @@ public static partial class mainRec
     /// Only file entries can be directories; general and URL entries always give false.
     /// </summary>
     public override bool Invoke(Tabbles_decl.ctInDbFormat ct) {
-      Tabbles_decl.ctInDbFormat zghb = ct;
-
-      if (zghb is Tabbles_decl.ctInDbFormat.CtGen) {
+      if (ct is Tabbles_decl.ctInDbFormat.CtGen) {
         return false;
-      } else if (zghb is Tabbles_decl.ctInDbFormat.CtUrl) {
+      } else if (ct is Tabbles_decl.ctInDbFormat.CtUrl) {
         return false;
       } else {
         // Relies on ctInDbFormat having just the CtGen, CtUrl and CtFile cases; any other case
         // fails this cast.
-        Tabbles_decl.ctInDbFormat.CtFile zghb2 =
+        Tabbles_decl.ctInDbFormat.CtFile file =
           (Tabbles_decl.ctInDbFormat.CtFile)ct;
-        return zghb2.Item.fiIsDir;
+        return file.Item.fiIsDir;
       }
     }
 
@@ -314,14 +312,14 @@ public static partial class mainRec
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble ak) {
       if (ak is Tabbles_decl.phTabble.PhysicalSetCase) {
-        Tabbles_decl.phTabble.PhysicalSetCase zghb =
+        Tabbles_decl.phTabble.PhysicalSetCase pts =
           ((Tabbles_decl.phTabble.PhysicalSetCase)ak);
 
         // Union case tag 0 is PtsTag, as the cast below requires.
-        if (zghb.Item.Tag == 0) {
-          Tabbles_decl.phTag zghh =
-            ((Tabbles_decl.physicalTabbleSet.PtsTag)(zghb.Item)).Item;
-          if (zghh.Equals(
+        if (pts.Item.Tag == 0) {
+          Tabbles_decl.phTag tag =
+            ((Tabbles_decl.physicalTabbleSet.PtsTag)(pts.Item)).Item;
+          if (tag.Equals(
                 uid.udFavoritesTag,
                 LanguagePrimitives.GenericEqualityComparer)) {
             // The favorites tag counts only when every entry in cts is a directory. An empty cts
@@ -329,13 +327,13 @@ public static partial class mainRec
             return ListModule.ForAll(
                     IsDirectoryEntry.Instance,
                     cts);
-          } else if (zghh.Equals(
+          } else if (tag.Equals(
                 uid.udComputerTag,
                 LanguagePrimitives.GenericEqualityComparer)) {
             return false;
           } else {
             // The computer and workspace tags give false; any other tag gives true.
-            return !(zghh.Equals(
+            return !(tag.Equals(
                 uid.udWorkspaceTag,
                 LanguagePrimitives.GenericEqualityComparer));
           }
@@ -349,27 +347,27 @@ public static partial class mainRec
   }
 
   [Serializable]
-  internal sealed class IsPtsTagOne : FSharpFunc<Tabbles_decl.phTabble, bool>
+  internal sealed class IsFolderTabble : FSharpFunc<Tabbles_decl.phTabble, bool>
   {
     [DebuggerNonUserCode]
-    internal IsPtsTagOne() {
+    internal IsFolderTabble() {
     }
 
     public override bool Invoke(Tabbles_decl.phTabble ak) {
       if (ak is Tabbles_decl.phTabble.PhysicalSetCase) {
-        Tabbles_decl.phTabble.PhysicalSetCase zghb =
+        Tabbles_decl.phTabble.PhysicalSetCase pts =
           ((Tabbles_decl.phTabble.PhysicalSetCase)ak);
 
         // True only for a PtsTabble whose inner union case tag is 1; the inner value is not
         // examined.
-        if (zghb.Item.Tag == 1) {
+        if (pts.Item.Tag == 1) {
           return true;
         }
       }
       return false;
     }
 
-    internal static readonly IsPtsTagOne Instance = new IsPtsTagOne();
+    internal static readonly IsFolderTabble Instance = new IsFolderTabble();
   }
 
   [Serializable]
@@ -385,12 +383,12 @@ public static partial class mainRec
     /// </summary>
     public override Tabbles_decl.phTag Invoke(Tabbles_decl.phTabble _arg260) {
       if (_arg260 is Tabbles_decl.phTabble.PhysicalSetCase) {
-        Tabbles_decl.phTabble.PhysicalSetCase zghb =
+        Tabbles_decl.phTabble.PhysicalSetCase pts =
           ((Tabbles_decl.phTabble.PhysicalSetCase)_arg260);
-        if (zghb.Item.Tag == 0) {
-          Tabbles_decl.phTag zghh =
-            ((Tabbles_decl.physicalTabbleSet.PtsTag)(zghb.Item)).Item;
-          return zghh;
+        if (pts.Item.Tag == 0) {
+          Tabbles_decl.phTag tag =
+            ((Tabbles_decl.physicalTabbleSet.PtsTag)(pts.Item)).Item;
+          return tag;
         }
       }
 

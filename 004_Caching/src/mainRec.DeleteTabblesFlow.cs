@@ -385,10 +385,10 @@ public static partial class mainRec
 		}
 	}
 	[Serializable]
-	internal sealed class IsPtsTagZeroTabble : FSharpFunc<phTabble, bool>
+	internal sealed class IsTagTabble : FSharpFunc<phTabble, bool>
 	{
 		[DebuggerNonUserCode]
-		internal IsPtsTagZeroTabble()
+		internal IsTagTabble()
 		{
 		}
 
@@ -409,11 +409,11 @@ public static partial class mainRec
 			return false;
 		}
 
-		internal static readonly IsPtsTagZeroTabble Instance;
+		internal static readonly IsTagTabble Instance;
 
-		static IsPtsTagZeroTabble()
+		static IsTagTabble()
 		{
-			IsPtsTagZeroTabble.Instance = new IsPtsTagZeroTabble();
+			IsTagTabble.Instance = new IsTagTabble();
 		}
 	}
 	[Serializable]

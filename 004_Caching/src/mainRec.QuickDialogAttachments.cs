@@ -418,9 +418,9 @@ public static partial class mainRec
     }
 
     [Serializable]
-    internal sealed class IsPointsTabbleTagZero : FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, bool>
+    internal sealed class IsTagTabbleWithInitData : FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, bool>
     {
-        internal IsPointsTabbleTagZero()
+        internal IsTagTabbleWithInitData()
         {
         }
 
@@ -438,7 +438,7 @@ public static partial class mainRec
             return false;
         }
 
-        internal static readonly IsPointsTabbleTagZero Instance = new IsPointsTabbleTagZero();
+        internal static readonly IsTagTabbleWithInitData Instance = new IsTagTabbleWithInitData();
     }
 
     [Serializable]

@@ -74,18 +74,18 @@ public static partial class mainRec
 
             // A one-element list holding only the clicked tabble. The quick-dialog context gets
             // exactly the entry the menu is opened for.
-            var hats2 = FSharpList<Tabbles_decl.logicalTabbleWithInitData>.Cons(
+            var clickedTabbles = FSharpList<Tabbles_decl.logicalTabbleWithInitData>.Cons(
                 new Tabbles_decl.logicalTabbleWithInitData(tabble, initData),
                 FSharpList<Tabbles_decl.logicalTabbleWithInitData>.Empty);
 
 
-            // Also a one-element list, built from the same tabble and initData as hats2, so the
+            // Also a one-element list, built from the same tabble and initData as clickedTabbles, so the
             // menu entry and the dialog context describe the same item.
             var aks3 = FSharpList<Misc.AkaEntry>.Cons(
                 new Misc.AkaEntry(tabble, Tabbles_decl.what_canvas_to_put_tabble_into.Wctpti_dialog, Misc.ListItemOrigin.AkpOther, initData, false),
                 FSharpList<Misc.AkaEntry>.Empty);
             
-            Misc.QuickDialogContext qd = new Misc.QuickDialogContext (null, dialog_win, hats2);
+            Misc.QuickDialogContext qd = new Misc.QuickDialogContext (null, dialog_win, clickedTabbles);
             
             FSharpAsync<Unit> clo3 = mainRec.openTabbleContextMenu2(
                 aks3, null,

@@ -242,14 +242,14 @@ public static partial class mainRec {
               // The tag from resFile comes first, then the folders refused for permission. Only
               // the head is named in the popup, so with one tag and two folders, for example, only
               // the tag is shown.
-              var va = Microsoft.FSharp.Core.Operators.op_Append<string>(ll, foldersNotUntaggedNoPermission);
+              var refusedNames = Microsoft.FSharp.Core.Operators.op_Append<string>(ll, foldersNotUntaggedNoPermission);
               // An empty combined list means UrOk with no refused folders, so no popup is shown
               // and the chain moves straight on.
-              if (va.TailOrNull == null) {
+              if (refusedNames.TailOrNull == null) {
                   computation = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
               }
               else {
-                  string x = va.HeadOrDefault;
+                  string x = refusedNames.HeadOrDefault;
                   // The {T} placeholder in the localized text is replaced with the first refused
                   // tag or folder only.
                   popup.showPopupNoLists(Tabbles_decl.sd(TaggerLibCSharp.Resource1.infoLong), Tabbles_decl.sd(TaggerLibCSharp.Resource1.untaggingNotDoneInsufficientPermissions2).Replace("{T}", x), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
