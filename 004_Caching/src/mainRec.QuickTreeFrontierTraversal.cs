@@ -239,11 +239,11 @@ public static partial class mainRec
 
             // The stop check runs again just before the node is built, because the filter call
             // above may take time and the dialog may lose the right to draw meanwhile.
-            FSharpAsync<Unit> bcc = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick.Invoke((Microsoft.FSharp.Core.Unit)null);
+            FSharpAsync<Unit> stopCheck = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick.Invoke((Microsoft.FSharp.Core.Unit)null);
             // Only a tag that is off its own path and passes the filter gets here, and its node is
             // built after the stop check succeeds.
-            FSharpFunc<Unit, FSharpAsync<Unit>> cbc = new TabbleNucleusCreationAsync(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu, rest, path, parent, ak);
-            return AsyncPrimitives.MakeAsync(new AddOrSkipAkAsync(bcc, cbc));
+            FSharpFunc<Unit, FSharpAsync<Unit>> afterCheck = new TabbleNucleusCreationAsync(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu, rest, path, parent, ak);
+            return AsyncPrimitives.MakeAsync(new AddOrSkipAkAsync(stopCheck, afterCheck));
         }
     }
 
@@ -348,11 +348,11 @@ public static partial class mainRec
             phTabble ak = headPath.HeadOrDefault;
             // The stop check runs before each tag is handled, so the walk ends as soon as the
             // dialog may no longer draw and not after the whole queue.
-            FSharpAsync<Unit> bcc = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick.Invoke((Microsoft.FSharp.Core.Unit)null);
+            FSharpAsync<Unit> stopCheck = terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick.Invoke((Microsoft.FSharp.Core.Unit)null);
             // The remaining frontier, not the full one, is handed on, so each step removes exactly
             // one queued entry and the walk always moves forward.
-            FSharpFunc<Unit, FSharpAsync<Unit>> cbc = new AddAkToTreeAsync(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu, remainingFrontier, rest, parentItem, ak);
-            return AsyncPrimitives.MakeAsync(new FrontierStepAsync(bcc, cbc));
+            FSharpFunc<Unit, FSharpAsync<Unit>> afterCheck = new AddAkToTreeAsync(terminaSeNonHaiPiuIlDirittoDiDisegnareSullaQuick, treeData, uid, theTopmostTabbleHasBeenSelected, dp, pat, mc, kitsInAtb, akCompatibileConLObiettivo, dialog_win, tviStyle, ho_digitato_qualcosa, ts, arm, wp_tabbles, fai_lampeggiare_bordo, tv, disableDropdownMenu, remainingFrontier, rest, parentItem, ak);
+            return AsyncPrimitives.MakeAsync(new FrontierStepAsync(stopCheck, afterCheck));
         }
     }
 
