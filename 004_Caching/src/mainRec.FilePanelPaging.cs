@@ -371,36 +371,29 @@ public static partial class mainRec
             // items, 51 remain, so the list is cut to 50.
             if ((sortedCtsPerCuiCreareUIelements.Length) > (gFilesPerPage()))
             {
-                bool tmp_2;
+                bool showNextPage;
 
                 // When onlyAFolderIsOpen has no value, the button is shown whenever more items
                 // remain. When it has a value, that value decides.
                 if (onlyAFolderIsOpen != null)
-                    tmp_2 = onlyAFolderIsOpen.Value;
+                    showNextPage = onlyAFolderIsOpen.Value;
                 else
-                    tmp_2 = true;
+                    showNextPage = true;
 
-                var isThisTheLastPage = tmp_2;
                 // Trimming happens before the filter below, so a page can end up with fewer than
                 // gFilesPerPage items. The page boundaries still follow the unfiltered list.
                 sortedCtsPerCuiCreareUIelements = ListUtils.first_n_elements(gFilesPerPage(), sortedCtsPerCuiCreareUIelements);
-                showNextPageBtn.contents = isThisTheLastPage;
+                showNextPageBtn.contents = showNextPage;
             }
             else
             {
                 showNextPageBtn.contents = false;
             }
 
-            FSharpList<ctInDbFormat> tmp_3;
-
             // The filter is applied only when onlyAFolderIsOpen has no value. Folder views keep
             // the page slice exactly as cut.
-            if (onlyAFolderIsOpen != null)
-                tmp_3 = sortedCtsPerCuiCreareUIelements;
-            else
-                tmp_3 = Microsoft.FSharp.Collections.ListModule.Filter(CtInDbPredicate.Instance, sortedCtsPerCuiCreareUIelements);
-
-            sortedCtsPerCuiCreareUIelements = tmp_3;
+            if (onlyAFolderIsOpen == null)
+                sortedCtsPerCuiCreareUIelements = Microsoft.FSharp.Collections.ListModule.Filter(CtInDbPredicate.Instance, sortedCtsPerCuiCreareUIelements);
 
             // The access check must finish before any page item is built. If it throws, the chain
             // stops and nothing is added to the panel.
