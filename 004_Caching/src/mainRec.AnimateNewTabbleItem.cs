@@ -30,14 +30,12 @@ public static partial class mainRec
             Tabbles_decl.labParentsForMoving labParentsForMoving = Tabbles_decl.labParentsForMoving.LpNotAvailable;
             Tabbles_decl.what_canvas_to_put_tabble_into what_canvas_to_put_tabble_into = Tabbles_decl.what_canvas_to_put_tabble_into.Wctpti_dialog;
             bool bool0 = false;
-            Tabbles_decl.userData userData = uid;
             FSharpAsync<TabbleControl> p;
             Tabbles_decl.initTabbleElementData initTabbleElementData = clicked_item.mInitTabbleElementData;
-            Tabbles_decl.userData userData2 = userData;
             FSharpOption<wnd_file_panel> none = null;
             // Builds the tag element for the dialog with no file panel and no parent labels,
             // feeding the element-factory reference through the factory wrapper.
-            p = FSharpFunc<FSharpOption<wnd_file_panel>, Tabbles_decl.userData>.InvokeFast(FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.labParentsForMoving, FSharpFunc<Tabbles_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<TabbleControl>>>>>>>>>>, Tabbles_decl.phTabble>.InvokeFast(ff, ff2, phTabble, labParentsForMoving, what_canvas_to_put_tabble_into, bool0), none, userData2, initTabbleElementData);
+            p = FSharpFunc<FSharpOption<wnd_file_panel>, Tabbles_decl.userData>.InvokeFast(FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.labParentsForMoving, FSharpFunc<Tabbles_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<TabbleControl>>>>>>>>>>, Tabbles_decl.phTabble>.InvokeFast(ff, ff2, phTabble, labParentsForMoving, what_canvas_to_put_tabble_into, bool0), none, uid, initTabbleElementData);
             FSharpFunc<TabbleControl, FSharpAsync<Unit>> continuation = new AnimateTabbleToTarget(clicked_item, quickSelector, arrangeMode, tfake);
             // The animation starts only once the element exists, since it runs as the continuation
             // of this bind.
@@ -350,14 +348,12 @@ public static partial class mainRec
             Tabbles_decl.labParentsForMoving labParentsForMoving = Tabbles_decl.labParentsForMoving.LpNotAvailable;
             Tabbles_decl.what_canvas_to_put_tabble_into what_canvas_to_put_tabble_into = Tabbles_decl.what_canvas_to_put_tabble_into.Wctpti_dialog;
             bool bool0 = false;
-            Tabbles_decl.userData userData = uid;
             FSharpAsync<TabbleControl> p;
             Tabbles_decl.initTabbleElementData initTabbleElementData = new_item.mInitTabbleElementData;
-            Tabbles_decl.userData userData2 = userData;
             FSharpOption<wnd_file_panel> none = null;
             // Builds the tag element with no file panel, the dialog canvas and no parent labels,
             // the same arguments used for the copy created above.
-            p = FSharpFunc<FSharpOption<wnd_file_panel>, Tabbles_decl.userData>.InvokeFast(FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.labParentsForMoving, FSharpFunc<Tabbles_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<TabbleControl>>>>>>>>>>, Tabbles_decl.phTabble>.InvokeFast(ff, ff2, phTabble, labParentsForMoving, what_canvas_to_put_tabble_into, bool0), none, userData2, initTabbleElementData);
+            p = FSharpFunc<FSharpOption<wnd_file_panel>, Tabbles_decl.userData>.InvokeFast(FSharpFunc<FSharpRef<FSharpOption<FSharpFunc<Tabbles_decl.phTabble, FSharpFunc<Tabbles_decl.labParentsForMoving, FSharpFunc<Tabbles_decl.what_canvas_to_put_tabble_into, FSharpFunc<bool, FSharpFunc<FSharpOption<wnd_file_panel>, FSharpFunc<Tabbles_decl.userData, FSharpFunc<Tabbles_decl.initTabbleElementData, FSharpAsync<TabbleControl>>>>>>>>>>, Tabbles_decl.phTabble>.InvokeFast(ff, ff2, phTabble, labParentsForMoving, what_canvas_to_put_tabble_into, bool0), none, uid, initTabbleElementData);
             FSharpFunc<TabbleControl, FSharpAsync<Unit>> continuation = new TabbleMoveAnimator(clicked_item, ts, new_item, tfake);
             // The element is built asynchronously; the move animation runs only after it is ready,
             // as the continuation of this bind.

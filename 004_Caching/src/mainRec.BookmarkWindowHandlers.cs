@@ -207,8 +207,7 @@ public static partial class mainRec
           {
             // Only text content is accepted. An image or file list on the clipboard takes the
             // popup branch instead of overwriting the URL field.
-            var tmp3005 = System.Windows.Clipboard.ContainsText();
-            if ((bool)tmp3005)
+            if (System.Windows.Clipboard.ContainsText())
               { var url = System.Windows.Clipboard.GetText().Trim();
                 this.wnd.txt_url.Text = url;
               }

@@ -202,8 +202,7 @@ public static partial class mainRec
     var missingKey = _arg412 as KeyNotFoundException;
     if (missingKey != null)
     {
-      var gv = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(ProcessIfiInPanel(ifi, fp, null), EmptyAsyncStarter.Instance);
-      return gv;
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(ProcessIfiInPanel(ifi, fp, null), EmptyAsyncStarter.Instance);
     }
     else
       ExceptionDispatchInfo.Capture(_arg412).Throw();

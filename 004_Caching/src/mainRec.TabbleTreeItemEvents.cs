@@ -587,37 +587,20 @@ public static partial class mainRec
         {
             ((RoutedEventArgs)ea).Handled = true;
 
-            FSharpOption<wnd_drag_explan> wnd1_qq = FilePanel.wndDragTabbleExplan;
-            FSharpOption<wnd_drag_explan> wnd5_qq;
+            FSharpOption<wnd_drag_explan> dragHint = FilePanel.wndDragTabbleExplan;
             // A null option is F# None, meaning no hint window exists and there is nothing to
             // hide.
-            if (wnd1_qq == null)
+            if (dragHint != null)
             {
-
-            }
-            else
-            {
-                wnd5_qq = wnd1_qq;
-
-                (wnd5_qq.Value as System.Windows.Window).Hide();
+                (dragHint.Value as System.Windows.Window).Hide();
             }
 
-            FSharpOption<TreeViewItem> exp11_qq = mainSplit2.timerOpenTvi.tvi;
-            FSharpOption<TreeViewItem> exp12_qq;
-            TreeViewItem ti1_qq;
-            if (exp11_qq == null)
+            FSharpOption<TreeViewItem> itemToOpen = mainSplit2.timerOpenTvi.tvi;
+            if (itemToOpen != null)
             {
-
-            }
-            else
-            {
-                exp12_qq = exp11_qq;
-
-                ti1_qq = exp12_qq.Value;
-
                 // The pending open is cancelled only when it targets this item, so a timer armed
                 // for another node is left running.
-                if (LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(ti1_qq, TreeItem))
+                if (LanguagePrimitives.HashCompare.GenericEqualityIntrinsic(itemToOpen.Value, TreeItem))
                 {
                     // Null is how F# represents None here.
                     mainSplit2.timerOpenTvi.tvi = null;
