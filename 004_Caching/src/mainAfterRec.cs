@@ -88,19 +88,19 @@ public static partial class mainAfterRec
         // listed go to the server.
         switch (ptw.Item.Tag)
         {
-          case 0:
+          case physicalTabbleWhere.Tags.PtwTaggableNameContains:
             return true;
 
-          case 1:
+          case physicalTabbleWhere.Tags.PtwExtensionIs:
             return true;
 
-          case 2:
+          case physicalTabbleWhere.Tags.PtwExtensionIsNot:
             return true;
 
-          case 3:
+          case physicalTabbleWhere.Tags.PtwDoesNotHaveTag:
             return false;
 
-          case 4:
+          case physicalTabbleWhere.Tags.PtwIsNotAnUrl:
             return true;
 
           case 5:
@@ -118,7 +118,7 @@ public static partial class mainAfterRec
         // kind 0 depends on which tag it holds.
         switch (pts.Item.Tag)
         {
-          case 0:
+          case physicalTabbleSet.Tags.PtsTag:
             {
               phTag tag = ((physicalTabbleSet.PtsTag)pts.Item).Item;
               phTag special = ud.udWorkspaceTag;
@@ -143,10 +143,10 @@ public static partial class mainAfterRec
               }
             }
 
-          case 1:
+          case physicalTabbleSet.Tags.PtsFolder:
             return true;
 
-          case 2:
+          case physicalTabbleSet.Tags.PtsIsUrl:
             return true;
 
           case 3:
@@ -426,7 +426,7 @@ public static partial class mainAfterRec
       {
         var pts = (phTabble.PhysicalSetCase)ak;
 
-        if (pts.Item.Tag == 1)
+        if (pts.Item.Tag == physicalTabbleSet.Tags.PtsFolder)
           return true;
         else
           return false;
@@ -463,19 +463,19 @@ public static partial class mainAfterRec
 
         switch (ptw.Item.Tag)
         {
-          case 0:
+          case physicalTabbleWhere.Tags.PtwTaggableNameContains:
             return true;
 
-          case 1:
+          case physicalTabbleWhere.Tags.PtwExtensionIs:
             return true;
 
-          case 2:
+          case physicalTabbleWhere.Tags.PtwExtensionIsNot:
             return true;
 
-          case 3:
+          case physicalTabbleWhere.Tags.PtwDoesNotHaveTag:
             return false;
 
-          case 4:
+          case physicalTabbleWhere.Tags.PtwIsNotAnUrl:
             return true;
 
           case 5:
@@ -491,13 +491,13 @@ public static partial class mainAfterRec
 
         switch (pts.Item.Tag)
         {
-          case 0:
+          case physicalTabbleSet.Tags.PtsTag:
             return false;
 
-          case 1:
+          case physicalTabbleSet.Tags.PtsFolder:
             return true;
 
-          case 2:
+          case physicalTabbleSet.Tags.PtsIsUrl:
             return true;
 
           case 3:
@@ -537,19 +537,19 @@ public static partial class mainAfterRec
 
         switch (ptw.Item.Tag)
         {
-          case 0:
+          case physicalTabbleWhere.Tags.PtwTaggableNameContains:
             return true;
 
-          case 1:
+          case physicalTabbleWhere.Tags.PtwExtensionIs:
             return false;
 
-          case 2:
+          case physicalTabbleWhere.Tags.PtwExtensionIsNot:
             return false;
 
-          case 3:
+          case physicalTabbleWhere.Tags.PtwDoesNotHaveTag:
             return true;
 
-          case 4:
+          case physicalTabbleWhere.Tags.PtwIsNotAnUrl:
             return false;
 
           case 5:
@@ -565,13 +565,13 @@ public static partial class mainAfterRec
 
         switch (pts.Item.Tag)
         {
-          case 0:
+          case physicalTabbleSet.Tags.PtsTag:
             return true;
 
-          case 1:
+          case physicalTabbleSet.Tags.PtsFolder:
             return false;
 
-          case 2:
+          case physicalTabbleSet.Tags.PtsIsUrl:
             return false;
 
           case 3:
@@ -769,7 +769,7 @@ public static partial class mainAfterRec
       {
         var pts = (phTabble.PhysicalSetCase)_ak;
 
-        if (pts.Item.Tag == 1)
+        if (pts.Item.Tag == physicalTabbleSet.Tags.PtsFolder)
           return true;
         else
           return false;
@@ -797,7 +797,7 @@ public static partial class mainAfterRec
       {
         var pts = (phTabble.PhysicalSetCase)_ak;
 
-        if (pts.Item.Tag == 1)
+        if (pts.Item.Tag == physicalTabbleSet.Tags.PtsFolder)
           return true;
         else
           return false;
@@ -1048,7 +1048,7 @@ public static partial class mainAfterRec
       {
         var pts = (phTabble.PhysicalSetCase)_ak;
 
-        if (pts.Item.Tag == 1)
+        if (pts.Item.Tag == physicalTabbleSet.Tags.PtsFolder)
           return true;
         else
           return false;
@@ -1518,7 +1518,7 @@ public static partial class mainAfterRec
 
         switch (pts.Item.Tag)
         {
-          case 0:
+          case physicalTabbleSet.Tags.PtsTag:
             {
               phTag tag = ((physicalTabbleSet.PtsTag)pts.Item).Item;
               phTag special = uid.udWorkspaceTag;

@@ -316,7 +316,7 @@ public static partial class mainRec
           ((Tabbles_decl.phTabble.PhysicalSetCase)ak);
 
         // Union case tag 0 is PtsTag, as the cast below requires.
-        if (pts.Item.Tag == 0) {
+        if (pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsTag) {
           Tabbles_decl.phTag tag =
             ((Tabbles_decl.physicalTabbleSet.PtsTag)(pts.Item)).Item;
           if (tag.Equals(
@@ -360,7 +360,7 @@ public static partial class mainRec
 
         // True only for a PtsTabble whose inner union case tag is 1; the inner value is not
         // examined.
-        if (pts.Item.Tag == 1) {
+        if (pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsFolder) {
           return true;
         }
       }
@@ -385,7 +385,7 @@ public static partial class mainRec
       if (_arg260 is Tabbles_decl.phTabble.PhysicalSetCase) {
         Tabbles_decl.phTabble.PhysicalSetCase pts =
           ((Tabbles_decl.phTabble.PhysicalSetCase)_arg260);
-        if (pts.Item.Tag == 0) {
+        if (pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsTag) {
           Tabbles_decl.phTag tag =
             ((Tabbles_decl.physicalTabbleSet.PtsTag)(pts.Item)).Item;
           return tag;

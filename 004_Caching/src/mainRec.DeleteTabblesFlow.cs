@@ -401,7 +401,7 @@ public static partial class mainRec
 			if (ak is phTabble.PhysicalSetCase)
 			{
 				phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase)(ak);
-				if (pts.Item.Tag == 0)
+				if (pts.Item.Tag == physicalTabbleSet.Tags.PtsTag)
 				{
 					return true;
 				}

@@ -277,7 +277,7 @@ public static partial class mainRec {
           if (s is Tabbles_decl.phTabble.PhysicalSetCase) {
             // Tag 1 is the case that the next line casts to physicalTabbleSet.PtsFolder. Any other
             // tag, or an apAk that is not a PtsTabble, yields None without touching the database.
-            if (((Tabbles_decl.phTabble.PhysicalSetCase)s).Item.Tag == 1) {
+            if (((Tabbles_decl.phTabble.PhysicalSetCase)s).Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsFolder) {
               var fo = ((Tabbles_decl.physicalTabbleSet.PtsFolder)((Tabbles_decl.phTabble.PhysicalSetCase) s).Item).Item;
               // The check is delayed, so it runs only when the resulting async is started, not
               // when this method returns.

@@ -328,12 +328,12 @@ public static partial class mainRec
           Tabbles_decl.phTabble.PhysicalSetCase pt = (Tabbles_decl.phTabble.PhysicalSetCase) phTabble1;
           switch (pt.Item.Tag)
           {
-            case 0:
+            case Tabbles_decl.physicalTabbleSet.Tags.PtsTag:
               Tabbles_decl.phTag item = ((Tabbles_decl.physicalTabbleSet.PtsTag) pt.Item).Item;
               // The new tabble keeps the old tag's owner and changes only the name to nome_des.
               phTabble = Tabbles_decl.phTabble.NewPts(Tabbles_decl.physicalTabbleSet.NewPtsTag(new Tabbles_decl.phTag(this.nome_des, item.pgIdOwner)));
               break;
-            case 1:
+            case Tabbles_decl.physicalTabbleSet.Tags.PtsFolder:
               phTabble = Tabbles_decl.fail2<Tabbles_decl.phTabble>("b9ekkfmv.vòeie");
               break;
             default:

@@ -130,7 +130,7 @@ public static partial class mainRec
         Tabbles_decl.phTabble.PhysicalSetCase pts = (Tabbles_decl.phTabble.PhysicalSetCase)Tabble;
         // Only a folder set (tag 1) is expanded into its parent chain; any other Pts item, and any
         // non-Pts tabble, falls through to the single-element list below.
-        if (pts.Item.Tag == 1)
+        if (pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsFolder)
         {
           Tabbles_decl.logicalFolderShortcut shortcut =
             ((Tabbles_decl.physicalTabbleSet.PtsFolder)pts.Item).Item;

@@ -431,7 +431,7 @@ public static partial class mainRec
         public override bool Invoke(Tabbles_decl.logicalTabbleWithInitData ak)
         {
             Tabbles_decl.phTabble tabble = ak.ltiLt;
-            if (tabble is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item.Tag == 0)
+            if (tabble is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsTag)
             {
                 return true;
             }

@@ -226,7 +226,7 @@ public static partial class mainRec {
         // The cast on the next line depends on Tag 0 being the PtsTag case of physicalTabbleSet.
         // If the cases of that union are reordered or a new case is put first, this test and the
         // cast stop matching.
-        if (pts.Item.Tag==0) {
+        if (pts.Item.Tag==Tabbles_decl.physicalTabbleSet.Tags.PtsTag) {
           global::Tabbles_decl.phTag item = ((global::Tabbles_decl.physicalTabbleSet.PtsTag)pts.Item).Item;
           return item;
         }

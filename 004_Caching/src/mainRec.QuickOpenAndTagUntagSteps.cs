@@ -261,7 +261,7 @@ public static partial class mainRec
                 phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase)(object)tabble;
                 // Tag is the F# union case index. The cast below depends on case 0 being PtsTag,
                 // so reordering the cases of physicalTabbleSet breaks this check.
-                if (pts.Item.Tag == 0)
+                if (pts.Item.Tag == physicalTabbleSet.Tags.PtsTag)
                 {
                     phTag tag = ((physicalTabbleSet.PtsTag)(object)pts.Item).Item;
                     return tag;

@@ -215,11 +215,11 @@ public static partial class mainRec
             // Only a PtsTabble whose inner Tag is 0 goes on to rework the panels. Tag 1 ends the
             // workflow with no effect, and any other case, including a non-PtsTabble, goes to
             // fail2.
-            if (pts != null && pts.Item.Tag == 0)
+            if (pts != null && pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsTag)
             {
                 flag = true;
             }
-            else if (pts != null && pts.Item.Tag == 1)
+            else if (pts != null && pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsFolder)
             {
                 flag = false;
             }

@@ -75,7 +75,7 @@ public static partial class mainRec
     // the canvas, and skips the search logic entirely.
     if (ak is phTabble.PhysicalSetCase pts)
     {
-      if (pts.Item.Tag == 1)
+      if (pts.Item.Tag == physicalTabbleSet.Tags.PtsFolder)
       {
         string lfPath = ((physicalTabbleSet.PtsFolder) pts.Item).Item.lfPath;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<Unit, Unit>(mainSplit2b.enterDirectory(lfPath, fp, FSharpOption<Point>.Some(p_canvas), uid), (FSharpFunc<Unit, FSharpAsync<Unit>>) mainRec.AsyncUnitReturner.Instance);
@@ -149,14 +149,14 @@ public static partial class mainRec
     {
       switch (ptw.Item.Tag)
       {
-        case 0:
-        case 3:
+        case physicalTabbleWhere.Tags.PtwTaggableNameContains:
+        case physicalTabbleWhere.Tags.PtwDoesNotHaveTag:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-        case 1:
+        case physicalTabbleWhere.Tags.PtwExtensionIs:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-        case 2:
+        case physicalTabbleWhere.Tags.PtwExtensionIsNot:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-        case 4:
+        case physicalTabbleWhere.Tags.PtwIsNotAnUrl:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         case 5:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -166,7 +166,7 @@ public static partial class mainRec
     {
       switch (pts.Item.Tag)
       {
-        case 0:
+        case physicalTabbleSet.Tags.PtsTag:
           // The hint shows only while the never-clicked flag is still set. It is cleared only when
           // the dialog returns true and "do not show" is checked. Closing it any other way keeps
           // the hint for next time.
@@ -188,7 +188,7 @@ public static partial class mainRec
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-        case 2:
+        case physicalTabbleSet.Tags.PtsIsUrl:
         case 3:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         // Every tag kind other than 0, 2 and 3 is cast to a folder set here. An unexpected kind

@@ -43,7 +43,7 @@ public static partial class mainRec
 			{
 				switch (ptw.Item.Tag)
 				{
-				case 0:
+				case physicalTabbleWhere.Tags.PtwTaggableNameContains:
 					brushType = fail2<mainSplit1.drawingbrush_type>("éLaàa.do,");
 					break;
 				case 5:
@@ -59,13 +59,13 @@ public static partial class mainRec
 				phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase)PhysicalTabble;
 				switch (pts.Item.Tag)
 				{
-				case 0:
+				case physicalTabbleSet.Tags.PtsTag:
 				{
 					phTag tag = ((physicalTabbleSet.PtsTag)pts.Item).Item;
 					brushType = mainRec.TagDrawingBrush(CanvasTarget, uid, tag, null);
 					break;
 				}
-				case 1:
+				case physicalTabbleSet.Tags.PtsFolder:
 					brushType = mainSplit1.drawingbrush_type.Dbr_none;
 					break;
 				case 3:

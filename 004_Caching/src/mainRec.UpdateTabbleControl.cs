@@ -106,7 +106,7 @@ public static partial class mainRec
           // Tag 0 is PtsTag. The three special tags are compared in a fixed order: favourites,
           // then computer, then workspace. If one tag equals more than one of them, the earlier
           // badge wins, and a tag that matches none gets noOne.
-          case 0:
+          case physicalTabbleSet.Tags.PtsTag:
           {
             phTag item = ((physicalTabbleSet.PtsTag)pts.Item).Item;
             phTag udFavoritesTag = this.uid.udFavoritesTag;
@@ -134,7 +134,7 @@ public static partial class mainRec
           }
           // Tag 1 is PtsFolder. Delay means RootKindAsync is only built when the returned async is
           // started, not when Invoke runs.
-          case 1:
+          case physicalTabbleSet.Tags.PtsFolder:
           {
             logicalFolderShortcut item2 = ((physicalTabbleSet.PtsFolder)pts.Item).Item;
             FSharpAsync<Tuple<nucleusKind, string>> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Tuple<nucleusKind, string>>(new RootKindAsync(item2));
@@ -154,10 +154,10 @@ public static partial class mainRec
       {
         // Tags 1 and 2 are PtwExtensionIs and PtwExtensionIsNot. Both give the folder badge when
         // their file type is LftFolder, and the file badge otherwise.
-        case 1:
+        case physicalTabbleWhere.Tags.PtwExtensionIs:
           isFolder = ((physicalTabbleWhere.PtwExtensionIs)ptw.Item).Item is logicalFileType.LftFolder;
           break;
-        case 2:
+        case physicalTabbleWhere.Tags.PtwExtensionIsNot:
           isFolder = ((physicalTabbleWhere.PtwExtensionIsNot)ptw.Item).Item is logicalFileType.LftFolder;
           break;
         // Every other where-kind shows no badge.
