@@ -242,10 +242,10 @@ public static partial class mainRec
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainRec.AsyncBindStep4(asyncAction1, mainRec.AsyncThunk.Instance));
       case 1:
       case 4:
-      case 5:
+      case what_canvas_to_put_tabble_into.Tags.Wctpti_file_panel:
         FSharpAsync<Unit> asyncAction2 = Tabbles_decl.critSec<Unit>((FSharpFunc<Unit, Unit>) new mainRec.MouseButtonPressedAction(t, ea, panel));
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainRec.AsyncSequenceStep(asyncAction2, mainRec.AsyncUnitStarter.Instance));
-      case 7:
+      case what_canvas_to_put_tabble_into.Tags.WctTabblesMenu:
         Tabbles_decl.fail2<Unit>("gt9iotbkb");
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case 6:

@@ -179,9 +179,9 @@ public static partial class mainRec
 			}
 			case 0:
 			case 4:
-			case 5:
+			case what_canvas_to_put_tabble_into.Tags.Wctpti_file_panel:
 			case 6:
-			case 7:
+			case what_canvas_to_put_tabble_into.Tags.WctTabblesMenu:
 			{
 				FSharpAsync<Unit> dispatch = Tabbles_decl.disp();
 				FSharpFunc<Unit, FSharpAsync<Unit>> drawLabel = new UpdateTabbleControlAsync(Control, PhysicalTabble, labParent, CanvasTarget, selected, labelText, labelBrush, textColor, foreground);

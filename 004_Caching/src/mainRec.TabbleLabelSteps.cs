@@ -196,7 +196,7 @@ public static partial class mainRec
         case 0:
         case 1:
         case 2:
-        case 5:
+        case what_canvas_to_put_tabble_into.Tags.Wctpti_file_panel:
           hv = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
         case 4:
@@ -207,7 +207,7 @@ public static partial class mainRec
           this.Control.uiel.IsHitTestVisible = false;
           hv = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
-        case 7:
+        case what_canvas_to_put_tabble_into.Tags.WctTabblesMenu:
           Tabbles_decl.fail2<Unit>("fvcYYGGFVa isksk8_e4");
           // hv is still assigned after fail2, so the bind below always has a unit step to run if
           // fail2 returns.
@@ -293,7 +293,7 @@ public static partial class mainRec
       switch (this.CanvasTarget.Tag)
       {
         case 0:
-        case 5:
+        case what_canvas_to_put_tabble_into.Tags.Wctpti_file_panel:
           hv = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
         case 1:
@@ -312,7 +312,7 @@ public static partial class mainRec
         case 6:
           hv = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           break;
-        case 7:
+        case what_canvas_to_put_tabble_into.Tags.WctTabblesMenu:
           // Tag 7 and unlisted tags are handled the same way as in LabelHitTestStep. Each uses its
           // own message string.
           Tabbles_decl.fail2<Unit>("fisksk8_e4");
