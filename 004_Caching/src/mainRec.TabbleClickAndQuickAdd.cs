@@ -75,7 +75,7 @@ public static partial class mainRec
     // the canvas, and skips the search logic entirely.
     if (ak is phTabble.PhysicalSetCase pts)
     {
-      if (pts.Item.Tag == 1)
+      if (pts.Item.Tag == physicalTabbleSet.Tags.PtsFolder)
       {
         string lfPath = ((physicalTabbleSet.PtsFolder) pts.Item).Item.lfPath;
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind<Unit, Unit>(mainSplit2b.enterDirectory(lfPath, fp, FSharpOption<Point>.Some(p_canvas), uid), (FSharpFunc<Unit, FSharpAsync<Unit>>) mainRec.AsyncUnitReturner.Instance);
@@ -149,14 +149,14 @@ public static partial class mainRec
     {
       switch (ptw.Item.Tag)
       {
-        case 0:
-        case 3:
+        case physicalTabbleWhere.Tags.PtwTaggableNameContains:
+        case physicalTabbleWhere.Tags.PtwDoesNotHaveTag:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-        case 1:
+        case physicalTabbleWhere.Tags.PtwExtensionIs:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-        case 2:
+        case physicalTabbleWhere.Tags.PtwExtensionIsNot:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-        case 4:
+        case physicalTabbleWhere.Tags.PtwIsNotAnUrl:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         case 5:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -166,7 +166,7 @@ public static partial class mainRec
     {
       switch (pts.Item.Tag)
       {
-        case 0:
+        case physicalTabbleSet.Tags.PtsTag:
           // The hint shows only while the never-clicked flag is still set. It is cleared only when
           // the dialog returns true and "do not show" is checked. Closing it any other way keeps
           // the hint for next time.
@@ -188,7 +188,7 @@ public static partial class mainRec
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
           }
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-        case 2:
+        case physicalTabbleSet.Tags.PtsIsUrl:
         case 3:
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         // Every tag kind other than 0, 2 and 3 is cast to a folder set here. An unexpected kind
@@ -242,10 +242,10 @@ public static partial class mainRec
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainRec.AsyncBindStep4(asyncAction1, mainRec.AsyncThunk.Instance));
       case 1:
       case 4:
-      case 5:
+      case what_canvas_to_put_tabble_into.Tags.Wctpti_file_panel:
         FSharpAsync<Unit> asyncAction2 = Tabbles_decl.critSec<Unit>((FSharpFunc<Unit, Unit>) new mainRec.MouseButtonPressedAction(t, ea, panel));
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainRec.AsyncSequenceStep(asyncAction2, mainRec.AsyncUnitStarter.Instance));
-      case 7:
+      case what_canvas_to_put_tabble_into.Tags.WctTabblesMenu:
         Tabbles_decl.fail2<Unit>("gt9iotbkb");
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case 6:
@@ -253,12 +253,12 @@ public static partial class mainRec
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       case 2:
         // In the sidebar, a press on the label text or on the side item's own element goes through
-        // yto straight away. A press anywhere else on the tag starts the press handler, with the
+        // TabbleLabelMouseDown straight away. A press anywhere else on the tag starts the press handler, with the
         // position taken relative to the panel.
         bool overSideItem = t.tc_fwel is ucTabbleSide ucTabbleSide1 && ((UIElement) ucTabbleSide1.itn.itnFwel).IsMouseOver;
         if (((UIElement) t.tcLblText).IsMouseOver || overSideItem)
         {
-          mainRec.yto(t, ea, panel, (FSharpOption<Unit>) null);
+          mainRec.TabbleLabelMouseDown(t, ea, panel, (FSharpOption<Unit>) null);
           return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
         Point positionWhereFileMenu = ((MouseEventArgs) ea).GetPosition((IInputElement) panel);

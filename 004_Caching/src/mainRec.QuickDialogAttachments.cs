@@ -418,9 +418,9 @@ public static partial class mainRec
     }
 
     [Serializable]
-    internal sealed class IsPointsTabbleTagZero : FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, bool>
+    internal sealed class IsTagTabbleWithInitData : FSharpFunc<Tabbles_decl.logicalTabbleWithInitData, bool>
     {
-        internal IsPointsTabbleTagZero()
+        internal IsTagTabbleWithInitData()
         {
         }
 
@@ -431,14 +431,14 @@ public static partial class mainRec
         public override bool Invoke(Tabbles_decl.logicalTabbleWithInitData ak)
         {
             Tabbles_decl.phTabble tabble = ak.ltiLt;
-            if (tabble is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item.Tag == 0)
+            if (tabble is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsTag)
             {
                 return true;
             }
             return false;
         }
 
-        internal static readonly IsPointsTabbleTagZero Instance = new IsPointsTabbleTagZero();
+        internal static readonly IsTagTabbleWithInitData Instance = new IsTagTabbleWithInitData();
     }
 
     [Serializable]
