@@ -328,7 +328,7 @@ public static partial class sqlServerInterop
 
     /// <summary>
     /// The fields and constructor of the record of who tagged an item with a tag, and when; its
-    /// comparison and equality stand in sqlServerInterop.4.cs.
+    /// comparison and equality stand in sqlServerInterop.WhoTaggedAndCtInfoOfDataTables.cs.
     /// </summary>
     [Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
