@@ -16,13 +16,13 @@ static
       if (this != null) {
         file_data other = obj as file_data;
         if (other != null) {
-          // Two records are equal only when Key, Created, acpo, acpp and Modified all match. Any
+          // Two records are equal only when Key, Created, Tabbles, IsDir and Modified all match. Any
           // field added to the record must be added here, in Equals(file_data) and in the hash, or
           // equal records could hash differently.
           return Key == other.Key
             && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<System.DateTime>> (comp, Created, other.Created)
-            && acpo.Equals ((object) other.acpo, comp)
-            && acpp == other.acpp
+            && Tabbles.Equals ((object) other.Tabbles, comp)
+            && IsDir == other.IsDir
             && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<System.DateTime>> (comp, Modified, other.Modified);
         }
         return false;
@@ -39,8 +39,8 @@ static
         if (obj != null) {
           return Key == obj.Key
             && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<System.DateTime>> (Created, obj.Created)
-            && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>> (acpo, obj.acpo)
-            && acpp == obj.acpp
+            && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>> (Tabbles, obj.Tabbles)
+            && IsDir == obj.IsDir
             && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<System.DateTime>> (Modified, obj.Modified);
         }
         return false;

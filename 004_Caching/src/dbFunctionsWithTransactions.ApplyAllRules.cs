@@ -298,12 +298,12 @@ public static partial class dbFunctionsWithTransactions
             // Abort is tested before any other case, so one aborted rule makes the whole file
             // Aar2Aborted, whatever the other rules returned. For example, a Tag 0 result next to
             // a Tag 7 result still gives Aar2Aborted. An empty list has no Tag 0 entry, so it goes
-            // on to acxj like any other list without an abort.
+            // on to combineRuleResults like any other list without an abort.
             if (SeqModule.Exists(IsAbortedRule.AbortedRuleTest, rarL)) {
                 applyAllRulesToSingleFileRes value = applyAllRulesToSingleFileRes.Aar2Aborted;
                 return AsyncPrimitives.MakeAsync<applyAllRulesToSingleFileRes>(new AllRulesSuccessReturnA(value));
             } else {
-                return acxj(FileRecord, rarL, null);
+                return combineRuleResults(FileRecord, rarL, null);
             }
         }
     }

@@ -126,7 +126,7 @@ public static partial class dbFunctionsWithTransactions
                              // any items.
                              failIfNoAuth(noAuth_value);
                              // The favourites come only from the returned data tables. The output
-                             // parameters in adiu are used just for the @noAuth check.
+                             // parameters in x are used just for the @noAuth check.
                              return sqlServerInterop.phTabbleOfDataTables(x.tables); 
                            })
                         );}));

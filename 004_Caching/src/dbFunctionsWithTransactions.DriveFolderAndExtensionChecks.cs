@@ -268,11 +268,11 @@ public static partial class dbFunctionsWithTransactions {
     }
 
     /// <summary>
-    /// Returning Some means every exception is treated as handled. The async built by acwo takes
+    /// Returning Some means every exception is treated as handled. The async built by onCanDeleteCheckError takes
     /// the place of the failed computation.
     /// </summary>
     public override FSharpOption<FSharpAsync<bool>> Invoke(Exception x) {
-      return FSharpOption<FSharpAsync<bool>>.Some(acwo(x));
+      return FSharpOption<FSharpAsync<bool>>.Some(onCanDeleteCheckError(x));
     }
 
     internal static readonly ExceptionToNone Instance = new ExceptionToNone();

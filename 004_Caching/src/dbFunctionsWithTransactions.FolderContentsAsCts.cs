@@ -36,8 +36,8 @@ public static partial class dbFunctionsWithTransactions
         public override FSharpOption<FSharpAsync<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>>> Invoke(Exception x)
         {
             // This always answers Some, so no exception type is rethrown. Every failure, whatever
-            // its kind, is handed to acxo.
-            return FSharpOption<FSharpAsync<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>>>.Some(dbFunctionsWithTransactions.acxo(x));
+            // its kind, is handed to onFolderListingError.
+            return FSharpOption<FSharpAsync<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>>>.Some(dbFunctionsWithTransactions.onFolderListingError(x));
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ public static partial class dbFunctionsWithTransactions
         public override AsyncReturn Invoke(AsyncActivation<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>> ctxt)
         {
             // Any exception thrown by the wrapped computation goes to the shared fallback, and the
-            // async that acxo returns for it becomes the result in place of the failure.
+            // async that onFolderListingError returns for it becomes the result in place of the failure.
             return AsyncPrimitives.TryWith<FSharpOption<FSharpList<Tabbles_decl.ctInDbFormat>>>(ctxt, this.computation, dbFunctionsWithTransactions.ExceptionToFallbackAsync.ExceptionFallbackInstance);
         }
     }

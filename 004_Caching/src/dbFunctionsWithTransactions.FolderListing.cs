@@ -272,7 +272,7 @@ public static partial class dbFunctionsWithTransactions {
                 var result = CtsResult.Some(emptyentries);
                 return AsyncPrimitives.MakeAsync<CtsResult>(new EmptyListReturn(result));
             }
-            return acxp(Folder, UserData, null);
+            return folderShortcutContents(Folder, UserData, null);
         }
     }
 }

@@ -31,7 +31,7 @@ public static partial class dbFunctionsWithTransactions
 
             FSharpAsync<FSharpList<moveOrCopyTabblesResult>> atask0 = Misc.execTasks<moveOrCopyTabblesResult>(tasks);
 
-            FSharpFunc<FSharpList<moveOrCopyTabblesResult>, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>> fAfterChildrenTagged = ReturnResultListFunc.adej;
+            FSharpFunc<FSharpList<moveOrCopyTabblesResult>, FSharpAsync<FSharpList<moveOrCopyTabblesResult>>> fAfterChildrenTagged = ReturnResultListFunc.Instance;
 
             // The results from execTasks are passed to fAfterChildrenTagged, and its async is what
             // this batch returns.

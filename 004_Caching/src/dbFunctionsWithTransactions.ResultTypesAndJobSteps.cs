@@ -248,7 +248,7 @@ public static partial class dbFunctionsWithTransactions
         public string adbm { get; }
         public string adbn { get; }
 
-        public showWndLoginResult(Tabbles_decl.tabblesMode adbk, int adbl, string adbm, string adbn)
+        public showWndLoginResult(Tabbles_decl.tabblesMode mode, int userId, string adbm, string adbn)
         {
             this.adbm = adbm;
             this.adbn = adbn;
@@ -661,25 +661,25 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class flagsSetUserData
     {
-        public FSharpOption<bool> addb { get; }
-        public FSharpOption<bool> addc { get; }
-        public FSharpOption<bool> addd { get; }
-        public FSharpOption<bool> adde { get; }
-        public FSharpOption<bool> addf { get; }
-        public FSharpOption<bool> addg { get; }
-        public FSharpOption<bool> addh { get; }
-        public FSharpOption<bool> addi { get; }
+        public FSharpOption<bool> canCreateTags { get; }
+        public FSharpOption<bool> canDeleteTags { get; }
+        public FSharpOption<bool> canRenameTags { get; }
+        public FSharpOption<bool> canShareTags { get; }
+        public FSharpOption<bool> canTagFiles { get; }
+        public FSharpOption<bool> canUntagFiles { get; }
+        public FSharpOption<bool> isSupervisor { get; }
+        public FSharpOption<bool> canMoveSharedTags { get; }
 
-        public flagsSetUserData(FSharpOption<bool> addb, FSharpOption<bool> addc, FSharpOption<bool> addd, FSharpOption<bool> adde, FSharpOption<bool> addf, FSharpOption<bool> addg, FSharpOption<bool> addh, FSharpOption<bool> addi)
+        public flagsSetUserData(FSharpOption<bool> canCreateTags, FSharpOption<bool> canDeleteTags, FSharpOption<bool> canRenameTags, FSharpOption<bool> canShareTags, FSharpOption<bool> canTagFiles, FSharpOption<bool> canUntagFiles, FSharpOption<bool> isSupervisor, FSharpOption<bool> canMoveSharedTags)
         {
-            this.addb = addb;
-            this.addc = addc;
-            this.addd = addd;
-            this.adde = adde;
-            this.addf = addf;
-            this.addg = addg;
-            this.addh = addh;
-            this.addi = addi;
+            this.canCreateTags = canCreateTags;
+            this.canDeleteTags = canDeleteTags;
+            this.canRenameTags = canRenameTags;
+            this.canShareTags = canShareTags;
+            this.canTagFiles = canTagFiles;
+            this.canUntagFiles = canUntagFiles;
+            this.isSupervisor = isSupervisor;
+            this.canMoveSharedTags = canMoveSharedTags;
         }
     }
 
@@ -2468,7 +2468,7 @@ public static partial class dbFunctionsWithTransactions
             return ret(results);
         }
 
-        internal static readonly ReturnResultListFunc adej = new ReturnResultListFunc();
+        internal static readonly ReturnResultListFunc Instance = new ReturnResultListFunc();
     }
 
     internal sealed class BindResultList : FSharpFunc<AsyncActivation<FSharpList<moveOrCopyTabblesResult>>, AsyncReturn>
@@ -2593,7 +2593,7 @@ public static partial class dbFunctionsWithTransactions
     }
 
     /// <summary>A failed check is logged and the tabble counts as one that may not be deleted.</summary>
-    internal static FSharpAsync<bool> acwo(Exception x)
+    internal static FSharpAsync<bool> onCanDeleteCheckError(Exception x)
     {
         myLog.logPrint("si_può_eliminare: the check failed: " + Tabbles_decl.stringOfException(x), null, false);
         return AsyncPrimitives.MakeAsync(ReturnFalseResult.Instance);
@@ -2765,14 +2765,14 @@ public static partial class dbFunctionsWithTransactions
     }
 
     /// <summary>A folder that could not be listed is logged, and the answer is None: no listing.</summary>
-    internal static FSharpAsync<FSharpOption<FSharpList<ctInDbFormat>>> acxo(Exception x)
+    internal static FSharpAsync<FSharpOption<FSharpList<ctInDbFormat>>> onFolderListingError(Exception x)
     {
         myLog.logPrint("listing the items of a folder failed: " + Tabbles_decl.stringOfException(x), null, false);
         return AsyncPrimitives.MakeAsync(new ReturnSnapshotValue(null));
     }
 
     /// <summary>The files and folders directly in the folder of the shortcut.</summary>
-    internal static FSharpAsync<FSharpOption<FSharpList<ctInDbFormat>>> acxp(logicalFolderShortcut ff, userData ud, Unit unitVar)
+    internal static FSharpAsync<FSharpOption<FSharpList<ctInDbFormat>>> folderShortcutContents(logicalFolderShortcut ff, userData ud, Unit unitVar)
     {
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new FolderListingStarter(ff, ud));
     }
@@ -3664,7 +3664,7 @@ public static partial class dbFunctionsWithTransactions
     /// (naming the tags of all such rules), else applied when a rule tagged it, else the first
     /// reason a rule could not tag it, else no rule applied.
     /// </summary>
-    internal static FSharpAsync<applyAllRulesToSingleFileRes> acxj(fileInDbFormat fi, FSharpList<applySingleRuleToSingleFileRes> rarL, Unit unitVar)
+    internal static FSharpAsync<applyAllRulesToSingleFileRes> combineRuleResults(fileInDbFormat fi, FSharpList<applySingleRuleToSingleFileRes> rarL, Unit unitVar)
     {
         var popups = rarL.OfType<applySingleRuleToSingleFileRes.AsrRulePopupNeeded>().ToList();
         if (popups.Count > 0)

@@ -296,7 +296,7 @@ public static partial class dbFunctionsWithTransactions
                 return AsyncPrimitives.MakeAsync<untagResultSingleFile>(new GeneralNoPermissionResult(generalResult));
             }
 
-            // Reached only when neither refusal applies. The tables in adit become containers,
+            // Reached only when neither refusal applies. The tables in l become containers,
             // which go to UntagAfterTags together with the original arguments.
             FSharpAsync<FSharpList<Tabbles_decl.ctInDbFormat>> ctsOfTables = sqlServerInterop.ctsOfDataTables(null, l.tables);
             FSharpFunc<FSharpList<Tabbles_decl.ctInDbFormat>, FSharpAsync<untagResultSingleFile>> continuation = new UntagAfterTags(tagsToRemove, cts, uid);

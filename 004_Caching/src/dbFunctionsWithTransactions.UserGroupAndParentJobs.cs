@@ -267,20 +267,20 @@ public static partial class dbFunctionsWithTransactions
     Unit unitVar)
   {
     int hash = 0;
-    // Combines the eight optional flags in reverse order, the last (addi) first and the first (addb) last, so two
+    // Combines the eight optional flags in reverse order, the last (canMoveSharedTags) first and the first (canCreateTags) last, so two
     // values with the same flags in different positions hash differently. Each step adds the
     // golden-ratio constant -1640531527 (0x9E3779B9 as a signed int) to the field hash plus the
     // shifted running hash. Overflow wraps silently because the code is unchecked. Changing the
     // order or the constant changes every hash, so anything that stores these hashes or compares
     // them across builds would no longer match.
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addi) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addh) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addg) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addf) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.adde) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addd) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addc) + ((hash << 6) + (hash >> 2)));
-    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.addb) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.canMoveSharedTags) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.isSupervisor) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.canUntagFiles) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.canTagFiles) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.canShareTags) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.canRenameTags) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.canDeleteTags) + ((hash << 6) + (hash >> 2)));
+    hash = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<bool>>(comp, @this.canCreateTags) + ((hash << 6) + (hash >> 2)));
     return hash;
   }
 

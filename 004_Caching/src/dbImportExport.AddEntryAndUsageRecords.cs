@@ -29,7 +29,7 @@ public static partial class dbImportExport
             result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, FirstDate, other.FirstDate);
             if (result != 0)
                 return result;
-            return acnd(comp, this, other, null);
+            return compareImportFlagsRestWith(comp, this, other, null);
         }
 
         public int GetHashCode(IEqualityComparer comp)
@@ -57,7 +57,7 @@ public static partial class dbImportExport
         public bool Equals(object obj, IEqualityComparer comp)
         {
             if (obj is ImportFlags other)
-                return CommonData.Equals(other.CommonData, comp) && acne(this, other, comp, null);
+                return CommonData.Equals(other.CommonData, comp) && importFlagsRestEqual(this, other, comp, null);
             return false;
         }
 

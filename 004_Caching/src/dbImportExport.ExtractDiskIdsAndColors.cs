@@ -308,9 +308,9 @@ public static partial class dbImportExport
             int? outType = null;
             int? outGroup1 = null;
             // The id passed on is the one written to outType, not the return value. The call may
-            // reuse an equivalent existing colour rather than insert a new one. A null acpl passes
+            // reuse an equivalent existing colour rather than insert a new one. A null colorName passes
             // null.
-            int id = Database.createColorOrSelectEquivalentColor((byte?)Colour.R, (byte?)Colour.G, (byte?)Colour.B, col.Value.acpl?.Value, ref outType, UserData.udUserName, UserData.udPassword, ref outGroup1);
+            int id = Database.createColorOrSelectEquivalentColor((byte?)Colour.R, (byte?)Colour.G, (byte?)Colour.B, col.Value.colorName?.Value, ref outType, UserData.udUserName, UserData.udPassword, ref outGroup1);
             // Authorization is checked before outType is read. If outType is still null, Value
             // throws InvalidOperationException.
             Misc.failIfNoAuth(outGroup1);
@@ -361,7 +361,7 @@ public static partial class dbImportExport
             Tabbles_decl.userData ud = Misc.getUid();
             // ConvertFromString accepts named colours and "#RRGGBB" or "#AARRGGBB" strings, and
             // throws on anything else. Only R, G and B reach the database, so alpha is dropped.
-            System.Windows.Media.Color co = (System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(col.Value.acpk);
+            System.Windows.Media.Color co = (System.Windows.Media.Color)System.Windows.Media.ColorConverter.ConvertFromString(col.Value.catColor);
             // The database call is bound after this computation, so it starts only once Background
             // completes.
             FSharpAsync<Unit> computation = Tabbles_decl.bg();

@@ -657,8 +657,8 @@ public static partial class dbImportExport
                         return num;
                     }
                     // When CommonData, Tables, Names and FirstDate all tie, the result comes from
-                    // acnc.
-                    return dbImportExport.acnc(this, obj, null);
+                    // compareImportFlagsRest.
+                    return dbImportExport.compareImportFlagsRest(this, obj, null);
                 }
                 else
                 {

@@ -55,13 +55,13 @@ public static partial class dbImportExport
     /// </summary>
     public sealed class category_data
     {
-        public string acpk { get; }
-        public FSharpOption<string> acpl { get; }
+        public string catColor { get; }
+        public FSharpOption<string> colorName { get; }
 
-        public category_data(string acpk, FSharpOption<string> acpl)
+        public category_data(string catColor, FSharpOption<string> colorName)
         {
-            this.acpk = acpk;
-            this.acpl = acpl;
+            this.catColor = catColor;
+            this.colorName = colorName;
         }
     }
 
@@ -165,18 +165,18 @@ public static partial class dbImportExport
     {
         internal int Key;
         internal FSharpOption<DateTime> Created;
-        internal FSharpList<string> acpo;
-        internal bool acpp;
+        internal FSharpList<string> Tabbles;
+        internal bool IsDir;
         internal FSharpOption<DateTime> Modified;
 
-        public FSharpList<string> fid_tabbles => acpo;
+        public FSharpList<string> fid_tabbles => Tabbles;
 
         public file_data(int fid_usage_count, FSharpOption<DateTime> fid_last_usage_time, FSharpList<string> fid_tabbles, bool fid_is_dir, FSharpOption<DateTime> fid_date_added_latest_tabble)
         {
             Key = fid_usage_count;
             Created = fid_last_usage_time;
-            acpo = fid_tabbles;
-            acpp = fid_is_dir;
+            Tabbles = fid_tabbles;
+            IsDir = fid_is_dir;
             Modified = fid_date_added_latest_tabble;
         }
 
@@ -1242,18 +1242,18 @@ public static partial class dbImportExport
         return 0;
     }
 
-    internal static int acnc(ImportFlags a, ImportFlags b, Unit unitVar)
+    internal static int compareImportFlagsRest(ImportFlags a, ImportFlags b, Unit unitVar)
     {
-        return acnd(LanguagePrimitives.GenericComparer, a, b, null);
+        return compareImportFlagsRestWith(LanguagePrimitives.GenericComparer, a, b, null);
     }
 
-    internal static int acnd(IComparer comp, ImportFlags a, ImportFlags b, Unit unitVar)
+    internal static int compareImportFlagsRestWith(IComparer comp, ImportFlags a, ImportFlags b, Unit unitVar)
     {
         return compareRest(comp, Tuple.Create<object, object>(a.LastDate, b.LastDate), Tuple.Create<object, object>(a.Categories, b.Categories),
             Tuple.Create<object, object>(a.Version, b.Version), Tuple.Create<object, object>(a.Label, b.Label), Tuple.Create<object, object>(a.Number, b.Number));
     }
 
-    internal static bool acne(ImportFlags a, ImportFlags b, IEqualityComparer comp, Unit unitVar)
+    internal static bool importFlagsRestEqual(ImportFlags a, ImportFlags b, IEqualityComparer comp, Unit unitVar)
     {
         return a.Tables.Equals(b.Tables, comp) && a.Names.Equals(b.Names, comp)
             && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, a.FirstDate, b.FirstDate)
@@ -1263,24 +1263,24 @@ public static partial class dbImportExport
             && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, a.Number, b.Number);
     }
 
-    internal static int acnf(UsageRecord a, UsageRecord b, int num, Unit unitVar)
+    internal static int compareUsageRecordRest(UsageRecord a, UsageRecord b, int num, Unit unitVar)
     {
-        return num > 0 ? num : acng(LanguagePrimitives.GenericComparer, a, b, null);
+        return num > 0 ? num : compareUsageRecordRestWith(LanguagePrimitives.GenericComparer, a, b, null);
     }
 
-    internal static int acng(IComparer comp, UsageRecord a, UsageRecord b, Unit unitVar)
+    internal static int compareUsageRecordRestWith(IComparer comp, UsageRecord a, UsageRecord b, Unit unitVar)
     {
         return compareRest(comp, Tuple.Create<object, object>(a.aduInWorkspace, b.aduInWorkspace), Tuple.Create<object, object>(a.adu_last_usage_time, b.adu_last_usage_time),
             Tuple.Create<object, object>(a.adu_usage_count, b.adu_usage_count), Tuple.Create<object, object>(a.Category, b.Category),
             Tuple.Create<object, object>(a.adu_last_used_in_combo, b.adu_last_used_in_combo));
     }
 
-    internal static int acnh(UsageRecordWithParents a, UsageRecordWithParents b, int num, Unit unitVar)
+    internal static int compareUsageRecordWithParentsRest(UsageRecordWithParents a, UsageRecordWithParents b, int num, Unit unitVar)
     {
-        return num > 0 ? num : acni(LanguagePrimitives.GenericComparer, a, b, null);
+        return num > 0 ? num : compareUsageRecordWithParentsRestWith(LanguagePrimitives.GenericComparer, a, b, null);
     }
 
-    internal static int acni(IComparer comp, UsageRecordWithParents a, UsageRecordWithParents b, Unit unitVar)
+    internal static int compareUsageRecordWithParentsRestWith(IComparer comp, UsageRecordWithParents a, UsageRecordWithParents b, Unit unitVar)
     {
         return compareRest(comp, Tuple.Create<object, object>(a.adurInWorkspace, b.adurInWorkspace), Tuple.Create<object, object>(a.adur_last_used_in_combo, b.adur_last_used_in_combo),
             Tuple.Create<object, object>(a.adur_last_usage_time, b.adur_last_usage_time), Tuple.Create<object, object>(a.adur_usage_count, b.adur_usage_count),

@@ -120,8 +120,8 @@ public static partial class dbImportExport
             }
 
             // Only a negative flag comparison returns here. Zero and positive results are both
-            // passed to acnf along with the two records, and whatever acnf returns is the result.
-            return dbImportExport.acnf(this, obj, num, null);
+            // passed to compareUsageRecordRest along with the two records, and whatever compareUsageRecordRest returns is the result.
+            return dbImportExport.compareUsageRecordRest(this, obj, num, null);
         }
 
         public int CompareTo(object obj)
@@ -162,8 +162,8 @@ public static partial class dbImportExport
             }
 
             // Unlike the one-argument overload, the workspace flag is not compared in this method.
-            // Everything after the parents goes to acng along with comp.
-            return dbImportExport.acng(comp, this, other, null);
+            // Everything after the parents goes to compareUsageRecordRestWith along with comp.
+            return dbImportExport.compareUsageRecordRestWith(comp, this, other, null);
         }
 
         public int GetHashCode(IEqualityComparer comp)
@@ -365,14 +365,14 @@ public static partial class dbImportExport
             bool num2 = this.inWorkspace;
             bool flag = obj.inWorkspace;
             // false sorts before true. Only a negative result returns here; zero and positive
-            // results go on to acnh.
+            // results go on to compareUsageRecordWithParentsRest.
             num = (num2 ? 1 : 0).CompareTo(flag ? 1 : 0);
             if (num < 0)
             {
                 return num;
             }
 
-            return dbImportExport.acnh(this, obj, num, null);
+            return dbImportExport.compareUsageRecordWithParentsRest(this, obj, num, null);
         }
 
         public int CompareTo(object obj)
@@ -409,7 +409,7 @@ public static partial class dbImportExport
                 return num;
             }
 
-            return dbImportExport.acni(comp, this, other, null);
+            return dbImportExport.compareUsageRecordWithParentsRestWith(comp, this, other, null);
         }
 
         public int GetHashCode(IEqualityComparer comp)

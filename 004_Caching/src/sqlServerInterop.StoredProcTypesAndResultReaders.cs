@@ -337,7 +337,7 @@ public static partial class sqlServerInterop
         internal FSharpOption<string> UserNameEmail;
         internal FSharpOption<DateTime> WhenTagged;
         internal int TagId;
-        internal int adky;
+        internal int CtId;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
         public FSharpOption<string> wtUserNameEmailWhoTagged => UserNameEmail;
@@ -349,14 +349,14 @@ public static partial class sqlServerInterop
         public int wtIdTag => TagId;
 
         [CompilationMapping(SourceConstructFlags.Field, 3)]
-        public int wtIdCt => adky;
+        public int wtIdCt => CtId;
 
         public whoTagged(FSharpOption<string> wtUserNameEmailWhoTagged, FSharpOption<DateTime> wtWhenTagged, int wtIdTag, int wtIdCt)
         {
             UserNameEmail = wtUserNameEmailWhoTagged;
             WhenTagged = wtWhenTagged;
             TagId = wtIdTag;
-            adky = wtIdCt;
+            CtId = wtIdCt;
         }
     }
     /// <summary>
@@ -372,12 +372,12 @@ public static partial class sqlServerInterop
     /// Compares the fields of userInfoForSupervisor that follow userId and the user name, in
     /// declaration order, with F#'s generic comparer.
     /// </summary>
-    internal static int adii(userInfoForSupervisor x, userInfoForSupervisor y, IComparer unused)
+    internal static int compareUserInfoRest(userInfoForSupervisor x, userInfoForSupervisor y, IComparer unused)
     {
-        return adik(LanguagePrimitives.GenericComparer, x, y, null);
+        return compareUserInfoRestWith(LanguagePrimitives.GenericComparer, x, y, null);
     }
 
-    internal static int adik(IComparer comp, userInfoForSupervisor x, userInfoForSupervisor y, IComparer unused)
+    internal static int compareUserInfoRestWith(IComparer comp, userInfoForSupervisor x, userInfoForSupervisor y, IComparer unused)
     {
         int c = x.adlp.CompareTo(y.adlp);
         if (c != 0) return c;
@@ -401,7 +401,7 @@ public static partial class sqlServerInterop
     /// <summary>
     /// Hash of every field of userInfoForSupervisor, folded from the last field to the first.
     /// </summary>
-    internal static int adil(IEqualityComparer comp, userInfoForSupervisor x, IComparer unused)
+    internal static int hashUserInfo(IEqualityComparer comp, userInfoForSupervisor x, IComparer unused)
     {
         int num = 0;
         num = -1640531527 + ((x.canMoveSharedTags ? 1 : 0) + ((num << 6) + (num >> 2)));
@@ -421,7 +421,7 @@ public static partial class sqlServerInterop
     /// <summary>
     /// Equality of the fields that follow userId and the user name.
     /// </summary>
-    internal static bool adim(userInfoForSupervisor x, userInfoForSupervisor y, IEqualityComparer comp, IEqualityComparer unused)
+    internal static bool userInfoRestEquals(userInfoForSupervisor x, userInfoForSupervisor y, IEqualityComparer comp, IEqualityComparer unused)
     {
         return x.adlp == y.adlp && x.canCreateTags == y.canCreateTags && x.adlr == y.adlr && x.adls == y.adls
             && x.adlt == y.adlt && x.adlu == y.adlu && x.canRenameTags == y.canRenameTags
@@ -432,9 +432,9 @@ public static partial class sqlServerInterop
     /// <summary>
     /// Equality of every field after userId, the user name included.
     /// </summary>
-    internal static bool adin(userInfoForSupervisor x, userInfoForSupervisor y, IEqualityComparer unused)
+    internal static bool userInfoEqualsAfterId(userInfoForSupervisor x, userInfoForSupervisor y, IEqualityComparer unused)
     {
-        return string.Equals(x.adlo, y.adlo) && adim(x, y, LanguagePrimitives.GenericEqualityERComparer, null);
+        return string.Equals(x.adlo, y.adlo) && userInfoRestEquals(x, y, LanguagePrimitives.GenericEqualityERComparer, null);
     }
 
     /// <summary>

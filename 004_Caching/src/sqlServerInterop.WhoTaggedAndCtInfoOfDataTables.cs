@@ -25,7 +25,7 @@ public static partial class sqlServerInterop
                 new PrintfFormat<FSharpFunc<whoTagged, string>, Unit, string, string, whoTagged>("%+A")).Invoke(this);
         }
         /// <summary>
-        /// Orders by UserNameEmail, then WhenTagged, then TagId, then adky; the first field that
+        /// Orders by UserNameEmail, then WhenTagged, then TagId, then CtId; the first field that
         /// differs decides. A null instance sorts before any non-null one, and two nulls compare
         /// equal.
         /// </summary>
@@ -74,8 +74,8 @@ public static partial class sqlServerInterop
                         return num5;
                     }
                     IComparer genericComparer4 = LanguagePrimitives.GenericComparer;
-                    int num6 = adky;
-                    int num7 = obj.adky;
+                    int num6 = CtId;
+                    int num7 = obj.CtId;
                     return ((num6 > num7) ? 1 : 0) - ((num6 < num7) ? 1 : 0);
                 }
                 return 1;
@@ -134,8 +134,8 @@ public static partial class sqlServerInterop
                     {
                         return num5;
                     }
-                    int num6 = adky;
-                    int num7 = obj2.adky;
+                    int num6 = CtId;
+                    int num7 = obj2.CtId;
                     return ((num6 > num7) ? 1 : 0) - ((num6 < num7) ? 1 : 0);
                 }
                 return 1;
@@ -158,7 +158,7 @@ public static partial class sqlServerInterop
                 // -1640531527 is the fixed mixing constant. Each step shifts the running value
                 // left by 6 and right by 2 before adding, so the order of fields affects the
                 // result.
-                num = -1640531527 + adky + ((num << 6) + (num >> 2));
+                num = -1640531527 + CtId + ((num << 6) + (num >> 2));
                 num = -1640531527 + TagId + ((num << 6) + (num >> 2));
                 num = -1640531527 + (
                     LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, WhenTagged) + ((num << 6) + (num >> 2)));
@@ -190,7 +190,7 @@ public static partial class sqlServerInterop
                         {
                             if (TagId == whoTagged.TagId)
                             {
-                                return adky == whoTagged.adky;
+                                return CtId == whoTagged.CtId;
                             }
                             return false;
                         }
@@ -225,7 +225,7 @@ public static partial class sqlServerInterop
             {
                 return false;
             }
-            return adky == obj.adky;
+            return CtId == obj.CtId;
         }
         /// <summary>
         /// Returns false for null or another type instead of throwing, unlike CompareTo(object).

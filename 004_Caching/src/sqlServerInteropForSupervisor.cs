@@ -144,7 +144,7 @@ public static partial class sqlServerInterop
       if (num9 != 0)
         return num9;
       else
-        return sqlServerInterop.adii(this, obj, (IComparer)null);
+        return sqlServerInterop.compareUserInfoRest(this, obj, (IComparer)null);
     }
     public int CompareTo(object obj)
     {
@@ -172,11 +172,11 @@ public static partial class sqlServerInterop
       if (num9 != 0)
         return num9;
       else
-        return sqlServerInterop.adik(comp, this, obj1, (IComparer)null);
+        return sqlServerInterop.compareUserInfoRestWith(comp, this, obj1, (IComparer)null);
     }
     public int GetHashCode(IEqualityComparer comp)
     {
-      return this == null ? 0 : sqlServerInterop.adil(comp, this, (IComparer)null);
+      return this == null ? 0 : sqlServerInterop.hashUserInfo(comp, this, (IComparer)null);
     }
     public sealed override int GetHashCode()
     {
@@ -190,11 +190,11 @@ public static partial class sqlServerInterop
         return obj == null;
       sqlServerInterop.userInfoForSupervisor obj1 = obj as sqlServerInterop.userInfoForSupervisor;
       // userId is checked first as the cheapest test. Usernames are then compared ordinally with
-      // string.Equals before the remaining fields go to adim.
+      // string.Equals before the remaining fields go to userInfoRestEquals.
       if (obj1 == null || this.userId != obj1.userId)
         return false;
       if (string.Equals(this.adlo, obj1.adlo))
-        return sqlServerInterop.adim(this, obj1, comp, (IEqualityComparer)null);
+        return sqlServerInterop.userInfoRestEquals(this, obj1, comp, (IEqualityComparer)null);
       else
         return false;
     }
@@ -202,11 +202,11 @@ public static partial class sqlServerInterop
     {
       if (this == null)
         return obj == null;
-      // This overload hands everything after userId to adin with a null comparer.
+      // This overload hands everything after userId to userInfoEqualsAfterId with a null comparer.
       if (obj == null || this.userId != obj.userId)
         return false;
       else
-        return sqlServerInterop.adin(this, obj, (IEqualityComparer)null);
+        return sqlServerInterop.userInfoEqualsAfterId(this, obj, (IEqualityComparer)null);
     }
     public sealed override bool Equals(object obj)
     {
