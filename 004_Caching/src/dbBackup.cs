@@ -16,14 +16,14 @@ static
       if (this != null) {
         file_data other = obj as file_data;
         if (other != null) {
-          // Two records are equal only when Key, Created, Tabbles, IsDir and Modified all match. Any
+          // Two records are equal only when UsageCount, LastUsageTime, Tabbles, IsDir and DateAddedLatestTabble all match. Any
           // field added to the record must be added here, in Equals(file_data) and in the hash, or
           // equal records could hash differently.
-          return Key == other.Key
-            && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<System.DateTime>> (comp, Created, other.Created)
+          return UsageCount == other.UsageCount
+            && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<System.DateTime>> (comp, LastUsageTime, other.LastUsageTime)
             && Tabbles.Equals ((object) other.Tabbles, comp)
             && IsDir == other.IsDir
-            && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<System.DateTime>> (comp, Modified, other.Modified);
+            && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<System.DateTime>> (comp, DateAddedLatestTabble, other.DateAddedLatestTabble);
         }
         return false;
       }
@@ -37,11 +37,11 @@ static
     public bool Equals(file_data obj) {
       if (this != null) {
         if (obj != null) {
-          return Key == obj.Key
-            && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<System.DateTime>> (Created, obj.Created)
+          return UsageCount == obj.UsageCount
+            && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<System.DateTime>> (LastUsageTime, obj.LastUsageTime)
             && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpList<string>> (Tabbles, obj.Tabbles)
             && IsDir == obj.IsDir
-            && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<System.DateTime>> (Modified, obj.Modified);
+            && Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<System.DateTime>> (DateAddedLatestTabble, obj.DateAddedLatestTabble);
         }
         return false;
       }

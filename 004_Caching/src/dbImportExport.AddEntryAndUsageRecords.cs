@@ -20,13 +20,13 @@ public static partial class dbImportExport
             int result = CommonData.CompareTo(other.CommonData, comp);
             if (result != 0)
                 return result;
-            result = Tables.CompareTo(other.Tables, comp);
+            result = Children.CompareTo(other.Children, comp);
             if (result != 0)
                 return result;
-            result = Names.CompareTo(other.Names, comp);
+            result = Shared.CompareTo(other.Shared, comp);
             if (result != 0)
                 return result;
-            result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, FirstDate, other.FirstDate);
+            result = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic(comp, LastAddedToFile, other.LastAddedToFile);
             if (result != 0)
                 return result;
             return compareImportFlagsRestWith(comp, this, other, null);
@@ -36,18 +36,18 @@ public static partial class dbImportExport
         {
             // Mix adds the constant, the value and the running hash shifted left by 6 and right by
             // 2, and overflow wraps. For example, hash 0 with value 5 gives -1640531522. Fields go
-            // in from Number to CommonData, so reordering these lines changes every hash.
+            // in from ConfidLevel to CommonData, so reordering these lines changes every hash.
             static int Mix(int hash, int value) => -1640531527 + (value + ((hash << 6) + (hash >> 2)));
 
             int hash = 0;
-            hash = Mix(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, Number));
-            hash = Mix(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, Label));
-            hash = Mix(hash, Version);
-            hash = Mix(hash, Categories.GetHashCode(comp));
-            hash = Mix(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, LastDate));
-            hash = Mix(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, FirstDate));
-            hash = Mix(hash, Names.GetHashCode(comp));
-            hash = Mix(hash, Tables.GetHashCode(comp));
+            hash = Mix(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, ConfidLevel));
+            hash = Mix(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, ShortName));
+            hash = Mix(hash, Cat);
+            hash = Mix(hash, Cts.GetHashCode(comp));
+            hash = Mix(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, LastUsedInCombo));
+            hash = Mix(hash, LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, LastAddedToFile));
+            hash = Mix(hash, Shared.GetHashCode(comp));
+            hash = Mix(hash, Children.GetHashCode(comp));
             hash = Mix(hash, CommonData.GetHashCode(comp));
             return hash;
         }
@@ -70,14 +70,14 @@ public static partial class dbImportExport
             if (obj == null)
                 return false;
             return CommonData.Equals(obj.CommonData)
-                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(Tables, obj.Tables)
-                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(Names, obj.Names)
-                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(FirstDate, obj.FirstDate)
-                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(LastDate, obj.LastDate)
-                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(Categories, obj.Categories)
-                && Version == obj.Version
-                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(Label, obj.Label)
-                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(Number, obj.Number);
+                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(Children, obj.Children)
+                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(Shared, obj.Shared)
+                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(LastAddedToFile, obj.LastAddedToFile)
+                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(LastUsedInCombo, obj.LastUsedInCombo)
+                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(Cts, obj.Cts)
+                && Cat == obj.Cat
+                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(ShortName, obj.ShortName)
+                && LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(ConfidLevel, obj.ConfidLevel);
         }
 
         public sealed override bool Equals(object obj)
@@ -310,11 +310,11 @@ public static partial class dbImportExport
     public sealed partial class UsageRecord : IEquatable<UsageRecord>, IStructuralEquatable, IComparable<UsageRecord>, IComparable, IStructuralComparable
     {
         internal FSharpList<string> Parents;
-        internal bool IsFlagged;
-        internal FSharpOption<DateTime> Stamp;
-        internal int Code;
-        internal int Count;
-        internal FSharpOption<DateTime> Updated;
+        internal bool InWorkspace;
+        internal FSharpOption<DateTime> LastUsageTime;
+        internal int UsageCount;
+        internal int Cat;
+        internal FSharpOption<DateTime> LastUsedInCombo;
 
         public FSharpList<string> aduParents => Parents;
     }

@@ -475,21 +475,21 @@ public static partial class dbImportExport
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal common_data CommonData;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpList<xTabble> Tables;
+        internal FSharpList<xTabble> Children;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpList<string> Names;
+        internal FSharpList<string> Shared;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpOption<DateTime> FirstDate;
+        internal FSharpOption<DateTime> LastAddedToFile;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpOption<DateTime> LastDate;
+        internal FSharpOption<DateTime> LastUsedInCombo;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpList<ContentKind> Categories;
+        internal FSharpList<ContentKind> Cts;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal int Version;
+        internal int Cat;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpOption<string> Label;
+        internal FSharpOption<string> ShortName;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal FSharpOption<int> Number;
+        internal FSharpOption<int> ConfidLevel;
         [CompilationMapping(SourceConstructFlags.Field, 0)]
         public common_data adlCd
         {
@@ -505,7 +505,7 @@ public static partial class dbImportExport
             [DebuggerNonUserCode]
             get
             {
-                return this.Tables;
+                return this.Children;
             }
         }
         [CompilationMapping(SourceConstructFlags.Field, 2)]
@@ -514,7 +514,7 @@ public static partial class dbImportExport
             [DebuggerNonUserCode]
             get
             {
-                return this.Names;
+                return this.Shared;
             }
         }
         [CompilationMapping(SourceConstructFlags.Field, 3)]
@@ -523,7 +523,7 @@ public static partial class dbImportExport
             [DebuggerNonUserCode]
             get
             {
-                return this.FirstDate;
+                return this.LastAddedToFile;
             }
         }
         [CompilationMapping(SourceConstructFlags.Field, 4)]
@@ -532,7 +532,7 @@ public static partial class dbImportExport
             [DebuggerNonUserCode]
             get
             {
-                return this.LastDate;
+                return this.LastUsedInCombo;
             }
         }
         [CompilationMapping(SourceConstructFlags.Field, 5)]
@@ -541,7 +541,7 @@ public static partial class dbImportExport
             [DebuggerNonUserCode]
             get
             {
-                return this.Categories;
+                return this.Cts;
             }
 
         }
@@ -551,7 +551,7 @@ public static partial class dbImportExport
             [DebuggerNonUserCode]
             get
             {
-                return this.Version;
+                return this.Cat;
             }
         }
         [CompilationMapping(SourceConstructFlags.Field, 7)]
@@ -560,7 +560,7 @@ public static partial class dbImportExport
             [DebuggerNonUserCode]
             get
             {
-                return this.Label;
+                return this.ShortName;
             }
         }
         [CompilationMapping(SourceConstructFlags.Field, 8)]
@@ -569,7 +569,7 @@ public static partial class dbImportExport
             [DebuggerNonUserCode]
             get
             {
-                return this.Number;
+                return this.ConfidLevel;
             }
         }
         /// <summary>
@@ -578,19 +578,15 @@ public static partial class dbImportExport
         [DynamicDependency(DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicProperties | DynamicallyAccessedMemberTypes.NonPublicFields, typeof(ImportFlags))]
         public ImportFlags(common_data adlCd, FSharpList<xTabble> adlChildren, FSharpList<string> adlShared, FSharpOption<DateTime> adl_last_added_to_file, FSharpOption<DateTime> adl_last_used_in_combo, FSharpList<ContentKind> adl_cts, int adl_cat, FSharpOption<string> adl_short_name, FSharpOption<int> adlConfidLevel)
         {
-            // The backing fields don't share the property names: adl_last_added_to_file is kept in
-            // FirstDate, adl_last_used_in_combo in LastDate, adl_cat in Version, adl_short_name in
-            // Label and adlConfidLevel in Number. Match fields by this constructor, not by their
-            // names.
             this.CommonData = adlCd;
-            this.Tables = adlChildren;
-            this.Names = adlShared;
-            this.FirstDate = adl_last_added_to_file;
-            this.LastDate = adl_last_used_in_combo;
-            this.Categories = adl_cts;
-            this.Version = adl_cat;
-            this.Label = adl_short_name;
-            this.Number = adlConfidLevel;
+            this.Children = adlChildren;
+            this.Shared = adlShared;
+            this.LastAddedToFile = adl_last_added_to_file;
+            this.LastUsedInCombo = adl_last_used_in_combo;
+            this.Cts = adl_cts;
+            this.Cat = adl_cat;
+            this.ShortName = adl_short_name;
+            this.ConfidLevel = adlConfidLevel;
         }
 
         public override string ToString()
@@ -621,8 +617,8 @@ public static partial class dbImportExport
                         return num;
                     }
                     genericComparer = LanguagePrimitives.GenericComparer;
-                    FSharpList<xTabble> fsharpList = this.Tables;
-                    FSharpList<xTabble> fsharpList2 = obj.Tables;
+                    FSharpList<xTabble> fsharpList = this.Children;
+                    FSharpList<xTabble> fsharpList2 = obj.Children;
                     // Lists compare element by element using the xTabble ordering. When one list
                     // is a prefix of the other, the shorter sorts first.
                     num = fsharpList.CompareTo(fsharpList2, genericComparer);
@@ -635,8 +631,8 @@ public static partial class dbImportExport
                         return num;
                     }
                     genericComparer = LanguagePrimitives.GenericComparer;
-                    FSharpList<string> fsharpList3 = this.Names;
-                    FSharpList<string> fsharpList4 = obj.Names;
+                    FSharpList<string> fsharpList3 = this.Shared;
+                    FSharpList<string> fsharpList4 = obj.Shared;
                     num = fsharpList3.CompareTo(fsharpList4, genericComparer);
                     if (num < 0)
                     {
@@ -647,7 +643,7 @@ public static partial class dbImportExport
                         return num;
                     }
                     // None sorts before any Some, and two Some values compare by their DateTime.
-                    num = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<DateTime>>(LanguagePrimitives.GenericComparer, this.FirstDate, obj.FirstDate);
+                    num = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpOption<DateTime>>(LanguagePrimitives.GenericComparer, this.LastAddedToFile, obj.LastAddedToFile);
                     if (num < 0)
                     {
                         return num;
@@ -656,7 +652,7 @@ public static partial class dbImportExport
                     {
                         return num;
                     }
-                    // When CommonData, Tables, Names and FirstDate all tie, the result comes from
+                    // When CommonData, Children, Shared and LastAddedToFile all tie, the result comes from
                     // compareImportFlagsRest.
                     return dbImportExport.compareImportFlagsRest(this, obj, null);
                 }

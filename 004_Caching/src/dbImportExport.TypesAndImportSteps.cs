@@ -163,21 +163,21 @@ public static partial class dbImportExport
     /// </summary>
     public sealed partial class file_data
     {
-        internal int Key;
-        internal FSharpOption<DateTime> Created;
+        internal int UsageCount;
+        internal FSharpOption<DateTime> LastUsageTime;
         internal FSharpList<string> Tabbles;
         internal bool IsDir;
-        internal FSharpOption<DateTime> Modified;
+        internal FSharpOption<DateTime> DateAddedLatestTabble;
 
         public FSharpList<string> fid_tabbles => Tabbles;
 
         public file_data(int fid_usage_count, FSharpOption<DateTime> fid_last_usage_time, FSharpList<string> fid_tabbles, bool fid_is_dir, FSharpOption<DateTime> fid_date_added_latest_tabble)
         {
-            Key = fid_usage_count;
-            Created = fid_last_usage_time;
+            UsageCount = fid_usage_count;
+            LastUsageTime = fid_last_usage_time;
             Tabbles = fid_tabbles;
             IsDir = fid_is_dir;
-            Modified = fid_date_added_latest_tabble;
+            DateAddedLatestTabble = fid_date_added_latest_tabble;
         }
 
         // The ordering and hashing of the interfaces that the other half of the class declares,
@@ -1249,18 +1249,18 @@ public static partial class dbImportExport
 
     internal static int compareImportFlagsRestWith(IComparer comp, ImportFlags a, ImportFlags b, Unit unitVar)
     {
-        return compareRest(comp, Tuple.Create<object, object>(a.LastDate, b.LastDate), Tuple.Create<object, object>(a.Categories, b.Categories),
-            Tuple.Create<object, object>(a.Version, b.Version), Tuple.Create<object, object>(a.Label, b.Label), Tuple.Create<object, object>(a.Number, b.Number));
+        return compareRest(comp, Tuple.Create<object, object>(a.LastUsedInCombo, b.LastUsedInCombo), Tuple.Create<object, object>(a.Cts, b.Cts),
+            Tuple.Create<object, object>(a.Cat, b.Cat), Tuple.Create<object, object>(a.ShortName, b.ShortName), Tuple.Create<object, object>(a.ConfidLevel, b.ConfidLevel));
     }
 
     internal static bool importFlagsRestEqual(ImportFlags a, ImportFlags b, IEqualityComparer comp, Unit unitVar)
     {
-        return a.Tables.Equals(b.Tables, comp) && a.Names.Equals(b.Names, comp)
-            && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, a.FirstDate, b.FirstDate)
-            && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, a.LastDate, b.LastDate)
-            && a.Categories.Equals(b.Categories, comp) && a.Version == b.Version
-            && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, a.Label, b.Label)
-            && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, a.Number, b.Number);
+        return a.Children.Equals(b.Children, comp) && a.Shared.Equals(b.Shared, comp)
+            && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, a.LastAddedToFile, b.LastAddedToFile)
+            && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, a.LastUsedInCombo, b.LastUsedInCombo)
+            && a.Cts.Equals(b.Cts, comp) && a.Cat == b.Cat
+            && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, a.ShortName, b.ShortName)
+            && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, a.ConfidLevel, b.ConfidLevel);
     }
 
     internal static int compareUsageRecordRest(UsageRecord a, UsageRecord b, int num, Unit unitVar)

@@ -18,35 +18,35 @@ public static partial class dbImportExport
         public bool aduInWorkspace
         {
             [DebuggerNonUserCode]
-            get { return IsFlagged; }
+            get { return InWorkspace; }
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 2)]
         public FSharpOption<DateTime> adu_last_usage_time
         {
             [DebuggerNonUserCode]
-            get { return Stamp; }
+            get { return LastUsageTime; }
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 3)]
         public int adu_usage_count
         {
             [DebuggerNonUserCode]
-            get { return Code; }
+            get { return UsageCount; }
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 4)]
         public int Category
         {
             [DebuggerNonUserCode]
-            get { return Count; }
+            get { return Cat; }
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 5)]
         public FSharpOption<DateTime> adu_last_used_in_combo
         {
             [DebuggerNonUserCode]
-            get { return Updated; }
+            get { return LastUsedInCombo; }
         }
 
         /// <summary>
@@ -61,15 +61,12 @@ public static partial class dbImportExport
         public UsageRecord(FSharpList<string> aduParents, bool aduInWorkspace, FSharpOption<DateTime> adu_last_usage_time,
             int adu_usage_count, int adu_cat, FSharpOption<DateTime> adu_last_used_in_combo)
         {
-            // The properties read these backing members: IsFlagged for the workspace flag, Stamp
-            // for the usage time, Code for the count, Count for the category and Updated for the combo
-            // time.
             this.Parents = aduParents;
-            this.IsFlagged = aduInWorkspace;
-            this.Stamp = adu_last_usage_time;
-            this.Code = adu_usage_count;
-            this.Count = adu_cat;
-            this.Updated = adu_last_used_in_combo;
+            this.InWorkspace = aduInWorkspace;
+            this.LastUsageTime = adu_last_usage_time;
+            this.UsageCount = adu_usage_count;
+            this.Cat = adu_cat;
+            this.LastUsedInCombo = adu_last_used_in_combo;
         }
 
         public override string ToString()
@@ -110,8 +107,8 @@ public static partial class dbImportExport
             }
 
             genericComparer = LanguagePrimitives.GenericComparer;
-            bool num2 = this.IsFlagged;
-            bool flag = obj.IsFlagged;
+            bool num2 = this.InWorkspace;
+            bool flag = obj.InWorkspace;
             // false sorts before true, so records outside the workspace come first.
             num = (num2 ? 1 : 0).CompareTo(flag ? 1 : 0);
             if (num < 0)
@@ -174,17 +171,17 @@ public static partial class dbImportExport
             }
 
             int num = 0;
-            // Fields are mixed in reverse of field order, from Updated back to Parents. Each step
+            // Fields are mixed in reverse of field order, from LastUsedInCombo back to Parents. Each step
             // adds a constant, the field hash and the shifted previous value. Starting from 0, a
-            // record whose Updated is None (hash 0) gives -1640531527 after this step. Sums wrap on
+            // record whose LastUsedInCombo is None (hash 0) gives -1640531527 after this step. Sums wrap on
             // overflow, which relies on unchecked arithmetic; a checked build would throw here.
             // Every field that Equals compares is hashed, so equal records hash alike. A new field
             // must join both.
-            num = -1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.Updated) + ((num << 6) + (num >> 2));
-            num = -1640531527 + this.Count + ((num << 6) + (num >> 2));
-            num = -1640531527 + this.Code + ((num << 6) + (num >> 2));
-            num = -1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.Stamp) + ((num << 6) + (num >> 2));
-            num = -1640531527 + (this.IsFlagged ? 1 : 0) + ((num << 6) + (num >> 2));
+            num = -1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.LastUsedInCombo) + ((num << 6) + (num >> 2));
+            num = -1640531527 + this.Cat + ((num << 6) + (num >> 2));
+            num = -1640531527 + this.UsageCount + ((num << 6) + (num >> 2));
+            num = -1640531527 + LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.LastUsageTime) + ((num << 6) + (num >> 2));
+            num = -1640531527 + (this.InWorkspace ? 1 : 0) + ((num << 6) + (num >> 2));
             num = -1640531527 + this.Parents.GetHashCode(comp) + ((num << 6) + (num >> 2));
             return num;
         }
@@ -201,10 +198,10 @@ public static partial class dbImportExport
                 return (obj == null).Equals(true);
             }
 
-            return obj is UsageRecord other && this.Parents.Equals(other.Parents, comp) && this.IsFlagged == other.IsFlagged &&
-                   LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.Stamp, other.Stamp) &&
-                   this.Code == other.Code && this.Count == other.Count &&
-                   LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.Updated, other.Updated);
+            return obj is UsageRecord other && this.Parents.Equals(other.Parents, comp) && this.InWorkspace == other.InWorkspace &&
+                   LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.LastUsageTime, other.LastUsageTime) &&
+                   this.UsageCount == other.UsageCount && this.Cat == other.Cat &&
+                   LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.LastUsedInCombo, other.LastUsedInCombo);
         }
 
         public bool Equals(UsageRecord obj)
@@ -221,11 +218,11 @@ public static partial class dbImportExport
 
             // ER equality differs from the comparer form only for NaN, which no field here can
             // hold.
-            if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.Parents, obj.Parents) && this.IsFlagged == obj.IsFlagged &&
-                LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.Stamp, obj.Stamp) &&
-                this.Code == obj.Code && this.Count == obj.Count)
+            if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.Parents, obj.Parents) && this.InWorkspace == obj.InWorkspace &&
+                LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.LastUsageTime, obj.LastUsageTime) &&
+                this.UsageCount == obj.UsageCount && this.Cat == obj.Cat)
             {
-                return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.Updated, obj.Updated);
+                return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic(this.LastUsedInCombo, obj.LastUsedInCombo);
             }
 
             return false;

@@ -30,7 +30,7 @@ public static partial class sqlServerInterop
         }
 
         /// <summary>
-        /// Orders by Label, then Index, then FileIdValue, and the first field that differs decides. Label
+        /// Orders by TagName, then TagIdOwner, then FileIdValue, and the first field that differs decides. TagName
         /// uses ordinal, culture-independent comparison. These are the same fields Equals checks,
         /// so a result of 0 always coincides with Equals returning true.
         /// </summary>
@@ -50,7 +50,7 @@ public static partial class sqlServerInterop
                 {
                     // CompareOrdinal may return any negative or positive number, not only -1 and
                     // 1. Callers must test only the sign.
-                    var compare = string.CompareOrdinal(this.Label, obj.Label);
+                    var compare = string.CompareOrdinal(this.TagName, obj.TagName);
                     if (compare < 0)
                     {
                         return compare;
@@ -64,7 +64,7 @@ public static partial class sqlServerInterop
                         else
                         {
                             // Reached only when the labels are ordinally identical.
-                            compare = Operators.Compare(this.Index, obj.Index);
+                            compare = Operators.Compare(this.TagIdOwner, obj.TagIdOwner);
                             if (compare < 0)
                             {
                                 return compare;
@@ -118,7 +118,7 @@ public static partial class sqlServerInterop
             {
                 if ((tagWithIdFile)obj != null)
                 {
-                    var compare = string.CompareOrdinal(this.Label, tupledArg.Label);
+                    var compare = string.CompareOrdinal(this.TagName, tupledArg.TagName);
                     if (compare < 0)
                     {
                         return compare;
@@ -131,7 +131,7 @@ public static partial class sqlServerInterop
                         }
                         else
                         {
-                            compare = Operators.Compare(this.Index, tupledArg.Index);
+                            compare = Operators.Compare(this.TagIdOwner, tupledArg.TagIdOwner);
                             if (compare < 0)
                             {
                                 return compare;
@@ -169,17 +169,17 @@ public static partial class sqlServerInterop
             }
             else
             {
-                // Fields are folded in the reverse of the comparison order: FileIdValue, then Index, then
-                // Label. Each step shifts the running value, adds a fixed constant, and then adds
+                // Fields are folded in the reverse of the comparison order: FileIdValue, then TagIdOwner, then
+                // TagName. Each step shifts the running value, adds a fixed constant, and then adds
                 // the field. Example with FileIdValue = 5: the first step gives -1640531527 + (0 + 0) + 5
                 // = -1640531522. Overflow wraps silently in the default unchecked context, which
                 // does no harm to a hash.
                 var hashResult = 0;
                 hashResult = (-1640531527 + ((hashResult << 6) + (hashResult >> 2)) + this.FileIdValue);
-                hashResult = (-1640531527 + ((hashResult << 6) + (hashResult >> 2)) + this.Index);
-                // A null Label hashes to 0 through the default string comparer instead of
+                hashResult = (-1640531527 + ((hashResult << 6) + (hashResult >> 2)) + this.TagIdOwner);
+                // A null TagName hashes to 0 through the default string comparer instead of
                 // throwing.
-                hashResult = (-1640531527 + ((hashResult << 6) + (hashResult >> 2)) + global::System.Collections.Generic.EqualityComparer<string>.Default.GetHashCode(this.Label));
+                hashResult = (-1640531527 + ((hashResult << 6) + (hashResult >> 2)) + global::System.Collections.Generic.EqualityComparer<string>.Default.GetHashCode(this.TagName));
                 return hashResult;
             }
         }
@@ -205,10 +205,10 @@ public static partial class sqlServerInterop
                 var tupledArg = obj as tagWithIdFile;
                 if ((object)tupledArg != null)
                 {
-                    // Label equality is ordinal, matching the ordinal ordering in CompareTo. The
+                    // TagName equality is ordinal, matching the ordinal ordering in CompareTo. The
                     // chain stops at the first field that differs.
-                    return string.Equals(this.Label, tupledArg.Label)
-                        ? Operators.Equals(this.Index, tupledArg.Index)
+                    return string.Equals(this.TagName, tupledArg.TagName)
+                        ? Operators.Equals(this.TagIdOwner, tupledArg.TagIdOwner)
                             ? Operators.Equals(this.FileIdValue, tupledArg.FileIdValue)
                         : false
                     : false;
@@ -230,8 +230,8 @@ public static partial class sqlServerInterop
             {
                 if ((object)obj != null)
                 {
-                    return string.Equals(this.Label, obj.Label)
-                        ? Operators.Equals(this.Index, obj.Index)
+                    return string.Equals(this.TagName, obj.TagName)
+                        ? Operators.Equals(this.TagIdOwner, obj.TagIdOwner)
                             ? Operators.Equals(this.FileIdValue, obj.FileIdValue)
                         : false
                     : false;
@@ -727,7 +727,7 @@ public static partial class sqlServerInterop
 
     /// <summary>
     /// Projects a tag row to its FileIdValue value for use as a key. Rows with equal FileIdValue yield equal keys
-    /// whatever their Label and Index.
+    /// whatever their TagName and TagIdOwner.
     /// </summary>
     [global::System.Serializable]
     internal sealed class TagKeySelector : FSharpFunc<tagWithIdFile, int>

@@ -343,7 +343,7 @@ public static partial class sqlServerInterop
       // For untagged items, the suggestion sets are swapped for two new empty sets, while the
       // child/parent maps and the used-tag sets are kept. Otherwise the incoming value is reused
       // as is.
-      suggestedTabblesCalculationOutputIntermediate _ = (this.isNotTaggedIsOpen2 ? new suggestedTabblesCalculationOutputIntermediate(this.suggested.LogicalChildrenMap, this.suggested.PhChildren, this.suggested.PhToLogicalChildren, this.suggested.LogicalRelationsMap, new HashSet<logicalTabbleWithInitData>(), new HashSet<phTabble>(), this.suggested.PhTabblesUsed, this.suggested.PhInitData) : suggested);
+      suggestedTabblesCalculationOutputIntermediate _ = (this.isNotTaggedIsOpen2 ? new suggestedTabblesCalculationOutputIntermediate(this.suggested.LogicalChildrenMap, this.suggested.PhChildren, this.suggested.PhParents, this.suggested.LogicalParents, new HashSet<logicalTabbleWithInitData>(), new HashSet<phTabble>(), this.suggested.PhTabblesInWs, this.suggested.PhInitData) : suggested);
 
       // The candidate items are filtered only when no tags are open. When tags are open, the list
       // argument is ignored and the result is built from the collections as they already stand.

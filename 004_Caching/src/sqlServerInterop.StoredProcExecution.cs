@@ -207,9 +207,9 @@ public static partial class sqlServerInterop {
         /// fields are set only in the constructor.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal string Label;
+        internal string TagName;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal int Index;
+        internal int TagIdOwner;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal int FileIdValue;
         [CompilationMapping(SourceConstructFlags.Field, 0)]
@@ -217,7 +217,7 @@ public static partial class sqlServerInterop {
             [DebuggerNonUserCode]
             get
             {
-                return Label;
+                return TagName;
             }
         }
         [CompilationMapping(SourceConstructFlags.Field, 1)]
@@ -225,7 +225,7 @@ public static partial class sqlServerInterop {
             [DebuggerNonUserCode]
             get
             {
-                return Index;
+                return TagIdOwner;
             }
         }
         [CompilationMapping(SourceConstructFlags.Field, 2)]
@@ -238,8 +238,8 @@ public static partial class sqlServerInterop {
         }
         [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(tagWithIdFile))]
         public tagWithIdFile(string twiTagName, int twiTagIdOwner, int twiFileId) {
-            this.Label = twiTagName;
-            this.Index = twiTagIdOwner;
+            this.TagName = twiTagName;
+            this.TagIdOwner = twiTagIdOwner;
             this.FileIdValue = twiFileId;
         }
     }

@@ -567,10 +567,10 @@ public static partial class sqlServerInterop
         public Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.phTabble>> stcChildrenOfAk2 => PhChildren;
 
         [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk2 => PhToLogicalChildren;
+        public Dictionary<Tabbles_decl.phTabble, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk2 => PhParents;
 
         [CompilationMapping(SourceConstructFlags.Field, 3)]
-        public Dictionary<Tabbles_decl.logicalTabbleWithInitData, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk => LogicalRelationsMap;
+        public Dictionary<Tabbles_decl.logicalTabbleWithInitData, HashSet<Tabbles_decl.logicalTabbleWithInitData>> stcParentsOfAk => LogicalParents;
 
         [CompilationMapping(SourceConstructFlags.Field, 4)]
         public HashSet<Tabbles_decl.logicalTabbleWithInitData> stcAllSuggested => LogicalTabbles;
@@ -579,7 +579,7 @@ public static partial class sqlServerInterop
         public HashSet<Tabbles_decl.phTabble> stcAllSuggested2 => PhTabbles;
 
         [CompilationMapping(SourceConstructFlags.Field, 6)]
-        public HashSet<Tabbles_decl.phTabble> stcTabblesInWs => PhTabblesUsed;
+        public HashSet<Tabbles_decl.phTabble> stcTabblesInWs => PhTabblesInWs;
 
         [CompilationMapping(SourceConstructFlags.Field, 7)]
         public Dictionary<Tabbles_decl.phTabble, Tabbles_decl.initTabbleElementData> stcInitDataOfTabble => PhInitData;
@@ -588,11 +588,11 @@ public static partial class sqlServerInterop
         {
             LogicalChildrenMap = stcChildrenOfAk;
             PhChildren = stcChildrenOfAk2;
-            PhToLogicalChildren = stcParentsOfAk2;
-            LogicalRelationsMap = stcParentsOfAk;
+            PhParents = stcParentsOfAk2;
+            LogicalParents = stcParentsOfAk;
             LogicalTabbles = stcAllSuggested;
             PhTabbles = stcAllSuggested2;
-            PhTabblesUsed = stcTabblesInWs;
+            PhTabblesInWs = stcTabblesInWs;
             PhInitData = stcInitDataOfTabble;
         }
     }

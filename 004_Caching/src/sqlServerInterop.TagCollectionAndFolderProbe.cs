@@ -85,7 +85,7 @@ public static partial class sqlServerInterop
     {
         internal static int Invoke(sqlServerInterop.tagAndWhoAssignedIt x)
         {
-            return x.tagCount;
+            return x.ctId;
         }
     }
 

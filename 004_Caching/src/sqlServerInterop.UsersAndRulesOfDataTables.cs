@@ -468,7 +468,7 @@ public static partial class sqlServerInterop
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
 
-        internal readonly int tagCount;
+        internal readonly int ctId;
 
         /// <summary>
         /// These indexes give the F# record field order. Keep them matching the constructor
@@ -505,12 +505,12 @@ public static partial class sqlServerInterop
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 3)]
-        public int TagCount
+        public int twIdCt
         {
             [DebuggerNonUserCode]
             get
             {
-                return this.tagCount;
+                return this.ctId;
             }
         }
 
@@ -524,8 +524,7 @@ public static partial class sqlServerInterop
             this.tagId = twIdTag;
             this.taggedBy = twUserNameEmailWhoTagged;
             this.taggedAt = twWhenTagged;
-            // twIdCt is kept as tagCount, which TagCount returns and which is the last sort key.
-            this.tagCount = twIdCt;
+            this.ctId = twIdCt;
         }
 
         public override string ToString()
@@ -537,7 +536,7 @@ public static partial class sqlServerInterop
         }
 
         /// <summary>
-        /// Orders by tagId, then who tagged, then when, then TagCount, and the first field that
+        /// Orders by tagId, then who tagged, then when, then twIdCt, and the first field that
         /// differs decides. A null record sorts before any non-null one, and two nulls compare
         /// equal.
         /// </summary>
@@ -581,7 +580,7 @@ public static partial class sqlServerInterop
                         return num4;
                     }
                     gComparer = LanguagePrimitives.GenericComparer;
-                    return Operators.Compare(this.tagCount, obj.tagCount);
+                    return Operators.Compare(this.ctId, obj.ctId);
                 }
                 return 1;
             }
@@ -642,7 +641,7 @@ public static partial class sqlServerInterop
                     {
                         return num4;
                     }
-                    return Operators.Compare(this.tagCount, tagAndWhoAssignedIt.tagCount);
+                    return Operators.Compare(this.ctId, tagAndWhoAssignedIt.ctId);
                 }
                 return 1;
             }
@@ -654,9 +653,9 @@ public static partial class sqlServerInterop
         }
 
         /// <summary>
-        /// Mixes the fields in reverse order, tagCount first and tagId last. Each step adds the
+        /// Mixes the fields in reverse order, ctId first and tagId last. Each step adds the
         /// field to shifted copies of the running value. Starting from 0, the first step gives
-        /// -1640531527 + tagCount, so tagCount 3 gives -1640531524. Sums wrap rather than throw in
+        /// -1640531527 + ctId, so ctId 3 gives -1640531524. Sums wrap rather than throw in
         /// the default unchecked context.
         /// </summary>
         public int GetHashCode(IEqualityComparer comp)
@@ -664,7 +663,7 @@ public static partial class sqlServerInterop
             if (this != null)
             {
                 int num = 0;
-                num = -1640531527 + (this.tagCount + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (this.ctId + ((num << 6) + (num >> 2)));
                 num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<DateTime>>(comp, this.taggedAt) + ((num << 6) + (num >> 2)));
                 num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, this.taggedBy) + ((num << 6) + (num >> 2)));
                 num = -1640531527 + (this.tagId + ((num << 6) + (num >> 2)));
@@ -699,7 +698,7 @@ public static partial class sqlServerInterop
                         {
                             if (LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<DateTime>>(comp, this.taggedAt, tagAndWhoAssignedIt.taggedAt))
                             {
-                                return this.tagCount == tagAndWhoAssignedIt.tagCount;
+                                return this.ctId == tagAndWhoAssignedIt.ctId;
                             }
                             return false;
                         }
@@ -728,7 +727,7 @@ public static partial class sqlServerInterop
                         {
                             if (LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<FSharpOption<DateTime>>(this.taggedAt, obj.taggedAt))
                             {
-                                return this.tagCount == obj.tagCount;
+                                return this.ctId == obj.ctId;
                             }
                             return false;
                         }

@@ -604,15 +604,15 @@ public static partial class sqlServerInterop
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal Dictionary<phTabble, HashSet<phTabble>> PhChildren;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal Dictionary<phTabble, HashSet<logicalTabbleWithInitData>> PhToLogicalChildren;
+        internal Dictionary<phTabble, HashSet<logicalTabbleWithInitData>> PhParents;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal Dictionary<logicalTabbleWithInitData, HashSet<logicalTabbleWithInitData>> LogicalRelationsMap;
+        internal Dictionary<logicalTabbleWithInitData, HashSet<logicalTabbleWithInitData>> LogicalParents;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal HashSet<logicalTabbleWithInitData> LogicalTabbles;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal HashSet<phTabble> PhTabbles;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal HashSet<phTabble> PhTabblesUsed;
+        internal HashSet<phTabble> PhTabblesInWs;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal Dictionary<phTabble, initTabbleElementData> PhInitData;
 
