@@ -297,7 +297,7 @@ public static partial class mainSplit4
       FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit4.ShowAppliedRulesWindow2.ShowWindowInstance);
       // This wrapper ignores the unit result of computation1 and always hands back the same
       // delayed computation.
-      FSharpFunc<Unit, FSharpAsync<Unit>> part2 = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit4.ReturnComputation(computation2);
+      FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new mainSplit4.ReturnComputation(computation2);
       return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit4.SequentialAsync(computation1, part2));
     }
 

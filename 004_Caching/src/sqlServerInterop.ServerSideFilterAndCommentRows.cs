@@ -100,7 +100,7 @@ public static partial class sqlServerInterop
         // The row is added only after Background completes. An exception there skips the Add for
         // this row.
         FSharpAsync<Unit> computation = Tabbles_decl.bg();
-        FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new sqlServerInterop.NegPatternRowAdder(this.ctpassesListNeg, this.Row);
+        FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = new sqlServerInterop.NegPatternRowAdder(this.ctpassesListNeg, this.Row);
         sqlServerInterop.NegPatternBindRunner bindRunner = new sqlServerInterop.NegPatternBindRunner(computation, fSharpFunc);
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) bindRunner);
       }
@@ -150,7 +150,7 @@ public static partial class sqlServerInterop
         // async bind never calls the binder, so the row is neither passed on nor added to the
         // list. It is applied with null as its unit argument.
         FSharpAsync<Unit> computation = sqlServerInterop.ApplyDefaultAsync(this.terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, null);
-        FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new sqlServerInterop.NegPatternRowsAsync(this.ctpassesListNeg, r);
+        FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = new sqlServerInterop.NegPatternRowsAsync(this.ctpassesListNeg, r);
         sqlServerInterop.NegPatternBindStep bindStep = new sqlServerInterop.NegPatternBindStep(computation, fSharpFunc);
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) bindStep);
       }
@@ -247,7 +247,7 @@ public static partial class sqlServerInterop
       public override FSharpAsync<Unit> Invoke(Unit _arg12)
       {
         FSharpAsync<Unit> computation = Tabbles_decl.bg();
-        FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new sqlServerInterop.OtherFilterRowAdder(this.ctpassesOtherList, this.Row);
+        FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = new sqlServerInterop.OtherFilterRowAdder(this.ctpassesOtherList, this.Row);
         sqlServerInterop.OtherFilterBindRunner bindRunner = new sqlServerInterop.OtherFilterBindRunner(computation, fSharpFunc);
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) bindRunner);
       }
@@ -292,7 +292,7 @@ public static partial class sqlServerInterop
         // This check runs first for each row. If it throws or is cancelled, the binder never runs
         // and this row's filter result is not added.
         FSharpAsync<Unit> computation = sqlServerInterop.ApplyDefaultAsync(this.terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, null);
-        FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new sqlServerInterop.OtherFilterRowsAsync(this.ctpassesOtherList, r);
+        FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = new sqlServerInterop.OtherFilterRowsAsync(this.ctpassesOtherList, r);
         sqlServerInterop.OtherFilterBindStep bindStep = new sqlServerInterop.OtherFilterBindStep(computation, fSharpFunc);
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) bindStep);
       }
@@ -389,7 +389,7 @@ public static partial class sqlServerInterop
         // Unlike the pattern and filter handlers, there is no per-row check step here. Each
         // comment row is bound directly after Background.
         FSharpAsync<Unit> computation = Tabbles_decl.bg();
-        FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new sqlServerInterop.CommentRowAdder2(this.ccos, r);
+        FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = new sqlServerInterop.CommentRowAdder2(this.ccos, r);
         sqlServerInterop.CommentBindRunner bindRunner = new sqlServerInterop.CommentBindRunner(computation, fSharpFunc);
         return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) bindRunner);
       }

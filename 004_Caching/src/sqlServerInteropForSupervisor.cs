@@ -134,15 +134,13 @@ public static partial class sqlServerInterop
       int num4 = num2 > num3 ? 1 : 0;
       int num5 = num2 < num3 ? 1 : 0;
       int num6 = num4 - num5;
-      int num7 = num6 >= 0 ? num6 : num6;
-      if (num7 != 0)
-        return num7;
+      if (num6 != 0)
+        return num6;
       // Usernames are compared ordinally, by UTF-16 code unit, so the order never depends on the
       // current culture. As a result "Zed" sorts before "adam".
       int num8 = string.CompareOrdinal(this.adlo, obj.adlo);
-      int num9 = num8 >= 0 ? num8 : num8;
-      if (num9 != 0)
-        return num9;
+      if (num8 != 0)
+        return num8;
       else
         return sqlServerInterop.compareUserInfoRest(this, obj, (IComparer)null);
     }
@@ -164,13 +162,11 @@ public static partial class sqlServerInterop
       int num4 = num2 > num3 ? 1 : 0;
       int num5 = num2 < num3 ? 1 : 0;
       int num6 = num4 - num5;
-      int num7 = num6 >= 0 ? num6 : num6;
-      if (num7 != 0)
-        return num7;
+      if (num6 != 0)
+        return num6;
       int num8 = string.CompareOrdinal(this.adlo, obj1.adlo);
-      int num9 = num8 >= 0 ? num8 : num8;
-      if (num9 != 0)
-        return num9;
+      if (num8 != 0)
+        return num8;
       else
         return sqlServerInterop.compareUserInfoRestWith(comp, this, obj1, (IComparer)null);
     }
@@ -284,17 +280,15 @@ public static partial class sqlServerInterop
       int num4 = num2 > num3 ? 1 : 0;
       int num5 = num2 < num3 ? 1 : 0;
       int num6 = num4 - num5;
-      int num7 = num6 >= 0 ? num6 : num6;
-      if (num7 != 0)
-        return num7;
+      if (num6 != 0)
+        return num6;
       int num8 = this.groupId;
       int num9 = obj.groupId;
       int num10 = num8 > num9 ? 1 : 0;
       int num11 = num8 < num9 ? 1 : 0;
       int num12 = num10 - num11;
-      int num13 = num12 >= 0 ? num12 : num12;
-      if (num13 != 0)
-        return num13;
+      if (num12 != 0)
+        return num12;
       // isAdmin is the last tie-breaker, and false sorts before true. CompareTo returns 0 exactly
       // when all three fields match, which agrees with Equals.
       bool flag1 = this.isAdmin;
@@ -321,17 +315,15 @@ public static partial class sqlServerInterop
       int num4 = num2 > num3 ? 1 : 0;
       int num5 = num2 < num3 ? 1 : 0;
       int num6 = num4 - num5;
-      int num7 = num6 >= 0 ? num6 : num6;
-      if (num7 != 0)
-        return num7;
+      if (num6 != 0)
+        return num6;
       int num8 = this.groupId;
       int num9 = obj1.groupId;
       int num10 = num8 > num9 ? 1 : 0;
       int num11 = num8 < num9 ? 1 : 0;
       int num12 = num10 - num11;
-      int num13 = num12 >= 0 ? num12 : num12;
-      if (num13 != 0)
-        return num13;
+      if (num12 != 0)
+        return num12;
       bool flag1 = this.isAdmin;
       bool flag2 = obj1.isAdmin;
       int num14 = flag1 ? 1 : 0;
@@ -474,16 +466,14 @@ public static partial class sqlServerInterop
       // F# lists compare element by element, and a shorter list that is a prefix of a longer one
       // sorts first. An empty list sorts before any non-empty one.
       int num2 = left1.CompareTo((object)right1, genericComparer1);
-      int num3 = num2 >= 0 ? num2 : num2;
-      if (num3 != 0)
-        return num3;
+      if (num2 != 0)
+        return num2;
       IComparer genericComparer2 = LanguagePrimitives.GenericComparer;
       FSharpList<sqlServerInterop.userGroupPair> left2 = this.userGroupPairList;
       FSharpList<sqlServerInterop.userGroupPair> right2 = obj.userGroupPairList;
       int num4 = left2.CompareTo((object)right2, genericComparer2);
-      int num5 = num4 >= 0 ? num4 : num4;
-      if (num5 != 0)
-        return num5;
+      if (num4 != 0)
+        return num4;
       IComparer genericComparer3 = LanguagePrimitives.GenericComparer;
       FSharpList<sqlServerInterop.groupInfoForSupervisor> left3 = this.groupInfoList;
       FSharpList<sqlServerInterop.groupInfoForSupervisor> right3 = obj.groupInfoList;
@@ -503,15 +493,13 @@ public static partial class sqlServerInterop
       FSharpList<sqlServerInterop.userInfoForSupervisor> left1 = this.userInfoList;
       FSharpList<sqlServerInterop.userInfoForSupervisor> right1 = obj1.userInfoList;
       int num2 = left1.CompareTo((object)right1, comp);
-      int num3 = num2 >= 0 ? num2 : num2;
-      if (num3 != 0)
-        return num3;
+      if (num2 != 0)
+        return num2;
       FSharpList<sqlServerInterop.userGroupPair> left2 = this.userGroupPairList;
       FSharpList<sqlServerInterop.userGroupPair> right2 = obj1.userGroupPairList;
       int num4 = left2.CompareTo((object)right2, comp);
-      int num5 = num4 >= 0 ? num4 : num4;
-      if (num5 != 0)
-        return num5;
+      if (num4 != 0)
+        return num4;
       FSharpList<sqlServerInterop.groupInfoForSupervisor> left3 = this.groupInfoList;
       FSharpList<sqlServerInterop.groupInfoForSupervisor> right3 = obj1.groupInfoList;
       return left3.CompareTo((object)right3, comp);
