@@ -199,7 +199,7 @@ public static partial class mainSplit2
 
     /// <summary>
     /// The cases of createDbResult without a payload, its tag and its constructors; the cases
-    /// with one and the equality stand in mainSplit2.38.cs.
+    /// with one and the equality stand in mainSplit2.CreateDbResultCases.cs.
     /// </summary>
     public partial class createDbResult
     {
