@@ -316,7 +316,7 @@ public static partial class mainSplit1
       // rule added at least one tag.
       if (this.ShowAddedMode.Tag != 0)
       {
-        computation = mainSplit1.aaol(AppliedRule, null);
+        computation = mainSplit1.ReAddAppliedRuleOnTop(AppliedRule, null);
         binder = ReturnCompletedAsync.SharedInstance;
         return AsyncPrimitives.MakeAsync(new UnitBinding(computation, binder));
       }
@@ -327,7 +327,7 @@ public static partial class mainSplit1
         // Zero is an async that completes at once without doing any work.
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
-      computation = mainSplit1.aaol(this.AppliedRule, null);
+      computation = mainSplit1.ReAddAppliedRuleOnTop(this.AppliedRule, null);
       binder = CompletedAsyncFactory.SharedInstance;
       return AsyncPrimitives.MakeAsync(new UnitSequenceBinder(computation, binder));
     }

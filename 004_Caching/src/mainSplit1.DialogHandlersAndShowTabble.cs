@@ -199,7 +199,7 @@ public static partial class mainSplit1
         public override FSharpOption<FSharpAsync<_Unit>> Invoke(Exception x)
         {
             // Returning Some means every exception type is treated as handled.
-            return FSharpOption<FSharpAsync<_Unit>>.Some(aaoz(x));
+            return FSharpOption<FSharpAsync<_Unit>>.Some(ShowCreateFolderError(x));
         }
         internal static readonly ExceptionToAsyncOption Instance = new ExceptionToAsyncOption();
     }
@@ -215,7 +215,7 @@ public static partial class mainSplit1
         }
         public override AsyncReturn Invoke(AsyncActivation<_Unit> ctxt)
         {
-            // Any exception raised by the computation is caught and handed to aaoz. The exception
+            // Any exception raised by the computation is caught and handed to ShowCreateFolderError. The exception
             // is never rethrown here, because the handler always returns Some.
             return AsyncPrimitives.TryWith(ctxt, computation, ExceptionToAsyncOption.Instance);
         }

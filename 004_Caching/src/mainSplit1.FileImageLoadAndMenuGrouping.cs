@@ -131,7 +131,7 @@ public static partial class mainSplit1 {
     }
     
     public override Microsoft.FSharp.Core.FSharpOption<FSharpAsync<Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage>>> Invoke(Exception x) {
-      return Microsoft.FSharp.Core.FSharpOption<FSharpAsync<Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage>>>.Some(mainSplit1.aaoq(x));
+      return Microsoft.FSharp.Core.FSharpOption<FSharpAsync<Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage>>>.Some(mainSplit1.NoImageOnThumbnailError(x));
     }
     
     internal static readonly mainSplit1.ExceptionToFallback Instance = new mainSplit1.ExceptionToFallback();
@@ -242,7 +242,7 @@ public static partial class mainSplit1 {
     }
     
     public override Microsoft.FSharp.Core.FSharpOption<FSharpAsync<Microsoft.FSharp.Core.Unit>> Invoke(Exception x) {
-      return Microsoft.FSharp.Core.FSharpOption<FSharpAsync<Microsoft.FSharp.Core.Unit>>.Some(mainSplit1.aaor(this.owner, x));
+      return Microsoft.FSharp.Core.FSharpOption<FSharpAsync<Microsoft.FSharp.Core.Unit>>.Some(mainSplit1.HandleRegistryWriteException(this.owner, x));
     }
   }
   

@@ -98,7 +98,7 @@ public static partial class mainSplit1
     /// Removes the rows of the applied rule from the applied-rules window and adds the rule again
     /// on top, with a fresh icon.
     /// </summary>
-    internal static FSharpAsync<Unit> aaol(Tabbles_decl.appliedRuleGrouped ar, Unit unitVar) =>
+    internal static FSharpAsync<Unit> ReAddAppliedRuleOnTop(Tabbles_decl.appliedRuleGrouped ar, Unit unitVar) =>
         DefaultAsyncBuilder.Delay<Unit>(new CollectRemovalIndices(ar));
 
     /// <summary>
@@ -113,7 +113,7 @@ public static partial class mainSplit1
     /// <summary>
     /// A failed update check is logged; when the user asked for it, a popup says so.
     /// </summary>
-    internal static FSharpAsync<Unit> aaoo(bool initiatedManually, Exception x)
+    internal static FSharpAsync<Unit> HandleUpdateCheckException(bool initiatedManually, Exception x)
     {
         myLog.logPrint("error checking for update: " + Tabbles_decl.stringOfException(x), null, false);
         if (initiatedManually)
@@ -131,13 +131,13 @@ public static partial class mainSplit1
     /// <summary>
     /// An image that could not be decoded leaves no image.
     /// </summary>
-    internal static FSharpAsync<FSharpOption<BitmapImage>> aaop(Exception x) =>
+    internal static FSharpAsync<FSharpOption<BitmapImage>> NoImageOnDecodeError(Exception x) =>
         AsyncPrimitives.MakeAsync(new BitmapValueContinuation(null));
 
     /// <summary>
     /// A thumbnail that could not be loaded leaves no image.
     /// </summary>
-    internal static FSharpAsync<FSharpOption<BitmapImage>> aaoq(Exception x) =>
+    internal static FSharpAsync<FSharpOption<BitmapImage>> NoImageOnThumbnailError(Exception x) =>
         AsyncPrimitives.MakeAsync(new SomeImageHolder(null));
 
     internal sealed partial class BitmapValueContinuation
@@ -162,7 +162,7 @@ public static partial class mainSplit1
     /// <summary>
     /// Writing to the registry was refused: the user is told; any other error goes on.
     /// </summary>
-    internal static FSharpAsync<Unit> aaor(Window owner, Exception x)
+    internal static FSharpAsync<Unit> HandleRegistryWriteException(Window owner, Exception x)
     {
         if (x is UnauthorizedAccessException || x is System.Security.SecurityException)
         {
@@ -175,7 +175,7 @@ public static partial class mainSplit1
     /// <summary>
     /// A folder that could not be created is reported in a popup.
     /// </summary>
-    internal static FSharpAsync<Unit> aaoz(Exception x)
+    internal static FSharpAsync<Unit> ShowCreateFolderError(Exception x)
     {
         popup.showPopupNoLists(Tabbles_decl.sd(Resource1.error), x.Message, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError);
         return DefaultAsyncBuilder.Zero();

@@ -225,12 +225,12 @@ public static partial class mainSplit1
     }
 
     /// <summary>
-    /// Every exception counts as handled (Some is returned), and the computation from aaop takes
+    /// Every exception counts as handled (Some is returned), and the computation from NoImageOnDecodeError takes
     /// the failed decode's place.
     /// </summary>
     public override FSharpOption<FSharpAsync<FSharpOption<BitmapImage>>> Invoke(System.Exception x)
     {
-      return FSharpOption<FSharpAsync<FSharpOption<BitmapImage>>>.Some(mainSplit1.aaop(x));
+      return FSharpOption<FSharpAsync<FSharpOption<BitmapImage>>>.Some(mainSplit1.NoImageOnDecodeError(x));
     }
   }
 

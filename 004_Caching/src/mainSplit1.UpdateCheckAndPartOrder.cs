@@ -248,12 +248,12 @@ public static partial class mainSplit1
     }
 
     /// <summary>
-    /// Always returns Some, so every exception from the check is handled by aaoo and none is
-    /// rethrown. initiatedManually is passed on so aaoo receives how the check was started.
+    /// Always returns Some, so every exception from the check is handled by HandleUpdateCheckException and none is
+    /// rethrown. initiatedManually is passed on so HandleUpdateCheckException receives how the check was started.
     /// </summary>
     public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x)
     {
-      return FSharpOption<FSharpAsync<Unit>>.Some(mainSplit1.aaoo(initiatedManually, x));
+      return FSharpOption<FSharpAsync<Unit>>.Some(mainSplit1.HandleUpdateCheckException(initiatedManually, x));
     }
   }
 
