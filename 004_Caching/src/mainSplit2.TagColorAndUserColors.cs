@@ -203,10 +203,10 @@ public static partial class mainSplit2{
     /// blue bytes, the string, the nullable int, and the count that defaults to 0.
     /// </summary>
     internal class TagColorFetch:FSharpFunc<Unit, FSharpAsync<Tuple<Nullable<byte>, Nullable<byte>, Nullable<byte>, string, Nullable<int>,int>>>{
-      public Tabbles_decl.phTag adl;
+      public Tabbles_decl.phTag tag;
       public tabblesEntities dd;
-      public TagColorFetch(Tabbles_decl.phTag adl, tabblesEntities dd){
-        this.adl=adl;
+      public TagColorFetch(Tabbles_decl.phTag tag, tabblesEntities dd){
+        this.tag=tag;
         this.dd=dd;
       }
       
@@ -220,8 +220,8 @@ public static partial class mainSplit2{
           // The lookup is keyed by the tag's name together with its owner id, so two tags sharing
           // a name but owned by different users resolve to separate rows.
           dd.getColorOfTag(
-            adl.pgName
-            ,new Nullable<int>(adl.pgIdOwner),
+            tag.pgName
+            ,new Nullable<int>(tag.pgIdOwner),
             ref ccr,ref ccg,ref ccb,ref funpacked,ref ccsaola, ref colfound
                     );
           // A missing colfound count becomes 0, so the sixth tuple item is always a plain int and
@@ -260,10 +260,10 @@ public static partial class mainSplit2{
       
     }
     internal class TagColorAsync:FSharpFunc<Unit, FSharpAsync<Tuple<Nullable<byte>, Nullable<byte>, Nullable<byte>, string, Nullable<int>,int>>>{
-      public Tabbles_decl.phTag adl;
+      public Tabbles_decl.phTag tag;
       public tabblesEntities dd;
-      public TagColorAsync(Tabbles_decl.phTag adl, tabblesEntities dd){
-        this.adl=adl;
+      public TagColorAsync(Tabbles_decl.phTag tag, tabblesEntities dd){
+        this.tag=tag;
         this.dd=dd;
       }
       
@@ -274,7 +274,7 @@ public static partial class mainSplit2{
         var l= AsyncPrimitives.MakeAsync( 
         new BindTagColor(
           Tabbles_decl.bg(),
-          new TagColorFetch(adl, dd)
+          new TagColorFetch(tag, dd)
           )
           );
           return l;
@@ -283,9 +283,9 @@ public static partial class mainSplit2{
       
     }    
     internal class DelayedTagColor:FSharpFunc<tabblesEntities, FSharpAsync<Tuple<Nullable<byte>, Nullable<byte>, Nullable<byte>, string, Nullable<int>,int>>>{
-      public Tabbles_decl.phTag adl;
-      public DelayedTagColor(Tabbles_decl.phTag adl){
-        this.adl=adl;
+      public Tabbles_decl.phTag tag;
+      public DelayedTagColor(Tabbles_decl.phTag tag){
+        this.tag=tag;
       }
       public override FSharpAsync<Tuple<Nullable<byte>, Nullable<byte>, Nullable<byte>, string, Nullable<int>,int>> Invoke(tabblesEntities dd)
       {
@@ -293,16 +293,16 @@ public static partial class mainSplit2{
         // The context is captured here but only used once the delayed workflow is started.
         return
         ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
-          new TagColorAsync(adl, dd));
+          new TagColorAsync(tag, dd));
                            
       }
       
     }    
     
     internal class TagColorCall:FSharpFunc<Unit,FSharpAsync<Tuple<Nullable<byte>, Nullable<byte>, Nullable<byte>, string, Nullable<int>,int>>>{
-      public Tabbles_decl.phTag adl;
-      public TagColorCall(Tabbles_decl.phTag adl){
-        this.adl=adl;
+      public Tabbles_decl.phTag tag;
+      public TagColorCall(Tabbles_decl.phTag tag){
+        this.tag=tag;
       }
       
       public override FSharpAsync<Tuple<Nullable<byte>, Nullable<byte>, Nullable<byte>, string, Nullable<int>,int>> Invoke(Unit unitVar)
@@ -311,7 +311,7 @@ public static partial class mainSplit2{
       // The tag colour lookup gets its context from ccr_toDel in the same way as the palette
       // lookup.
       return
-      sqlServerInterop.ccr_toDel(new DelayedTagColor(adl));
+      sqlServerInterop.ccr_toDel(new DelayedTagColor(tag));
         
       }
       
@@ -359,10 +359,10 @@ public static partial class mainSplit2{
             // Item1 to Item3 and Item5 are read with .Value, so this step requires the tag colour
             // lookup to have filled the three colour bytes and Item5; a null in any of them throws
             // InvalidOperationException here instead of producing a category.
-            var aadd=
+            var category=
             new Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>(
               Tabbles_decl.categOptWithData.NewCow_some(_arg6.Item5.Value, System.Windows.Media.Color.FromRgb(_arg6.Item1.Value, _arg6.Item2.Value, _arg6.Item3.Value), fsssv), Tabbles_decl.categOpt.NewCo_some(_arg6.Item5.Value), _arg6.Item6);
-            var ccoli2=new CategoryTupleSuccessD(aadd);
+            var ccoli2=new CategoryTupleSuccessD(category);
             var ccoli= AsyncPrimitives.MakeAsync(ccoli2);
             return  ccoli;
           
