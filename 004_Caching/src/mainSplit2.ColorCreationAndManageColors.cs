@@ -142,7 +142,7 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// This loads the user's palette colors and hands the list to izv for display.
+    /// This loads the user's palette colors and hands the list to ManageColorsListFiller for display.
     /// </summary>
     [Serializable]
     internal sealed class ColorListDialogLoader : FSharpFunc<Unit, FSharpAsync<Unit>>
@@ -161,9 +161,9 @@ public static partial class mainSplit2
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // The colors are fetched for the user identified by udUid. They arrive already ordered
-            // for the dialog, and izv then fills ManageColorsWindow with them.
+            // for the dialog, and ManageColorsListFiller then fills ManageColorsWindow with them.
             FSharpAsync<FSharpList<getColorsInPaletteOfUserSortedResult>> computation = dbFunctionsWithTransactions.getColorsOrderedForDialog(uid.udUid);
-            FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder = new izv(ManageColorsWindow);
+            FSharpFunc<FSharpList<getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>> binder = new ManageColorsListFiller(ManageColorsWindow);
 
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new ColorListBindStep(computation, binder));
         }

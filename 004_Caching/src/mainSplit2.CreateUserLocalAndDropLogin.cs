@@ -67,22 +67,22 @@ using TaggerLibCSharp;
         if (err == 1)
         {
           result = Tabbles_decl.fail2<mainSplit2.createUserLocalRet>("already user impossible local  v9f9vrjm");
-          return AsyncPrimitives.MakeAsync<mainSplit2.createUserLocalRet>((FSharpFunc<AsyncActivation<mainSplit2.createUserLocalRet>, AsyncReturn>) new mainSplit2.kfz(result));
+          return AsyncPrimitives.MakeAsync<mainSplit2.createUserLocalRet>((FSharpFunc<AsyncActivation<mainSplit2.createUserLocalRet>, AsyncReturn>) new mainSplit2.FailedResultUserExists(result));
         }
         if (err == 2)
         {
           result = Tabbles_decl.fail2<mainSplit2.createUserLocalRet>("already user impossible local  h69g5j5i");
-          return AsyncPrimitives.MakeAsync<mainSplit2.createUserLocalRet>((FSharpFunc<AsyncActivation<mainSplit2.createUserLocalRet>, AsyncReturn>) new mainSplit2.kga(result));
+          return AsyncPrimitives.MakeAsync<mainSplit2.createUserLocalRet>((FSharpFunc<AsyncActivation<mainSplit2.createUserLocalRet>, AsyncReturn>) new mainSplit2.FailedResultUserExists2(result));
         }
         if (err == 0)
         {
           result = mainSplit2.createUserLocalRet.CluOk;
-          return AsyncPrimitives.MakeAsync<mainSplit2.createUserLocalRet>((FSharpFunc<AsyncActivation<mainSplit2.createUserLocalRet>, AsyncReturn>) new mainSplit2.kgb(result));
+          return AsyncPrimitives.MakeAsync<mainSplit2.createUserLocalRet>((FSharpFunc<AsyncActivation<mainSplit2.createUserLocalRet>, AsyncReturn>) new mainSplit2.SucceededResult(result));
         }
         if (err == 3)
         {
           result = Tabbles_decl.fail2<mainSplit2.createUserLocalRet>("superuser not found - impossible local g8jt58jf");
-          return AsyncPrimitives.MakeAsync<mainSplit2.createUserLocalRet>((FSharpFunc<AsyncActivation<mainSplit2.createUserLocalRet>, AsyncReturn>) new mainSplit2.kgc(result));
+          return AsyncPrimitives.MakeAsync<mainSplit2.createUserLocalRet>((FSharpFunc<AsyncActivation<mainSplit2.createUserLocalRet>, AsyncReturn>) new mainSplit2.FailedResultSuperuserNotFound(result));
         }
         if (err == 4)
         {

@@ -304,9 +304,9 @@ public static partial class mainSplit2
         public override FSharpOption<FSharpAsync<EntryTuple>> Invoke(Exception x)
         {
             // This always returns Some, so every exception is handled here and none is rethrown.
-            // Returning None would make TryWith rethrow it. The caught exception is passed to aade
+            // Returning None would make TryWith rethrow it. The caught exception is passed to UnreadableFileSortEntry2
             // along with both records.
-            return FSharpOption<FSharpAsync<EntryTuple>>.Some(mainSplit2.aade(CacheRecord, FileRecord, x));
+            return FSharpOption<FSharpAsync<EntryTuple>>.Some(mainSplit2.UnreadableFileSortEntry2(CacheRecord, FileRecord, x));
         }
     }
 

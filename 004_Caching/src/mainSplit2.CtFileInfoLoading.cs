@@ -422,14 +422,14 @@ public static partial class mainSplit2 {
 
         /// <summary>
         /// The handler always returns Some, so every exception from the wrapped computation is
-        /// handled by the computation from aadd and is never rethrown.
+        /// handled by the computation from UnreadableFileSortEntry and is never rethrown.
         /// </summary>
         public override FSharpOption<FSharpAsync<Tuple<
             Cct,
             FSharpOption<DateTime>,
             string
         >>> Invoke(Exception x) =>
-            FSharpOption<FSharpAsync<Tuple<Cct, FSharpOption<DateTime>, string>>>.Some(mainSplit2.aadd(CtKey, FileEntry, x));
+            FSharpOption<FSharpAsync<Tuple<Cct, FSharpOption<DateTime>, string>>>.Some(mainSplit2.UnreadableFileSortEntry(CtKey, FileEntry, x));
     }
 
     [Serializable]

@@ -87,7 +87,7 @@ public static partial class mainSplit2
 
     /// <summary>
     /// A null option is F#'s None: no icon was found for the drive. It falls back to a default disk
-    /// panel built by aadb instead of an empty Image.
+    /// panel built by DriveNucleusInColor instead of an empty Image.
     /// </summary>
     public override FSharpAsync<FrameworkElement> Invoke(FSharpOption<BitmapSource> q)
     {
@@ -102,7 +102,7 @@ public static partial class mainSplit2
         return AsyncPrimitives.MakeAsync<FrameworkElement>((FSharpFunc<AsyncActivation<FrameworkElement>, AsyncReturn>) new mainSplit2.ElementSuccessReturn(x1));
       }
       ucTabbleNucleusDisk model = new ucTabbleNucleusDisk();
-      FrameworkElement x = mainSplit2.aadb(this.dat, model);
+      FrameworkElement x = mainSplit2.DriveNucleusInColor(this.dat, model);
       return AsyncPrimitives.MakeAsync<FrameworkElement>((FSharpFunc<AsyncActivation<FrameworkElement>, AsyncReturn>) new mainSplit2.ElementValueReturn(x));
     }
   }
@@ -152,10 +152,10 @@ public static partial class mainSplit2
     {
       FSharpOption<string> pathRootMaybe2 = Misc.getPathRootMaybe2(this.foldPath.lfPath);
       // When no root can be derived from lfPath, the loader skips both icon lookups and completes
-      // at once with the aada fallback.
+      // at once with the PlainFolderNucleus fallback.
       if (pathRootMaybe2 == null)
       {
-        FrameworkElement fallback = mainSplit2.aada(null);
+        FrameworkElement fallback = mainSplit2.PlainFolderNucleus(null);
         return AsyncPrimitives.MakeAsync<FrameworkElement>((FSharpFunc<AsyncActivation<FrameworkElement>, AsyncReturn>) new mainSplit2.ReturnElementResult(fallback));
       }
       string drive = pathRootMaybe2.Value;

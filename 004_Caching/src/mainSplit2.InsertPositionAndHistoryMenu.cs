@@ -463,14 +463,14 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// The history value is ignored; entries are kept only when aadg(mfp, key) is false. mfp is an
+    /// The history value is ignored; entries are kept only when IsPanelsCurrentLocation(mfp, key) is false. mfp is an
     /// option, so it may be None.
     /// </summary>
     public override bool Invoke(Tuple<formula_key, historyData> tupledArg)
     {
       formula_key key = tupledArg.Item1;
       historyData history = tupledArg.Item2;
-      return !aadg(mfp, key);
+      return !IsPanelsCurrentLocation(mfp, key);
     }
   }
 

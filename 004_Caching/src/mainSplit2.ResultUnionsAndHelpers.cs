@@ -404,13 +404,13 @@ public static partial class mainSplit2
     /// <summary>
     /// The results of the stored procedure that creates the local user.
     /// </summary>
-    internal sealed class kfz : AsyncValue<createUserLocalRet> { internal kfz(createUserLocalRet v) : base(v) { } }
+    internal sealed class FailedResultUserExists : AsyncValue<createUserLocalRet> { internal FailedResultUserExists(createUserLocalRet v) : base(v) { } }
 
-    internal sealed class kga : AsyncValue<createUserLocalRet> { internal kga(createUserLocalRet v) : base(v) { } }
+    internal sealed class FailedResultUserExists2 : AsyncValue<createUserLocalRet> { internal FailedResultUserExists2(createUserLocalRet v) : base(v) { } }
 
-    internal sealed class kgb : AsyncValue<createUserLocalRet> { internal kgb(createUserLocalRet v) : base(v) { } }
+    internal sealed class SucceededResult : AsyncValue<createUserLocalRet> { internal SucceededResult(createUserLocalRet v) : base(v) { } }
 
-    internal sealed class kgc : AsyncValue<createUserLocalRet> { internal kgc(createUserLocalRet v) : base(v) { } }
+    internal sealed class FailedResultSuperuserNotFound : AsyncValue<createUserLocalRet> { internal FailedResultSuperuserNotFound(createUserLocalRet v) : base(v) { } }
 
     // ---- creating and upgrading the database ----
 
@@ -567,7 +567,7 @@ public static partial class mainSplit2
     /// </summary>
     internal static class PieceSteps
     {
-        internal static readonly FSharpFunc<Unit, FSharpAsync<Unit>> aakk = FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero());
+        internal static readonly FSharpFunc<Unit, FSharpAsync<Unit>> NoFollowUp = FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(u => ExtraTopLevelOperators.DefaultAsyncBuilder.Zero());
     }
 
     /// <summary>
@@ -703,12 +703,12 @@ public static partial class mainSplit2
     /// <summary>
     /// A folder whose drive cannot be told: the plain folder nucleus.
     /// </summary>
-    internal static FrameworkElement aada(Unit unitVar) => new ucTabbleNucleusFolder();
+    internal static FrameworkElement PlainFolderNucleus(Unit unitVar) => new ucTabbleNucleusFolder();
 
     /// <summary>
     /// A drive, in the tabble's colour.
     /// </summary>
-    internal static FrameworkElement aadb(Tabbles_decl.initTabbleElementData dat, ucTabbleNucleusDisk model)
+    internal static FrameworkElement DriveNucleusInColor(Tabbles_decl.initTabbleElementData dat, ucTabbleNucleusDisk model)
     {
         model.itnColor = Tabbles_decl.windowsColorOfColor(dat.uiuTextColor);
         return model;
@@ -929,15 +929,15 @@ public static partial class mainSplit2
     /// A file whose date cannot be read (sort by date) is sorted as if it had none, under its
     /// file name.
     /// </summary>
-    internal static FSharpAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>> aadd(Tabbles_decl.ctInDbFormat ct, Tabbles_decl.fileInDbFormat fi, Exception x) =>
+    internal static FSharpAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>> UnreadableFileSortEntry(Tabbles_decl.ctInDbFormat ct, Tabbles_decl.fileInDbFormat fi, Exception x) =>
         ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>(ct, null, sortNameOfUnreadableFile(fi)));
 
     /// <summary>
     /// The same fallback for the other sorting pass: a file whose entry cannot be read gets no
     /// date and its file name.
     /// </summary>
-    internal static FSharpAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>> aade(Tabbles_decl.ctInDbFormat ct, Tabbles_decl.fileInDbFormat fi, Exception x) =>
-        aadd(ct, fi, x);
+    internal static FSharpAsync<Tuple<Tabbles_decl.ctInDbFormat, FSharpOption<DateTime>, string>> UnreadableFileSortEntry2(Tabbles_decl.ctInDbFormat ct, Tabbles_decl.fileInDbFormat fi, Exception x) =>
+        UnreadableFileSortEntry(ct, fi, x);
 
     // ---- the history menu ----
 
@@ -952,7 +952,7 @@ public static partial class mainSplit2
     /// <summary>
     /// Whether the location is the one the panel shows now (it is then left out of its history).
     /// </summary>
-    internal static bool aadg(FSharpOption<wnd_file_panel> mfp, Tabbles_decl.formula_key key)
+    internal static bool IsPanelsCurrentLocation(FSharpOption<wnd_file_panel> mfp, Tabbles_decl.formula_key key)
     {
         if (mfp == null)
         {
@@ -1180,11 +1180,11 @@ public static partial class mainSplit2
     /// <summary>
     /// Fills the list of the colours window.
     /// </summary>
-    internal sealed class izv : FSharpFunc<FSharpList<Db.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>>
+    internal sealed class ManageColorsListFiller : FSharpFunc<FSharpList<Db.getColorsInPaletteOfUserSortedResult>, FSharpAsync<Unit>>
     {
         public wnd_manage_colors ManageColorsWindow;
 
-        internal izv(wnd_manage_colors w)
+        internal ManageColorsListFiller(wnd_manage_colors w)
         {
             this.ManageColorsWindow = w;
         }

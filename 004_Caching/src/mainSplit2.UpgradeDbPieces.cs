@@ -69,7 +69,7 @@ public static partial class mainSplit2
       // Every retry attempt gets the same command object, with its connection, transaction and
       // timeout.
       FSharpAsync<Unit> computation = retry.retryOnSqlError<Unit>(null, "upgrade-db-piece", new mainSplit2.PieceExecutor(ProgressBar, piece, Command));
-      FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainSplit2.PieceSteps.aakk;
+      FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainSplit2.PieceSteps.NoFollowUp;
       return AsyncPrimitives.MakeAsync<Unit>(
         (FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit2.BindStep5(computation, binder));
     }
