@@ -319,12 +319,12 @@ public static partial class mainSplit2b
     /// <summary>
     /// The path resolved to a file or folder of this machine.
     /// </summary>
-    internal sealed class ipu : FSharpFunc<bool, FSharpAsync<fileInDbFormat>>
+    internal sealed class LocalFileOfPath : FSharpFunc<bool, FSharpAsync<fileInDbFormat>>
     {
         public userData uid;
         public string f;
 
-        internal ipu(userData uid, string f)
+        internal LocalFileOfPath(userData uid, string f)
         {
             this.uid = uid;
             this.f = f;

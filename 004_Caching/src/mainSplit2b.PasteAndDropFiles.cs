@@ -36,7 +36,7 @@ public static partial class mainSplit2b
 	}
 
 	/// <summary>
-	/// Builds, per path f, the async that checks the directory and then resolves the path via ipu.
+	/// Builds, per path f, the async that checks the directory and then resolves the path via LocalFileOfPath.
 	/// </summary>
 	[Serializable]
 	internal sealed class DirectoryCheckAsync : FSharpFunc<Unit, FSharpAsync<fileInDbFormat>>
@@ -55,9 +55,9 @@ public static partial class mainSplit2b
 		public override FSharpAsync<fileInDbFormat> Invoke(Unit unitVar)
 		{
 			// The existence check runs first. Its bool result and the same uid and f are then
-			// handed to ipu.
+			// handed to LocalFileOfPath.
 			FSharpAsync<bool> computation = DriveLogger.directoryExists(f);
-			FSharpFunc<bool, FSharpAsync<fileInDbFormat>> binder = new ipu(uid, f);
+			FSharpFunc<bool, FSharpAsync<fileInDbFormat>> binder = new LocalFileOfPath(uid, f);
 			return AsyncPrimitives.MakeAsync(new DirectoryCheckContinuation(computation, binder));
 		}
 	}
