@@ -64,14 +64,14 @@ public static partial class Misc
     /// </summary>
     public sealed class historyData
     {
-        public historyData(formulaWithData aegk, DateTime aegl)
+        public historyData(formulaWithData formula, DateTime lastVisit)
         {
-            this.aegk = aegk;
-            this.aegl = aegl;
+            this.Formula = formula;
+            this.LastVisit = lastVisit;
         }
 
-        public formulaWithData aegk { get; }
-        public DateTime aegl { get; }
+        public formulaWithData Formula { get; }
+        public DateTime LastVisit { get; }
     }
 
     /// <summary>

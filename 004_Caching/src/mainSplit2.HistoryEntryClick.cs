@@ -254,7 +254,7 @@ public static partial class mainSplit2
             // Marked handled before any search is built so the routed click does not bubble to
             // parent elements, even on the path that reports a failure.
             ea.Handled = true;
-            Tabbles_decl.formulaWithData formula = hd.aegk;
+            Tabbles_decl.formulaWithData formula = hd.Formula;
             var combo = formula as Tabbles_decl.formulaWithData.FkdCombo;
 
             // Only two formula cases are handled: anything that is not FkdCombo is cast to

@@ -486,15 +486,15 @@ public static partial class mainSplit2
     }
 
     /// <summary>
-    /// This returns d2.aegl compared with the reference d1.aegl, which reverses the usual order.
-    /// Example: d1.aegl = 5 and d2.aegl = 3 gives a negative result, so d1 sorts after d2. Sorting
-    /// with this comparer puts larger aegl values first.
+    /// This returns d2.LastVisit compared with the reference d1.LastVisit, which reverses the usual order.
+    /// Example: d1.LastVisit = 5 and d2.LastVisit = 3 gives a negative result, so d1 sorts after d2. Sorting
+    /// with this comparer puts larger LastVisit values first.
     /// </summary>
     public override int Invoke(Tuple<formula_key, historyData> tupledArg)
     {
       formula_key key = tupledArg.Item1;
       historyData d2 = tupledArg.Item2;
-      return (d2).aegl.CompareTo(ReferenceHistory.aegl);
+      return (d2).LastVisit.CompareTo(ReferenceHistory.LastVisit);
     }
   }
 

@@ -198,12 +198,12 @@ public static partial class mainSplit2
             // items added by any other path would make this cast throw.
             Tuple<Tabbles_decl.formula_key, Misc.historyData> tuple = (Tuple<Tabbles_decl.formula_key, Misc.historyData>)it.Tag;
             Misc.historyData item = tuple.Item2;
-            Tabbles_decl.formulaWithData egk = item.aegk;
+            Tabbles_decl.formulaWithData formula = item.Formula;
             // Only a single-tag formula gets a tag icon built asynchronously; every other formula
             // falls through to the shared combined-search image.
-            if (egk is Tabbles_decl.formulaWithData.FkdTabble)
+            if (formula is Tabbles_decl.formulaWithData.FkdTabble)
             {
-                Tabbles_decl.formulaWithData.FkdTabble fkdTabble = (Tabbles_decl.formulaWithData.FkdTabble)(object)egk;
+                Tabbles_decl.formulaWithData.FkdTabble fkdTabble = (Tabbles_decl.formulaWithData.FkdTabble)(object)formula;
                 Tabbles_decl.logicalTabbleWithInitData item2 = fkdTabble.Item;
 
                 // The icon is built inside an async computation, so the menu item shows without an
