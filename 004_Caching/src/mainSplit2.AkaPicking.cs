@@ -45,7 +45,7 @@ public static partial class mainSplit2 {
 
         public override bool Invoke(AkaEntry aka)
         {
-            // True as soon as one active tabble's at_ak equals the alias's aeda. It is false when
+            // True as soon as one active tabble's at_ak equals the alias's Tabble. It is false when
             // filePanel.ats is empty.
             return SeqModule.Exists(new AkaTabbleMatchPredicate(aka), filePanel.ats);
         }

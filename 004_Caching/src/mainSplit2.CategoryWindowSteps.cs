@@ -207,8 +207,8 @@ public static partial class mainSplit2
           if (fSharpList.TailOrNull != null && fSharpList.TailOrNull.TailOrNull == null)
           {
             AkaEntry headOrDefault = fSharpList.HeadOrDefault;
-            phTabble aeda = headOrDefault.Tabble;
-            phTabble.PhysicalSetCase pts = aeda as phTabble.PhysicalSetCase;
+            phTabble tabble = headOrDefault.Tabble;
+            phTabble.PhysicalSetCase pts = tabble as phTabble.PhysicalSetCase;
             // Only a tag, not any other tabble kind, supplies a name and owner; any other single
             // entry leaves both labels as "-".
             if (pts != null && pts.Item is physicalTabbleSet.PtsTag)

@@ -318,10 +318,10 @@ public static partial class mainSplit2
       if (this.ists_non_neg.TailOrNull != null && this.ists_non_neg.TailOrNull.TailOrNull == null)
       {
         Misc.AkaEntry item = this.ists_non_neg.HeadOrDefault;
-        phTabble aeda = item.Tabble;
-        if (aeda is phTabble.PhysicalWhereCase)
+        phTabble tabble = item.Tabble;
+        if (tabble is phTabble.PhysicalWhereCase)
         {
-          phTabble.PhysicalWhereCase ptw = (phTabble.PhysicalWhereCase) aeda;
+          phTabble.PhysicalWhereCase ptw = (phTabble.PhysicalWhereCase) tabble;
           physicalTabbleWhere.PtwExtensionIs ptwExtensionIs = ptw.Item as physicalTabbleWhere.PtwExtensionIs;
           if (ptwExtensionIs != null && ptwExtensionIs.Item is logicalFileType.LftFile)
           {
@@ -339,9 +339,9 @@ public static partial class mainSplit2
         }
         else
         {
-          // Every aeda that is not a TabblePhaseWindow is cast to PtsTabble, so any further
+          // Every tabble that is not a TabblePhaseWindow is cast to PtsTabble, so any further
           // phTabble case would throw InvalidCastException here.
-          phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase) aeda;
+          phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase) tabble;
           physicalTabbleSet.PtsTag ptsTag = pts.Item as physicalTabbleSet.PtsTag;
           if (ptsTag != null)
           {
