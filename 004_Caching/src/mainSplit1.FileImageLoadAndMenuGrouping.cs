@@ -112,13 +112,13 @@ public static partial class mainSplit1 {
   }
   
   [Serializable()]
-  internal sealed partial class SomeImageHolder : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage>>, Microsoft.FSharp.Control.AsyncReturn> {
+  internal sealed partial class FallbackImageResult : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage>>, Microsoft.FSharp.Control.AsyncReturn> {
     
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
     public Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage> value;
     
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
-    internal SomeImageHolder(Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage> value) {
+    internal FallbackImageResult(Microsoft.FSharp.Core.FSharpOption<System.Windows.Media.Imaging.BitmapImage> value) {
       this.value = value;
     }
   }

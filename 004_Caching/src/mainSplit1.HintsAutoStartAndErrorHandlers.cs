@@ -138,7 +138,7 @@ public static partial class mainSplit1
     /// A thumbnail that could not be loaded leaves no image.
     /// </summary>
     internal static FSharpAsync<FSharpOption<BitmapImage>> NoImageOnThumbnailError(Exception x) =>
-        AsyncPrimitives.MakeAsync(new SomeImageHolder(null));
+        AsyncPrimitives.MakeAsync(new FallbackImageResult(null));
 
     internal sealed partial class BitmapValueContinuation
     {
@@ -146,7 +146,7 @@ public static partial class mainSplit1
             AsyncActivation<FSharpOption<BitmapImage>>.Success(ctxt, value);
     }
 
-    internal sealed partial class SomeImageHolder
+    internal sealed partial class FallbackImageResult
     {
         public override AsyncReturn Invoke(AsyncActivation<FSharpOption<BitmapImage>> ctxt) =>
             AsyncActivation<FSharpOption<BitmapImage>>.Success(ctxt, value);
