@@ -200,13 +200,11 @@ public static partial class mainSplit2
 
           FSharpList<AkaEntry> akas = index.aehs;
 
-          FSharpList<AkaEntry> fSharpList = akas;
-
           // The owner and tag name are filled in only when exactly one entry is being altered;
           // with zero or several entries, both labels keep "-".
-          if (fSharpList.TailOrNull != null && fSharpList.TailOrNull.TailOrNull == null)
+          if (akas.TailOrNull != null && akas.TailOrNull.TailOrNull == null)
           {
-            AkaEntry headOrDefault = fSharpList.HeadOrDefault;
+            AkaEntry headOrDefault = akas.HeadOrDefault;
             phTabble tabble = headOrDefault.Tabble;
             phTabble.PhysicalSetCase pts = tabble as phTabble.PhysicalSetCase;
             // Only a tag, not any other tabble kind, supplies a name and owner; any other single
@@ -216,16 +214,15 @@ public static partial class mainSplit2
               physicalTabbleSet.PtsTag ptsTag = (physicalTabbleSet.PtsTag)pts.Item;
               phTag item = ptsTag.Item;
               FSharpOption<string> uiuOwnerName2 = headOrDefault.InitData.uiuOwnerName;
-              FSharpOption<string> fSharpOption = uiuOwnerName2;
               // A missing owner name means the tag belongs to the current user, so that user's
               // name is shown instead.
-              if (fSharpOption == null)
+              if (uiuOwnerName2 == null)
               {
                 uiuOwnerName = uid.udUserName;
               }
               else
               {
-                uiuOwnerName = fSharpOption.Value;
+                uiuOwnerName = uiuOwnerName2.Value;
               }
               uiuExternalName = item.pgName;
             }

@@ -203,7 +203,7 @@ public static partial class mainSplit2
             // falls through to the shared combined-search image.
             if (formula is Tabbles_decl.formulaWithData.FkdTabble)
             {
-                Tabbles_decl.formulaWithData.FkdTabble fkdTabble = (Tabbles_decl.formulaWithData.FkdTabble)(object)formula;
+                Tabbles_decl.formulaWithData.FkdTabble fkdTabble = (Tabbles_decl.formulaWithData.FkdTabble)formula;
                 Tabbles_decl.logicalTabbleWithInitData item2 = fkdTabble.Item;
 
                 // The icon is built inside an async computation, so the menu item shows without an
@@ -216,11 +216,11 @@ public static partial class mainSplit2
             }
 
             Image image = new Image();
-            image.Source = (ImageSource)mainSplit2.g_bi_combine;
+            image.Source = mainSplit2.g_bi_combine;
             // Width is fixed at 16 so the shared bitmap matches the size of a standard menu icon,
             // whatever its pixel size.
             image.Width = 16.0;
-            it.Icon = (object)image;
+            it.Icon = image;
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }

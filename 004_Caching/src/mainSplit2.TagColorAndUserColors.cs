@@ -362,9 +362,7 @@ public static partial class mainSplit2{
             var category=
             new Tuple<Tabbles_decl.categOptWithData, Tabbles_decl.categOpt, int>(
               Tabbles_decl.categOptWithData.NewCow_some(_arg6.Item5.Value, System.Windows.Media.Color.FromRgb(_arg6.Item1.Value, _arg6.Item2.Value, _arg6.Item3.Value), fsssv), Tabbles_decl.categOpt.NewCo_some(_arg6.Item5.Value), _arg6.Item6);
-            var ccoli2=new CategoryTupleSuccessD(category);
-            var ccoli= AsyncPrimitives.MakeAsync(ccoli2);
-            return  ccoli;
+            return AsyncPrimitives.MakeAsync(new CategoryTupleSuccessD(category));
           
       }
       

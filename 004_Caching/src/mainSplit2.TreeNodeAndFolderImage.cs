@@ -253,9 +253,7 @@ public static partial class mainSplit2 {
             // An F# option with no value is null at run time, so a null check is how the empty
             // case is detected. Do not call x.Value before this check.
             if (x != null) {
-                var opt = x;
-                var bs0 = opt.Value;
-                so = bs0;
+                so = x.Value;
                 return AsyncPrimitives.MakeAsync(new ReturnImageSourceResult(so));
             }
             // Fallback for an empty lookup. This is the same generic icon FolderIconAsync uses

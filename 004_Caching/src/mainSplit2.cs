@@ -248,9 +248,8 @@ public static partial class mainSplit2
         firstIsLetter = char.IsLetter(chArray[0]);
       else
         firstIsLetter = false;
-      bool startsWithLetter = firstIsLetter;
       // All three conditions must hold: every char passes the predicate, the name is non-empty and
       // it starts with a letter.
-      return allCharsOk && startsWithLetter ? notEmpty : false;
+      return allCharsOk && firstIsLetter ? notEmpty : false;
     }
   }

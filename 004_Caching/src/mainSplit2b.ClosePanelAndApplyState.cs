@@ -473,13 +473,12 @@ public static partial class mainSplit2b
       }
       else
         a1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
-      FSharpAsync<Unit> a2 = a1;
       // Delay keeps the selection removal from running while the chain is being built. It runs
       // only after the optional filter reset has finished, so the reset always comes before the
       // rebuild.
       FSharpAsync<Unit> e = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>)new RemoveSasAndRebuildWindow(this.Keys, this.Panel, this.uid));
       FSharpFunc<Unit, FSharpAsync<Unit>> b1 = new ReturnStoredAsync(e);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new SequenceTwoAsync(a2, b1));
+      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new SequenceTwoAsync(a1, b1));
     }
   }
 }
