@@ -384,7 +384,7 @@ public static partial class mainSplit2
       if (ak is phTabble.PhysicalWhereCase)
       {
         phTabble.PhysicalWhereCase ptw = (phTabble.PhysicalWhereCase)ak;
-        if ((ptw).Item.Tag == 0)
+        if ((ptw).Item.Tag == physicalTabbleWhere.Tags.PtwTaggableNameContains)
         {
           return true;
         }

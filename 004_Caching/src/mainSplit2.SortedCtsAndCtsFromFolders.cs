@@ -299,7 +299,7 @@ public static partial class mainSplit2
 			if (_arg2 is phTabble.PhysicalSetCase)
 			{
 				phTabble.PhysicalSetCase pts = (phTabble.PhysicalSetCase)_arg2;
-				if (pts.Item.Tag == 1)
+				if (pts.Item.Tag == physicalTabbleSet.Tags.PtsFolder)
 				{
 					return true;
 				}

@@ -55,7 +55,7 @@ public static partial class mainSplit2
         public override bool Invoke(Tg.phTabble ak)
         {
             Tg.phTabble.PhysicalSetCase pts = ak as Tg.phTabble.PhysicalSetCase;
-            return pts != null && pts.Item.Tag == 0;
+            return pts != null && pts.Item.Tag == Tg.physicalTabbleSet.Tags.PtsTag;
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ public static partial class mainSplit2
         public override bool Invoke(Tg.phTabble ak)
         {
             Tg.phTabble.PhysicalSetCase pts = ak as Tg.phTabble.PhysicalSetCase;
-            return pts != null && pts.Item.Tag == 1;
+            return pts != null && pts.Item.Tag == Tg.physicalTabbleSet.Tags.PtsFolder;
         }
 
         internal static readonly PtsTagOneFilter Instance = new PtsTagOneFilter();
@@ -123,7 +123,7 @@ public static partial class mainSplit2
             }
             switch (pts.Item.Tag)
             {
-                case 0:
+                case Tg.physicalTabbleSet.Tags.PtsTag:
                     // The cast assumes Tag 0 always means the PtsTag case. A different case would
                     // throw here.
                     Tg.phTag tag = ((Tg.physicalTabbleSet.PtsTag)pts.Item).Item;
@@ -132,7 +132,7 @@ public static partial class mainSplit2
                     return tag.Equals(uid.udWorkspaceTag, LanguagePrimitives.GenericEqualityComparer)
                         || tag.Equals(uid.udFavoritesTag, LanguagePrimitives.GenericEqualityComparer)
                         || tag.Equals(uid.udComputerTag, LanguagePrimitives.GenericEqualityComparer);
-                case 1:
+                case Tg.physicalTabbleSet.Tags.PtsFolder:
                     return false;
                 default:
                     return true;
@@ -362,7 +362,7 @@ public static partial class mainSplit2
             // added at once, when Invoke runs, while the item for this tag is only added when the
             // returned async runs. Order depends on running each returned async before the next
             // Invoke.
-            if (ptw != null && ptw.Item.Tag == 1 && ctinfo.ctiTags.Length > 1)
+            if (ptw != null && ptw.Item.Tag == Tg.physicalTabbleWhere.Tags.PtwExtensionIs && ctinfo.ctiTags.Length > 1)
             {
                 int ign = MenuItems.Items.Add((object)new Separator());
             }

@@ -161,7 +161,7 @@ public static partial class mainSplit2
       var ptw = (Tabbles_decl.phTabble.PhysicalWhereCase)this.Tabble;
       // Tag is the F# union case index, so this matches the case at index 1 of the union's
       // declaration. Any other index falls through to the generic element.
-      if (ptw.Item.Tag == 1)
+      if (ptw.Item.Tag == Tabbles_decl.physicalTabbleWhere.Tags.PtwExtensionIs)
       {
         FSharpAsync<Unit> computation1 = Tabbles_decl.disp();
         FSharpFunc<Unit, FSharpAsync<FrameworkElement>> part2 = new TabbleSquareBuilder(this.InitData);
