@@ -285,10 +285,10 @@ public static partial class mainSplit2
 	}
 
 	[Serializable]
-	internal sealed class IsPtsTabble : FSharpFunc<phTabble, bool>
+	internal sealed class FolderTabbleFilter : FSharpFunc<phTabble, bool>
 	{
 		[DebuggerNonUserCode]
-		internal IsPtsTabble()
+		internal FolderTabbleFilter()
 		{
 		}
 
@@ -307,7 +307,7 @@ public static partial class mainSplit2
 			return false;
 		}
 
-		internal static readonly IsPtsTabble Instance = new IsPtsTabble();
+		internal static readonly FolderTabbleFilter Instance = new FolderTabbleFilter();
 	}
 
 	[Serializable]

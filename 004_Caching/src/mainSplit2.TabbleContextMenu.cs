@@ -42,9 +42,9 @@ public static partial class mainSplit2
     }
 
     [Serializable]
-    internal sealed class PtsTagZeroFilter : FSharpFunc<Tg.phTabble, bool>
+    internal sealed class PtsTagFilter : FSharpFunc<Tg.phTabble, bool>
     {
-        internal PtsTagZeroFilter()
+        internal PtsTagFilter()
         {
         }
 
@@ -62,13 +62,13 @@ public static partial class mainSplit2
         /// A single shared instance serves every caller, which works because the filter holds no
         /// state.
         /// </summary>
-        internal static readonly PtsTagZeroFilter Instance = new PtsTagZeroFilter();
+        internal static readonly PtsTagFilter Instance = new PtsTagFilter();
     }
 
     [Serializable]
-    internal sealed class PtsTagOneFilter : FSharpFunc<Tg.phTabble, bool>
+    internal sealed class PtsFolderFilter : FSharpFunc<Tg.phTabble, bool>
     {
-        internal PtsTagOneFilter()
+        internal PtsFolderFilter()
         {
         }
 
@@ -81,7 +81,7 @@ public static partial class mainSplit2
             return pts != null && pts.Item.Tag == Tg.physicalTabbleSet.Tags.PtsFolder;
         }
 
-        internal static readonly PtsTagOneFilter Instance = new PtsTagOneFilter();
+        internal static readonly PtsFolderFilter Instance = new PtsFolderFilter();
     }
 
     [Serializable]
