@@ -118,17 +118,17 @@ public static partial class mainSplit2
             // other tag, matching tags already mean equality.
             switch (this.Tag)
             {
-              case 3:
+              case createDbResult.Tags.CdeMdfAlreadyExists:
                 createDbResult.CdeMdfAlreadyExists alreadyExists1 = (createDbResult.CdeMdfAlreadyExists) this;
                 createDbResult.CdeMdfAlreadyExists alreadyExists2 = (createDbResult.CdeMdfAlreadyExists) other;
                 // This is an ordinal string comparison. Two null items compare equal, and a null
                 // against a non-null item compares unequal.
                 return string.Equals(alreadyExists1.item, alreadyExists2.item);
-              case 4:
+              case createDbResult.Tags.CdeDatabaseWithThisNameAlreadyExists:
                 createDbResult.CdeDatabaseWithThisNameAlreadyExists withNameAlreadyExists1 = (createDbResult.CdeDatabaseWithThisNameAlreadyExists) this;
                 createDbResult.CdeDatabaseWithThisNameAlreadyExists withNameAlreadyExists2 = (createDbResult.CdeDatabaseWithThisNameAlreadyExists) other;
                 return string.Equals(withNameAlreadyExists1.item, withNameAlreadyExists2.item);
-              case 5:
+              case createDbResult.Tags.CdeSqlErrorGeneric:
                 createDbResult.CdeSqlErrorGeneric cdeSqlErrorGeneric1 = (createDbResult.CdeSqlErrorGeneric) this;
                 createDbResult.CdeSqlErrorGeneric cdeSqlErrorGeneric2 = (createDbResult.CdeSqlErrorGeneric) other;
                 IEqualityComparer comp1 = comp;
@@ -138,7 +138,7 @@ public static partial class mainSplit2
                 // results wrapping different exception objects are equal only if that comparer, or
                 // the exception's own Equals, treats them as equal.
                 return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<SqlException>(comp1, sqlException1, sqlException2);
-              case 6:
+              case createDbResult.Tags.CdeLoginAlreadyExists:
                 createDbResult.CdeLoginAlreadyExists alreadyExists3 = (createDbResult.CdeLoginAlreadyExists) this;
                 createDbResult.CdeLoginAlreadyExists alreadyExists4 = (createDbResult.CdeLoginAlreadyExists) other;
                 return string.Equals(alreadyExists3.item, alreadyExists4.item);
@@ -170,15 +170,15 @@ public static partial class mainSplit2
           {
             switch (this.Tag)
             {
-              case 3:
+              case createDbResult.Tags.CdeMdfAlreadyExists:
                 createDbResult.CdeMdfAlreadyExists alreadyExists1 = (createDbResult.CdeMdfAlreadyExists) this;
                 createDbResult.CdeMdfAlreadyExists alreadyExists2 = (createDbResult.CdeMdfAlreadyExists) obj;
                 return string.Equals(alreadyExists1.item, alreadyExists2.item);
-              case 4:
+              case createDbResult.Tags.CdeDatabaseWithThisNameAlreadyExists:
                 createDbResult.CdeDatabaseWithThisNameAlreadyExists withNameAlreadyExists1 = (createDbResult.CdeDatabaseWithThisNameAlreadyExists) this;
                 createDbResult.CdeDatabaseWithThisNameAlreadyExists withNameAlreadyExists2 = (createDbResult.CdeDatabaseWithThisNameAlreadyExists) obj;
                 return string.Equals(withNameAlreadyExists1.item, withNameAlreadyExists2.item);
-              case 5:
+              case createDbResult.Tags.CdeSqlErrorGeneric:
                 createDbResult.CdeSqlErrorGeneric cdeSqlErrorGeneric1 = (createDbResult.CdeSqlErrorGeneric) this;
                 createDbResult.CdeSqlErrorGeneric cdeSqlErrorGeneric2 = (createDbResult.CdeSqlErrorGeneric) obj;
                 SqlException sqlException1 = cdeSqlErrorGeneric1.item;
@@ -186,7 +186,7 @@ public static partial class mainSplit2
                 // This uses the same case rules as the comparer overload above, but the exception
                 // payload goes through F# generic equality with no caller-supplied comparer.
                 return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<SqlException>(sqlException1, sqlException2);
-              case 6:
+              case createDbResult.Tags.CdeLoginAlreadyExists:
                 createDbResult.CdeLoginAlreadyExists alreadyExists3 = (createDbResult.CdeLoginAlreadyExists) this;
                 createDbResult.CdeLoginAlreadyExists alreadyExists4 = (createDbResult.CdeLoginAlreadyExists) obj;
                 return string.Equals(alreadyExists3.item, alreadyExists4.item);

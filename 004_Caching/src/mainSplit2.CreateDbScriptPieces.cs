@@ -440,7 +440,7 @@ public static partial class mainSplit2
 		public override FSharpAsync<createDbResult> Invoke(Unit _arg15)
 		{
 			// When the stored result has tag 0, CdeOk is returned at once and no cleanup runs.
-			if (this.createDbPart2Failed.contents.Tag == 0)
+			if (this.createDbPart2Failed.contents.Tag == createDbResult.Tags.CdeOk)
 			{
 				createDbResult value = createDbResult.CdeOk;
 				return AsyncPrimitives.MakeAsync(new ReturnOkResultAsync(value));
