@@ -157,9 +157,9 @@ public static partial class mainSplit3
             FSharpAsync<Unit> arg;
             // A saved height of 20.0 or less is treated as unset and the panel keeps its default
             // height. For example, a stored 0.0 is skipped and a stored 350.0 is applied.
-            if (App.llj.aavh.Height > 20.0)
+            if (App.FilePanelSize.LastNormal.Height > 20.0)
             {
-                FilePanel.Height = App.llj.aavh.Height;
+                FilePanel.Height = App.FilePanelSize.LastNormal.Height;
                 // Both branches yield Zero so the bind below gets a completed unit async either
                 // way. The height is set synchronously when this runs, not when the async runs.
                 arg = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -251,9 +251,9 @@ public static partial class mainSplit3
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            if (App.llj.aavh.Width > 20.0)
+            if (App.FilePanelSize.LastNormal.Width > 20.0)
             {
-                FilePanel.Width = App.llj.aavh.Width;
+                FilePanel.Width = App.FilePanelSize.LastNormal.Width;
             }
             FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PanelHeightUpdate(FilePanel, uid, defText));
@@ -1338,7 +1338,7 @@ public static partial class mainSplit3
         {
             if (FilePanel.WindowState == WindowState.Normal)
             {
-                App.llj.aavh = ea.NewSize;
+                App.FilePanelSize.LastNormal = ea.NewSize;
             }
         }
     }

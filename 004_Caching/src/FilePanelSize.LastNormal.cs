@@ -6,8 +6,8 @@ namespace App
     /// The size the user last gave a file panel in its normal state (0 x 0 until then, so the
     /// first panel keeps the size of its markup); the next panels open with it.
     /// </summary>
-    internal static class llj
+    internal static class FilePanelSize
     {
-        internal static Size aavh = new Size();
+        internal static Size LastNormal = new Size();
     }
 }
