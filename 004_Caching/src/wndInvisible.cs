@@ -244,7 +244,7 @@ public static partial class wndInvisible
         {
             // The shortcut is built from the result of the database step but ignores its bool, so
             // the same shortcut is returned whether or not a row was updated or created.
-            phTabble pt = phTabble.NewPts(physicalTabbleSet.NewPtsFolder(new logicalFolderShortcut(file.fiMachineName, file.fiPath, uid.udUid, DiskInfo.aavv)));
+            phTabble pt = phTabble.NewPts(physicalTabbleSet.NewPtsFolder(new logicalFolderShortcut(file.fiMachineName, file.fiPath, uid.udUid, DiskInfo.shortcutName)));
 
             // The middle element of the result is always None here, whatever b_ is.
             FSharpOption<b_> a = null;
@@ -258,9 +258,9 @@ public static partial class wndInvisible
             // launch do not each raise a popup; the returned shortcut is the same either way.
             if (!siamo_all_avvio_di_tabbles)
             {
-                // Every "[1]" in the localized text is replaced with the disk's aavu value; if the
+                // Every "[1]" in the localized text is replaced with the disk's displayName value; if the
                 // text has no "[1]", the message is shown unchanged.
-                string msg = sd(TaggerLibCSharp.Resource1.drive_detected).Replace("[1]", DiskInfo.aavu);
+                string msg = sd(TaggerLibCSharp.Resource1.drive_detected).Replace("[1]", DiskInfo.displayName);
 
                 // Wrapping the icon lookup in Delay means it does not start until the popup step
                 // itself runs, and never runs at startup.
@@ -325,7 +325,7 @@ public static partial class wndInvisible
         {
             // The disk name is written to the database first; the shortcut and popup only follow
             // once this step has finished.
-            FSharpAsync<bool> computation = dbFunctionsWithTransactions.dbUpdateNameOfDiskOrCreateNewFshortcut(dat.aavv, file.fiMachineName, file.fiPath);
+            FSharpAsync<bool> computation = dbFunctionsWithTransactions.dbUpdateNameOfDiskOrCreateNewFshortcut(dat.shortcutName, file.fiMachineName, file.fiPath);
             // The whole chain is database update, then optional popup, then the shortcut tuple
             // wrapped in Some; this path never yields None.
             return AsyncPrimitives.MakeAsync(new BindDbUpdate<b_>(computation, new ResolveTabbleAfterDb<b_>(file, siamo_all_avvio_di_tabbles, uid, dat)));
