@@ -578,8 +578,8 @@ public static partial class mainSplit3
     public override FSharpOption<FSharpAsync<string>> Invoke(Exception x)
     {
       // Every exception is mapped to Some, so the failure never reaches the caller; the string
-      // comes from xwi, given this file and the exception.
-      return FSharpOption<FSharpAsync<string>>.Some(mainSplit3.xwi(this.File, x));
+      // comes from pathWhenNoFileName, given this file and the exception.
+      return FSharpOption<FSharpAsync<string>>.Some(mainSplit3.pathWhenNoFileName(this.File, x));
     }
   }
 

@@ -239,9 +239,9 @@ public static partial class mainSplit3
 
         public override FSharpOption<FSharpAsync<string>> Invoke(Exception x)
         {
-            // Some means the exception is always handled here, and the async returned by xwh
+            // Some means the exception is always handled here, and the async returned by folderShadowFilesLabel
             // supplies the label instead of rethrowing.
-            return FSharpOption<FSharpAsync<string>>.Some(xwh(x));
+            return FSharpOption<FSharpAsync<string>>.Some(folderShadowFilesLabel(x));
         }
 
         internal static readonly ExceptionFallback Instance = new ExceptionFallback();
@@ -331,7 +331,7 @@ public static partial class mainSplit3
                     // isARootDirectory call until the async is started, so building the label runs
                     // no file-system work.
                     FSharpAsync<string> rootCheck = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<string>(new DelayedRootCheck(file));
-                    // If the root check throws, the exception goes to xwh instead of failing the
+                    // If the root check throws, the exception goes to folderShadowFilesLabel instead of failing the
                     // whole menu build.
                     return AsyncPrimitives.MakeAsync<string>(new TryWithFallback(rootCheck));
                 }

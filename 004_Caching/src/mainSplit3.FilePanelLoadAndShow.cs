@@ -310,7 +310,7 @@ public static partial class mainSplit3
 
     /// <summary>
     /// Receives the optional result of the suggestion computation and decides whether display goes
-    /// ahead. soloIlWorkspaceIsOpen is passed through unchanged to xwn.
+    /// ahead. soloIlWorkspaceIsOpen is passed through unchanged to drawItemsWithSuggestions.
     /// </summary>
     [Serializable]
     internal sealed class SuggestionResultHandler : FSharpFunc<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>, FSharpAsync<Unit>>
@@ -353,7 +353,7 @@ public static partial class mainSplit3
         /// <summary>
         /// An F# option of None arrives here as null, so this test is the None case. Without a
         /// suggestion result, the step finishes as an empty async and nothing further is shown.
-        /// Only a Some value goes on to xwn, with null passed as its final argument.
+        /// Only a Some value goes on to drawItemsWithSuggestions, with null passed as its final argument.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(FSharpOption<Tabbles_decl.suggestedTabblesComputationResult> sugg)
         {
@@ -363,7 +363,7 @@ public static partial class mainSplit3
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
 
-            return mainSplit3.xwn(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, suggestedTabblesAndAnnotatedCts, soloIlWorkspaceIsOpen, sugg, null);
+            return mainSplit3.drawItemsWithSuggestions(fp, ctToHighlight, myUniqueId, terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, uid, thereIsAFolderInAtb, file_filter_untrimmed, ctsFromFolders, suggestedTabblesAndAnnotatedCts, soloIlWorkspaceIsOpen, sugg, null);
         }
     }
 

@@ -44,7 +44,7 @@ public static partial class mainSplit3
     /// <summary>
     /// Close: takes the tags off the panel's address bar.
     /// </summary>
-    internal static FSharpAsync<Unit> xwc(Tabbles_decl.userData uid, FSharpList<Misc.AkaEntry> akas, FSharpOption<wnd_file_panel> mfp2, Unit unitVar)
+    internal static FSharpAsync<Unit> removeAkasFromAddressBar(Tabbles_decl.userData uid, FSharpList<Misc.AkaEntry> akas, FSharpOption<wnd_file_panel> mfp2, Unit unitVar)
     {
         return mainSplit2b.remove_tabbles_from_atb(false, ListModule.Map(AkaToTabbleSelector.Instance, akas), mfp2.Value, uid);
     }
@@ -52,7 +52,7 @@ public static partial class mainSplit3
     /// <summary>
     /// A paste that fails (the clipboard is busy, a path cannot be read) shows the error.
     /// </summary>
-    internal static FSharpAsync<Unit> xwd(Exception x)
+    internal static FSharpAsync<Unit> showPasteError(Exception x)
     {
         popup.showPopup3(Tabbles_decl.sd(Resource1.error), x.Message, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty, Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorError, null, FSharpList<Tabbles_decl.phTag>.Empty, EmptyAction.EmptyActionInstance);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -61,7 +61,7 @@ public static partial class mainSplit3
     /// <summary>
     /// When the root-disk check fails, the folder wording is used.
     /// </summary>
-    internal static FSharpAsync<string> xwh(Exception x)
+    internal static FSharpAsync<string> folderShadowFilesLabel(Exception x)
     {
         return AsyncPrimitives.MakeAsync(new PendingStringAsync(Tabbles_decl.sd(Resource1.displayAllShadowFilesInThisFolder)));
     }
@@ -69,7 +69,7 @@ public static partial class mainSplit3
     /// <summary>
     /// When the file name cannot be taken from the path, the whole path is shown.
     /// </summary>
-    internal static FSharpAsync<string> xwi(Tabbles_decl.fileInDbFormat file, Exception x)
+    internal static FSharpAsync<string> pathWhenNoFileName(Tabbles_decl.fileInDbFormat file, Exception x)
     {
         return AsyncPrimitives.MakeAsync(new StringAsyncActivation(file.fiPath));
     }
@@ -149,7 +149,7 @@ public static partial class mainSplit3
     /// <summary>
     /// Once drawn, the item to highlight is brought into view and highlighted.
     /// </summary>
-    internal static void xwl(wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight, Unit unitVar)
+    internal static void highlightCtAfterDraw(wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight, Unit unitVar)
     {
         if (ctToHighlight == null)
         {
@@ -177,7 +177,7 @@ public static partial class mainSplit3
     /// Suggested tags when the database gave none for the panel: those tied to the favourites
     /// or to the computer when that tag alone is open, otherwise none.
     /// </summary>
-    internal static FSharpAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>> xwm(wnd_file_panel fp, Tabbles_decl.userData uid, bool showTagsOfSubord, Unit unitVar)
+    internal static FSharpAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>> suggestedTabblesOfFavoritesOrComputer(wnd_file_panel fp, Tabbles_decl.userData uid, bool showTagsOfSubord, Unit unitVar)
     {
         Tabbles_decl.phTag single = null;
         if (fp.ats.TailOrNull != null && fp.ats.TailOrNull.TailOrNull == null
@@ -201,7 +201,7 @@ public static partial class mainSplit3
     /// With the suggested tags known: the side tree is updated, then the items to show are taken
     /// from the database answer (or from the open folders) and drawn.
     /// </summary>
-    internal static FSharpAsync<Unit> xwn(wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight, long myUniqueId, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, Tabbles_decl.userData uid, bool thereIsAFolderInAtb, string file_filter_untrimmed, dbFunctionsWithTransactions.ctsFromFolders ctsFromFolders, FSharpOption<dbFunctionsWithTransactions.resultComputeSuggestedStep2> suggestedTabblesAndAnnotatedCts, bool soloIlWorkspaceIsOpen, FSharpOption<Tabbles_decl.suggestedTabblesComputationResult> sugg, Unit unitVar)
+    internal static FSharpAsync<Unit> drawItemsWithSuggestions(wnd_file_panel fp, FSharpOption<Misc.ctToHighlight> ctToHighlight, long myUniqueId, FSharpFunc<Unit, FSharpAsync<Unit>> terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp, Tabbles_decl.userData uid, bool thereIsAFolderInAtb, string file_filter_untrimmed, dbFunctionsWithTransactions.ctsFromFolders ctsFromFolders, FSharpOption<dbFunctionsWithTransactions.resultComputeSuggestedStep2> suggestedTabblesAndAnnotatedCts, bool soloIlWorkspaceIsOpen, FSharpOption<Tabbles_decl.suggestedTabblesComputationResult> sugg, Unit unitVar)
     {
         fp.SuggestedTabbles = sugg;
         FSharpList<Tabbles_decl.ctInDbFormat> unsortedCts1;
@@ -404,7 +404,7 @@ public static partial class mainSplit3
     /// <summary>
     /// A click on a tag of the side tree that has no children opens that tag in the panel.
     /// </summary>
-    internal static FSharpAsync<Unit> xxr(wnd_file_panel fp, Tabbles_decl.userData uid, ISelectableTabble ist_cliccato, Unit unitVar)
+    internal static FSharpAsync<Unit> openChildlessTreeTag(wnd_file_panel fp, Tabbles_decl.userData uid, ISelectableTabble ist_cliccato, Unit unitVar)
     {
         return mainRec.activateSearchFp(ist_cliccato.ist_ak, Tabbles_decl.TabOrigin.NewHtwa_from_file_panel(Tabbles_decl.htwagf.Htwagf_none), true, fp, null, Misc.reset_file_filter.Rf_reset_filter, uid, ist_cliccato.ist_dat);
     }
@@ -449,7 +449,7 @@ public static partial class mainSplit3
             Misc.tabble_menu_kind tkm = MenuKind;
             FSharpFunc<Unit, Unit> close_dialog_if_open = FSharpFunc<Unit, Unit>.FromConverter(_ =>
             {
-                xvy(tkm, null);
+                closeQuickDialogOfMenu(tkm, null);
                 return null;
             });
             // What a double click on the tag does, which its menu entry shows in bold.

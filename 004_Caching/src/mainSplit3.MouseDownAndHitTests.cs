@@ -35,7 +35,7 @@ public static partial class mainSplit3
         {
             {
                 // A tree item that has children only flips IsExpanded on release and never reaches
-                // xxr. A childless tree item is passed on to xxr with a null last argument.
+                // openChildlessTreeTag. A childless tree item is passed on to openChildlessTreeTag with a null last argument.
                 var uiel = ist_cliccato.ist_uiel;
                 // The cast assumes the tag's element is placed directly inside a TreeViewItem. If
                 // its parent is anything else, the cast throws, and the guard in MouseDownHandler
@@ -43,7 +43,7 @@ public static partial class mainSplit3
                 var tvi = (TreeViewItem)((FrameworkElement)uiel).Parent;
                 if (tvi.HasItems) { tvi.IsExpanded = !tvi.IsExpanded; return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
             }
-            var result = mainSplit3.xxr(fp, uid, ist_cliccato, null);
+            var result = mainSplit3.openChildlessTreeTag(fp, uid, ist_cliccato, null);
             return result;
         }
     }

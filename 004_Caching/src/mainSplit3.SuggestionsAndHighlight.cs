@@ -59,10 +59,10 @@ public static partial class mainSplit3
 
     public override FSharpAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>> Invoke(bool showTagsOfSubord)
     {
-      // No precomputed step-2 result, so the whole suggestion is delegated to xwm, which is passed
+      // No precomputed step-2 result, so the whole suggestion is delegated to suggestedTabblesOfFavoritesOrComputer, which is passed
       // the subordinate-tags flag and null.
       if (this.suggestedTabblesAndAnnotatedCts is null)
-        return mainSplit3.xwm(fp, uid, showTagsOfSubord, null);
+        return mainSplit3.suggestedTabblesOfFavoritesOrComputer(fp, uid, showTagsOfSubord, null);
       FSharpOption<dbFunctionsWithTransactions.resultComputeSuggestedStep2> suggestedTabblesAndAnnotatedCts = this.suggestedTabblesAndAnnotatedCts;
       // Tag 0 is Rcs2Ok, the only case that goes on to compute suggestions. Tags 1 to 3 all take
       // the timeout failure, and any other tag takes the path-too-long failure.
@@ -75,7 +75,7 @@ public static partial class mainSplit3
           FSharpAsync<Tabbles_decl.suggestedTabblesComputationResult> tabblesCalcAll = MiscAfterDb.computeSuggestedTabblesPart2CalcolaOutmost<bool>(FSharpOption<FSharpList<Tabbles_decl.activeTabbleAndData>>.Some(fp.ats), false, rcs2Ok.SuggestedCalc);
           FSharpFunc<Tabbles_decl.suggestedTabblesComputationResult, FSharpAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>> wrapAsOption = mainSplit3.WrapSuggestedResultAsOption.Instance;
           // The plain result is bound to wrapAsOption so this branch yields the same option type
-          // as the failure branches and the xwm path.
+          // as the failure branches and the suggestedTabblesOfFavoritesOrComputer path.
           return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>((FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>, AsyncReturn>) new mainSplit3.BindSuggestedResult(tabblesCalcAll, wrapAsOption));
         case 1:
         case 2:
@@ -340,7 +340,7 @@ public static partial class mainSplit3
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
       // The final argument is always null here.
-      mainSplit3.xwl(this.fp, this.ctToHighlight, null);
+      mainSplit3.highlightCtAfterDraw(this.fp, this.ctToHighlight, null);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
   }

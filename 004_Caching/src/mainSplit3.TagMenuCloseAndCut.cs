@@ -135,12 +135,12 @@ public static partial class mainSplit3
     }
 
     /// <summary>
-    /// Runs xvy with the menu kind first, then this panel step, then dispatch and cleanup, strictly
+    /// Runs closeQuickDialogOfMenu with the menu kind first, then this panel step, then dispatch and cleanup, strictly
     /// in that order. Cleanup is chained with Bind, so it is skipped if an earlier step throws.
     /// </summary>
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
-      mainSplit3.xvy(this.MenuKind, (Unit) null);
+      mainSplit3.closeQuickDialogOfMenu(this.MenuKind, (Unit) null);
       FSharpAsync<Unit> computation1;
       // A null FSharpOption is None. If fail2 returns here, Zero keeps the chain intact so
       // dispatch and cleanup still run.
@@ -150,7 +150,7 @@ public static partial class mainSplit3
         computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       else
-        computation1 = mainSplit3.xwc(this.uid, this.akas, this.FilePanel, (Unit) null);
+        computation1 = mainSplit3.removeAkasFromAddressBar(this.uid, this.akas, this.FilePanel, (Unit) null);
       // Delay defers the Dispatch() call until computation1 has finished. Calling
       // DisposeAndCleanupAsync.Invoke directly would build the dispatch step before the panel
       // action runs.

@@ -16,7 +16,7 @@ public static partial class mainSplit3
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // This runs before the panel check, so it happens whether or not a panel is present.
-            xvy(MenuKind, null);
+            closeQuickDialogOfMenu(MenuKind, null);
             FSharpAsync<Unit> computation;
             // An F# option holding None is null at run time, so this is the no-panel case. It
             // reports through fail2 and goes on with an empty computation, so the cleanup below

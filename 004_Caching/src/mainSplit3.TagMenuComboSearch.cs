@@ -8,7 +8,7 @@ using System.Windows.Controls;
 public static partial class mainSplit3 {
   internal sealed partial class TabbleMenuCommandBody : FSharpFunc<Unit, FSharpAsync<Unit>> {
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-      mainSplit3.xvy(MenuKind, null);
+      mainSplit3.closeQuickDialogOfMenu(MenuKind, null);
       FSharpAsync<Unit> a;
       Misc.tabble_menu_kind b = MenuKind;
       FSharpOption<TaggerLibCSharp.wnd_file_panel> c;

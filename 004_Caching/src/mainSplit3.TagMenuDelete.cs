@@ -378,12 +378,12 @@ public static partial class mainSplit3
         }
 
         /// <summary>
-        /// This runs when the delayed async starts, so xvy is called before any confirmation is
+        /// This runs when the delayed async starts, so closeQuickDialogOfMenu is called before any confirmation is
         /// shown, even if the user then declines.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            xvy(MenuKind, null);
+            closeQuickDialogOfMenu(MenuKind, null);
             // An empty akas list gives an empty tabble list; the deletion gets it as is.
             FSharpList<Tabbles_decl.phTabble> tabbles = ListModule.Map<AkaEntry, Tabbles_decl.phTabble>(AkaToTabbleSelector.Instance, akas);
             FSharpFunc<Unit, Unit> clearSources = new ClearPanelSourcesAction(FilePanel);
@@ -424,7 +424,7 @@ public static partial class mainSplit3
 
         internal void Invoke(object x, RoutedEventArgs ea)
         {
-            // Delay means DeleteTabblesAsync.Invoke, including the xvy call, runs only once
+            // Delay means DeleteTabblesAsync.Invoke, including the closeQuickDialogOfMenu call, runs only once
             // StartImmediate starts it.
             FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new DeleteTabblesAsync(uid, akas, MenuKind, FilePanel, cleanupCode));
             // Starts on the clicking thread with the default cancellation token. The computation

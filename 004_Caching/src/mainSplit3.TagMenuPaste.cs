@@ -392,7 +392,7 @@ public static partial class mainSplit3
 
     public override FSharpOption<FSharpAsync<FSharpUnit>> Invoke(Exception x)
     {
-      return FSharpOption<FSharpAsync<FSharpUnit>>.Some(mainSplit3.xwd(x));
+      return FSharpOption<FSharpAsync<FSharpUnit>>.Some(mainSplit3.showPasteError(x));
     }
 
     internal static readonly mainSplit3.ExceptionToAsyncOption ExceptionOptionInstance = new mainSplit3.ExceptionToAsyncOption();
@@ -414,7 +414,7 @@ public static partial class mainSplit3
     public override Microsoft.FSharp.Control.AsyncReturn Invoke(Microsoft.FSharp.Control.AsyncActivation<FSharpUnit> ctxt)
     {
       // ExceptionToAsyncOption always returns Some, so every exception raised inside the paste is
-      // handed to xwd and none escapes this async.
+      // handed to showPasteError and none escapes this async.
       return Microsoft.FSharp.Control.AsyncPrimitives.TryWith<FSharpUnit>(ctxt, computation, ExceptionToAsyncOption.ExceptionOptionInstance);
     }
 
@@ -443,9 +443,9 @@ public static partial class mainSplit3
 
     public override FSharpAsync<FSharpUnit> Invoke(FSharpUnit unitVar)
     {
-      // xvy runs as soon as this function is invoked, before the delayed paste and outside the
+      // closeQuickDialogOfMenu runs as soon as this function is invoked, before the delayed paste and outside the
       // exception handler.
-      mainSplit3.xvy(tkm, null);
+      mainSplit3.closeQuickDialogOfMenu(tkm, null);
 
       // Delay postpones the clipboard reads and checks until the async runs, which also puts them
       // inside the TryWith wrapper below.

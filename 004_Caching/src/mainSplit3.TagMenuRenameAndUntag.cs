@@ -58,8 +58,8 @@ public static partial class mainSplit3
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            // xvy runs with the menu kind before the rename dialog async is built.
-            mainSplit3.xvy(MenuKind, null);
+            // closeQuickDialogOfMenu runs with the menu kind before the rename dialog async is built.
+            mainSplit3.closeQuickDialogOfMenu(MenuKind, null);
             FSharpAsync<Unit> rename = mainRec.uiRenameTabbleWithDialog<TaggerLibCSharp.wnd_file_panel>(TabbleAka, FilePanel, uid);
             FSharpFunc<Unit, FSharpAsync<Unit>> then = new CleanupHolder(cleanupCode);
             return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncStep6(rename, then));
@@ -86,7 +86,7 @@ public static partial class mainSplit3
 
         internal void Invoke(object x, RoutedEventArgs ea)
         {
-            // Delay defers RenameTabbleAsync.Invoke, including the xvy call and the dialog setup,
+            // Delay defers RenameTabbleAsync.Invoke, including the closeQuickDialogOfMenu call and the dialog setup,
             // until StartImmediate starts the workflow.
             FSharpAsync<Unit> work = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new RenameTabbleAsync(uid, MenuKind, FilePanel, cleanupCode, TabbleAka));
             // StartImmediate runs the workflow on the clicking thread up to its first asynchronous
@@ -328,7 +328,7 @@ public static partial class mainSplit3
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            mainSplit3.xvy(MenuKind, null);
+            mainSplit3.closeQuickDialogOfMenu(MenuKind, null);
             // UntagSingleAka runs here, when the delayed workflow starts, so its checks and
             // failure reports happen right away. Only the untag async it returns is waited on
             // later.

@@ -13,7 +13,7 @@ public static partial class mainSplit3
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            xvy(MenuKind, null);
+            closeQuickDialogOfMenu(MenuKind, null);
             FSharpAsync<Unit> body;
             // An absent F# option is represented as null, so this is the None case; fail2 is
             // called and the body does nothing.
@@ -63,7 +63,7 @@ public static partial class mainSplit3
 
         internal void Invoke(object x, RoutedEventArgs ea)
         {
-            // Delay defers the whole workflow, including the xvy call and the panel check, until
+            // Delay defers the whole workflow, including the closeQuickDialogOfMenu call and the panel check, until
             // it is started on the next line.
             FSharpAsync<Unit> workflow = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new TabbleAddWorkflow(uid, akas, MenuKind, FilePanel, cleanupCode));
             // StartImmediate begins on the calling thread, which is the thread raising Click, and

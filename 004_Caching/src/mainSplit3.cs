@@ -56,7 +56,7 @@ public static partial class mainSplit3
         {
           // This runs when the delayed computation starts, which is on the clicking thread because
           // of StartImmediate. It always receives None for the panel, even when mfp2 holds one.
-          mainSplit3.xvy(this.tkm, (Microsoft.FSharp.Core.Unit) null);
+          mainSplit3.closeQuickDialogOfMenu(this.tkm, (Microsoft.FSharp.Core.Unit) null);
           phTabble a = Misc.makePositive<userData>(this.aka.Tabble, this.uid);
           // Both values are computed once, before the branch, so the panel search and the desktop
           // search get the same a and htwa.
@@ -453,7 +453,7 @@ public static partial class mainSplit3
     /// Run first by every entry of a tabble menu: a menu opened from a quick dialog closes that
     /// dialog before its entry does its work.
     /// </summary>
-    internal static void xvy(tabble_menu_kind tkm, Microsoft.FSharp.Core.Unit unitVar)
+    internal static void closeQuickDialogOfMenu(tabble_menu_kind tkm, Microsoft.FSharp.Core.Unit unitVar)
     {
       if (tkm is tabble_menu_kind.Tkm_quick_dialog quick)
       {
