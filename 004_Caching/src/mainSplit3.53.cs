@@ -21,59 +21,59 @@ public static partial class mainSplit3
         {
             // Each CreateEvent call pairs an add-handler and a remove-handler closure over the
             // same target, so the wrapped event subscribes to that exact object.
-            IDelegateEvent<SizeChangedEventHandler> sizeChangedEvent = RuntimeHelpers.CreateEvent<SizeChangedEventHandler, SizeChangedEventArgs>(new dxw(FilePanel), new dxx(FilePanel), new dxz());
-            sizeChangedEvent.AddHandler(new SizeChangedEventHandler(new dya(FilePanel).Invoke));
-            IDelegateEvent<EventHandler> loadedEvent = RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new dyb(FilePanel), new dyc(FilePanel), new dye());
-            loadedEvent.AddHandler(new EventHandler(new dyf(FilePanel).Invoke));
-            IDelegateEvent<EventHandler> unloadedEvent = RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new dyg(FilePanel), new dyh(FilePanel), new dyj());
-            unloadedEvent.AddHandler(new EventHandler(new dyk(FilePanel).Invoke));
+            IDelegateEvent<SizeChangedEventHandler> sizeChangedEvent = RuntimeHelpers.CreateEvent<SizeChangedEventHandler, SizeChangedEventArgs>(new PanelSizeChangedAdder(FilePanel), new PanelSizeChangedRemover(FilePanel), new PanelSizeChangedHandlerFactory());
+            sizeChangedEvent.AddHandler(new SizeChangedEventHandler(new PanelSizeChangedHandler(FilePanel).Invoke));
+            IDelegateEvent<EventHandler> locationChangedEvent = RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new PanelLocationChangedAdder(FilePanel), new PanelLocationChangedRemover(FilePanel), new PanelLocationChangedHandlerFactory());
+            locationChangedEvent.AddHandler(new EventHandler(new PanelLocationChangedHandler(FilePanel).Invoke));
+            IDelegateEvent<EventHandler> stateChangedEvent = RuntimeHelpers.CreateEvent<EventHandler, EventArgs>(new PanelStateChangedAdder(FilePanel), new PanelStateChangedRemover(FilePanel), new PanelStateChangedHandlerFactory());
+            stateChangedEvent.AddHandler(new EventHandler(new PanelStateChangedHandler(FilePanel).Invoke));
             // The search options border starts collapsed whatever its markup says; it stays hidden
             // until a handler shows it.
             FilePanel.borderSearchOptions.Visibility = Visibility.Collapsed;
             RadioButton radioButton = FilePanel.rbSearchInTabblesDb;
             // Both scope radio buttons get a routed handler built with defText, so a scope change
             // can use the default search text.
-            IDelegateEvent<RoutedEventHandler> routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new dyl(radioButton), new dym(radioButton), new dyo());
-            routedEvent.AddHandler(new RoutedEventHandler(new dyt(FilePanel, defText).Invoke));
+            IDelegateEvent<RoutedEventHandler> routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new DbSearchCheckedAdder(radioButton), new DbSearchCheckedRemover(radioButton), new DbSearchCheckedHandlerFactory());
+            routedEvent.AddHandler(new RoutedEventHandler(new DbSearchCheckedHandler(FilePanel, defText).Invoke));
             radioButton = FilePanel.rbSearchInTabblesDbPlusWindowsIndex;
-            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new dyu(radioButton), new dyv(radioButton), new dyx());
-            routedEvent.AddHandler(new RoutedEventHandler(new dzc(FilePanel, defText).Invoke));
+            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new IndexSearchCheckedAdder(radioButton), new IndexSearchCheckedRemover(radioButton), new IndexSearchCheckedHandlerFactory());
+            routedEvent.AddHandler(new RoutedEventHandler(new IndexSearchCheckedHandler(FilePanel, defText).Invoke));
             CheckBox checkBox = FilePanel.chkSearchInComments;
             // Each checkbox is wired twice with two different handlers and separate event
             // wrappers. This matches a checked and an unchecked handler pair, so keep the pairs
             // together when adding an option.
-            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new dzd(checkBox), new dze(checkBox), new dzg());
-            routedEvent.AddHandler(new RoutedEventHandler(new dzl(FilePanel, defText).Invoke));
+            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CommentsCheckedAdder(checkBox), new CommentsCheckedRemover(checkBox), new CommentsCheckedHandlerFactory());
+            routedEvent.AddHandler(new RoutedEventHandler(new CommentsCheckedHandler(FilePanel, defText).Invoke));
             // Reassigning the same checkbox is deliberate: the second wrapper targets the same
             // control for its other handler.
             checkBox = FilePanel.chkSearchInComments;
-            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new dzm(checkBox), new dzn(checkBox), new dzp());
-            routedEvent.AddHandler(new RoutedEventHandler(new dzu(FilePanel, defText).Invoke));
+            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CommentsUncheckedAdder(checkBox), new CommentsUncheckedRemover(checkBox), new CommentsUncheckedHandlerFactory());
+            routedEvent.AddHandler(new RoutedEventHandler(new CommentsUncheckedHandler(FilePanel, defText).Invoke));
             checkBox = FilePanel.chkSearchInFilePath;
-            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new dzv(checkBox), new dzw(checkBox), new dzy());
-            routedEvent.AddHandler(new RoutedEventHandler(new ead(FilePanel, defText).Invoke));
+            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new PathsCheckedAdder(checkBox), new PathsCheckedRemover(checkBox), new PathsCheckedHandlerFactory());
+            routedEvent.AddHandler(new RoutedEventHandler(new PathsCheckedHandler(FilePanel, defText).Invoke));
             checkBox = FilePanel.chkSearchInFilePath;
-            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new eae(checkBox), new eaf(checkBox), new eah());
-            routedEvent.AddHandler(new RoutedEventHandler(new eam(FilePanel, defText).Invoke));
+            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new PathsUncheckedAdder(checkBox), new PathsUncheckedRemover(checkBox), new PathsUncheckedHandlerFactory());
+            routedEvent.AddHandler(new RoutedEventHandler(new PathsUncheckedHandler(FilePanel, defText).Invoke));
             checkBox = FilePanel.chkSearchInTagNames;
-            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ean(checkBox), new eao(checkBox), new eaq());
-            routedEvent.AddHandler(new RoutedEventHandler(new eav(FilePanel, defText).Invoke));
+            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new TagNamesCheckedAdder(checkBox), new TagNamesCheckedRemover(checkBox), new TagNamesCheckedHandlerFactory());
+            routedEvent.AddHandler(new RoutedEventHandler(new TagNamesCheckedHandler(FilePanel, defText).Invoke));
             checkBox = FilePanel.chkSearchInTagNames;
-            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new eaw(checkBox), new eax(checkBox), new eaz());
-            routedEvent.AddHandler(new RoutedEventHandler(new ebe(FilePanel, defText).Invoke));
+            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new TagNamesUncheckedAdder(checkBox), new TagNamesUncheckedRemover(checkBox), new TagNamesUncheckedHandlerFactory());
+            routedEvent.AddHandler(new RoutedEventHandler(new TagNamesUncheckedHandler(FilePanel, defText).Invoke));
             checkBox = FilePanel.chkSearchInsideFile;
-            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ebf(checkBox), new ebg(checkBox), new ebi());
-            routedEvent.AddHandler(new RoutedEventHandler(new ebn(FilePanel, defText).Invoke));
+            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ContentsCheckedAdder(checkBox), new ContentsCheckedRemover(checkBox), new ContentsCheckedHandlerFactory());
+            routedEvent.AddHandler(new RoutedEventHandler(new ContentsCheckedHandler(FilePanel, defText).Invoke));
             checkBox = FilePanel.chkSearchInsideFile;
-            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ebo(checkBox), new ebp(checkBox), new ebr());
-            routedEvent.AddHandler(new RoutedEventHandler(new ebw(FilePanel, defText).Invoke));
+            routedEvent = RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ContentsUncheckedAdder(checkBox), new ContentsUncheckedRemover(checkBox), new ContentsUncheckedHandlerFactory());
+            routedEvent.AddHandler(new RoutedEventHandler(new ContentsUncheckedHandler(FilePanel, defText).Invoke));
             // One mouse handler goes on the panel itself and one on dp_main_body; both take only
             // FilePanel, not defText.
-            IDelegateEvent<MouseButtonEventHandler> mouseButtonEvent = RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new ebx(FilePanel), new eby(FilePanel), new eca());
-            mouseButtonEvent.AddHandler(new MouseButtonEventHandler(new ecb(FilePanel).Invoke));
+            IDelegateEvent<MouseButtonEventHandler> mouseButtonEvent = RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new PanelMouseDownAdder(FilePanel), new PanelMouseDownRemover(FilePanel), new PanelMouseDownHandlerFactory());
+            mouseButtonEvent.AddHandler(new MouseButtonEventHandler(new PanelMouseDownHandler(FilePanel).Invoke));
             DockPanel mainBody = FilePanel.dp_main_body;
-            mouseButtonEvent = RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new ecd(mainBody), new ece(mainBody), new ecg());
-            mouseButtonEvent.AddHandler(new MouseButtonEventHandler(new eci(FilePanel).Invoke));
+            mouseButtonEvent = RuntimeHelpers.CreateEvent<MouseButtonEventHandler, MouseButtonEventArgs>(new BodyMouseDownAdder(mainBody), new BodyMouseDownRemover(mainBody), new BodyMouseDownHandlerFactory());
+            mouseButtonEvent.AddHandler(new MouseButtonEventHandler(new BodyMouseDownHandler(FilePanel).Invoke));
             // The filter is reset only after every handler above is attached, so any events it
             // raises reach the new handlers.
             FSharpAsync<bool> resetFilter = Misc.reset_filter_fp(FilePanel);
@@ -334,11 +334,11 @@ public static partial class mainSplit3
     /// Adds a handler to SizeChanged of the wnd_file_panel it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dxw : FSharpFunc<SizeChangedEventHandler, Unit>
+    internal sealed class PanelSizeChangedAdder : FSharpFunc<SizeChangedEventHandler, Unit>
     {
         public wnd_file_panel eventTarget;
 
-        internal dxw(wnd_file_panel eventTarget)
+        internal PanelSizeChangedAdder(wnd_file_panel eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -354,11 +354,11 @@ public static partial class mainSplit3
     /// Removes a handler from SizeChanged of the wnd_file_panel it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dxx : FSharpFunc<SizeChangedEventHandler, Unit>
+    internal sealed class PanelSizeChangedRemover : FSharpFunc<SizeChangedEventHandler, Unit>
     {
         public wnd_file_panel eventTarget;
 
-        internal dxx(wnd_file_panel eventTarget)
+        internal PanelSizeChangedRemover(wnd_file_panel eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -374,7 +374,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a SizeChangedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class dxz : FSharpFunc<FSharpFunc<object, FSharpFunc<SizeChangedEventArgs, Unit>>, SizeChangedEventHandler>
+    internal sealed class PanelSizeChangedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<SizeChangedEventArgs, Unit>>, SizeChangedEventHandler>
     {
         public override SizeChangedEventHandler Invoke(FSharpFunc<object, FSharpFunc<SizeChangedEventArgs, Unit>> callback)
         {
@@ -386,11 +386,11 @@ public static partial class mainSplit3
     /// Adds a handler to LocationChanged of the wnd_file_panel it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dyb : FSharpFunc<EventHandler, Unit>
+    internal sealed class PanelLocationChangedAdder : FSharpFunc<EventHandler, Unit>
     {
         public wnd_file_panel eventTarget;
 
-        internal dyb(wnd_file_panel eventTarget)
+        internal PanelLocationChangedAdder(wnd_file_panel eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -406,11 +406,11 @@ public static partial class mainSplit3
     /// Removes a handler from LocationChanged of the wnd_file_panel it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dyc : FSharpFunc<EventHandler, Unit>
+    internal sealed class PanelLocationChangedRemover : FSharpFunc<EventHandler, Unit>
     {
         public wnd_file_panel eventTarget;
 
-        internal dyc(wnd_file_panel eventTarget)
+        internal PanelLocationChangedRemover(wnd_file_panel eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -426,7 +426,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a EventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class dye : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
+    internal sealed class PanelLocationChangedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
     {
         public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> callback)
         {
@@ -438,11 +438,11 @@ public static partial class mainSplit3
     /// Adds a handler to StateChanged of the wnd_file_panel it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dyg : FSharpFunc<EventHandler, Unit>
+    internal sealed class PanelStateChangedAdder : FSharpFunc<EventHandler, Unit>
     {
         public wnd_file_panel eventTarget;
 
-        internal dyg(wnd_file_panel eventTarget)
+        internal PanelStateChangedAdder(wnd_file_panel eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -458,11 +458,11 @@ public static partial class mainSplit3
     /// Removes a handler from StateChanged of the wnd_file_panel it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dyh : FSharpFunc<EventHandler, Unit>
+    internal sealed class PanelStateChangedRemover : FSharpFunc<EventHandler, Unit>
     {
         public wnd_file_panel eventTarget;
 
-        internal dyh(wnd_file_panel eventTarget)
+        internal PanelStateChangedRemover(wnd_file_panel eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -478,7 +478,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a EventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class dyj : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
+    internal sealed class PanelStateChangedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<EventArgs, Unit>>, EventHandler>
     {
         public override EventHandler Invoke(FSharpFunc<object, FSharpFunc<EventArgs, Unit>> callback)
         {
@@ -490,11 +490,11 @@ public static partial class mainSplit3
     /// Adds a handler to Checked of the RadioButton it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dyl : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class DbSearchCheckedAdder : FSharpFunc<RoutedEventHandler, Unit>
     {
         public RadioButton eventTarget;
 
-        internal dyl(RadioButton eventTarget)
+        internal DbSearchCheckedAdder(RadioButton eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -510,11 +510,11 @@ public static partial class mainSplit3
     /// Removes a handler from Checked of the RadioButton it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dym : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class DbSearchCheckedRemover : FSharpFunc<RoutedEventHandler, Unit>
     {
         public RadioButton eventTarget;
 
-        internal dym(RadioButton eventTarget)
+        internal DbSearchCheckedRemover(RadioButton eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -530,7 +530,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class dyo : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class DbSearchCheckedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
@@ -542,11 +542,11 @@ public static partial class mainSplit3
     /// Adds a handler to Checked of the RadioButton it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dyu : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class IndexSearchCheckedAdder : FSharpFunc<RoutedEventHandler, Unit>
     {
         public RadioButton eventTarget;
 
-        internal dyu(RadioButton eventTarget)
+        internal IndexSearchCheckedAdder(RadioButton eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -562,11 +562,11 @@ public static partial class mainSplit3
     /// Removes a handler from Checked of the RadioButton it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dyv : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class IndexSearchCheckedRemover : FSharpFunc<RoutedEventHandler, Unit>
     {
         public RadioButton eventTarget;
 
-        internal dyv(RadioButton eventTarget)
+        internal IndexSearchCheckedRemover(RadioButton eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -582,7 +582,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class dyx : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class IndexSearchCheckedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
@@ -594,11 +594,11 @@ public static partial class mainSplit3
     /// Adds a handler to Checked of the CheckBox it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dzd : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class CommentsCheckedAdder : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal dzd(CheckBox eventTarget)
+        internal CommentsCheckedAdder(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -614,11 +614,11 @@ public static partial class mainSplit3
     /// Removes a handler from Checked of the CheckBox it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dze : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class CommentsCheckedRemover : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal dze(CheckBox eventTarget)
+        internal CommentsCheckedRemover(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -634,7 +634,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class dzg : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class CommentsCheckedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
@@ -646,11 +646,11 @@ public static partial class mainSplit3
     /// Adds a handler to Unchecked of the CheckBox it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dzm : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class CommentsUncheckedAdder : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal dzm(CheckBox eventTarget)
+        internal CommentsUncheckedAdder(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -666,11 +666,11 @@ public static partial class mainSplit3
     /// Removes a handler from Unchecked of the CheckBox it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dzn : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class CommentsUncheckedRemover : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal dzn(CheckBox eventTarget)
+        internal CommentsUncheckedRemover(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -686,7 +686,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class dzp : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class CommentsUncheckedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
@@ -698,11 +698,11 @@ public static partial class mainSplit3
     /// Adds a handler to Checked of the CheckBox it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dzv : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class PathsCheckedAdder : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal dzv(CheckBox eventTarget)
+        internal PathsCheckedAdder(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -718,11 +718,11 @@ public static partial class mainSplit3
     /// Removes a handler from Checked of the CheckBox it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class dzw : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class PathsCheckedRemover : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal dzw(CheckBox eventTarget)
+        internal PathsCheckedRemover(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -738,7 +738,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class dzy : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class PathsCheckedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
@@ -750,11 +750,11 @@ public static partial class mainSplit3
     /// Adds a handler to Unchecked of the CheckBox it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class eae : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class PathsUncheckedAdder : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal eae(CheckBox eventTarget)
+        internal PathsUncheckedAdder(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -770,11 +770,11 @@ public static partial class mainSplit3
     /// Removes a handler from Unchecked of the CheckBox it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class eaf : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class PathsUncheckedRemover : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal eaf(CheckBox eventTarget)
+        internal PathsUncheckedRemover(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -790,7 +790,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class eah : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class PathsUncheckedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
@@ -802,11 +802,11 @@ public static partial class mainSplit3
     /// Adds a handler to Checked of the CheckBox it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class ean : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class TagNamesCheckedAdder : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal ean(CheckBox eventTarget)
+        internal TagNamesCheckedAdder(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -822,11 +822,11 @@ public static partial class mainSplit3
     /// Removes a handler from Checked of the CheckBox it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class eao : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class TagNamesCheckedRemover : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal eao(CheckBox eventTarget)
+        internal TagNamesCheckedRemover(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -842,7 +842,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class eaq : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class TagNamesCheckedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
@@ -854,11 +854,11 @@ public static partial class mainSplit3
     /// Adds a handler to Unchecked of the CheckBox it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class eaw : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class TagNamesUncheckedAdder : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal eaw(CheckBox eventTarget)
+        internal TagNamesUncheckedAdder(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -874,11 +874,11 @@ public static partial class mainSplit3
     /// Removes a handler from Unchecked of the CheckBox it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class eax : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class TagNamesUncheckedRemover : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal eax(CheckBox eventTarget)
+        internal TagNamesUncheckedRemover(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -894,7 +894,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class eaz : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class TagNamesUncheckedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
@@ -906,11 +906,11 @@ public static partial class mainSplit3
     /// Adds a handler to Checked of the CheckBox it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class ebf : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class ContentsCheckedAdder : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal ebf(CheckBox eventTarget)
+        internal ContentsCheckedAdder(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -926,11 +926,11 @@ public static partial class mainSplit3
     /// Removes a handler from Checked of the CheckBox it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class ebg : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class ContentsCheckedRemover : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal ebg(CheckBox eventTarget)
+        internal ContentsCheckedRemover(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -946,7 +946,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class ebi : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class ContentsCheckedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
@@ -958,11 +958,11 @@ public static partial class mainSplit3
     /// Adds a handler to Unchecked of the CheckBox it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class ebo : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class ContentsUncheckedAdder : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal ebo(CheckBox eventTarget)
+        internal ContentsUncheckedAdder(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -978,11 +978,11 @@ public static partial class mainSplit3
     /// Removes a handler from Unchecked of the CheckBox it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class ebp : FSharpFunc<RoutedEventHandler, Unit>
+    internal sealed class ContentsUncheckedRemover : FSharpFunc<RoutedEventHandler, Unit>
     {
         public CheckBox eventTarget;
 
-        internal ebp(CheckBox eventTarget)
+        internal ContentsUncheckedRemover(CheckBox eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -998,7 +998,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a RoutedEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class ebr : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
+    internal sealed class ContentsUncheckedHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>
     {
         public override RoutedEventHandler Invoke(FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>> callback)
         {
@@ -1010,11 +1010,11 @@ public static partial class mainSplit3
     /// Adds a handler to PreviewMouseLeftButtonDown of the wnd_file_panel it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class ebx : FSharpFunc<MouseButtonEventHandler, Unit>
+    internal sealed class PanelMouseDownAdder : FSharpFunc<MouseButtonEventHandler, Unit>
     {
         public wnd_file_panel eventTarget;
 
-        internal ebx(wnd_file_panel eventTarget)
+        internal PanelMouseDownAdder(wnd_file_panel eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -1030,11 +1030,11 @@ public static partial class mainSplit3
     /// Removes a handler from PreviewMouseLeftButtonDown of the wnd_file_panel it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class eby : FSharpFunc<MouseButtonEventHandler, Unit>
+    internal sealed class PanelMouseDownRemover : FSharpFunc<MouseButtonEventHandler, Unit>
     {
         public wnd_file_panel eventTarget;
 
-        internal eby(wnd_file_panel eventTarget)
+        internal PanelMouseDownRemover(wnd_file_panel eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -1050,7 +1050,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a MouseButtonEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class eca : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
+    internal sealed class PanelMouseDownHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
     {
         public override MouseButtonEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>> callback)
         {
@@ -1062,11 +1062,11 @@ public static partial class mainSplit3
     /// Adds a handler to PreviewMouseLeftButtonDown of the DockPanel it holds: the add half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class ecd : FSharpFunc<MouseButtonEventHandler, Unit>
+    internal sealed class BodyMouseDownAdder : FSharpFunc<MouseButtonEventHandler, Unit>
     {
         public DockPanel eventTarget;
 
-        internal ecd(DockPanel eventTarget)
+        internal BodyMouseDownAdder(DockPanel eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -1082,11 +1082,11 @@ public static partial class mainSplit3
     /// Removes a handler from PreviewMouseLeftButtonDown of the DockPanel it holds: the remove half of an F# event over it.
     /// </summary>
     [Serializable]
-    internal sealed class ece : FSharpFunc<MouseButtonEventHandler, Unit>
+    internal sealed class BodyMouseDownRemover : FSharpFunc<MouseButtonEventHandler, Unit>
     {
         public DockPanel eventTarget;
 
-        internal ece(DockPanel eventTarget)
+        internal BodyMouseDownRemover(DockPanel eventTarget)
         {
             this.eventTarget = eventTarget;
         }
@@ -1102,7 +1102,7 @@ public static partial class mainSplit3
     /// Turns a curried F# handler (sender, then event args) into a MouseButtonEventHandler.
     /// </summary>
     [Serializable]
-    internal sealed class ecg : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
+    internal sealed class BodyMouseDownHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>>, MouseButtonEventHandler>
     {
         public override MouseButtonEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseButtonEventArgs, Unit>> callback)
         {
@@ -1114,12 +1114,12 @@ public static partial class mainSplit3
     /// Searching in the database only: the Windows index is left out of the searches.
     /// </summary>
     [Serializable]
-    internal sealed class dyt
+    internal sealed class DbSearchCheckedHandler
     {
         public wnd_file_panel FilePanel;
         public string defText;
 
-        internal dyt(wnd_file_panel fp, string defText)
+        internal DbSearchCheckedHandler(wnd_file_panel fp, string defText)
         {
             this.FilePanel = fp;
             this.defText = defText;
@@ -1135,12 +1135,12 @@ public static partial class mainSplit3
     /// Searching in the database and in the Windows index.
     /// </summary>
     [Serializable]
-    internal sealed class dzc
+    internal sealed class IndexSearchCheckedHandler
     {
         public wnd_file_panel FilePanel;
         public string defText;
 
-        internal dzc(wnd_file_panel fp, string defText)
+        internal IndexSearchCheckedHandler(wnd_file_panel fp, string defText)
         {
             this.FilePanel = fp;
             this.defText = defText;
@@ -1156,12 +1156,12 @@ public static partial class mainSplit3
     /// Comments are searched too.
     /// </summary>
     [Serializable]
-    internal sealed class dzl
+    internal sealed class CommentsCheckedHandler
     {
         public wnd_file_panel FilePanel;
         public string defText;
 
-        internal dzl(wnd_file_panel fp, string defText)
+        internal CommentsCheckedHandler(wnd_file_panel fp, string defText)
         {
             this.FilePanel = fp;
             this.defText = defText;
@@ -1177,12 +1177,12 @@ public static partial class mainSplit3
     /// Comments are no longer searched.
     /// </summary>
     [Serializable]
-    internal sealed class dzu
+    internal sealed class CommentsUncheckedHandler
     {
         public wnd_file_panel FilePanel;
         public string defText;
 
-        internal dzu(wnd_file_panel fp, string defText)
+        internal CommentsUncheckedHandler(wnd_file_panel fp, string defText)
         {
             this.FilePanel = fp;
             this.defText = defText;
@@ -1198,12 +1198,12 @@ public static partial class mainSplit3
     /// File paths are searched too.
     /// </summary>
     [Serializable]
-    internal sealed class ead
+    internal sealed class PathsCheckedHandler
     {
         public wnd_file_panel FilePanel;
         public string defText;
 
-        internal ead(wnd_file_panel fp, string defText)
+        internal PathsCheckedHandler(wnd_file_panel fp, string defText)
         {
             this.FilePanel = fp;
             this.defText = defText;
@@ -1219,12 +1219,12 @@ public static partial class mainSplit3
     /// File paths are no longer searched.
     /// </summary>
     [Serializable]
-    internal sealed class eam
+    internal sealed class PathsUncheckedHandler
     {
         public wnd_file_panel FilePanel;
         public string defText;
 
-        internal eam(wnd_file_panel fp, string defText)
+        internal PathsUncheckedHandler(wnd_file_panel fp, string defText)
         {
             this.FilePanel = fp;
             this.defText = defText;
@@ -1240,12 +1240,12 @@ public static partial class mainSplit3
     /// Tag names are searched too.
     /// </summary>
     [Serializable]
-    internal sealed class eav
+    internal sealed class TagNamesCheckedHandler
     {
         public wnd_file_panel FilePanel;
         public string defText;
 
-        internal eav(wnd_file_panel fp, string defText)
+        internal TagNamesCheckedHandler(wnd_file_panel fp, string defText)
         {
             this.FilePanel = fp;
             this.defText = defText;
@@ -1261,12 +1261,12 @@ public static partial class mainSplit3
     /// Tag names are no longer searched.
     /// </summary>
     [Serializable]
-    internal sealed class ebe
+    internal sealed class TagNamesUncheckedHandler
     {
         public wnd_file_panel FilePanel;
         public string defText;
 
-        internal ebe(wnd_file_panel fp, string defText)
+        internal TagNamesUncheckedHandler(wnd_file_panel fp, string defText)
         {
             this.FilePanel = fp;
             this.defText = defText;
@@ -1282,12 +1282,12 @@ public static partial class mainSplit3
     /// The contents of the files are searched too.
     /// </summary>
     [Serializable]
-    internal sealed class ebn
+    internal sealed class ContentsCheckedHandler
     {
         public wnd_file_panel FilePanel;
         public string defText;
 
-        internal ebn(wnd_file_panel fp, string defText)
+        internal ContentsCheckedHandler(wnd_file_panel fp, string defText)
         {
             this.FilePanel = fp;
             this.defText = defText;
@@ -1303,12 +1303,12 @@ public static partial class mainSplit3
     /// The contents of the files are no longer searched.
     /// </summary>
     [Serializable]
-    internal sealed class ebw
+    internal sealed class ContentsUncheckedHandler
     {
         public wnd_file_panel FilePanel;
         public string defText;
 
-        internal ebw(wnd_file_panel fp, string defText)
+        internal ContentsUncheckedHandler(wnd_file_panel fp, string defText)
         {
             this.FilePanel = fp;
             this.defText = defText;
@@ -1325,11 +1325,11 @@ public static partial class mainSplit3
     /// with it.
     /// </summary>
     [Serializable]
-    internal sealed class dya
+    internal sealed class PanelSizeChangedHandler
     {
         public wnd_file_panel FilePanel;
 
-        internal dya(wnd_file_panel fp)
+        internal PanelSizeChangedHandler(wnd_file_panel fp)
         {
             this.FilePanel = fp;
         }
@@ -1348,11 +1348,11 @@ public static partial class mainSplit3
     /// there.
     /// </summary>
     [Serializable]
-    internal sealed class dyf
+    internal sealed class PanelLocationChangedHandler
     {
         public wnd_file_panel FilePanel;
 
-        internal dyf(wnd_file_panel fp)
+        internal PanelLocationChangedHandler(wnd_file_panel fp)
         {
             this.FilePanel = fp;
         }
@@ -1367,11 +1367,11 @@ public static partial class mainSplit3
     }
 
     [Serializable]
-    internal sealed class dyk
+    internal sealed class PanelStateChangedHandler
     {
         public wnd_file_panel FilePanel;
 
-        internal dyk(wnd_file_panel fp)
+        internal PanelStateChangedHandler(wnd_file_panel fp)
         {
             this.FilePanel = fp;
         }
@@ -1386,11 +1386,11 @@ public static partial class mainSplit3
     /// A press anywhere outside the search options closes them.
     /// </summary>
     [Serializable]
-    internal sealed class ecb
+    internal sealed class PanelMouseDownHandler
     {
         public wnd_file_panel FilePanel;
 
-        internal ecb(wnd_file_panel fp)
+        internal PanelMouseDownHandler(wnd_file_panel fp)
         {
             this.FilePanel = fp;
         }
@@ -1405,14 +1405,14 @@ public static partial class mainSplit3
     }
 
     /// <summary>
-    /// Same as ecb, for a press on the body of the panel.
+    /// Same as PanelMouseDownHandler, for a press on the body of the panel.
     /// </summary>
     [Serializable]
-    internal sealed class eci
+    internal sealed class BodyMouseDownHandler
     {
         public wnd_file_panel FilePanel;
 
-        internal eci(wnd_file_panel fp)
+        internal BodyMouseDownHandler(wnd_file_panel fp)
         {
             this.FilePanel = fp;
         }
