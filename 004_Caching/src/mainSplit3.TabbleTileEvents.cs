@@ -342,13 +342,13 @@ public static partial class mainSplit3
       // seen anywhere on the tile. The bool argument is ignored, and only AddHandler is called
       // here.
       System.Windows.UIElement tc_broadest_element_for_detecting_drag_and_double_click = this.t.tc_broadest_element_for_detecting_drag_and_double_click;
-      (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Input.MouseEventHandler, System.Windows.Input.MouseEventArgs>(new mainSplit3.AddMouseEnterHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveMouseEnterHandler(tc_broadest_element_for_detecting_drag_and_double_click), MouseEnterHandlerFactory.yeu)).AddHandler(new System.Windows.Input.MouseEventHandler(new mainSplit3.MouseEnterCallback(this.t).Invoke));
+      (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Input.MouseEventHandler, System.Windows.Input.MouseEventArgs>(new mainSplit3.AddMouseEnterHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveMouseEnterHandler(tc_broadest_element_for_detecting_drag_and_double_click), MouseEnterHandlerFactory.Instance)).AddHandler(new System.Windows.Input.MouseEventHandler(new mainSplit3.MouseEnterCallback(this.t).Invoke));
       tc_broadest_element_for_detecting_drag_and_double_click = this.t.tc_broadest_element_for_detecting_drag_and_double_click;
-      (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Input.MouseEventHandler, System.Windows.Input.MouseEventArgs>(new mainSplit3.AddMouseLeaveHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveMouseLeaveHandler(tc_broadest_element_for_detecting_drag_and_double_click), MouseLeaveHandlerFactory.yev)).AddHandler(new System.Windows.Input.MouseEventHandler(new mainSplit3.MouseLeaveCallback(this.t).Invoke));
+      (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.Input.MouseEventHandler, System.Windows.Input.MouseEventArgs>(new mainSplit3.AddMouseLeaveHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveMouseLeaveHandler(tc_broadest_element_for_detecting_drag_and_double_click), MouseLeaveHandlerFactory.Instance)).AddHandler(new System.Windows.Input.MouseEventHandler(new mainSplit3.MouseLeaveCallback(this.t).Invoke));
       tc_broadest_element_for_detecting_drag_and_double_click = this.t.tc_broadest_element_for_detecting_drag_and_double_click;
-      (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.DragEventHandler, System.Windows.DragEventArgs>(new mainSplit3.AddDragEnterHandler2(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveDragEnterHandler2(tc_broadest_element_for_detecting_drag_and_double_click), DragEnterHandlerFactory.yew)).AddHandler(new System.Windows.DragEventHandler(new mainSplit3.DragEnterCallback(this.mfp, this.t).Invoke));
+      (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.DragEventHandler, System.Windows.DragEventArgs>(new mainSplit3.AddDragEnterHandler2(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveDragEnterHandler2(tc_broadest_element_for_detecting_drag_and_double_click), DragEnterHandlerFactory.Instance)).AddHandler(new System.Windows.DragEventHandler(new mainSplit3.DragEnterCallback(this.mfp, this.t).Invoke));
       tc_broadest_element_for_detecting_drag_and_double_click = this.t.tc_broadest_element_for_detecting_drag_and_double_click;
-      (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.DragEventHandler, System.Windows.DragEventArgs>(new mainSplit3.AddDragLeaveHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveDragLeaveHandler(tc_broadest_element_for_detecting_drag_and_double_click), DragLeaveHandlerFactory.yex)).AddHandler(new System.Windows.DragEventHandler(new mainSplit3.DragEndAnimation(this.mfp, this.t).Invoke));
+      (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.DragEventHandler, System.Windows.DragEventArgs>(new mainSplit3.AddDragLeaveHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveDragLeaveHandler(tc_broadest_element_for_detecting_drag_and_double_click), DragLeaveHandlerFactory.Instance)).AddHandler(new System.Windows.DragEventHandler(new mainSplit3.DragEndAnimation(this.mfp, this.t).Invoke));
       tc_broadest_element_for_detecting_drag_and_double_click = this.t.tc_broadest_element_for_detecting_drag_and_double_click;
       (Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<System.Windows.DragEventHandler, System.Windows.DragEventArgs>(new mainSplit3.AddDropHandler(tc_broadest_element_for_detecting_drag_and_double_click), new mainSplit3.RemoveDropHandler(tc_broadest_element_for_detecting_drag_and_double_click), DropHandlerFactory.Instance)).AddHandler(new System.Windows.DragEventHandler(new mainSplit3.DropHandler(this.mfp, this.uid, this.t).Invoke));
       tc_broadest_element_for_detecting_drag_and_double_click = this.t.tc_broadest_element_for_detecting_drag_and_double_click;
@@ -461,7 +461,7 @@ public static partial class mainSplit3
     [Serializable]
     internal sealed class MouseEnterHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
     {
-        internal static readonly MouseEnterHandlerFactory yeu = new MouseEnterHandlerFactory();
+        internal static readonly MouseEnterHandlerFactory Instance = new MouseEnterHandlerFactory();
 
         public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> callback)
         {
@@ -515,7 +515,7 @@ public static partial class mainSplit3
     [Serializable]
     internal sealed class MouseLeaveHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>>, MouseEventHandler>
     {
-        internal static readonly MouseLeaveHandlerFactory yev = new MouseLeaveHandlerFactory();
+        internal static readonly MouseLeaveHandlerFactory Instance = new MouseLeaveHandlerFactory();
 
         public override MouseEventHandler Invoke(FSharpFunc<object, FSharpFunc<MouseEventArgs, Unit>> callback)
         {
@@ -569,7 +569,7 @@ public static partial class mainSplit3
     [Serializable]
     internal sealed class DragEnterHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
     {
-        internal static readonly DragEnterHandlerFactory yew = new DragEnterHandlerFactory();
+        internal static readonly DragEnterHandlerFactory Instance = new DragEnterHandlerFactory();
 
         public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> callback)
         {
@@ -623,7 +623,7 @@ public static partial class mainSplit3
     [Serializable]
     internal sealed class DragLeaveHandlerFactory : FSharpFunc<FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>>, DragEventHandler>
     {
-        internal static readonly DragLeaveHandlerFactory yex = new DragLeaveHandlerFactory();
+        internal static readonly DragLeaveHandlerFactory Instance = new DragLeaveHandlerFactory();
 
         public override DragEventHandler Invoke(FSharpFunc<object, FSharpFunc<DragEventArgs, Unit>> callback)
         {

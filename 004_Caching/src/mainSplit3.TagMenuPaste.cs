@@ -449,8 +449,8 @@ public static partial class mainSplit3
 
       // Delay postpones the clipboard reads and checks until the async runs, which also puts them
       // inside the TryWith wrapper below.
-      FSharpAsync<FSharpUnit> wdd = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpUnit>(new PasteClipboardContent(uid, akas, mfp2));
-      return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<FSharpUnit>(new AsyncTryCatch(wdd));
+      FSharpAsync<FSharpUnit> paste = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpUnit>(new PasteClipboardContent(uid, akas, mfp2));
+      return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<FSharpUnit>(new AsyncTryCatch(paste));
     }
 
   }
