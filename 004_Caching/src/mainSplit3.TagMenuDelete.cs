@@ -42,12 +42,11 @@ public static partial class mainSplit3
     }
 
     /// <summary>
-    /// Despite its name, this runs the paste workflow for the menu kind and then always runs
-    /// cleanupCode afterwards.
+    /// Runs the paste workflow for the menu kind and then always runs cleanupCode afterwards.
     /// </summary>
     [CompilationMapping(SourceConstructFlags.Closure)]
     [Serializable]
-    internal sealed class TabbleDeleteWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed class TabblePasteWorkflow : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public Tabbles_decl.userData uid;
 
@@ -60,7 +59,7 @@ public static partial class mainSplit3
         public FSharpFunc<Unit, Unit> cleanupCode;
 
         [DebuggerNonUserCode]
-        internal TabbleDeleteWorkflow(Tabbles_decl.userData uid, FSharpList<AkaEntry> akas, tabble_menu_kind tkm, FSharpOption<wnd_file_panel> mfp2, FSharpFunc<Unit, Unit> cleanupCode)
+        internal TabblePasteWorkflow(Tabbles_decl.userData uid, FSharpList<AkaEntry> akas, tabble_menu_kind tkm, FSharpOption<wnd_file_panel> mfp2, FSharpFunc<Unit, Unit> cleanupCode)
         {
             this.uid = uid;
             this.akas = akas;
@@ -85,7 +84,7 @@ public static partial class mainSplit3
     [CompilerGenerated]
     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     [Serializable]
-    internal sealed class TabbleDeleteClickHandler
+    internal sealed class TabblePasteClickHandler
     {
         public Tabbles_decl.userData uid;
 
@@ -97,7 +96,7 @@ public static partial class mainSplit3
 
         public FSharpFunc<Unit, Unit> cleanupCode;
 
-        public TabbleDeleteClickHandler(Tabbles_decl.userData uid, FSharpList<AkaEntry> akas, tabble_menu_kind tkm, FSharpOption<wnd_file_panel> mfp2, FSharpFunc<Unit, Unit> cleanupCode)
+        public TabblePasteClickHandler(Tabbles_decl.userData uid, FSharpList<AkaEntry> akas, tabble_menu_kind tkm, FSharpOption<wnd_file_panel> mfp2, FSharpFunc<Unit, Unit> cleanupCode)
         {
             this.uid = uid;
             this.akas = akas;
@@ -112,7 +111,7 @@ public static partial class mainSplit3
         /// </summary>
         internal void Invoke(object x, RoutedEventArgs ea)
         {
-            FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new TabbleDeleteWorkflow(uid, akas, MenuKind, FilePanel, cleanupCode));
+            FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new TabblePasteWorkflow(uid, akas, MenuKind, FilePanel, cleanupCode));
             // The null argument is F#'s None for the cancellation token, so the default token is
             // used. The computation is passed through catchAsyncExcAndShowCrashExceptCanceled
             // before it starts.

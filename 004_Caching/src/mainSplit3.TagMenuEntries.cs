@@ -93,7 +93,7 @@ using phTabble = Tabbles_decl.phTabble;
                 // Only the shortcut label is set here; the text does not bind the key itself.
                 menuItem3.InputGestureText = "CTRL+V";
                 menuItem3.Header = text;
-                menuItem3.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.TabbleDeleteClickHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
+                menuItem3.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.TabblePasteClickHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
                 num = MenuContainer.Items.Add(menuItem3);
                 num = MenuContainer.Items.Add(new Separator());
                 MenuItem menuItem4 = new MenuItem();
