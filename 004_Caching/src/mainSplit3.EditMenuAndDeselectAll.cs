@@ -149,9 +149,9 @@ public static partial class mainSplit3
                 new MenuClickSubscriber3(miPaste),
                 new MenuClickUnsubscriber2(miPaste),
                 ItemHandlerFactory.Instance)).AddHandler(new System.Windows.RoutedEventHandler(new ClipboardFillHandler(fp, uid).Invoke));
-            int idx = miEdit.Items.Add(miPaste);
+            miEdit.Items.Add(miPaste);
 
-            idx = miEdit.Items.Add(new System.Windows.Controls.Separator());
+            miEdit.Items.Add(new System.Windows.Controls.Separator());
 
             System.Windows.Controls.MenuItem miSelectAll = new System.Windows.Controls.MenuItem();
             miSelectAll.InputGestureText = "CTRL+a";
@@ -161,14 +161,14 @@ public static partial class mainSplit3
                 new ClipboardClickSubscriber(miSelectAll),
                 new ClipboardClickUnsubscriber(miSelectAll),
                 ClipboardHandlerFactory.Instance)).AddHandler(new System.Windows.RoutedEventHandler(new AsyncStartHandler(fp).Invoke));
-            idx = miEdit.Items.Add(miSelectAll);
+            miEdit.Items.Add(miSelectAll);
 
             System.Windows.Controls.MenuItem miDeselectAll = new System.Windows.Controls.MenuItem();
             string deselectAllHeader = T.sd(TaggerLibCSharp.Resource1.deselect_all_files);
             miDeselectAll.Header = deselectAllHeader;
             // This item is added before its click handler is attached, unlike the two above. That
             // is harmless because no click can arrive while this method runs.
-            idx = miEdit.Items.Add(miDeselectAll);
+            miEdit.Items.Add(miDeselectAll);
             ((IDelegateEvent<System.Windows.RoutedEventHandler>)RuntimeHelpers.CreateEvent<System.Windows.RoutedEventHandler, System.Windows.RoutedEventArgs>(
                 new ToolsClickSubscriber(miDeselectAll),
                 new ToolsClickUnsubscriber(miDeselectAll),

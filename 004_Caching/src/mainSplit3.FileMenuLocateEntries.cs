@@ -12,18 +12,18 @@ public static partial class mainSplit3{
     public override FSharpAsync<Unit> Invoke(Unit unitVar){
       // This is the item handed in by the previous step. Adding it before the separator keeps the
       // locate entries above cut and copy.
-      var a = cmToplevel.Items.Add(LeadingItem);
-      a = cmToplevel.Items.Add(new Separator());
+      cmToplevel.Items.Add(LeadingItem);
+      cmToplevel.Items.Add(new Separator());
       var m_cut = new MenuItem();
       m_cut.Header = sd(TaggerLibCSharp.Resource1.cut);
       // InputGestureText only shows the shortcut text. It does not bind the key.
       m_cut.InputGestureText = "CTRL+X";
-      a = cmToplevel.Items.Add(m_cut);
+      cmToplevel.Items.Add(m_cut);
       m_cut.Click += new RoutedEventHandler(new CopyCtsEnabledHandler(Selection).Invoke);
       var m_copy = new MenuItem();
       m_copy.Header = sd(TaggerLibCSharp.Resource1.copy);
       m_copy.InputGestureText = "CTRL+C";
-      a = cmToplevel.Items.Add(m_copy);
+      cmToplevel.Items.Add(m_copy);
       m_copy.Click += new RoutedEventHandler(new CopyClickInvoker(Selection).Invoke);
       // TailOrNull is null only on the empty F# list, so this test means exactly one element, and
       // that element is a file. Paste and create shortcut are added only when that one file is a
@@ -35,11 +35,11 @@ public static partial class mainSplit3{
           var m_cu_paste = new MenuItem();
           m_cu_paste.Header = sd(TaggerLibCSharp.Resource1.paste);
           m_cu_paste.InputGestureText = "CTRL+V";
-          a = cmToplevel.Items.Add(m_cu_paste);
+          cmToplevel.Items.Add(m_cu_paste);
           m_cu_paste.Click += new RoutedEventHandler(new FileClipboardPasteHandler(file).Invoke);
           var m_shortc = new MenuItem();
           m_shortc.Header = sd(TaggerLibCSharp.Resource1.createShortcutToFolderShort);
-          a = cmToplevel.Items.Add(m_shortc);
+          cmToplevel.Items.Add(m_shortc);
           m_shortc.Click += new RoutedEventHandler(new ShortcutClickInvoker(FilePanel,uid,file).Invoke);
         }
       }
@@ -104,7 +104,7 @@ public static partial class mainSplit3{
       // only then joins the menu. This keeps the menu order as command item, separator, locate in
       // file manager, locate in app.
       this.m_locate.Click += new RoutedEventHandler(new FileActionClickHandler2(uid).Invoke);
-      var a = cmToplevel.Items.Add(m_locate);
+      cmToplevel.Items.Add(m_locate);
       var m_locate_in_tabbles = new MenuItem();
       string filters = sd(TaggerLibCSharp.Resource1.locateInTabbles);
       m_locate_in_tabbles.ToolTip = sd(TaggerLibCSharp.Resource1.openco);
@@ -178,26 +178,26 @@ public static partial class mainSplit3{
       this.miCom = miCom;
     }
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
-      var a = cmToplevel.Items.Add(miCom);
+      cmToplevel.Items.Add(miCom);
       // Tag and untag open the quick-tag window for the selected items.
       var m_tag = new MenuItem{ Header = sd(TaggerLibCSharp.Resource1.tagVerb2), Tag = new Misc.command3(fp,new Misc.command2.C2_special_attach_tabbles_to_cts(cts)) };
       m_tag.Click += new RoutedEventHandler(new FileActionClickHandler2(uid).Invoke);
-      a = cmToplevel.Items.Add(m_tag);
+      cmToplevel.Items.Add(m_tag);
       var m_untag = new MenuItem{ Header = sd(TaggerLibCSharp.Resource1.untag), Tag = new Misc.command3(fp,new Misc.command2.C2_special_detach_tabbles_from_cts(cts)) };
       m_untag.Click += new RoutedEventHandler(new FileActionClickHandler2(uid).Invoke);
-      a = cmToplevel.Items.Add(m_untag);
+      cmToplevel.Items.Add(m_untag);
       // Applying the tagging rules takes the selection as it is; uiAutoTagCtsAndPopup tells the
       // user when it is not a single folder.
       var m_rules = new MenuItem{ Header = "Apply the tagging rules" };
       m_rules.Click += (s, ea) => FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(mainRec.uiAutoTagCtsAndPopup(cts, uid)), null);
-      a = cmToplevel.Items.Add(m_rules);
+      cmToplevel.Items.Add(m_rules);
       // For folders: a tag named as each folder is created and the folder tagged with it.
       if(!cts.IsEmpty && ListModule.ForAll(FSharpFunc<Tabbles_decl.ctInDbFormat,bool>.FromConverter(ct => ct is Tabbles_decl.ctInDbFormat.CtFile f && f.Item.fiIsDir), cts)){
         var m_autoCreate = new MenuItem{ Header = "Create tags from the folders' names" };
         m_autoCreate.Click += new RoutedEventHandler(new AutoCreateTagsClickHandler(cts,fp,uid).Invoke);
-        a = cmToplevel.Items.Add(m_autoCreate);
+        cmToplevel.Items.Add(m_autoCreate);
       }
-      a = cmToplevel.Items.Add(new Separator());
+      cmToplevel.Items.Add(new Separator());
       var m_locate_file_in_explorer = new MenuItem();
       // Same exactly-one-file test as in the cut/copy step. When it fails, the entry is added
       // disabled and gets no Tag command.

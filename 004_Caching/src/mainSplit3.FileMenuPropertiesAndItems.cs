@@ -19,7 +19,7 @@ public static partial class mainSplit3
         {
             // The copy-path entry is added to mAdvanced before the new item is built, so it always
             // sits above the disk-info entry whether or not that entry is enabled.
-            int num = mAdvanced.Items.Add(mCopyPathToClip);
+            mAdvanced.Items.Add(mCopyPathToClip);
             MenuItem newItem = new MenuItem();
             // An FSharpList is a single item exactly when it has a tail and that tail is the empty
             // list, whose own tail is null; an empty list has a null tail and so counts as not
@@ -184,7 +184,7 @@ public static partial class mainSplit3
         {
             // AnchorItem is the rename item from the previous stage, so it is added here, one
             // stage after it was built, and ends up directly above Delete.
-            int num = cmToplevel.Items.Add(AnchorItem);
+            cmToplevel.Items.Add(AnchorItem);
             MenuItem newItem = new MenuItem();
             newItem.Header = sd(Resource1.delete);
             newItem.InputGestureText = Key.Delete.ToString();
@@ -195,7 +195,7 @@ public static partial class mainSplit3
                 .AddHandler(new RoutedEventHandler(new DeleteHandler(uid).Invoke));
             // Delete is added now, but Properties is only passed on to the next stage, which is
             // responsible for adding it.
-            num = cmToplevel.Items.Add(newItem);
+            cmToplevel.Items.Add(newItem);
             MenuItem newItem2 = new MenuItem();
             string text = sd(Resource1.properties);
             newItem2.Header = text;
@@ -287,7 +287,7 @@ public static partial class mainSplit3
         /// </summary>
         public override FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar)
         {
-            int num = cmToplevel.Items.Add(new Separator());
+            cmToplevel.Items.Add(new Separator());
             MenuItem newItem = new MenuItem();
             string text = sd(Resource1.rename);
             newItem.Header = text;

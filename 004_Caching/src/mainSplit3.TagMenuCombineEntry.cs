@@ -59,7 +59,7 @@ public static partial class mainSplit3
     {
       // Adds the incoming item to the host before the new combine entry is built, so the combine
       // entry is never the first one added by this step.
-      int num = ItemsHost.Items.Add((object) Item);
+      ItemsHost.Items.Add((object) Item);
       MenuItem menuItem1 = new MenuItem();
       string str;
       // A single tag gets the singular label; any other length, including zero, takes the plural

@@ -73,18 +73,18 @@ using phTabble = Tabbles_decl.phTabble;
                 // Every entry is added to MenuContainer.Items in turn, so the order of these Add
                 // calls is the order the user sees.
                 MenuItemRoot.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.MenuClickHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
-                int num = MenuContainer.Items.Add(MenuItemRoot);
-                num = MenuContainer.Items.Add(new Separator());
+                MenuContainer.Items.Add(MenuItemRoot);
+                MenuContainer.Items.Add(new Separator());
                 MenuItem menuItem = new MenuItem();
 
                 menuItem.Header = Tabbles_decl.sd(TaggerLibCSharp.Resource1.cut);
-                num = MenuContainer.Items.Add(menuItem);
+                MenuContainer.Items.Add(menuItem);
                 menuItem.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.TabbleMenuContext(akas, MenuKind, FilePanel, cleanupCode).Invoke));
 
                 MenuItem menuItem2 = new MenuItem();
 
                 menuItem2.Header = Tabbles_decl.sd(TaggerLibCSharp.Resource1.copy);
-                num = MenuContainer.Items.Add(menuItem2);
+                MenuContainer.Items.Add(menuItem2);
                 menuItem2.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.TabbleMenuContext(akas, MenuKind, FilePanel, cleanupCode) { Mode = Misc.clipboardTabbles.copyOrMove.ComCopy }.Invoke));
 
                 MenuItem menuItem3 = new MenuItem();
@@ -94,8 +94,8 @@ using phTabble = Tabbles_decl.phTabble;
                 menuItem3.InputGestureText = "CTRL+V";
                 menuItem3.Header = text;
                 menuItem3.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.TabblePasteClickHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
-                num = MenuContainer.Items.Add(menuItem3);
-                num = MenuContainer.Items.Add(new Separator());
+                MenuContainer.Items.Add(menuItem3);
+                MenuContainer.Items.Add(new Separator());
                 MenuItem menuItem4 = new MenuItem();
                 string text2;
                 // One tag uses the singular text; otherwise "{N}" in the plural text is replaced
@@ -111,7 +111,7 @@ using phTabble = Tabbles_decl.phTabble;
                 string text3 = text2;
                 menuItem4.Header = text3;
                 menuItem4.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.DeleteTabblesClickHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
-                num = MenuContainer.Items.Add(menuItem4);
+                MenuContainer.Items.Add(menuItem4);
                 MenuItem menuItem5 = new MenuItem();
                 string text4 = Tabbles_decl.sd(TaggerLibCSharp.Resource1.ren2);
                 menuItem5.Header = text4;
@@ -319,7 +319,7 @@ using phTabble = Tabbles_decl.phTabble;
                 MenuItemRoot.Icon = edit1;
                 MenuItemRoot.IsEnabled = enab;
                 MenuItemRoot.Click += new RoutedEventHandler(new RoutedEventHandler(new mainSplit3.ClickStartHandler(uid, akas, MenuKind, FilePanel, cleanupCode).Invoke));
-                int num = MenuContainer.Items.Add(MenuItemRoot);
+                MenuContainer.Items.Add(MenuItemRoot);
                 MenuItem menuItem = new MenuItem();
                 Image edit2 = new Image();
                 edit2.Width = 16;
@@ -338,7 +338,7 @@ using phTabble = Tabbles_decl.phTabble;
                 }
                 string text2 = text;
                 menuItem.Header = text2;
-                num = MenuContainer.Items.Add(menuItem);
+                MenuContainer.Items.Add(menuItem);
                 bool akaCanBeDetaggified;
                 // Remove is enabled only with a file panel and when every selected tag passes
                 // akaCanBeDetaggified_2_; without a panel it is disabled.

@@ -14,12 +14,12 @@ public static partial class mainSplit3
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            var xxc = ItemsHost.Items.Add(new Separator());
+            ItemsHost.Items.Add(new Separator());
 
             MenuItem mil_folder = new MenuItem();
 
             mil_folder.Header = sd(Resource1.folderMenu);
-            xxc = ItemsHost.Items.Add(mil_folder);
+            ItemsHost.Items.Add(mil_folder);
 
             FSharpAsync<Unit> computation1;
             // This menu is filled only for exactly one selected item. With zero or several items
@@ -136,12 +136,12 @@ public static partial class mainSplit3
         {
             // Each builder starts with a separator. Since the steps run in sequence, the sections
             // appear in chain order: unlink, expand, folder, then sharing.
-            var xxc = cm.Items.Add(new Separator());
+            cm.Items.Add(new Separator());
 
             MenuItem mil_expandChildren = new MenuItem();
 
             mil_expandChildren.Header = sd(Resource1.expandChildren);
-            xxc = cm.Items.Add(mil_expandChildren);
+            cm.Items.Add(mil_expandChildren);
 
             FSharpAsync<Unit> computation1;
             // Expanding children only applies when the menu was opened on a tree node.
@@ -244,7 +244,7 @@ public static partial class mainSplit3
 
             // The host item is added first, so it sits above the unlink and remove-from-parent
             // entries.
-            var xxc = cm.Items.Add(MenuItemHost);
+            cm.Items.Add(MenuItemHost);
             MenuItem mil_unlink = new MenuItem();
             string L__1;
 
@@ -315,12 +315,12 @@ public static partial class mainSplit3
             mil_unlink.AddHandler(
                 MenuItem.ClickEvent, new RoutedEventHandler(
                     new TabbleMenuClickStarter(uid, akas, tkm, mfp2, cleanupCode).Invoke));
-            xxc = cm.Items.Add(mil_unlink);
+            cm.Items.Add(mil_unlink);
 
             // This entry is added empty. Its header and state are set either below or inside
             // BuildUnlinkItems.
             var mil_removeFromParentSic = new MenuItem();
-            xxc = cm.Items.Add(mil_removeFromParentSic);
+            cm.Items.Add(mil_removeFromParentSic);
 
             FSharpAsync<Unit> computation1;
             // Quick-dialog and selected-item menus have no parent context, so the entry gets a

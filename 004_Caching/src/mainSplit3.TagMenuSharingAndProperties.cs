@@ -272,7 +272,7 @@
                     mi.AddHandler(System.Windows.Controls.MenuItem.ClickEvent, new System.Windows.RoutedEventHandler(new TabblePropertiesClickHandler(this.uid, this.akas, this.FilePanel, this.cleanupCode, this.close_dialog_if_open, this.ists_non_neg).Invoke));
                     // Items are appended in order, so sharing always appears directly above
                     // properties; the returned index is not used.
-                    int idx = this.MenuContainer.Items.Add(mi);
+                    this.MenuContainer.Items.Add(mi);
                 }
                 System.Windows.Controls.MenuItem mi2 = new System.Windows.Controls.MenuItem();
                 {
@@ -283,7 +283,7 @@
                     // disabled.
                     mi2.IsEnabled = (((this.ists_non_neg.TailOrNull != null) && this.ists_non_neg.TailOrNull.TailOrNull == null) ? ((!this.ists_non_neg.HeadOrDefault.Tabble.Equals(this.uid.udComputerTabble, LanguagePrimitives.GenericEqualityComparer)) && (!this.ists_non_neg.HeadOrDefault.Tabble.Equals(this.uid.udFavoritesTabble, LanguagePrimitives.GenericEqualityComparer)) && (!this.ists_non_neg.HeadOrDefault.Tabble.Equals(this.uid.udWorkspaceTabble, LanguagePrimitives.GenericEqualityComparer))) : false);
                     mi2.AddHandler(System.Windows.Controls.MenuItem.ClickEvent, new System.Windows.RoutedEventHandler(new PropertiesClickHandler(this.akas, this.FilePanel, this.cleanupCode, this.close_dialog_if_open, this.ists_non_neg).Invoke));
-                    int idx = this.MenuContainer.Items.Add(mi2);
+                    this.MenuContainer.Items.Add(mi2);
                 }
                 // All menu work above runs synchronously while this delay is invoked; the returned
                 // async does nothing further.
