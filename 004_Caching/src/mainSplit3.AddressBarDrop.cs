@@ -43,7 +43,7 @@ public static partial class mainSplit3
           Tabbles_decl.phTabble.PhysicalSetCase pts = headOrDefault.Tabble as Tabbles_decl.phTabble.PhysicalSetCase;
           // Only a single PtsTabble whose item has Tag 1 switches the hint to the open-folder
           // wording. Any other kind of item, or any other tag, falls through to combine.
-          opensFolder = pts != null && pts.Item.Tag == 1;
+          opensFolder = pts != null && pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsFolder;
         }
         text2 = opensFolder
           ? Tabbles_decl.sd(Resource1.open_folder)

@@ -46,7 +46,7 @@ public static partial class mainSplit3
           phTabble apAk = akAndParent.Tabble;
           // Only a set entry whose union tag is 1 is treated as a folder and cast to PtsFolder;
           // any other single entry is tagged like a multi-item drop.
-          if (apAk is phTabble.PhysicalSetCase && ((phTabble.PhysicalSetCase) apAk).Item.Tag == 1)
+          if (apAk is phTabble.PhysicalSetCase && ((phTabble.PhysicalSetCase) apAk).Item.Tag == physicalTabbleSet.Tags.PtsFolder)
           {
             logicalFolderShortcut logicalFolderShortcut = ((physicalTabbleSet.PtsFolder) ((phTabble.PhysicalSetCase) apAk).Item).Item;
             // Passing a null option means no extra argument is supplied; the folder path alone

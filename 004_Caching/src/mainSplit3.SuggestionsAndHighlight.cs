@@ -177,7 +177,7 @@ public static partial class mainSplit3
     internal bool Invoke(Tabbles_decl.phTabble ak)
     {
       Tabbles_decl.phTabble phTabble = ak;
-      if (phTabble is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item.Tag == 0)
+      if (phTabble is Tabbles_decl.phTabble.PhysicalSetCase pts && pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsTag)
       {
         Tabbles_decl.phTag phTag = ((Tabbles_decl.physicalTabbleSet.PtsTag) (object) pts.Item).Item;
         // Tags are compared structurally through GenericEqualityComparer, so an equal tag value

@@ -131,14 +131,14 @@ public static partial class mainSplit3 {
 			if (a is Tabbles_decl.phTabble.PhysicalSetCase) {
 				var t2 = (Tabbles_decl.phTabble.PhysicalSetCase)a;
 				switch (t2.Item.Tag) {
-				case 0:
+				case Tabbles_decl.physicalTabbleSet.Tags.PtsTag:
 					Tabbles_decl.phTag tag = ((Tabbles_decl.physicalTabbleSet.PtsTag)t2.Item).Item;
 					if (tag.Equals(this.UserData.udWorkspaceTag, LanguagePrimitives.GenericEqualityComparer)) { return false; }
 					if (tag.Equals(this.UserData.udComputerTag, LanguagePrimitives.GenericEqualityComparer)) { return false; }
 					if (tag.Equals(this.UserData.udFavoritesTag, LanguagePrimitives.GenericEqualityComparer)) { return false; }
 					return true;
-				case 1:
-				case 2:
+				case Tabbles_decl.physicalTabbleSet.Tags.PtsFolder:
+				case Tabbles_decl.physicalTabbleSet.Tags.PtsIsUrl:
 					return true;
 				default:
 					return false;
@@ -173,7 +173,7 @@ public static partial class mainSplit3 {
 				return true;
 			}
 			var t1 = (Tabbles_decl.phTabble.PhysicalSetCase)a;
-			if (t1.Item.Tag != 0) { return false; }
+			if (t1.Item.Tag != Tabbles_decl.physicalTabbleSet.Tags.PtsTag) { return false; }
 			Tabbles_decl.phTag tag = ((Tabbles_decl.physicalTabbleSet.PtsTag)t1.Item).Item;
 			if (tag.Equals(this.UserData.udWorkspaceTag, LanguagePrimitives.GenericEqualityComparer)) { return true; }
 			if (tag.Equals(this.UserData.udComputerTag, LanguagePrimitives.GenericEqualityComparer)) { return false; }

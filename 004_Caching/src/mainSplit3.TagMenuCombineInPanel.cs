@@ -157,7 +157,7 @@ public static partial class mainSplit3
             // Only a PtsTabble whose Item has union case index 1 passes. Any other case of aeda
             // gives false.
             var pts = aka.Tabble as Tabbles_decl.phTabble.PhysicalSetCase;
-            return pts != null && pts.Item.Tag == 1;
+            return pts != null && pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsFolder;
         }
 
         internal static readonly PtsTagOneFilter Instance = new PtsTagOneFilter();
@@ -181,7 +181,7 @@ public static partial class mainSplit3
             var ptw = tabble as Tabbles_decl.phTabble.PhysicalWhereCase;
             if (ptw != null)
             {
-                return ptw.Item.Tag == 1;
+                return ptw.Item.Tag == Tabbles_decl.physicalTabbleWhere.Tags.PtwExtensionIs;
             }
             // Every case other than TabblePhaseWindow must be PtsTabble. For any other case the
             // cast throws InvalidCastException.

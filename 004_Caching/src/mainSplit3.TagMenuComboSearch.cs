@@ -137,7 +137,7 @@ public static partial class mainSplit3 {
       Tabbles_decl.phTabble a = aka.Tabble;
       if ((object)a is Tabbles_decl.phTabble.PhysicalSetCase) {
         Tabbles_decl.phTabble.PhysicalSetCase b = (Tabbles_decl.phTabble.PhysicalSetCase)(object)a;
-        if (b.Item.Tag == 1) {
+        if (b.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsFolder) {
           return true;
         }
       }
