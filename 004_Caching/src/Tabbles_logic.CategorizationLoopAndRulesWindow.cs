@@ -43,7 +43,7 @@ public static partial class Tabbles_logic
       // step has finished, outside it.
       FSharpAsync<FSharpList<Tabbles_decl.fileInDbFormat>> computation = Tabbles_decl.critSec((FSharpFunc<Unit, FSharpList<Tabbles_decl.fileInDbFormat>>) Tabbles_logic.TakeFilesToRemoveFromHistory.Instance);
       FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>> binder = (FSharpFunc<FSharpList<Tabbles_decl.fileInDbFormat>, FSharpAsync<Unit>>) new Tabbles_logic.RemoveDeletedFilesAsync(uid);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.BindDeletedFileListAsync(computation, binder));
+      return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.BindDeletedFileListAsync(computation, binder));
     }
   }
 
@@ -85,7 +85,7 @@ public static partial class Tabbles_logic
       // queue is still processed when no signal arrives.
       FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new Tabbles_logic.FileListLoader(uid);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.AsyncBindStep3(computation, binder));
+      return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.AsyncBindStep3(computation, binder));
     }
   }
 
@@ -130,7 +130,7 @@ public static partial class Tabbles_logic
       // after 6000 ms without a signal.
       FSharpAsync<bool> computation = FSharpAsync.AwaitWaitHandle((System.Threading.WaitHandle) Misc.gAwakeThreadCategorizationTasks, FSharpOption<int>.Some(6000));
       FSharpFunc<bool, FSharpAsync<Unit>> binder = (FSharpFunc<bool, FSharpAsync<Unit>>) new Tabbles_logic.DisposeThenLoad(uid);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.AwaitBoolBind(computation, binder));
+      return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.AwaitBoolBind(computation, binder));
     }
   }
 
@@ -172,7 +172,7 @@ public static partial class Tabbles_logic
       // then Dispatch() runs, then queued files are taken and deleted ones removed.
       FSharpAsync<Unit> computation = Tabbles_decl.bg();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new Tabbles_logic.AwaitThreadSignal(uid);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.AsyncUnitBind(computation, binder));
+      return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.AsyncUnitBind(computation, binder));
     }
   }
 
@@ -302,7 +302,7 @@ public static partial class Tabbles_logic
       // Delay postpones building the loop until the async starts, so anything thrown while
       // building it also lands in the TryWith below.
       FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new Tabbles_logic.PollLoop(uid));
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.TryWithHandler(computation));
+      return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.TryWithHandler(computation));
     }
   }
 

@@ -30,7 +30,7 @@ public static partial class Tabbles_logic
             FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = Tabbles_logic.CcrDeletionStep.HeartbeatStepInstance;
             // The bind keeps the order: the first computation completes, then its Unit result is
             // passed to the step function.
-            return (FSharpAsync<Unit>)AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new Tabbles_logic.BindSequenceTail((FSharpAsync<Unit>)first, fSharpFunc));
+            return (FSharpAsync<Unit>)AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.BindSequenceTail((FSharpAsync<Unit>)first, fSharpFunc));
         }
 
         /// <summary>

@@ -67,7 +67,7 @@ public static partial class Tabbles_logic
       FSharpFunc<Unit, FSharpAsync<Unit>> part2 = (FSharpFunc<Unit, FSharpAsync<Unit>>) new ComputationReturner(computation2);
       // Runs computation1 (the deletions) first and then part2. If a deletion throws, the cache
       // clear and refresh never run.
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.AsyncSequenceState(computation1, part2));
+      return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.AsyncSequenceState(computation1, part2));
     }
   }
 
@@ -274,7 +274,7 @@ public static partial class Tabbles_logic
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = Tabbles_logic.CompletedAsync.Instance;
       // Binds the fill to an async that does nothing more, so the caller gets an Async<unit> that
       // finishes only after the fill has finished.
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.BindStep(computation, binder));
+      return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.BindStep(computation, binder));
     }
   }
 
@@ -316,7 +316,7 @@ public static partial class Tabbles_logic
       // waits for it to finish.
       FSharpAsync<Unit> computation1 = critSec<Unit>((FSharpFunc<Unit, Unit>) Tabbles_logic.ClearLastDeletedRules.Instance);
       FSharpFunc<Unit, FSharpAsync<Unit>> computation2 = (FSharpFunc<Unit, FSharpAsync<Unit>>) new RefreshRulesListbox(this.uid);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.RulesListBindStep(computation1, computation2));
+      return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.RulesListBindStep(computation1, computation2));
     }
   }
 
@@ -387,7 +387,7 @@ public static partial class Tabbles_logic
       // is being built.
       FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new Tabbles_logic.ClearCacheAndRefresh2(this.uid));
       FSharpFunc<Unit, FSharpAsync<Unit>> part2 = (FSharpFunc<Unit, FSharpAsync<Unit>>) new ReturnComputation(computation2);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new Tabbles_logic.SequenceStep(computation1, part2));
+      return AsyncPrimitives.MakeAsync<Unit>(new Tabbles_logic.SequenceStep(computation1, part2));
     }
   }
 

@@ -50,7 +50,7 @@ public static partial class Tabbles_logic
             // StartSmoothScroll.Instance.
             FSharpAsync<Unit> computation = FSharpAsync.Sleep(40);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = StartSmoothScroll.Instance;
-            return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindContinuation2(computation, binder));
+            return AsyncPrimitives.MakeAsync(new BindContinuation2(computation, binder));
         }
 
         /// <summary>
@@ -95,7 +95,7 @@ public static partial class Tabbles_logic
             // then waits.
             FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = SleepThenContinue2.SleepThenContinueInstance;
-            return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindSequence2(computation, binder));
+            return AsyncPrimitives.MakeAsync(new BindSequence2(computation, binder));
         }
 
         internal static readonly ProbeThenContinue ProbeThenContinueInstance = new ProbeThenContinue();
@@ -225,7 +225,7 @@ public static partial class Tabbles_logic
             // Delay keeps the loop from being built until the returned async is actually run.
             // Running it twice starts two independent loops.
             FSharpAsync<Unit> computation = DefaultAsyncBuilder.Delay(LoopWhileCondition.LoopWhileConditionInstance);
-            return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new TryWithHandler2(computation));
+            return AsyncPrimitives.MakeAsync(new TryWithHandler2(computation));
         }
 
         internal static readonly DelayedLoop DelayedLoopInstance = new DelayedLoop();
@@ -314,7 +314,7 @@ public static partial class Tabbles_logic
             // completes.
             FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new PurgeSpidTables(Entities);
-            return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindPurge(computation, binder));
+            return AsyncPrimitives.MakeAsync(new BindPurge(computation, binder));
         }
     }
 
@@ -405,7 +405,7 @@ public static partial class Tabbles_logic
             // 1,800,000 ms is 30 minutes (30 × 60 × 1000).
             FSharpAsync<Unit> computation = FSharpAsync.Sleep(1800000);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = ReturnEmptyAsync.ReturnEmptyAsyncInstance;
-            return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindRetry(computation, binder));
+            return AsyncPrimitives.MakeAsync(new BindRetry(computation, binder));
         }
 
         internal static readonly SleepThenRetry SleepThenRetryInstance = new SleepThenRetry();
@@ -447,7 +447,7 @@ public static partial class Tabbles_logic
             // up front. The wait comes after.
             FSharpAsync<Unit> computation = Tabbles_decl.bg();
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = SleepThenRetry.SleepThenRetryInstance;
-            return AsyncPrimitives.MakeAsync((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindHeartbeat(computation, binder));
+            return AsyncPrimitives.MakeAsync(new BindHeartbeat(computation, binder));
         }
 
         internal static readonly CcrDeletionStep HeartbeatStepInstance = new CcrDeletionStep();

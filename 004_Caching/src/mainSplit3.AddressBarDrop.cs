@@ -622,7 +622,7 @@ public static partial class mainSplit3
       // user's organization are therefore read at that moment. Running the returned async again
       // reuses this record.
       Tabbles_decl.ctInDbFormat ctFile = Tabbles_decl.ctInDbFormat.NewCtFile(new Tabbles_decl.fileInDbFormat(this.path, Environment.MachineName, this.uid.udOrganization, diresi));
-      return AsyncPrimitives.MakeAsync<Tabbles_decl.ctInDbFormat>((FSharpFunc<AsyncActivation<Tabbles_decl.ctInDbFormat>, AsyncReturn>) new mainSplit3.AsyncSuccessCtInDb(ctFile));
+      return AsyncPrimitives.MakeAsync<Tabbles_decl.ctInDbFormat>(new mainSplit3.AsyncSuccessCtInDb(ctFile));
     }
   }
 }

@@ -26,7 +26,7 @@ public static partial class mainSplit3
             // before.
             FSharpAsync<Unit> _arg27 = Misc.setta_stato_selected_di_tutti_i_ct_item(FSharpList<T.ctInDbFormat>.Empty, fp);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = AsyncCompletionMaker.Instance;
-            return AsyncPrimitives.MakeAsync(((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new AsyncChainBinder(_arg27, binder)));
+            return AsyncPrimitives.MakeAsync(new AsyncChainBinder(_arg27, binder));
         }
     }
     
@@ -81,7 +81,7 @@ public static partial class mainSplit3
             fp.selected_cts = FSharpList<T.ctInDbFormat>.Empty;
             FSharpAsync<Unit> _arg24 = Misc0.clearPreviewSidePanel(fp);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new DeselectAllItemsAsync(fp);
-            return AsyncPrimitives.MakeAsync(((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)new BindStepAsync(_arg24, binder)));
+            return AsyncPrimitives.MakeAsync(new BindStepAsync(_arg24, binder));
         }
     }
     

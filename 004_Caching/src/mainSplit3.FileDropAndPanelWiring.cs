@@ -53,15 +53,15 @@ public static partial class mainSplit3
             // selects what the panel enters.
             computation = mainSplit2b.enterDirectory(logicalFolderShortcut.lfPath, this.fp, (FSharpOption<Point>) null, this.uid);
             fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.ReturnUnitAsyncFactory2.Instance;
-            return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
+            return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindUnitStep2(computation, fSharpFunc));
           }
           computation = mainSplit3.DropAksOnPanel(this.fp, this.uid, akDataObject, (FSharpOption<TaggerLibCSharp.t_pts_null_gifcol>) null);
           fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.ReturnUnitAsyncFactoryAlt.Instance;
-          return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
+          return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindUnitStep2(computation, fSharpFunc));
         }
         computation = mainSplit3.DropAksOnPanel(this.fp, this.uid, akDataObject, (FSharpOption<TaggerLibCSharp.t_pts_null_gifcol>) null);
         fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.ReturnUnitAsyncFactoryThird.Instance;
-        return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
+        return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindUnitStep2(computation, fSharpFunc));
       }
       // The destination tags are taken from the panel's active entries at drop time, so changing
       // the active set during a drag affects which tags are applied.
@@ -76,7 +76,7 @@ public static partial class mainSplit3
         FSharpList<FSharpAsync<ctInDbFormat>> tasks = ListModule.Map<string, FSharpAsync<ctInDbFormat>>((FSharpFunc<string, FSharpAsync<ctInDbFormat>>) new mainSplit3.DelayedDirectoryCheck(this.uid), ArrayModule.ToList<string>(data1));
         source = Misc.execTasks<ctInDbFormat>(tasks);
         fSharpFunc1 = (FSharpFunc<FSharpList<ctInDbFormat>, FSharpAsync<Unit>>) new mainSplit3.CtsDropHandler(this.uid, destTab);
-        computation = AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindSortedCtsStep(source, fSharpFunc1));
+        computation = AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindSortedCtsStep(source, fSharpFunc1));
       }
       else
       {
@@ -94,7 +94,7 @@ public static partial class mainSplit3
         {
           FSharpAsync<string> urlComputation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<string>((FSharpFunc<Unit, FSharpAsync<string>>) new mainSplit3.TitleFromUrlAsync(data2));
           FSharpFunc<string, FSharpAsync<Unit>> fSharpFunc2 = (FSharpFunc<string, FSharpAsync<Unit>>) new mainSplit3.DropUrlWithTitle(this.uid, destTab, data2);
-          computation = AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindNameStep(urlComputation, fSharpFunc2));
+          computation = AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindNameStep(urlComputation, fSharpFunc2));
         }
         else
         {
@@ -107,7 +107,7 @@ public static partial class mainSplit3
       FSharpAsync<Unit> innerTask = computation;
       FSharpAsync<Unit> computation1 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.MarkDragHandled(this.ea));
       fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.ReturnComputation2(computation1);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(innerTask, fSharpFunc));
+      return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindUnitStep2(innerTask, fSharpFunc));
     }
   }
 
@@ -266,7 +266,7 @@ public static partial class mainSplit3
       // awaiting it see a populated panel.
       FSharpAsync<Unit> computation = mainRec.rebuildSidePanel(this.fp);
       FSharpFunc<Unit, FSharpAsync<Unit>> fSharpFunc = (FSharpFunc<Unit, FSharpAsync<Unit>>) mainSplit3.UnitAsyncFactory5.Instance;
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitStep2(computation, fSharpFunc));
+      return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindUnitStep2(computation, fSharpFunc));
     }
   }
 

@@ -232,7 +232,7 @@ public static partial class mainSplit3 {
         FSharpFunc<Unit, FSharpAsync<Unit>> continuation = ReturnVoidFactory.Instance;
         // Nothing runs until the returned async is started. The menu async completes first, then
         // the chain ends with unit.
-        return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)(new BindAsyncLink(openMenu, continuation)));
+        return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncLink(openMenu, continuation));
       }
     }
   }
@@ -323,7 +323,7 @@ public static partial class mainSplit3 {
       FSharpFunc<Unit, FSharpAsync<Unit>> openMenu = new OpenMenuAction(menu);
       // The order matters here: fill, then open. Opening before the fill finishes would show an
       // empty or partly filled menu. If the fill fails, the menu is never opened.
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>)(new BindAsyncSequence2(fillMenu, openMenu)));
+      return AsyncPrimitives.MakeAsync<Unit>(new BindAsyncSequence2(fillMenu, openMenu));
     }
   }
   [Serializable]

@@ -76,17 +76,17 @@ public static partial class mainSplit3
           FSharpFunc<Tabbles_decl.suggestedTabblesComputationResult, FSharpAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>> wrapAsOption = mainSplit3.WrapSuggestedResultAsOption.Instance;
           // The plain result is bound to wrapAsOption so this branch yields the same option type
           // as the failure branches and the suggestedTabblesOfFavoritesOrComputer path.
-          return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>((FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>, AsyncReturn>) new mainSplit3.BindSuggestedResult(tabblesCalcAll, wrapAsOption));
+          return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>(new mainSplit3.BindSuggestedResult(tabblesCalcAll, wrapAsOption));
         case 1:
         case 2:
         case 3:
           // Whatever fail2 returns is not inspected here; it is handed on as the async result
           // unchanged.
           FSharpOption<Tabbles_decl.suggestedTabblesComputationResult> timeoutResult = Tabbles_decl.fail2<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>("timeout fdu8ejiu3n");
-          return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>((FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>, AsyncReturn>) new mainSplit3.ResumeWithStoredOptionTwo(timeoutResult));
+          return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>(new mainSplit3.ResumeWithStoredOptionTwo(timeoutResult));
         default:
           FSharpOption<Tabbles_decl.suggestedTabblesComputationResult> pathTooLongResult = Tabbles_decl.fail2<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>("path too long already managed cjri84u8r84j4");
-          return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>((FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>, AsyncReturn>) new mainSplit3.ResumeWithStoredOptionOne(pathTooLongResult));
+          return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>(new mainSplit3.ResumeWithStoredOptionOne(pathTooLongResult));
       }
     }
   }
@@ -144,7 +144,7 @@ public static partial class mainSplit3
       if (this.soloIlWorkspaceIsOpen)
       {
         FSharpOption<Tabbles_decl.suggestedTabblesComputationResult> gallTabblesWithTheirParentChildRels = Misc.gAllTabblesWithTheirParentChildRels;
-        return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>((FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>, AsyncReturn>) new mainSplit3.ResumeWithNone(gallTabblesWithTheirParentChildRels));
+        return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>(new mainSplit3.ResumeWithNone(gallTabblesWithTheirParentChildRels));
       }
       else
       {
@@ -153,7 +153,7 @@ public static partial class mainSplit3
         // directly. Its value then chooses how SuggestionBinder computes.
         FSharpAsync<bool> computation = Tabbles_decl.critSec<bool>(action);
         FSharpFunc<bool, FSharpAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>> binder = new mainSplit3.SuggestionBinder(fp, uid, suggestedTabblesAndAnnotatedCts);
-        return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>((FSharpFunc<AsyncActivation<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>, AsyncReturn>) new mainSplit3.BindSuggestionComputation(computation, binder));
+        return AsyncPrimitives.MakeAsync<FSharpOption<Tabbles_decl.suggestedTabblesComputationResult>>(new mainSplit3.BindSuggestionComputation(computation, binder));
       }
     }
   }
@@ -260,7 +260,7 @@ public static partial class mainSplit3
     /// AspectRefresher touches WPF tree items, so it is bound to run only after
     /// Tabbles_decl.disp() completes, not called directly.
     /// </summary>
-    public override FSharpAsync<Unit> Invoke(Unit unitVar) => AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindUnitComputation(Tabbles_decl.disp(), (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.AspectRefresher(this.fp, this.soloIlWorkspaceIsOpen)));
+    public override FSharpAsync<Unit> Invoke(Unit unitVar) => AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindUnitComputation(Tabbles_decl.disp(), (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.AspectRefresher(this.fp, this.soloIlWorkspaceIsOpen)));
   }
 
   /// <summary>
@@ -314,7 +314,7 @@ public static partial class mainSplit3
       {
         dbFunctionsWithTransactions.ctsFromFolders.CiSonoSoloCartelleAperte sonoSoloCartelleAperte = (dbFunctionsWithTransactions.ctsFromFolders.CiSonoSoloCartelleAperte) ctsFromFolders;
         FSharpList<Tabbles_decl.ctInDbFormat> e = sonoSoloCartelleAperte.item;
-        return AsyncPrimitives.MakeAsync<FSharpList<Tabbles_decl.ctInDbFormat>>((FSharpFunc<AsyncActivation<FSharpList<Tabbles_decl.ctInDbFormat>>, AsyncReturn>) new mainSplit3.ListReturner(e));
+        return AsyncPrimitives.MakeAsync<FSharpList<Tabbles_decl.ctInDbFormat>>(new mainSplit3.ListReturner(e));
       }
       // Every other case sorts unsortedCts1 at Normal dispatcher priority.
       // terminaSeNonHaiPiuIlDirittoDiDisegnareSuQuestoFp is passed along as Some.

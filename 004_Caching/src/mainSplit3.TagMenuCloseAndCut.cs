@@ -65,7 +65,7 @@ public static partial class mainSplit3
     {
       FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.CleanupDelayWrapper(this.cleanupCode);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindAsyncStep5(computation, binder));
+      return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindAsyncStep5(computation, binder));
     }
   }
 
@@ -156,7 +156,7 @@ public static partial class mainSplit3
       // action runs.
       FSharpAsync<Unit> fsharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.DisposeAndCleanupAsync(this.cleanupCode));
       FSharpFunc<Unit, FSharpAsync<Unit>> part2 = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.ReturnComputation10(fsharpAsync);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.SequencedAsyncStep(computation1, part2));
+      return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.SequencedAsyncStep(computation1, part2));
     }
   }
 
@@ -367,7 +367,7 @@ public static partial class mainSplit3
     {
       FSharpAsync<Unit> computation = Tabbles_decl.disp();
       FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.CleanupThenEmptyAsync(this.cleanupCode);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindComputationAsync(computation, binder));
+      return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindComputationAsync(computation, binder));
     }
   }
 
@@ -458,7 +458,7 @@ public static partial class mainSplit3
       // Order is fixed: store the list under critSec, then await Dispatch, then run cleanup.
       FSharpAsync<Unit> computation = Tabbles_decl.critSec<Unit>((FSharpFunc<Unit, Unit>) new mainSplit3.SetClipboardMove(li) { Mode = this.Mode });
       FSharpFunc<Unit, FSharpAsync<Unit>> part2 = (FSharpFunc<Unit, FSharpAsync<Unit>>) new mainSplit3.DisposeThenCleanupAsync(this.cleanupCode);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new mainSplit3.BindCriticalSectionAsync(computation, part2));
+      return AsyncPrimitives.MakeAsync<Unit>(new mainSplit3.BindCriticalSectionAsync(computation, part2));
     }
   }
 

@@ -70,13 +70,13 @@ public static partial class mainSplit3
             wnd_file_panel value = mfp2.Value;
             FSharpAsync<Microsoft.FSharp.Core.Unit> computation = mainRec.activateSearchFp(a, htwa, true, value, null, Misc.reset_file_filter.Rf_reset_filter, this.uid, this.aka.InitData);
             FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> fsFunc = mainSplit3.CompletedAsyncProvider.Instance;
-            unitAsync = AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>((FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>) new mainSplit3.SequencedAsync(computation, fsFunc));
+            unitAsync = AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new mainSplit3.SequencedAsync(computation, fsFunc));
           }
           else
           {
             FSharpAsync<Microsoft.FSharp.Core.Unit> computation = mainRec.activateSearchDesktop(null, new logicalTabbleWithInitData(a, this.aka.InitData), htwa, null, this.uid);
             FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> part2 = mainSplit3.SucceedingAsyncProvider.Instance;
-            unitAsync = AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>((FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>) new mainSplit3.SequencedAsync(computation, part2));
+            unitAsync = AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new mainSplit3.SequencedAsync(computation, part2));
           }
           // The search goes first. Cleanup is sequenced after it, so if the search throws or is
           // cancelled, cleanupCode does not run.
@@ -85,7 +85,7 @@ public static partial class mainSplit3
           // when the sequence reaches it.
           FSharpAsync<Microsoft.FSharp.Core.Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>((FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>) new mainSplit3.DisposeAsyncFactory(this.cleanupCode));
           FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> part2_1 = new mainSplit3.ReturnComputation8(computation2);
-          return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>((FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>) new mainSplit3.SequencedAsync(computation1, part2_1));
+          return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new mainSplit3.SequencedAsync(computation1, part2_1));
         }
     }
 
@@ -392,7 +392,7 @@ public static partial class mainSplit3
         // skipped if it fails or is cancelled.
         FSharpAsync<Microsoft.FSharp.Core.Unit> dispatched = Tabbles_decl.disp();
         FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = new mainSplit3.CleanupThenZero(this.cleanupCode);
-        return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>((FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>) new mainSplit3.ComputationBinder(dispatched, binder));
+        return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new mainSplit3.ComputationBinder(dispatched, binder));
       }
     }
 

@@ -154,7 +154,7 @@ public static partial class wndInvisible
 
             // Sequence: run the critSec async, then hand its unit result to the continuation,
             // which completes at once.
-            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync((Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn>)new wndInvisible.AsyncBindStep2(critSecAsync, continuation));
+            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new wndInvisible.AsyncBindStep2(critSecAsync, continuation));
         }
 
         internal static readonly CommentSearchAsyncStart CommentSearchAsyncStartInstance = new wndInvisible.CommentSearchAsyncStart();
@@ -397,7 +397,7 @@ public static partial class wndInvisible
 
             Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> continuation = wndInvisible.FileSearchAsyncProvider.FileSearchAsyncProviderInstance;
 
-            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync((Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn>)new wndInvisible.FileSearchBindStep(critSecAsync, continuation));
+            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new wndInvisible.FileSearchBindStep(critSecAsync, continuation));
         }
 
         internal static readonly FileSearchAsyncStart FileSearchAsyncStartInstance = new wndInvisible.FileSearchAsyncStart();
@@ -627,7 +627,7 @@ public static partial class wndInvisible
 
             Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> continuation = wndInvisible.DisableFileSearchAsyncProvider.DisableFileSearchAsyncProviderInstance;
 
-            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync((Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn>)new wndInvisible.DisableFileSearchBindStep(critSecAsync, continuation));
+            return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new wndInvisible.DisableFileSearchBindStep(critSecAsync, continuation));
         }
 
         internal static readonly DisableFileSearchAsyncStart DisableFileSearchAsyncStartInstance = new wndInvisible.DisableFileSearchAsyncStart();
