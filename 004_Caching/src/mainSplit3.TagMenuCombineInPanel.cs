@@ -154,7 +154,7 @@ public static partial class mainSplit3
 
         public override bool Invoke(Misc.AkaEntry aka)
         {
-            // Only a PtsTabble whose Item has union case index 1 passes. Any other case of aeda
+            // Only a PtsTabble whose Item has union case index 1 passes. Any other case of Tabble
             // gives false.
             var pts = aka.Tabble as Tabbles_decl.phTabble.PhysicalSetCase;
             return pts != null && pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsFolder;

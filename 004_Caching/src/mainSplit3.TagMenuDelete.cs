@@ -219,7 +219,7 @@ public static partial class mainSplit3
         }
 
         /// <summary>
-        /// Maps an aka entry to the tabble stored in its aeda field; several akas of one tabble
+        /// Maps an aka entry to the tabble stored in its Tabble field; several akas of one tabble
         /// give that tabble several times.
         /// </summary>
         public override Tabbles_decl.phTabble Invoke(AkaEntry aka)

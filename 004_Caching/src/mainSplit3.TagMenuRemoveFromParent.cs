@@ -314,7 +314,7 @@ public static partial class mainSplit3
   }
 
   /// <summary>
-  /// Starts the database removal of aka.aeda from par for the user in uid, then hands the result to
+  /// Starts the database removal of aka.Tabble from par for the user in uid, then hands the result to
   /// RemoveFromParentContinuation.
   /// </summary>
   [Serializable]

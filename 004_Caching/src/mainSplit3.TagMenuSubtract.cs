@@ -74,7 +74,7 @@ public static partial class mainSplit3
     }
 
     /// <summary>
-    /// Matches an active tabble whose at_ak equals the alias entry's aeda.
+    /// Matches an active tabble whose at_ak equals the alias entry's Tabble.
     /// </summary>
     [Serializable]
     internal sealed class MatchesAkaTabble2 : FSharpFunc<Tabbles_decl.activeTabbleAndData, bool>
