@@ -3,7 +3,7 @@ using Microsoft.FSharp.Core;
 
 /// <summary>
 /// The three plain steps of an F# async workflow, as bases for the closures of the modules after
-/// the database that no file holds (issue 9): return a value, bind a computation to its
+/// the database: return a value, bind a computation to its
 /// continuation, and hand back a computation built before.
 /// </summary>
 internal class AsyncValue<T> : FSharpFunc<AsyncActivation<T>, AsyncReturn>

@@ -10,8 +10,7 @@ using TaggerLibCSharp;
 using static Tabbles_decl;
 
 /// <summary>
-/// Types and program-wide values of Misc that the modules after the database use and no file
-/// holds (issue 9).
+/// Types and program-wide values of Misc that the modules after the database use.
 /// </summary>
 public static partial class Misc
 {

@@ -15,7 +15,7 @@ using TaggerLibCSharp;
 using static Tabbles_decl;
 
 /// <summary>
-/// The members of MiscAfterDb that its files use and no file held (issue 9).
+/// Types and members of MiscAfterDb that its other files use.
 /// </summary>
 public static partial class MiscAfterDb
 {

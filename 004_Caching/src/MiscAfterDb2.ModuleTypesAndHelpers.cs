@@ -18,7 +18,7 @@ using static Misc;
 using static Tabbles_decl;
 
 /// <summary>
-/// Types of MiscAfterDb2 that its files and the later modules use and no file holds (issue 9).
+/// Types of MiscAfterDb2 that its files and the later modules use.
 /// </summary>
 public static partial class MiscAfterDb2
 {

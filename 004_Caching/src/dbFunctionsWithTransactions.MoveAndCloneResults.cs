@@ -7,7 +7,7 @@ using Microsoft.FSharp.Core;
 using static Tabbles_decl;
 
 /// <summary>
-/// Types of the database module that only the modules after it use (issue 9).
+/// Types of the database module that only the modules after it use.
 /// </summary>
 public static partial class dbFunctionsWithTransactions
 {

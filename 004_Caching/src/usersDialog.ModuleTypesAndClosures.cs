@@ -16,7 +16,7 @@ using static Misc;
 using static Tabbles_decl;
 
 /// <summary>
-/// Types and closures of the users dialog that its files use and no file holds (issue 9).
+/// Types and closures of the users dialog that its other files use.
 /// </summary>
 public static partial class usersDialog
 {

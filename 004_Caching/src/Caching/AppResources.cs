@@ -11,7 +11,7 @@ namespace Caching
     /// Process-wide values of MiscAfterDb: the margin between separated items, the opener of the
     /// rules dialog (set by the main window at start), the brushes of the tree items (set at start
     /// once the resources are loaded) and the endings of the folders that a browser saves beside a
-    /// web page (issue 9).
+    /// web page.
     /// </summary>
     internal static class AppResources
     {

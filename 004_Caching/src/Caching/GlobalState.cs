@@ -7,7 +7,7 @@ namespace Caching
     /// <summary>
     /// Process-wide state of MiscAfterDb2: the last check for a new version, the sort of the file
     /// panels, the state of the mouse buttons in the file panels, and the size of the picture
-    /// viewer (issue 9).
+    /// viewer.
     /// </summary>
     internal static class GlobalState
     {
