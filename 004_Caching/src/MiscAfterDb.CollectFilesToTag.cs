@@ -94,7 +94,7 @@ public static partial class MiscAfterDb
 
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
     {
-      // Any exception from computation is caught, and the async built by abxv from nextTask,
+      // Any exception from computation is caught, and the async built by removeTaskAndShowException from nextTask,
       // removeTaskFromWnd and the exception runs in its place, so the failure does not reach the
       // caller.
       return AsyncPrimitives.TryWith<Unit>(ctxt, computation, new ExceptionToRemovalAsync(nextTask, removeTaskFromWnd));
@@ -330,7 +330,7 @@ public static partial class MiscAfterDb
   }
 
   /// <summary>
-  /// Passes unit straight to abxw and returns its async unchanged.
+  /// Passes unit straight to currentTaskCancelRequested and returns its async unchanged.
   /// </summary>
   internal sealed class ForwardBoolAsync : FSharpFunc<Unit, FSharpAsync<bool>>
   {

@@ -385,7 +385,7 @@ public static partial class MiscAfterDb
 
   /// <summary>
   /// The error handler for the resync workflow. It never lets the exception propagate, because
-  /// every exception is mapped to the abxu recovery workflow.
+  /// every exception is mapped to the removeTaskAndShowException recovery workflow.
   /// </summary>
   [Serializable]
   internal sealed class ResyncErrorHandler2 : FSharpFunc<Exception, FSharpOption<FSharpAsync<Unit>>>
@@ -425,7 +425,7 @@ public static partial class MiscAfterDb
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
     {
       // Any exception from the resync workflow is always handled, since the handler returns Some.
-      // Recovery is handed to abxu together with the task and the remove callback.
+      // Recovery is handed to removeTaskAndShowException together with the task and the remove callback.
       return AsyncPrimitives.TryWith(ctxt, this.computation, new ResyncErrorHandler2(this.nextTask, this.removeTaskFromWnd));
     }
   }

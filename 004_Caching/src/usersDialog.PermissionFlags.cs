@@ -327,7 +327,7 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
-            // Reads the adlv flag.
+            // Reads the canRenameTags flag.
             return x.canRenameTags;
         }
 
@@ -391,7 +391,7 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
-            // Reads the adlx flag.
+            // Reads the uifCanMoveSharedTags flag.
             return x.uifCanMoveSharedTags;
         }
 
@@ -561,8 +561,8 @@ public static partial class usersDialog
                 result = x.GroupId == Group.adlm;
             else
                 result = false;
-            // A matching pair counts only if its adma flag is set. A pair for the right user and
-            // group with adma false gives false, as does a pair for any other user or group.
+            // A matching pair counts only if its ugpIsAdmin flag is set. A pair for the right user and
+            // group with ugpIsAdmin false gives false, as does a pair for any other user or group.
             if (!result)
                 return false;
             else
@@ -586,8 +586,8 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor u)
         {
-            // True if at least one pair in admc has this user, this group and adma set. An empty
-            // admc gives false for every user.
+            // True if at least one pair in uifsUserGroup has this user, this group and ugpIsAdmin set. An empty
+            // uifsUserGroup gives false for every user.
             return SeqModule.Exists<sqlServerInterop.userGroupPair>(new usersDialog.UserGroupPairMatcher(Group, u), UsersInfo.uifsUserGroup);
         }
     }
@@ -606,7 +606,7 @@ public static partial class usersDialog
         public override bool Invoke(sqlServerInterop.userGroupPair x)
         {
             bool result;
-            // Same test as UserGroupPairMatcher: user id, then group id, then the adma flag. Both
+            // Same test as UserGroupPairMatcher: user id, then group id, then the ugpIsAdmin flag. Both
             // classes must stay in step, because AllAdminPredicate and AnyNonAdminPredicate each
             // build their own copy.
             if (x.ugpUid == User.userId)
@@ -633,14 +633,14 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor u)
         {
-            // Same test as AllAdminPredicate, built on SecondUserGroupPairMatcher. An empty admc
+            // Same test as AllAdminPredicate, built on SecondUserGroupPairMatcher. An empty uifsUserGroup
             // gives false.
             return SeqModule.Exists<sqlServerInterop.userGroupPair>(new usersDialog.SecondUserGroupPairMatcher(Group, u), UsersInfo.uifsUserGroup);
         }
     }
 
     /// <summary>
-    /// Membership test: the pair's user and group must match. The adma flag is ignored.
+    /// Membership test: the pair's user and group must match. The ugpIsAdmin flag is ignored.
     /// </summary>
     [Serializable]
     internal sealed class UserGroupMembershipMatcher : FSharpFunc<sqlServerInterop.userGroupPair, bool>
@@ -656,7 +656,7 @@ public static partial class usersDialog
         public override bool Invoke(sqlServerInterop.userGroupPair x)
         {
             bool result1;
-            // Unlike the two matchers above, adma is not read here. Any pair with this user and
+            // Unlike the two matchers above, ugpIsAdmin is not read here. Any pair with this user and
             // this group counts, whatever its flag says.
             if (x.ugpUid == User.userId)
                 result1 = x.GroupId == Group.adlm;
@@ -682,7 +682,7 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor u)
         {
-            // True if any pair in admc links this user to this group, whatever its adma flag.
+            // True if any pair in uifsUserGroup links this user to this group, whatever its ugpIsAdmin flag.
             // Duplicate pairs change nothing, since Exists stops at the first hit.
             return SeqModule.Exists<sqlServerInterop.userGroupPair>(new usersDialog.UserGroupMembershipMatcher(Group, u), UsersInfo.uifsUserGroup);
         }

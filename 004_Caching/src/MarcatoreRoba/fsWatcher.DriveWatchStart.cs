@@ -31,7 +31,7 @@ public override FSharpAsync<Unit> Invoke(Unit _arg3) {
  // Removable, so CD-ROM, RAM and unknown types never get a watcher.
  var driReady = this.Drive.DriveType == DriveType.Network ? this.Drive.IsReady : this.Drive.IsReady   && (this.Drive.DriveType == DriveType.Fixed || this.Drive.DriveType == DriveType.Removable ) ;
  // A watcher is refused for paths starting with "A:" and when the list read under the critical
- // section already matches this drive letter by the mbr test.
+ // section already matches this drive letter by the DriveLetterEquals test.
  var pathDoesntStartWith_A_Colon = !this.path.StartsWith("A:") && !Microsoft.FSharp.Collections.SeqModule.Exists<String>(new DriveLetterEquals(this.driveLetter), this.Watchers);
 // Both conditions must hold to fall through and start the watcher; otherwise the drive is cleaned
 // up instead.
@@ -44,7 +44,7 @@ myLog.logPrint(("this drive should not have file-system-watcher: " + this.path),
 FSharpFunc<Unit, FSharpAsync<Unit>> gen = CompletedAsync2.Instance;
 return AsyncPrimitives.MakeAsync<Unit>(new BindUnitAsync(cleanup_p, gen));}
  // The watcher start is delayed, so nothing runs until the async is bound; any exception it raises
- // is then routed to the handler built from mci.
+ // is then routed to the handler built from RecoverWatcherEnableError.
  var action_p = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new EnableNetworkDriveWatcher(this.path, this.driveLetter, isTheRealNetworkDrive));
 return AsyncPrimitives.MakeAsync<Unit>(new WatchTryWithHandler(this.driveLetter, isTheRealNetworkDrive, action_p));}}
 
@@ -70,7 +70,7 @@ this.Drive = dri;
 this.path = path;
 this.driveLetter = driveLetter;}
 public override FSharpAsync<Unit> Invoke(FSharpList<String> fsw) {
-// If the drive letter already appears in the list by the mbq test, the computation does nothing,
+// If the drive letter already appears in the list by the DriveLetterMatchIgnoreCase test, the computation does nothing,
 // so a second start request for the same drive is a no-op.
 if( Microsoft.FSharp.Collections.SeqModule.Exists<String>(new DriveLetterMatchIgnoreCase(this.driveLetter), fsw) ) { return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
  // Background() is bound before DriveWatchStep runs, so the drive-type and IsReady checks happen
