@@ -23,7 +23,7 @@ public static partial class fsWatcher
     /// True when path is folder itself or lies below it. The comparison is ordinal: callers that
     /// want it case-insensitive lower both paths first.
     /// </summary>
-    internal static bool aazs(string path, string folder)
+    internal static bool pathIsFolderOrBelow(string path, string folder)
     {
         if (string.IsNullOrEmpty(path) || string.IsNullOrEmpty(folder))
             return false;
@@ -287,7 +287,7 @@ public static partial class fsWatcher
         /// </summary>
         public override FSharpAsync<bool> Invoke(Unit unitVar)
         {
-            bool excluded = SeqModule.Exists<Tabbles_decl.logicalFolderToWatch>(FSharpFunc<Tabbles_decl.logicalFolderToWatch, bool>.FromConverter(f => fsWatcher.aazs(folderFullPath.ToLowerInvariant(), f.lftPath.ToLowerInvariant())), foldersToExclude);
+            bool excluded = SeqModule.Exists<Tabbles_decl.logicalFolderToWatch>(FSharpFunc<Tabbles_decl.logicalFolderToWatch, bool>.FromConverter(f => fsWatcher.pathIsFolderOrBelow(folderFullPath.ToLowerInvariant(), f.lftPath.ToLowerInvariant())), foldersToExclude);
             return AsyncPrimitives.MakeAsync<bool>(new BoolValueAsync(excluded));
         }
     }
@@ -338,7 +338,7 @@ public static partial class fsWatcher
         /// </summary>
         public override FSharpAsync<bool> Invoke(Unit unitVar)
         {
-            bool outside = !foldersToInclude.IsEmpty && !SeqModule.Exists<Tabbles_decl.logicalFolderToWatch>(FSharpFunc<Tabbles_decl.logicalFolderToWatch, bool>.FromConverter(f => fsWatcher.aazs(folderFullPath.ToLowerInvariant(), f.lftPath.ToLowerInvariant())), foldersToInclude);
+            bool outside = !foldersToInclude.IsEmpty && !SeqModule.Exists<Tabbles_decl.logicalFolderToWatch>(FSharpFunc<Tabbles_decl.logicalFolderToWatch, bool>.FromConverter(f => fsWatcher.pathIsFolderOrBelow(folderFullPath.ToLowerInvariant(), f.lftPath.ToLowerInvariant())), foldersToInclude);
             return AsyncPrimitives.MakeAsync<bool>(new BoolValueAsyncReturn(outside));
         }
     }
@@ -393,9 +393,9 @@ public static partial class fsWatcher
             }
             else
             {
-                // Only this comparison lowercases both paths before passing them to aazs. The
+                // Only this comparison lowercases both paths before passing them to pathIsFolderOrBelow. The
                 // comparisons below pass the paths unchanged.
-                insideSharedDataFolder = fsWatcher.aazs(folderFullPath.ToLowerInvariant(), sharedDataFolder.Value.ToLowerInvariant());
+                insideSharedDataFolder = fsWatcher.pathIsFolderOrBelow(folderFullPath.ToLowerInvariant(), sharedDataFolder.Value.ToLowerInvariant());
             }
 
             // The || chain short-circuits. Once one condition is true, the remaining
@@ -408,19 +408,19 @@ public static partial class fsWatcher
                 || cond1
                 || cond2
                 || isThumbnail
-                || fsWatcher.aazs(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData))
-                || fsWatcher.aazs(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData))
-                || fsWatcher.aazs(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData))
-                || fsWatcher.aazs(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.Cookies))
-                || fsWatcher.aazs(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.InternetCache))
-                || fsWatcher.aazs(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles))
-                || fsWatcher.aazs(folderFullPath, Misc.g_db_dir_user_mainCopy)
-                || fsWatcher.aazs(folderFullPath, Misc.g_db_dir_user_backup)
-                || fsWatcher.aazs(folderFullPath, Misc.g_config_dir)
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData))
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData))
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData))
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.Cookies))
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.InternetCache))
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles))
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Misc.g_db_dir_user_mainCopy)
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Misc.g_db_dir_user_backup)
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Misc.g_config_dir)
                 || recycleBin
                 || isConfigMsiFolder
-                || fsWatcher.aazs(folderFullPath, Path.GetTempPath())
-                || fsWatcher.aazs(folderFullPath, Environment.GetEnvironmentVariable("SYSTEMROOT") + "\\");
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Path.GetTempPath())
+                || fsWatcher.pathIsFolderOrBelow(folderFullPath, Environment.GetEnvironmentVariable("SYSTEMROOT") + "\\");
 
             return AsyncPrimitives.MakeAsync<bool>(new BoolValueAsyncThird(mustBeIgnored));
         }
