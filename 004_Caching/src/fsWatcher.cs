@@ -36,7 +36,7 @@ public static partial class fsWatcher
     /// A plain Dictionary held in shared state. The only write shown goes through the
     /// critical-section helper.
     /// </summary>
-    public static Dictionary<IntPtr, string> gDriveLetterOfClosedHandle => Caching.SharedState2.HandleNames;
+    public static Dictionary<IntPtr, string> gDriveLetterOfClosedHandle => Caching.WatcherState.DriveLetterOfClosedHandle;
 
     /// <summary>
     /// Closes a drive handle and never throws for a failed close. A false return, an SEHException
@@ -111,7 +111,7 @@ public static partial class fsWatcher
         get
         {
             // Returns the same shared async on every get.
-            return Caching.SharedState2.WatchLoop;
+            return Caching.WatcherState.WatchLoop;
         }
     }
 

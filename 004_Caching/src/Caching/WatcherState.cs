@@ -4,10 +4,10 @@ using System.Diagnostics;
 
 namespace Caching
 {
-    internal static class SharedState2
+    internal static class WatcherState
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal static readonly Dictionary<IntPtr, string> HandleNames;
+        internal static readonly Dictionary<IntPtr, string> DriveLetterOfClosedHandle;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal static readonly Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> WatchLoop;
@@ -15,9 +15,9 @@ namespace Caching
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal static int Counter;
 
-        static SharedState2()
+        static WatcherState()
         {
-            HandleNames = new Dictionary<IntPtr, string>();
+            DriveLetterOfClosedHandle = new Dictionary<IntPtr, string>();
             // Delay defers the body: nothing runs here, and each time WatchLoop is started it runs
             // again from the beginning.
             WatchLoop = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(fsWatcher.WatchLoopAsync.Instance);
