@@ -183,9 +183,9 @@ public static partial class MiscAfterDb
 
     public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x)
     {
-      // The handler always returns Some, so every exception is handled by the computation abwk
+      // The handler always returns Some, so every exception is handled by the computation handleFileNotRecycled
       // builds and none is rethrown here.
-      return FSharpOption<FSharpAsync<Unit>>.Some(abwk(files_not_found, files_canceled, f, x));
+      return FSharpOption<FSharpAsync<Unit>>.Some(handleFileNotRecycled(files_not_found, files_canceled, f, x));
     }
   }
 
@@ -213,7 +213,7 @@ public static partial class MiscAfterDb
 
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
     {
-      // Exceptions from the deletion, including a cancellation seen inside it, go to abwk together
+      // Exceptions from the deletion, including a cancellation seen inside it, go to handleFileNotRecycled together
       // with the shared lists.
       return AsyncPrimitives.TryWith<Unit>(ctxt, computation, new DeleteErrorHandler(files_not_found, files_canceled, f));
     }
@@ -327,7 +327,7 @@ public static partial class MiscAfterDb
     {
       // This check sits outside the error handler, so cancellation here ends the whole loop and
       // the remaining items are never tried. The check at the start of a file deletion is inside
-      // the handler, so that one reaches abwk instead.
+      // the handler, so that one reaches handleFileNotRecycled instead.
       cancToken.ThrowIfCancellationRequested();
       ctInDbFormat obj = ct1;
       FSharpAsync<Unit> item;
@@ -350,7 +350,7 @@ public static partial class MiscAfterDb
       FSharpAsync<Unit> computation3 = DefaultAsyncBuilder.Delay<Unit>(new ProgressUpdater2(pb, increm, i));
       FSharpFunc<Unit, FSharpAsync<Unit>> part2 = new ConstantAsync4(computation3);
       // Progress runs only after the item's computation completes, whether the item was deleted,
-      // skipped or handled by abwk.
+      // skipped or handled by handleFileNotRecycled.
       return AsyncPrimitives.MakeAsync<Unit>(new BindThenRun(computation2, part2));
     }
   }

@@ -373,7 +373,7 @@ public static partial class MiscAfterDb
     /// A file that could not be sent to the recycle bin: one no longer there goes to the files not
     /// found, one whose deletion the user cancelled to the files cancelled; any other error is raised.
     /// </summary>
-    internal static FSharpAsync<Unit> abwk(FSharpRef<FSharpList<fileInDbFormat>> files_not_found, FSharpRef<FSharpList<fileInDbFormat>> files_canceled, fileInDbFormat f, Exception x)
+    internal static FSharpAsync<Unit> handleFileNotRecycled(FSharpRef<FSharpList<fileInDbFormat>> files_not_found, FSharpRef<FSharpList<fileInDbFormat>> files_canceled, fileInDbFormat f, Exception x)
     {
         if (x is System.IO.FileNotFoundException || x is System.IO.DirectoryNotFoundException)
         {
@@ -729,7 +729,7 @@ public static partial class MiscAfterDb
     /// <summary>
     /// Applies the rules to one file; the file's popup is shown as the task says.
     /// </summary>
-    internal static FSharpAsync<Unit> abya<b>(FSharpFunc<FSharpOption<b>, FSharpFunc<fileInDbFormat, FSharpFunc<ucTaskListItem, FSharpFunc<Misc.onlyShowAddedTags, FSharpFunc<bool, FSharpFunc<FSharpFunc<Unit, FSharpAsync<bool>>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>> applyRulesToSingleFileAndShowPopup, userData uid, taskRules tr, FSharpFunc<Unit, FSharpAsync<bool>> mustAbort, fileInDbFormat file)
+    internal static FSharpAsync<Unit> applyTaskRulesToFile<b>(FSharpFunc<FSharpOption<b>, FSharpFunc<fileInDbFormat, FSharpFunc<ucTaskListItem, FSharpFunc<Misc.onlyShowAddedTags, FSharpFunc<bool, FSharpFunc<FSharpFunc<Unit, FSharpAsync<bool>>, FSharpFunc<userData, FSharpAsync<Unit>>>>>>>> applyRulesToSingleFileAndShowPopup, userData uid, taskRules tr, FSharpFunc<Unit, FSharpAsync<bool>> mustAbort, fileInDbFormat file)
     {
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ApplyRulesToFileStep<b>(applyRulesToSingleFileAndShowPopup, uid, tr, mustAbort, file));
     }

@@ -24,8 +24,8 @@ public static partial class MiscAfterDb
             // which passes false, and with the current machine name rather than one stored on the
             // task.
             Tabbles_decl.fileInDbFormat file = new Tabbles_decl.fileInDbFormat(FilePath, System.Environment.MachineName, UserDataState.udOrganization, true);
-            Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> computation = MiscAfterDb.abya<b>(applyRulesToSingleFileAndShowPopup, uid, TaskRulesState, mustAbort, file);
-            // Sequencing with EmptyUnitAsync makes this run finish only after abya's computation
+            Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> computation = MiscAfterDb.applyTaskRulesToFile<b>(applyRulesToSingleFileAndShowPopup, uid, TaskRulesState, mustAbort, file);
+            // Sequencing with EmptyUnitAsync makes this run finish only after applyTaskRulesToFile's computation
             // completes; no timing check or progress window is involved on this route.
             Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> binder = MiscAfterDb.EmptyUnitAsync.EmptyUnitAsyncInstance;
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new MiscAfterDb.SequenceUnitStep(computation, binder));
@@ -134,7 +134,7 @@ public static partial class MiscAfterDb
         }
     }
     /// <summary>
-    /// Sequences abya's computation with ElapsedTimeCheck through AsyncPrimitives.Bind, so the time
+    /// Sequences applyTaskRulesToFile's computation with ElapsedTimeCheck through AsyncPrimitives.Bind, so the time
     /// check sees completion of that path's rules.
     /// </summary>
     [Serializable]
@@ -177,9 +177,9 @@ public static partial class MiscAfterDb
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             // This path is built with the last fileInDbFormat argument false, while
-            // FolderRulesRun passes true. The elapsed-time check is bound after abya, so it runs
+            // FolderRulesRun passes true. The elapsed-time check is bound after applyTaskRulesToFile, so it runs
             // only once rules for this path have completed.
-            FSharpAsync<Unit> computation = MiscAfterDb.abya<b>(applyRulesToSingleFileAndShowPopup, uid, tr, mustAbort, new fileInDbFormat(path, System.Environment.MachineName, ud.udOrganization, false));
+            FSharpAsync<Unit> computation = MiscAfterDb.applyTaskRulesToFile<b>(applyRulesToSingleFileAndShowPopup, uid, tr, mustAbort, new fileInDbFormat(path, System.Environment.MachineName, ud.udOrganization, false));
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new MiscAfterDb.ElapsedTimeCheck(taskStartTime);
             return AsyncPrimitives.MakeAsync<Unit>(new MiscAfterDb.ElapsedTimeBindStep(computation, binder));
         }
@@ -209,7 +209,7 @@ public static partial class MiscAfterDb
         }
         public override FSharpAsync<Unit> Invoke(string path)
         {
-            // Delay defers creating the file entry and calling abya until the async is actually
+            // Delay defers creating the file entry and calling applyTaskRulesToFile until the async is actually
             // run, not when Invoke is called with the path.
             return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new MiscAfterDb.FileRulesWithTimingRun<b>(applyRulesToSingleFileAndShowPopup, uid, ud, taskStartTime, tr, mustAbort, path));
         }
