@@ -405,7 +405,7 @@ public static partial class MiscAfterDb2
     /// A move while a tabble of the tree is pressed: far enough from the press point, the tabble is
     /// dragged alone; else the state stays as it is.
     /// </summary>
-    internal static FSharpAsync<left_mouse_button_state_fp> abft(Point new_pos_fp, wnd_file_panel fp, MouseEventArgs e, left_mouse_button_state_fp state, Unit unitVar)
+    internal static FSharpAsync<left_mouse_button_state_fp> dragTreeTabbleIfMovedFar(Point new_pos_fp, wnd_file_panel fp, MouseEventArgs e, left_mouse_button_state_fp state, Unit unitVar)
     {
         left_mouse_button_state_fp.Lmf_pressed_maybe_dragging_tabble_tree pressed = (left_mouse_button_state_fp.Lmf_pressed_maybe_dragging_tabble_tree)state;
         ISelectableTabble ist = pressed.item.Item1;

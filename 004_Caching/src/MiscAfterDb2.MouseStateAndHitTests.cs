@@ -272,9 +272,9 @@ public static partial class MiscAfterDb2
                 }
 
                 case 2:
-                    // This state is handled entirely by abft, which gets the original state and
+                    // This state is handled entirely by dragTreeTabbleIfMovedFar, which gets the original state and
                     // null.
-                    return abft(new_pos_fp, fp, e, state, null);
+                    return dragTreeTabbleIfMovedFar(new_pos_fp, fp, e, state, null);
 
                 case 4:
                 {
