@@ -328,7 +328,7 @@ public static partial class SyncHandlers
                 {
                     // Declining, or an empty group, ends the flow with nothing more done. The
                     // result of the apply step is discarded and the flow finishes with unit.
-                    FSharpAsync<Unit> computation = abos(uid, ManageGroupsWindow, selectedGroupItem.Data.name);
+                    FSharpAsync<Unit> computation = syncGroupNow(uid, ManageGroupsWindow, selectedGroupItem.Data.name);
                     FSharpFunc<Unit, FSharpAsync<Unit>> binder = UnitAsyncFactory.Instance;
                     return AsyncPrimitives.MakeAsync<Unit>(new AsyncBindStep2(computation, binder));
                 }

@@ -49,12 +49,12 @@ public static partial class SyncHandlers
     /// </summary>
     public static FSharpAsync<Unit> onSelectedRuleChangedRebuildRightPanel(wndManageSyncGroups wndg)
     {
-        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CreateSyncGroupAsync(wndg));
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new NewFolderRedrawAsync(wndg));
     }
 
-    internal static FSharpAsync<Unit> abor(wndManageSyncGroups wndg, userData uid, long myUniqueId)
+    internal static FSharpAsync<Unit> redrawSelectedGroupFolders(wndManageSyncGroups wndg, userData uid, long myUniqueId)
     {
-        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new DelayedSyncGroupAction(wndg, uid, myUniqueId));
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new GuardedFolderRedraw(wndg, uid, myUniqueId));
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ public static partial class SyncHandlers
     /// <summary>
     /// "Sync now": the database brings the files of the group in line with its rules.
     /// </summary>
-    internal static FSharpAsync<Unit> abos(userData uid, wndManageSyncGroups wndg, string groupName)
+    internal static FSharpAsync<Unit> syncGroupNow(userData uid, wndManageSyncGroups wndg, string groupName)
     {
         FSharpAsync<Unit> resync = sqlServerInterop.ccr_toDel(FSharpFunc<tabblesEntities, FSharpAsync<Unit>>.FromConverter(dd =>
             ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(bg(), FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ =>
@@ -283,7 +283,7 @@ public static partial class SyncHandlers
                 return;
             }
             var item = (SimpleListItem<getSyncGroupsOfUserResult>)wndg.lbGroups.SelectedItem;
-            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(abos(uid, wndg, item.Data.name)), null);
+            FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(syncGroupNow(uid, wndg, item.Data.name)), null);
         }
     }
 }

@@ -29,7 +29,7 @@ public static partial class SyncHandlers {
 		}
 	}
 	[Serializable]
-	internal sealed class DelayedSyncGroupAction : FSharpFunc<Unit, FSharpAsync<Unit>> {
+	internal sealed class GuardedFolderRedraw : FSharpFunc<Unit, FSharpAsync<Unit>> {
 		public wndManageSyncGroups wndg;
 
 		public userData uid;
@@ -37,7 +37,7 @@ public static partial class SyncHandlers {
 		public long myUniqueId;
 
 		[DebuggerNonUserCode]
-		internal DelayedSyncGroupAction(wndManageSyncGroups wndg, userData uid, long myUniqueId) {
+		internal GuardedFolderRedraw(wndManageSyncGroups wndg, userData uid, long myUniqueId) {
 			this.wndg = wndg;
 			this.uid = uid;
 			this.myUniqueId = myUniqueId;
@@ -67,7 +67,7 @@ public static partial class SyncHandlers {
 	}
 
 	[Serializable]
-	internal sealed class RunAbortSyncGroupAsync : FSharpFunc<Unit, FSharpAsync<Unit>> {
+	internal sealed class StartFolderRedrawAsync : FSharpFunc<Unit, FSharpAsync<Unit>> {
 		public wndManageSyncGroups wndg;
 
 		public userData uid;
@@ -75,7 +75,7 @@ public static partial class SyncHandlers {
 		public long idOfNewAsync;
 
 		[DebuggerNonUserCode]
-		internal RunAbortSyncGroupAsync(wndManageSyncGroups wndg, userData uid, long idOfNewAsync) {
+		internal StartFolderRedrawAsync(wndManageSyncGroups wndg, userData uid, long idOfNewAsync) {
 			this.wndg = wndg;
 			this.uid = uid;
 			this.idOfNewAsync = idOfNewAsync;
@@ -85,11 +85,11 @@ public static partial class SyncHandlers {
 			// The job is started fire-and-forget and is not awaited, so this workflow finishes at
 			// once. Exceptions other than cancellation are reported by the wrapper rather than
 			// reaching the caller.
-			FSharpAsync<Unit> asy = catchAsyncExcAndShowCrashExceptCanceled(abor(wndg, uid, idOfNewAsync));
+			FSharpAsync<Unit> asy = catchAsyncExcAndShowCrashExceptCanceled(redrawSelectedGroupFolders(wndg, uid, idOfNewAsync));
 			// A null cancellation token means the default token is used, so this job is cancelled
 			// only by whatever cancels that token.
 			FSharpAsync.Start(catchAsyncExcAndShowCrashExceptCanceled(asy), null);
-			// Returns an already completed unit workflow, so the bind in CritSecSyncGroupAction
+			// Returns an already completed unit workflow, so the bind in ClaimRedrawThenStart
 			// ends right after the launch.
 			return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 		}
@@ -119,13 +119,13 @@ public static partial class SyncHandlers {
 	}
 
 	[Serializable]
-	internal sealed class CritSecSyncGroupAction : FSharpFunc<long, FSharpAsync<Unit>> {
+	internal sealed class ClaimRedrawThenStart : FSharpFunc<long, FSharpAsync<Unit>> {
 		public wndManageSyncGroups wndg;
 
 		public userData uid;
 
 		[DebuggerNonUserCode]
-		internal CritSecSyncGroupAction(wndManageSyncGroups wndg, userData uid) {
+		internal ClaimRedrawThenStart(wndManageSyncGroups wndg, userData uid) {
 			this.wndg = wndg;
 			this.uid = uid;
 		}
@@ -135,12 +135,12 @@ public static partial class SyncHandlers {
 			// that step completes does the continuation start the job. So the started job already
 			// finds its own id stored, and a later run that stores a newer id overwrites it.
 			FSharpAsync<Unit> wfPatternBindResult = critSec(new SetRedrawTargetId(idOfNewAsync));
-			FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new RunAbortSyncGroupAsync(wndg, uid, idOfNewAsync);
+			FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new StartFolderRedrawAsync(wndg, uid, idOfNewAsync);
 			return AsyncPrimitives.MakeAsync(new AsyncBindStep(wfPatternBindResult, continuation));
 		}
 	}
 	/// <summary>
-	/// Binds the freshly drawn id into CritSecSyncGroupAction, so every later step sees the same
+	/// Binds the freshly drawn id into ClaimRedrawThenStart, so every later step sees the same
 	/// id.
 	/// </summary>
 	[Serializable]
@@ -163,11 +163,11 @@ public static partial class SyncHandlers {
 	}
 
 	[Serializable]
-	internal sealed class CreateSyncGroupAsync : FSharpFunc<Unit, FSharpAsync<Unit>> {
+	internal sealed class NewFolderRedrawAsync : FSharpFunc<Unit, FSharpAsync<Unit>> {
 		public wndManageSyncGroups wndg;
 
 		[DebuggerNonUserCode]
-		internal CreateSyncGroupAsync(wndManageSyncGroups wndg) {
+		internal NewFolderRedrawAsync(wndManageSyncGroups wndg) {
 			this.wndg = wndg;
 		}
 
@@ -178,7 +178,7 @@ public static partial class SyncHandlers {
 			// Each invocation draws a fresh id, so two overlapping runs never share one. Their
 			// stored entitlement values therefore differ.
 			FSharpAsync<long> wfPatternBindResult = getNextUniqueId();
-			FSharpFunc<long, FSharpAsync<Unit>> continuation = new CritSecSyncGroupAction(wndg, uid);
+			FSharpFunc<long, FSharpAsync<Unit>> continuation = new ClaimRedrawThenStart(wndg, uid);
 			return AsyncPrimitives.MakeAsync(new AsyncGetIdThenBind(wfPatternBindResult, continuation));
 		}
 	}
