@@ -98,13 +98,13 @@ public static partial class Misc
     /// </summary>
     public sealed class activeDirUser
     {
-        public string aehp { get; }
-        public FSharpOption<string> aehq { get; }
+        public string accountName { get; }
+        public FSharpOption<string> emailAddress { get; }
 
-        public activeDirUser(string aehp, FSharpOption<string> aehq)
+        public activeDirUser(string accountName, FSharpOption<string> emailAddress)
         {
-            this.aehp = aehp;
-            this.aehq = aehq;
+            this.accountName = accountName;
+            this.emailAddress = emailAddress;
         }
     }
 

@@ -33,9 +33,9 @@ public static partial class usersDialog
               return builder.Bind(backg, FSharpFunc<Unit, FSharpAsync<Tuple<int, int>>>.FromConverter(afterBackground =>
               {
                 var userNameUcase = usaEmail ?
-                                        Tabbles_decl.ifNone(user.aehp, user.aehq)
+                                        Tabbles_decl.ifNone(user.accountName, user.emailAddress)
                                         :
-                                        user.aehp;
+                                        user.accountName;
 
                 // The user is added as supervisor only when the product form is not the Tabbles
                 // form.
@@ -80,23 +80,23 @@ public static partial class usersDialog
             // clash. Any other combination is reported as not supervisor.
             if (errorAddUser == 0 && errorNotSupervisor == 0)
             {
-              // Every outcome is reported under the aehp name, even when aehq was used as the
+              // Every outcome is reported under the account name, even when the e-mail address was used as the
               // login.
-              z = Misc.importUserResult.NewIurOk(user.aehp);
+              z = Misc.importUserResult.NewIurOk(user.accountName);
               z2 = FSharpOption<Misc.importUserResult>.Some(z);
 
               return builder.Return(z2);
             }
             else if (errorAddUser == 1)
             {
-              z = Misc.importUserResult.NewIurUserNameAlreadyExists(user.aehp);
+              z = Misc.importUserResult.NewIurUserNameAlreadyExists(user.accountName);
               z2 = FSharpOption<Misc.importUserResult>.Some(z);
 
               return builder.Return(z2);
             }
             else if (errorAddUser == 2)
             {
-              z = Misc.importUserResult.NewIurEmailAlreadyExists(user.aehp);
+              z = Misc.importUserResult.NewIurEmailAlreadyExists(user.accountName);
               z2 = FSharpOption<Misc.importUserResult>.Some(z);
 
               return builder.Return(z2);

@@ -23,17 +23,17 @@ public static partial class usersDialog
             // lowercasing, the filter work has to compare against lowercased values.
             string searchText = wndUsers.txtSearch.Text.ToLowerInvariant().Trim();
             // Each call gets its own source. The token is read from it before the source is passed
-            // to ofq, so ofp holds the token of this run's own source.
+            // to CancelPreviousUserListFill, so FillFilteredUserList holds the token of this run's own source.
             CancellationTokenSource cts = new CancellationTokenSource();
             CancellationToken token = cts.Token;
-            // Delay means ofp does no work until the returned async is started, not when this line
+            // Delay means FillFilteredUserList does no work until the returned async is started, not when this line
             // runs.
-            FSharpAsync<Unit> filterWork = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new ofp(wndUsers, searchText, token));
-            FSharpAsync<Unit> criticalSection = Tabbles_decl.critSec<Unit>(new ofq(cts));
-            FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new ofr(filterWork);
+            FSharpAsync<Unit> filterWork = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new FillFilteredUserList(wndUsers, searchText, token));
+            FSharpAsync<Unit> criticalSection = Tabbles_decl.critSec<Unit>(new CancelPreviousUserListFill(cts));
+            FSharpFunc<Unit, FSharpAsync<Unit>> continuation = new ThenFillUserList(filterWork);
             // Both the critical section and the continuation that wraps filterWork are built
             // first; nothing runs until the caller starts the returned async.
-            return AsyncPrimitives.MakeAsync<Unit>(new ofs(criticalSection, continuation));
+            return AsyncPrimitives.MakeAsync<Unit>(new BindUserListFill(criticalSection, continuation));
         }
     }
 
@@ -55,7 +55,7 @@ public static partial class usersDialog
         public override FSharpAsync<Unit> Invoke(Unit _arg3)
         {
             ucCheckListItem item = new ucCheckListItem();
-            item.lbl.Text = us.aehp;
+            item.lbl.Text = us.accountName;
             // Tag keeps the activeDirUser itself, so a checked item leads back to its user without
             // matching on the label text.
             item.Tag = us;
@@ -241,8 +241,8 @@ public static partial class usersDialog
             {
                 // Marking the event handled stops Enter from going further into the text box.
                 ea.Handled = true;
-                // Enter and a cleared filter both end in the same abqh call.
-                abqh(wImport, null);
+                // Enter and a cleared filter both end in the same filterImportUsersList call.
+                filterImportUsersList(wImport, null);
             }
         }
     }
@@ -329,7 +329,7 @@ public static partial class usersDialog
                 // Handled is set only in the empty case. Other edits stay unhandled and reach any
                 // later TextChanged handlers.
                 ea.Handled = true;
-                abqh(wImport, null);
+                filterImportUsersList(wImport, null);
             }
         }
     }

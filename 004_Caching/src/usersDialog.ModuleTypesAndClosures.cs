@@ -136,13 +136,13 @@ public static partial class usersDialog
     /// Fills the list of the dialog with the users of the supervisor whose name holds the search
     /// text; a newer fill cancels this one.
     /// </summary>
-    internal sealed class ofp : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed class FillFilteredUserList : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public wndUsers wndUsers;
         public string searchText;
         public CancellationToken token;
 
-        internal ofp(wndUsers wndUsers, string searchText, CancellationToken token)
+        internal FillFilteredUserList(wndUsers wndUsers, string searchText, CancellationToken token)
         {
             this.wndUsers = wndUsers;
             this.searchText = searchText;
@@ -188,11 +188,11 @@ public static partial class usersDialog
     /// <summary>
     /// The fill that was running is cancelled, and this one becomes the running one.
     /// </summary>
-    internal sealed class ofq : FSharpFunc<Unit, Unit>
+    internal sealed class CancelPreviousUserListFill : FSharpFunc<Unit, Unit>
     {
         public CancellationTokenSource cts;
 
-        internal ofq(CancellationTokenSource cts)
+        internal CancelPreviousUserListFill(CancellationTokenSource cts)
         {
             this.cts = cts;
         }
@@ -208,16 +208,16 @@ public static partial class usersDialog
         }
     }
 
-    internal sealed class ofr : AsyncThen<Unit>
+    internal sealed class ThenFillUserList : AsyncThen<Unit>
     {
-        internal ofr(FSharpAsync<Unit> computation) : base(computation)
+        internal ThenFillUserList(FSharpAsync<Unit> computation) : base(computation)
         {
         }
     }
 
-    internal sealed class ofs : AsyncBinding<Unit, Unit>
+    internal sealed class BindUserListFill : AsyncBinding<Unit, Unit>
     {
-        internal ofs(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) : base(computation, binder)
+        internal BindUserListFill(FSharpAsync<Unit> computation, FSharpFunc<Unit, FSharpAsync<Unit>> binder) : base(computation, binder)
         {
         }
     }
@@ -225,7 +225,7 @@ public static partial class usersDialog
     /// <summary>
     /// Shows in the import window only the users whose name holds the text of its filter.
     /// </summary>
-    internal static void abqh(wndActiveDirImportUsers wImport, Unit unitVar)
+    internal static void filterImportUsersList(wndActiveDirImportUsers wImport, Unit unitVar)
     {
         string filter = wImport.txtFilter.Text.Trim().ToLowerInvariant();
         IEnumerator items = new ItemsEnumeratorFactory(wImport.lbUsers.Items).Invoke(null);
