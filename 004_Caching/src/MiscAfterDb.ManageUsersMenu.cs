@@ -428,13 +428,13 @@ public static partial class MiscAfterDb
     }
 
     [Serializable]
-    internal sealed partial class UserTabblesLoader : FSharpFunc<Unit, FSharpAsync<FSharpList<string>>>
+    internal sealed partial class NetworkDriveLettersLoader : FSharpFunc<Unit, FSharpAsync<FSharpList<string>>>
     {
       public userData uid;
       public tabblesEntities DbEntities;
 
       [DebuggerNonUserCode]
-      internal UserTabblesLoader(userData uid, tabblesEntities dd)
+      internal NetworkDriveLettersLoader(userData uid, tabblesEntities dd)
       {
         this.uid = uid;
         this.DbEntities = dd;

@@ -524,7 +524,7 @@ public static partial class MiscAfterDb
     /// <summary>
     /// The letters of the drives that the organisation counts as network drives.
     /// </summary>
-    internal sealed partial class UserTabblesLoader
+    internal sealed partial class NetworkDriveLettersLoader
     {
         public override FSharpAsync<FSharpList<string>> Invoke(Unit unitVar)
         {
@@ -538,7 +538,7 @@ public static partial class MiscAfterDb
     /// <summary>
     /// Opens the users window with the quick-dialog functions it was built with, owned by the file panel.
     /// </summary>
-    internal sealed partial class QuickOpenDialogState<a, b, c, d, e, f, g, h, i, j, k>
+    internal sealed partial class ManageUsersWindowState<a, b, c, d, e, f, g, h, i, j, k>
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
@@ -920,7 +920,7 @@ public static partial class MiscAfterDb
     /// Resyncs every file of the organisation (the list the database gives; empty for a user who
     /// is not a supervisor), one after the other, then takes the task off the window.
     /// </summary>
-    internal sealed partial class NextTaskRemovalState
+    internal sealed partial class ResyncOrgFilesRun
     {
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {

@@ -47,7 +47,7 @@ public static partial class MiscAfterDb
             // Switches to a background context before loading, so the database query does not
             // block the UI thread.
             FSharpAsync<Unit> background = Tabbles_decl.bg();
-            FSharpFunc<Unit, FSharpAsync<FSharpList<string>>> loader = new UserTabblesLoader(uid, dd);
+            FSharpFunc<Unit, FSharpAsync<FSharpList<string>>> loader = new NetworkDriveLettersLoader(uid, dd);
             return AsyncPrimitives.MakeAsync<FSharpList<string>>(new AsyncBindListActivation(background, loader));
         }
     }

@@ -257,7 +257,7 @@ public static partial class MiscAfterDb
     /// only stores what the constructor receives.
     /// </summary>
     [Serializable]
-    internal sealed partial class QuickOpenDialogState<a, b, c, d, e, f, g, h, i, j, k>
+    internal sealed partial class ManageUsersWindowState<a, b, c, d, e, f, g, h, i, j, k>
         : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public a quickFillTreeBg;
@@ -317,7 +317,7 @@ public static partial class MiscAfterDb
         public wnd_file_panel filePanel;
 
         [DebuggerNonUserCode]
-        internal QuickOpenDialogState(a quickFillTreeBg, b riempi_lista_tabble_recenti_per_dialog_bg, c uiChooseTabblesGeneralPurpose, FSharpFunc
+        internal ManageUsersWindowState(a quickFillTreeBg, b riempi_lista_tabble_recenti_per_dialog_bg, c uiChooseTabblesGeneralPurpose, FSharpFunc
             <FSharpFunc
             <Unit,
             FSharpAsync<Unit>>,

@@ -360,13 +360,13 @@ public static partial class MiscAfterDb {
     }
   }
   [global::System.Serializable]
-  internal sealed partial class NextTaskRemovalState : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
+  internal sealed partial class ResyncOrgFilesRun : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
     public Tabbles_decl.task nextTask;
     public FSharpFunc<Tabbles_decl.task, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd;
     public userData uid;
     public taskResyncFiles ta;
     [global::System.Diagnostics.DebuggerNonUserCode]
-    internal NextTaskRemovalState(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd, userData uid, taskResyncFiles ta) {
+    internal ResyncOrgFilesRun(Tabbles_decl.task nextTask, FSharpFunc<Tabbles_decl.task, FSharpAsync<global::Microsoft.FSharp.Core.Unit>> removeTaskFromWnd, userData uid, taskResyncFiles ta) {
       this.nextTask = nextTask;
       this.removeTaskFromWnd = removeTaskFromWnd;
       this.uid = uid;

@@ -278,7 +278,7 @@ public static partial class MiscAfterDb
     /// TagCounterStep, giving it that same name as newTagName.
     /// </summary>
     [Serializable]
-    internal sealed class DeleteFolderStep : FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>>
+    internal sealed class CreateFolderNameTagStep : FSharpFunc<Unit, Microsoft.FSharp.Control.FSharpAsync<Unit>>
     {
         public Tabbles_decl.userData uid;
 
@@ -293,7 +293,7 @@ public static partial class MiscAfterDb
         public string folderPath;
 
         [DebuggerNonUserCode]
-        internal DeleteFolderStep(Tabbles_decl.userData uid, Tabbles_decl.userData ud, Tabbles_decl.taskCreateTagsWithFolderNamesAndThenTagFolders task, FSharpRef<int> iTag, double countTagsF, string folderPath)
+        internal CreateFolderNameTagStep(Tabbles_decl.userData uid, Tabbles_decl.userData ud, Tabbles_decl.taskCreateTagsWithFolderNamesAndThenTagFolders task, FSharpRef<int> iTag, double countTagsF, string folderPath)
         {
             this.uid = uid;
             this.ud = ud;
@@ -368,7 +368,7 @@ public static partial class MiscAfterDb
             // The check is started before any work for this folder, so every folder gets its own
             // check ahead of its tag creation.
             FSharpAsync<Unit> computation = stopIfCurrentTaskCanceled(null);
-            FSharpFunc<Unit, FSharpAsync<Unit>> part = new DeleteFolderStep(uid, ud, task, iTag, countTagsF, folderPath);
+            FSharpFunc<Unit, FSharpAsync<Unit>> part = new CreateFolderNameTagStep(uid, ud, task, iTag, countTagsF, folderPath);
             return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new AsyncBindAfterCheck(computation, part));
         }
     }
