@@ -16,7 +16,7 @@ public static partial class groupsDialog
     /// follows the member checkbox. A null (indeterminate) member state counts as not a member.
     /// </summary>
     [Serializable]
-    internal sealed class ToggleMemberStateHandler
+    internal sealed class AdminUncheckedStateHandler
     {
         /// <summary>
         /// Shared with the loader and the other handlers; one entry per idUser, and the latest
@@ -26,7 +26,7 @@ public static partial class groupsDialog
         public userIsInGroup userInGroup;
         public ucGroupUser groupUserControl;
 
-        public ToggleMemberStateHandler(Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui, userIsInGroup userInGroup, ucGroupUser groupUserControl)
+        public AdminUncheckedStateHandler(Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui, userIsInGroup userInGroup, ucGroupUser groupUserControl)
         {
             this.stateOfUserInGui = stateOfUserInGui;
             this.userInGroup = userInGroup;
@@ -76,13 +76,13 @@ public static partial class groupsDialog
     /// follows the admin checkbox.
     /// </summary>
     [Serializable]
-    internal sealed class AdminUncheckedStateHandler
+    internal sealed class MemberUncheckedStateHandler
     {
         public Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui;
         public userIsInGroup userInGroup;
         public ucGroupUser groupUserControl;
 
-        public AdminUncheckedStateHandler(Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui, userIsInGroup userInGroup, ucGroupUser groupUserControl)
+        public MemberUncheckedStateHandler(Dictionary<int, Tuple<adminState, memberState>> stateOfUserInGui, userIsInGroup userInGroup, ucGroupUser groupUserControl)
         {
             this.stateOfUserInGui = stateOfUserInGui;
             this.userInGroup = userInGroup;
@@ -150,11 +150,11 @@ public static partial class groupsDialog
             uc.chkAdmin.Checked += new RoutedEventHandler(new AdminCheckedStateHandler(stateOfUserInGui, g, uc).Invoke);
             // Unchecking admin is recorded as not admin, with membership read from the member
             // checkbox at that moment.
-            uc.chkAdmin.Unchecked += new RoutedEventHandler(new ToggleMemberStateHandler(stateOfUserInGui, g, uc).Invoke);
+            uc.chkAdmin.Unchecked += new RoutedEventHandler(new AdminUncheckedStateHandler(stateOfUserInGui, g, uc).Invoke);
             uc.chkMember.Checked += new RoutedEventHandler(new MemberCheckedStateHandler(stateOfUserInGui, g, uc).Invoke);
             // Unchecking member is recorded as not a member, with the admin flag read from the
             // admin checkbox at that moment.
-            uc.chkMember.Unchecked += new RoutedEventHandler(new AdminUncheckedStateHandler(stateOfUserInGui, g, uc).Invoke);
+            uc.chkMember.Unchecked += new RoutedEventHandler(new MemberUncheckedStateHandler(stateOfUserInGui, g, uc).Invoke);
 
             // Rows are appended in the order of the list passed to the loader.
             var idx = wndEditUsers.lbUsers.Items.Add(uc);
