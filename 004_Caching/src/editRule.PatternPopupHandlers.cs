@@ -6,9 +6,9 @@ using TaggerLibCSharp;
 public static partial class editRule
 {
     /// <summary>
-    /// Click handler that restores the default pattern ending on the captured window.
+    /// Handler that restores the default pattern ending on the captured window.
     /// </summary>
-    internal sealed class ApplyRuleClickHandler
+    internal sealed class DefaultPatternEndHandler
     {
         /// <summary>
         /// The window is captured at construction. This handler, and the window through it, stay
@@ -16,7 +16,7 @@ public static partial class editRule
         /// </summary>
         public wndEditRule Window;
 
-        public ApplyRuleClickHandler(wndEditRule wed)
+        public DefaultPatternEndHandler(wndEditRule wed)
         {
             this.Window = wed;
         }

@@ -225,7 +225,7 @@ public static partial class editRule
 	[CompilationArgumentCounts(new int[] { 1, 1 })]
 	public static FSharpAsync<Unit> fillEditDialogFromRule(wndEditRule wed, logicalRule ru)
 	{
-		var fSharpFunc = new editRule.RuleEditorStepFour(wed, ru);
+		var fSharpFunc = new editRule.FillEditorFromRule(wed, ru);
 		return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(fSharpFunc);
 	}
 
@@ -643,7 +643,7 @@ public static partial class editRule
 		// Looking inside the files needs an extension, so each content search sets the default one.
 		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedAttacher(wed.chkInFileContentNeg), new CheckBoxCheckedDetacher(wed.chkInFileContentNeg), SenderArgsHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new NegativeFilterResetHandler(wed).Invoke));
 		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedBinder(wed.chkInFileContent), new CheckBoxCheckedUnbinder(wed.chkInFileContent), CallbackRoutedHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new FilterResetHandler(wed).Invoke));
-		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedSubscriber(wed.chkRegexpInContent), new CheckBoxCheckedUnsubscriber(wed.chkRegexpInContent), RoutedEventTrampolineFactory.Instance).AddHandler(new RoutedEventHandler(new ApplyRuleClickHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedSubscriber(wed.chkRegexpInContent), new CheckBoxCheckedUnsubscriber(wed.chkRegexpInContent), RoutedEventTrampolineFactory.Instance).AddHandler(new RoutedEventHandler(new DefaultPatternEndHandler(wed).Invoke));
 		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickAttacher(wed.btnHelpPatternNeg), new ButtonClickDetacher(wed.btnHelpPatternNeg), RoutedEventInvokerFactory.Instance).AddHandler(new RoutedEventHandler(new OpenNegPatternPopupHandler(wed).Invoke));
 		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new EventHandlerAttacher(wed.btnHelpFileNameContains), new EventHandlerDetacher(wed.btnHelpFileNameContains), RoutedEventRelayFactory.Instance).AddHandler(new RoutedEventHandler(new OpenFileNameContainsPopupHandler(wed).Invoke));
 		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ClickSubscriber(wed.btnHelpRegExp), new ClickUnsubscriber(wed.btnHelpRegExp), RoutedEventDispatcherFactory.Instance).AddHandler(new RoutedEventHandler(new OpenRegExpPopupHandler(wed).Invoke));
@@ -751,12 +751,12 @@ public static partial class editRule
 	/// Shows a stored rule in the editor: its folder, patterns, extension, regular expression,
 	/// dates and tags.
 	/// </summary>
-	internal sealed class RuleEditorStepFour : FSharpFunc<Unit, FSharpAsync<Unit>>
+	internal sealed class FillEditorFromRule : FSharpFunc<Unit, FSharpAsync<Unit>>
 	{
 		public wndEditRule wed;
 		public logicalRule ru;
 
-		internal RuleEditorStepFour(wndEditRule wed, logicalRule ru)
+		internal FillEditorFromRule(wndEditRule wed, logicalRule ru)
 		{
 			this.wed = wed;
 			this.ru = ru;
