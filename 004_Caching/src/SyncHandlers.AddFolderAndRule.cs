@@ -125,8 +125,8 @@ public static partial class SyncHandlers
         /// </summary>
         internal void Invoke(object s, RoutedEventArgs ea)
         {
-            ((System.Windows.Window)Window).DialogResult = new bool?(true);
-            ((System.Windows.Window)Window).Close();
+            Window.DialogResult = new bool?(true);
+            Window.Close();
         }
     }
     [Serializable]
@@ -258,7 +258,7 @@ public static partial class SyncHandlers
 
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
         {
-            return AsyncActivation<Unit>.Success(ctxt, (Unit)null);
+            return AsyncActivation<Unit>.Success(ctxt, null);
         }
 
         internal static readonly ReturnUnitAsync Instance = new ReturnUnitAsync();
@@ -323,7 +323,7 @@ public static partial class SyncHandlers
             // refresh. An empty group has nothing to apply the rule to, so no prompt is shown.
             if (howManyFoldersAreAlreadyInThisGroupBeforeRefresh > 0)
             {
-                MessageBoxResult messageBoxResult = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.doYouWantToApplyRuleNow), Tabbles_decl.sd(Resource1.applyRuleNow), (Window)ManageGroupsWindow, MessageBoxButton.YesNo, false);
+                MessageBoxResult messageBoxResult = TaggerLibCSharp.MessageBox.Show(Tabbles_decl.sd(Resource1.doYouWantToApplyRuleNow), Tabbles_decl.sd(Resource1.applyRuleNow), ManageGroupsWindow, MessageBoxButton.YesNo, false);
                 if (messageBoxResult == MessageBoxResult.Yes)
                 {
                     // Declining, or an empty group, ends the flow with nothing more done. The
@@ -382,7 +382,7 @@ public static partial class SyncHandlers
             // The folder count is read from the list before the right panel is rebuilt, so it
             // reflects the group as it was before this rule was added. The apply prompt depends on
             // that earlier count, not on the refreshed list.
-            int folderCountBeforeRefresh = ((System.Windows.Data.CollectionView)wndg.lbFoldersInGroup.Items).Count;
+            int folderCountBeforeRefresh = wndg.lbFoldersInGroup.Items.Count;
             popup.showPopupNoLists(Tabbles_decl.sd(Resource1.infoLong), Tabbles_decl.sd(Resource1.changesApplied), Tabbles_decl.popupKind.PkNormal, Misc.popupColor.PopupColorNormal);
             FSharpAsync<Unit> computation = onSelectedRuleChangedRebuildRightPanel(wndg);
             FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ShowApplyRulePromptAsync(uid, wndg, selectedGroupItem, folderCountBeforeRefresh);
@@ -432,7 +432,7 @@ public static partial class SyncHandlers
             // and the rule window never opens.
             if (ManageGroupsWindow.lbGroups.SelectedIndex == -1)
             {
-                MessageBoxUtils.showWithOwner((Window)ManageGroupsWindow, Tabbles_decl.sd(Resource1.noSyncGroupSelected2), Tabbles_decl.sd(Resource1.error));
+                MessageBoxUtils.showWithOwner(ManageGroupsWindow, Tabbles_decl.sd(Resource1.noSyncGroupSelected2), Tabbles_decl.sd(Resource1.error));
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
             // The selected group is captured before the dialog opens. The rule is saved to that
@@ -460,7 +460,7 @@ public static partial class SyncHandlers
                 // calls below need at least one character.
                 if (string.IsNullOrWhiteSpace(folderText))
                 {
-                    System.Windows.MessageBox.Show((Window)ManageGroupsWindow, Tabbles_decl.sd(Resource1.invalidFolder), Tabbles_decl.sd(Resource1.error));
+                    System.Windows.MessageBox.Show(ManageGroupsWindow, Tabbles_decl.sd(Resource1.invalidFolder), Tabbles_decl.sd(Resource1.error));
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
                 string machineOrDefault; if (string.IsNullOrWhiteSpace(machineText))
@@ -560,7 +560,7 @@ public static partial class SyncHandlers
         /// </summary>
         public override Unit Invoke(System.Windows.Input.MouseButtonEventHandler eventDelegate)
         {
-            ((System.Windows.UIElement)eventTarget).MouseLeftButtonDown += eventDelegate;
+            eventTarget.MouseLeftButtonDown += eventDelegate;
             return null;
         }
     }
