@@ -71,7 +71,7 @@ public static partial class editRule
 	internal static bool HasDateFilter(wndEditRule wed, Unit unitVar)
 	{
 		bool obj;
-		if (((Selector)wed.cmbFileDateStartMonth).SelectedItem == null)
+		if (wed.cmbFileDateStartMonth.SelectedItem == null)
 		{
 			obj = false;
 		}
@@ -79,11 +79,11 @@ public static partial class editRule
 		{
 			// Each item must be a ComboBoxItem with string content; any other item or content type
 			// throws InvalidCastException here.
-			obj = !string.Equals((string)((ComboBoxItem)((Selector)wed.cmbFileDateStartMonth).SelectedItem).Content, "");
+			obj = !string.Equals((string)((ComboBoxItem)wed.cmbFileDateStartMonth.SelectedItem).Content, "");
 		}
 
 		bool flag = obj;
-		object selectedItem = ((Selector)wed.cmbFileDateEndMonth).SelectedItem;
+		object selectedItem = wed.cmbFileDateEndMonth.SelectedItem;
 		bool obj2;
 		if (selectedItem == null)
 		{
@@ -91,11 +91,11 @@ public static partial class editRule
 		}
 		else
 		{
-			obj2 = !string.Equals((string)((ComboBoxItem)((Selector)wed.cmbFileDateEndMonth).SelectedItem).Content, "");
+			obj2 = !string.Equals((string)((ComboBoxItem)wed.cmbFileDateEndMonth.SelectedItem).Content, "");
 		}
 
 		bool flag1 = obj2;
-		selectedItem = ((Selector)wed.cmbFileDateStartDay).SelectedItem;
+		selectedItem = wed.cmbFileDateStartDay.SelectedItem;
 		bool obj3;
 		if (selectedItem == null)
 		{
@@ -103,11 +103,11 @@ public static partial class editRule
 		}
 		else
 		{
-			obj3 = !string.Equals((string)((ComboBoxItem)((Selector)wed.cmbFileDateStartDay).SelectedItem).Content, "");
+			obj3 = !string.Equals((string)((ComboBoxItem)wed.cmbFileDateStartDay.SelectedItem).Content, "");
 		}
 
 		bool flag2 = obj3;
-		selectedItem = ((Selector)wed.cmbFileDateEndDay).SelectedItem;
+		selectedItem = wed.cmbFileDateEndDay.SelectedItem;
 		bool obj4;
 		if (selectedItem == null)
 		{
@@ -115,7 +115,7 @@ public static partial class editRule
 		}
 		else
 		{
-			obj4 = !string.Equals((string)((ComboBoxItem)((Selector)wed.cmbFileDateEndDay).SelectedItem).Content, "");
+			obj4 = !string.Equals((string)((ComboBoxItem)wed.cmbFileDateEndDay.SelectedItem).Content, "");
 		}
 
 		bool flag3 = obj4;
@@ -338,10 +338,10 @@ public static partial class editRule
 		{
 			this.Dialog.txtFileDateStartYear.IsEnabled = true;
 			this.Dialog.txtFileDateEndYear.IsEnabled = true;
-			((UIElement)this.Dialog.cmbFileDateStartMonth).IsEnabled = true;
-			((UIElement)this.Dialog.cmbFileDateEndMonth).IsEnabled = true;
-			((UIElement)this.Dialog.cmbFileDateEndDay).IsEnabled = true;
-			((UIElement)this.Dialog.cmbFileDateStartDay).IsEnabled = true;
+			this.Dialog.cmbFileDateStartMonth.IsEnabled = true;
+			this.Dialog.cmbFileDateEndMonth.IsEnabled = true;
+			this.Dialog.cmbFileDateEndDay.IsEnabled = true;
+			this.Dialog.cmbFileDateStartDay.IsEnabled = true;
 		}
 
 		public wndEditRule Dialog;
@@ -441,10 +441,10 @@ public static partial class editRule
 			// Controls are only disabled, and their values are not cleared.
 			this.Dialog.txtFileDateStartYear.IsEnabled = false;
 			this.Dialog.txtFileDateEndYear.IsEnabled = false;
-			((UIElement)this.Dialog.cmbFileDateStartMonth).IsEnabled = false;
-			((UIElement)this.Dialog.cmbFileDateEndMonth).IsEnabled = false;
-			((UIElement)this.Dialog.cmbFileDateEndDay).IsEnabled = false;
-			((UIElement)this.Dialog.cmbFileDateStartDay).IsEnabled = false;
+			this.Dialog.cmbFileDateStartMonth.IsEnabled = false;
+			this.Dialog.cmbFileDateEndMonth.IsEnabled = false;
+			this.Dialog.cmbFileDateEndDay.IsEnabled = false;
+			this.Dialog.cmbFileDateStartDay.IsEnabled = false;
 		}
 
 		public wndEditRule Dialog;
@@ -541,8 +541,8 @@ public static partial class editRule
 		/// </summary>
 		internal void Invoke(object s, RoutedEventArgs ea)
 		{
-			((UIElement)this.Dialog.btnFolder).IsEnabled = true;
-			((UIElement)this.Dialog.chkSubfolders).IsEnabled = true;
+			this.Dialog.btnFolder.IsEnabled = true;
+			this.Dialog.chkSubfolders.IsEnabled = true;
 		}
 
 		public wndEditRule Dialog;
