@@ -36,13 +36,13 @@ public static partial class fsWatcher
     public override FSharpAsync<bool> Invoke(Unit unitVar)
     {
       // A null path gives false without asking the database.
-      if (string.Equals(this.folderFullPath, (string) null))
+      if (string.Equals(this.folderFullPath, null))
         return AsyncPrimitives.MakeAsync<bool>(new fsWatcher.BoolValueAsync(false));
       // Paths rejected by this check are logged and give false, so the folder-list lookup below
       // never runs for them.
       if (!Misc.pathHasLengthMoreThan3AndColonAsSecond(this.folderFullPath))
       {
-        myLog.logPrint("found2 ", (string) null, false);
+        myLog.logPrint("found2 ", null, false);
         return AsyncPrimitives.MakeAsync<bool>(new fsWatcher.BoolValueAsync(false));
       }
       string folderFullPath;
@@ -55,10 +55,10 @@ public static partial class fsWatcher
       string pathWithAtLeastOneBackslash = folderFullPath;
       // Goes through the cached getter, so repeated checks need not each hit the database.
       FSharpAsync<FSharpList<logicalFolderToWatch>> foldersToWatchOrExclude = dbFunctionsWithTransactions.getFoldersToWatchOrExcludeFromAutoTagging_cached.Invoke(new Tuple<userData, bool>(this.uid, true));
-      FSharpFunc<FSharpList<logicalFolderToWatch>, FSharpAsync<bool>> binder = (FSharpFunc<FSharpList<logicalFolderToWatch>, FSharpAsync<bool>>) new fsWatcher.FolderWatchExclusionCheck(this.uid, pathWithAtLeastOneBackslash);
+      FSharpFunc<FSharpList<logicalFolderToWatch>, FSharpAsync<bool>> binder = new fsWatcher.FolderWatchExclusionCheck(this.uid, pathWithAtLeastOneBackslash);
       // Binds the folder-list fetch to the handler. Nothing executes until the returned async is
       // started.
-      return AsyncPrimitives.MakeAsync<bool>((FSharpFunc<AsyncActivation<bool>, AsyncReturn>) new fsWatcher.BindFoldersListAsync(foldersToWatchOrExclude, binder));
+      return AsyncPrimitives.MakeAsync<bool>(new fsWatcher.BindFoldersListAsync(foldersToWatchOrExclude, binder));
     }
   }
 
@@ -77,7 +77,7 @@ public static partial class fsWatcher
     /// reference.
     /// </summary>
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal static readonly watcher_enable_success _unique_Wes_fail = (watcher_enable_success)new watcher_enable_success._Wes_fail();
+    internal static readonly watcher_enable_success _unique_Wes_fail = new watcher_enable_success._Wes_fail();
 
     [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields | DynamicallyAccessedMemberTypes.PublicNestedTypes | DynamicallyAccessedMemberTypes.NonPublicNestedTypes | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties, typeof (watcher_enable_success))]
     [DebuggerNonUserCode]
@@ -93,7 +93,7 @@ public static partial class fsWatcher
     }
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-    public static watcher_enable_success NewWes_ok(FileSystemWatcher item) => (watcher_enable_success) new watcher_enable_success.WatcherEnabledCase(item);
+    public static watcher_enable_success NewWes_ok(FileSystemWatcher item) => new watcher_enable_success.WatcherEnabledCase(item);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     [DebuggerNonUserCode]
@@ -304,7 +304,7 @@ public static partial class fsWatcher
     public override fileSystemWatcherEvent[] Invoke(Unit unitVar0)
     {
       // A missing queue is reported through fail2 before it is touched.
-      if (LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<Queue<fileSystemWatcherEvent>>(MiscBeforeDb.gFileSystemWatcherEventQueue, (Queue<fileSystemWatcherEvent>) null))
+      if (LanguagePrimitives.HashCompare.GenericEqualityIntrinsic<Queue<fileSystemWatcherEvent>>(MiscBeforeDb.gFileSystemWatcherEventQueue, null))
         Tabbles_decl.fail2<Unit>("gFileSystemWatcherEventQueue null");
       // Snapshot first, then clear. The array keeps queue order, oldest event first. An empty
       // queue gives an empty array.
@@ -404,7 +404,7 @@ public static partial class fsWatcher
     {
       // A null fiPath is reported through fail2. The comparison then still runs and gives false
       // for a non-null fullPath.
-      if (string.Equals(path.fiPath, (string) null))
+      if (string.Equals(path.fiPath, null))
         Tabbles_decl.fail2<Unit>("path.fiPath = null");
       return string.Equals(path.fiPath, this.fullPath);
     }
@@ -447,13 +447,13 @@ public static partial class fsWatcher
       // logged.
       if (Misc.gAwakeThreadCategorizationTasks == null)
       {
-        myLog.logPrint("beccato! gAwakeThreadCategorizationTasks  = null", (string) null, false);
+        myLog.logPrint("beccato! gAwakeThreadCategorizationTasks  = null", null, false);
         return null;
       }
-      AutoResetEvent autoRes = (AutoResetEvent) Misc.gAwakeThreadCategorizationTasks;
+      AutoResetEvent autoRes = Misc.gAwakeThreadCategorizationTasks;
       if (autoRes == null)
       {
-        myLog.logPrint("beccato! autoRes  = null ", (string) null, false);
+        myLog.logPrint("beccato! autoRes  = null ", null, false);
         return null;
       }
       autoRes.Set();
@@ -474,7 +474,7 @@ public static partial class fsWatcher
     {
     }
 
-    public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncActivation<Unit>.Success(ctxt, (Unit) null);
+    public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) => AsyncActivation<Unit>.Success(ctxt, null);
   }
 
   /// <summary>
