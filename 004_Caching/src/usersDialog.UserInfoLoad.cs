@@ -63,28 +63,28 @@ public static partial class usersDialog
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit _arg12)
         {
-            ((System.Windows.Controls.Primitives.ToggleButton)Window.chkIsSupervisor).IsChecked =
+            Window.chkIsSupervisor.IsChecked =
                 CheckAllSupervisedUsers(UserInfo, SupervisorFlag.Instance);
 
-            ((System.Windows.Controls.Primitives.ToggleButton)Window.chkCanCreateTabbles).IsChecked =
+            Window.chkCanCreateTabbles.IsChecked =
                 CheckAllSupervisedUsers(UserInfo, CreateTabblesFlag.Instance);
 
-            ((System.Windows.Controls.Primitives.ToggleButton)Window.chkCanDeleteTabbles).IsChecked =
+            Window.chkCanDeleteTabbles.IsChecked =
                 CheckAllSupervisedUsers(UserInfo, DeleteTabblesFlag.Instance);
 
-            ((System.Windows.Controls.Primitives.ToggleButton)Window.chkCanRenameTabbles).IsChecked =
+            Window.chkCanRenameTabbles.IsChecked =
                 CheckAllSupervisedUsers(UserInfo, RenameTabblesFlag.Instance);
 
-            ((System.Windows.Controls.Primitives.ToggleButton)Window.chkCanShareTabbles).IsChecked =
+            Window.chkCanShareTabbles.IsChecked =
                 CheckAllSupervisedUsers(UserInfo, ShareTabblesFlag.Instance);
 
-            ((System.Windows.Controls.Primitives.ToggleButton)Window.chkCanTagFiles).IsChecked =
+            Window.chkCanTagFiles.IsChecked =
                 CheckAllSupervisedUsers(UserInfo, TagFilesFlag.Instance);
 
-            ((System.Windows.Controls.Primitives.ToggleButton)Window.chkCanUntagFiles).IsChecked =
+            Window.chkCanUntagFiles.IsChecked =
                 CheckAllSupervisedUsers(UserInfo, UntagFilesFlag.Instance);
 
-            ((System.Windows.Controls.Primitives.ToggleButton)Window.chkCanMoveSharedTags).IsChecked =
+            Window.chkCanMoveSharedTags.IsChecked =
                 CheckAllSupervisedUsers(UserInfo, MoveSharedTagsFlag.Instance);
 
             bool multipleSelection =
@@ -141,16 +141,16 @@ public static partial class usersDialog
                     ? FSharpOption<string>.Some(UserInfo.uifsUsers.HeadOrDefault.adlo)
                     : null;
 
-            ((System.Windows.UIElement)Window.txtEmail).IsEnabled =
+            Window.txtEmail.IsEnabled =
                 !multipleSelection;
 
-            ((System.Windows.UIElement)Window.txtActivationKey).IsEnabled =
+            Window.txtActivationKey.IsEnabled =
                 !multipleSelection;
 
-            ((System.Windows.UIElement)Window.txtPassword).IsEnabled =
+            Window.txtPassword.IsEnabled =
                 !multipleSelection;
 
-            ((ItemsControl)Window.lbGroups).Items.Clear();
+            Window.lbGroups.Items.Clear();
 
             // Builds the groups one by one as an async loop, then continues with an empty step.
             FSharpAsync<Unit> computation1 =
@@ -469,7 +469,7 @@ public static partial class usersDialog
                 }
 
                 TaggerLibCSharp.MessageBoxUtils.showWithOwner(
-                    (System.Windows.Window)Window,
+                    Window,
                     Tabbles_decl.sd(TaggerLibCSharp.Resource1.yourLicenseKeyIsUsedByUserU.Replace("{U}", username)),
                     Tabbles_decl.sd(TaggerLibCSharp.Resource1.warning));
 

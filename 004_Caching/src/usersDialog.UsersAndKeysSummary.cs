@@ -23,8 +23,8 @@ public static partial class usersDialog
       Tabbles_decl.userData uid = Misc.getUid();
       // Switching to a background thread first keeps the database query off the UI thread.
       FSharpAsync<Unit> computation = Tabbles_decl.bg();
-      FSharpFunc<Unit, FSharpAsync<FSharpList<summarizeActivationKeysOfUsersResult>>> binder = (FSharpFunc<Unit, FSharpAsync<FSharpList<summarizeActivationKeysOfUsersResult>>>) new usersDialog.SummaryFetchAsync(this.Database, uid);
-      return AsyncPrimitives.MakeAsync<FSharpList<summarizeActivationKeysOfUsersResult>>((FSharpFunc<AsyncActivation<FSharpList<summarizeActivationKeysOfUsersResult>>, AsyncReturn>) new usersDialog.SummaryAsyncBind(computation, binder));
+      FSharpFunc<Unit, FSharpAsync<FSharpList<summarizeActivationKeysOfUsersResult>>> binder = new usersDialog.SummaryFetchAsync(this.Database, uid);
+      return AsyncPrimitives.MakeAsync<FSharpList<summarizeActivationKeysOfUsersResult>>(new usersDialog.SummaryAsyncBind(computation, binder));
     }
   }
 
@@ -45,7 +45,7 @@ public static partial class usersDialog
     /// </summary>
     public override FSharpAsync<FSharpList<summarizeActivationKeysOfUsersResult>> Invoke(tabblesEntities dd)
     {
-      return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<summarizeActivationKeysOfUsersResult>>((FSharpFunc<Unit, FSharpAsync<FSharpList<summarizeActivationKeysOfUsersResult>>>) new usersDialog.SummaryFetchFunc(dd));
+      return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpList<summarizeActivationKeysOfUsersResult>>(new usersDialog.SummaryFetchFunc(dd));
     }
   }
 
@@ -106,7 +106,7 @@ public static partial class usersDialog
     {
       // The result is boxed to object so the generic date comparer can fall back to
       // Comparer.Compare without knowing the row type.
-      return this.Inner.Invoke(new Tuple<FSharpOption<DateTime>, object>(tupledArg.Item1, (object) tupledArg.Item2));
+      return this.Inner.Invoke(new Tuple<FSharpOption<DateTime>, object>(tupledArg.Item1, tupledArg.Item2));
     }
   }
 
@@ -127,7 +127,7 @@ public static partial class usersDialog
     {
       // Fixes the left-hand element and returns a function that compares it against the right-hand
       // one, giving a curried two-argument comparison.
-      return (FSharpFunc<Tuple<FSharpOption<DateTime>, summarizeActivationKeysOfUsersResult>, int>) new usersDialog.ExpiryKeyProjection(usersDialog.CreateDateOptionComparer(this.comparer, tupledArg.Item1, tupledArg.Item2));
+      return new usersDialog.ExpiryKeyProjection(usersDialog.CreateDateOptionComparer(this.comparer, tupledArg.Item1, tupledArg.Item2));
     }
   }
 
@@ -184,7 +184,7 @@ public static partial class usersDialog
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
     {
       // Completes immediately with unit, with no further work.
-      return AsyncActivation<Unit>.Success(ctxt, (Unit) null);
+      return AsyncActivation<Unit>.Success(ctxt, null);
     }
   }
 
@@ -207,10 +207,10 @@ public static partial class usersDialog
       // The text is set before ShowDialog because ShowDialog blocks until the window closes.
       this.Window.txtUsersAndKeys.Text = this.Summary.ToString();
       // The dialog result is ignored; the window only displays the summary.
-      bool? nullable = ((System.Windows.Window) this.Window).ShowDialog();
+      bool? nullable = this.Window.ShowDialog();
       // Returns an already-completed async so the workflow finishes once the modal window has
       // closed.
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) usersDialog.CompletedAsyncStep.Instance);
+      return AsyncPrimitives.MakeAsync<Unit>(usersDialog.CompletedAsyncStep.Instance);
     }
   }
 
@@ -313,8 +313,8 @@ public static partial class usersDialog
       // The result list arrives from a background thread, so the workflow switches back to the
       // dispatcher before touching the window.
       FSharpAsync<Unit> computation = Tabbles_decl.disp();
-      FSharpFunc<Unit, FSharpAsync<Unit>> binder = (FSharpFunc<Unit, FSharpAsync<Unit>>) new usersDialog.LoadUsersContinuation(this.Window, summ);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new usersDialog.BindUnitStep(computation, binder));
+      FSharpFunc<Unit, FSharpAsync<Unit>> binder = new usersDialog.LoadUsersContinuation(this.Window, summ);
+      return AsyncPrimitives.MakeAsync<Unit>(new usersDialog.BindUnitStep(computation, binder));
     }
   }
 
@@ -361,8 +361,8 @@ public static partial class usersDialog
       // The fetch goes through ccr_toDel with a stateless factory; that call supplies the
       // tabblesEntities context to it.
       FSharpAsync<FSharpList<summarizeActivationKeysOfUsersResult>> computation = sqlServerInterop.ccr_toDel<FSharpList<summarizeActivationKeysOfUsersResult>>(usersDialog.UsersFetchFactory.Instance);
-      FSharpFunc<FSharpList<summarizeActivationKeysOfUsersResult>, FSharpAsync<Unit>> binder = (FSharpFunc<FSharpList<summarizeActivationKeysOfUsersResult>, FSharpAsync<Unit>>) new usersDialog.ShowUsersBinder(this.Window);
-      return AsyncPrimitives.MakeAsync<Unit>((FSharpFunc<AsyncActivation<Unit>, AsyncReturn>) new usersDialog.BindUsersStep(computation, binder));
+      FSharpFunc<FSharpList<summarizeActivationKeysOfUsersResult>, FSharpAsync<Unit>> binder = new usersDialog.ShowUsersBinder(this.Window);
+      return AsyncPrimitives.MakeAsync<Unit>(new usersDialog.BindUsersStep(computation, binder));
     }
   }
 
@@ -383,11 +383,11 @@ public static partial class usersDialog
     internal void Invoke(object s, RoutedEventArgs ea)
     {
       // Delay keeps the whole load from running until StartImmediate starts it.
-      FSharpAsync<Unit> fsharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>) new usersDialog.LoadUsersAsync(this.Window));
+      FSharpAsync<Unit> fsharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new usersDialog.LoadUsersAsync(this.Window));
       // StartImmediate begins on the clicking thread, which is the UI thread, so the steps before
       // the first switch run there. Exceptions other than cancellation are reported through the
       // crash handler rather than lost.
-      FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(fsharpAsync), (FSharpOption<CancellationToken>) null);
+      FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(fsharpAsync), null);
     }
   }
 
@@ -409,7 +409,7 @@ public static partial class usersDialog
       // Each call adds another handler; calling it twice for the same delegate makes one click run
       // it twice.
       this.eventTarget.Click += eventDelegate;
-      return (Unit) null;
+      return null;
     }
   }
 
@@ -430,7 +430,7 @@ public static partial class usersDialog
     {
       // Removes one registration of an equal delegate; if none was attached, nothing changes.
       this.eventTarget.Click -= eventDelegate;
-      return (Unit) null;
+      return null;
     }
   }
 
@@ -549,7 +549,7 @@ public static partial class usersDialog
     {
       // Same as ButtonClickSubscribe: attaching the same delegate repeatedly stacks the handlers.
       this.eventTarget.Click += eventDelegate;
-      return (Unit) null;
+      return null;
     }
   }
 
