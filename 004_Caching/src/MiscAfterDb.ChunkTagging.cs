@@ -292,7 +292,7 @@ public static partial class MiscAfterDb
             }
             else
             {
-                progressBarValue = (double)i / numChunksFloat;
+                progressBarValue = i / numChunksFloat;
             }
 
             // The progress step is bound after Tabbles_decl.disp(), so the progress bar is written only
@@ -344,7 +344,7 @@ public static partial class MiscAfterDb
 
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
         {
-            return AsyncActivation<Unit>.Success(ctxt, (Unit)null);
+            return AsyncActivation<Unit>.Success(ctxt, null);
         }
 
         static UnitSuccessAsync()

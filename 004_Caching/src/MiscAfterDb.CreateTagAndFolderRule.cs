@@ -329,7 +329,7 @@ public static partial class MiscAfterDb {
       // in the order they were enqueued. The wait handle is set only after the append, so the
       // woken worker thread finds the new task already in the list.
       Misc.gFolderCategorizationTasks = Operators.op_Append(Misc.gFolderCategorizationTasks, FSharpList<Tabbles_decl.task>.Cons(newTask, FSharpList<Tabbles_decl.task>.Empty));
-      ((EventWaitHandle)Misc.gAwakeThreadCategorizationTasks).Set();
+      Misc.gAwakeThreadCategorizationTasks.Set();
 
       return null;
     }

@@ -62,7 +62,7 @@ public static partial class MiscAfterDb
     internal void Invoke(object s, MouseEventArgs ea)
     {
       // The mouse arguments are ignored. The item border is reset to the shared transparent brush.
-      kit.border_item.Background = (Brush)gScbTransparent;
+      kit.border_item.Background = gScbTransparent;
     }
   }
 
@@ -246,7 +246,7 @@ public static partial class MiscAfterDb
       {
         return DefaultAsyncBuilder.Zero();
       }
-      pb.Value = (double)i;
+      pb.Value = i;
       return DefaultAsyncBuilder.Zero();
     }
   }
@@ -400,7 +400,7 @@ public static partial class MiscAfterDb
 
     public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
     {
-      return AsyncActivation<Unit>.Success(ctxt, (Unit)null);
+      return AsyncActivation<Unit>.Success(ctxt, null);
     }
 
     static CompletedAsyncStart()

@@ -58,7 +58,7 @@ public static partial class MiscAfterDb
               global::Misc.file_panel_rebuild_option.Fpr_recalc_files_no, 
               false, 
               this.filePanel, 
-              (FSharpOption<T>)null);
+              null);
             // The continuation does nothing further, so the whole handler finishes as soon as the
             // rebuild does.
             FSharpFunc<Unit, FSharpAsync<Unit>> continuation = global::MiscAfterDb.DeferredUnitAsyncFactory.Instance;
@@ -273,7 +273,7 @@ public static partial class MiscAfterDb
               global::Misc.file_panel_rebuild_option.Fpr_recalc_files_no, 
               false, 
               this.filePanel, 
-              (FSharpOption<T>)null);
+              null);
             // The continuation only completes with unit, so the handler finishes when the rebuild
             // finishes.
             FSharpFunc<Unit, FSharpAsync<Unit>> continuation = 
@@ -418,7 +418,7 @@ public static partial class MiscAfterDb
               global::Misc.file_panel_rebuild_option.Fpr_recalc_files_no, 
               false, 
               this.filePanel, 
-              (FSharpOption<T>)null);
+              null);
             // The wrapped rebuild starts on the UI thread at once; a cancellation ends quietly,
             // any other failure is shown as a crash.
             Microsoft.FSharp.Control.FSharpAsync.StartImmediate(

@@ -10,7 +10,7 @@ public static partial class MiscAfterDb
             // The bar is set before this file is moved, so its value counts files already
             // finished. For example, it reads 0 for the first file and 2 for the third. The shared
             // counter only advances in the continuation that runs after the move result arrives.
-            MoveTask.tmcPb.Value = (double)curIndex.contents;
+            MoveTask.tmcPb.Value = curIndex.contents;
             // Every occurrence of the old root in the path is replaced, not only a leading one.
             // For example, with old root C:\old and new root D:\new, C:\old\sub\a.txt becomes
             // D:\new\sub\a.txt. The machine name, organization and directory flag are copied
@@ -234,7 +234,7 @@ public static partial class MiscAfterDb
         public override Microsoft.FSharp.Control.AsyncReturn Invoke(Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit> ctxt)
         {
             // Unit is represented as null, so this completes the computation with the unit value.
-            return Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>.Success(ctxt, (Microsoft.FSharp.Core.Unit)null);
+            return Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>.Success(ctxt, null);
         }
     }
 
@@ -378,7 +378,7 @@ public static partial class MiscAfterDb
             // Maximum equals the number of source files, so the bar is full once every file has
             // been moved. With no files, Maximum and Minimum are both 0, the loop body never runs,
             // and the task is still removed.
-            MoveTask.tmcPb.Maximum = (double)MoveTask.tmcSrcFiles.Length;
+            MoveTask.tmcPb.Maximum = MoveTask.tmcSrcFiles.Length;
             MoveTask.tmcPb.Minimum = 0.0;
             // The bar must be determinate for Value updates to show progress.
             MoveTask.tmcPb.IsIndeterminate = false;

@@ -69,7 +69,7 @@ public static partial class MiscAfterDb
         {
             // Skips posizionaEMostra when the window is already visible, so later files in a long
             // task don't reposition or reshow it each time.
-            if (((UIElement)Misc.wndCatProgress.win).IsVisible)
+            if (Misc.wndCatProgress.win.IsVisible)
             {
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }

@@ -148,7 +148,7 @@ public static partial class MiscAfterDb
             // Total is kept as a double so a progress fraction such as index / total is not
             // truncated by integer division. For example 3 of 8 folders gives 0.375 rather than 0.
             // With zero folders the handler is never called, so no division by zero happens.
-            double tctFTotal = (double)this.task.tctFolders.Length;
+            double tctFTotal = this.task.tctFolders.Length;
             // Runs the per-folder handler once for each entry of tctFolders, in order. With an
             // empty array the loop does nothing and the cache refresh below still runs.
             FSharpAsync<Unit> fsharpAsync = ExtraTopLevelOperators.DefaultAsyncBuilder.For<string>(this.task.tctFolders, new MiscAfterDb.FolderPathHandler(this.uid, this.ud, this.task, tctFIndex, tctFTotal));

@@ -171,7 +171,7 @@ public static partial class MiscAfterDb
                 // would push the value past 0.2.
                 double step = (0.2 - 0.1) / countTagsF;
                 int done = iTag.contents;
-                double progress = 0.1 + step * (double)done;
+                double progress = 0.1 + step * done;
                 task.tctPb.Value = progress;
                 progressUpdate = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }

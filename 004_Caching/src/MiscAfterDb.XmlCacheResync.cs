@@ -246,7 +246,7 @@ public static partial class MiscAfterDb
       Misc.wndCatProgress.posizionaEMostra();
       // Maximum is the number of files in the database, so curIndex, counted from 0, walks the bar
       // from empty to full.
-      this.ResyncTask.trcPb.Maximum = (double) this.ResyncTask.trcFilesInDb.Length;
+      this.ResyncTask.trcPb.Maximum = this.ResyncTask.trcFilesInDb.Length;
       this.ResyncTask.trcPb.Minimum = 0.0;
       // The bar stays indeterminate until the file count is known. Setting a range here makes it
       // show real progress.

@@ -239,7 +239,7 @@ public static partial class MiscAfterDb
     {
         change();
         fpShowCorrectPanel(fp);
-        FSharpAsync<Unit> rebuild = FSharpFunc<Misc.file_panel_rebuild_option, bool>.InvokeFast(rebuildFilePanel, Misc.file_panel_rebuild_option.Fpr_recalc_files_no, false, fp, (FSharpOption<a>)null);
+        FSharpAsync<Unit> rebuild = FSharpFunc<Misc.file_panel_rebuild_option, bool>.InvokeFast(rebuildFilePanel, Misc.file_panel_rebuild_option.Fpr_recalc_files_no, false, fp, null);
         FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(rebuild), null);
     }
 

@@ -55,7 +55,7 @@ public static partial class MiscAfterDb2
 
         var pp3 =
             progressBar.executeLongBlockingOperation<Unit>(null,
-                                                           FSharpOption<double>.Some((double)actionSteps),
+                                                           FSharpOption<double>.Some(actionSteps),
                                                            MakeCtProgressHandler<CancellationToken>(new_path_file_cts),
                                                            f_ui,
                                                            null,

@@ -48,7 +48,7 @@ static public partial class MiscAfterDb2
       // Map keeps list order, so the rows match files_not_found one for one. An empty list still
       // opens the window, with an empty list box.
       var paths = Microsoft.FSharp.Collections.ListModule.Map<Tabbles_decl.fileInDbFormat, string>(GetFilePath.Instance, files_not_found);
-      ((ItemsControl)wnd.lb_files).ItemsSource = paths;
+      wnd.lb_files.ItemsSource = paths;
       var btn = wnd.btn_keep;
 
       // The handler is attached once and never detached, so it lives as long as the window and its
@@ -208,7 +208,7 @@ static public partial class MiscAfterDb2
     {
       // ProgressPercentage runs from 0 to 100. With a bar range of 0 to 100, a value of 45 draws
       // the bar 45% full.
-      pb.Value = (double)ea.ProgressPercentage;
+      pb.Value = ea.ProgressPercentage;
      return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
   }

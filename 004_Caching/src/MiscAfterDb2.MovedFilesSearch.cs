@@ -49,7 +49,7 @@ public static partial class MiscAfterDb2
         // The recursion starts from a one-element list holding only Directory. on_dir and on_file
         // are curried arguments passed in order, followed by the synchronous and then the
         // asynchronous continue predicate.
-        FSharpAsync<Unit> search = FSharpFunc<FSharpList<DirectoryInfo>, FSharpFunc<string, FSharpAsync<Unit>>>.InvokeFast<FSharpFunc<string, FSharpAsync<Unit>>, FSharpFunc<Unit, bool>, FSharpFunc<Unit, FSharpAsync<bool>>, FSharpAsync<Unit>>(iterFilesInDirRecursively, FSharpList<DirectoryInfo>.Cons(Directory, (FSharpList<DirectoryInfo>) FSharpList<DirectoryInfo>.Empty), on_dir, on_file, continueps, continuep);
+        FSharpAsync<Unit> search = FSharpFunc<FSharpList<DirectoryInfo>, FSharpFunc<string, FSharpAsync<Unit>>>.InvokeFast<FSharpFunc<string, FSharpAsync<Unit>>, FSharpFunc<Unit, bool>, FSharpFunc<Unit, FSharpAsync<bool>>, FSharpAsync<Unit>>(iterFilesInDirRecursively, FSharpList<DirectoryInfo>.Cons(Directory, FSharpList<DirectoryInfo>.Empty), on_dir, on_file, continueps, continuep);
         FSharpFunc<Unit, FSharpAsync<Unit>> fail = new FadeProgressAsync(progressWin);
           // search and fail are handed together to ScanBindActivation, which starts only when the
           // returned async runs.
@@ -66,7 +66,7 @@ public static partial class MiscAfterDb2
       /// Completes at once with unit, without doing any work.
       /// </summary>
       public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
-            return AsyncActivation<Unit>.Success(ctxt, (Unit)null);
+            return AsyncActivation<Unit>.Success(ctxt, null);
       }
       internal static readonly ReturnUnitAsync3 Instance = new ReturnUnitAsync3();
     }
@@ -128,7 +128,7 @@ public static partial class MiscAfterDb2
         this.computation = computation;
       }
       public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
-            return AsyncPrimitives.TryWith(ctxt, computation, (FSharpFunc<Exception, FSharpOption<FSharpAsync<Unit>>>) ExceptionToOption.Instance);
+            return AsyncPrimitives.TryWith(ctxt, computation, ExceptionToOption.Instance);
       }
     }
 
@@ -175,7 +175,7 @@ public static partial class MiscAfterDb2
       public override Unit Invoke(Unit unitVar0) {
         // The whole pair list is queued as a single item before the loop runs, so an empty list is
         // still enqueued.
-        Misc.gToplevelFilesOrDirsThatWereMovedInFileSystemButNotYetInDb.Enqueue((FSharpList<Tuple<fileInDbFormat, fileInDbFormat>>) stuff);
+        Misc.gToplevelFilesOrDirsThatWereMovedInFileSystemButNotYetInDb.Enqueue(stuff);
           FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> a = stuff;
           FSharpList<Tuple<fileInDbFormat, fileInDbFormat>> tailOrNull = a.TailOrNull;
           // Each pass handles the head of `a` and then moves `a` one cell on. For a two-pair list
