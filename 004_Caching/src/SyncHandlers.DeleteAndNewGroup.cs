@@ -247,7 +247,7 @@ public static partial class SyncHandlers {
         internal CompletedUnitAsync() { }
 
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
-            return AsyncActivation<Unit>.Success(ctxt, (Unit)null);
+            return AsyncActivation<Unit>.Success(ctxt, null);
         }
     }
 
@@ -332,7 +332,7 @@ public static partial class SyncHandlers {
         internal CompletedUnitAsyncState() { }
 
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
-            return AsyncActivation<Unit>.Success(ctxt, (Unit)null);
+            return AsyncActivation<Unit>.Success(ctxt, null);
         }
     }
 

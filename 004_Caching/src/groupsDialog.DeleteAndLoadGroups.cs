@@ -339,7 +339,7 @@ public static partial class groupsDialog
 			// reloaded after a refused delete too.
 			if ((object)hasPermission == null || hasPermission.Value == 0)
 			{
-				MessageBoxUtils.showWithOwner((Window)owner3, Tabbles_decl.sd(Resource1.noPermissionToPerformAction), Tabbles_decl.sd(Resource1.error));
+				MessageBoxUtils.showWithOwner(owner3, Tabbles_decl.sd(Resource1.noPermissionToPerformAction), Tabbles_decl.sd(Resource1.error));
 				permissionStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 			}
 			else
@@ -415,7 +415,7 @@ public static partial class groupsDialog
 			// StartImmediate begins on the calling thread, which is the thread raising the mouse
 			// event. A null token option means no cancellation token is supplied. Exceptions other
 			// than cancellation go to the crash display.
-			FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(workflow), (FSharpOption<CancellationToken>)null);
+			FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(workflow), null);
 		}
 	}
 

@@ -324,7 +324,7 @@ public static partial class usersDialog
             ((IDelegateEvent<RoutedEventHandler>)Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>((FSharpFunc<RoutedEventHandler, Microsoft.FSharp.Core.Unit>)(new AttachClickHandlerFunc(okButton)), (FSharpFunc<RoutedEventHandler, Microsoft.FSharp.Core.Unit>)(new DetachClickHandlerFunc(okButton)), RoutedEventHandlerConverter.Instance)).AddHandler(new RoutedEventHandler(new CreateUserClickHandler<TComputeOrdered, TSizeQuickOpen, TInitCombo, TRebuildList, TKeyDownQuick, TContextMenu, TCreateTabble>(computeOrderedTabblesForQuickFlat, size_quick_open, initComboArrangeQuick, onTextChangedInQuickDialog_RebuildList, onTextBoxKeyDownQuick, openTabbleContextMenu2, ui_create_tabble_on_the_fly, UsersWindow, createWindow).Invoke));
             // This call returns only after the dialog closes. The result is not used; success is
             // handled inside the OK handler.
-            var dialogResult = ((Window)createWindow).ShowDialog();
+            var dialogResult = createWindow.ShowDialog();
         }
     }
 
