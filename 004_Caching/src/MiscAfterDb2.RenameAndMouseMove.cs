@@ -26,27 +26,27 @@ internal static FSharpAsync<FSharpList<Inline>> BuildInlinesOfFormulaKey(formula
     // here.
     var chosen = ((formula_key.FkCombo)fk).Item;
     FSharpList<phTabble> l_1;
-    // If a tagged atom is present, every atom matched by TaggedAtomRemover is dropped and one
+    // If a tagged atom is present, every atom matched by IsTaggedAtomCopy is dropped and one
     // IsTagged atom for the current user is appended at the end. This replaces it rather than
     // adding a duplicate.
-    if (ListModule.Exists<phTabble>(IsPtsTagThree.PtsTagThreeFilter, chosen)) {
-      l_1 = Operators.op_Append<phTabble>(ListUtils.rimuoviDallaLista<phTabble>(chosen, IsPtsTagThreeCopy.PtsTagThreeFilterCopy), FSharpList<phTabble>.Cons(phTabble.NewPts(physicalTabbleSet.NewPtsIsTagged ((uid).udUid)), FSharpList<phTabble>.Empty));
+    if (ListModule.Exists<phTabble>(IsTaggedAtom.TaggedAtomFilter, chosen)) {
+      l_1 = Operators.op_Append<phTabble>(ListUtils.rimuoviDallaLista<phTabble>(chosen, IsTaggedAtomCopy.TaggedAtomFilterCopy), FSharpList<phTabble>.Cons(phTabble.NewPts(physicalTabbleSet.NewPtsIsTagged ((uid).udUid)), FSharpList<phTabble>.Empty));
     } else {
       l_1 = chosen;
     }
     atomsInFormula = l_1;
   }
-  var positive = ListModule.Exists<phTabble>(IsPtsTagTwo.PtsTagTwoFilter, atomsInFormula);
+  var positive = ListModule.Exists<phTabble>(IsUrlAtom.UrlAtomFilter, atomsInFormula);
   var negative = ListModule.Exists<phTabble>(IsPtwFolderExtension.PtwFolderFilter, atomsInFormula);
   var and_ = sd(TaggerLibCSharp.Resource1.and_);
-  // The localized "and" is padded with two spaces on each side, and InlineJoiner places it between
+  // The localized "and" is padded with two spaces on each side, and JoinInlinesWithAnd places it between
   // the inlines of consecutive atoms.
   var sep = "  " + and_ + "  ";
   FSharpFunc<FSharpList<Inline>, FSharpFunc<FSharpList<Inline>, FSharpList<Inline>>> f10_1 = new JoinInlinesWithAnd(sep);
-  // Positive atoms take precedence. When any exist, only atoms passing PositiveAtomFilter are
+  // Positive atoms take precedence. When any exist, only atoms passing IsNotUrlAtom are
   // rendered and the rest are left out of the text.
   if (positive) {
-    var l2 = ListModule.Filter<phTabble>(IsNotPtsTagTwo.NotPtsTagTwoFilter, atomsInFormula);
+    var l2 = ListModule.Filter<phTabble>(IsNotUrlAtom.NotUrlAtomFilter, atomsInFormula);
     var tasks_1 = ListModule.Map<phTabble, FSharpAsync<FSharpList<Inline>>>(inlinesOfAtom, l2);
     var c8 = Misc.execTasks<FSharpList<Inline>>(tasks_1);
     FSharpFunc<FSharpList<FSharpList<Inline>>, FSharpAsync<FSharpList<Inline>>> refreshFun_1 = new AggregateInlinesAsync(sort_string, f10_1);

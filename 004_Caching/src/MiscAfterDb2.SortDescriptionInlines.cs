@@ -114,14 +114,14 @@ public static partial class MiscAfterDb2 {
   }
   
   [Serializable()]
-  internal class IsPtsTagThree : FSharpFunc<Tabbles_decl.phTabble,bool> {
+  internal class IsTaggedAtom : FSharpFunc<Tabbles_decl.phTabble,bool> {
     
     [DebuggerNonUserCode()]
-    internal IsPtsTagThree() {
+    internal IsTaggedAtom() {
     }
     
     /// <summary>
-    /// True only for a Pts whose case is tag 3.
+    /// True only for a Pts whose case is PtsIsTagged.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
       if (tabble.IsSet) {
@@ -138,14 +138,14 @@ public static partial class MiscAfterDb2 {
     /// <summary>
     /// The filter holds no state, so one shared instance serves every call.
     /// </summary>
-    internal static readonly IsPtsTagThree PtsTagThreeFilter = new IsPtsTagThree();
+    internal static readonly IsTaggedAtom TaggedAtomFilter = new IsTaggedAtom();
   }
   
   [Serializable()]
-  internal class IsPtsTagThreeCopy : FSharpFunc<Tabbles_decl.phTabble,bool> {
+  internal class IsTaggedAtomCopy : FSharpFunc<Tabbles_decl.phTabble,bool> {
     
     [DebuggerNonUserCode()]
-    internal IsPtsTagThreeCopy() {
+    internal IsTaggedAtomCopy() {
     }
     
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
@@ -158,30 +158,30 @@ public static partial class MiscAfterDb2 {
       return false;
     }
     
-    internal static readonly IsPtsTagThreeCopy PtsTagThreeFilterCopy = new IsPtsTagThreeCopy();
+    internal static readonly IsTaggedAtomCopy TaggedAtomFilterCopy = new IsTaggedAtomCopy();
   }
   
   [Serializable()]
-  internal class IsPtsTagTwo : FSharpFunc<Tabbles_decl.phTabble,bool> {
+  internal class IsUrlAtom : FSharpFunc<Tabbles_decl.phTabble,bool> {
     
     [DebuggerNonUserCode()]
-    internal IsPtsTagTwo() {
+    internal IsUrlAtom() {
     }
     
     /// <summary>
-    /// True only for a Pts whose case is tag 2.
+    /// True only for a Pts whose case is PtsIsUrl.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
       if (tabble.IsSet) {
         Tabbles_decl.phTabble.PhysicalSetCase pts = ((Tabbles_decl.phTabble.PhysicalSetCase)tabble);
-        if ((pts.Item.Tag == 2)) {
+        if ((pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsIsUrl)) {
           return true;
         }
       }
       return false;
     }
     
-    internal static readonly IsPtsTagTwo PtsTagTwoFilter = new IsPtsTagTwo();
+    internal static readonly IsUrlAtom UrlAtomFilter = new IsUrlAtom();
   }
   
   [Serializable()]
@@ -192,14 +192,14 @@ public static partial class MiscAfterDb2 {
     }
     
     /// <summary>
-    /// True only for a Ptw whose case is tag 1 and whose item IsLftFolder. Every other shape gives
+    /// True only for a Ptw whose case is PtwExtensionIs and whose item IsLftFolder. Every other shape gives
     /// false.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
       if (tabble.IsFilter) {
         Tabbles_decl.phTabble.PhysicalWhereCase ptw = ((Tabbles_decl.phTabble.PhysicalWhereCase)tabble);
-        if ((ptw.Item.Tag == 1)) {
-          // This cast is valid only because Tag 1 was checked just above. Reordering these tests
+        if ((ptw.Item.Tag == Tabbles_decl.physicalTabbleWhere.Tags.PtwExtensionIs)) {
+          // This cast is valid only because PtwExtensionIs was checked just above. Reordering these tests
           // would make it throw for other cases.
           Tabbles_decl.physicalTabbleWhere.PtwExtensionIs ext = ((Tabbles_decl.physicalTabbleWhere.PtwExtensionIs)(ptw.Item));
           if (ext.Item.IsLftFolder) {
@@ -235,27 +235,27 @@ public static partial class MiscAfterDb2 {
   }
   
   [Serializable()]
-  internal class IsNotPtsTagTwo : FSharpFunc<Tabbles_decl.phTabble,bool> {
+  internal class IsNotUrlAtom : FSharpFunc<Tabbles_decl.phTabble,bool> {
     
     [DebuggerNonUserCode()]
-    internal IsNotPtsTagTwo() {
+    internal IsNotUrlAtom() {
     }
     
     /// <summary>
-    /// Exact complement of IsPtsTagTwo. Values that are not Pts always pass. Used together, the two
+    /// Exact complement of IsUrlAtom. Values that are not Pts always pass. Used together, the two
     /// split a list with no overlap and no gaps.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
       if (tabble.IsSet) {
         Tabbles_decl.phTabble.PhysicalSetCase pts = ((Tabbles_decl.phTabble.PhysicalSetCase)tabble);
-        if ((pts.Item.Tag == 2)) {
+        if ((pts.Item.Tag == Tabbles_decl.physicalTabbleSet.Tags.PtsIsUrl)) {
           return false;
         }
       }
       return true;
     }
     
-    internal static readonly IsNotPtsTagTwo NotPtsTagTwoFilter = new IsNotPtsTagTwo();
+    internal static readonly IsNotUrlAtom NotUrlAtomFilter = new IsNotUrlAtom();
   }
   
   [Serializable()]
@@ -328,13 +328,13 @@ public static partial class MiscAfterDb2 {
     }
     
     /// <summary>
-    /// Exact complement of IsPtwFolderExtension. Anything other than a Ptw whose case is tag 1 with
+    /// Exact complement of IsPtwFolderExtension. Anything other than a Ptw whose case is PtwExtensionIs with
     /// a folder item passes.
     /// </summary>
     public override bool Invoke(Tabbles_decl.phTabble tabble) {
       if (tabble.IsFilter) {
         Tabbles_decl.phTabble.PhysicalWhereCase ptw = ((Tabbles_decl.phTabble.PhysicalWhereCase)tabble);
-        if ((ptw.Item.Tag == 1)) {
+        if ((ptw.Item.Tag == Tabbles_decl.physicalTabbleWhere.Tags.PtwExtensionIs)) {
           Tabbles_decl.physicalTabbleWhere.PtwExtensionIs ext = ((Tabbles_decl.physicalTabbleWhere.PtwExtensionIs)(ptw.Item));
           if (ext.Item.IsLftFolder) {
             return false;
