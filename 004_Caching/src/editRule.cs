@@ -71,7 +71,7 @@ public static partial class editRule
 	internal static bool HasDateFilter(wndEditRule wed, Unit unitVar)
 	{
 		bool obj;
-		if (((Selector)wed.cmbFileDateStartMonth).SelectedItem == null)
+		if (wed.cmbFileDateStartMonth.SelectedItem == null)
 		{
 			obj = false;
 		}
@@ -79,11 +79,11 @@ public static partial class editRule
 		{
 			// Each item must be a ComboBoxItem with string content; any other item or content type
 			// throws InvalidCastException here.
-			obj = !string.Equals((string)((ComboBoxItem)((Selector)wed.cmbFileDateStartMonth).SelectedItem).Content, "");
+			obj = !string.Equals((string)((ComboBoxItem)wed.cmbFileDateStartMonth.SelectedItem).Content, "");
 		}
 
 		bool flag = obj;
-		object selectedItem = ((Selector)wed.cmbFileDateEndMonth).SelectedItem;
+		object selectedItem = wed.cmbFileDateEndMonth.SelectedItem;
 		bool obj2;
 		if (selectedItem == null)
 		{
@@ -91,11 +91,11 @@ public static partial class editRule
 		}
 		else
 		{
-			obj2 = !string.Equals((string)((ComboBoxItem)((Selector)wed.cmbFileDateEndMonth).SelectedItem).Content, "");
+			obj2 = !string.Equals((string)((ComboBoxItem)wed.cmbFileDateEndMonth.SelectedItem).Content, "");
 		}
 
 		bool flag1 = obj2;
-		selectedItem = ((Selector)wed.cmbFileDateStartDay).SelectedItem;
+		selectedItem = wed.cmbFileDateStartDay.SelectedItem;
 		bool obj3;
 		if (selectedItem == null)
 		{
@@ -103,11 +103,11 @@ public static partial class editRule
 		}
 		else
 		{
-			obj3 = !string.Equals((string)((ComboBoxItem)((Selector)wed.cmbFileDateStartDay).SelectedItem).Content, "");
+			obj3 = !string.Equals((string)((ComboBoxItem)wed.cmbFileDateStartDay.SelectedItem).Content, "");
 		}
 
 		bool flag2 = obj3;
-		selectedItem = ((Selector)wed.cmbFileDateEndDay).SelectedItem;
+		selectedItem = wed.cmbFileDateEndDay.SelectedItem;
 		bool obj4;
 		if (selectedItem == null)
 		{
@@ -115,7 +115,7 @@ public static partial class editRule
 		}
 		else
 		{
-			obj4 = !string.Equals((string)((ComboBoxItem)((Selector)wed.cmbFileDateEndDay).SelectedItem).Content, "");
+			obj4 = !string.Equals((string)((ComboBoxItem)wed.cmbFileDateEndDay.SelectedItem).Content, "");
 		}
 
 		bool flag3 = obj4;
@@ -225,7 +225,7 @@ public static partial class editRule
 	[CompilationArgumentCounts(new int[] { 1, 1 })]
 	public static FSharpAsync<Unit> fillEditDialogFromRule(wndEditRule wed, logicalRule ru)
 	{
-		var fSharpFunc = new editRule.RuleEditorStepFour(wed, ru);
+		var fSharpFunc = new editRule.FillEditorFromRule(wed, ru);
 		return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(fSharpFunc);
 	}
 
@@ -338,10 +338,10 @@ public static partial class editRule
 		{
 			this.Dialog.txtFileDateStartYear.IsEnabled = true;
 			this.Dialog.txtFileDateEndYear.IsEnabled = true;
-			((UIElement)this.Dialog.cmbFileDateStartMonth).IsEnabled = true;
-			((UIElement)this.Dialog.cmbFileDateEndMonth).IsEnabled = true;
-			((UIElement)this.Dialog.cmbFileDateEndDay).IsEnabled = true;
-			((UIElement)this.Dialog.cmbFileDateStartDay).IsEnabled = true;
+			this.Dialog.cmbFileDateStartMonth.IsEnabled = true;
+			this.Dialog.cmbFileDateEndMonth.IsEnabled = true;
+			this.Dialog.cmbFileDateEndDay.IsEnabled = true;
+			this.Dialog.cmbFileDateStartDay.IsEnabled = true;
 		}
 
 		public wndEditRule Dialog;
@@ -441,10 +441,10 @@ public static partial class editRule
 			// Controls are only disabled, and their values are not cleared.
 			this.Dialog.txtFileDateStartYear.IsEnabled = false;
 			this.Dialog.txtFileDateEndYear.IsEnabled = false;
-			((UIElement)this.Dialog.cmbFileDateStartMonth).IsEnabled = false;
-			((UIElement)this.Dialog.cmbFileDateEndMonth).IsEnabled = false;
-			((UIElement)this.Dialog.cmbFileDateEndDay).IsEnabled = false;
-			((UIElement)this.Dialog.cmbFileDateStartDay).IsEnabled = false;
+			this.Dialog.cmbFileDateStartMonth.IsEnabled = false;
+			this.Dialog.cmbFileDateEndMonth.IsEnabled = false;
+			this.Dialog.cmbFileDateEndDay.IsEnabled = false;
+			this.Dialog.cmbFileDateStartDay.IsEnabled = false;
 		}
 
 		public wndEditRule Dialog;
@@ -541,8 +541,8 @@ public static partial class editRule
 		/// </summary>
 		internal void Invoke(object s, RoutedEventArgs ea)
 		{
-			((UIElement)this.Dialog.btnFolder).IsEnabled = true;
-			((UIElement)this.Dialog.chkSubfolders).IsEnabled = true;
+			this.Dialog.btnFolder.IsEnabled = true;
+			this.Dialog.chkSubfolders.IsEnabled = true;
 		}
 
 		public wndEditRule Dialog;
@@ -643,7 +643,7 @@ public static partial class editRule
 		// Looking inside the files needs an extension, so each content search sets the default one.
 		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedAttacher(wed.chkInFileContentNeg), new CheckBoxCheckedDetacher(wed.chkInFileContentNeg), SenderArgsHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new NegativeFilterResetHandler(wed).Invoke));
 		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedBinder(wed.chkInFileContent), new CheckBoxCheckedUnbinder(wed.chkInFileContent), CallbackRoutedHandlerFactory.Instance).AddHandler(new RoutedEventHandler(new FilterResetHandler(wed).Invoke));
-		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedSubscriber(wed.chkRegexpInContent), new CheckBoxCheckedUnsubscriber(wed.chkRegexpInContent), RoutedEventTrampolineFactory.Instance).AddHandler(new RoutedEventHandler(new ApplyRuleClickHandler(wed).Invoke));
+		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new CheckBoxCheckedSubscriber(wed.chkRegexpInContent), new CheckBoxCheckedUnsubscriber(wed.chkRegexpInContent), RoutedEventTrampolineFactory.Instance).AddHandler(new RoutedEventHandler(new DefaultPatternEndHandler(wed).Invoke));
 		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ButtonClickAttacher(wed.btnHelpPatternNeg), new ButtonClickDetacher(wed.btnHelpPatternNeg), RoutedEventInvokerFactory.Instance).AddHandler(new RoutedEventHandler(new OpenNegPatternPopupHandler(wed).Invoke));
 		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new EventHandlerAttacher(wed.btnHelpFileNameContains), new EventHandlerDetacher(wed.btnHelpFileNameContains), RoutedEventRelayFactory.Instance).AddHandler(new RoutedEventHandler(new OpenFileNameContainsPopupHandler(wed).Invoke));
 		Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<RoutedEventHandler, RoutedEventArgs>(new ClickSubscriber(wed.btnHelpRegExp), new ClickUnsubscriber(wed.btnHelpRegExp), RoutedEventDispatcherFactory.Instance).AddHandler(new RoutedEventHandler(new OpenRegExpPopupHandler(wed).Invoke));
@@ -751,12 +751,12 @@ public static partial class editRule
 	/// Shows a stored rule in the editor: its folder, patterns, extension, regular expression,
 	/// dates and tags.
 	/// </summary>
-	internal sealed class RuleEditorStepFour : FSharpFunc<Unit, FSharpAsync<Unit>>
+	internal sealed class FillEditorFromRule : FSharpFunc<Unit, FSharpAsync<Unit>>
 	{
 		public wndEditRule wed;
 		public logicalRule ru;
 
-		internal RuleEditorStepFour(wndEditRule wed, logicalRule ru)
+		internal FillEditorFromRule(wndEditRule wed, logicalRule ru)
 		{
 			this.wed = wed;
 			this.ru = ru;
