@@ -3,7 +3,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Xunit;
 
-// The sample tags of a new database (Tabbles_logic.33): the archives that the start project's build puts
+// The sample tags of a new database (Tabbles_logic.StartupActivationAndSampleTags): the archives that the start project's build puts
 // beside the program, read by the first step of dbImportExport's reading (MiscBeforeDb.readXmlMaybeZipped).
 public class SampleTagsTests
 {

@@ -64,7 +64,7 @@ public static partial class Tabbles_logic
         public static stato_animazione_croce_1_piano Sac_non_animato_non_mouse_over { get; } = new stato_animazione_croce_1_piano();
     }
 
-    // ---- The internet icons (Tabbles_logic.4) ----
+    // ---- The internet icons ----
 
     /// <summary>
     /// The program's own internet icons are pictures that this source does not hold: each is a
@@ -132,7 +132,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    // ---- Login (tabbles_logic.3) ----
+    // ---- Login ----
 
     internal sealed class ReturnUserDataOption : AsyncValue<FSharpOption<userData>> { internal ReturnUserDataOption(FSharpOption<userData> v) : base(v) { } }
 
@@ -175,7 +175,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    // ---- Background jobs that end on an exception (Tabbles_logic.8, .13, .18, .24, .26, .fs) ----
+    // ---- Background jobs that end on an exception ----
 
     /// <summary>
     /// A background job that stopped on an error shows the crash report; cancelling is not an
@@ -210,7 +210,7 @@ public static partial class Tabbles_logic
 
     internal static FSharpAsync<Unit> handleDriveScanException(Exception e) => logAndGoOn("scan of the drives", e);
 
-    // ---- The queues of changes shown in the file panels (Tabbles_logic.10 to .17) ----
+    // ---- The queues of changes shown in the file panels ----
 
     /// <summary>
     /// Takes a queue of changes and leaves it empty, so each change is handed out once.
@@ -539,7 +539,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    // ---- Messages from Outlook, and the refresh of Explorer's overlay icons (Tabbles_logic.24) ----
+    // ---- Messages from Outlook, and the refresh of Explorer's overlay icons ----
 
     /// <summary>
     /// Waits for the Outlook add-in to connect, reads its message (an XML document) and hands it
@@ -703,7 +703,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    // ---- The quick-tag window (Tabbles_logic.32) ----
+    // ---- The quick-tag window ----
 
     /// <summary>
     /// Creates the window in which files are tagged quickly (its pictures are read from it at
@@ -728,7 +728,7 @@ public static partial class Tabbles_logic
         w.Closing += (s, ea) => { ea.Cancel = true; w.Hide(); };
     }
 
-    // ---- The rules window and the applied-rules window (Tabbles_logic.18 to .23) ----
+    // ---- The rules window and the applied-rules window ----
 
     /// <summary>
     /// The rules window, made the first time Globals.gWndRules is read: closing hides it, Ctrl+F
@@ -798,7 +798,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    // ---- Explorer's overlay icon handlers (Tabbles_logic.25) ----
+    // ---- Explorer's overlay icon handlers ----
     // STAND-IN: the overlay icon handlers are shell extensions outside this repository, and how
     // their cache messages reach them is not known. The message for handler n is written, under
     // the named mutex the workflow holds, to overlay_handler_n.xml in the temporary folder.
@@ -865,7 +865,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    // ---- Entry points of the start-up (Tabbles_logic.3, .31, .34, .35) ----
+    // ---- Entry points of the start-up ----
 
     /// <summary>
     /// Handles the command line of this launch.
@@ -939,7 +939,7 @@ public static partial class Tabbles_logic
         }
     }
 
-    // ---- The background jobs of the user (Tabbles_logic.31) ----
+    // ---- The background jobs of the user ----
 
     internal sealed partial class UserContextComputation
     {
@@ -1078,14 +1078,14 @@ public static partial class Tabbles_logic
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
 
-    // ---- Opening the tabbles of an item (tabbles_logic.36, Tabbles_logic.35) ----
+    // ---- Opening the tabbles of an item ----
 
     public static FSharpAsync<Unit> openTabblesWindowWithGivenAks(FSharpList<phTabble> aks, userData uid)
     {
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new TabblesOpenWorkflow(aks, uid));
     }
 
-    // ---- Requests from Explorer (Tabbles_logic.26, .27, Tabbles_logic__) ----
+    // ---- Requests from Explorer ----
     // Nothing in the first commit receives these requests: how Explorer hands them over is not
     // known, so the two polls that would take them (ProbeLoop, RandomDelayContinuation) are not
     // started.

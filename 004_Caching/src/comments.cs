@@ -341,7 +341,7 @@ static public partial class comments
             FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => FSharpAsync.AwaitTask(preview())));
         FSharpAsync.Start(Misc.catchAsyncExcAndShowCrashExceptCanceled(computation), null);
         // The item's comments fill the pane below the pictures: the comments step of
-        // PreviewFileAsync (comments.8), whose picture step is the job above. It builds controls, so
+        // PreviewFileAsync (comments.ViewSetupAndPreviewLoad), whose picture step is the job above. It builds controls, so
         // it starts on the calling thread, where disp() was asked whether to switch to the UI thread.
         FSharpAsync<Unit> commentsStep = ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(Tabbles_decl.disp(),
             FSharpFunc<Unit, FSharpAsync<Unit>>.FromConverter(_ => new CommentsContentSetter(ct, fp, new ucComments()).Invoke(null)));

@@ -3,7 +3,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 
 /// <summary>
-/// The parts of mainRec (files mainRec.50 and up, and the odd copies) that no file held, joined to
+/// The parts of mainRec (for the later mainRec files and the odd copies) that no file held, joined to
 /// the copies that stand for them.
 /// </summary>
 public static partial class mainRec

@@ -10,11 +10,11 @@ using System.Windows.Controls;
 using TaggerLibCSharp;
 
 /// <summary>
-/// The parts of mainRec (files mainRec.50 and up, and the odd copies) that no file held.
+/// The parts of mainRec (for the later mainRec files and the odd copies) that no file held.
 /// </summary>
 public static partial class mainRec
 {
-    // ---- quick open dialog size (mainRec.72) ----
+    // ---- quick open dialog size ----
 
     [Serializable]
     internal sealed class QuickSizeChangedAdder : FSharpFunc<SizeChangedEventHandler, Unit>
@@ -81,14 +81,14 @@ public static partial class mainRec
     /// </summary>
     internal static class OrderedTabblesContinuation { internal static readonly EmptyAsyncFactory Instance = EmptyAsyncFactory.Instance; }
 
-    // ---- quick open dialog, text changed (mainRec.70) ----
+    // ---- quick open dialog, text changed ----
 
     /// <summary>
     /// What follows the rebuild of the quick dialog's list on a keystroke: nothing more.
     /// </summary>
     internal static class RebuildListContinuation { internal static readonly EmptyAsyncFactory ContinuationInstance = EmptyAsyncFactory.Instance; }
 
-    // ---- paste from the clipboard onto tabbles (mainrec.fs.cs) ----
+    // ---- paste from the clipboard onto tabbles ----
 
     /// <summary>
     /// The files and folders the user copied to the clipboard, as items (Some), or None when the
@@ -133,7 +133,7 @@ public static partial class mainRec
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
 
-    // ---- quick dialog tree search (mainRec.61) ----
+    // ---- quick dialog tree search ----
 
     /// <summary>
     /// An error while the quick dialog's tree is searched is shown to the user over the dialog.
@@ -185,7 +185,7 @@ public static partial class mainRec
         }
     }
 
-    // ---- image viewer (mainRec.86) ----
+    // ---- image viewer ----
 
     /// <summary>
     /// After ShowImageViewerStep made the viewer window: back on the UI thread, which owns the
@@ -225,7 +225,7 @@ public static partial class mainRec
         }
     }
 
-    // ---- file panel page (mainRec.67, mainRec.69) ----
+    // ---- file panel page ----
 
     /// <summary>
     /// The items of a tag view that the panel shows: those that the ignore settings don't hide,
@@ -236,7 +236,7 @@ public static partial class mainRec
         public override bool Invoke(Tabbles_decl.ctInDbFormat ct) => Misc.ctMustNotBeIgnored(ct);
     }
 
-    // ---- quick open dialog, menu button (mainRec.70) ----
+    // ---- quick open dialog, menu button ----
 
     /// <summary>
     /// The menu button of the quick open dialog opens the menu of the tabbles picked so far, when
@@ -259,7 +259,7 @@ public static partial class mainRec
         }
     }
 
-    // ---- file panel command line (mainRec.90) ----
+    // ---- file panel command line ----
 
     /// <summary>
     /// Runs the program of a command with the files as its arguments: each path in quotes, the
@@ -276,7 +276,7 @@ public static partial class mainRec
         }
     }
 
-    // ---- add bookmark dialog (mainRec.58, mainRec.59) ----
+    // ---- add bookmark dialog ----
 
     /// <summary>
     /// Once the window is laid out: the bookmark fields, the paste button, the help link, the tag
@@ -348,7 +348,7 @@ public static partial class mainRec
         }
     }
 
-    // ---- tabble tile (mainRec.50) ----
+    // ---- tabble tile ----
 
     /// <summary>
     /// Puts the tile's appearance on the control for a tile whose badge the control works out
@@ -385,7 +385,7 @@ public static partial class mainRec
         }
     }
 
-    // ---- sidebar tree walk (mainRec.76) ----
+    // ---- sidebar tree walk ----
 
     /// <summary>
     /// After a tabble's tree item is placed: its children (by name) join the queue of tabbles to

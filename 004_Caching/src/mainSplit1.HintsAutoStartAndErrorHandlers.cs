@@ -289,7 +289,7 @@ public static partial class mainSplit1
             {
                 return DefaultAsyncBuilder.Return(false);
             }
-            // The settings that the start-up reads back (Tabbles_logic.32), each under its name.
+            // The settings that the start-up reads back (Tabbles_logic.StartupSettingsLoad), each under its name.
             configFile.saveVar(MiscAfterDb2.g_file_sort_mode, "g_file_sort_mode");
             configFile.saveVar(Misc.gFileViewMode, "gViewModeFiles7");
             configFile.saveVar(g_text_with_tabbles_visible, "g_text_with_tabbles_visible");
