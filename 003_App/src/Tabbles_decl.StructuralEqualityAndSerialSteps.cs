@@ -354,14 +354,14 @@ public static partial class Tabbles_decl
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.Closure)]
-  internal sealed class ed : GeneratedSequenceBase<phTabble>
+  internal sealed class PhTabblesOfTabblesWithInitData : GeneratedSequenceBase<phTabble>
   {
     public FSharpList<logicalTabbleWithInitData> item;
     public IEnumerator<logicalTabbleWithInitData> @enum;
     public int State;
     public phTabble current;
 
-    public ed(FSharpList<logicalTabbleWithInitData> item, IEnumerator<logicalTabbleWithInitData> @enum, int pc, phTabble current)
+    public PhTabblesOfTabblesWithInitData(FSharpList<logicalTabbleWithInitData> item, IEnumerator<logicalTabbleWithInitData> @enum, int pc, phTabble current)
     {
       this.item = item;
       this.@enum = @enum;
@@ -377,7 +377,7 @@ public static partial class Tabbles_decl
 
     public override phTabble LastGenerated => current;
 
-    public override IEnumerator<phTabble> GetFreshEnumerator() => new ed(item, null, 0, null);
+    public override IEnumerator<phTabble> GetFreshEnumerator() => new PhTabblesOfTabblesWithInitData(item, null, 0, null);
   }
 
   public sealed partial class userData

@@ -204,7 +204,7 @@ public static partial class Tabbles_decl
       FSharpList<logicalTabbleWithInitData> item = fkdCombo.item;
       // ToList runs the sequence immediately, so the key holds a finished list rather than a lazy
       // view over item.
-      return (formula_key.NewFkCombo(SeqModule.ToList<phTabble>((IEnumerable<phTabble>)(new ed(item, null, 0, null)))));
+      return (formula_key.NewFkCombo(SeqModule.ToList<phTabble>((IEnumerable<phTabble>)(new PhTabblesOfTabblesWithInitData(item, null, 0, null)))));
     }
     formulaWithData.FkdTabble fkdTabble = (formulaWithData.FkdTabble)fkd;
     logicalTabbleWithInitData item2 = fkdTabble.item;

@@ -187,20 +187,20 @@ public static partial class Misc
 
     /// <summary>
     /// The tabbles given to the properties dialog: the tabbles picked (Tabbles), those of them that
-    /// are not negated (aehs), and whether the dialog opens on its sharing tab (aeht, set when a
+    /// are not negated (NotNegated), and whether the dialog opens on its sharing tab (OpenOnSharingTab, set when a
     /// single ordinary tag is edited).
     /// </summary>
     public sealed class theseTabbles
     {
         public FSharpList<AkaEntry> Tabbles { get; }
-        public FSharpList<AkaEntry> aehs { get; }
-        public bool aeht { get; }
+        public FSharpList<AkaEntry> NotNegated { get; }
+        public bool OpenOnSharingTab { get; }
 
-        public theseTabbles(FSharpList<AkaEntry> Tabbles, FSharpList<AkaEntry> aehs, bool aeht)
+        public theseTabbles(FSharpList<AkaEntry> Tabbles, FSharpList<AkaEntry> NotNegated, bool OpenOnSharingTab)
         {
             this.Tabbles = Tabbles;
-            this.aehs = aehs;
-            this.aeht = aeht;
+            this.NotNegated = NotNegated;
+            this.OpenOnSharingTab = OpenOnSharingTab;
         }
     }
 

@@ -24,32 +24,32 @@ public static partial class Misc
     public static extern bool UnregisterHotKey(IntPtr hWnd, int id);
 
     /// <summary>
-    /// A program that a file can be opened with, as the registry names it: aegf is its command.
+    /// A program that a file can be opened with, as the registry names it: CommandLine is its command.
     /// </summary>
     public sealed class command
     {
-        public command(string aegf)
+        public command(string CommandLine)
         {
-            this.aegf = aegf;
+            this.CommandLine = CommandLine;
         }
 
-        public string aegf { get; }
+        public string CommandLine { get; }
     }
 
     /// <summary>
-    /// What a menu item of the file context menu does: the file panel it was opened in (aegg) and
-    /// the command (aegh).
+    /// What a menu item of the file context menu does: the file panel it was opened in (FilePanel) and
+    /// the command (Command).
     /// </summary>
     public sealed class command3
     {
-        public command3(wnd_file_panel aegg, command2 aegh)
+        public command3(wnd_file_panel FilePanel, command2 Command)
         {
-            this.aegg = aegg;
-            this.aegh = aegh;
+            this.FilePanel = FilePanel;
+            this.Command = Command;
         }
 
-        public wnd_file_panel aegg { get; }
-        public command2 aegh { get; }
+        public wnd_file_panel FilePanel { get; }
+        public command2 Command { get; }
     }
 
     public abstract partial class command2

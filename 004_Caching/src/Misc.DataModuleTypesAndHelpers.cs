@@ -41,24 +41,24 @@ public static partial class Misc
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class pathAndMachineName
     {
-        internal string _aebt;
-        internal string _aebu;
-        internal int _aebv;
+        internal string _FilePath;
+        internal string _MachineName;
+        internal int _Organization;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public string aebt => _aebt;
+        public string FilePath => _FilePath;
 
         [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public string aebu => _aebu;
+        public string MachineName => _MachineName;
 
         [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public int aebv => _aebv;
+        public int Organization => _Organization;
 
-        public pathAndMachineName(string aebt, string aebu, int aebv)
+        public pathAndMachineName(string FilePath, string MachineName, int Organization)
         {
-            _aebt = aebt;
-            _aebu = aebu;
-            _aebv = aebv;
+            _FilePath = FilePath;
+            _MachineName = MachineName;
+            _Organization = Organization;
         }
     }
 
@@ -69,24 +69,24 @@ public static partial class Misc
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class fileKeyUnknown
     {
-        internal pathAndMachineName _aebw;
-        internal bool _aebx;
-        internal FSharpOption<pathAndMachineName> _aeby;
+        internal pathAndMachineName _File;
+        internal bool _IsDir;
+        internal FSharpOption<pathAndMachineName> _OtherPath;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public pathAndMachineName aebw => _aebw;
+        public pathAndMachineName File => _File;
 
         [CompilationMapping(SourceConstructFlags.Field, 1)]
-        public bool aebx => _aebx;
+        public bool IsDir => _IsDir;
 
         [CompilationMapping(SourceConstructFlags.Field, 2)]
-        public FSharpOption<pathAndMachineName> aeby => _aeby;
+        public FSharpOption<pathAndMachineName> OtherPath => _OtherPath;
 
-        public fileKeyUnknown(pathAndMachineName aebw, bool aebx, FSharpOption<pathAndMachineName> aeby)
+        public fileKeyUnknown(pathAndMachineName File, bool IsDir, FSharpOption<pathAndMachineName> OtherPath)
         {
-            _aebw = aebw;
-            _aebx = aebx;
-            _aeby = aeby;
+            _File = File;
+            _IsDir = IsDir;
+            _OtherPath = OtherPath;
         }
     }
 
@@ -96,14 +96,14 @@ public static partial class Misc
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class urlUnknown
     {
-        internal Tabbles_decl.logicalUrl _aebz;
+        internal Tabbles_decl.logicalUrl _Url;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public Tabbles_decl.logicalUrl aebz => _aebz;
+        public Tabbles_decl.logicalUrl Url => _Url;
 
-        public urlUnknown(Tabbles_decl.logicalUrl aebz)
+        public urlUnknown(Tabbles_decl.logicalUrl Url)
         {
-            _aebz = aebz;
+            _Url = Url;
         }
     }
 
@@ -113,14 +113,14 @@ public static partial class Misc
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class genUnknown
     {
-        internal Tabbles_decl.logicalGeneric _aecb;
+        internal Tabbles_decl.logicalGeneric _Generic;
 
         [CompilationMapping(SourceConstructFlags.Field, 0)]
-        public Tabbles_decl.logicalGeneric aecb => _aecb;
+        public Tabbles_decl.logicalGeneric Generic => _Generic;
 
-        public genUnknown(Tabbles_decl.logicalGeneric aecb)
+        public genUnknown(Tabbles_decl.logicalGeneric Generic)
         {
-            _aecb = aecb;
+            _Generic = Generic;
         }
     }
 

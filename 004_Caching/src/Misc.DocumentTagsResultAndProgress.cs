@@ -120,20 +120,20 @@ public static partial class Misc
     }
 
     /// <summary>
-    /// The item a file panel brings into view when it is rebuilt (aecd), and whether it also
-    /// becomes the selection, with its preview shown (aece).
+    /// The item a file panel brings into view when it is rebuilt (Ct), and whether it also
+    /// becomes the selection, with its preview shown (ShowPreview).
     /// </summary>
     [Serializable]
     public sealed class ctToHighlight
     {
-        public ctToHighlight(Tabbles_decl.ctInDbFormat aecd, bool aece)
+        public ctToHighlight(Tabbles_decl.ctInDbFormat Ct, bool ShowPreview)
         {
-            this.aecd = aecd;
-            this.aece = aece;
+            this.Ct = Ct;
+            this.ShowPreview = ShowPreview;
         }
 
-        public Tabbles_decl.ctInDbFormat aecd { get; }
-        public bool aece { get; }
+        public Tabbles_decl.ctInDbFormat Ct { get; }
+        public bool ShowPreview { get; }
     }
 
     /// <summary>

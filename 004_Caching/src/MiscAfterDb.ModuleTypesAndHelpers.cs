@@ -37,13 +37,13 @@ public static partial class MiscAfterDb
     /// </summary>
     public sealed class cad_dialog
     {
-        public Color abyl { get; }
-        public FSharpOption<string> abym { get; }
+        public Color Color { get; }
+        public FSharpOption<string> Name { get; }
 
-        public cad_dialog(Color abyl, FSharpOption<string> abym)
+        public cad_dialog(Color Color, FSharpOption<string> Name)
         {
-            this.abyl = abyl;
-            this.abym = abym;
+            this.Color = Color;
+            this.Name = Name;
         }
     }
 

@@ -14,18 +14,18 @@ public static partial class MiscAfterDb2
     public static class dct
     {
         /// <summary>
-        /// Filters of the recursive tagging of a folder: only files whose name contains abnd, and
-        /// only files with extension abne (null: no filter).
+        /// Filters of the recursive tagging of a folder: only files whose name contains NameContains, and
+        /// only files with extension Extension (null: no filter).
         /// </summary>
         public sealed class tagFolderRecOptions
         {
-            public readonly string abnd;
-            public readonly string abne;
+            public readonly string NameContains;
+            public readonly string Extension;
 
-            public tagFolderRecOptions(string abnd, string abne)
+            public tagFolderRecOptions(string NameContains, string Extension)
             {
-                this.abnd = abnd;
-                this.abne = abne;
+                this.NameContains = NameContains;
+                this.Extension = Extension;
             }
         }
 
@@ -83,13 +83,13 @@ public static partial class MiscAfterDb2
 
         public sealed class t
         {
-            public readonly applyRuleNow abnf;
-            public readonly createRuleNow abng;
+            public readonly applyRuleNow ApplyRuleNow;
+            public readonly createRuleNow CreateRuleNow;
 
-            public t(applyRuleNow abnf, createRuleNow abng)
+            public t(applyRuleNow ApplyRuleNow, createRuleNow CreateRuleNow)
             {
-                this.abnf = abnf;
-                this.abng = abng;
+                this.ApplyRuleNow = ApplyRuleNow;
+                this.CreateRuleNow = CreateRuleNow;
             }
         }
     }
@@ -149,13 +149,13 @@ public static partial class MiscAfterDb2
     {
         public readonly fileInDbFormat folder;
         public readonly dct.t choice;
-        public readonly FSharpOption<dct.t> abhu;
+        public readonly FSharpOption<dct.t> ChoiceForNextFolders;
 
-        public folderCatResult(fileInDbFormat folder, dct.t choice, FSharpOption<dct.t> abhu)
+        public folderCatResult(fileInDbFormat folder, dct.t choice, FSharpOption<dct.t> ChoiceForNextFolders)
         {
             this.folder = folder;
             this.choice = choice;
-            this.abhu = abhu;
+            this.ChoiceForNextFolders = ChoiceForNextFolders;
         }
     }
 

@@ -102,17 +102,17 @@ public static partial class MiscBeforeDb
     }
 
     /// <summary>
-    /// A file renamed a moment ago: its new path (adtj) and when (adtk).
+    /// A file renamed a moment ago: its new path (NewPath) and when (RenameTime).
     /// </summary>
     public sealed class renameRecent
     {
-        internal readonly string adtj;
-        internal readonly DateTime adtk;
+        internal readonly string NewPath;
+        internal readonly DateTime RenameTime;
 
-        public renameRecent(string adtj, DateTime adtk)
+        public renameRecent(string NewPath, DateTime RenameTime)
         {
-            this.adtj = adtj;
-            this.adtk = adtk;
+            this.NewPath = NewPath;
+            this.RenameTime = RenameTime;
         }
     }
 

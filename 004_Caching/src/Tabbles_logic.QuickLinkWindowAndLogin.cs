@@ -489,9 +489,9 @@ public static partial class Tabbles_logic
 
             gSplashScreen.txt.Text = Tabbles_decl.sd(Resource1.gettingYourDataAndDbVer);
 
-            // The fetch uses the adbm and adbn values from the login result. Its outcome is handed
+            // The fetch uses the UserName and Password values from the login result. Its outcome is handed
             // to AuthContinuation, which also keeps startResult for the next step.
-            var t = dbFunctionsWithTransactions.getUserDataOfUserIdRetryForever2(value.adbm, value.adbn);
+            var t = dbFunctionsWithTransactions.getUserDataOfUserIdRetryForever2(value.UserName, value.Password);
             var b2 = new AuthContinuation(startResult, value, swlAsAuthResult);
             return AsyncPrimitives.MakeAsync(new BindAsync(t, b2));
         }

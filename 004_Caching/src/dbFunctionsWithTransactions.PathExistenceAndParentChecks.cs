@@ -124,13 +124,13 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public override Microsoft.FSharp.Control.FSharpAsync<AsyncPayload> Invoke(Microsoft.FSharp.Core.Unit unitVar)
     {
-      // When fku.aebx is set, fkuPath.aebt is tested as a directory; otherwise it is tested as a
+      // When fku.IsDir is set, fkuPath.FilePath is tested as a directory; otherwise it is tested as a
       // file. The two branches use different continuations, so the alternate-path handling differs
       // between them.
-      if (fku.aebx)
+      if (fku.IsDir)
       {
         Microsoft.FSharp.Control.FSharpAsync<bool> computation;
-        computation = DriveLogger.directoryExists(fkuPath.aebt);
+        computation = DriveLogger.directoryExists(fkuPath.FilePath);
         Microsoft.FSharp.Core.FSharpFunc<bool, Microsoft.FSharp.Control.FSharpAsync<AsyncPayload>> binder;
         binder = new DirectoryCheckWorkflow(mfkuPathAlt);
         return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<AsyncPayload>(new BindYesNoStep(computation, binder));
@@ -138,7 +138,7 @@ public static partial class dbFunctionsWithTransactions
       else
       {
         Microsoft.FSharp.Control.FSharpAsync<bool> computation;
-        computation = DriveLogger.fileExists(fkuPath.aebt);
+        computation = DriveLogger.fileExists(fkuPath.FilePath);
         Microsoft.FSharp.Core.FSharpFunc<bool, Microsoft.FSharp.Control.FSharpAsync<AsyncPayload>> binder;
         // Only the file branch goes through PathAltFallbackStep. The directory branch hands
         // mfkuPathAlt to DirectoryCheckWorkflow instead.
@@ -221,10 +221,10 @@ public static partial class dbFunctionsWithTransactions
     public override Microsoft.FSharp.Control.FSharpAsync<AsyncPayload> Invoke(AsyncPayload ctExistsOnDisk)
     {
       Microsoft.FSharp.Core.FSharpOption<string> pathRes;
-      // The parent folder is taken from fku.aebw.aebt. If GetDirectoryNameSafe returns None (null
+      // The parent folder is taken from fku.File.FilePath. If GetDirectoryNameSafe returns None (null
       // for an F# option), cond1 stays false and the item is reported as CiaNo whatever the disk
       // check found.
-      pathRes = Tabbles_decl.GetDirectoryNameSafe(fku.aebw.aebt);
+      pathRes = Tabbles_decl.GetDirectoryNameSafe(fku.File.FilePath);
       bool cond1;
       if (pathRes != null)
       {

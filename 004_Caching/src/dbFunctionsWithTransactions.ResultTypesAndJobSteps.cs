@@ -245,13 +245,13 @@ public static partial class dbFunctionsWithTransactions
     /// </summary>
     public sealed class showWndLoginResult
     {
-        public string adbm { get; }
-        public string adbn { get; }
+        public string UserName { get; }
+        public string Password { get; }
 
-        public showWndLoginResult(Tabbles_decl.tabblesMode mode, int userId, string adbm, string adbn)
+        public showWndLoginResult(Tabbles_decl.tabblesMode mode, int userId, string UserName, string Password)
         {
-            this.adbm = adbm;
-            this.adbn = adbn;
+            this.UserName = UserName;
+            this.Password = Password;
         }
     }
 
@@ -908,11 +908,11 @@ public static partial class dbFunctionsWithTransactions
         switch (ctu)
         {
             case Misc.ctUnknown.CtuFile file:
-                return System.IO.Path.GetFileName(Misc.removeTrailingSlash(file.Item.aebw.aebt));
+                return System.IO.Path.GetFileName(Misc.removeTrailingSlash(file.Item.File.FilePath));
             case Misc.ctUnknown.CtuUrl url:
-                return string.IsNullOrEmpty(url.Item.aebz.luDesc) ? url.Item.aebz.luUrl : url.Item.aebz.luDesc;
+                return string.IsNullOrEmpty(url.Item.Url.luDesc) ? url.Item.Url.luUrl : url.Item.Url.luDesc;
             default:
-                return ((Misc.ctUnknown.CtuGen)ctu).Item.aecb.lgDesc;
+                return ((Misc.ctUnknown.CtuGen)ctu).Item.Generic.lgDesc;
         }
     }
 
@@ -942,8 +942,8 @@ public static partial class dbFunctionsWithTransactions
 
         private FSharpAsync<AsyncPayload> fileOnDisk(Misc.fileKeyUnknown fku)
         {
-            FSharpOption<string> pathAlt = fku.aeby == null ? null : FSharpOption<string>.Some(fku.aeby.Value.aebt);
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PathExistenceCheck(fku, fku.aebw, pathAlt));
+            FSharpOption<string> pathAlt = fku.OtherPath == null ? null : FSharpOption<string>.Some(fku.OtherPath.Value.FilePath);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PathExistenceCheck(fku, fku.File, pathAlt));
         }
 
         public override FSharpAsync<AsyncPayload> Invoke(Unit unitVar)
@@ -991,10 +991,10 @@ public static partial class dbFunctionsWithTransactions
         {
             if (lft is logicalFileType.LftFolder)
             {
-                return fku.aebx;
+                return fku.IsDir;
             }
             string ext = ((logicalFileType.LftFile)lft).Item.lfeExt.TrimStart('.');
-            return !fku.aebx && string.Equals(extensionWithoutDot(fku.aebw.aebt), ext, StringComparison.OrdinalIgnoreCase);
+            return !fku.IsDir && string.Equals(extensionWithoutDot(fku.File.FilePath), ext, StringComparison.OrdinalIgnoreCase);
         }
     }
 
@@ -3372,14 +3372,14 @@ public static partial class dbFunctionsWithTransactions
             switch (ctu)
             {
                 case Misc.ctUnknown.CtuFile file:
-                    Misc.pathAndMachineName p = file.Item.aebw;
-                    ct = ctInDbFormat.NewCtFile(new fileInDbFormat(p.aebt, p.aebu, p.aebv, file.Item.aebx));
+                    Misc.pathAndMachineName p = file.Item.File;
+                    ct = ctInDbFormat.NewCtFile(new fileInDbFormat(p.FilePath, p.MachineName, p.Organization, file.Item.IsDir));
                     break;
                 case Misc.ctUnknown.CtuUrl url:
-                    ct = ctInDbFormat.NewCtUrl(url.Item.aebz);
+                    ct = ctInDbFormat.NewCtUrl(url.Item.Url);
                     break;
                 default:
-                    ct = ctInDbFormat.NewCtGen(((Misc.ctUnknown.CtuGen)ctu).Item.aecb);
+                    ct = ctInDbFormat.NewCtGen(((Misc.ctUnknown.CtuGen)ctu).Item.Generic);
                     break;
             }
             var pars = new[] { parServerTabbles("@aks", aksServer), parCts("@ct", new[] { ct }), parOut("@isIn", false) };

@@ -23,12 +23,12 @@ public static partial class mainAfterRec
         switch (ctu)
         {
             case ctUnknown.CtuFile file:
-                pathAndMachineName p = file.Item.aebw;
-                return ctInDbFormat.NewCtFile(new fileInDbFormat(p.aebt, p.aebu, p.aebv, file.Item.aebx));
+                pathAndMachineName p = file.Item.File;
+                return ctInDbFormat.NewCtFile(new fileInDbFormat(p.FilePath, p.MachineName, p.Organization, file.Item.IsDir));
             case ctUnknown.CtuUrl url:
-                return ctInDbFormat.NewCtUrl(url.Item.aebz);
+                return ctInDbFormat.NewCtUrl(url.Item.Url);
             default:
-                return ctInDbFormat.NewCtGen(((ctUnknown.CtuGen)ctu).Item.aecb);
+                return ctInDbFormat.NewCtGen(((ctUnknown.CtuGen)ctu).Item.Generic);
         }
     }
 

@@ -726,7 +726,7 @@ public static partial class mainAfterRec
         // A file recorded under another machine name is never shown in this panel: CiaNo is
         // returned before any dispatcher or database work. string.Equals here is ordinal and
         // case-sensitive, so "PC1" and "pc1" count as different machines.
-        if (!string.Equals(fileUnk.aebw.aebu, Environment.MachineName))
+        if (!string.Equals(fileUnk.File.MachineName, Environment.MachineName))
         {
           AsyncPayload res = AsyncPayload.CiaNo;
           return AsyncPrimitives.MakeAsync<AsyncPayload>(new ReturnCtuIsInAkNotInFp(res));
@@ -1207,9 +1207,9 @@ public static partial class mainAfterRec
               fileKeyUnknown fileKeyUnk = file.item;
               // Path.GetExtension keeps the leading dot and returns "" when there is none, so
               // "a.txt" gives ".txt" and "a" gives "".
-              string extFileDb = System.IO.Path.GetExtension(fileKeyUnk.aebw.aebt);
+              string extFileDb = System.IO.Path.GetExtension(fileKeyUnk.File.FilePath);
 
-              FSharpOption<pathAndMachineName> altPath = fileKeyUnk.aeby;
+              FSharpOption<pathAndMachineName> altPath = fileKeyUnk.OtherPath;
               string extFileDbAlt;
 
               // A rename must carry an alternate path; without one this goes to fail2 instead of
@@ -1219,7 +1219,7 @@ public static partial class mainAfterRec
               else
               {
                 pathAndMachineName alt = altPath.Value;
-                extFileDbAlt = System.IO.Path.GetExtension(alt.aebt);
+                extFileDbAlt = System.IO.Path.GetExtension(alt.FilePath);
               }
 
               // Tabbles are fetched again only when the extension changed. The comparison is
@@ -1697,13 +1697,13 @@ public static partial class mainAfterRec
         {
           var gen = (ctUnknown.CtuGen)ctu;
           genUnknown genUnk = gen.item;
-          ctToPutBack = ctInDbFormat.NewCtGen(genUnk.aecb);
+          ctToPutBack = ctInDbFormat.NewCtGen(genUnk.Generic);
         }
         else if (ctu is ctUnknown.CtuFile)
         {
           var file = (ctUnknown.CtuFile)ctu;
           fileKeyUnknown fileUnk = file.item;
-          ctToPutBack = ctInDbFormat.NewCtFile(new fileInDbFormat(fileUnk.aebw.aebt, fileUnk.aebw.aebu, fileUnk.aebw.aebv, fileUnk.aebx));
+          ctToPutBack = ctInDbFormat.NewCtFile(new fileInDbFormat(fileUnk.File.FilePath, fileUnk.File.MachineName, fileUnk.File.Organization, fileUnk.IsDir));
         }
         else
         {
@@ -1711,7 +1711,7 @@ public static partial class mainAfterRec
           // ctUnknown variant would throw InvalidCastException here.
           var url = (ctUnknown.CtuUrl)ctu;
           urlUnknown urlUnk = url.item;
-          ctToPutBack = ctInDbFormat.NewCtUrl(urlUnk.aebz);
+          ctToPutBack = ctInDbFormat.NewCtUrl(urlUnk.Url);
         }
 
         ctInDbFormat ct0 = ctToPutBack;

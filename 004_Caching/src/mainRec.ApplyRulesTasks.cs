@@ -18,8 +18,8 @@ public static partial class mainRec {
     public override FSharpAsync<Unit> Invoke(Unit unitVar) {
       MenuItem menuItem = (MenuItem)sender;
       Misc.command3 command = (Misc.command3)((FrameworkElement)menuItem).Tag;
-      wnd_file_panel panel = command.aegg;
-      Misc.command2 cmd2 = command.aegh;
+      wnd_file_panel panel = command.FilePanel;
+      Misc.command2 cmd2 = command.Command;
       switch (cmd2.Tag) {
         case Misc.command2.Tags.C2_displayAllShadowFilesInThisFolder:
         // The shadow-files case shares its body with default, so any tag without its own case

@@ -262,11 +262,11 @@ public static partial class mainRec
         public override bool Invoke(MiscBeforeDb.renameRecent rr)
         {
             // Ordinal, case-sensitive comparison, so paths that differ only in case do not match.
-            if (!string.Equals(rr.adtj, newCreatedPath))
+            if (!string.Equals(rr.NewPath, newCreatedPath))
             {
                 return false;
             }
-            double totalSeconds = dateCreated.Subtract(rr.adtk).TotalSeconds;
+            double totalSeconds = dateCreated.Subtract(rr.RenameTime).TotalSeconds;
             // A negative difference, with the rename after the creation, also fails here because
             // of the strict greater-than-0 test below.
             if (totalSeconds < 4)

@@ -22,14 +22,14 @@ public static partial class mainRec
     /// can't be read, the tile shows the badge of a folder that is not a drive root, as RootKindAsync
     /// does for a path with no root.
     /// </summary>
-    internal static FSharpAsync<Tuple<TaggerLibCSharp.nucleusKind, string>> ytt(Exception x) =>
+    internal static FSharpAsync<Tuple<TaggerLibCSharp.nucleusKind, string>> removableNucleusOnError(Exception x) =>
         AsyncPrimitives.MakeAsync(new ConstantResultAsyncJ(new Tuple<TaggerLibCSharp.nucleusKind, string>(TaggerLibCSharp.nucleusKind.Removable, null)));
 
     /// <summary>
     /// Handler of the first-click folder prompt (TryWithStep): a failure of the prompt is logged and
     /// the click goes on.
     /// </summary>
-    internal static FSharpAsync<Unit> ytl(Exception x)
+    internal static FSharpAsync<Unit> logFirstClickPromptFailure(Exception x)
     {
         myLog.logPrint("first click on a folder tag: " + Tabbles_decl.stringOfException(x), null, false);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

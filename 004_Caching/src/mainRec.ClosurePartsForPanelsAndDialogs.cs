@@ -886,7 +886,7 @@ public static partial class mainRec
             FSharpList<ctInDbFormat> selection;
             if ((Keyboard.Modifiers & ModifierKeys.Control) != 0)
             {
-                bool wasSelected = SeqModule.Exists(new mainSplit2b.ips(ifi), fp.selected_cts);
+                bool wasSelected = SeqModule.Exists(new mainSplit2b.IsFileItemCt(ifi), fp.selected_cts);
                 selection = wasSelected ? ListModule.Filter(FSharpFunc<ctInDbFormat, bool>.FromConverter(c => !c.Equals(ct)), fp.selected_cts) : FSharpList<ctInDbFormat>.Cons(ct, fp.selected_cts);
             }
             else

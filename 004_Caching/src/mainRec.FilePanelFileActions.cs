@@ -79,14 +79,14 @@ public static partial class mainRec
 
     /// <summary>
     /// Only a FileNotFoundException is turned into a popup, and the message names the command's
-    /// aegf value. Every other exception is rethrown with its stack trace kept.
+    /// CommandLine value. Every other exception is rethrown with its stack trace kept.
     /// </summary>
     internal static FSharpAsync<Unit> HandleMissingProgramError(Misc.command cmd, Exception ex)
     {
       FileNotFoundException notFoundException = ex as FileNotFoundException;
       if (notFoundException != null)
       {
-        string text = "The following program does not exist: your registry contains outdated informations. " + cmd.aegf;
+        string text = "The following program does not exist: your registry contains outdated informations. " + cmd.CommandLine;
         popup.showPopup("Cannot execute command", text, FSharpList<Tuple<string, FSharpAsync<Unit>>>.Empty);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }

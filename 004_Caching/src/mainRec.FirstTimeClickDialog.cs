@@ -258,7 +258,7 @@ public static partial class mainRec
     }
     public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception x)
     {
-      return (global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>)global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>.Some((global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>)mainRec.ytl(x));
+      return (global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>)global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>.Some((global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>)mainRec.logFirstClickPromptFailure(x));
     }
     internal static readonly mainRec.TryWithExceptionHandler Instance;
     

@@ -189,7 +189,7 @@ public static partial class mainRec
     // entry in selected_cts already matches it, so selecting the same item twice does not add a
     // duplicate.
     ifi.ifi_state = ifi_st.ifi_st_selected_end;
-    if (!SeqModule.Exists(new mainSplit2b.ips(ifi), fp.selected_cts))
+    if (!SeqModule.Exists(new mainSplit2b.IsFileItemCt(ifi), fp.selected_cts))
       fp.selected_cts = FSharpList<ctInDbFormat>.Cons(ifi.ifi_ct, fp.selected_cts);
     return;
   }

@@ -271,7 +271,7 @@ public static partial class mainRec
         {
             FSharpList<string> quoted = ListModule.Map(FSharpFunc<Tabbles_decl.fileInDbFormat, string>.FromConverter(f => "\"" + f.fiPath + "\""), files);
             string args = quoted.IsEmpty ? "" : ListModule.Reduce(JoinWithDoubleSpace.Instance, quoted);
-            System.Diagnostics.Process.Start(cmd.aegf, args);
+            System.Diagnostics.Process.Start(cmd.CommandLine, args);
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
     }
@@ -355,7 +355,7 @@ public static partial class mainRec
     /// from its tabble (extension filters and folder shortcuts): the same writes as
     /// ApplyTabbleControlState, with no nucleus brush handed in.
     /// </summary>
-    internal static void ytu(TabbleControl tc, Tabbles_decl.phTabble ak, Tabbles_decl.labParentsForMoving labParent, Tabbles_decl.what_canvas_to_put_tabble_into wctpti, bool selected, string text_short, Tabbles_decl.color color_main, System.Windows.Media.SolidColorBrush short_text_fg_brush, Unit unitVar)
+    internal static void applyTabbleControlStateWithoutBrush(TabbleControl tc, Tabbles_decl.phTabble ak, Tabbles_decl.labParentsForMoving labParent, Tabbles_decl.what_canvas_to_put_tabble_into wctpti, bool selected, string text_short, Tabbles_decl.color color_main, System.Windows.Media.SolidColorBrush short_text_fg_brush, Unit unitVar)
     {
         tc.ak = ak;
         tc.tcColor = Tabbles_decl.windowsColorOfColor(color_main);

@@ -103,7 +103,7 @@ public static partial class mainRec
         
         public override FSharpAsync<global::System.Tuple<bool, FSharpOption<global::Tabbles_decl.logicalRule>>> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
         {
-            global::MiscAfterDb2.dct.createRuleNow createRule = dbContext.abng;
+            global::MiscAfterDb2.dct.createRuleNow createRule = dbContext.CreateRuleNow;
             
             // Anything other than CrnYes, meaning the user did not confirm, yields (false, None):
             // no rule is written, the cache is kept, and ShowRuleDialogAsync shows no popup for

@@ -424,15 +424,15 @@ public static partial class mainRec
 			// Three outcomes. _ArnYesSimple tags at once. NoRule reports a refusal. Every other
 			// case is cast to ArnYesRecursive below, so a new case in applyRuleNow must be handled
 			// before that cast.
-			MiscAfterDb2.dct.applyRuleNow abnf = this.RuleSet.abnf;
-			if (!(abnf is MiscAfterDb2.dct.applyRuleNow._ArnYesSimple))
+			MiscAfterDb2.dct.applyRuleNow ApplyRuleNow = this.RuleSet.ApplyRuleNow;
+			if (!(ApplyRuleNow is MiscAfterDb2.dct.applyRuleNow._ArnYesSimple))
 			{
-				if (abnf is MiscAfterDb2.dct.applyRuleNow.NoRule)
+				if (ApplyRuleNow is MiscAfterDb2.dct.applyRuleNow.NoRule)
 				{
 					MiscAfterDb2.increasedTabblesImmediately iti = MiscAfterDb2.increasedTabblesImmediately.ItiNoBecauseUserChoseNotToTag;
 					return AsyncPrimitives.MakeAsync<MiscAfterDb2.increasedTabblesImmediately>(new mainRec.ReturnUserDeclined(iti));
 				}
-				MiscAfterDb2.dct.applyRuleNow.ArnYesRecursive arnYesRecursive = (MiscAfterDb2.dct.applyRuleNow.ArnYesRecursive)abnf;
+				MiscAfterDb2.dct.applyRuleNow.ArnYesRecursive arnYesRecursive = (MiscAfterDb2.dct.applyRuleNow.ArnYesRecursive)ApplyRuleNow;
 				MiscAfterDb2.dct.tagFolderRecOptions tagFolderRecOptions = arnYesRecursive.item;
 				// These lines create and add WPF controls to gWndTasks. WPF objects belong to the
 				// thread that made them, so this branch must run on the thread that owns that
@@ -440,8 +440,8 @@ public static partial class mainRec
 				ucTaskListItem taskListItem = new ucTaskListItem();
 				// The task shares the list item's progress bar, so the worker can report on the
 				// row the user sees. DateTime.Now records local time when the task was queued. The
-				// boolean arguments and abnd/abne are passed through unchanged.
-				Tabbles_decl.task newTask = Tabbles_decl.task.NewTaTagOrUntagThisFolderWithTheseLabelsRecursively(new Tabbles_decl.taskTagFolder(this.akStrL, this.folder, DateTime.Now, taskListItem.progress, true, tagFolderRecOptions.abnd, tagFolderRecOptions.abne, false));
+				// boolean arguments and NameContains/Extension are passed through unchanged.
+				Tabbles_decl.task newTask = Tabbles_decl.task.NewTaTagOrUntagThisFolderWithTheseLabelsRecursively(new Tabbles_decl.taskTagFolder(this.akStrL, this.folder, DateTime.Now, taskListItem.progress, true, tagFolderRecOptions.NameContains, tagFolderRecOptions.Extension, false));
 				taskListItem.Task = newTask;
 				taskListItem.Text = Misc.stringOfTask(newTask);
 				// The bar stays indeterminate until the worker sets real progress.

@@ -14,7 +14,7 @@ public static partial class mainRec
 {
   /// <summary>
   /// Exception handler for TryWithAsync2. It always returns Some, so every exception is replaced by
-  /// the result of mainRec.ytt and none is rethrown. Removing it would let the failure reach
+  /// the result of mainRec.removableNucleusOnError and none is rethrown. Removing it would let the failure reach
   /// whoever started the async.
   /// </summary>
   [Serializable]
@@ -29,9 +29,9 @@ public static partial class mainRec
 
     public override FSharpOption<FSharpAsync<Tuple<nucleusKind, string>>> Invoke(Exception x)
     {
-      // The exception is passed to ytt as it is. Nothing here filters by exception type, so
+      // The exception is passed to removableNucleusOnError as it is. Nothing here filters by exception type, so
       // cancellation-related and unexpected failures get the same fallback.
-      return FSharpOption<FSharpAsync<Tuple<nucleusKind, string>>>.Some(mainRec.ytt(x));
+      return FSharpOption<FSharpAsync<Tuple<nucleusKind, string>>>.Some(mainRec.removableNucleusOnError(x));
     }
   }
 
@@ -375,7 +375,7 @@ public static partial class mainRec
       {
         physicalTabbleWhere item = ptw.Item;
         // Extension-filter tiles and folder-shortcut tiles need a computed badge, so they go
-        // through ytu. All other tiles use the nucl brush they were given.
+        // through applyTabbleControlStateWithoutBrush. All other tiles use the nucl brush they were given.
         useNucleus = item is physicalTabbleWhere.PtwExtensionIs || item is physicalTabbleWhere.PtwExtensionIsNot;
       }
       else
@@ -386,9 +386,9 @@ public static partial class mainRec
       }
       if (useNucleus)
       {
-        // The last argument to ytu is passed as null, and this closure's nucl brush is not passed
+        // The last argument to applyTabbleControlStateWithoutBrush is passed as null, and this closure's nucl brush is not passed
         // on.
-        mainRec.ytu(this.Control, this.Tabble, this.labParent, this.CanvasTarget, this.selected, this.text_short, this.color_main, this.short_text_fg_brush, null);
+        mainRec.applyTabbleControlStateWithoutBrush(this.Control, this.Tabble, this.labParent, this.CanvasTarget, this.selected, this.text_short, this.color_main, this.short_text_fg_brush, null);
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       }
       // The tile already has a fixed badge. These writes mirror ApplyTabbleControlState.

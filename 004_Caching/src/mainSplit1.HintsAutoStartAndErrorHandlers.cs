@@ -452,8 +452,8 @@ public static partial class mainSplit1
     /// </summary>
     public static void init_cat_conf<T>(category_config cc, MiscAfterDb.cad_dialog data, T owner)
     {
-        cc.colorPicker.SelectedColor = data.abyl;
-        cc.txt_name.Text = data.abym == null ? "" : data.abym.Value;
+        cc.colorPicker.SelectedColor = data.Color;
+        cc.txt_name.Text = data.Name == null ? "" : data.Name.Value;
         cc.txt_name.SelectAll();
         cc.txt_name.Focus();
     }

@@ -72,7 +72,7 @@ public static partial class mainSplit2
       ((IDelegateEvent<RoutedEventHandler>)RuntimeHelpers.CreateEvent((FSharpFunc<RoutedEventHandler, Unit>)new mainSplit2.AttachButtonClick(wnd.btn_ok), (FSharpFunc<RoutedEventHandler, Unit>)new mainSplit2.DetachButtonClick(wnd.btn_ok), (FSharpFunc<FSharpFunc<object, FSharpFunc<RoutedEventArgs, Unit>>, RoutedEventHandler>)mainSplit2.RoutedEventHandlerFactory4.Instance)).AddHandler(new RoutedEventHandler(new mainSplit2.WindowHolder(wnd).Invoke));
       // The category list is rebuilt only when specific tabbles are being altered, since only that
       // case carries the entries the list needs; otherwise this step does nothing.
-      FSharpAsync<Unit> computation = (tabbles is tabblesToAlter.TalTheseTabbles) ? mainSplit2.rebuild_cat_list_wnd(FSharpOption<FSharpList<getColorsInPaletteOfUserSortedResult>>.Some(colorsInPaletteOfUserSorted), wnd, ((tabblesToAlter.TalTheseTabbles)tabbles).item.aehs, confidLevel, categAttuale) : ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+      FSharpAsync<Unit> computation = (tabbles is tabblesToAlter.TalTheseTabbles) ? mainSplit2.rebuild_cat_list_wnd(FSharpOption<FSharpList<getColorsInPaletteOfUserSortedResult>>.Some(colorsInPaletteOfUserSorted), wnd, ((tabblesToAlter.TalTheseTabbles)tabbles).item.NotNegated, confidLevel, categAttuale) : ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       // The follow-up steps are delayed, so they are created only after the category list rebuild
       // has finished.
       FSharpAsync<Unit> computation2 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>((FSharpFunc<Unit, FSharpAsync<Unit>>)new mainSplit2.SingleTagSharingContinuation<TExtra>(tabbles, onAksModifiedInDbUpdateDesktopAndFps, cleanupCode, uid, isSingleTag, groupsThatUserCanAssignToTabbles, wnd));
@@ -198,7 +198,7 @@ public static partial class mainSplit2
         {
           theseTabbles index = ((tabblesToAlter.TalTheseTabbles)tabblesToAlter).item;
 
-          FSharpList<AkaEntry> akas = index.aehs;
+          FSharpList<AkaEntry> akas = index.NotNegated;
 
           // The owner and tag name are filled in only when exactly one entry is being altered;
           // with zero or several entries, both labels keep "-".

@@ -66,8 +66,8 @@ public static partial class mainSplit2
                 MiscAfterDb.cad_dialog cad_dialog = MiscAfterDb.cdd_of_cat_config(editWindow.cat_conf);
                 string text = colors.desat_invert(editWindow.cat_conf.colorPicker.SelectedColor).ToString();
                 // The values are read from the dialog's config after it has closed: the RGB
-                // channels from abyl and the optional name from abym.
-                FSharpAsync<Unit> computation = dbFunctionsWithTransactions.createColor(cad_dialog.abyl.R, cad_dialog.abyl.G, cad_dialog.abyl.B, cad_dialog.abym);
+                // channels from Color and the optional name from Name.
+                FSharpAsync<Unit> computation = dbFunctionsWithTransactions.createColor(cad_dialog.Color.R, cad_dialog.Color.G, cad_dialog.Color.B, cad_dialog.Name);
                 FSharpFunc<Unit, FSharpAsync<Unit>> binder = new ManageColorsThenComplete(uid, ManageColorsWindow);
                 // The reload is bound after createColor, so the list refreshes only once the
                 // insert has completed. If createColor fails, the reload never runs and the

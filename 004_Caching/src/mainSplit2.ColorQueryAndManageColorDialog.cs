@@ -460,7 +460,7 @@ public static partial class mainSplit2
         MiscAfterDb.cad_dialog editedData = MiscAfterDb.cdd_of_cat_config(editWindow.cat_conf);
         // Only R, G and B of the edited colour are written; any alpha set in the dialog is dropped
         // and comes back as opaque on the next load.
-        FSharpAsync<Unit> computation = dbFunctionsWithTransactions.setColorData(CategoryId, editedData.abyl.R, editedData.abyl.G, editedData.abyl.B, editedData.abym);
+        FSharpAsync<Unit> computation = dbFunctionsWithTransactions.setColorData(CategoryId, editedData.Color.R, editedData.Color.G, editedData.Color.B, editedData.Name);
         // The colour management window is refreshed only after setColorData completes, so it reads
         // the saved values rather than the old ones.
         FSharpFunc<Unit, FSharpAsync<Unit>> binder = new SaveThenRefresh(uid, ColorsWindow);

@@ -58,7 +58,7 @@ static public partial class mainSplit2
       {
         // The list is rebuilt with the same confidentiality level and current category the dialog
         // was opened with, so the reloaded list keeps the user's context.
-        FSharpAsync<Unit> rebuild = mainSplit2.rebuild_cat_list_wnd(null, this.wnd, this.Tabbles.aehs, this.confidLevel, this.categAttuale);
+        FSharpAsync<Unit> rebuild = mainSplit2.rebuild_cat_list_wnd(null, this.wnd, this.Tabbles.NotNegated, this.confidLevel, this.categAttuale);
         FSharpFunc<Unit, FSharpAsync<Unit>> binder = mainSplit2.UnitAsyncFactory3.Instance;
         return AsyncPrimitives.MakeAsync<Unit>(new mainSplit2.AsyncBindToCategoryRebuild(rebuild, binder));
       }
@@ -109,7 +109,7 @@ static public partial class mainSplit2
       public override FSharpAsync<Unit> Invoke(Unit unitVar)
       {
         // This flow only works with a concrete set of tabbles, because the rebuild step needs its
-        // aehs. Any other tabblesToAlter case is reported through fail2 and yields an empty async,
+        // NotNegated. Any other tabblesToAlter case is reported through fail2 and yields an empty async,
         // so neither the color window nor the rebuild runs.
         if (!(this.tabbles is tabblesToAlter.TalTheseTabbles))
         {

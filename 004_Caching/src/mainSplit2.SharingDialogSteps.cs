@@ -46,7 +46,7 @@ public static partial class mainSplit2
                 var theseTabbles = tabbles as Misc.tabblesToAlter.TalTheseTabbles;
                 if (theseTabbles != null)
                 {
-                    FSharpAsync<Unit> popup = changeColorToTagsAndPopup<b, userData>(onAksModifiedInDbUpdateDesktopAndFps, Window, theseTabbles.Item.aehs, uid);
+                    FSharpAsync<Unit> popup = changeColorToTagsAndPopup<b, userData>(onAksModifiedInDbUpdateDesktopAndFps, Window, theseTabbles.Item.NotNegated, uid);
                     afterDialog = AsyncPrimitives.MakeAsync<Unit>(new UnitBindActivationAlt(popup, UnitSuccessAsyncFactory.Instance));
                 }
                 else
@@ -138,8 +138,8 @@ public static partial class mainSplit2
             FSharpAsync<Unit> selectTab;
             var theseTabbles = tabbles as Misc.tabblesToAlter.TalTheseTabbles;
             // A null cast here means the whole workspace is being changed; that case, and tags
-            // whose aeht flag is set, open on the sharing tab, any other tag set opens on colour.
-            if (theseTabbles == null || theseTabbles.Item.aeht)
+            // whose OpenOnSharingTab flag is set, open on the sharing tab, any other tag set opens on colour.
+            if (theseTabbles == null || theseTabbles.Item.OpenOnSharingTab)
             {
                 Window.tiSharing.IsSelected = true;
                 selectTab = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

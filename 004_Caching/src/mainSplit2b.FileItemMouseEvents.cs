@@ -27,7 +27,7 @@ public static partial class mainSplit2b
             // Tagging state is set only when no selected tag satisfies the predicate built from
             // ifi; if one already matches, the item keeps its current state and only the drop step
             // below runs.
-            if (SeqModule.Exists<ctInDbFormat>(new ips(ifi), fp.selected_cts))
+            if (SeqModule.Exists<ctInDbFormat>(new IsFileItemCt(ifi), fp.selected_cts))
             {
                 // Both branches produce an empty async so the drop step can be chained after
                 // either; the branches differ only in whether the item state changes first.

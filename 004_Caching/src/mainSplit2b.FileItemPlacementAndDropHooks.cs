@@ -304,11 +304,11 @@ public static partial class mainSplit2b
     /// <summary>
     /// A selected item is the same as the item the files are dropped on.
     /// </summary>
-    internal sealed class ips : FSharpFunc<ctInDbFormat, bool>
+    internal sealed class IsFileItemCt : FSharpFunc<ctInDbFormat, bool>
     {
         public i_file_item ifi;
 
-        internal ips(i_file_item ifi)
+        internal IsFileItemCt(i_file_item ifi)
         {
             this.ifi = ifi;
         }

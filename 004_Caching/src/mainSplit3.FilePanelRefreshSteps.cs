@@ -307,13 +307,13 @@ public static partial class mainSplit3
             if (ctToHighlight != null) {
                 FSharpOption<Misc.ctToHighlight> matchValue = ctToHighlight;
                 Misc.ctToHighlight v = matchValue.Value;
-                if (v.aece)
+                if (v.ShowPreview)
                 {
                     // These assignments and the preview call run while the async is being built,
                     // not when it is run. The selection holds exactly this one item.
-                    FilePanel.selected_cts = FSharpList<Tabbles_decl.ctInDbFormat>.Cons(v.aecd, FSharpList<Tabbles_decl.ctInDbFormat>.Empty);
-                    FilePanel.last_highlighted_ct = FSharpOption<Tabbles_decl.ctInDbFormat>.Some(v.aecd);
-                    comments.attivaPreviewDelFileInBg(v.aecd, FilePanel);
+                    FilePanel.selected_cts = FSharpList<Tabbles_decl.ctInDbFormat>.Cons(v.Ct, FSharpList<Tabbles_decl.ctInDbFormat>.Empty);
+                    FilePanel.last_highlighted_ct = FSharpOption<Tabbles_decl.ctInDbFormat>.Some(v.Ct);
+                    comments.attivaPreviewDelFileInBg(v.Ct, FilePanel);
                     // Zero is an already-completed async, so the sequence goes straight on to the
                     // refresh.
                     computation1 = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

@@ -130,11 +130,11 @@ public static partial class mainSplit3
             return;
         }
         Misc.ctToHighlight v = ctToHighlight.Value;
-        fp.last_highlighted_ct = FSharpOption<Tabbles_decl.ctInDbFormat>.Some(v.aecd);
-        if (v.aece)
+        fp.last_highlighted_ct = FSharpOption<Tabbles_decl.ctInDbFormat>.Some(v.Ct);
+        if (v.ShowPreview)
         {
-            fp.selected_cts = FSharpList<Tabbles_decl.ctInDbFormat>.Cons(v.aecd, FSharpList<Tabbles_decl.ctInDbFormat>.Empty);
-            comments.attivaPreviewDelFileInBg(v.aecd, fp);
+            fp.selected_cts = FSharpList<Tabbles_decl.ctInDbFormat>.Cons(v.Ct, FSharpList<Tabbles_decl.ctInDbFormat>.Empty);
+            comments.attivaPreviewDelFileInBg(v.Ct, fp);
         }
     }
 
@@ -155,7 +155,7 @@ public static partial class mainSplit3
         {
             return;
         }
-        Tabbles_decl.ctInDbFormat ct = ctToHighlight.Value.aecd;
+        Tabbles_decl.ctInDbFormat ct = ctToHighlight.Value.Ct;
         foreach (i_file_item ifi in Misc.getActivePanel(fp).Children.OfType<i_file_item>())
         {
             if (ifi.ifi_ct.Equals(ct, LanguagePrimitives.GenericEqualityComparer))

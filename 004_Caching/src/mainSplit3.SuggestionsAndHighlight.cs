@@ -387,7 +387,7 @@ public static partial class mainSplit3
     public override FSharpAsync<Unit> Invoke(Unit unitVar)
     {
       // Overwrites any earlier value, so only the most recent highlighted ct is remembered.
-      this.fp.last_highlighted_ct = FSharpOption<Tabbles_decl.ctInDbFormat>.Some(this.Highlight.aecd);
+      this.fp.last_highlighted_ct = FSharpOption<Tabbles_decl.ctInDbFormat>.Some(this.Highlight.Ct);
       return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
   }

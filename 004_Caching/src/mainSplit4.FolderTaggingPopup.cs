@@ -156,9 +156,9 @@ public static partial class mainSplit4
             FSharpOption<folderCatResult> result = maybeResult;
             folderCatResult value = result.Value;
             // Each answer is put at the head of the accumulator, so the final list runs from the
-            // last folder answered to the first. The walk continues with rest, and value.abhu is
+            // last folder answered to the first. The walk continues with rest, and value.ChoiceForNextFolders is
             // passed along to the next step.
-            return ProcessFolderCategoriesAsync(uid, akStrL, rest, FSharpList<folderCatResult>.Cons(value, cartelleProcessateAnnotate), value.abhu);
+            return ProcessFolderCategoriesAsync(uid, akStrL, rest, FSharpList<folderCatResult>.Cons(value, cartelleProcessateAnnotate), value.ChoiceForNextFolders);
         }
     }
 

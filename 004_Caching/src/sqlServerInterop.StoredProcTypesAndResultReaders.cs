@@ -151,13 +151,13 @@ public static partial class sqlServerInterop
     /// </summary>
     public sealed class groupInfoForSupervisor
     {
-        public string adll { get; }
-        public int adlm { get; }
+        public string Name { get; }
+        public int Id { get; }
 
-        public groupInfoForSupervisor(string adll, int adlm)
+        public groupInfoForSupervisor(string Name, int Id)
         {
-            this.adll = adll;
-            this.adlm = adlm;
+            this.Name = Name;
+            this.Id = Id;
         }
     }
 
@@ -314,13 +314,13 @@ public static partial class sqlServerInterop
     public sealed partial class userInfoForSupervisor
     {
         internal int userId;
-        internal string adlo;
-        internal bool adlp;
+        internal string Email;
+        internal bool IsSupervisor;
         internal bool canCreateTags;
-        internal bool adlr;
-        internal bool adls;
-        internal bool adlt;
-        internal bool adlu;
+        internal bool CanShareTags;
+        internal bool CanTagFiles;
+        internal bool CanUntagFiles;
+        internal bool CanDeleteTags;
         internal bool canRenameTags;
         internal FSharpOption<string> activationKey;
         internal bool canMoveSharedTags;
@@ -379,17 +379,17 @@ public static partial class sqlServerInterop
 
     internal static int compareUserInfoRestWith(IComparer comp, userInfoForSupervisor x, userInfoForSupervisor y, IComparer unused)
     {
-        int c = x.adlp.CompareTo(y.adlp);
+        int c = x.IsSupervisor.CompareTo(y.IsSupervisor);
         if (c != 0) return c;
         c = x.canCreateTags.CompareTo(y.canCreateTags);
         if (c != 0) return c;
-        c = x.adlr.CompareTo(y.adlr);
+        c = x.CanShareTags.CompareTo(y.CanShareTags);
         if (c != 0) return c;
-        c = x.adls.CompareTo(y.adls);
+        c = x.CanTagFiles.CompareTo(y.CanTagFiles);
         if (c != 0) return c;
-        c = x.adlt.CompareTo(y.adlt);
+        c = x.CanUntagFiles.CompareTo(y.CanUntagFiles);
         if (c != 0) return c;
-        c = x.adlu.CompareTo(y.adlu);
+        c = x.CanDeleteTags.CompareTo(y.CanDeleteTags);
         if (c != 0) return c;
         c = x.canRenameTags.CompareTo(y.canRenameTags);
         if (c != 0) return c;
@@ -407,13 +407,13 @@ public static partial class sqlServerInterop
         num = -1640531527 + ((x.canMoveSharedTags ? 1 : 0) + ((num << 6) + (num >> 2)));
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<string>>(comp, x.activationKey) + ((num << 6) + (num >> 2)));
         num = -1640531527 + ((x.canRenameTags ? 1 : 0) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + ((x.adlu ? 1 : 0) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + ((x.adlt ? 1 : 0) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + ((x.adls ? 1 : 0) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + ((x.adlr ? 1 : 0) + ((num << 6) + (num >> 2)));
+        num = -1640531527 + ((x.CanDeleteTags ? 1 : 0) + ((num << 6) + (num >> 2)));
+        num = -1640531527 + ((x.CanUntagFiles ? 1 : 0) + ((num << 6) + (num >> 2)));
+        num = -1640531527 + ((x.CanTagFiles ? 1 : 0) + ((num << 6) + (num >> 2)));
+        num = -1640531527 + ((x.CanShareTags ? 1 : 0) + ((num << 6) + (num >> 2)));
         num = -1640531527 + ((x.canCreateTags ? 1 : 0) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + ((x.adlp ? 1 : 0) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + ((x.adlo == null ? 0 : x.adlo.GetHashCode()) + ((num << 6) + (num >> 2)));
+        num = -1640531527 + ((x.IsSupervisor ? 1 : 0) + ((num << 6) + (num >> 2)));
+        num = -1640531527 + ((x.Email == null ? 0 : x.Email.GetHashCode()) + ((num << 6) + (num >> 2)));
         num = -1640531527 + (x.userId + ((num << 6) + (num >> 2)));
         return num;
     }
@@ -423,8 +423,8 @@ public static partial class sqlServerInterop
     /// </summary>
     internal static bool userInfoRestEquals(userInfoForSupervisor x, userInfoForSupervisor y, IEqualityComparer comp, IEqualityComparer unused)
     {
-        return x.adlp == y.adlp && x.canCreateTags == y.canCreateTags && x.adlr == y.adlr && x.adls == y.adls
-            && x.adlt == y.adlt && x.adlu == y.adlu && x.canRenameTags == y.canRenameTags
+        return x.IsSupervisor == y.IsSupervisor && x.canCreateTags == y.canCreateTags && x.CanShareTags == y.CanShareTags && x.CanTagFiles == y.CanTagFiles
+            && x.CanUntagFiles == y.CanUntagFiles && x.CanDeleteTags == y.CanDeleteTags && x.canRenameTags == y.canRenameTags
             && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<string>>(comp, x.activationKey, y.activationKey)
             && x.canMoveSharedTags == y.canMoveSharedTags;
     }
@@ -434,7 +434,7 @@ public static partial class sqlServerInterop
     /// </summary>
     internal static bool userInfoEqualsAfterId(userInfoForSupervisor x, userInfoForSupervisor y, IEqualityComparer unused)
     {
-        return string.Equals(x.adlo, y.adlo) && userInfoRestEquals(x, y, LanguagePrimitives.GenericEqualityERComparer, null);
+        return string.Equals(x.Email, y.Email) && userInfoRestEquals(x, y, LanguagePrimitives.GenericEqualityERComparer, null);
     }
 
     /// <summary>

@@ -102,13 +102,13 @@ public static partial class sqlServerInterop
     public userInfoForSupervisor(int uifId, string uifUsernameEmail, bool uifIsSupervisor, bool uifCanCreateTags, bool uifCanShareTags, bool uifCanTagFiles, bool uifCanUntagFiles, bool uifCanDeleteTags, bool uifCanRenameTags, FSharpOption<string> uifActivationKey, bool uifCanMoveSharedTags)
     {
       userId = uifId;
-      adlo = uifUsernameEmail;
-      adlp = uifIsSupervisor;
+      Email = uifUsernameEmail;
+      IsSupervisor = uifIsSupervisor;
       canCreateTags = uifCanCreateTags;
-      adlr = uifCanShareTags;
-      adls = uifCanTagFiles;
-      adlt = uifCanUntagFiles;
-      adlu = uifCanDeleteTags;
+      CanShareTags = uifCanShareTags;
+      CanTagFiles = uifCanTagFiles;
+      CanUntagFiles = uifCanUntagFiles;
+      CanDeleteTags = uifCanDeleteTags;
       canRenameTags = uifCanRenameTags;
       activationKey = uifActivationKey;
       canMoveSharedTags = uifCanMoveSharedTags;
@@ -138,7 +138,7 @@ public static partial class sqlServerInterop
         return num6;
       // Usernames are compared ordinally, by UTF-16 code unit, so the order never depends on the
       // current culture. As a result "Zed" sorts before "adam".
-      int num8 = string.CompareOrdinal(this.adlo, obj.adlo);
+      int num8 = string.CompareOrdinal(this.Email, obj.Email);
       if (num8 != 0)
         return num8;
       else
@@ -164,7 +164,7 @@ public static partial class sqlServerInterop
       int num6 = num4 - num5;
       if (num6 != 0)
         return num6;
-      int num8 = string.CompareOrdinal(this.adlo, obj1.adlo);
+      int num8 = string.CompareOrdinal(this.Email, obj1.Email);
       if (num8 != 0)
         return num8;
       else
@@ -189,7 +189,7 @@ public static partial class sqlServerInterop
       // string.Equals before the remaining fields go to userInfoRestEquals.
       if (obj1 == null || this.userId != obj1.userId)
         return false;
-      if (string.Equals(this.adlo, obj1.adlo))
+      if (string.Equals(this.Email, obj1.Email))
         return sqlServerInterop.userInfoRestEquals(this, obj1, comp, (IEqualityComparer)null);
       else
         return false;

@@ -440,7 +440,7 @@ public static partial class usersDialog
     {
         public override bool Invoke(sqlServerInterop.userGroupPair x)
         {
-            return x.ugpUid == User.userId && x.GroupId == Group.adlm;
+            return x.ugpUid == User.userId && x.GroupId == Group.Id;
         }
     }
 
@@ -462,8 +462,8 @@ public static partial class usersDialog
         public override FSharpAsync<Unit> Invoke(sqlServerInterop.groupInfoForSupervisor g)
         {
             ucGroupUser item = new ucGroupUser();
-            item.idUser = g.adlm;
-            item.lblUserId.Text = g.adll;
+            item.idUser = g.Id;
+            item.lblUserId.Text = g.Name;
             item.chkAdmin.IsChecked = threeState(new AllAdminPredicate(UserInfo, g), new AnyNonAdminPredicate(UserInfo, g));
             item.chkMember.IsChecked = threeState(new AllMemberPredicate(UserInfo, g), FSharpFunc<sqlServerInterop.userInfoForSupervisor, bool>.FromConverter(u => SeqModule.Exists(new GroupMembershipPredicate(g, u), UserInfo.uifsUserGroup)));
             RoutedEventHandler altered = (s, ea) => groupsAltered.Add(item);

@@ -279,8 +279,8 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
-            // Reads the adlp flag of the user record.
-            return x.adlp;
+            // Reads the IsSupervisor flag of the user record.
+            return x.IsSupervisor;
         }
 
         internal static readonly SupervisorFlag Instance = new SupervisorFlag();
@@ -311,8 +311,8 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
-            // Reads the adlu flag.
-            return x.adlu;
+            // Reads the CanDeleteTags flag.
+            return x.CanDeleteTags;
         }
 
         internal static readonly DeleteTabblesFlag Instance = new DeleteTabblesFlag();
@@ -343,8 +343,8 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
-            // Reads the adlr flag.
-            return x.adlr;
+            // Reads the CanShareTags flag.
+            return x.CanShareTags;
         }
 
         internal static readonly ShareTabblesFlag Instance = new ShareTabblesFlag();
@@ -359,8 +359,8 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
-            // Reads the adls flag.
-            return x.adls;
+            // Reads the CanTagFiles flag.
+            return x.CanTagFiles;
         }
 
         internal static readonly TagFilesFlag Instance = new TagFilesFlag();
@@ -375,8 +375,8 @@ public static partial class usersDialog
         }
         public override bool Invoke(sqlServerInterop.userInfoForSupervisor x)
         {
-            // Reads the adlt flag.
-            return x.adlt;
+            // Reads the CanUntagFiles flag.
+            return x.CanUntagFiles;
         }
 
         internal static readonly UntagFilesFlag Instance = new UntagFilesFlag();
@@ -558,7 +558,7 @@ public static partial class usersDialog
             // The pair matches only when both its user id and its group id match. If the user id
             // differs, the group id is never compared.
             if (x.ugpUid == User.userId)
-                result = x.GroupId == Group.adlm;
+                result = x.GroupId == Group.Id;
             else
                 result = false;
             // A matching pair counts only if its ugpIsAdmin flag is set. A pair for the right user and
@@ -610,7 +610,7 @@ public static partial class usersDialog
             // classes must stay in step, because AllAdminPredicate and AnyNonAdminPredicate each
             // build their own copy.
             if (x.ugpUid == User.userId)
-                result = x.GroupId == Group.adlm;
+                result = x.GroupId == Group.Id;
             else
                 result = false;
             if (!result)
@@ -659,7 +659,7 @@ public static partial class usersDialog
             // Unlike the two matchers above, ugpIsAdmin is not read here. Any pair with this user and
             // this group counts, whatever its flag says.
             if (x.ugpUid == User.userId)
-                result1 = x.GroupId == Group.adlm;
+                result1 = x.GroupId == Group.Id;
             else
                 result1 = false;
             if (!result1)

@@ -130,7 +130,7 @@ public static partial class usersDialog
             Window.txtEmail.Text =
                 UserInfo.uifsUsers.TailOrNull != null && UserInfo.uifsUsers.TailOrNull.TailOrNull == null
 
-                    ? UserInfo.uifsUsers.HeadOrDefault.adlo
+                    ? UserInfo.uifsUsers.HeadOrDefault.Email
                     : "";
 
             // Keeps the loaded email so a later edit can be compared with it; None when zero or
@@ -138,7 +138,7 @@ public static partial class usersDialog
             usernameEmailOriginal.contents =
                 UserInfo.uifsUsers.TailOrNull != null && UserInfo.uifsUsers.TailOrNull.TailOrNull == null
 
-                    ? FSharpOption<string>.Some(UserInfo.uifsUsers.HeadOrDefault.adlo)
+                    ? FSharpOption<string>.Some(UserInfo.uifsUsers.HeadOrDefault.Email)
                     : null;
 
             Window.txtEmail.IsEnabled =

@@ -24,10 +24,10 @@ using static Misc;
                 {
                     FSharpOption<ctToHighlight> value = ctToHighlight;
                     ctToHighlight highlight = value.Value;
-                    // The aecd field of the highlight target is compared with this item's key
+                    // The Ct field of the highlight target is compared with this item's key
                     // using F# structural equality, not reference equality, so an equal key built
                     // elsewhere still matches.
-                    if (highlight.aecd.Equals(ItemKey, LanguagePrimitives.GenericEqualityComparer))
+                    if (highlight.Ct.Equals(ItemKey, LanguagePrimitives.GenericEqualityComparer))
                     {
                         // The scroll happens only for the matching item. Every other item, and the
                         // case with no highlight target, yields Zero and goes straight on to
