@@ -10,7 +10,7 @@ public class SampleTagsTests
     [Fact]
     public void Both_sample_archives_read_as_unscrambled_exports_of_a_few_tags_and_no_files()
     {
-        string start = Path.GetDirectoryName(typeof(SampleTagsTests).Assembly.Location).Replace(Path.Combine("tests", "bin"), Path.Combine("006_Start", "bin"));
+        string start = Path.GetDirectoryName(typeof(SampleTagsTests).Assembly.Location).Replace(Path.Combine("tests", "bin"), Path.Combine("TaggerStart", "bin"));
         foreach (string archive in new[] { "defaultDbTabbles.zip", "defaultDbConfid.zip" })
         {
             XElement root = Assert.IsType<Misc.xmlReadSuccessFailure.XSuccess>(MiscBeforeDb.readXmlMaybeZipped(Path.Combine(start, archive))).Item;

@@ -9,7 +9,7 @@ using Microsoft.SqlServer.TransactSql.ScriptDom;
 using Xunit;
 
 // The database's creation script (ResourcesNotToLocalize.createDbPart2) against what the code calls:
-// the procedures that Db maps and those that 004_Caching calls by name through its raw helpers.
+// the procedures that Db maps and those that TaggerLogic calls by name through its raw helpers.
 public class SchemaScriptTests
 {
     private sealed class Procedures : TSqlFragmentVisitor
@@ -146,8 +146,8 @@ public class SchemaScriptTests
                 m.GetParameters().Select(p => "@" + (p.GetCustomAttribute<ParameterAttribute>()?.Name ?? p.Name)));
         }
         string repo = Path.GetDirectoryName(typeof(SchemaScriptTests).Assembly.Location);
-        while (!Directory.Exists(Path.Combine(repo, "004_Caching"))) repo = Path.GetDirectoryName(repo);
-        foreach (string f in Directory.GetFiles(Path.Combine(repo, "004_Caching", "src"), "*.cs")) ReadRawCalls(File.ReadAllText(f));
+        while (!Directory.Exists(Path.Combine(repo, "TaggerLogic"))) repo = Path.GetDirectoryName(repo);
+        foreach (string f in Directory.GetFiles(Path.Combine(repo, "TaggerLogic", "src"), "*.cs")) ReadRawCalls(File.ReadAllText(f));
 
         var faults = new List<string>();
         foreach (var c in Called.OrderBy(c => c.Key))
