@@ -79,6 +79,6 @@ public static partial class MiscAfterDb2
             FSharpAsync.StartImmediate(Misc.catchAsyncExcAndShowCrashExceptCanceled(pp), null);
         };
 
-        wnd.button_specify_location.Click += eventDelegate;
+        wnd.btn_purge.Click += eventDelegate;
     }
 }

@@ -95,7 +95,7 @@ public static partial class SyncHandlers {
                 SimpleListItem<getSyncGroupsOfUserResult> dialogArg0 = (SimpleListItem<getSyncGroupsOfUserResult>)wndg.lbGroups.SelectedItem;
                 // The group name is substituted for the "{G}" placeholder in the localized
                 // confirmation text.
-                MessageBoxResult dialogResult = TaggerLibCSharp.MessageBox.Show(sd(Resource1.confirmDeleteRule).Replace("{G}", dialogArg0.Data.name), sd(Resource1.confirm), wndg, MessageBoxButton.OK, false);
+                MessageBoxResult dialogResult = TaggerLibCSharp.MessageBox.Show(sd(Resource1.confirmDeleteRule).Replace("{G}", dialogArg0.Data.name), sd(Resource1.confirm), wndg, MessageBoxButton.OKCancel, false);
                 MessageBoxResult resultMatchValue = dialogResult;
                 FSharpAsync<Unit> clo3;
                 switch (resultMatchValue) {

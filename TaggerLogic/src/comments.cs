@@ -114,14 +114,21 @@ static public partial class comments
                 // The text is read from the box now; the control is disabled, so it cannot change
                 // before the insert runs.
                 FSharpAsync<Unit> addToDb = dbAlways(new DelayedAddComment(ct2, uid, uc.txtNewComment.Text.TrimAnyUnsafe()));
-                await FSharpAsync.StartImmediateAsTask(
-                    parentElementToDisableWhileQueryingDb.asyncDisableElementWhileRunningAsync(
-                        Misc.asyncShowProgressAndResizeWindow(TaggerLibCSharp.Resource1.loading + " ...", winOwnerToCenterSubwindowEditComment, addToDb)),
-                    null);
-                // The list is rebuilt after the insert, with focusLastElement set to true.
-                await FSharpAsync.StartImmediateAsTask(
-                    rebuildComments(ct2, uc, true, parentElementToDisableWhileQueryingDb, winOwnerToCenterSubwindowEditComment, svParentIfInFilePanel), null);
-                uc.IsEnabled = true;
+                try
+                {
+                    await FSharpAsync.StartImmediateAsTask(
+                        parentElementToDisableWhileQueryingDb.asyncDisableElementWhileRunningAsync(
+                            Misc.asyncShowProgressAndResizeWindow(TaggerLibCSharp.Resource1.loading + " ...", winOwnerToCenterSubwindowEditComment, addToDb)),
+                        null);
+                    // The list is rebuilt after the insert, with focusLastElement set to true.
+                    await FSharpAsync.StartImmediateAsTask(
+                        rebuildComments(ct2, uc, true, parentElementToDisableWhileQueryingDb, winOwnerToCenterSubwindowEditComment, svParentIfInFilePanel), null);
+                }
+                finally
+                {
+                    // Enabled again whether the insert succeeds, fails or is cancelled.
+                    uc.IsEnabled = true;
+                }
             }
 
             FSharpAsync<Unit> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(

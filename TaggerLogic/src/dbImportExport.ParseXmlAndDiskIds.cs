@@ -178,15 +178,17 @@ public static partial class dbImportExport {
 
     public static FSharpAsync<xmlExtractDiskIdResult> extractDiskIdsFromXmlMaybeZippedMaybeEncrypted(string file_name) {
         FSharpAsync<xmlExtractDiskIdResult> result;
-        // Only building the async is guarded here; format errors raised once the async is run
-        // escape this catch, so the unencrypted retry happens only for exceptions thrown while
-        // constructing it.
-        try {
-            result = extractDiskIdsFromXmlMaybeZipped(file_name, assumeEnc.AssumeEncryptedIfNotSpecified);
-        } catch (Exception ex) when (ex is XmlException || ex is FormatException) {
-            myLog.logPrint("dbParseXmlMaybeZippedMaybeEncrypted: Format exception:  " + file_name, null, false);
-            result = extractDiskIdsFromXmlMaybeZipped(file_name, assumeEnc.AssumeUnencryptedIfNotSpecified);
-        }
+        // As in dbParseXmlMaybeZippedMaybeEncrypted, a format error raised while the async runs
+        // gets the unencrypted retry.
+        result = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.TryWith<xmlExtractDiskIdResult>(
+            extractDiskIdsFromXmlMaybeZipped(file_name, assumeEnc.AssumeEncryptedIfNotSpecified),
+            FSharpFunc<Exception, FSharpAsync<xmlExtractDiskIdResult>>.FromConverter(ex => {
+                if (!(ex is XmlException || ex is FormatException)) {
+                    ExceptionDispatchInfo.Capture(ex).Throw();
+                }
+                myLog.logPrint("dbParseXmlMaybeZippedMaybeEncrypted: Format exception:  " + file_name, null, false);
+                return extractDiskIdsFromXmlMaybeZipped(file_name, assumeEnc.AssumeUnencryptedIfNotSpecified);
+            }));
         return result;
     }
 

@@ -104,9 +104,14 @@ If you leave this field empty, then this file will be discarded from the DMS sub
         wnd.ShowDialog();
         Misc.wndCatProgress.posizionaEMostra();
 
-        // The map returned on Ok is the empty pathOfDiskId, because no code here ever adds to it.
+        // On Ok, each disk id with a prefix stands where the prefix says.
         if (userPressedOk)
+        {
+            foreach (var uc in wnd.dpDiskIds.Children.OfType<ucDiskIdTranslationItem>())
+                if (uc.txtPrefix.Text.Trim() != "")
+                    pathOfDiskId[uc.DiskId] = uc.txtPrefix.Text.Trim();
             return FSharpOption<Dictionary<string, string>>.Some(pathOfDiskId);
+        }
         // Cancelling returns null, which F# treats as None.
         return null;
     }

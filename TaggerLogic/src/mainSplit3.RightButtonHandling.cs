@@ -207,13 +207,9 @@ public static partial class mainSplit3
           // and then all of them get the db-only state.
           if (x.ifi_ct.Equals(ifi.ifi_ct, LanguagePrimitives.GenericEqualityComparer))
           {
-            // Matching items are marked as present in the database only. Every other item in the
-            // list is reset to absent, so this pass overwrites any earlier state on all items.
+            // Matching items are marked as present in the database only; the others keep their
+            // state.
             x.ifi_state = ifi_st.ifi_st_db_only;
-          }
-          else
-          {
-            x.ifi_state = ifi_st.ifi_st_absent;
           }
           rest = tail;
           continue;

@@ -120,13 +120,11 @@ namespace TaggerLogic {
             // one makes FirstOrDefault return null.
             IEnumerable<XElement> el = doc.Element("config").Element("savedIndex").Element("index").Element("document").Elements();
             if (OptionModule.IsSome( OptionModule.OfObj<XElement>(el.Elements("Confid_tags_owner").FirstOrDefault<XElement>().Element("owner_uid")))) {
-                // An existing owner_uid takes the uid argument. A new one is filled from
-                // ud.Value.udUid instead, so uid and ud should name the same user.
+                // An existing owner_uid takes the uid argument.
                 el.Elements("Confid_tags_owner").FirstOrDefault<XElement>().Element("owner_uid").Value = uid;
             } else {
-                // This path needs ud to be Some. An F# None is null here, so reading ud.Value
-                // would throw.
-                el.Elements("Confid_tags_owner").FirstOrDefault<XElement>().Add(new XElement(XName.Get("owner_uid"), ud.Value.udUid));
+                // A new one takes the uid argument too.
+                el.Elements("Confid_tags_owner").FirstOrDefault<XElement>().Add(new XElement(XName.Get("owner_uid"), uid));
             }
             // x and y are stored exactly as passed, with no parsing or range check. For example, x
             // = "120" is written as the text 120.
