@@ -177,10 +177,9 @@ public static partial class dbImportExport {
     }
 
     public static FSharpAsync<xmlExtractDiskIdResult> extractDiskIdsFromXmlMaybeZippedMaybeEncrypted(string file_name) {
-        FSharpAsync<xmlExtractDiskIdResult> result;
         // As in dbParseXmlMaybeZippedMaybeEncrypted, a format error raised while the async runs
         // gets the unencrypted retry.
-        result = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.TryWith<xmlExtractDiskIdResult>(
+        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.TryWith<xmlExtractDiskIdResult>(
             extractDiskIdsFromXmlMaybeZipped(file_name, assumeEnc.AssumeEncryptedIfNotSpecified),
             FSharpFunc<Exception, FSharpAsync<xmlExtractDiskIdResult>>.FromConverter(ex => {
                 if (!(ex is XmlException || ex is FormatException)) {
@@ -189,7 +188,6 @@ public static partial class dbImportExport {
                 myLog.logPrint("dbParseXmlMaybeZippedMaybeEncrypted: Format exception:  " + file_name, null, false);
                 return extractDiskIdsFromXmlMaybeZipped(file_name, assumeEnc.AssumeUnencryptedIfNotSpecified);
             }));
-        return result;
     }
 
     internal static FSharpAsync<Unit> ImportTabbleItem(userData uid, Dictionary<int, int> colIndexOfOldIndex, xTabble fk, atom_data fd, Unit unitVar) {
